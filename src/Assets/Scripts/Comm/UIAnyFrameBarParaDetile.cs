@@ -1,0 +1,11 @@
+using UnityEngine;
+namespace Assets.Scripts.Comm
+{
+    public struct UIAnyFrameBarParaDetile {
+
+        /// <summary>
+        /// Double precision, unlike the float heights in the other frame parameter structs.
+        /// </summary>
+        public double ArcHeightM;
+    }
+}

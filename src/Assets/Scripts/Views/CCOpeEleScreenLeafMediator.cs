@@ -1,0 +1,31 @@
+using Assets.Scripts.Models;
+using Assets.Scripts.Signals;
+using strange.extensions.mediation.impl;
+
+namespace Assets.Scripts.Views
+{
+    /// <summary>
+    /// Init wires the button, then every screen-leaf click is forwarded unchanged to the shared
+    /// MS_CommandCtr signal.
+    /// </summary>
+    public class CCOpeEleScreenLeafMediator : Mediator
+    {
+        [Inject]
+        public CCOpeEleScreenLeafView ccOpeEleScreenLeafView { get; set; }
+
+        [Inject]
+        public MS_CommandCtr ms_Create { get; set; }
+
+        public override void OnRegister()
+        {
+            ccOpeEleScreenLeafView.Init();
+
+            ccOpeEleScreenLeafView.ClickSignal.AddListener(DoClick);
+        }
+
+        private void DoClick(BaseParameter leafPara)
+        {
+            ms_Create.Dispatch(leafPara);
+        }
+    }
+}
