@@ -10,11 +10,6 @@ using Assets.Scripts.CommUtils;
 partial class DesignCanvas : MonoBehaviour
 {
     
-        Object _barPrefab;
-        Object _screenLeafPrefab;
-        Object _leafInLeafPrefab;
-        Object _lockPrefab;
-        Object _hingerPrefab;
 
 
 

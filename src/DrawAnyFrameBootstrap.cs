@@ -9,7 +9,6 @@ using Assets.Scripts.Comm;
 using Aliyun.OSS;
 using Assets.Scripts.Interface;
 using Assets.Scripts.Views;
-using User;
 using HighlightingSystem;
 
 /// <summary>

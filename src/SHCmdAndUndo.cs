@@ -8,6 +8,7 @@
  * them to a center view. Undo assumes Execute has already run on the same instance.
  */
 using Assets.Scripts.Comm;
+using Assets.Scripts;
 using Assets.Scripts.Interface;
 using Assets.Scripts.Models;
 using Assets.Scripts.Views;

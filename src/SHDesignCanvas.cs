@@ -14,6 +14,7 @@ using UnityEngine;
 using System.Threading;
 using UnityEngine.UI;
 using Assets.Scripts.Comm;
+using Assets.Scripts;
 using Assets.Scripts.Views;
 using UniRx;
 using Object = UnityEngine.Object;

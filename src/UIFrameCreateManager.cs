@@ -12,7 +12,6 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using UniRx;
 using Assets.Scripts.SystemComm;
-using System.Data;
 using UnityEngine.EventSystems;
 
 /// <summary>

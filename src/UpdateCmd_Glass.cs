@@ -6,7 +6,6 @@ using Assets.Scripts.Models;
 using DestMath;
 using DG.Tweening;
 using Newtonsoft.Json;
-using System.Data;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

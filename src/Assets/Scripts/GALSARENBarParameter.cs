@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Assets.Scripts.Comm;
 using Assets.Scripts.Base;
 using Assets.Scripts.Manage;
 using UnityEngine;

@@ -1,7 +1,6 @@
 /*
  * Base for the parameter records: TypeName names the concrete class and cmdType the command type.
  */
-using Assets.Scripts.Profile;
 using Newtonsoft.Json;
 using UnityEngine;
 

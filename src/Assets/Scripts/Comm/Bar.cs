@@ -1596,12 +1596,12 @@ namespace Assets.Scripts.Comm
             var pB = (Vector2) _vertices[2];
 
             var tmpLine2 = new Line(_vertices[0], _vertices[2]);
-            var tmpPointA2 = new UnitPoint(pA.x, pA.y);
-            var tmpPointB2 = new UnitPoint(pB.x, pB.y);
-            var tmpPointA3 = tmpPointA2.Move(tmpLine2.Normal * _barWidthM);
-            var tmpPointB3 = tmpPointB2.Move(tmpLine2.Normal * _barWidthM);
-            var pmidA3 = new Vector2((float) tmpPointA3.X, (float) tmpPointA3.Y);
-            var pmidB3 = new Vector2((float) tmpPointB3.X, (float) tmpPointB3.Y);
+            var tmpPtA2 = new UnitPoint(pA.x, pA.y);
+            var tmpPtB2 = new UnitPoint(pB.x, pB.y);
+            var tmpPtA3 = tmpPtA2.Move(tmpLine2.Normal * _barWidthM);
+            var tmpPtB3 = tmpPtB2.Move(tmpLine2.Normal * _barWidthM);
+            var pmidA3 = new Vector2((float) tmpPtA3.X, (float) tmpPtA3.Y);
+            var pmidB3 = new Vector2((float) tmpPtB3.X, (float) tmpPtB3.Y);
 
             if (pmidB3.x < _vertices[3].x)
             {

@@ -3,7 +3,6 @@ namespace Assets.Scripts.Comm
     using System.Collections.Generic;
     using UnityEngine;
     using System;
-    using global::Parts;
 
     /// <summary>
     /// Base for straight and arc frame bars. A bar is an arc when HeightM is non-zero. The sub

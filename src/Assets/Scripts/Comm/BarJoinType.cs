@@ -36,6 +36,13 @@ namespace Assets.Scripts.Comm {
 		/// <summary>
 		/// 高梯形斜边是竖斜通
 		/// </summary>
-		StraightUHDV
+		StraightUHDV,
+		None,
+		Normal,
+		StraightR,
+		Arc,
+		Joint45,
+		Vertical,
+		Horizental
 	}
 }

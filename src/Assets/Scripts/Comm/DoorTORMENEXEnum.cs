@@ -21,6 +21,7 @@ namespace Assets.Scripts.Comm {
 		/// <summary>
 		/// 带横门带
 		/// </summary>
-		Hls
+		Hls,
+		tormenex_Null
 	}
 }

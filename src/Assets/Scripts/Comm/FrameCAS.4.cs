@@ -105,10 +105,10 @@ namespace Assets.Scripts.Comm
                         // through to the side-section tests.
                         if (touchPt.y > screenEndInPt.y)
                         {
-                            ArcBar tempBar = arcInBar;
+                            ArcBar tempArcBar = arcInBar;
                             // ArcCenterPt is added to CenterPtM, so it is held relative to the bar
                             // centre. z is forced to 0 before projecting.
-                            Vector3 arcCenterInPt = Camera.main.WorldToScreenPoint(new Vector3((tempBar.ArcCenterPt + tempBar.CenterPtM).x, (tempBar.ArcCenterPt + tempBar.CenterPtM).y, 0));
+                            Vector3 arcCenterInPt = Camera.main.WorldToScreenPoint(new Vector3((tempArcBar.ArcCenterPt + tempArcBar.CenterPtM).x, (tempArcBar.ArcCenterPt + tempArcBar.CenterPtM).y, 0));
                             //计算弧形窗台的外边界
                             Vector3 screenArcInPt = Camera.main.WorldToScreenPoint(P2M + new Vector2(-arcInSFrameDis - _mullionWidthM, inArcOutYOffset - _mullionWidthM));
                             // Above the centre rectangle, a touch counts only inside the circle

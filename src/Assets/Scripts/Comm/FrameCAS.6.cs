@@ -4,6 +4,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using Assets.Scripts.Interface;
+using Assets.Scripts.Models;
 
 #endregion
 

@@ -8,6 +8,8 @@ namespace Assets.Scripts.Comm {
 		/// </summary>
 		Null,
 		Right,
-		Left
+		Left,
+		None,
+		NoAll
 	}
 }

@@ -1537,7 +1537,7 @@ public class Leaf : Assets.Scripts.Interface.CCBase
                         tormenex_Zym_Child.CheckComponent<MeshFilter>().mesh = tormenex_Zym_Mesh;
                         // Only the Zym strip updates a SelfManager. One must exist on that child
                         // or below it, or the assignments that follow fail.
-                        SelfManager sm = tormenex_Zym_Child.GetComponentInChildren<SelfManager>();
+                        sm = tormenex_Zym_Child.GetComponentInChildren<SelfManager>();
                         sm.Vertices4World = tormenex_Zym_Mesh.vertices;
                         sm.Vertices4 = tormenex_Zym_Mesh.vertices;
                         sm.ptNumber = tormenex_Zym_Mesh.vertices.Length;

@@ -65,5 +65,15 @@ namespace Assets.Scripts.Comm {
 
 		[Description("内悬")]
 		InwardUp,
+		NoWay,
+		Other,
+		Null,
+		HoldLeft,
+		HoldRight,
+		OutLeft,
+		OutRight,
+		Glided,
+		UnKonwn,
+		UnOpen
 	}
 }

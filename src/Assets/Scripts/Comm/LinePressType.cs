@@ -4,6 +4,7 @@ namespace Assets.Scripts.Comm {
 		/// Normal is 0, so it is the default press type.
 		/// </summary>
 		Normal,
-		Vertices
+		Vertices,
+		TwoConcaveHull
 	}
 }

@@ -11,5 +11,8 @@ namespace Assets.Scripts.Comm {
 		None,
 
 		CADMode,
+		FourDMode,
+		TwoDimenMode,
+		TwoDMouse
 	}
 }

@@ -5,6 +5,8 @@ namespace Assets.Scripts.Comm {
 		/// </summary>
 		Null,
 		Down,
-		Up
+		Up,
+		None,
+		NoAll
 	}
 }

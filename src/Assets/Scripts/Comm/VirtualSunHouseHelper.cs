@@ -19,6 +19,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using MathNet.Numerics;
 using Assets.Scripts.Comm;
+using Assets.Scripts.Models;
 using NCalc;
 using System.Xml.Linq;
 using Assets.Scripts.Manager;

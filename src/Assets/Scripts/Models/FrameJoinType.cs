@@ -8,6 +8,9 @@ namespace Assets.Scripts.Models {
         SeparationWithOutJoin,  //内外框分离没有中拉杆
         MiddleInFrame,  //中拉杆在框中
         WithOutFrameCorner,
-        WithFrameCorner
+        WithFrameCorner,
+        Up,
+        Middle,
+        Down
     }
 }

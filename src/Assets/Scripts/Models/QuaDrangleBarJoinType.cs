@@ -16,5 +16,6 @@ namespace Assets.Scripts.Models {
 
 		[Description("低点平切")]
 		StraightLowCut,
+		Straight2D
 	}
 }

@@ -86,7 +86,7 @@ namespace Assets.Scripts.Views
             Canvas canvasParent = roomGO.GetComponent<Canvas>();
             // Screen-space-camera on the 2D camera at 8 units: world objects nearer than 8 units
             // to that camera draw in front of this canvas.
-            canvasParent.renderMode = RenderMode.ScreenSpaceCamera;
+            canvasParent.renderMode = UnityEngine.RenderMode.ScreenSpaceCamera;
             canvasParent.worldCamera = VirtualCCHelper.Camera2DObject.GetComponent<Camera>();
             canvasParent.planeDistance = 8f;
             VirtualCCHelper.Camera2DObject.SetActive(true);

@@ -1685,7 +1685,6 @@ namespace Assets.Scripts.Views
             }
         }
 
-        public static int current;
 
 
         /// <summary>

@@ -1,4 +1,3 @@
-using Assets.Scripts.Comm.Data;
 using Assets.Scripts.DataService;
 using Assets.Scripts.Signals;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using Assets.Scripts.Signals;
-using Assets.Scripts.Comm.Data;
 using Assets.Scripts.Comm;
 using Assets.Scripts.DataService;
 using Assets.Scripts.Tools;

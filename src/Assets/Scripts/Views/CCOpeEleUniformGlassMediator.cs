@@ -9,7 +9,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Assets.Scripts.Interface;
 using Assets.Scripts.Signals;
-using Assets.Scripts.Comm.FlyScreen;
 
 namespace Assets.Scripts.Views
 {

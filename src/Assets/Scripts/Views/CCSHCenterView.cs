@@ -15,6 +15,7 @@ using System;
 using System.IO;
 using System.Linq;
 using Assets.Scripts.Comm;
+using Assets.Scripts.Models;
 using UnityEngine.SceneManagement;
 using ICSharpCode.SharpZipLib;
 using Assets.Comm.Scripts;

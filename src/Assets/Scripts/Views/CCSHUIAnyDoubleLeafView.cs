@@ -8,7 +8,6 @@
  * both then slide the panel out and hide it along with the background.
  */
 using Assets.Scripts.Comm;
-using Assets.Scripts.Command;
 using Assets.Scripts.Models;
 using Assets.Scripts.Signals;
 using DG.Tweening;

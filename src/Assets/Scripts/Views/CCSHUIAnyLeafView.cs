@@ -8,7 +8,6 @@
  * are tinted.
  */
 using Assets.Scripts.Comm;
-using Assets.Scripts.Command;
 using Assets.Scripts.Models;
 using Assets.Scripts.Signals;
 using System;

@@ -5,7 +5,6 @@ using UnityEngine.UI;
 using strange.extensions.signal.impl;
 using UniRx;
 using Assets.Scripts.Comm;
-using Assets.Scripts.Command;
 
 namespace Assets.Scripts.Views
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using System.Data;
 using Assets.Scripts.Models;
 using strange.extensions.mediation.impl;
 using strange.extensions.signal.impl;

@@ -14,7 +14,6 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using System.Text.RegularExpressions;
 using System;
-using System.Data;
 using UniRx;
 using strange.extensions.mediation.impl;
 using strange.extensions.signal.impl;

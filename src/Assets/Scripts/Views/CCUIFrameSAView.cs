@@ -12,7 +12,6 @@ using UGuiExtention;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using System.Data;
 using strange.extensions.mediation.impl;
 using strange.extensions.signal.impl;
 
