@@ -1,5 +1,39 @@
-// The start: plays Unity's part for this program (work in progress).
+// The start: plays Unity's part for this program. Unity loads a scene and calls the scripts in it;
+// the scenes are not in the repo, so Scenes.cs names the behaviours each one holds.
+// Usage: Player <scene name or build index> [--frames N] [--data <folder>]
+using System;
+using UnityStandIn;
+using UnityEngine.SceneManagement;
+
 public static class Program
 {
-    public static int Main(string[] args) => 0;
+    public const float FrameTime = 1f / 30f;
+
+    public static int Main(string[] args)
+    {
+        string scene = args.Length > 0 ? args[0] : Scenes.BuildScenes[0];
+        int frames = 150;
+        Host.DataFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "PlayerData");
+        for (int i = 1; i + 1 < args.Length; i += 2)
+        {
+            if (args[i] == "--frames") frames = int.Parse(args[i + 1]);
+            else if (args[i] == "--data") Host.DataFolder = args[i + 1];
+        }
+        if (!Scenes.Load(scene))
+        {
+            Console.Error.WriteLine("No such scene: " + scene);
+            return 1;
+        }
+        Run(frames);
+        return 0;
+    }
+
+    /// <summary>Runs frames until the count is reached or the program quits.</summary>
+    public static void Run(int frames)
+    {
+        for (int i = 0; i < frames && !Host.QuitRequested; i++)
+        {
+            Host.Tick(FrameTime);
+        }
+    }
 }
