@@ -69,8 +69,8 @@ public static class Scenes
 
     /// <summary>
     /// Sets what a scene's inspector would: each null public or [SerializeField] field gets the
-    /// behaviour of its type already in the scene, else a blank object of its type; strings, arrays
-    /// and lists come empty, as Unity's serializer leaves them.
+    /// program's behaviour of its type already in the scene, else a blank object of its type;
+    /// strings, arrays and lists come empty, as Unity's serializer leaves them.
     /// </summary>
     static void Fill(MonoBehaviour b, List<MonoBehaviour> scene)
     {
@@ -92,7 +92,7 @@ public static class Scenes
         if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
         if (typeof(IList).IsAssignableFrom(type) && type.IsGenericType && !type.IsAbstract) return Activator.CreateInstance(type);
         if (!typeof(UnityEngine.Object).IsAssignableFrom(type) || type.IsAbstract) return null;
-        if (typeof(MonoBehaviour).IsAssignableFrom(type))
+        if (typeof(MonoBehaviour).IsAssignableFrom(type) && type.Assembly == typeof(CCLoginRoot).Assembly)
         {
             var found = scene.FirstOrDefault(type.IsInstanceOfType);
             if (found != null) return found;
