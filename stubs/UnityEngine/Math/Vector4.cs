@@ -1,0 +1,10 @@
+// Stands in for UnityEngine.Vector4: a four-component vector (the rows of a Matrix4x4).
+namespace UnityEngine
+{
+    public struct Vector4
+    {
+        public float x, y, z, w;
+
+        public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+    }
+}
