@@ -1,17 +1,52 @@
 // Stands in for UnityEngine.Component and UnityEngine.Behaviour: what is attached to a GameObject.
+using System;
+
 namespace UnityEngine
 {
     public class Component : Object
     {
-        [System.NonSerialized] internal GameObject go;
+        [NonSerialized] internal GameObject go;
+
         public GameObject gameObject => go;
         public Transform transform => go?.transform;
-        public T GetComponent<T>() => go != null ? go.GetComponent<T>() : default;
+        public override string name { get => go != null ? go.name : base.name; set { if (go != null) go.name = value; else base.name = value; } }
+
+        public T GetComponent<T>() => go.GetComponent<T>();
+        public T[] GetComponents<T>() => go.GetComponents<T>();
+        public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
+        public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
+
+        internal override void DestroyNow()
+        {
+            if (destroyed || this is Transform) return;
+            if (this is MonoBehaviour behaviour)
+            {
+                behaviour.Sleep();
+                behaviour.Retire();
+            }
+            destroyed = true;
+            go?.components.Remove(this);
+        }
     }
 
     public class Behaviour : Component
     {
-        public bool enabled { get; set; } = true;
-        public bool isActiveAndEnabled => enabled && go != null && go.activeInHierarchy;
+        bool m_Enabled = true;
+
+        public bool enabled
+        {
+            get => m_Enabled;
+            set
+            {
+                if (m_Enabled == value) return;
+                m_Enabled = value;
+                EnabledChanged();
+            }
+        }
+
+        public bool isActiveAndEnabled => m_Enabled && go != null && go.activeInHierarchy;
+
+        internal virtual void EnabledChanged() { }
     }
 }

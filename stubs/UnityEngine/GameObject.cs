@@ -1,20 +1,157 @@
-// Stands in for UnityEngine.GameObject: a node of the scene holding components.
+// Stands in for UnityEngine.GameObject: a node of a scene holding components; activation runs
+// Awake/OnEnable/OnDisable of its behaviours as in Unity.
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
     public sealed class GameObject : Object
     {
         [NonSerialized] internal readonly List<Component> components = new List<Component>();
+        [NonSerialized] internal SceneData sceneData;   // the scene of a root object; null for a prefab
+        [NonSerialized] bool activeFlag = true;
+
         public GameObject() : this("New Game Object") { }
-        public GameObject(string name) { this.name = name; }
-        public Transform transform => null;
+
+        public GameObject(string name) : this(name, SceneManager.activeScene) { }
+
+        // Every GameObject carries a RectTransform, so UI code finds one on any object.
+        internal GameObject(string name, SceneData scene)
+        {
+            this.name = name;
+            transform = (Transform)Attach(new RectTransform());
+            MoveToScene(scene);
+        }
+
+        public Transform transform { get; }
         public GameObject gameObject => this;
-        public bool activeSelf { get; private set; } = true;
-        public bool activeInHierarchy => activeSelf;
-        public void SetActive(bool value) { activeSelf = value; }
-        public T AddComponent<T>() where T : Component => null;
-        public T GetComponent<T>() => default;
+        public string tag { get; set; } = "Untagged";
+        public int layer { get; set; }
+        public bool activeSelf => activeFlag;
+        [Obsolete] public bool active => activeInHierarchy;
+        public bool activeInHierarchy =>
+            activeFlag && (transform.parent != null ? transform.parent.gameObject.activeInHierarchy : sceneData != null);
+
+        public void SetActive(bool value)
+        {
+            if (activeFlag == value) return;
+            bool was = activeInHierarchy;
+            activeFlag = value;
+            if (!was && activeInHierarchy) Activate();
+            else if (was && !activeInHierarchy) Deactivate();
+        }
+
+        internal void SetActiveSilently(bool value) => activeFlag = value;
+
+        internal void MoveToScene(SceneData scene)
+        {
+            sceneData?.roots.Remove(this);
+            sceneData = scene;
+            scene?.roots.Add(this);
+        }
+
+        internal Component Attach(Component component)
+        {
+            component.go = this;
+            components.Add(component);
+            if (component is MonoBehaviour behaviour) UnityStandIn.Host.behaviours.Add(behaviour);
+            return component;
+        }
+
+        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+
+        public Component AddComponent(Type componentType)
+        {
+            if (typeof(Transform).IsAssignableFrom(componentType)) return transform;
+            var component = Attach((Component)Activator.CreateInstance(componentType, true));
+            if (activeInHierarchy && component is MonoBehaviour behaviour) behaviour.WakeUp();
+            return component;
+        }
+
+        public T GetComponent<T>()
+        {
+            foreach (var c in components)
+                if (c is T found && !c.destroyed) return found;
+            return default;
+        }
+
+        public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
+
+        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
+            transform.SelfAndDescendants().Where(t => includeInactive || t.gameObject.activeInHierarchy)
+                .SelectMany(t => t.gameObject.GetComponents<T>()).ToArray();
+
+        public T GetComponentInParent<T>()
+        {
+            for (var t = transform; t != null; t = t.parent)
+            {
+                if (!t.gameObject.activeInHierarchy) continue;
+                var found = t.gameObject.GetComponent<T>();
+                if (found != null) return found;
+            }
+            return default;
+        }
+
+        // A name with '/' is a path: its first part names any active object (a root when the
+        // path starts with '/'), the rest is looked up below it.
+        public static GameObject Find(string name)
+        {
+            bool fromRoot = name.StartsWith("/");
+            var parts = name.TrimStart('/').Split(new[] { '/' }, 2);
+            foreach (var g in ActiveObjects())
+            {
+                if (g.name != parts[0] || (fromRoot && g.transform.parent != null)) continue;
+                var t = parts.Length > 1 ? g.transform.Find(parts[1]) : g.transform;
+                if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+            }
+            return null;
+        }
+
+        public static GameObject FindWithTag(string tag) => ActiveObjects().FirstOrDefault(g => g.tag == tag);
+
+        static IEnumerable<GameObject> ActiveObjects() =>
+            SceneManager.AllRoots().SelectMany(r => r.transform.SelfAndDescendants()).Select(t => t.gameObject)
+                .Where(g => g.activeInHierarchy);
+
+        // Awake and OnEnable of each behaviour, then the active children, depth first.
+        internal void Activate()
+        {
+            foreach (var c in components.ToArray())
+                if (c is MonoBehaviour behaviour && !c.destroyed && activeInHierarchy) behaviour.WakeUp();
+            foreach (var child in transform.children.ToArray())
+                if (child.gameObject.activeFlag && activeInHierarchy) child.gameObject.Activate();
+        }
+
+        internal void Deactivate()
+        {
+            foreach (var c in components.ToArray())
+                if (c is MonoBehaviour behaviour) behaviour.Sleep();
+            foreach (var child in transform.children.ToArray())
+                if (child.gameObject.activeFlag) child.gameObject.Deactivate();
+        }
+
+        internal override void DestroyNow()
+        {
+            if (destroyed) return;
+            if (activeInHierarchy) Deactivate();
+            DestroyTree();
+            transform.Detach();
+            MoveToScene(null);
+        }
+
+        void DestroyTree()
+        {
+            foreach (var child in transform.children.ToArray()) child.gameObject.DestroyTree();
+            foreach (var c in components.ToArray())
+            {
+                (c as MonoBehaviour)?.Retire();
+                c.destroyed = true;
+            }
+            destroyed = true;
+        }
     }
 }

@@ -1,13 +1,122 @@
-// The host side of the Unity stand-in: what the player (or a test) calls to play Unity's part.
+// The host side of the Unity stand-in (src never calls it): the player or a test runs frames,
+// names the scenes, fills them, and sets the input state that UnityEngine.Input reads.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
 namespace UnityStandIn
 {
     public static class Host
     {
+        // Scene names by build index; SceneManager resolves names and indices through it.
         public static string[] BuildScenes = new string[0];
-        public static System.Action<string> SceneBuilder;
+
+        // Fills a newly loaded scene, which is the active scene while it runs.
+        public static Action<string> SceneBuilder;
+
         public static bool QuitRequested;
+
+        // Root of Application's data paths and of the PlayerPrefs file.
         public static string DataFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "UnityStandIn");
-        public static void Tick(float deltaTime) { }
-        public static void Reset() { }
+
+        // ---- Input state (idle by default) ----
+        public static Vector3 MousePosition;
+        public static readonly Dictionary<string, float> Axes = new Dictionary<string, float>();
+        public static readonly List<Touch> Touches = new List<Touch>();
+
+        // A press or release counts as "Down"/"Up" during the next Tick.
+        public static void SetMouseButton(int button, bool pressed) => Input.Set(Input.mouse, button, pressed);
+        public static void SetKey(KeyCode key, bool pressed) => Input.Set(Input.keys, (int)key, pressed);
+
+        // Screen size in pixels.
+        public static int ScreenWidth = 1920, ScreenHeight = 1080;
+
+        internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
+        internal static readonly List<UnityEngine.Coroutine> coroutines = new List<UnityEngine.Coroutine>();
+        internal static readonly List<(MonoBehaviour owner, string method, float due)> invokes = new List<(MonoBehaviour, string, float)>();
+        static readonly List<(UnityEngine.Object target, float due)> doomed = new List<(UnityEngine.Object, float)>();
+        static bool quitSent;
+
+        // One player frame on the calling (main) thread.
+        public static void Tick(float deltaTime)
+        {
+            Time.Advance(deltaTime);
+            foreach (var b in behaviours.ToArray())
+                if (b.enabledCalled && !b.started && !b.destroyed)
+                {
+                    b.started = true;
+                    b.Send(MonoBehaviour.Message.Start);
+                }
+            Each(MonoBehaviour.Message.Update);
+            Resume(false);
+            foreach (var call in invokes.Where(i => i.due <= Time.time).ToList())
+            {
+                invokes.Remove(call);
+                var method = MonoBehaviour.FindMethod(call.owner.GetType(), call.method);
+                if (method != null) call.owner.Call(method);
+                else Debug.LogError("Trying to Invoke method: " + call.owner.GetType().Name + "." + call.method + " couldn't be called.");
+            }
+            Each(MonoBehaviour.Message.LateUpdate);
+            Resume(true);
+            foreach (var d in doomed.Where(d => d.due <= Time.time).ToList())
+            {
+                doomed.Remove(d);
+                UnityEngine.Object.DestroyImmediate(d.target);
+            }
+            Input.EndFrame();
+            SceneManager.RunPending();
+            if (QuitRequested && !quitSent)
+            {
+                quitSent = true;
+                foreach (var b in behaviours.ToArray()) b.Send(MonoBehaviour.Message.OnApplicationQuit);
+            }
+        }
+
+        static void Each(MonoBehaviour.Message message)
+        {
+            foreach (var b in behaviours.ToArray())
+                if (b.enabledCalled && b.started && !b.destroyed) b.Send(message);
+        }
+
+        static void Resume(bool endOfFrame)
+        {
+            foreach (var c in coroutines.ToArray())
+                if (c.Ready(endOfFrame)) c.Step();
+            coroutines.RemoveAll(c => c.done);
+        }
+
+        // Destroys every object and scene, resets Time and Input; for tests.
+        public static void Reset()
+        {
+            foreach (var root in SceneManager.AllRoots().ToList()) UnityEngine.Object.DestroyImmediate(root);
+            SceneManager.Clear();
+            behaviours.Clear();
+            coroutines.Clear();
+            invokes.Clear();
+            doomed.Clear();
+            Time.Reset();
+            Input.Reset();
+            MousePosition = default;
+            Axes.Clear();
+            Touches.Clear();
+            QuitRequested = quitSent = false;
+        }
+
+        internal static void ScheduleDestroy(UnityEngine.Object target, float due) => doomed.Add((target, due));
+
+        internal static void StopCoroutines(MonoBehaviour owner, string methodName)
+        {
+            foreach (var c in coroutines)
+                if (c.owner == (object)owner && (methodName == null || c.methodName == methodName)) c.done = true;
+        }
+
+        internal static void Forget(MonoBehaviour behaviour)
+        {
+            StopCoroutines(behaviour, null);
+            behaviours.Remove(behaviour);
+            invokes.RemoveAll(i => ReferenceEquals(i.owner, behaviour));
+        }
     }
 }
