@@ -1,0 +1,9 @@
+// Stands in for UnityEngine.RenderSettings: scene lighting settings as plain data; nothing is drawn.
+namespace UnityEngine
+{
+    public static class RenderSettings
+    {
+        public static float reflectionIntensity { get; set; } = 1f;
+        public static Material skybox { get; set; }
+    }
+}

@@ -1,0 +1,28 @@
+// Stands in for UnityEngine.Texture and RenderTexture: size and sampling settings; a render texture
+// holds nothing, since nothing is rendered.
+namespace UnityEngine
+{
+    public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
+
+    public class Texture : Object
+    {
+        internal Texture() { }
+
+        public virtual int width { get; set; }
+        public virtual int height { get; set; }
+        public TextureWrapMode wrapMode { get; set; }
+    }
+
+    public class RenderTexture : Texture
+    {
+        internal RenderTexture() { }
+
+        public RenderTexture(int width, int height, int depth)
+        {
+            this.width = width;
+            this.height = height;
+        }
+
+        public static RenderTexture active { get; set; }
+    }
+}

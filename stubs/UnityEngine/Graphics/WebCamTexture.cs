@@ -1,0 +1,35 @@
+// Stands in for UnityEngine.WebCamTexture: there is no camera device, so the device list is empty
+// and a started texture shows blank frames of the requested size.
+namespace UnityEngine
+{
+    public struct WebCamDevice
+    {
+        public string name { get; internal set; }
+    }
+
+    public sealed class WebCamTexture : Texture
+    {
+        internal WebCamTexture() { }
+
+        public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight, int requestedFPS)
+            : this(deviceName, requestedWidth, requestedHeight) { }
+
+        public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight)
+        {
+            width = requestedWidth;
+            height = requestedHeight;
+        }
+
+        public static WebCamDevice[] devices => new WebCamDevice[0];
+
+        public bool isPlaying { get; private set; }
+        public int videoRotationAngle => 0;
+        public bool videoVerticallyMirrored => false;
+
+        public void Play() => isPlaying = true;
+        public void Pause() => isPlaying = false;
+        public void Stop() => isPlaying = false;
+
+        public Color32[] GetPixels32() => new Color32[width * height];
+    }
+}
