@@ -6,7 +6,9 @@ namespace UnityEngine
 {
     public class AndroidJavaObject : IDisposable
     {
-        static T Blank<T>() => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject() : default;
+        public AndroidJavaObject(string className, params object[] args) { }
+
+        static T Blank<T>() => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject("") : default;
 
         public void Call(string methodName, params object[] args) { }
         public T Call<T>(string methodName, params object[] args) => Blank<T>();
@@ -19,6 +21,6 @@ namespace UnityEngine
 
     public class AndroidJavaClass : AndroidJavaObject
     {
-        public AndroidJavaClass(string className) { }
+        public AndroidJavaClass(string className) : base(className) { }
     }
 }

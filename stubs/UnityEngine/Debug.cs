@@ -5,9 +5,9 @@ namespace UnityEngine
 {
     public static class Debug
     {
-        public static void Log(object message) => Console.Out.WriteLine(message);
-        public static void LogWarning(object message) => Console.Out.WriteLine(message);
-        public static void LogError(object message) => Console.Error.WriteLine(message);
+        public static void Log(object message) => Console.Out.WriteLine(message ?? "Null");
+        public static void LogWarning(object message) => Console.Out.WriteLine(message ?? "Null");
+        public static void LogError(object message) => Console.Error.WriteLine(message ?? "Null");
         public static void LogException(Exception exception) => Console.Error.WriteLine(exception);
     }
 }

@@ -30,7 +30,7 @@ namespace UnityEngine
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
         public bool activeSelf => activeFlag;
-        [Obsolete] public bool active => activeInHierarchy;
+        public bool active => activeInHierarchy;
         public bool activeInHierarchy =>
             activeFlag && (transform.parent != null ? transform.parent.gameObject.activeInHierarchy : sceneData != null);
 

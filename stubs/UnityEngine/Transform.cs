@@ -89,9 +89,9 @@ namespace UnityEngine
         // active or inactive in the hierarchy gets its behaviours' messages.
         internal bool Attach(Transform parent, bool activate)
         {
-            if (parent == m_Parent) return false;
-            for (var p = parent; p != null; p = p.m_Parent)
-                if (p == this) return false;
+            if (ReferenceEquals(parent, m_Parent)) return false;
+            for (var p = parent; p is object; p = p.m_Parent)
+                if (ReferenceEquals(p, this)) return false;
             bool was = gameObject.activeInHierarchy;
             var scene = rootTransform.gameObject.sceneData;
             Detach();
