@@ -87,11 +87,12 @@ namespace UnityStandIn
             coroutines.RemoveAll(c => c.done);
         }
 
-        // Destroys every object and scene, resets Time and Input; for tests.
+        // Destroys every object and scene, forgets loaded placeholders, resets Time and Input; for tests.
         public static void Reset()
         {
             foreach (var root in SceneManager.AllRoots().ToList()) UnityEngine.Object.DestroyImmediate(root);
             SceneManager.Clear();
+            Resources.Clear();
             behaviours.Clear();
             coroutines.Clear();
             invokes.Clear();

@@ -46,6 +46,8 @@ namespace UnityEngine
             return loaded[(path, systemTypeInstance)] = asset;
         }
 
+        internal static void Clear() => loaded.Clear();
+
         public static Object[] LoadAll(string path) => new Object[0];
 
         public static Object[] LoadAll(string path, Type systemTypeInstance) => (Object[])Array.CreateInstance(systemTypeInstance, 0);
