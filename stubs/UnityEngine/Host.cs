@@ -53,7 +53,7 @@ namespace UnityStandIn
             Resume(false);
             foreach (var call in invokes.Where(i => i.due <= Time.time).ToList())
             {
-                invokes.Remove(call);
+                if (!invokes.Remove(call)) continue;
                 var method = MonoBehaviour.FindMethod(call.owner.GetType(), call.method);
                 if (method != null) call.owner.Call(method);
                 else Debug.LogError("Trying to Invoke method: " + call.owner.GetType().Name + "." + call.method + " couldn't be called.");
