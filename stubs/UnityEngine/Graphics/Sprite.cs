@@ -1,0 +1,10 @@
+// Stands in for UnityEngine.Sprite: an image made from a texture for the UI; nothing is drawn.
+namespace UnityEngine
+{
+    public sealed class Sprite : Object
+    {
+        internal Sprite() { }
+
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite();
+    }
+}
