@@ -1,0 +1,91 @@
+// Stands in for DOTween's shortcut extensions (DG.Tweening): tweens of Transform, CanvasGroup and Image
+// values, started from the value they hold when the tween starts.
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace DG.Tweening
+{
+    public static class ShortcutExtensions
+    {
+        public static Tween DOMove(this Transform target, Vector3 endValue, float duration)
+        {
+            return Tween.Create(target, () => target.position, v => target.position = v, endValue, duration, Vector3.Lerp);
+        }
+
+        public static Tween DOMoveX(this Transform target, float endValue, float duration, bool snapping = false)
+        {
+            return Tween.Create(target, () => target.position.x, x =>
+            {
+                Vector3 position = target.position;
+                position.x = snapping ? Mathf.Round(x) : x;
+                target.position = position;
+            }, endValue, duration, Tween.Lerp);
+        }
+
+        public static Tween DOMoveY(this Transform target, float endValue, float duration, bool snapping = false)
+        {
+            return Tween.Create(target, () => target.position.y, y =>
+            {
+                Vector3 position = target.position;
+                position.y = snapping ? Mathf.Round(y) : y;
+                target.position = position;
+            }, endValue, duration, Tween.Lerp);
+        }
+
+        public static Tween DOLocalMoveX(this Transform target, float endValue, float duration)
+        {
+            return Tween.Create(target, () => target.localPosition.x, x =>
+            {
+                Vector3 position = target.localPosition;
+                position.x = x;
+                target.localPosition = position;
+            }, endValue, duration, Tween.Lerp);
+        }
+
+        public static Tween DOLocalMoveY(this Transform target, float endValue, float duration)
+        {
+            return Tween.Create(target, () => target.localPosition.y, y =>
+            {
+                Vector3 position = target.localPosition;
+                position.y = y;
+                target.localPosition = position;
+            }, endValue, duration, Tween.Lerp);
+        }
+
+        /// <summary>Turns each axis the short way round to the end angles.</summary>
+        public static Tween DOLocalRotate(this Transform target, Vector3 endValue, float duration)
+        {
+            return Tween.Create(target, () => target.localEulerAngles, v => target.localEulerAngles = v, endValue, duration,
+                (from, to, t) => from + new Vector3(Turn(from.x, to.x), Turn(from.y, to.y), Turn(from.z, to.z)) * t);
+        }
+
+        public static Tween DOScale(this Transform target, Vector3 endValue, float duration)
+        {
+            return Tween.Create(target, () => target.localScale, v => target.localScale = v, endValue, duration, Vector3.Lerp);
+        }
+
+        private static float Turn(float from, float to)
+        {
+            float delta = (to - from) % 360f;
+            return delta > 180f ? delta - 360f : delta < -180f ? delta + 360f : delta;
+        }
+    }
+
+    public static class DOTweenModuleUI
+    {
+        public static Tween DOFade(this CanvasGroup target, float endValue, float duration)
+        {
+            return Tween.Create(target, () => target.alpha, a => target.alpha = a, endValue, duration, Tween.Lerp);
+        }
+
+        public static Tween DOColor(this Image target, Color endValue, float duration)
+        {
+            return Tween.Create(target, () => target.color, c => target.color = c, endValue, duration, Color.Lerp);
+        }
+
+        public static Tween DOFillAmount(this Image target, float endValue, float duration)
+        {
+            return Tween.Create(target, () => target.fillAmount, f => target.fillAmount = f, Mathf.Clamp01(endValue), duration, Tween.Lerp);
+        }
+    }
+}
