@@ -1,5 +1,6 @@
 // Stands in for DOTween's shortcut extensions (DG.Tweening): tweens of Transform, CanvasGroup and Image
 // values, started from the value they hold when the tween starts.
+using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -17,7 +18,7 @@ namespace DG.Tweening
             return Tween.Create(target, () => target.position.x, x =>
             {
                 Vector3 position = target.position;
-                position.x = snapping ? Mathf.Round(x) : x;
+                position.x = snapping ? (float)Math.Round(x) : x;
                 target.position = position;
             }, endValue, duration, Tween.Lerp);
         }
@@ -27,7 +28,7 @@ namespace DG.Tweening
             return Tween.Create(target, () => target.position.y, y =>
             {
                 Vector3 position = target.position;
-                position.y = snapping ? Mathf.Round(y) : y;
+                position.y = snapping ? (float)Math.Round(y) : y;
                 target.position = position;
             }, endValue, duration, Tween.Lerp);
         }
@@ -80,7 +81,8 @@ namespace DG.Tweening
 
         public static Tween DOColor(this Image target, Color endValue, float duration)
         {
-            return Tween.Create(target, () => target.color, c => target.color = c, endValue, duration, Color.Lerp);
+            return Tween.Create(target, () => target.color, c => target.color = c, endValue, duration,
+                (from, to, t) => new Color(Tween.Lerp(from.r, to.r, t), Tween.Lerp(from.g, to.g, t), Tween.Lerp(from.b, to.b, t), Tween.Lerp(from.a, to.a, t)));
         }
 
         public static Tween DOFillAmount(this Image target, float endValue, float duration)

@@ -57,7 +57,8 @@ namespace UniRx
         /// <summary>The last value of each source, in source order, once all of them completed.</summary>
         public static IObservable<T[]> WhenAll<T>(params IObservable<T>[] sources)
         {
-            return Rx.ForkJoin(sources).AsUniRx();
+            System.IObservable<T>[] lasts = Array.ConvertAll(sources, source => Rx.LastAsync(source));
+            return Rx.Select(Rx.Zip(lasts), values => System.Linq.Enumerable.ToArray(values)).AsUniRx();
         }
 
         /// <summary>Ticks once a player frame with the frame count.</summary>

@@ -1,6 +1,5 @@
-// Stands in for StrangeIoC's mediation (strange.extensions.mediation): a View registers with its context
-// when it wakes; the context injects it and gives it the bound Mediator (a component on the view's
-// GameObject), injected with the view, then OnRegister.
+// Stands in for StrangeIoC's mediation (strange.extensions.mediation): a waking View registers with its
+// context, which injects it and adds its bound Mediator (injected with the view, then OnRegister).
 using System;
 using System.Collections.Generic;
 using strange.extensions.context.impl;
