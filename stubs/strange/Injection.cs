@@ -12,13 +12,8 @@ namespace strange.extensions.injector.impl
 
         public InjectionBinding Bind<T>()
         {
-            return Bind(typeof(T));
-        }
-
-        public InjectionBinding Bind(Type type)
-        {
-            var binding = new InjectionBinding(this, type);
-            bindings[(type, null)] = binding;
+            var binding = new InjectionBinding(this, typeof(T));
+            bindings[(typeof(T), null)] = binding;
             return binding;
         }
 
