@@ -1,5 +1,5 @@
-// Stands in for the Aliyun OSS .NET SDK: OssClient.PutObject uploads a file by an HTTP PUT to
-// bucket.endpoint/key, signed with the access key (OSS header signature, version 1).
+// Stands in for the Aliyun OSS .NET SDK: OssClient.PutObject uploads a file by an HTTP PUT to the
+// endpoint (bucket.endpoint/key), signed with the access key (OSS header signature, version 1).
 using System;
 using System.IO;
 using System.Net.Http;
@@ -34,7 +34,11 @@ namespace Aliyun.OSS
         {
             const string contentType = "application/octet-stream";
             string date = DateTime.UtcNow.ToString("r");
-            var uri = new UriBuilder(endpoint) { Host = bucketName + "." + endpoint.Host, Path = key }.Uri;
+            // The bucket goes in front of the host name; an IP address or the local host takes it in the path.
+            bool pathStyle = endpoint.HostNameType != UriHostNameType.Dns || endpoint.IsLoopback;
+            var uri = pathStyle
+                ? new UriBuilder(endpoint) { Path = bucketName + "/" + key }.Uri
+                : new UriBuilder(endpoint) { Host = bucketName + "." + endpoint.Host, Path = key }.Uri;
             var request = new HttpRequestMessage(HttpMethod.Put, uri) { Content = new ByteArrayContent(File.ReadAllBytes(fileToUpload)) };
             request.Content.Headers.ContentType = new MediaTypeHeaderValue(contentType);
             request.Headers.TryAddWithoutValidation("Date", date);

@@ -50,11 +50,11 @@ public static class ObjExporterScript
         for (int i = 0; i + 2 < triangles.Length; i += 3)
         {
             // The mirror turns the winding, so each triangle is written the other way round.
-            sb.Append("f ");
+            sb.Append('f');
             foreach (int corner in new[] { triangles[i], triangles[i + 2], triangles[i + 1] })
             {
                 int index = corner + startIndex + 1;
-                sb.Append(index).Append(hasUv ? "/" + index : hasNormals ? "/" : "").Append(hasNormals ? "/" + index : "").Append(' ');
+                sb.Append(' ').Append(index).Append(hasUv ? "/" + index : hasNormals ? "/" : "").Append(hasNormals ? "/" + index : "");
             }
             sb.Append('\n');
         }
