@@ -112,3 +112,14 @@ public class script_money
     public string note ;
     public int calc_method;
 }
+
+/// <summary>
+/// End-user price lines; like script_money, each reads as (price)*(quantity)*(discount)*(0.1).
+/// </summary>
+[Serializable]
+public class script_money_enduser
+{
+    public string price;
+    public string quantity;
+    public string discount;
+}

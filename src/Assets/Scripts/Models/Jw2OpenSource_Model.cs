@@ -565,6 +565,21 @@ public Order_GetAll()
         public int code { get; set; }
         public string message { get; set; }
     }
+    /// <summary>
+    /// PHP reply to saving a CC profile; data.url is the address the QR code points to.
+    /// </summary>
+    public class PHPSaveCCProfileResult
+    {
+        public int code { get; set; }
+        public string message { get; set; }
+        public PHPSaveCCProfileData data { get; set; }
+    }
+    public class PHPSaveCCProfileData
+    {
+        public int id { get; set; }
+        public string url { get; set; }
+        public string map_guid { get; set; }
+    }
     #endregion
 
     #region CC登陆服务器设置模型
@@ -597,6 +612,28 @@ public Order_GetAll()
         public string password { get; set; }
         public string ucenter_id { get; set; }
         public string Id { get; set; }
+    }
+    /// <summary>
+    /// User-centre reply to the access token request.
+    /// </summary>
+    public class UcenterUser
+    {
+        public int code { get; set; }
+        public string message { get; set; }
+        public UcenterUserData data { get; set; }
+    }
+    public class UcenterUserData
+    {
+        public string access_token { get; set; }
+    }
+    /// <summary>
+    /// Reply of the agent price request; code "0" means success. Read with JsonUtility, so code is
+    /// a field.
+    /// </summary>
+    [Serializable]
+    public class CCAgentPriceResponse
+    {
+        public string code;
     }
     public class Scene_Login_Models
     {

@@ -25,6 +25,14 @@ namespace Assets.Scripts.Models
        public string url { get; set; }
       public string catelog_name { get; set; }
     }
+    /// <summary>
+    /// Server-side glazing strip record; thumb_url is the picture downloaded into GTFolder.
+    /// </summary>
+    public class cc_strip
+    {
+        public int id { get; set; }
+        public string thumb_url { get; set; }
+    }
     #endregion
     /// <summary>
     ///Guid：地图文件文件夹地址
