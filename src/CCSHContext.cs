@@ -1,4 +1,6 @@
 using Assets.Scripts.Controllers;
+using Assets.Scripts.Interface;
+using Assets.Scripts.Services;
 using Assets.Scripts.Signals;
 using Assets.Scripts.Views;
 using strange.extensions.command.api;
@@ -99,6 +101,9 @@ public class CCSHContext : MVCSContext
         injectionBinder.Bind<MS_AnyDoubleClicked>().ToSingleton();
         injectionBinder.Bind<MS_AnyBackgroundClicked>().ToSingleton();
         injectionBinder.Bind<MS_AnyReturn>().ToSingleton();
+
+        // Cmd_DrawAny_Save injects the windows storage.
+        injectionBinder.Bind<IWindowService>().To<WindowService>().ToSingleton();
         
     }
 }

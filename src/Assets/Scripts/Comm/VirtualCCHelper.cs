@@ -1586,7 +1586,7 @@ namespace Assets.Scripts.Comm
 
         public static int CurrentLoadMapMode = 0;
         public static bool IsFactoryUser = false;
-        public static string FacotryName = "FactoryMaps";
+        public static string DefaultProjectNameFactory = "FactoryMaps";
 
         #region data2
         public static bool MainItemSelectMode = false;

@@ -11,7 +11,7 @@ using System.Text;
 using UnityFBXExporter;
 using System;
 
-public class ExportObj : MonoBehaviour {
+public class ComExport : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
@@ -40,6 +40,17 @@ public class ExportObj : MonoBehaviour {
         {
             return DoExportObj(makeSubmeshes);
         }
+    }
+
+    /// <summary>
+    /// Exports into the maps folder as fileName, next to the design's other files, where the save
+    /// uploads and zips them from.
+    /// </summary>
+    public string DoExport(bool makeSubmeshes, string fileName)
+    {
+        Assets.Scripts.Comm.VirtualCCHelper.ExportPath = Assets.Scripts.Comm.VirtualCCHelper.MapsFolderPath;
+        Assets.Scripts.Comm.VirtualCCHelper.ExportName = fileName;
+        return DoExport(makeSubmeshes);
     }
 
     /// <summary>
