@@ -14,4 +14,9 @@ public static class ComponentTools
         }
         return component;
     }
+
+    public static T CheckComponent<T>(this Component target) where T : Component
+    {
+        return target.gameObject.CheckComponent<T>();
+    }
 }

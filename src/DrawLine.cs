@@ -21,12 +21,10 @@ public class DrawLine : MonoBehaviour
         if (Input.GetMouseButtonDown(0))
         {
             GameObject stroke = new GameObject("Line");
-            stroke.transform.SetParent(transform, false);
+            stroke.transform.SetParent(transform);
             currentLine = stroke.AddComponent<LineRenderer>();
-            currentLine.startWidth = 0.05f;
-            currentLine.endWidth = 0.05f;
-            currentLine.startColor = Color.black;
-            currentLine.endColor = Color.black;
+            currentLine.material = Resources.Load<Material>("Materials/FullLine");
+            currentLine.widthMultiplier = 0.05f;
             points.Clear();
         }
         if (Input.GetMouseButton(0) && currentLine != null)

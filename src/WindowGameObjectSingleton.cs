@@ -20,7 +20,7 @@ public class WindowGameObjectSingleton : MonoBehaviour
         {
             GameObject singleton = new GameObject("WindowGameObjectSingleton");
             _instance = singleton.AddComponent<WindowGameObjectSingleton>();
-            _instance.lineMaterial = Resources.Load<Material>("Materials/HalfLine");
+            _instance.lineMaterial = Resources.Load<Material>("Materials/FullLine");
         }
         return _instance;
     }
@@ -73,12 +73,11 @@ public class WindowGameObjectSingleton : MonoBehaviour
             return;
         }
         GameObject line = new GameObject(name);
-        line.transform.SetParent(transform, false);
+        line.transform.SetParent(transform);
         LineRenderer lr = line.AddComponent<LineRenderer>();
         lr.material = lineMaterial;
         lr.useWorldSpace = false;
-        lr.startWidth = 0.002f;
-        lr.endWidth = 0.002f;
+        lr.widthMultiplier = Assets.Scripts.Comm.VirtualCCHelper.LinerWidth;
         lr.positionCount = path.Count;
         lr.SetPositions(path.ToArray());
     }
