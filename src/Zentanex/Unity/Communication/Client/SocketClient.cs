@@ -151,7 +151,11 @@ namespace Zentanex.Unity.Communication.Client
         {
             connectArgs.Completed += connectArgs_Completed;
             connectArgs.RemoteEndPoint = new IPEndPoint(ip, port);
-            bool result = clientSocket.ConnectAsync(connectArgs);
+            // ConnectAsync returns false when it completed at once; Completed is not raised then.
+            if (!clientSocket.ConnectAsync(connectArgs))
+            {
+                connectArgs_Completed(clientSocket, connectArgs);
+            }
         }
 
         //
@@ -206,7 +210,8 @@ namespace Zentanex.Unity.Communication.Client
         {
             // This handler enqueues every complete message, and SceneUpdate hands them to
             // listeners later.
-            receiveArgs.Completed += delegate (object sender, SocketAsyncEventArgs e)
+            EventHandler<SocketAsyncEventArgs> received = null;
+            received = delegate (object sender, SocketAsyncEventArgs e)
             {
                 if (e.SocketError == SocketError.Success)
                 {
@@ -220,11 +225,16 @@ namespace Zentanex.Unity.Communication.Client
                         messageQueue.Enqueue(messageObject);
                     }
 
-                    if (clientSocket.Connected)
+                    // A read of 0 bytes means the server closed the connection.
+                    if (clientSocket.Connected && e.BytesTransferred > 0)
                     {
                         // The same receiveArgs is re-armed, so only one receive is outstanding at
-                        // a time and listening goes on until the socket closes.
-                        clientSocket.ReceiveAsync(receiveArgs);
+                        // a time and listening goes on until the socket closes. A receive that
+                        // completes at once returns false and raises no Completed.
+                        if (!clientSocket.ReceiveAsync(receiveArgs))
+                        {
+                            received(sender, receiveArgs);
+                        }
                     }
                 }
                 else
@@ -233,10 +243,14 @@ namespace Zentanex.Unity.Communication.Client
                     Disconnect();
                 }
             };
+            receiveArgs.Completed += received;
 
             // Each read fills at most the 1024-byte receiveBuffer.
             receiveArgs.SetBuffer(receiveBuffer, 0, receiveBuffer.Length);
-            clientSocket.ReceiveAsync(receiveArgs);
+            if (!clientSocket.ReceiveAsync(receiveArgs))
+            {
+                received(clientSocket, receiveArgs);
+            }
         }
 
         //

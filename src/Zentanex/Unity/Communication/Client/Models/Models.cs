@@ -11,6 +11,8 @@ using System.Text;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using System.Text.RegularExpressions;
+using Object = System.Object;
+using WebRequestMethods = Zentanex.Unity.Communication.Client.Contracts.WebRequestMethods;
 
 namespace Zentanex.Unity.Communication.Client.Models
 {
