@@ -53,7 +53,7 @@ namespace UnityStandIn
             Resume(false);
             foreach (var call in invokes.Where(i => i.due <= Time.time).ToList())
             {
-                invokes.Remove(call);
+                if (!invokes.Remove(call)) continue;
                 var method = MonoBehaviour.FindMethod(call.owner.GetType(), call.method);
                 if (method != null) call.owner.Call(method);
                 else Debug.LogError("Trying to Invoke method: " + call.owner.GetType().Name + "." + call.method + " couldn't be called.");
@@ -87,11 +87,12 @@ namespace UnityStandIn
             coroutines.RemoveAll(c => c.done);
         }
 
-        // Destroys every object and scene, resets Time and Input; for tests.
+        // Destroys every object and scene, forgets loaded placeholders, resets Time and Input; for tests.
         public static void Reset()
         {
             foreach (var root in SceneManager.AllRoots().ToList()) UnityEngine.Object.DestroyImmediate(root);
             SceneManager.Clear();
+            Resources.Clear();
             behaviours.Clear();
             coroutines.Clear();
             invokes.Clear();
