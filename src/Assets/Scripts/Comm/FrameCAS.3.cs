@@ -337,7 +337,7 @@ namespace Assets.Scripts.Comm
                     });
                     // The outline is regenerated before the bounding box is resized and rebuilt
                     // below.
-                    b.GenGeometry(listArray);
+                    b.UpdateSize(listArray);
                 }
 
                 // Every middle element, glass or not, gets its top set FloatEpsilon below the

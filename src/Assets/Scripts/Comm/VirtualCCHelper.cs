@@ -1784,6 +1784,14 @@ namespace Assets.Scripts.Comm
             return new Vector2(0f, 0f);
         }
 
+        /// <summary>
+        /// 两直线交点: the crossing of the two infinite lines, (0,0) when they are parallel.
+        /// </summary>
+        public static Vector2 GetIntersectionPtLI(Line line1, Line line2)
+        {
+            return GetIntersection(line1.P1.ToVector2(), line1.P2.ToVector2(), line2.P1.ToVector2(), line2.P2.ToVector2());
+        }
+
         public static Vector2 GetArcCenterPt(Vector2 leftPt, Vector2 topPt, Vector2 rightPt)
         {
             //左侧走向

@@ -117,6 +117,10 @@ namespace Assets.Scripts.Comm
         //
         public static double MaxValue = 0.9f;
         //
+        // CC定制 形状参数的安全余量：长度至少比边框尺寸小这么多才按原值保存
+        //
+        public static double VirtualValue = 1e-5f;
+        //
         // CC定制
         //
         public static float OutLineOffset = -0.001f;

@@ -17,7 +17,7 @@ namespace Assets.Scripts.Views
             transform.Find("TopSecond/DoRoom").GetComponent<Button>().OnClickAsObservable().Subscribe(_ => {
                 // The showroom opens only in 2D mode. Otherwise a notice is sent and nothing else
                 // changes.
-                if(VirtualCCHelper.GALSARENShowMode != GALSARENShowMode.in2D)
+                if(VirtualCCHelper.GALSARENShowMode != ShowMode.TwoDMode)
                 {
                     InfoSignal.Dispatch("请2D模式下进去样板间");
                     return;
