@@ -5,13 +5,16 @@ namespace Assets.Scripts.Comm
     /// <summary>
     /// JSON for saved commands and parameters. The concrete class travels with the data ($type),
     /// so a value held as a base class (a command's AnyBaseParameter, or a frame parameter read
-    /// into AnyBaseParameter) comes back as the class that was saved.
+    /// into AnyBaseParameter) comes back as the class that was saved. A vector's normalized
+    /// property returns an equal vector once it is of unit length; that repeat is left out
+    /// instead of failing the write.
     /// </summary>
     public static class CCJsonHelper
     {
         private static readonly JsonSerializerSettings settings = new JsonSerializerSettings
         {
-            TypeNameHandling = TypeNameHandling.Auto
+            TypeNameHandling = TypeNameHandling.Auto,
+            ReferenceLoopHandling = ReferenceLoopHandling.Ignore
         };
 
         public static string ToJson(object _value)

@@ -32,11 +32,11 @@ namespace Assets.Scripts.Comm
         #region 精度
         /// <summary>
         /// Millimetre values keep two decimals, rounded away from zero through decimal like
-        /// VirtualSunHouseHelper.RoundMM: 2.345 becomes 2.35.
+        /// VirtualCCHelper.RoundMM: 2.345 becomes 2.35.
         /// </summary>
         public static float RoundMM(this float _value)
         {
-            return VirtualSunHouseHelper.RoundMM(_value);
+            return VirtualCCHelper.RoundMM(_value);
         }
         public static double RoundMM(this double _value)
         {
@@ -48,6 +48,10 @@ namespace Assets.Scripts.Comm
         public static double RoundM(this double _value)
         {
             return (double)Math.Round((decimal)_value, 5, MidpointRounding.AwayFromZero);
+        }
+        public static Vector2 RoundM(this Vector2 _value)
+        {
+            return VirtualCCHelper.RoundM(_value);
         }
         #endregion
 
