@@ -169,7 +169,8 @@ namespace Assets.Scripts.Comm
 
         /// <summary>
         /// Pivot in metres for placing the sash object. It is the hinge corner for side, bottom and
-        /// top hung ways, P1M for Null and the push ways, and the centre for any other value.
+        /// top hung ways, P1M for Null, None (a fixed sash leaf) and the push ways, and the centre
+        /// for any other value.
         /// </summary>
         private Vector2 GetOffset2M() {
             Vector2 offsetPosM = (P2M + P1M) * 0.5f;
@@ -183,7 +184,7 @@ namespace Assets.Scripts.Comm
                 offsetPosM = new Vector2(P1M.x, P2M.y);
             } else if (_leafOpenWay == LeafOpenWay.OutwardRightUp) {
                 offsetPosM = P2M;
-            } else if (_leafOpenWay == LeafOpenWay.Null) {
+            } else if (_leafOpenWay == LeafOpenWay.Null || _leafOpenWay == LeafOpenWay.None) {
                 offsetPosM = P1M;
             } else if (_leafOpenWay == LeafOpenWay.LeftPush || _leafOpenWay == LeafOpenWay.RigthPush || _leafOpenWay == LeafOpenWay.LeftRigthPush) {
                 offsetPosM = P1M;
