@@ -409,9 +409,10 @@ partial class DesignCanvas : MonoBehaviour
                           waySelfManager.Vertices4World = leaf.OpenWayVertices4World;
                           waySelfManager.Vertices4 = leaf.OpenWayVertices4;
                           waySelfManager.ptNumber = leaf.OpenWayPtLength;
-                          // This depends on the declaration order of OpenWayType: every value
-                          // declared before LeftDown gets FullLine 0 and LeftDown and later get 1.
-                          if (leaf.LeafOpenWay < OpenWayType.LeftDown)
+                          // This depends on the declaration order of LeafOpenWay: every value
+                          // declared before InwardRight (6) gets FullLine 0 and InwardRight and
+                          // later get 1, as in the other open-way meshes.
+                          if (leaf.LeafOpenWay < LeafOpenWay.InwardRight)
                           {
                               waySelfManager.FullLine = 0;
                           }

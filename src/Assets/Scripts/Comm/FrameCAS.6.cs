@@ -251,7 +251,7 @@ namespace Assets.Scripts.Comm
                 // every vertical bar, sorted ascending.
                 var xList = new List<float>();
                 xList.Add(arcOutLeftPt.x);
-                VBarList.ForEach(_ => xList.Add(_.P1.x));//左右圆心点所对应的y
+                VBarList.ForEach(_ => xList.Add(_.P1M.x));//左右圆心点所对应的y
                 xList.Add(arcOutRightPt.x);
                 xList = xList.OrderBy(_ => _).ToList();
                 // These are the nearest boundaries strictly left and right of the click. If none
@@ -260,11 +260,11 @@ namespace Assets.Scripts.Comm
                 var rightX = xList.Find(_ => _ > mousePosition.x);
                 VBarList.ForEach(_ =>
                 {
-                    if (Math.Abs(_.P1.x - leftX) < VirtualCCHelper.FloatEpsilon)
+                    if (Math.Abs(_.P1M.x - leftX) < VirtualCCHelper.FloatEpsilon)
                     {
                         _ = (Bar)leftBar;
                     }
-                    else if (Math.Abs(_.P1.x - rightX) < VirtualCCHelper.FloatEpsilon)
+                    else if (Math.Abs(_.P1M.x - rightX) < VirtualCCHelper.FloatEpsilon)
                     {
                         _ = (Bar)rightBar;
                     }

@@ -30,7 +30,7 @@ namespace Assets.Scripts.Comm
         /// </summary>
         public FrameUC(FrameParameter frameParameter, BarJoinType _barJoinType):base(frameParameter, _barJoinType)
         {
-            TypeName = FrameTypeEnum.FrameUC.ToString();
+            TypeName = "FrameUC";
             uCorner0 = new UnfilledCorner(UnfilledCornerAttachPos.LeftDown, GetAttachPt(UnfilledCornerAttachPos.LeftDown));
             uCorner1 = new UnfilledCorner(UnfilledCornerAttachPos.LeftUp, GetAttachPt(UnfilledCornerAttachPos.LeftUp));
             uCorner2 = new UnfilledCorner(UnfilledCornerAttachPos.RightDown, GetAttachPt(UnfilledCornerAttachPos.RightDown));
