@@ -4,8 +4,8 @@ using System.Collections.Generic;
 
 
 /// <summary>
-/// Only paramModel is mapped by attribute; the other properties bind by name. Missing objects stay
-/// null and missing numbers stay 0.
+/// paramModel and a parameter's name and value are mapped by attribute; the other properties bind
+/// by name, ignoring case. Missing objects stay null and missing numbers stay 0.
 /// </summary>
 public class Root
 {
@@ -19,7 +19,7 @@ public class ParamModelItem
     public List<ParametersItem> parameters { get; set; }
     public Size size { get; set; }
     public Center center { get; set; }
-    public List<SubModelsItem> subModels { get; set; }
+    public List<SubModelsItem> SubModels { get; set; }
     public string modelBrandGoodCode { get; set; }
     public String modelName { get; set; }
     public String id { get; set; }
@@ -63,13 +63,22 @@ public class SubModelsItem
     public int modelTypeId { get; set; }
     public string modelName { get; set; }
     public string id { get; set; }
+    public string SubModelType { get; set; }
+    public Vector2d SubModelP1 { get; set; }
+    public Vector2d SubModelP2 { get; set; }
+    public List<ParametersItem> SubModelParams { get; set; }
+    public List<ParametersItem> SubModelPreParams { get; set; }
+    public List<ParametersItem> SubModelCurrentParams { get; set; }
+    public List<SubModelsItem> SubModels { get; set; }
 }
 
 /// <summary>
-/// Parameter values arrive as strings, so numbers must be parsed by the caller.
+/// The value keeps the JSON type it arrives as: a number, a boolean or a string.
 /// </summary>
 public class ParametersItem
 {
-    public string name { get; set; }
-    public string value { get; set; }
+    [JsonProperty("name")]
+    public string ParamterName { get; set; }
+    [JsonProperty("value")]
+    public dynamic ParamterValue { get; set; }
 }

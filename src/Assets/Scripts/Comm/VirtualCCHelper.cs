@@ -2171,6 +2171,24 @@ namespace Assets.Scripts.Comm
             return value.Replace('_', '-');
         }
 
+        /// <summary>
+        /// KJL 的 VerticalAlign：1 上部对齐，2 中部对齐，3 下部对齐，其他为 Null
+        /// </summary>
+        public static FrameJoinType KJLToUIFrameJoinType(int value)
+        {
+            switch (value)
+            {
+                case 1:
+                    return FrameJoinType.Up;
+                case 2:
+                    return FrameJoinType.Middle;
+                case 3:
+                    return FrameJoinType.Down;
+                default:
+                    return FrameJoinType.Null;
+            }
+        }
+
 
         /// <summary>
         /// 递归自己的依赖

@@ -527,8 +527,8 @@ namespace Assets.Scripts.Views
                 // 0.001 scale.
                 FrameParameter frameParameter = new FrameParameter(
                     (Vector2) sub_normal.SubModelP1,
-                    (float) sub_normal.SubModelP2.X - (float) sub_normal.SubModelP1.X,
-                    (float) sub_normal.SubModelP2.Y - (float) sub_normal.SubModelP1.Y,
+                    (float) sub_normal.SubModelP2.x - (float) sub_normal.SubModelP1.x,
+                    (float) sub_normal.SubModelP2.y - (float) sub_normal.SubModelP1.y,
                     FrameJoinType.Null, FrameJoinPos.Null);
 
                 //////处理当前命令Cmd_CreateFrame
@@ -537,7 +537,7 @@ namespace Assets.Scripts.Views
                 // One FrameBEW is built per Normal submodel. Every UIFrameBEWParameter built below
                 // for this submodel is handed this same f, and each block sets f.BarJonType again
                 // just before assigning it.
-                FrameBEW f = new FrameBEW();
+                KJLFrameBEW f = new KJLFrameBEW();
                 // The BarJoinType param must exist in both the pre and the current lists, because
                 // its value is read without a check.
                 ParametersItem pre_param =
@@ -558,11 +558,11 @@ namespace Assets.Scripts.Views
                 f.GlassLeaves = new List<GlassLeaf>();
                 f.DoubleGlassLeaves = new List<DoubleGlassLeaf>();
                 f.DoubleScreenLeaves = new List<DoubleScreenLeaf>();
-                f.BaseSashs = new List<Sash>();
-                f.ScreenSashs = new List<Sash>();
+                f.BaseSashs = new List<BaseSash>();
+                f.ScreenSashs = new List<BaseSash>();
                 f.ScreenLeaves = new List<GlassLeaf>();
                 f.FoldLeaves = new List<FoldLeaf>();
-                f.WaterBars = new List<WaterBar>();
+                f.WaterBars = new List<Bar>();
                 f.hBarInfoModeEnum = HBarInfoModeEnum.Right;
                 f.vBarInfoModeEnum = VBarInfoModeEnum.Down;
 
@@ -651,11 +651,11 @@ namespace Assets.Scripts.Views
 
                         // The bar names 3j + 2, the id of the frame created here, so the three
                         // commands run in this order: frame, then update, then bar.
-                        strange.extensions.command.impl.CommandBinder.ExecuteCommand(create_verticalFrame);
+                        create_verticalFrame.Execute();
 
-                        strange.extensions.command.impl.CommandBinder.ExecuteCommand(update_verticalFrame);
+                        update_verticalFrame.Execute();
 
-                        strange.extensions.command.impl.CommandBinder.ExecuteCommand(create_bar_Vertical);
+                        create_bar_Vertical.Execute();
                     }
                 }
 
@@ -714,11 +714,11 @@ namespace Assets.Scripts.Views
                         CreateCmd_Bar create_bar_horizental =
                             new CreateCmd_Bar(3 * j + 3, pragram_horizental);
 
-                        strange.extensions.command.impl.CommandBinder.ExecuteCommand(create_horizentalFrame);
+                        create_horizentalFrame.Execute();
 
-                        strange.extensions.command.impl.CommandBinder.ExecuteCommand(update_verticalFrame);
+                        update_verticalFrame.Execute();
 
-                        strange.extensions.command.impl.CommandBinder.ExecuteCommand(create_bar_horizental);
+                        create_bar_horizental.Execute();
                     }
                 }
 
@@ -823,7 +823,7 @@ namespace Assets.Scripts.Views
                             }
 
 
-                            UpdateDoubleGlassLeafParameter.PreData._frameJoinType = jointype;
+                            UpdateDoubleGlassLeafParameter.PreData._frameJoinType = (BarJoinType) jointype;
                             // Casements read only their pre params. CurrentData takes the same
                             // settings as PreData.
                             UpdateDoubleGlassLeafParameter.CurrentData =
@@ -834,9 +834,8 @@ namespace Assets.Scripts.Views
                                 new UpdateCmd_DoubleLeaf(4 * j + 6, UpdateDoubleGlassLeafParameter);
 
 
-                            // These commands run through their own Execute, while the mullion
-                            // commands run through CommandBinder.ExecuteCommand. The create runs
-                            // before the update that acts on it.
+                            // These commands run through their own Execute, as the mullion
+                            // commands do. The create runs before the update that acts on it.
                             create_DoubleGlassLeafCasement.Execute();
                             UpdateCmdDoubleLeaf.Execute();
                         }
@@ -929,7 +928,7 @@ namespace Assets.Scripts.Views
                             }
 
 
-                            UpdateGlassLeafParameter.PreData._frameJoinType = jointype;
+                            UpdateGlassLeafParameter.PreData._frameJoinType = (BarJoinType) jointype;
                             UpdateGlassLeafParameter.CurrentData =
                                 UpdateGlassLeafParameter.PreData;
 
@@ -1029,7 +1028,7 @@ namespace Assets.Scripts.Views
                             }
 
 
-                            UpdateDoubleScreenLeafParameter.PreData._frameJoinType = jointype;
+                            UpdateDoubleScreenLeafParameter.PreData._frameJoinType = (BarJoinType) jointype;
                             UpdateDoubleScreenLeafParameter.CurrentData =
                                 UpdateDoubleScreenLeafParameter.PreData;
 
@@ -1128,7 +1127,7 @@ namespace Assets.Scripts.Views
                             }
 
 
-                            UpdateGlassLeafParameter.PreData._frameJoinType = jointype;
+                            UpdateGlassLeafParameter.PreData._frameJoinType = (BarJoinType) jointype;
                             UpdateGlassLeafParameter.CurrentData =
                                 UpdateGlassLeafParameter.PreData;
 
@@ -1240,7 +1239,8 @@ namespace Assets.Scripts.Views
                             }
 
                             //给UpdateCmd_BaseSash赋值参数OpenPathWay
-                            UpdateBaseSashParameter.PreData.pathWayType = pathWay;
+                            // The name is no path code, so the sash lays out Count leaves by default.
+                            UpdateBaseSashParameter.PreData.pathWayType = pathWay.ToString();
 
                             int UIFrameJoinValue = (int) item_BaseSash.SubModelPreParams
                                 .Find((x) => x.ParamterName == ("VerticalAlign")).ParamterValue;
@@ -1249,7 +1249,7 @@ namespace Assets.Scripts.Views
                             // blocks use an inline switch on 1 to 3.
                             FrameJoinType UIFrameJoin = VirtualCCHelper.KJLToUIFrameJoinType(UIFrameJoinValue);
 
-                            UpdateBaseSashParameter.PreData.frameJoinType = UIFrameJoin;
+                            UpdateBaseSashParameter.PreData.frameJoinType = (BarJoinType) UIFrameJoin;
 
                             // Sashes carry no open direction of their own, so InwardLeft is fixed
                             // for both pre and current data.
@@ -1319,14 +1319,15 @@ namespace Assets.Scripts.Views
                             }
 
                             //给UpdateCmd_BaseSash赋值参数OpenPathWay
-                            UpdateScreenSashParameter.PreData.pathWayType = pathWay;
+                            // The name is no path code, so the sash lays out Count leaves by default.
+                            UpdateScreenSashParameter.PreData.pathWayType = pathWay.ToString();
 
                             int UIFrameJoinValue = (int) item_ScreenSash.SubModelPreParams
                                 .Find((x) => x.ParamterName == ("VerticalAlign")).ParamterValue;
 
                             FrameJoinType UIFrameJoin = VirtualCCHelper.KJLToUIFrameJoinType(UIFrameJoinValue);
 
-                            UpdateScreenSashParameter.PreData.frameJoinType = UIFrameJoin;
+                            UpdateScreenSashParameter.PreData.frameJoinType = (BarJoinType) UIFrameJoin;
 
                             UpdateScreenSashParameter.PreData.leafOpenWay = LeafOpenWay.InwardLeft;
 
@@ -1460,14 +1461,11 @@ namespace Assets.Scripts.Views
                                     new CreateCmd_Bar((10 * j + 20) * (3 * k + 3),
                                         pragram_WaterBarV);
 
-                                strange.extensions.command.impl.CommandBinder.ExecuteCommand(
-                                    create_WaterBarVFrame);
+                                create_WaterBarVFrame.Execute();
 
-                                strange.extensions.command.impl.CommandBinder.ExecuteCommand(
-                                    update_WaterBarVFrame);
+                                update_WaterBarVFrame.Execute();
 
-                                strange.extensions.command.impl.CommandBinder.ExecuteCommand(
-                                    create_barWaterBarV);
+                                create_barWaterBarV.Execute();
                             }
                         }
 
@@ -1526,14 +1524,11 @@ namespace Assets.Scripts.Views
                                     new CreateCmd_Bar((10 * j + 10) * (3 * k + 3),
                                         pragram_WaterBarH);
 
-                                strange.extensions.command.impl.CommandBinder.ExecuteCommand(
-                                    create_WaterBarHFrame);
+                                create_WaterBarHFrame.Execute();
 
-                                strange.extensions.command.impl.CommandBinder.ExecuteCommand(
-                                    update_WaterBarHFrame);
+                                update_WaterBarHFrame.Execute();
 
-                                strange.extensions.command.impl.CommandBinder.ExecuteCommand(
-                                    create_barWaterBarH);
+                                create_barWaterBarH.Execute();
                             }
                         }
                     }

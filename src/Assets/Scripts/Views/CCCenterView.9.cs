@@ -70,20 +70,20 @@ namespace Assets.Scripts.Views
                 frameBEWParameter.PreData.vBarInfoModeEnum = frameBEW.VBarInfoMode;
 
                 // 获取参数
-                var frpm1 = _model.parameters.Find(item => item.name.ToLower() == "LeftHeight".ToLower());
-                var frpm2 = _model.parameters.Find(item => item.name.ToLower() == "RightHeight".ToLower());
+                var frpm1 = _model.parameters.Find(item => item.ParamterName.ToLower() == "LeftHeight".ToLower());
+                var frpm2 = _model.parameters.Find(item => item.ParamterName.ToLower() == "RightHeight".ToLower());
                 //
                 var realLeftHeightMM = frameBEW.HeightMM;
                 // Both heights fall back to the frame height when the model lacks the parameter;
-                // float.Parse throws on a non-numeric value.
+                // Convert.ToSingle throws on a non-numeric value.
                 var realRightHeightMM = frameBEW.HeightMM;
                 if (frpm1 != null)
                 {
-                    realLeftHeightMM = float.Parse(frpm1.value);
+                    realLeftHeightMM = Convert.ToSingle(frpm1.ParamterValue);
                 }
                 if (frpm2 != null)
                 {
-                    realRightHeightMM = float.Parse(frpm2.value);
+                    realRightHeightMM = Convert.ToSingle(frpm2.ParamterValue);
                 }
                 //
                 frameBEWParameter.CurrentData.BarJonType = frameBEW.FrameBarJoinType;
@@ -106,7 +106,7 @@ namespace Assets.Scripts.Views
             var frame = VirtualCCHelper.ReleationMap.FirstOrDefault().Value as Frame;
             // Sub-models are picked by a substring of their name, and bars, glass and sashes are
             // built in that order. A name matching several keywords is built once per match.
-            var tingSMs = _model.subModels.Where(item => item.modelName.Contains("梃")).ToList();
+            var tingSMs = _model.SubModels.Where(item => item.modelName.Contains("梃")).ToList();
             for (int i = 0; i < tingSMs.Count; i++)
             {
                 var tingSM = tingSMs[i];
@@ -138,7 +138,7 @@ namespace Assets.Scripts.Views
                 //
                 yield return new WaitForSeconds(act);
             }
-            var bolliSMs = _model.subModels.Where(item => item.modelName.Contains("玻璃")).ToList();
+            var bolliSMs = _model.SubModels.Where(item => item.modelName.Contains("玻璃")).ToList();
             for (int i = 0; i < bolliSMs.Count; i++)
             {
                 var SM = bolliSMs[i];
@@ -153,7 +153,7 @@ namespace Assets.Scripts.Views
                 DoCommandCtr(bolliPar);
                 yield return new WaitForSeconds(act);
             }
-            var leafSMs = _model.subModels.Where(item => item.modelName.Contains("窗扇")).ToList();
+            var leafSMs = _model.SubModels.Where(item => item.modelName.Contains("窗扇")).ToList();
             for (int i = 0; i < leafSMs.Count; i++)
             {
                 var SM = leafSMs[i];
