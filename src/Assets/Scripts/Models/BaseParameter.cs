@@ -59,9 +59,9 @@ namespace Assets.Scripts.Models
         public int DependOnID;
         /// <summary>
         /// ProductID becomes -1 here and in the next overload, while DependOnID stays 0. Only the
-        /// last overload defaults DependOnID to -1.
+        /// last overload defaults DependOnID to -1. Without a frame type the frame is Normal.
         /// </summary>
-        public FrameParameter(Vector2 pt, float widthMM, float heightMM, FrameJoinType joinType, FrameJoinPos joinPos, FrameType frameType, DoorWindowType doorWindowType)
+        public FrameParameter(Vector2 pt, float widthMM, float heightMM, FrameJoinType joinType, FrameJoinPos joinPos, FrameType frameType = FrameType.Normal, DoorWindowType doorWindowType = DoorWindowType.Null)
         {
             this.type = CommandType.Create_Frame;
             this.P1MM = pt;
