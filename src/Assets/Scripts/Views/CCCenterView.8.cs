@@ -1680,7 +1680,6 @@ namespace Assets.Scripts.Views
             }
         }
 
-        public static int current;
 
 
         /// <summary>
