@@ -6,11 +6,12 @@
  * _pathWayType puts the leaves on tracks (PathWay). A part of two digits "st" is the leaf in slot s
  * on track t; a part of three digits "nts" is a screen, element n, on track t over slot s. So
  * "00-11-20-320" holds leaves on tracks 0, 1 and 0 and a screen on track 2 over slot 0.
- * Each element slides one slot, into a neighbouring slot that nothing else holds on its own track,
- * and EndP1M is the corner of that slot. With both neighbours free it slides over the neighbouring
- * leaf on the lower track, the left one when both are on the same track. An element with no free
- * neighbour does not slide: a leaf is fixed, and in a glass sash a screen is hinged (ScreenLeaf),
- * as in "00-11-201".
+ * Each element slides one slot, and EndP1M is the corner of that slot. It can slide into a
+ * neighbouring slot that nothing else holds on its own track, or that is held by one that slides on
+ * the same way first. If it can go either way, it takes the side left free on its track, else
+ * the side whose leaf is on the lower track, else the left. An element that can go neither way
+ * does not slide: a leaf is fixed, and in a glass sash a screen is hinged (ScreenLeaf), as in
+ * "00-11-201".
  */
 using Assets.Scripts.Interface;
 using System.Collections.Generic;
@@ -75,15 +76,28 @@ namespace Assets.Scripts.Comm
             items.Where(x => x[3] == 1).ToList().ForEach(x => leafTrack[x[0]] = x[1]);
             items.ForEach(x =>
             {
-                bool toLeft = x[0] > 0 && !items.Any(o => o[1] == x[1] && o[0] == x[0] - 1);
-                bool toRight = x[0] < Count - 1 && !items.Any(o => o[1] == x[1] && o[0] == x[0] + 1);
+                bool toLeft = CanSlide(items, x, -1);
+                bool toRight = CanSlide(items, x, 1);
                 if (toLeft && toRight)
                 {
-                    toLeft = leafTrack[x[0] - 1] <= leafTrack[x[0] + 1];
+                    bool leftFree = !items.Any(o => o[1] == x[1] && o[0] == x[0] - 1);
+                    bool rightFree = !items.Any(o => o[1] == x[1] && o[0] == x[0] + 1);
+                    toLeft = leftFree != rightFree ? leftFree : leafTrack[x[0] - 1] <= leafTrack[x[0] + 1];
                 }
                 x[2] = toLeft ? x[0] - 1 : toRight ? x[0] + 1 : x[0];
             });
             return items;
+        }
+
+        private bool CanSlide(List<int[]> items, int[] x, int step)
+        {
+            int slot = x[0] + step;
+            if (slot < 0 || slot >= Count)
+            {
+                return false;
+            }
+            int[] other = items.FirstOrDefault(o => o[1] == x[1] && o[0] == slot);
+            return other == null || CanSlide(items, other, step);
         }
 
         /// <summary>
