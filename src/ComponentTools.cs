@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 public static class ComponentTools
@@ -18,5 +19,18 @@ public static class ComponentTools
     public static T CheckComponent<T>(this Component target) where T : Component
     {
         return target.gameObject.CheckComponent<T>();
+    }
+
+    /// <summary>
+    /// The transform's direct children, in sibling order.
+    /// </summary>
+    public static List<Transform> GetChildCollection(this Transform target)
+    {
+        var children = new List<Transform>();
+        for (int i = 0; i < target.childCount; i++)
+        {
+            children.Add(target.GetChild(i));
+        }
+        return children;
     }
 }

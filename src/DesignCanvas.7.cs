@@ -25,7 +25,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Debug = UnityEngine.Debug;
 using Random = System.Random;
-using Thread = Assets.Scripts.Common.Thread;
 
 partial class DesignCanvas : MonoBehaviour
 {

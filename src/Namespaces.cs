@@ -21,6 +21,7 @@ namespace Assets.Scripts.CommUtils { }
 namespace Assets.Scripts.CommandCC { }
 namespace Assets.Scripts.Commands { }
 namespace Assets.Scripts.Common { }
+namespace Core.Event { }
 namespace Assets.Scripts.Common.CustomerFrame { }
 namespace Assets.Scripts.Common.NodeProcessor { }
 namespace Assets.Scripts.Common.SolutionCutting { }

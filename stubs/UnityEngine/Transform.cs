@@ -73,8 +73,12 @@ namespace UnityEngine
         public Transform parent { get => m_Parent; set => SetParent(value); }
 
         // Keeps the world position, rotation and (as far as it can) scale, as Unity does.
-        public void SetParent(Transform parent)
+        public void SetParent(Transform parent) => SetParent(parent, true);
+
+        // worldPositionStays false keeps the local values instead.
+        public void SetParent(Transform parent, bool worldPositionStays)
         {
+            if (!worldPositionStays) { Attach(parent, true); return; }
             var worldPosition = position;
             var worldRotation = rotation;
             var worldScale = lossyScale;

@@ -157,12 +157,12 @@ namespace Assets.Scripts.Models
         /// </summary>
         public FBXData()
         {
-            RotationList = new List<RotationItem>();
-            MoveList = new List<MoveItem>();
+            RotationList = new List<global::RotationItem>();
+            MoveList = new List<global::MoveItem>();
         }
 
-        public List<RotationItem> RotationList { get; set; }
-        public List<MoveItem> MoveList { get; set; }
+        public List<global::RotationItem> RotationList { get; set; }
+        public List<global::MoveItem> MoveList { get; set; }
     }
 
 

@@ -241,10 +241,10 @@ namespace Assets.Scripts.Views
             mesh.uv = uvs;
             // Falls back to components on this object when the draw area had none.
             if (mRenderer == null) {
-                mRenderer = gameObject.GetOrAddComponent<MeshRenderer>();
+                mRenderer = gameObject.CheckComponent<MeshRenderer>();
             }
             if (mFilter == null) {
-                mFilter = gameObject.GetOrAddComponent<MeshFilter>();
+                mFilter = gameObject.CheckComponent<MeshFilter>();
             }
             mFilter.mesh = mesh;
         }

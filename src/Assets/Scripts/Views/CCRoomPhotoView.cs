@@ -267,7 +267,7 @@ namespace Assets.Scripts.Views
                 Debug.Log("---Image path: " + path);
                 if (path != null)
                 {
-                    var aspectRatio = Assets.Scripts.Comm.VirtualCCHelper.RoomRaw.GetOrAddComponent<AspectRatioFitter>();
+                    var aspectRatio = Assets.Scripts.Comm.VirtualCCHelper.RoomRaw.CheckComponent<AspectRatioFitter>();
                     // The fitter is set to None first so it does not fight SetNativeSize. It is
                     // switched to EnvelopeParent afterwards, which fills the parent and crops the
                     // overflow.
