@@ -1,5 +1,6 @@
 // Stands in for the vendored community Vector2d: a double-precision 2D vector (global namespace).
 using System;
+using System.Globalization;
 using UnityEngine;
 
 public struct Vector2d
@@ -12,7 +13,6 @@ public struct Vector2d
 
     public static Vector2d zero => new Vector2d(0d, 0d);
 
-    public double sqrMagnitude => x * x + y * y;
     public double magnitude => Math.Sqrt(x * x + y * y);
 
     public Vector2d normalized
@@ -37,4 +37,7 @@ public struct Vector2d
     public static implicit operator Vector2(Vector2d v) => new Vector2((float)v.x, (float)v.y);
     public static implicit operator Vector2d(Vector3d v) => new Vector2d(v.x, v.y);
     public static implicit operator Vector3d(Vector2d v) => new Vector3d(v.x, v.y, 0d);
+
+    public string ToString(string format) =>
+        "(" + x.ToString(format, CultureInfo.InvariantCulture) + ", " + y.ToString(format, CultureInfo.InvariantCulture) + ")";
 }

@@ -4,7 +4,6 @@ using UnityEngine;
 
 public struct Vector3d
 {
-    public const double kEpsilon = 1e-5;
     public double x, y, z;
 
     public Vector3d(double x, double y, double z) { this.x = x; this.y = y; this.z = z; }
@@ -15,17 +14,7 @@ public struct Vector3d
     public static Vector3d forward => new Vector3d(0d, 0d, 1d);
     public static Vector3d back => new Vector3d(0d, 0d, -1d);
 
-    public double sqrMagnitude => x * x + y * y + z * z;
     public double magnitude => Math.Sqrt(x * x + y * y + z * z);
-
-    public Vector3d normalized
-    {
-        get
-        {
-            double mag = magnitude;
-            return mag > kEpsilon ? this / mag : zero;
-        }
-    }
 
     public static double Distance(Vector3d a, Vector3d b) => (a - b).magnitude;
     public static double Dot(Vector3d lhs, Vector3d rhs) => lhs.x * rhs.x + lhs.y * rhs.y + lhs.z * rhs.z;
