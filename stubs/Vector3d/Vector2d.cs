@@ -13,9 +13,9 @@ public struct Vector2d
 
     public static Vector2d zero => new Vector2d(0d, 0d);
 
-    public double magnitude => Math.Sqrt(x * x + y * y);
+    [Newtonsoft.Json.JsonIgnore] public double magnitude => Math.Sqrt(x * x + y * y);
 
-    public Vector2d normalized
+    [Newtonsoft.Json.JsonIgnore] public Vector2d normalized
     {
         get
         {

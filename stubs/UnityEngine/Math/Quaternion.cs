@@ -27,7 +27,7 @@ namespace UnityEngine
 
         public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
 
-        public Vector3 eulerAngles
+        [Newtonsoft.Json.JsonIgnore] public Vector3 eulerAngles
         {
             get
             {

@@ -22,9 +22,9 @@ namespace UnityEngine
         public static Vector3 forward => new Vector3(0f, 0f, 1f);
         public static Vector3 back => new Vector3(0f, 0f, -1f);
 
-        public float sqrMagnitude => x * x + y * y + z * z;
-        public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
-        public Vector3 normalized => Normalize(this);
+        [Newtonsoft.Json.JsonIgnore] public float sqrMagnitude => x * x + y * y + z * z;
+        [Newtonsoft.Json.JsonIgnore] public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
+        [Newtonsoft.Json.JsonIgnore] public Vector3 normalized => Normalize(this);
         public void Set(float newX, float newY, float newZ) { x = newX; y = newY; z = newZ; }
 
         public static Vector3 Normalize(Vector3 value)

@@ -651,11 +651,11 @@ namespace Assets.Scripts.Views
 
                         // The bar names 3j + 2, the id of the frame created here, so the three
                         // commands run in this order: frame, then update, then bar.
-                        create_verticalFrame.Execute();
+                        strange.extensions.command.impl.CommandBinder.ExecuteCommand(create_verticalFrame);
 
-                        update_verticalFrame.Execute();
+                        strange.extensions.command.impl.CommandBinder.ExecuteCommand(update_verticalFrame);
 
-                        create_bar_Vertical.Execute();
+                        strange.extensions.command.impl.CommandBinder.ExecuteCommand(create_bar_Vertical);
                     }
                 }
 
@@ -714,11 +714,11 @@ namespace Assets.Scripts.Views
                         CreateCmd_Bar create_bar_horizental =
                             new CreateCmd_Bar(3 * j + 3, pragram_horizental);
 
-                        create_horizentalFrame.Execute();
+                        strange.extensions.command.impl.CommandBinder.ExecuteCommand(create_horizentalFrame);
 
-                        update_verticalFrame.Execute();
+                        strange.extensions.command.impl.CommandBinder.ExecuteCommand(update_verticalFrame);
 
-                        create_bar_horizental.Execute();
+                        strange.extensions.command.impl.CommandBinder.ExecuteCommand(create_bar_horizental);
                     }
                 }
 
@@ -834,8 +834,9 @@ namespace Assets.Scripts.Views
                                 new UpdateCmd_DoubleLeaf(4 * j + 6, UpdateDoubleGlassLeafParameter);
 
 
-                            // These commands run through their own Execute, as the mullion
-                            // commands do. The create runs before the update that acts on it.
+                            // These commands run through their own Execute, while the mullion
+                            // commands run through CommandBinder.ExecuteCommand. The create runs
+                            // before the update that acts on it.
                             create_DoubleGlassLeafCasement.Execute();
                             UpdateCmdDoubleLeaf.Execute();
                         }
@@ -1461,11 +1462,14 @@ namespace Assets.Scripts.Views
                                     new CreateCmd_Bar((10 * j + 20) * (3 * k + 3),
                                         pragram_WaterBarV);
 
-                                create_WaterBarVFrame.Execute();
+                                strange.extensions.command.impl.CommandBinder.ExecuteCommand(
+                                    create_WaterBarVFrame);
 
-                                update_WaterBarVFrame.Execute();
+                                strange.extensions.command.impl.CommandBinder.ExecuteCommand(
+                                    update_WaterBarVFrame);
 
-                                create_barWaterBarV.Execute();
+                                strange.extensions.command.impl.CommandBinder.ExecuteCommand(
+                                    create_barWaterBarV);
                             }
                         }
 
@@ -1524,11 +1528,14 @@ namespace Assets.Scripts.Views
                                     new CreateCmd_Bar((10 * j + 10) * (3 * k + 3),
                                         pragram_WaterBarH);
 
-                                create_WaterBarHFrame.Execute();
+                                strange.extensions.command.impl.CommandBinder.ExecuteCommand(
+                                    create_WaterBarHFrame);
 
-                                update_WaterBarHFrame.Execute();
+                                strange.extensions.command.impl.CommandBinder.ExecuteCommand(
+                                    update_WaterBarHFrame);
 
-                                create_barWaterBarH.Execute();
+                                strange.extensions.command.impl.CommandBinder.ExecuteCommand(
+                                    create_barWaterBarH);
                             }
                         }
                     }

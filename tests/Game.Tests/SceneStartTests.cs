@@ -1,0 +1,84 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Assets.Scripts.Comm;
+using Assets.Scripts.Signals;
+using strange.extensions.context.impl;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Each scene starts through the player's own loading code, and its start command runs.</summary>
+public class SceneStartTests
+{
+    static ContextView Start(string scene)
+    {
+        World.Reset();
+        Assert.True(Scenes.Load(scene));
+        World.Frames(3);
+        var view = UnityEngine.Object.FindObjectOfType<ContextView>();
+        Assert.NotNull(view.context);
+        return view;
+    }
+
+    /// <summary>The login and factory scenes bind their start signal to CCMainCommand once: the
+    /// binding is gone when the command has run.</summary>
+    static bool OnceCommandRan<TSignal>(ContextView view)
+    {
+        object signal = view.context.injectionBinder.GetInstance<TSignal>();
+        var listener = typeof(TSignal).BaseType.GetField("commandListener", BindingFlags.Instance | BindingFlags.NonPublic)
+            ?? typeof(TSignal).BaseType.BaseType.GetField("commandListener", BindingFlags.Instance | BindingFlags.NonPublic);
+        return listener.GetValue(signal) == null;
+    }
+
+    [Fact]
+    public void LoginSceneRunsItsStartCommand()
+    {
+        var view = Start("Scene_Login");
+        Assert.IsType<CCLoginRoot>(view);
+        Assert.True(OnceCommandRan<MS_Main_Init>(view));
+    }
+
+    [Fact]
+    public void FactoryMainSceneRunsItsStartCommand()
+    {
+        var view = Start("Scene_FactoryMain");
+        Assert.IsType<CCMainRoot>(view);
+        Assert.True(OnceCommandRan<MS_Main_Init>(view));
+    }
+
+    [Fact]
+    public void HomeSceneRunsItsStartCommand()
+    {
+        VirtualCCHelper.FactoryInfoList = null;
+        Start("Scene_Home");
+        Assert.NotNull(VirtualCCHelper.FactoryInfoList);
+    }
+
+    [Fact]
+    public void DrawSceneRunsItsStartCommand()
+    {
+        VirtualCCHelper.undoList.Add(new object());
+        Start("Scene_Draw");
+        Assert.Empty(VirtualCCHelper.undoList);
+        Assert.Equal(-1, VirtualCCHelper.DrawTree.Data);
+    }
+
+    [Fact]
+    public void SunroomEditorRunsItsStartCommand()
+    {
+        var output = new StringWriter();
+        var stdout = Console.Out;
+        Console.SetOut(output);
+        try
+        {
+            Start("DrawAnyFrameBootstrap");
+        }
+        finally
+        {
+            Console.SetOut(stdout);
+        }
+        Assert.Contains("CCSH InitCommand", output.ToString());
+    }
+}
