@@ -997,7 +997,7 @@ namespace Assets.Scripts.Comm
 
 
                 left = System.Math.Max(left - 10, 0);
-                top = System.Math.Max(top + 10, 0);
+                top = System.Math.Min(top + 10, orgin.height);
 
                 int width = right - left;
                 int height = top - bottom;

@@ -350,7 +350,7 @@ namespace Assets.Scripts.Views
             //fbx
             var fbxPost = Observable.Start(() => { return ossApi.UploadFile(_folderPath + _fileName + ".fbx", string.Format("{0}/{1}.fbx", VirtualCCHelper.OssFactorFolderKey, _fileName)); });
             //cc
-            var ccPost = Observable.Start(() => { return ossApi.UploadFile(_folderPath + _fileName + ".ccdata", string.Format("{0}/{1}.ccdata", VirtualCCHelper.OssFactorFolderKey, _fileName)); });
+            var ccPost = Observable.Start(() => { return ossApi.UploadFile(_folderPath + _fileName + "CCData", string.Format("{0}/{1}.ccdata", VirtualCCHelper.OssFactorFolderKey, _fileName)); });
 
 
 
@@ -396,7 +396,7 @@ namespace Assets.Scripts.Views
             //fbx
             var fbxPost = Observable.Start(() => { return ossApi.UploadFile(_folderPath + _fileName + ".fbx", string.Format("{0}/{1}.fbx", VirtualCCHelper.OssFactorFolderKey, _fileName)); });
             //cc
-            var ccPost = Observable.Start(() => { return ossApi.UploadFile(_folderPath + _fileName + ".ccdata", string.Format("{0}/{1}.ccdata", VirtualCCHelper.OssFactorFolderKey, _fileName)); });
+            var ccPost = Observable.Start(() => { return ossApi.UploadFile(_folderPath + _fileName + "CCData", string.Format("{0}/{1}.ccdata", VirtualCCHelper.OssFactorFolderKey, _fileName)); });
 
             Observable.WhenAll(smallPngPost, zipPostRequest, fbxPost, ccPost)
                     .ObserveOnMainThread()
