@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Assets.Scripts.Comm;
@@ -76,6 +77,43 @@ public class DrawOutputJobsTests
         return center;
     }
 
+    /// <summary>The loading overlays' prefabs, as their singletons expect them.</summary>
+    static void LoadingPrefabs()
+    {
+        var loader = (GameObject)Resources.Load("Prefab/Comm/AsyncSceneMgr", typeof(GameObject));
+        var scene = loader.AddComponent<AsyncSceneSingleton>();
+        scene.canvas = loader.AddComponent<Canvas>();
+        scene.circleOutline = loader.AddComponent<Image>();
+        var overlay = (GameObject)Resources.Load("Prefab/Comm/AsyncLoadingMgr", typeof(GameObject));
+        var loading = overlay.AddComponent<AsyncLoadingSingleton>();
+        loading.canvas = overlay.AddComponent<Canvas>();
+        loading.text = overlay.AddComponent<Text>();
+    }
+
+    /// <summary>Messages the draw scene shows (MS_Draw_Info).</summary>
+    static List<string> Infos()
+    {
+        var infos = new List<string>();
+        Signal<MS_Draw_Info>().AddListener(infos.Add);
+        return infos;
+    }
+
+    /// <summary>An order of the current customer, as the Home scene opens the drawing for it.</summary>
+    static OrderItem Order()
+    {
+        var order = new OrderItem
+        {
+            SolutionId = 12, MapsList = new List<Guid>(), ConfirmMapsList = new List<Guid>(),
+            SendMapsList = new List<Guid>(), MapsRoomList = new List<RoomMapInfo>(),
+            OrderStatusList = new List<OrderStatusInfo>(),
+        };
+        VirtualCCHelper.Solutions = new Solutions();
+        VirtualCCHelper.Solutions.OrderItems.Add(order);
+        VirtualCCHelper.CurrentSolutionID = 12;
+        VirtualCCHelper.SceneDraw_LoadType = DrawLoadType.CreateOrder;
+        return order;
+    }
+
     static FakeWeb.Request[] Sent(string method, string urlPart) =>
         FakeWeb.Requests.ToArray().Where(r => r.Method == method && r.Url.Contains(urlPart)).ToArray();
 
@@ -87,10 +125,7 @@ public class DrawOutputJobsTests
         VirtualCCHelper.FactoryMaps = new FactoryMaps();
         VirtualCCHelper.DomainID = "2";
         VirtualCCHelper.RegisterID = "3";
-        var loader = (GameObject)Resources.Load("Prefab/Comm/AsyncSceneMgr", typeof(GameObject));
-        var scene = loader.AddComponent<AsyncSceneSingleton>();
-        scene.canvas = loader.AddComponent<Canvas>();
-        scene.circleOutline = loader.AddComponent<Image>();
+        LoadingPrefabs();
         FakeWeb.Reply = r => r.Url.Contains("cc-profiles")
             ? (200, "{\"code\":0,\"message\":\"\",\"data\":{\"id\":7,\"url\":\"http://op-api.example/qr/7\",\"map_guid\":\"x\"}}")
             : (200, "{}");
@@ -117,5 +152,85 @@ public class DrawOutputJobsTests
     {
         var image = StbImageSharp.ImageResult.FromMemory(File.ReadAllBytes(path), StbImageSharp.ColorComponents.RedGreenBlueAlpha);
         return new ZXing.RGBLuminanceSource(image.Data, image.Width, image.Height, ZXing.RGBLuminanceSource.BitmapFormat.RGBA32);
+    }
+
+    [Fact]
+    public void LibrarySavePostsTheMapToTheCcServerAndCallsTheLibraryBack()
+    {
+        OpenDrawing();
+        VirtualCCHelper.DrawType = 1;
+        VirtualCCHelper.CurrentAgencyId = 41;
+        VirtualCCHelper.CurrentMapsDBTypeName = "Doors";
+        VirtualCCHelper.CurrentMapData = new List<cc_design_mobile>();
+        VirtualCCHelper.SceneDraw_LoadType = DrawLoadType.CreateMap;
+        bool back = false;
+        VirtualCCHelper.OnMapCreate = () => back = true;
+        LoadingPrefabs();
+        FakeWeb.Reply = r => (200, "{}");
+
+        Signal<MS_Draw_Save>().Dispatch();
+        Assert.True(World.Until(() => back, 600));
+
+        string name = VirtualCCHelper.JsonFileName;
+        foreach (var key in new[] { ".png", ".zip", ".fbx", ".ccdata" })
+            Assert.Single(Sent("PUT", "/CX/Maps/xge/" + name + key));
+        var design = Newtonsoft.Json.JsonConvert.DeserializeObject<cc_design_mobile>(Sent("POST", "Postcc_design_mobile").Single().Text);
+        Assert.Equal((name, 41, "Doors", false), (design.design_name, design.user_id, design.catelog_name, design.factory_user));
+        Assert.Equal("http://files.example/CX/Maps/xge/" + name, design.url);
+        Assert.Equal(name, VirtualCCHelper.CurrentMapData.Single().design_name);
+    }
+
+    [Fact]
+    public void OrderSaveAddsTheMapToTheOrderAndPatchesIt()
+    {
+        OpenDrawing();
+        var order = Order();
+        bool back = false;
+        VirtualCCHelper.OnOrderCreate = () => back = true;
+        LoadingPrefabs();
+        FakeWeb.Reply = r => (200, "{\"code\":0,\"message\":\"\"}");
+
+        Signal<MS_Draw_Save>().Dispatch();
+        Assert.True(World.Until(() => back, 600));
+
+        string name = VirtualCCHelper.JsonFileName;
+        Guid guid = VirtualCCHelper.GetGuid(name);
+        Assert.Equal(new[] { guid }, order.MapsList);
+        Assert.Equal(("1500*1200", "1扇/0固"), (order.MapsRoomList.Single().sizeInfo, order.MapsRoomList.Single().countInfo));
+        Assert.Equal(MapOperationEnum.Create, order.OrderStatusList.Single().mapOperations.Single().mapOperations);
+        foreach (var key in new[] { ".png", ".zip", ".fbx" })
+            Assert.Single(Sent("PUT", "/CX/Maps/xge/" + name + key));
+        Assert.Single(Sent("HEAD", "http://files.example/CX/Maps/xge/" + name + ".zip"));
+        var patch = Sent("PATCH", "/api/account/orders/12?detail=").Single();
+        Assert.Contains(name, Uri.UnescapeDataString(patch.Url));
+    }
+
+    /// <summary>
+    /// The order save stops with a message when the order is missing, when the zip did not reach
+    /// the file server, or when the order server refuses the update; the scene is kept.
+    /// </summary>
+    [Theory]
+    [InlineData("no order", "当前Order为空")]
+    [InlineData("zip missing", "保存异常: 远端文件上传失败")]
+    [InlineData("refused", "保存异常: System.Exception: order closed")]
+    public void OrderSaveStopsWithAMessage(string fault, string message)
+    {
+        OpenDrawing();
+        Order();
+        if (fault == "no order") VirtualCCHelper.CurrentSolutionID = 13;
+        bool back = false;
+        VirtualCCHelper.OnOrderCreate = () => back = true;
+        LoadingPrefabs();
+        var infos = Infos();
+        FakeWeb.Reply = r => fault == "zip missing" && r.Method == "HEAD" ? (404, "")
+            : (200, "{\"code\":" + (fault == "refused" ? 3 : 0) + ",\"message\":\"order closed\"}");
+
+        Signal<MS_Draw_Save>().Dispatch();
+        Assert.True(World.Until(() => infos.Count > 0, 600));
+
+        Assert.StartsWith(message, infos.Single());
+        World.Frames(10);
+        Assert.False(back);
+        Assert.Equal(fault == "refused" ? 1 : 0, Sent("PATCH", "/api/account/orders/").Length);
     }
 }

@@ -1937,7 +1937,7 @@ namespace Assets.Scripts.Comm
 
         public static void AddDownFile(ref List<string> urlList, string _foldPath, string _fileName)
         {
-            bool isZipMapExist = (Application.platform == RuntimePlatform.IPhonePlayer) ? JudgeFileExist(string.Format("{0}/{1}/{2}.zip", OssApi.GetInstance().FileUrlPrefix, OssFactorFolderKey, _fileName)) : OssApi.GetInstance().DoesObjectExist(string.Format("{0}/{1}.zip", OssFactorFolderKey, _fileName));
+            bool isZipMapExist = (Application.platform == RuntimePlatform.IPhonePlayer) ? JudgeFileExist(string.Format("{0}{1}/{2}.zip", OssApi.GetInstance().FileUrlPrefix, OssFactorFolderKey, _fileName)) : OssApi.GetInstance().DoesObjectExist(string.Format("{0}/{1}.zip", OssFactorFolderKey, _fileName));
             if (isZipMapExist)
             {
                 urlList.Add(_foldPath + _fileName + ".zip");

@@ -296,7 +296,7 @@ namespace Assets.Scripts.Views
                                     Debug.Log("保存成功");
                                     AsyncLoadingSingleton.GetInstance().HideLoading();
 
-                                    string cc_render_url = string.Format("{0}/{1}/{2}", OssApi.GetInstance().FileUrlPrefix, VirtualCCHelper.OssFactorFolderKey, _fileName);
+                                    string cc_render_url = string.Format("{0}{1}/{2}", OssApi.GetInstance().FileUrlPrefix, VirtualCCHelper.OssFactorFolderKey, _fileName);
 
                                     Debug.Log("Save Url=" + cc_render_url);
                                     //生成二维码 

@@ -245,6 +245,8 @@ namespace Assets.Scripts.Views
                 VirtualCCHelper.DrawType = 1;
                 VirtualCCHelper.JsonFileName = null;
                 VirtualCCHelper.HomeSceneType = 32;
+                VirtualCCHelper.SceneDraw_LoadType = DrawLoadType.CreateMap;
+                VirtualCCHelper.OnMapCreate = () => asyncSceneMgr.LoaderScene("Scene_Home");
                 asyncSceneMgr.LoaderScene("Scene_Draw");
             });
 
