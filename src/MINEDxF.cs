@@ -693,7 +693,6 @@ public class MINEDxF : MonoBehaviour
             Thread.Sleep(1);
         }
         Writes.Close();
-        Thread.CurrentThread.Abort();
     }
 
     void ShowPro(int value)

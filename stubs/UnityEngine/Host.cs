@@ -10,6 +10,10 @@ namespace UnityStandIn
 {
     public static class Host
     {
+        // Unity's Mono runtime carries the Windows code pages (e.g. 936, GBK); .NET has them once
+        // their provider is registered.
+        static Host() => System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
+
         // Scene names by build index; SceneManager resolves names and indices through it.
         public static string[] BuildScenes = new string[0];
 

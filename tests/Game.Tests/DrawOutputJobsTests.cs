@@ -46,6 +46,8 @@ public class DrawOutputJobsTests
         VirtualCCHelper.FactoryMaps = null;
         VirtualCCHelper.ServerURL = "cc.example";
         VirtualCCHelper.ServerPath = "winc";
+        VirtualCCHelper.Solutions = new Solutions();
+        PlayerPrefs.SetInt("ParaConfigLeafDefaultOpenWay", (int)LeafOpenWay.InwardLeft);
         var start = new GameObject("Start");
         start.AddComponent<InitPath>();
         start.AddComponent<InitParaConfig>();
@@ -66,7 +68,23 @@ public class DrawOutputJobsTests
         VirtualCCHelper.RootGroupObject = center.gameObject;
         typeof(CCCenterView).GetField("captureCamera", BindingFlags.NonPublic | BindingFlags.Instance)
             .SetValue(center, VirtualCCHelper.CameraCaptureObject.AddComponent<Camera>());
-        new GameObject("Text").AddComponent<Text>().transform.SetParent(VirtualCCHelper.ccShowModeView.LoadCorner.transform);
+        VirtualCCHelper.Camera2DObject.AddComponent<Camera>();
+        VirtualCCHelper.Camera2DObject.tag = "MainCamera";
+        var camera3D = VirtualCCHelper.Camera3DObject;
+        VirtualCCHelper.ccShowModeView = View<CCShowModeView>(v =>
+        {
+            v.status2D = Child<Image>(v, "2D");
+            v.status3D = Child<Image>(v, "3D");
+            v.statusCAD = Child<Image>(v, "CAD");
+            v.SelectPanel = Child(v, "Select");
+            v.Camera3DObj = camera3D;
+            v.MasksObject = new GameObject[0];
+            v.twoBtn = Child<Button>(v, "Two");
+            v.threeBtn = Child<Button>(v, "Three");
+            v.cadBtn = Child<Button>(v, "Cad");
+            v.LoadCorner = Child<Button>(v, "Corner").gameObject;
+            Child<Text>(v, "Corner/Text");
+        });
         if (draw)
         {
             var ctr = Signal<MS_CommandCtr>();
@@ -75,6 +93,98 @@ public class DrawOutputJobsTests
             ctr.Dispatch(new LeafParameter(CommandType.Create_GlassLeaf, 0, frame, Vector3.zero, new Vector3(0.75f, 0.6f, 0)));
         }
         return center;
+    }
+
+    /// <summary>
+    /// A view of the draw scene as its inspector holds it: made under the context root, filled,
+    /// then woken, so it registers and its mediator runs Init.
+    /// </summary>
+    static T View<T>(Action<T> fill) where T : strange.extensions.mediation.impl.View
+    {
+        var go = new GameObject(typeof(T).Name);
+        go.SetActive(false);
+        go.transform.SetParent(context.transform, false);
+        var view = go.AddComponent<T>();
+        fill(view);
+        go.SetActive(true);
+        return view;
+    }
+
+    /// <summary>The object at path under parent (made when missing), with a T on it.</summary>
+    static T Child<T>(Component parent, string path) where T : Component
+    {
+        Transform t = parent.transform;
+        foreach (var name in path.Split('/'))
+        {
+            var next = t.Find(name);
+            if (next == null)
+            {
+                next = new GameObject(name).transform;
+                next.SetParent(t, false);
+            }
+            t = next;
+        }
+        return t.GetComponent<T>() ?? t.gameObject.AddComponent<T>();
+    }
+
+    static GameObject Child(Component parent, string path) => Child<Transform>(parent, path).gameObject;
+
+    static void Click(Button button) => button.onClick.Invoke();
+
+    /// <summary>The yes/no dialog's prefab; Confirm answers the dialog on screen.</summary>
+    static void ConfirmPrefab()
+    {
+        var prefab = (GameObject)Resources.Load("Prefab/UI/IdentifyConfirm", typeof(GameObject));
+        var dialog = prefab.AddComponent<IdentifyConfirmManager>();
+        dialog.button_Ok = Child<Button>(dialog, "Ok");
+        dialog.button_Cancel = Child<Button>(dialog, "Cancel");
+        dialog.infoLabel = Child<Text>(dialog, "Label");
+    }
+
+    static void Confirm() => Click(UnityEngine.Object.FindObjectsOfType<IdentifyConfirmManager>().Single().button_Ok);
+
+    static CCTopSecondMenuView SecondMenu() => View<CCTopSecondMenuView>(v =>
+    {
+        v.resetBtn = Child<Button>(v, "Reset");
+        v.colorBtn = Child<Button>(v, "Color");
+        v.animationBtn = Child<Button>(v, "Animation");
+    });
+
+    static CCTopMenuView TopMenu() => View<CCTopMenuView>(v =>
+    {
+        v.saveBtn = Child<Button>(v, "Save");
+        v.retureBtn = Child<Button>(v, "Return");
+        Child<Button>(v, "DoRender");
+    });
+
+    /// <summary>The sample room: its buttons' panel, its prefab and the 2D camera it is shown on.</summary>
+    static CC3DRoomView Room()
+    {
+        var prefab = (GameObject)Resources.Load("Prefab/Draw/3DRoom", typeof(GameObject));
+        prefab.AddComponent<Canvas>();
+        Child<RawImage>(prefab.transform, "Background");
+        var gui = new GameObject("RoomGui");
+        gui.transform.SetParent(context.transform, false);
+        foreach (var name in new[] { "DoReturn", "DoColor", "DoAnimation", "DoPhoto", "DoFX" })
+            Child<Button>(gui.transform, name);
+        return View<CC3DRoomView>(v => v.RoomGui = gui);
+    }
+
+    /// <summary>Standard output while the action runs (Application.OpenURL logs there).</summary>
+    static string Output(Action action)
+    {
+        var output = new StringWriter();
+        var stdout = Console.Out;
+        Console.SetOut(output);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(stdout);
+        }
+        return output.ToString();
     }
 
     /// <summary>The loading overlays' prefabs, as their singletons expect them.</summary>
@@ -232,5 +342,422 @@ public class DrawOutputJobsTests
         World.Frames(10);
         Assert.False(back);
         Assert.Equal(fault == "refused" ? 1 : 0, Sent("PATCH", "/api/account/orders/").Length);
+    }
+
+    [Fact]
+    public void ClearingTheDrawingEmptiesTheHistoryAndTheCanvas()
+    {
+        var center = OpenDrawing();
+        ConfirmPrefab();
+        var menu = SecondMenu();
+
+        Click(menu.resetBtn);
+        Confirm();
+        World.Frames(1);
+
+        Assert.Empty(VirtualCCHelper.undoList);
+        Assert.Empty(VirtualCCHelper.ReleationMap);
+        Assert.Equal(-1, VirtualCCHelper.DrawTree.Data);
+        Assert.Equal(0, CCCenterView.current);
+        Assert.Equal(0, center.transform.childCount);
+    }
+
+    /// <summary>A map already sent with its order can be neither cleared nor saved again.</summary>
+    [Theory]
+    [InlineData("reset")]
+    [InlineData("save")]
+    public void ASentMapIsNeitherClearedNorSaved(string button)
+    {
+        OpenDrawing();
+        var order = Order();
+        var guid = Guid.NewGuid();
+        VirtualCCHelper.JsonFileName = VirtualCCHelper.GetGuidString(guid);
+        order.MapsList.Add(guid);
+        order.SendMapsList.Add(guid);
+        ConfirmPrefab();
+        var infos = Infos();
+
+        Click(button == "reset" ? SecondMenu().resetBtn : TopMenu().saveBtn);
+        World.Frames(3);
+
+        Assert.Equal(new[] { "已发送窗型 无法修改" }, infos);
+        Assert.Empty(UnityEngine.Object.FindObjectsOfType<IdentifyConfirmManager>());
+        Assert.Equal(2, VirtualCCHelper.undoList.Count);
+        Assert.False(File.Exists(VirtualCCHelper.MapsFolderPath + VirtualCCHelper.JsonFileName));
+    }
+
+    [Fact]
+    public void ShowModesSwitchBetweenTheDrawingAndTheThreeDView()
+    {
+        OpenDrawing();
+        var mode = VirtualCCHelper.ccShowModeView;
+
+        Click(mode.threeBtn);
+        Assert.Equal((ShowMode.ThreeDMode, true, false), (VirtualCCHelper.GALSARENShowMode, mode.Camera3DObj.activeSelf, mode.LoadCorner.activeSelf));
+
+        Click(mode.twoBtn);
+        Assert.Equal((ShowMode.TwoDMode, false, true), (VirtualCCHelper.GALSARENShowMode, mode.Camera3DObj.activeSelf, mode.LoadCorner.activeSelf));
+        Assert.True(VirtualCCHelper.RootGroupObject.activeSelf);
+    }
+
+    [Fact]
+    public void CadExportWritesTheWindowOutlineAndDrawsIt()
+    {
+        OpenDrawing();
+        View<CCCADGroupView>(v =>
+        {
+            v.SelfGameObject = Child(v, "Group");
+            Child<Image>(v.SelfGameObject.transform, "Mask/Panel/Circle");
+        });
+        var cad = WindowGameObjectSingleton.GetInstance();
+
+        Click(VirtualCCHelper.ccShowModeView.cadBtn);
+        Assert.True(World.Until(() => cad.transform.childCount > 0));
+
+        Assert.False(VirtualCCHelper.RootGroupObject.activeSelf);
+        var window = JsonUtility.FromJson<BrivoTra.Window.Json_Window>(File.ReadAllText(Directory.GetFiles(VirtualCCHelper.TempFolderName, "*.json").Single()));
+        var frame = window.WindowList.Single().Frame.Path;
+        Assert.Equal(new[] { (0f, 1.2f), (0f, 0f), (1.5f, 0f), (1.5f, 1.2f), (0f, 1.2f) }, frame.Select(p => ((float)Math.Round(p.x, 3), (float)Math.Round(p.y, 3))));
+        Assert.Single(window.WindowList.Single().GlassLeafList);
+        Assert.Equal(new[] { "BB", "Frame", "Frame", "GlassLeaf", "LeafGlass", "LeafGlass" },
+            Enumerable.Range(0, cad.transform.childCount).Select(i => cad.transform.GetChild(i).name).OrderBy(n => n, StringComparer.Ordinal));
+
+        Click(VirtualCCHelper.ccShowModeView.twoBtn);
+        World.Frames(1);
+        Assert.True(VirtualCCHelper.RootGroupObject.activeSelf);
+        Assert.Equal(0, cad.transform.childCount);
+    }
+
+    [Fact]
+    public void AnimationSwingsTheLeafOpenAndShut()
+    {
+        OpenDrawing();
+        var menu = SecondMenu();
+        var leaf = VirtualCCHelper.ReleationMap.Values.OfType<GlassLeaf>().Single();
+
+        Click(menu.animationBtn);
+        Assert.False(menu.animationBtn.interactable);
+        World.Frames(61);
+        Assert.Equal(75, leaf.Angle);
+        Assert.Equal(75f, leaf.AttachObject.transform.localEulerAngles.y, 1);
+        World.Frames(61);
+        Assert.Equal(0, leaf.Angle);
+        Assert.Equal(0f, leaf.AttachObject.transform.localEulerAngles.y, 1);
+    }
+
+    [Fact]
+    public void RenderButtonSavesTheOrderMapAndPostsItForTheRenderApp()
+    {
+        OpenDrawing();
+        Order();
+        bool back = false;
+        VirtualCCHelper.OnOrderCreate = () => back = true;
+        LoadingPrefabs();
+        var top = TopMenu();
+        FakeWeb.Reply = r => (200, "{\"code\":0,\"message\":\"\"}");
+
+        Click(Child<Button>(top, "DoRender"));
+        Assert.True(World.Until(() => Sent("POST", "http://op-api.example/api/account/temp-window-models").Length == 1, 600));
+
+        Assert.Contains("{\"guidStr\":\"" + VirtualCCHelper.JsonFileName + "\"}", Sent("POST", "temp-window-models").Single().Text);
+        Assert.Single(Sent("PATCH", "/api/account/orders/12"));
+        World.Frames(5);
+        Assert.False(back);
+    }
+
+    [Fact]
+    public void RenderCaptureHandsTheDesignSizeToTheRenderApp()
+    {
+        OpenDrawing();
+        var placeholder = UnityEngine.Object.FindObjectOfType<CCCaptureCameraView>();
+        UnityEngine.Object.DestroyImmediate(placeholder.gameObject);
+        var capture = View<CCCaptureCameraView>(v =>
+        {
+            v.gameObject.AddComponent<Camera>();
+            v.barMaterial = VirtualCCHelper.Mat_BarTwo;
+            v.process = Child<Image>(v, "Process");
+            v.indicator = Child<Text>(v, "Indicator");
+            v.MessageCenter = Child<Text>(v, "Message");
+            v.Progress = Child(v, "Progress");
+            v.SendBtnObject = Child(v, "Send");
+            v.CloseBtn = Child<Button>(v, "Close");
+        });
+        VirtualCCHelper.ccCenterView.DoRender();
+        World.Frames(3);
+        Assert.True(capture.SendBtnObject.activeSelf);
+
+        string output = Output(capture.SendSolraTro);
+
+        string url = output.Split('\n').Single(l => l.StartsWith("Application.OpenURL: ")).Substring(21).Trim();
+        Assert.StartsWith("cc://", url);
+        var data = JsonUtility.FromJson<JsonKShowData>(Uri.UnescapeDataString(url.Substring(5)));
+        Assert.Equal(typeof(JsonKShowRenderData).ToString(), data.typeName);
+        var render = JsonUtility.FromJson<JsonKShowRenderData>(data.jsonData);
+        Assert.Equal((1.5f, 1.2f), ((float)Math.Round(render.width, 3), (float)Math.Round(render.height, 3)));
+    }
+
+    [Fact]
+    public void WebQrSaveUploadsTheModelAndShowsItsThreeDLink()
+    {
+        OpenDrawing();
+        Order();
+        LoadingPrefabs();
+        var prefab = (GameObject)Resources.Load("Prefab/Comm/QRShowPanel", typeof(GameObject));
+        var qr = prefab.AddComponent<QRPanel>();
+        qr.btn_Close = Child<Button>(qr, "Close");
+        qr.btn_Open = Child<Button>(qr, "Open");
+        qr.btn_Copy = Child<Button>(qr, "Copy");
+        qr.btn_Save = Child<Button>(qr, "Save");
+        qr.copyInfo = Child(qr, "CopyInfo");
+        qr.saveInfo = Child(qr, "SaveInfo");
+        qr.rawImage = Child<RawImage>(qr, "Image");
+        var room = Room();
+        FakeWeb.Reply = r => (200, "{\"code\":0,\"message\":\"\"}");
+
+        Click(room.RoomGui.transform.Find("DoFX").GetComponent<Button>());
+        QRPanel panel = null;
+        Assert.True(World.Until(() => (panel = UnityEngine.Object.FindObjectOfType<QRPanel>()) != null, 600));
+        SaveFileDialog.Answer = Path.Combine(World.Data, "link");
+        Click(panel.btn_Save);
+
+        string name = VirtualCCHelper.JsonFileName;
+        Assert.Equal("http://3d.zenravan.example/?mode=mobile&source=http://files.example/CX/Maps/xge/" + name,
+            new ZXing.BarcodeReader().Decode(Png(SaveFileDialog.Answer + ".png")).Text);
+        foreach (var key in new[] { ".png", ".zip", ".fbx", ".animation" })
+            Assert.Single(Sent("PUT", "/CX/Maps/xge/" + name + key));
+        Assert.Single(Sent("PATCH", "/api/account/orders/12"));
+    }
+
+    [Fact]
+    public void QrCodeFileCarriesItsTextAndStaysInItsFolder()
+    {
+        OpenDrawing(draw: false);
+        var qr = QRGenerate.GetInstance();
+
+        qr.Generate("http://op-api.example/qr/9", "map9");
+
+        Assert.Equal("http://op-api.example/qr/9", new ZXing.BarcodeReader().Decode(Png(qr.Path + "map9QR.png")).Text);
+        Assert.Throws<ArgumentException>(() => qr.Generate("x", "../../map9"));
+        Assert.False(File.Exists(VirtualCCHelper.RootFolderPath + "map9QR.png"));
+    }
+
+    [Fact]
+    public void ColourPanelOpensAndAnOfficialColourGoesOnTheBars()
+    {
+        OpenDrawing();
+        var colors = View<CCDrawColorView>(v =>
+        {
+            v.SelfObject = Child(v, "Panel");
+            v.groups = Child(v, "Groups");
+            v.hiddenBtn = Child<Button>(v, "Hide");
+            v.officalButton = Child<Button>(v, "Offical");
+            Child<Text>(v, "Offical/Text");
+            v.personalButton = Child<Button>(v, "Personal");
+            Child<Text>(v, "Personal/Text");
+            v.colorCardEditButton = Child<Button>(v, "Edit");
+            v.officalContent = Child(v, "OfficalContent");
+            v.personalContent = Child(v, "PersonalContent");
+            v.GlassGroup = new List<GameObject>();
+        });
+        var menu = SecondMenu();
+
+        Click(menu.colorBtn);
+        Assert.True(colors.IsOpenState && colors.SelfObject.activeSelf);
+        colors.DoClick_InProfile("3");
+
+        var texture = Resources.Load<Texture>("Textures/Color_Profile/3");
+        Assert.Same(texture, VirtualCCHelper.Mat_BarTwo.mainTexture);
+        Assert.Equal("Textures/Color_Profile/3", CCDrawColorView.currentOrderImageUrl);
+        Click(colors.hiddenBtn);
+        Assert.False(colors.IsOpenState);
+    }
+
+    [Fact]
+    public void OrderFormatPanelPicksAProductOfASeriesWithItsCount()
+    {
+        OpenDrawing();
+        var count = new order_format { label = "樘数", combox_list = "" };
+        var width = new order_format { label = "总宽", combox_list = "" };
+        var product = new ProductInfoKS { Id = 5, ParentId = 1, Name = "P65", OrderFormats = new List<order_format> { count, width } };
+        VirtualCCHelper.CurrentProductData = new ProductInfoData { ProductInfoList = new List<ProductInfoKS> { new ProductInfoKS { Id = 1, ParentId = 0, Name = "Series" }, product } };
+        VirtualCCHelper.CurrentProductInfoKS = null;
+        foreach (var name in new[] { "Prefab/Draw/Series_Item", "Prefab/Draw/Series_ProductItem" })
+        {
+            var item = (GameObject)Resources.Load(name, typeof(GameObject));
+            item.AddComponent<Image>();
+            item.AddComponent<Button>();
+            Child<Text>(item.transform, "Text");
+        }
+        var row = ((GameObject)Resources.Load("Prefab/UI/OrderFormatItem", typeof(GameObject))).AddComponent<CCOrderFormatItemView>();
+        row.NameTextGameObject = Child<Text>(row, "Name").gameObject;
+        row.ValueInputFieldGameObject = Child<InputField>(row, "Value").gameObject;
+        row.DropDownObjectValue = Child<Dropdown>(row, "Choice").gameObject;
+        var format = View<CCDrawOrderFormatView>(v =>
+        {
+            v.SelfObject = Child(v, "Panel");
+            v.MenuOpenOrderFormatBtn = Child<Button>(v, "Open");
+            foreach (var path in new[] { "Content_Products/Serious/Group", "Content_Products/Data/Group", "Content_OrderFormat/OrderFormats/Group" })
+                Child(v.SelfObject.transform, path);
+            Child<RawImage>(v.SelfObject.transform, "Center/RawImage");
+            Child<InputField>(v.SelfObject.transform, "Center/Title_Count/InputField");
+            Child<Button>(v.SelfObject.transform, "Center/Title_Products/Btn");
+            Child<Text>(v.SelfObject.transform, "Center/Title_Products/Btn/Text");
+            Child<Button>(v.SelfObject.transform, "Bottom/Save");
+            Child<Button>(v.SelfObject.transform, "Bottom/Cancel");
+        });
+        var panel = format.SelfObject.transform;
+
+        Click(format.MenuOpenOrderFormatBtn);
+        Click(panel.Find("Center/Title_Products/Btn").GetComponent<Button>());
+        Click(panel.Find("Content_Products/Serious/Group/Item-Series").GetComponent<Button>());
+        Click(panel.Find("Content_Products/Data/Group/Item-P65").GetComponent<Button>());
+        panel.Find("Center/Title_Count/InputField").GetComponent<InputField>().text = "3";
+        Click(panel.Find("Bottom/Save").GetComponent<Button>());
+
+        Assert.Same(product, VirtualCCHelper.CurrentProductInfoKS);
+        Assert.Equal("3", count.value);
+        Assert.Equal("1500", panel.Find("Content_OrderFormat/OrderFormats/Group/Item-0").GetComponentInChildren<InputField>(true).text);
+        Assert.False(format.OpenStatus);
+    }
+
+    [Fact]
+    public void SampleRoomOpensOnlyInTwoDAndReturnsToTheMenu()
+    {
+        OpenDrawing();
+        var room = Room();
+        var menu = View<CCMenuView>(v => Child<Button>(v, "TopSecond/DoRoom"));
+        var infos = Infos();
+        var enter = menu.transform.Find("TopSecond/DoRoom").GetComponent<Button>();
+
+        Click(VirtualCCHelper.ccShowModeView.threeBtn);
+        Click(enter);
+        Assert.Equal(new[] { "请2D模式下进去样板间" }, infos);
+        Assert.False(room.RoomGui.activeSelf);
+
+        Click(VirtualCCHelper.ccShowModeView.twoBtn);
+        Click(enter);
+        Assert.True(room.RoomGui.activeSelf && VirtualCCHelper.In2DRoomStatus);
+        Assert.False(VirtualCCHelper.GUIMenuObject.activeSelf);
+        Assert.Same(Resources.Load<Texture>("Textures/Color_Room/0"), room.transform.Find("RoomGui/Background").GetComponent<RawImage>().texture);
+
+        Click(room.RoomGui.transform.Find("DoReturn").GetComponent<Button>());
+        World.Frames(1);
+        Assert.False(room.RoomGui.activeSelf || VirtualCCHelper.In2DRoomStatus);
+        Assert.True(VirtualCCHelper.GUIMenuObject.activeSelf);
+        Assert.Equal(0, room.transform.childCount);
+    }
+
+    [Fact]
+    public void RoomPhotoFromTheGalleryBecomesTheBackdrop()
+    {
+        OpenDrawing();
+        var room = Room();
+        Signal<MS_Draw_DoEnterRoom>().Dispatch();
+        var photo = View<CCRoomPhotoView>(v =>
+        {
+            v.SelfObject = Child(v, "Panel");
+            foreach (var path in new[] { "Background", "Function/TakePhoto", "Function/LocalPhoto", "TakePhotoPanel/OK", "TakePhotoPanel/Cancel", "TakePhotoPanel/Return", "TakePhotoPanel/Take" })
+                Child<Button>(v.SelfObject.transform, path);
+            Child<RawImage>(v.SelfObject.transform, "TakePhotoPanel/RawImage");
+        });
+        Directory.CreateDirectory(NativeGallery.GalleryFolder);
+        File.WriteAllBytes(Path.Combine(NativeGallery.GalleryFolder, "room.png"), new Texture2D(40, 30).EncodeToPNG());
+
+        Click(room.RoomGui.transform.Find("DoPhoto").GetComponent<Button>());
+        Assert.True(photo.SelfObject.activeSelf);
+        Click(photo.SelfObject.transform.Find("Function/LocalPhoto").GetComponent<Button>());
+
+        Assert.Equal((40, 30), (VirtualCCHelper.RoomRaw.texture.width, VirtualCCHelper.RoomRaw.texture.height));
+        Assert.False(photo.SelfObject.activeSelf);
+    }
+
+    [Theory]
+    [InlineData(false, "Scene_Home")]
+    [InlineData(true, "Scene_FactoryMain")]
+    public void ReturnAsksThenGoesBackToTheUsersStartScene(bool factory, string scene)
+    {
+        OpenDrawing(draw: false);
+        LoadingPrefabs();
+        ConfirmPrefab();
+        VirtualCCHelper.IsFactoryUser = factory;
+        var top = TopMenu();
+
+        Click(top.retureBtn);
+        Confirm();
+
+        Assert.True(World.Until(() => SceneManager.GetActiveScene().name == scene));
+    }
+
+    [Fact]
+    public void DxfReaderReadsLinesAndPolylines()
+    {
+        World.Reset();
+        string path = Path.Combine(World.Data, "part.dxf");
+        File.WriteAllText(path, Dxf);
+
+        var reader = new GameObject("part").AddComponent<DFXFileAnalytic>();
+        reader.Analytic(path);
+
+        var line = reader.GetComponentInChildren<LINE>();
+        Assert.Equal(("LINE", "Frame", "1.5", "2", "4", "6"), (line._PrimitiveType, line._Layer, line.Line_Start_x, line.Line_Start_Y, line.Line_Endpoint_x, line.Line_Endpoint_Y));
+        var polyline = reader.GetComponentInChildren<LWPOLYLINE>();
+        Assert.Equal(("3", "1"), (polyline.LwpolyLine_Vertex, polyline.LwpolyLine_The_line_marking));
+        Assert.Equal(new[] { "0", "2", "2" }, polyline.LwpolyLine_Vertex_x);
+        Assert.Equal(new[] { "0", "0", "1" }, polyline.LwpolyLine_Vertex_Y);
+    }
+
+    /// <summary>
+    /// MINEDxF writes the template with every read entity placed by its block; its save button is
+    /// drawn by OnGUI (the host's immediate GUI), so the test calls the method that button calls.
+    /// </summary>
+    [Fact]
+    public void DxfComposerWritesTheEntitiesOfEachBlockIntoTheTemplate()
+    {
+        World.Reset();
+        Directory.CreateDirectory(Application.dataPath + "/LoadFile");
+        Directory.CreateDirectory(Application.dataPath + "/ComposeFile");
+        File.WriteAllText(Application.dataPath + "/LoadFile/mould.dxf", "  0\nSECTION\n  2\nENTITIES\n  0\nENDSEC\n  0\nEOF\n");
+        string path = Path.Combine(World.Data, "part.dxf");
+        File.WriteAllText(path, Dxf);
+        var block = new GameObject("Block");
+        block.transform.position = new Vector3(10, 0, 0);
+        var reader = new GameObject("part").AddComponent<DFXFileAnalytic>();
+        reader.transform.SetParent(block.transform, false);
+        reader.Analytic(path);
+        var composer = new GameObject("Composer").AddComponent<MINEDxF>();
+        composer.dateFile = new List<string>();
+        composer.OBJECT2 = new List<GameObject>();
+        World.Frames(1);
+
+        typeof(MINEDxF).GetMethod("Data", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(composer, null);
+        string saved = Application.dataPath + "/ComposeFile/Compose.dxf";
+        Assert.True(World.Until(() => File.Exists(saved) && File.ReadAllText(saved).TrimEnd().EndsWith("  0")));
+
+        var lines = File.ReadAllLines(saved);
+        int entity = Array.IndexOf(lines, "AcDbLine");
+        Assert.Equal(new[] { " 10", "11.5", " 20", "2", " 30", "0.0", " 11", "14", " 21", "6" }, lines.Skip(entity + 1).Take(10));
+        Assert.Contains("AcDbPolyline", lines);
+    }
+
+    const string Dxf = "  0\nSECTION\n  2\nENTITIES\n" +
+        "  0\nLINE\n  8\nFrame\n 10\n1.5\n 20\n2\n 11\n4\n 21\n6\n" +
+        "  0\nLWPOLYLINE\n  8\nFrame\n 90\n3\n 70\n1\n 43\n0\n 10\n0\n 20\n0\n 10\n2\n 20\n0\n 10\n2\n 20\n1\n" +
+        "  0\nENDSEC\n  0\nEOF\n";
+
+    [Fact]
+    public void ZipUtilityRoundTripsAFolder()
+    {
+        World.Reset();
+        string folder = Path.Combine(World.Data, "design");
+        Directory.CreateDirectory(Path.Combine(folder, "parts"));
+        File.WriteAllText(Path.Combine(folder, "a.txt"), "frame");
+        File.WriteAllBytes(Path.Combine(folder, "parts", "b.bin"), new byte[] { 0, 1, 2, 255 });
+        string zip = Path.Combine(World.Data, "design.zip");
+
+        ZipUtility.Zip(new[] { folder, Path.Combine(World.Data, "missing.fbx") }, zip);
+        ZipUtility.UnzipFile(zip, Path.Combine(World.Data, "out"));
+
+        Assert.Equal("frame", File.ReadAllText(Path.Combine(World.Data, "out", "design", "a.txt")));
+        Assert.Equal(new byte[] { 0, 1, 2, 255 }, File.ReadAllBytes(Path.Combine(World.Data, "out", "design", "parts", "b.bin")));
     }
 }

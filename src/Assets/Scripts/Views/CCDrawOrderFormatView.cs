@@ -122,6 +122,7 @@ namespace Assets.Scripts.Views
                     return;
 
                 }
+                BuildSerious();
                 OpenStatus = true;
               
                 AsyncLoadImageSingleton.Instance.LoadRawImage(rawImage, VirtualCCHelper.ccCenterView.GetCapture(), 560, 400);
@@ -173,8 +174,7 @@ namespace Assets.Scripts.Views
                 // Old series items are cleared each time the list opens, so they are not
                 // duplicated.
                 gameObjectSingletonMgr.DestroyObject(object_Content_Products_SeriousGroup);
-                // seriousDatas is only filled by BuildSerious. While it is null, the list opens
-                // empty.
+                // seriousDatas is filled by BuildSerious when the panel opens.
                 if (seriousDatas == null)
                 {
                     return;
