@@ -201,5 +201,7 @@ public class CCContext : MVCSContext
         injectionBinder.Bind<MS_Draw_FX>().ToSingleton();
 
         injectionBinder.Bind<MS_Draw_FinishUndo>().ToSingleton();
+        // CCOrderPriceMediator injects it, as in CCMainContext.
+        injectionBinder.Bind<MS_Main_ProjectDataLoad>().ToSingleton();
     }
 }

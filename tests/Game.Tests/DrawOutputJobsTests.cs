@@ -739,6 +739,23 @@ public class DrawOutputJobsTests
         Assert.Contains("AcDbPolyline", lines);
     }
 
+    [Fact]
+    public void DxfProfilesAreDownloadedOnlyWhenMissing()
+    {
+        OpenDrawing(draw: false);
+        string folder = VirtualCCHelper.DXFFolderPath + "0/";
+        Directory.CreateDirectory(folder);
+        File.WriteAllText(folder + "frame.dxf", "kept");
+        FakeWeb.Reply = r => (200, Dxf);
+
+        new GameObject("DXF").AddComponent<DXFMgr>();
+        World.Frames(1);
+
+        Assert.Equal(6, Sent("GET", "http://storage.example/dxf/0/").Length);
+        Assert.Equal("kept", File.ReadAllText(folder + "frame.dxf"));
+        Assert.Equal(Dxf, File.ReadAllText(folder + "mullion.dxf"));
+    }
+
     const string Dxf = "  0\nSECTION\n  2\nENTITIES\n" +
         "  0\nLINE\n  8\nFrame\n 10\n1.5\n 20\n2\n 11\n4\n 21\n6\n" +
         "  0\nLWPOLYLINE\n  8\nFrame\n 90\n3\n 70\n1\n 43\n0\n 10\n0\n 20\n0\n 10\n2\n 20\n0\n 10\n2\n 20\n1\n" +
