@@ -12,7 +12,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
-using Xunit.Abstractions;
 
 /// <summary>
 /// The draw scene's output jobs (jobs.md §2.D 55-69): clearing, view modes, animation, saving and
@@ -21,9 +20,6 @@ using Xunit.Abstractions;
 /// </summary>
 public class DrawOutputJobsTests
 {
-    readonly ITestOutputHelper log;
-    public DrawOutputJobsTests(ITestOutputHelper log) { this.log = log; }
-
     static ContextView context;
 
     static T Signal<T>() => context.context.injectionBinder.GetInstance<T>();
@@ -41,12 +37,12 @@ public class DrawOutputJobsTests
         VirtualCCHelper.IsFactoryUser = false;
         VirtualCCHelper.DrawType = 0;
         VirtualCCHelper.KJLData = false;
-        VirtualCCHelper.Solutions = null;
         VirtualCCHelper.CurrentSolutionID = -1;
         VirtualCCHelper.FactoryMaps = null;
         VirtualCCHelper.ServerURL = "cc.example";
         VirtualCCHelper.ServerPath = "winc";
         VirtualCCHelper.Solutions = new Solutions();
+        SaveFileDialog.Answer = null;
         PlayerPrefs.SetInt("ParaConfigLeafDefaultOpenWay", (int)LeafOpenWay.InwardLeft);
         var start = new GameObject("Start");
         start.AddComponent<InitPath>();
@@ -66,6 +62,8 @@ public class DrawOutputJobsTests
         center.gameObject.AddComponent(Type.GetType("DesignCanvas, Game"));
         center.gameObject.AddComponent<ComExport>();
         VirtualCCHelper.RootGroupObject = center.gameObject;
+        // The scene's capture object has its camera before CCCenterView.Init reads it; the
+        // player's blank object gets it only now.
         typeof(CCCenterView).GetField("captureCamera", BindingFlags.NonPublic | BindingFlags.Instance)
             .SetValue(center, VirtualCCHelper.CameraCaptureObject.AddComponent<Camera>());
         VirtualCCHelper.Camera2DObject.AddComponent<Camera>();
@@ -251,7 +249,7 @@ public class DrawOutputJobsTests
         Assert.Contains(VirtualCCHelper.FactoryMaps.productList, m => VirtualCCHelper.GetGuidString(m.Guid) == name);
         foreach (var key in new[] { ".png", ".zip", ".fbx", ".ccdata", "QR.png" })
             Assert.Single(Sent("PUT", "/CX/Maps/xge/" + name + key));
-        Assert.Contains("http://op-api.example/qr/7", new ZXing.BarcodeReader().Decode(Png(QRGenerate.GetInstance().Path + name + "QR.png")).Text);
+        Assert.Equal("http://op-api.example/qr/7", new ZXing.BarcodeReader().Decode(Png(QRGenerate.GetInstance().Path + name + "QR.png")).Text);
         var design = Sent("POST", "/api/CCDesignMobile/Postcc_design_mobile").Single();
         Assert.Equal("http://cc.example:8089/winc/api/CCDesignMobile/Postcc_design_mobile", design.Url);
         Assert.Contains("\"php_index\":7", design.Text);
