@@ -296,7 +296,7 @@ namespace Assets.Scripts.Views
                                     Debug.Log("保存成功");
                                     AsyncLoadingSingleton.GetInstance().HideLoading();
 
-                                    string cc_render_url = string.Format("{0}/{1}/{2}", OssApi.GetInstance().FileUrlPrefix, VirtualCCHelper.OssFactorFolderKey, _fileName);
+                                    string cc_render_url = string.Format("{0}{1}/{2}", OssApi.GetInstance().FileUrlPrefix, VirtualCCHelper.OssFactorFolderKey, _fileName);
 
                                     Debug.Log("Save Url=" + cc_render_url);
                                     //生成二维码 
@@ -350,7 +350,7 @@ namespace Assets.Scripts.Views
             //fbx
             var fbxPost = Observable.Start(() => { return ossApi.UploadFile(_folderPath + _fileName + ".fbx", string.Format("{0}/{1}.fbx", VirtualCCHelper.OssFactorFolderKey, _fileName)); });
             //cc
-            var ccPost = Observable.Start(() => { return ossApi.UploadFile(_folderPath + _fileName + ".ccdata", string.Format("{0}/{1}.ccdata", VirtualCCHelper.OssFactorFolderKey, _fileName)); });
+            var ccPost = Observable.Start(() => { return ossApi.UploadFile(_folderPath + _fileName + "CCData", string.Format("{0}/{1}.ccdata", VirtualCCHelper.OssFactorFolderKey, _fileName)); });
 
 
 
@@ -396,7 +396,7 @@ namespace Assets.Scripts.Views
             //fbx
             var fbxPost = Observable.Start(() => { return ossApi.UploadFile(_folderPath + _fileName + ".fbx", string.Format("{0}/{1}.fbx", VirtualCCHelper.OssFactorFolderKey, _fileName)); });
             //cc
-            var ccPost = Observable.Start(() => { return ossApi.UploadFile(_folderPath + _fileName + ".ccdata", string.Format("{0}/{1}.ccdata", VirtualCCHelper.OssFactorFolderKey, _fileName)); });
+            var ccPost = Observable.Start(() => { return ossApi.UploadFile(_folderPath + _fileName + "CCData", string.Format("{0}/{1}.ccdata", VirtualCCHelper.OssFactorFolderKey, _fileName)); });
 
             Observable.WhenAll(smallPngPost, zipPostRequest, fbxPost, ccPost)
                     .ObserveOnMainThread()
