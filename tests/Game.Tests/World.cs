@@ -94,12 +94,14 @@ public static class FakeWeb
     static void Serve(TcpClient client)
     {
         using (client)
+        try
         {
             var stream = client.GetStream();
             while (true)
             {
                 var request = Read(stream);
-                if (request == null) return;
+                // No tunnels (https): only plain HTTP reaches this server.
+                if (request == null || request.Method == "CONNECT") return;
                 (int status, string body) answer;
                 lock (Requests)
                 {
@@ -112,6 +114,9 @@ public static class FakeWeb
                 if (request.Method != "HEAD") stream.Write(bytes);
             }
         }
+        catch (IOException)
+        {
+        }
     }
 
     static Request Read(Stream stream)
@@ -123,6 +128,7 @@ public static class FakeWeb
         for (string h = ReadLine(stream); !string.IsNullOrEmpty(h); h = ReadLine(stream))
         {
             int colon = h.IndexOf(':');
+            if (colon < 0) return null;
             request.Headers[h.Substring(0, colon).Trim()] = h.Substring(colon + 1).Trim();
         }
         if (request.Headers.TryGetValue("Content-Length", out var length))
