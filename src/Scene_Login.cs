@@ -116,6 +116,7 @@ public class Scene_Login : MonoBehaviour
         // 当使用OnClickAsObservable方法时,当用户点击 Button 时发出通知
         loginButton.OnClickAsObservable().Subscribe(_ =>
         {
+            isTourist = false;
             loginButton.interactable = false;
             Login();
         });
@@ -242,7 +243,7 @@ public class Scene_Login : MonoBehaviour
                {
                    try
                    {
-                       loginButton.interactable = true;
+                       TouristLoginButton.interactable = true;
                        if (!response.IsSuccess)
                            throw new Exception("扫个窗php后台 验证账号系统失败");
                        phpServer_Account = JsonConvert.DeserializeObject<PhpServer_Account>(response.DataAsText);
@@ -303,14 +304,14 @@ public class Scene_Login : MonoBehaviour
                    catch (Exception e)
                    {
                        LoginFailInfo(e.Message);
-                       loginButton.interactable = true;
+                       TouristLoginButton.interactable = true;
                    }
                }).Send();
         }
         catch (Exception e)
         {
             Debug.LogError(e.ToString());
-            loginButton.interactable = true;
+            TouristLoginButton.interactable = true;
         }
     }
 
