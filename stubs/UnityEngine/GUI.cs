@@ -1,5 +1,5 @@
 // Stands in for UnityEngine's immediate-mode GUI (GUI, GUILayout, GUIStyle, GUIContent, GUIUtility)
-// and Gizmos. OnGUI and OnDrawGizmos are never called by this host; nothing is drawn.
+// and Gizmos. Nothing is drawn; OnDrawGizmos is never called by this host.
 namespace UnityEngine
 {
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }

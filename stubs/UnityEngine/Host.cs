@@ -59,6 +59,7 @@ namespace UnityStandIn
                 else Debug.LogError("Trying to Invoke method: " + call.owner.GetType().Name + "." + call.method + " couldn't be called.");
             }
             Each(MonoBehaviour.Message.LateUpdate);
+            Each(MonoBehaviour.Message.OnGUI);
             Resume(true);
             foreach (var d in doomed.Where(d => d.due <= Time.time).ToList())
             {

@@ -1,5 +1,5 @@
 // Stands in for UnityEngine.MonoBehaviour: the base of scripts. Its messages (Awake, OnEnable,
-// Start, Update, LateUpdate, OnDisable, OnDestroy, OnApplicationQuit) are found by reflection and
+// Start, Update, LateUpdate, OnGUI, OnDisable, OnDestroy, OnApplicationQuit) are found by reflection and
 // sent by the object model and UnityStandIn.Host; coroutines and Invoke run on the host's frames.
 using System;
 using System.Collections;
@@ -11,7 +11,7 @@ namespace UnityEngine
 {
     public class MonoBehaviour : Behaviour
     {
-        internal enum Message { Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy, OnApplicationQuit }
+        internal enum Message { Awake, OnEnable, Start, Update, LateUpdate, OnGUI, OnDisable, OnDestroy, OnApplicationQuit }
 
         static readonly Dictionary<Type, MethodInfo[]> messages = new Dictionary<Type, MethodInfo[]>();
         [NonSerialized] internal bool awoken, enabledCalled, started;

@@ -12,6 +12,7 @@ using Xunit;
 public class LoginJobsTests
 {
     const string LoginUrl = "http://op-api.example/api/account/login";
+    const string RegisterUrl = "http://op-api.example/api/account/register";
 
     /// <summary>Starts Scene_Login through the player, with the prefabs and the register panel's
     /// children the Unity assets carry; Start has run when it returns.</summary>
@@ -72,6 +73,11 @@ public class LoginJobsTests
     /// <summary>The text of the notice dialog LoginFailInfo opened last.</summary>
     static string Notice() => UnityEngine.Object.FindObjectsOfType<IdentifyConfirmManager>().LastOrDefault()?.infoLabel.text;
 
+    static FakeWeb.Request[] Sent()
+    {
+        lock (FakeWeb.Requests) return FakeWeb.Requests.ToArray();
+    }
+
     static string Scene => SceneManager.GetActiveScene().name;
 
     static void Click(Button button, int times = 1)
@@ -111,7 +117,7 @@ public class LoginJobsTests
         LogIn(login, "13800000000", "secret");
 
         Assert.True(World.Until(() => Scene == "Scene_Home"));
-        Assert.Contains("secret", FakeWeb.Requests.First(r => r.Url == LoginUrl).Text);
+        Assert.Contains("secret", Sent().First(r => r.Url == LoginUrl).Text);
         Assert.Equal("T1", VirtualCCHelper.PHPAccessToken);
         Assert.Equal(42, VirtualCCHelper.CurrentAgencyId);
         Assert.False(File.Exists(oldMap));
@@ -128,7 +134,7 @@ public class LoginJobsTests
     public void RefusedLoginStaysOnTheLoginScene(string account, string user, string notice)
     {
         var login = StartLogin();
-        FakeWeb.Reply = r => r.Url == LoginUrl ? (200, account) : (200, user);
+        FakeWeb.Reply = r => r.Url == LoginUrl ? (200, account) : r.Url.Contains("GetUser") ? (200, user) : (404, "");
 
         LogIn(login, "13800000000", "secret");
 
@@ -137,7 +143,7 @@ public class LoginJobsTests
         Assert.Equal("Scene_Login", Scene);
         Assert.True(login.loginButton.interactable);
         Assert.Equal(-1, VirtualCCHelper.CurrentAgencyId);
-        if (user == null) Assert.DoesNotContain(FakeWeb.Requests, r => r.Url.Contains("GetUser"));
+        if (user == null) Assert.DoesNotContain(Sent(), r => r.Url.Contains("GetUser"));
     }
 
     /// <summary>The server decides the expiry (§4): its message opens the overdue dialog, and the
@@ -165,7 +171,7 @@ public class LoginJobsTests
         Click(login.TouristLoginButton);
 
         Assert.True(World.Until(() => Scene == "Scene_Home"));
-        var form = FakeWeb.Requests.Single(r => r.Url == LoginUrl).Text;
+        var form = Sent().Single(r => r.Url == LoginUrl).Text;
         Assert.Contains("13512345678", form);
         Assert.Contains("123456", form);
         Assert.True(Scene_Login.isTourist);
@@ -198,12 +204,12 @@ public class LoginJobsTests
         login.registerPanel.transform.Find("Register/Info/phone_num/numInput").GetComponent<InputField>().text = "13900000000";
         login.registerPanel.transform.Find("Register/Info/password/numInput").GetComponent<InputField>().text = "pw1";
         login.registerPanel.transform.Find("Register/Info/Verification_code/numInput").GetComponent<InputField>().text = "4321";
-        FakeWeb.Reply = r => r.Url == "http://op-api.example/api/account/register" ? (200, "{\"code\":0}") : (404, "");
+        FakeWeb.Reply = r => r.Url == RegisterUrl ? (200, "{\"code\":0}") : (404, "");
 
         Click(login.registerBtn);
 
         Assert.True(World.Until(() => Notice() == "注册成功"));
-        var form = FakeWeb.Requests.Single().Text;
+        var form = Sent().Single(r => r.Url == RegisterUrl).Text;
         Assert.Contains("13900000000", form);
         Assert.Contains("pw1", form);
         Assert.Contains("4321", form);
@@ -215,7 +221,7 @@ public class LoginJobsTests
     {
         var login = StartLogin();
         login.registerPanel.SetActive(true);
-        FakeWeb.Reply = r => (200, "{\"code\":422,\"message\":\"验证码错误\"}");
+        FakeWeb.Reply = r => r.Url == RegisterUrl ? (200, "{\"code\":422,\"message\":\"验证码错误\"}") : (404, "");
 
         Click(login.registerBtn);
 
@@ -229,7 +235,8 @@ public class LoginJobsTests
     {
         var login = StartLogin();
         var getCode = login.registerPanel.transform.Find("Register/Info/Verification_code/GetNumBtn").GetComponent<Button>();
-        FakeWeb.Reply = r => r.Url == "http://op-api.example/api/verify-code/13900000000" ? (200, "{\"code\":0}") : (404, "");
+        const string codeUrl = "http://op-api.example/api/verify-code/13900000000";
+        FakeWeb.Reply = r => r.Url == codeUrl ? (200, "{\"code\":0}") : (404, "");
 
         Click(getCode);
         Assert.Equal("手机号不能为空", Notice());
@@ -238,7 +245,7 @@ public class LoginJobsTests
         Click(getCode);
 
         Assert.True(World.Until(() => Notice() == "验证码 发送成功"));
-        Assert.Equal("GET", FakeWeb.Requests.Single().Method);
+        Assert.Equal("GET", Sent().Single(r => r.Url == codeUrl).Method);
         Assert.True(login.sendCodeBtn.interactable);
     }
 
@@ -256,8 +263,7 @@ public class LoginJobsTests
         Assert.Contains("Application.OpenURL: https://ut.vendor.example/password/phone", Captured(() => Click(login.findpasswordBtn)));
 
         LogIn(login, "13800000000", "secret");
-        Assert.True(World.Until(() => FakeWeb.Requests.Count > 0));
-        Assert.Equal("http://op-api-test.example/api/account/login", FakeWeb.Requests[0].Url);
+        Assert.True(World.Until(() => Sent().Any(r => r.Url == "http://op-api-test.example/api/account/login")));
     }
 
     [Fact]

@@ -58,7 +58,9 @@ namespace Assets.Scripts.Rpc {
         /// </summary>
         public void listen() {
             while (is_active) {
-                TcpClient socket = listener.AcceptTcpClient();
+                TcpClient socket;
+                // listener.Stop() in OnApplicationQuit ends the wait with a SocketException.
+                try { socket = listener.AcceptTcpClient(); } catch (SocketException) { return; }
                 HttpProcessor processor = new HttpProcessor(socket,this);
                 Thread thread = new Thread(new ThreadStart(processor.process));
                 thread.Start();
@@ -117,7 +119,7 @@ namespace Assets.Scripts.Rpc {
             Debug.Log("stop httpserver");
             is_active = false;
             listener.Stop();
-            _thread.Abort();
+            _thread.Join();
         }
     }
 }
