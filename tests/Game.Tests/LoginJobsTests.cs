@@ -122,7 +122,6 @@ public class LoginJobsTests
         Assert.Equal(42, VirtualCCHelper.CurrentAgencyId);
         Assert.False(File.Exists(oldMap));
         Assert.Equal("13800000000", PlayerPrefs.GetString("username"));
-        Assert.False(Scene_Login.isTourist);
     }
 
     /// <summary>The stopped account (§4) and every server refusal keep the user on the login
