@@ -12,7 +12,7 @@ namespace Assets.Scripts.Comm
     [Serializable]
     public class JsonERPColor
     {
-        public List<JsonERPColorItem> dataList;
+        public List<JsonERPColorItem> dataList = new List<JsonERPColorItem>();
 
         public void SyncData()
         {

@@ -58,6 +58,9 @@ namespace Assets.Scripts.Views
             // Resets the shared progress value so the bar starts from 0.
             VirtualCCHelper.SyncServerLoadingMapsValue = 0;
 
+            LoadLocalData();
+            StartCoroutine(InitProduct());
+
             // 只更新一次后台数据
             if (!VirtualCCHelper.IsCompleteSyncServerData)
             {
@@ -69,6 +72,31 @@ namespace Assets.Scripts.Views
                 // refresh straight away.
                 RefrenceSignal.Dispatch();
             }
+        }
+
+        /// <summary>
+        /// Reads the local stores from the files their Sync methods write in the config folder, the
+        /// first time they are needed; a store with no file yet starts empty.
+        /// </summary>
+        private void LoadLocalData()
+        {
+            localProduceData = VirtualCCHelper.LoadFile(VirtualCCHelper.ConfigFolderPath + VirtualCCHelper.LocalProduceFileName);
+            VirtualCCHelper.UserDB = VirtualCCHelper.UserDB ?? LoadLocalFile<UserDB>(VirtualCCHelper.LocalUserFileName);
+            VirtualCCHelper.OrderDB = VirtualCCHelper.OrderDB ?? LoadLocalFile<GALSARENOrderDB>(VirtualCCHelper.LocalOrderInfoFileName);
+            VirtualCCHelper.MainOrderDB = VirtualCCHelper.MainOrderDB ?? LoadLocalFile<GALSARENMainOrderDB>(VirtualCCHelper.LocalMainOrderInfoFileName);
+            VirtualCCHelper.MapDB = VirtualCCHelper.MapDB ?? LoadLocalFile<GALSARENMapDB>(VirtualCCHelper.LocalMapFileName);
+            VirtualCCHelper.CurrentERPColorData = VirtualCCHelper.CurrentERPColorData ?? LoadLocalFile<JsonERPColor>(VirtualCCHelper.LocalERPColorFileName);
+            if (VirtualCCHelper.SettingDB == null)
+            {
+                VirtualCCHelper.SettingDB = LoadLocalFile<GALSARENSettingDB>(VirtualCCHelper.LocalSettingFileName);
+                VirtualCCHelper.SettingDB.fillDict();
+            }
+        }
+
+        private T LoadLocalFile<T>(string fileName) where T : new()
+        {
+            string json = VirtualCCHelper.LoadFile(VirtualCCHelper.ConfigFolderPath + fileName);
+            return json == "error" ? new T() : JsonUtility.FromJson<T>(json);
         }
 
         private void SyncMaps()
@@ -117,6 +145,7 @@ namespace Assets.Scripts.Views
                         });
                         VirtualCCHelper.FactoryMaps.SyncFactoryMaps();
                     }
+                    SyncLocalFactoryData();
                     // 同步下载数据
                     DownFactoryData();
                 }
@@ -261,6 +290,7 @@ namespace Assets.Scripts.Views
 
         private void SyncProduce()
         {
+            VirtualCCHelper.CurrentProductData.SyncProductInfoData();
         }
 
         private IEnumerator SetLoadingValue()

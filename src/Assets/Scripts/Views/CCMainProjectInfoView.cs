@@ -126,9 +126,8 @@ namespace Assets.Scripts.Views
                 if (_isEdit && (oldProjectName.CompareTo(_projectCategoryInfo.Name) != 0))
                 {
 					// The old folder name is rebuilt from the old project name and the stored
-					// dateTime in yyyy-MM-dd_HH:mm:ss form, joined by an underscore. It must match
-					// the folder on disk exactly.
-					string oldHistoryDir = string.Format("{0}_{1}", oldProjectName, System.Convert.ToDateTime(_projectCategoryInfo.dateTime).ToString("yyyy-MM-dd_HH:mm:ss"));
+					// dateTime as getSubDirName builds it. It must match the folder on disk exactly.
+					string oldHistoryDir = string.Format("{0}_{1}", oldProjectName, System.Convert.ToDateTime(_projectCategoryInfo.dateTime).ToString("yyyy-MM-dd-HH-mm-ss"));
                     string oldDir = VirtualCCHelper.LocalDBFolderPath + "/" + oldHistoryDir + "/";
                     string newDir = VirtualCCHelper.LocalDBFolderPath +  "/" + _projectCategoryInfo.getSubDirName() + "/";
 
