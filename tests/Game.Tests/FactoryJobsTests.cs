@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Assets.Scripts.Comm;
 using Assets.Scripts.Models;
 using Assets.Scripts.Views;
@@ -31,6 +32,9 @@ public class FactoryJobsTests
         Host.SceneBuilder = name => { };
         new GameObject("InitPath").AddComponent<InitPath>();
         World.Frames(1);
+        var loader = Prefab<AsyncSceneSingleton>("Prefab/Comm/AsyncSceneMgr");
+        loader.canvas = loader.gameObject.AddComponent<Canvas>();
+        loader.circleOutline = loader.gameObject.AddComponent<Image>();
         VirtualCCHelper.ServerURL = "cc.example";
         VirtualCCHelper.ServerPath = "wincc";
         VirtualCCHelper.IsFactoryUser = true;
@@ -67,8 +71,36 @@ public class FactoryJobsTests
         if (parent != null) go.transform.SetParent(parent.transform, false);
         var behaviour = go.AddComponent<T>();
         inspector?.Invoke(behaviour);
+        Inspector(behaviour);
         go.SetActive(true);
         return behaviour;
+    }
+
+    /// <summary>
+    /// Sets the inspector references the test left empty: a GameObject field gets a child carrying
+    /// the UI parts the views read (Image, Text, InputField, Button), a UI component field a child
+    /// with that component.
+    /// </summary>
+    static void Inspector(MonoBehaviour behaviour)
+    {
+        foreach (var field in behaviour.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+        {
+            if (field.GetValue(behaviour) != null || field.FieldType.Assembly != typeof(GameObject).Assembly || field.FieldType.IsAbstract) continue;
+            var go = new GameObject(field.Name);
+            go.transform.SetParent(behaviour.transform, false);
+            if (field.FieldType == typeof(GameObject))
+            {
+                go.AddComponent<Image>();
+                go.AddComponent<Text>();
+                go.AddComponent<InputField>();
+                go.AddComponent<Button>();
+                field.SetValue(behaviour, go);
+            }
+            else if (typeof(Component).IsAssignableFrom(field.FieldType))
+            {
+                field.SetValue(behaviour, field.FieldType == typeof(Transform) ? go.transform : go.AddComponent(field.FieldType));
+            }
+        }
     }
 
     /// <summary>A child object at path under parent (made as needed) carrying T.</summary>
@@ -82,6 +114,25 @@ public class FactoryJobsTests
         }
         return parent.GetComponent<T>() ?? parent.gameObject.AddComponent<T>();
     }
+
+    /// <summary>The prefab asset at path, made to carry T as the project's asset does.</summary>
+    static T Prefab<T>(string path) where T : Component
+    {
+        var component = ((GameObject)Resources.Load(path, typeof(GameObject))).AddComponent<T>();
+        if (component is MonoBehaviour behaviour) Inspector(behaviour);
+        return component;
+    }
+
+    static CCInfoCenterView InfoCenter(GameObject context)
+    {
+        return Wake<CCInfoCenterView>(context, v =>
+        {
+            v.contents = Part<Text>(v.transform, "Contents");
+            Part<Button>(v.transform, "Close");
+        });
+    }
+
+    static string Info(CCInfoCenterView view) => view.gameObject.activeSelf ? view.contents.text : null;
 
     static string Read(string path) => File.Exists(path) ? File.ReadAllText(path) : null;
 
@@ -124,5 +175,325 @@ public class FactoryJobsTests
             Assert.Equal("file http://files.example/CX/Maps/xge/" + Guid1 + suffix, Read(VirtualCCHelper.MapsFolderPath + Guid1 + suffix));
         }
         Assert.False(view.targetSyncServer.gameObject.activeSelf);
+    }
+
+    [Theory]
+    [InlineData(500, "", "服务端(cc) 请求同步厂家图库无响应")]
+    [InlineData(200, "[{\"id\":8,\"design_name\":\"" + Guid2 + "\",\"factory_user\":false}]", null)]
+    public void SyncWithNoReplyOrNoFactoryMapsHidesTheOverlayAndStaysToDo(int status, string body, string info)
+    {
+        Start();
+        VirtualCCHelper.IsCompleteSyncServerData = false;
+        FakeWeb.Reply = r => (status, body);
+        var context = Context();
+        var infoView = InfoCenter(context);
+        var view = LocalDataView(context);
+        Assert.True(World.Until(() => !view.targetSyncServer.gameObject.activeSelf));
+
+        Assert.Equal(info, Info(infoView));
+        Assert.False(VirtualCCHelper.IsCompleteSyncServerData);
+        Assert.Empty(VirtualCCHelper.FactoryMaps.productList);
+        Assert.False(File.Exists(VirtualCCHelper.ConfigFolderPath + VirtualCCHelper.LocalFactoryMapsFileName));
+    }
+
+    // ---- 34-36. List, open, draw and delete factory maps ----
+
+    /// <summary>Saves the factory map list the scene starts from, and the server's design list.</summary>
+    static void FactoryMapsSaved()
+    {
+        var maps = new FactoryMaps();
+        maps.productList.Add(new MapData(Guid1) { Alias = "Door A" });
+        maps.productList.Add(new MapData(Guid2));
+        maps.SyncFactoryMaps();
+        VirtualCCHelper.CurrentMapData = new List<cc_design_mobile>
+        {
+            new cc_design_mobile { id = 7, design_name = Guid1, factory_user = true },
+            new cc_design_mobile { id = 8, design_name = Guid2, factory_user = true },
+        };
+        var item = Prefab<CCFactoryMapItemView>("Prefab/UI/FactoryMapItem");
+        item.gameObject.AddComponent<Button>();
+        item.SpriteObject.AddComponent<RawImage>();
+    }
+
+    static CCFactoryMapDBView FactoryMapDBView(GameObject context)
+    {
+        return Wake<CCFactoryMapDBView>(context, v =>
+        {
+            v.TargetGroup = Part<Transform>(v.transform, "Maps").gameObject;
+            v.generalBtn = Part<Button>(v.transform, "General");
+        });
+    }
+
+    static CCFactoryMapItemView[] Items(CCFactoryMapDBView view) =>
+        view.TargetGroup.GetComponentsInChildren<CCFactoryMapItemView>();
+
+    [Fact]
+    public void FactoryMapListShowsEachMapAndADoubleClickOpensIt()
+    {
+        Start();
+        FactoryMapsSaved();
+        var view = FactoryMapDBView(Context());
+        var items = Items(view);
+        Assert.Equal(new[] { "Door A", Guid2 }, items.Select(i => i.nameText.GetComponent<Text>().text));
+
+        World.Frames(1);
+        var button = items[0].GetComponent<Button>();
+        button.onClick.Invoke();
+        button.onClick.Invoke();
+        Assert.True(World.Until(() => SceneManager.GetActiveScene().name == "Scene_Draw"));
+        Assert.Equal(Guid1, VirtualCCHelper.JsonFileName);
+    }
+
+    [Fact]
+    public void DrawingANewFactoryMapOpensTheDrawSceneWithNoFile()
+    {
+        Start();
+        VirtualCCHelper.JsonFileName = Guid1;
+        var view = FactoryMapDBView(Context());
+        view.DoDraw();
+        Assert.True(World.Until(() => SceneManager.GetActiveScene().name == "Scene_Draw"));
+        Assert.Null(VirtualCCHelper.JsonFileName);
+    }
+
+    [Theory]
+    [InlineData(200, null)]
+    [InlineData(500, "删除远端错误！")]
+    public void DeletingAFactoryMapRemovesItHereAndOnTheServer(int status, string info)
+    {
+        Start();
+        FactoryMapsSaved();
+        FakeWeb.Reply = r => (status, "");
+        var context = Context();
+        var infoView = InfoCenter(context);
+        var view = FactoryMapDBView(context);
+        World.Frames(1);
+        Items(view)[0].GetComponent<Button>().onClick.Invoke();
+        Assert.True(World.Until(() => VirtualCCHelper.FactoryMaps.productList[0].Selected));
+
+        view.DoDelete();
+        Assert.True(World.Until(() => FakeWeb.Requests.Count == 1 && Info(infoView) == info && VirtualCCHelper.CurrentMapData.Count == (status == 200 ? 1 : 2)));
+        var request = FakeWeb.Requests.Single();
+        Assert.Equal("DELETE http://cc.example:8089/wincc/api/CCDesignMobile/Deletecc_design_mobile?id=7", request.Method + " " + request.Url);
+        Assert.DoesNotContain(Guid1, Read(VirtualCCHelper.ConfigFolderPath + VirtualCCHelper.LocalFactoryMapsFileName));
+        Assert.Equal(new[] { Guid2 }, Items(view).Select(i => i.nameText.GetComponent<Text>().text));
+    }
+
+    // ---- 38. Local project and product library ----
+
+    static string LocalDB => VirtualCCHelper.LocalDBFolderPath;
+    static string ProjectsJson => Read(VirtualCCHelper.ConfigFolderPath + VirtualCCHelper.LocalProjectCategoryFileName);
+    static readonly string[] DesignFiles = { "", "S.png", "L.png", "CCData", "WHData" };
+
+    /// <summary>A saved design: its file and the four companions.</summary>
+    static void Design(string folder, string name)
+    {
+        Directory.CreateDirectory(folder);
+        foreach (var suffix in DesignFiles) File.WriteAllText(folder + name + suffix, name + suffix);
+    }
+
+    static bool DesignOnDisk(string folder, string name) => DesignFiles.All(suffix => File.Exists(folder + name + suffix));
+
+    /// <summary>Projects the projects tab has loaded, the first one current, with their folders.</summary>
+    static GALSARENProjectCategoryInfo[] Projects(params string[] names)
+    {
+        var projects = names.Select((name, i) => new GALSARENProjectCategoryInfo { Id = i + 1, Name = name, dateTime = "2024-03-0" + (i + 1) + " 09:30:00" }).ToArray();
+        VirtualCCHelper.ProjectCategoryInfoData = new GALSARENProjectCategoryInfoData { ProjectCategoryInfoList = projects.ToList() };
+        VirtualCCHelper.currentProjectCategory = projects[0];
+        foreach (var project in projects) Directory.CreateDirectory(Folder(project));
+        return projects;
+    }
+
+    static string Folder(GALSARENProjectCategoryInfo project) => LocalDB + project.getSubDirName() + "/";
+
+    static GALSARENMapInfo AddDesign(GALSARENProjectCategoryInfo project, string name)
+    {
+        var map = new GALSARENMapInfo { MapID = project.productList.Count + 1, MapName = name, isProject = true };
+        project.productList.Add(map);
+        Design(Folder(project), name);
+        return map;
+    }
+
+    /// <summary>The main screen with the dialogs it opens, as the scene wires them.</summary>
+    static CCMainView MainView(GameObject context, Action<CCMainView> inspector = null)
+    {
+        return Wake<CCMainView>(context, v =>
+        {
+            v.gameObject.AddComponent<LevelSelect>();
+            v.getnameViewGameObject = Wake<CCMainGetnameView>(context).gameObject;
+            v.confirmViewGameObject = Wake<CCMainConfirmView>(context).gameObject;
+            v.noticeViewGameObject = Wake<CCMainNoticeView>(context).gameObject;
+            v.moveToViewGameObject = Wake<CCMainMoveToView>(context).gameObject;
+            var scanner = new GameObject("QRScaner");
+            scanner.SetActive(false);
+            v.qrSaner = scanner.AddComponent<QRScaner>();
+            Inspector(v.qrSaner);
+            v.remoteDataMgr = Wake<RemoteDataMgr>(v.gameObject);
+            inspector?.Invoke(v);
+        });
+    }
+
+    static string Notice(CCMainView view) =>
+        view.noticeViewGameObject.GetComponent<CCMainNoticeView>().contentTextGameObject.GetComponent<Text>().text;
+
+    static void Answer(CCMainGetnameView dialog, string value)
+    {
+        dialog.nameInputFieldGameObject.GetComponent<InputField>().text = value;
+        dialog.onOkButtonClicked();
+    }
+
+    static void ProjectRowPrefab()
+    {
+        var row = Prefab<CCProjectLeftMgrItemView>("Prefab/UI/ProjectLeftMgrItem");
+        Part<Text>(row.itemButtonGameObject.transform, "Text");
+        Part<Text>(row.itemButtonGameObject.transform, "InfoText");
+    }
+
+    static void Fill(CCMainProjectInfoView dialog, string name, string address, string telephone)
+    {
+        dialog.nameInputFieldGameObject.GetComponent<InputField>().text = name;
+        dialog.addressInputFieldGameObject.GetComponent<InputField>().text = address;
+        dialog.telephoneInputFieldGameObject.GetComponent<InputField>().text = telephone;
+    }
+
+    [Fact]
+    public void NewProjectGetsAFolderThatFollowsItsRename()
+    {
+        Start();
+        ProjectRowPrefab();
+        var context = Context();
+        var dialog = Wake<CCMainProjectInfoView>(context);
+        var projects = Wake<CCProjectsMgrView>(context, v => v.projectInfoView = dialog);
+
+        projects.onAddButtonClicked();
+        Fill(dialog, "Villa", "Road 1", "555");
+        dialog.onOkButtonClicked();
+        var project = VirtualCCHelper.currentProjectCategory;
+        Assert.Equal(1, project.Id);
+        Assert.True(Directory.Exists(Folder(project)));
+        Assert.Contains("\"Villa\"", ProjectsJson);
+
+        var oldFolder = Folder(project);
+        projects.TargetGroup.GetComponentInChildren<CCProjectLeftMgrItemView>().onEditButtonClicked();
+        Fill(dialog, "Villa B", "Road 1", "555");
+        dialog.onOkButtonClicked();
+        Assert.False(Directory.Exists(oldFolder));
+        Assert.True(Directory.Exists(Folder(project)));
+        Assert.Contains("\"Villa B\"", ProjectsJson);
+    }
+
+    [Fact]
+    public void CopyRenameAndDeleteKeepEachDesignWithItsFiles()
+    {
+        Start();
+        var project = Projects("Villa")[0];
+        var door = AddDesign(project, "Door");
+        var view = MainView(Context());
+        var folder = Folder(project);
+
+        view.copyItem(door);
+        var copy = project.productList[1];
+        Assert.Equal("Door-1", copy.MapName);
+        Assert.True(DesignOnDisk(folder, "Door-1"));
+
+        view.reNameItem(copy);
+        Answer(view.getnameViewGameObject.GetComponent<CCMainGetnameView>(), "Window");
+        Assert.Equal(new[] { "Door", "Window" }, project.productList.Select(m => m.MapName));
+        Assert.True(DesignOnDisk(folder, "Window"));
+        Assert.DoesNotContain(DesignFiles, suffix => File.Exists(folder + "Door-1" + suffix));
+
+        view.deleteItem(door);
+        view.confirmViewGameObject.GetComponent<CCMainConfirmView>().onOkButtonClicked();
+        Assert.Equal(new[] { "Window" }, project.productList.Select(m => m.MapName));
+        Assert.DoesNotContain(DesignFiles, suffix => File.Exists(folder + "Door" + suffix));
+        Assert.DoesNotContain("\"Door\"", ProjectsJson);
+    }
+
+    [Theory]
+    [InlineData("Door", "Door-1")]
+    [InlineData("Door-7", "Door-8")]
+    [InlineData("Door-a", "Door-a-1")]
+    public void CopyNamesTheDuplicateWithTheNextFreeNumber(string name, string copyName)
+    {
+        Start();
+        var project = Projects("Villa")[0];
+        var view = MainView(Context());
+        view.copyItem(AddDesign(project, name));
+        Assert.Equal(copyName, project.productList[1].MapName);
+    }
+
+    [Fact]
+    public void MovingADesignTakesItsFilesToTheChosenProject()
+    {
+        Start();
+        ProjectRowPrefab();
+        var projects = Projects("Villa", "Shop");
+        VirtualCCHelper.ProductCategoryInfoData = new GALSARENProductCategoryInfoData { ProductCategoryInfoList = new List<GALSARENProductCategoryInfo>() };
+        AddDesign(projects[1], "Door");
+        var door = AddDesign(projects[0], "Door");
+        var view = MainView(Context());
+
+        view.moveToItem(door);
+        var dialog = view.moveToViewGameObject.GetComponent<CCMainMoveToView>();
+        dialog.TargetGroup.GetComponentsInChildren<CCProjectLeftMgrItemView>()[1].onItemButtonClicked();
+        dialog.onOkButtonClicked();
+
+        Assert.Empty(projects[0].productList);
+        Assert.Equal(new[] { "Door", "Door-1" }, projects[1].productList.Select(m => m.MapName));
+        Assert.True(DesignOnDisk(Folder(projects[1]), "Door-1"));
+        Assert.DoesNotContain(DesignFiles, suffix => File.Exists(Folder(projects[0]) + "Door" + suffix));
+        Assert.Contains("\"Door-1\"", ProjectsJson);
+    }
+
+    [Fact]
+    public void ImportCopiesTheChosenTemplatesIntoTheProject()
+    {
+        Start();
+        var project = Projects("Villa")[0];
+        var template = new GALSARENMapInfo { MapID = 3, MapName = Guid1 };
+        VirtualCCHelper.ProductCategoryInfoData = new GALSARENProductCategoryInfoData
+        {
+            ProductCategoryInfoList = new List<GALSARENProductCategoryInfo> { new GALSARENProductCategoryInfo { Id = 1, Name = "FactoryMaps", productList = { template } } }
+        };
+        Design(VirtualCCHelper.MapsFolderPath, Guid1);
+        Prefab<CCLeftMgrItemView>("Prefab/UI/ProductLeftMgrItem");
+        Prefab<CCMapItemView>("Prefab/UI/MapItem");
+        var context = Context();
+        var view = MainView(context, v => v.importGameObject = Wake<CCMainImportView>(context).gameObject);
+        var dialog = view.importGameObject.GetComponent<CCMainImportView>();
+
+        view.onImportButtonClicked();
+        dialog.rightTargetGroup.GetComponentInChildren<CCMapItemView>().onSelectedPanelClicked();
+        dialog.onOkButtonClicked();
+
+        var imported = project.productList.Single();
+        Assert.StartsWith("Villa-", imported.MapName);
+        Assert.True(imported.isProject);
+        Assert.True(DesignOnDisk(Folder(project), imported.MapName));
+        Assert.Contains(imported.MapName, ProjectsJson);
+    }
+
+    [Fact]
+    public void LibraryAsksForWhatItNeedsFirst()
+    {
+        Start();
+        VirtualCCHelper.ProjectCategoryInfoData = new GALSARENProjectCategoryInfoData { ProjectCategoryInfoList = new List<GALSARENProjectCategoryInfo>() };
+        var context = Context();
+        var dialog = Wake<CCMainProjectInfoView>(context);
+        var view = MainView(context);
+
+        view.onImportButtonClicked();
+        Assert.Equal("请先新建项目", Notice(view));
+
+        bool saved = false;
+        dialog.onOkButton += (project, edit) => saved = true;
+        dialog.showDialog("新建项目", new GALSARENProjectCategoryInfo(), false);
+        Fill(dialog, "Villa", "Road 1", "");
+        dialog.onOkButtonClicked();
+        Assert.False(saved);
+        Assert.True(dialog.messageTextGameObject.activeSelf);
+
+        Projects("Villa");
+        view.onDeleteButtonClicked();
+        Assert.Equal("没有选择操作窗型", Notice(view));
     }
 }

@@ -21,7 +21,7 @@ namespace Assets.Scripts.Views
         {
             this.gameObject.SetActive(false);
 
-            var button = GetComponentInChildren<Button>();
+            var button = GetComponentInChildren<Button>(true);
             button.onClick.AddListener(DoClose);
         }
 
