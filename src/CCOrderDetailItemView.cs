@@ -514,7 +514,7 @@ public class CCOrderDetailItemView : MonoBehaviour
         string str12 = LoadFile(fullPath);
         if (str12 != "error")
         {
-            drawPictureParameter = JsonUtility.FromJson<DrawPictureParameter>(str12);
+            drawPictureParameter = Newtonsoft.Json.JsonConvert.DeserializeObject<DrawPictureParameter>(str12);
         }
 
         foreach (var item in _productInfoKS.OrderFormats)

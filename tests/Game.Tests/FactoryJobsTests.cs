@@ -496,4 +496,167 @@ public class FactoryJobsTests
         view.onDeleteButtonClicked();
         Assert.Equal("没有选择操作窗型", Notice(view));
     }
+
+    // ---- 39. Import a template by QR code ----
+
+    /// <summary>
+    /// The QR scanner after it has read a code. The player has no camera, so what the camera part
+    /// does is done here: Awake's camera texture, and the decoded text that DecodingQRCode hands
+    /// to DoOpenResultDlg. The template's picture starts hidden.
+    /// </summary>
+    static void CodeRead(QRScaner scanner, string text)
+    {
+        var flags = BindingFlags.Instance | BindingFlags.NonPublic;
+        scanner.infoRawIamge.gameObject.SetActive(false);
+        typeof(QRScaner).GetField("m_webCameraTexture", flags).SetValue(scanner, new WebCamTexture("", 960, 540));
+        typeof(QRScaner).GetField("scanResult", flags).SetValue(scanner, text);
+        typeof(QRScaner).GetMethod("DoOpenResultDlg", flags).Invoke(scanner, null);
+    }
+
+    static void FactoryTemplate()
+    {
+        VirtualCCHelper.ProductCategoryInfoData = new GALSARENProductCategoryInfoData
+        {
+            ProductCategoryInfoList = new List<GALSARENProductCategoryInfo>
+            {
+                new GALSARENProductCategoryInfo { Id = 1, Name = "FactoryMaps", productList = { new GALSARENMapInfo { MapID = 3, MapName = Guid1 } } }
+            }
+        };
+        VirtualCCHelper.CurrentMapData = new List<cc_design_mobile> { new cc_design_mobile { id = 7, design_name = Guid1, factory_user = true } };
+        Design(VirtualCCHelper.MapsFolderPath, Guid1);
+    }
+
+    [Fact]
+    public void ScannedTemplateIsLookedUpThenCopiedIntoTheProjectAndOpened()
+    {
+        Start();
+        var project = Projects("Villa")[0];
+        FactoryTemplate();
+        FakeWeb.Reply = r => r.Url == "http://op-api.example/api/cc-profiles/qr-code/TP001"
+            ? (200, "{\"code\":0,\"data\":{\"id\":1,\"url\":\"u\",\"map_guid\":\"" + Guid1 + "\"}}") : (404, "");
+        var view = MainView(Context());
+
+        CodeRead(view.qrSaner, "GZN0000-0143=TP001");
+        Assert.True(World.Until(() => view.qrSaner.infoRawIamge.gameObject.activeSelf));
+        Assert.True(view.qrSaner.addBt.interactable);
+        typeof(QRScaner).GetMethod("DoAdd", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view.qrSaner, null);
+
+        var imported = project.productList.Single();
+        Assert.True(DesignOnDisk(Folder(project), imported.MapName));
+        Assert.Contains(imported.MapName, ProjectsJson);
+        Assert.Equal(imported.MapName, VirtualCCHelper.JsonFileName);
+        World.Frames(1);
+        Assert.Equal("Scene_Draw", SceneManager.GetActiveScene().name);
+    }
+
+    [Theory]
+    [InlineData(200, "{\"code\":1,\"message\":\"none\",\"data\":null}", "TP001\nPHP服务端查无此画图信息，请重新扫描")]
+    [InlineData(200, "{\"code\":0,\"data\":{\"id\":1,\"map_guid\":\"" + Guid2 + "\"}}", "TP001\n当前厂家无此窗型，请重新扫描")]
+    [InlineData(500, "", "\nPHP服务端接口无反应")]
+    public void ScannedCodeWithNoFactoryTemplateShowsWhy(int status, string body, string info)
+    {
+        Start();
+        Projects("Villa");
+        FactoryTemplate();
+        FakeWeb.Reply = r => (status, body);
+        var view = MainView(Context());
+
+        CodeRead(view.qrSaner, "TP001");
+        Assert.True(World.Until(() => view.qrSaner.info.text == info));
+        Assert.False(view.qrSaner.infoRawIamge.gameObject.activeSelf);
+    }
+
+    // ---- 41. Order form ----
+
+    static void OrdersSaved(params GALSARENOrderInfo[] orders)
+    {
+        var db = new GALSARENOrderDB();
+        db.LocalOrderList.AddRange(orders);
+        File.WriteAllText(VirtualCCHelper.ConfigFolderPath + VirtualCCHelper.LocalOrderInfoFileName, JsonUtility.ToJson(db));
+    }
+
+    static GALSARENOrderInfo Order(string name, CCOrderStatus status) => new GALSARENOrderInfo
+    {
+        OrderName = name,
+        OrderStatus = status,
+        guid = "g-" + name,
+        customerOrderData = new CustomerOrderData { customer_name = "Li", customer_phone = "555", customer_addr = "Road 1" },
+    };
+
+    [Theory]
+    [InlineData(CCOrderStatus.SendFail, true, "")]
+    [InlineData(CCOrderStatus.SendSuccess, false, "没有选择操作窗型")]
+    public void SendOrderOpensTheFormWhileADesignIsNotSent(CCOrderStatus status, bool opens, string notice)
+    {
+        Start();
+        var project = Projects("Villa")[0];
+        AddDesign(project, "Door");
+        OrdersSaved(Order("Door", status));
+        var context = Context();
+        LocalDataView(context);
+        var view = MainView(context, v =>
+        {
+            v.orderUIGameObject = new GameObject("OrderUI");
+            v.orderUIGameObject.SetActive(false);
+        });
+
+        view.onSendOrderButtonClicked();
+        Assert.Equal(opens, view.orderUIGameObject.activeSelf);
+        Assert.Equal(notice, Notice(view));
+    }
+
+    // ---- 42. Quote the price ----
+
+    const string Products = "{\"ProductInfoList\":[{\"Id\":5,\"Name\":\"Casement\",\"OrderFormats\":[{\"label\":\"总高\"},{\"label\":\"总宽\"}],"
+        + "\"ScriptMoneyEndusers\":[{\"price\":\"200\",\"quantity\":\"2\",\"discount\":\"8\"},{\"price\":\"100\",\"quantity\":\"1\",\"discount\":\"\"},{\"price\":\"100+\",\"quantity\":\"1\",\"discount\":\"\"}]}]}";
+
+    static void Sizes(GALSARENProjectCategoryInfo project, string design, int product, float width, float height)
+    {
+        AddDesign(project, design);
+        File.WriteAllText(Folder(project) + design + "WHData",
+            Newtonsoft.Json.JsonConvert.SerializeObject(new DrawPictureParameter { produceID = product, totalWidthMM = width, totalHeightMM = height }));
+    }
+
+    [Fact]
+    public void ProjectListTotalsTheAreaAndPriceOfItsPricedDesigns()
+    {
+        Start();
+        var project = Projects("Villa")[0];
+        Sizes(project, "Door", 5, 2000, 1500);
+        Sizes(project, "Sketch", 0, 1000, 1000);
+        Sizes(project, "Unknown", 9, 1000, 1000);
+        FakeWeb.Reply = r => r.Url == "http://cc.example:8089/wincc/api/product/getproductlist" ? (200, Products) : (404, "");
+        Prefab<CCProjectItemView>("Prefab/UI/ProjectItem");
+        var context = Context();
+        var list = Wake<CCProjectDBView>(context);
+        LocalDataView(context);
+
+        Assert.True(World.Until(() => list.TotalInfo.text != ""));
+        Assert.Equal("总面积：3平米    总价：420元", list.TotalInfo.text);
+        Assert.Equal(3, list.TargetGroup.transform.childCount);
+        Assert.Contains("Casement", Read(VirtualCCHelper.ConfigFolderPath + VirtualCCHelper.LocalProduceFileName));
+    }
+
+    [Fact]
+    public void QuoteSumsEachDesignsPriceAndShowsTheDiscount()
+    {
+        Start();
+        var project = Projects("Villa")[0];
+        var product = JsonUtility.FromJson<ProductInfoData>(Products).ProductInfoList[0];
+        Prefab<OrderPriceDetailItem>("Prefab/UI/OrderPriceDetailItem");
+        var view = Wake<CCOrderPriceView>(Context(), v =>
+        {
+            v.selectedMapInfos = new List<GALSARENMapInfo> { AddDesign(project, "Door"), AddDesign(project, "Window") };
+            v.customerDesignList = new List<CustomerDesignData> { new CustomerDesignData(), new CustomerDesignData() };
+            v.productInfoKSList = new List<ProductInfoKS> { product, product };
+        });
+
+        view.FillUserInfo();
+        Assert.Equal("总价：<color=#FA7D54FF>840.00</color>元", view.TotalPriceGameObject.GetComponent<Text>().text);
+        Assert.Equal(2, view.TargetGroup.GetComponentsInChildren<OrderPriceDetailItem>().Length);
+
+        view.TotalPriceInputFieldGameObject.GetComponent<InputField>().text = "-40";
+        Assert.Equal("总价：<color=#FA7D54FF>800.00</color>元", view.TotalPriceGameObject.GetComponent<Text>().text);
+        Assert.Equal("总额：840.00元 优惠：-40.00元", view.PriceInfoGameObject.GetComponent<Text>().text);
+    }
 }

@@ -139,7 +139,7 @@ namespace Assets.Scripts.Views
                         string str = LoadFile(fullPath);    
                         if(str != "error")
                         {
-                            DrawPictureParameter t = JsonUtility.FromJson<DrawPictureParameter>(str);
+                            DrawPictureParameter t = Newtonsoft.Json.JsonConvert.DeserializeObject<DrawPictureParameter>(str);
 
                             // Designs with produceID 0 or 666666 add neither price nor area.
                             if (t.produceID != 0 && t.produceID != 666666)
