@@ -2,7 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
+using System.Threading;
 using Assets.Scripts.Comm;
 using Assets.Scripts.Models;
 using Assets.Scripts.Views;
@@ -658,5 +662,239 @@ public class FactoryJobsTests
         view.TotalPriceInputFieldGameObject.GetComponent<InputField>().text = "-40";
         Assert.Equal("总价：<color=#FA7D54FF>800.00</color>元", view.TotalPriceGameObject.GetComponent<Text>().text);
         Assert.Equal("总额：840.00元 优惠：-40.00元", view.PriceInfoGameObject.GetComponent<Text>().text);
+    }
+
+    // ---- 43. Resend a saved order ----
+
+    /// <summary>
+    /// The factory server for the Zentanex client, which opens its own socket to ServerURL:8089:
+    /// it answers one request on this host with reply and keeps the request's text.
+    /// </summary>
+    sealed class FactoryServer : IDisposable
+    {
+        readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 8089);
+        public string Request;
+
+        public FactoryServer(string reply)
+        {
+            listener.Start();
+            new Thread(() =>
+            {
+                try
+                {
+                    using (var client = listener.AcceptTcpClient())
+                    {
+                        var stream = client.GetStream();
+                        var received = new List<byte>();
+                        var buffer = new byte[4096];
+                        while (!Complete(received)) received.AddRange(buffer.Take(stream.Read(buffer, 0, buffer.Length)));
+                        Request = Encoding.UTF8.GetString(received.ToArray());
+                        var body = Encoding.UTF8.GetBytes(reply);
+                        stream.Write(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + body.Length + "\r\n\r\n").Concat(body).ToArray());
+                    }
+                }
+                catch (SocketException)
+                {
+                }
+            }) { IsBackground = true }.Start();
+        }
+
+        static bool Complete(List<byte> received)
+        {
+            var text = Encoding.UTF8.GetString(received.ToArray());
+            int end = text.IndexOf("\r\n\r\n");
+            if (end < 0) return false;
+            var length = text.Split("\r\n").FirstOrDefault(h => h.StartsWith("Content-Length:"));
+            return received.Count >= Encoding.UTF8.GetByteCount(text.Substring(0, end + 4)) + (length == null ? 0 : int.Parse(length.Substring(15)));
+        }
+
+        public void Dispose() => listener.Stop();
+    }
+
+    [Theory]
+    [InlineData("{\"rtnInfo\":\"success\"}", CCOrderStatus.SendSuccess)]
+    [InlineData("{\"rtnInfo\":\"error\"}", CCOrderStatus.SendFail)]
+    public void ResendingAnOrderPostsItsFileAndKeepsTheOutcome(string reply, CCOrderStatus status)
+    {
+        Start();
+        VirtualCCHelper.ServerURL = "localhost";
+        Projects("Villa");
+        OrdersSaved(Order("Door", CCOrderStatus.UnSend));
+        File.WriteAllText(VirtualCCHelper.OrderFolderPath + "Door", "{\"order\":\"Door\"}");
+        Prefab<CCOrderListItemView>("Prefab/UI/OrderListItem");
+        using (var server = new FactoryServer(reply))
+        {
+            var context = Context();
+            LocalDataView(context);
+            var view = Wake<CCOrderListView>(context);
+            view.TargetGroup.GetComponentInChildren<CCOrderListItemView>().onResendButtonClicked();
+
+            Assert.True(World.Until(() => VirtualCCHelper.OrderDB.LocalOrderList[0].OrderStatus == status));
+            Assert.StartsWith("POST /wincc/api/OrderFromForKS/PostPendingOrderbyKS HTTP/1.1", server.Request);
+            Assert.EndsWith("\r\n\r\n{\"order\":\"Door\"}", server.Request);
+        }
+        Assert.Contains("\"OrderStatus\":" + (int)status, Read(VirtualCCHelper.ConfigFolderPath + VirtualCCHelper.LocalOrderInfoFileName));
+    }
+
+    // ---- 44. Main orders, status, contract and signature ----
+
+    static CCMainOrderListItem MainOrderRow(GameObject context)
+    {
+        File.WriteAllText(VirtualCCHelper.ConfigFolderPath + VirtualCCHelper.LocalMainOrderInfoFileName,
+            "{\"LocalMainOrderList\":[{\"guid\":\"m\",\"customer_name\":\"Li\",\"customer_phone\":\"555\",\"customer_addr\":\"Road 1\","
+            + "\"create_time\":\"2024-03-01   09:30:00\",\"orderID\":\"M1\",\"CustomerDesignGuidList\":[{\"key\":\"g-Door\",\"value\":\"C1\"}]}]}");
+        Prefab<CCMainOrderListItem>("Prefab/UI/MainOrderItem");
+        LocalDataView(context);
+        var list = Wake<CCMainOrderListView>(context);
+        return list.TargetGroup.GetComponentInChildren<CCMainOrderListItem>();
+    }
+
+    [Fact]
+    public void MainOrderShowsItsContractPagesAndKeepsTheSignature()
+    {
+        Start();
+        FakeWeb.Reply = r => r.Url == "http://cc.example:8089/wincc/api/OrderFromForKS/GetOrderGroupImage?ids=M1"
+            ? (200, "{\"rtnInfo\":\"success\",\"custorderGuid\":[{\"key\":\"1\",\"value\":\"http://files.example/M1-1.png\"},{\"key\":\"2\",\"value\":\"http://files.example/M1-2.png\"}]}")
+            : (404, "");
+        Prefab<ConfirmationsMgr>("Prefab/UI/Confirmations");
+        var context = Context();
+        MainView(context);
+        var signature = Wake<WriteGUIMgr>(context, w => w.TargetGroup = Part<DrawLine>(w.transform, "Lines").gameObject);
+        var row = MainOrderRow(context);
+        Assert.Equal("Li", row.NameText.text);
+        Assert.True(World.Until(() => row.ConfirmText.text == "获取"));
+
+        row.ConfirmBtn.onClick.Invoke();
+        Assert.True(World.Until(() => VirtualCCHelper.ConfirmGUI != null));
+        var contract = VirtualCCHelper.ConfirmGUI.GetComponent<ConfirmationsMgr>();
+        Assert.Equal("1/2", contract.stepInfoText.text);
+        contract.OnNextConfirm();
+        Assert.Equal("2/2", contract.stepInfoText.text);
+
+        contract.DoSignature();
+        Assert.False(VirtualCCHelper.MainGUI.activeSelf);
+        signature.DoSave();
+        Assert.True(World.Until(() => contract.gameObject.activeSelf));
+        Assert.True(VirtualCCHelper.MainGUI.activeSelf);
+        Assert.True(File.Exists(LocalDB + "ImageCache/" + "M1".GetHashCode()));
+        Assert.True(contract.NameGameObject.activeSelf);
+    }
+
+    [Theory]
+    [InlineData("{\"rtnInfo\":\"success\",\"custorderGuid\":[{\"key\":\"C1\",\"value\":\"生产中\"}]}", "子单号:C1\n状态:生产中", "")]
+    [InlineData("{\"rtnInfo\":\"none\"}", null, "远端未处理")]
+    public void MainOrderStatusListsItsSubOrders(string reply, string status, string other)
+    {
+        Start();
+        var project = Projects("Villa")[0];
+        AddDesign(project, "Door");
+        OrdersSaved(Order("Door", CCOrderStatus.SendSuccess));
+        FakeWeb.Reply = r => r.Url == "http://cc.example:8089/wincc/api/OrderFromForKS/GetOrderStatus?ids=M1" ? (200, reply) : (404, "");
+        Prefab<CCChildOrderMgr>("Prefab/UI/ChildOrderGUI");
+        Prefab<CCChildOrderItem>("Prefab/UI/ChildOrderItem");
+        var row = MainOrderRow(Context());
+
+        row.StatusBtn.onClick.Invoke();
+        Assert.True(World.Until(() => FakeWeb.Requests.Any(r => r.Url.Contains("GetOrderStatus")) && row.OtherText.text == other
+            && (status == null || UnityEngine.Object.FindObjectOfType<CCChildOrderItem>() != null)));
+        var subOrder = UnityEngine.Object.FindObjectOfType<CCChildOrderItem>();
+        Assert.Equal(status, subOrder?.statusText.text);
+        Assert.Equal(status != null, World.Until(() => subOrder?.targetImage.texture != null, 10));
+    }
+
+    // ---- 45. Settings ----
+
+    static CCSettingView SettingView(GameObject context)
+    {
+        LocalDataView(context);
+        var item = Prefab<Button>("Prefab/UI/ShanShuItem");
+        item.gameObject.AddComponent<Image>();
+        item.gameObject.AddComponent<Text>();
+        var view = Wake<CCSettingView>(context, v =>
+        {
+            v.confirmViewGameObject = Wake<CCMainConfirmView>(context).gameObject;
+            v.noticeViewGameObject = Wake<CCMainNoticeView>(context).gameObject;
+        });
+        // The view hides View.Awake, so it joins the context at its Start.
+        World.Frames(1);
+        return view;
+    }
+
+    static IEnumerable<string> Rows(GameObject group) =>
+        Enumerable.Range(0, group.transform.childCount).Select(i => group.transform.GetChild(i).GetComponent<Text>().text);
+
+    static void Confirm(CCSettingView view) => view.confirmViewGameObject.GetComponent<CCMainConfirmView>().onOkButtonClicked();
+
+    [Fact]
+    public void SavedOpeningWaysListTheirLeafCounts()
+    {
+        Start();
+        File.WriteAllText(VirtualCCHelper.ConfigFolderPath + VirtualCCHelper.LocalSettingFileName,
+            "{\"boShanList\":[{\"shanShu\":\"2\",\"Name\":\"a\"},{\"shanShu\":\"3\",\"Name\":\"b\"},{\"shanShu\":\"2\",\"Name\":\"c\"}],\"shaShanList\":[{\"shanShu\":\"4\",\"Name\":\"d\"}]}");
+        var view = SettingView(Context());
+
+        view.onBoShanButtonClicked();
+        World.Frames(1);
+        Assert.Equal(new[] { "2扇", "3扇" }, Rows(view.TargetGroup1));
+        view.onShaShanButtonClicked();
+        World.Frames(1);
+        Assert.Equal(new[] { "4扇" }, Rows(view.TargetGroup1));
+    }
+
+    [Fact]
+    public void ClearingProjectsAndOrdersDeletesTheirFilesAndLists()
+    {
+        Start();
+        var project = Projects("Villa")[0];
+        AddDesign(project, "Door");
+        OrdersSaved(Order("Door", CCOrderStatus.SendSuccess));
+        File.WriteAllText(VirtualCCHelper.OrderFolderPath + "Door", "order");
+        Directory.CreateDirectory(LocalDB + "ImageCache");
+        var view = SettingView(Context());
+
+        view.onClearPrjectButtonClicked();
+        Confirm(view);
+        Assert.False(Directory.Exists(Folder(project)));
+        Assert.Null(VirtualCCHelper.currentProjectCategory);
+        Assert.Contains("\"ProjectCategoryInfoList\":[]", ProjectsJson);
+        Assert.Equal("清除数据成功", view.noticeViewGameObject.GetComponent<CCMainNoticeView>().contentTextGameObject.GetComponent<Text>().text);
+
+        view.onClearOrderButtonClicked();
+        Confirm(view);
+        Assert.False(File.Exists(VirtualCCHelper.OrderFolderPath + "Door"));
+        Assert.False(Directory.Exists(LocalDB + "ImageCache"));
+        Assert.Contains("\"LocalOrderList\":[]", Read(VirtualCCHelper.ConfigFolderPath + VirtualCCHelper.LocalOrderInfoFileName));
+    }
+
+    [Fact]
+    public void ClearingAllDataGoesBackToLogin()
+    {
+        Start();
+        AddDesign(Projects("Villa")[0], "Door");
+        VirtualCCHelper.ProductCategoryInfoData = new GALSARENProductCategoryInfoData { ProductCategoryInfoList = new List<GALSARENProductCategoryInfo>() };
+        var view = SettingView(Context());
+
+        view.onClearAllButtonClicked();
+        Confirm(view);
+        World.Frames(1);
+        Assert.Equal("Scene_Login", SceneManager.GetActiveScene().name);
+        Assert.Empty(Directory.GetFileSystemEntries(LocalDB));
+        Assert.False(VirtualCCHelper.IsCompleteSyncServerData);
+    }
+
+    [Fact]
+    public void ParameterSwitchIsKeptForTheNextStart()
+    {
+        Start();
+        VirtualCCHelper.ParaConfig.LoadGenTex = false;
+        var para = Wake<ParaGenTex>(null);
+        World.Frames(1);
+        para.toggleOn.isOn = true;
+
+        Host.Reset();
+        new GameObject("InitParaConfig").AddComponent<InitParaConfig>();
+        VirtualCCHelper.ParaConfig.LoadGenTex = false;
+        World.Frames(1);
+        Assert.True(VirtualCCHelper.ParaConfig.LoadGenTex);
     }
 }
