@@ -642,6 +642,26 @@ public class FactoryJobsTests
     }
 
     [Fact]
+    public void CachedProductListPricesTheProjectWithNoServer()
+    {
+        Start();
+        var project = Projects("Villa")[0];
+        Sizes(project, "Door", 5, 2000, 1500);
+        File.WriteAllText(VirtualCCHelper.ConfigFolderPath + VirtualCCHelper.LocalProduceFileName, Products);
+        ProjectRowPrefab();
+        Prefab<CCProjectItemView>("Prefab/UI/ProjectItem");
+        var context = Context();
+        var list = Wake<CCProjectDBView>(context);
+        var projects = Wake<CCProjectsMgrView>(context);
+        LocalDataView(context);
+
+        World.Frames(1);
+        projects.filterInputField.text = "Do";
+        Assert.True(World.Until(() => list.TotalInfo.text != ""));
+        Assert.Equal("总面积：3平米    总价：420元", list.TotalInfo.text);
+    }
+
+    [Fact]
     public void QuoteSumsEachDesignsPriceAndShowsTheDiscount()
     {
         Start();

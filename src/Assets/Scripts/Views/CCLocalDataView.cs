@@ -76,11 +76,16 @@ namespace Assets.Scripts.Views
 
         /// <summary>
         /// Reads the local stores from the files their Sync methods write in the config folder, the
-        /// first time they are needed; a store with no file yet starts empty.
+        /// first time they are needed; a store with no file yet starts empty. The cached product
+        /// list is taken at once; InitProduct then replaces it if the server's differs.
         /// </summary>
         private void LoadLocalData()
         {
             localProduceData = VirtualCCHelper.LoadFile(VirtualCCHelper.ConfigFolderPath + VirtualCCHelper.LocalProduceFileName);
+            if (localProduceData != "error")
+            {
+                VirtualCCHelper.CurrentProductData = JsonUtility.FromJson<ProductInfoData>(localProduceData);
+            }
             VirtualCCHelper.UserDB = VirtualCCHelper.UserDB ?? LoadLocalFile<UserDB>(VirtualCCHelper.LocalUserFileName);
             VirtualCCHelper.OrderDB = VirtualCCHelper.OrderDB ?? LoadLocalFile<GALSARENOrderDB>(VirtualCCHelper.LocalOrderInfoFileName);
             VirtualCCHelper.MainOrderDB = VirtualCCHelper.MainOrderDB ?? LoadLocalFile<GALSARENMainOrderDB>(VirtualCCHelper.LocalMainOrderInfoFileName);
