@@ -42,6 +42,7 @@ public class FactoryJobsTests
         VirtualCCHelper.ServerURL = "cc.example";
         VirtualCCHelper.ServerPath = "wincc";
         VirtualCCHelper.IsFactoryUser = true;
+        VirtualCCHelper.isTest = false;
         VirtualCCHelper.IsCompleteSyncServerData = true;
         VirtualCCHelper.UserDB = null;
         VirtualCCHelper.OrderDB = null;
