@@ -767,7 +767,7 @@ namespace Assets.Scripts.Views
                     });
                     
 
-                    InputField moneyInput =mapItemObj.transform.Find("SetMoneyPanel").GetComponentInChildren<InputField>();
+                    InputField moneyInput =mapItemObj.transform.Find("SetMoneyPanel").GetComponentInChildren<InputField>(true);
                     mapItemObj.transform.Find("SetMoneyPanel/OKButton").GetComponent<Button>().OnClickAsObservable().Subscribe(_ =>
                     {
                         // Creates a status entry for the map the first time a price is set. The
@@ -775,7 +775,7 @@ namespace Assets.Scripts.Views
                         // panel is rebuilt.
                         if (currentOrderItem.OrderStatusList.FirstOrDefault(f => f.guid == mapGuid) == null)
                         {
-                            currentOrderItem.OrderStatusList.Add(new OrderStatusInfo { guid = mapGuid });
+                            currentOrderItem.OrderStatusList.Add(new OrderStatusInfo { guid = mapGuid, mapOperations = new List<OrderStatusInfoItem>() });
                         }
 
                         currentOrderItem.OrderStatusList.FirstOrDefault(f => f.guid == mapGuid).money = moneyInput.text;
@@ -1044,7 +1044,7 @@ namespace Assets.Scripts.Views
                         // built from that same key. The result of the upload is not checked.
                         ossApi.UploadFile(VirtualCCHelper.MapsFolderPath + VirtualCCHelper.GetGuidString(mapGuid) + "L.png"
                                           , string.Format("{0}/{1}", VirtualCCHelper.OssFactorFolderKey, fileName));
-                        itemData.thumb_url = string.Format("{0}/{1}/{2}", ossApi.FileUrlPrefix, VirtualCCHelper.OssFactorFolderKey, fileName);
+                        itemData.thumb_url = string.Format("{0}{1}/{2}", ossApi.FileUrlPrefix, VirtualCCHelper.OssFactorFolderKey, fileName);
 
                         mapper.CcOrderDataList.Add(itemData);
                         #endregion
