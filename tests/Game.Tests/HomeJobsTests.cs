@@ -634,6 +634,21 @@ public class HomeJobsTests
     // ---- rules and error paths ----
 
     [Fact]
+    public void BackFromDrawingAnOrdersWindowTheOrdersAreRedrawn()
+    {
+        World.Reset();
+        VirtualCCHelper.Solutions = new Solutions();
+        VirtualCCHelper.HomeSceneType = (int)EHomeScene.HOME_CREATION;
+        Scenes.Load("Scene_Home");
+        World.Frames(1);
+        int redrawn = 0;
+        Signal<MS_Home_ResponseSolutionData>().AddListener(() => redrawn++);
+        // The UI manager asks for the orders 0.02 s in, before the order view's own first page (0.1 s).
+        World.Frames(1);
+        Assert.Equal(1, redrawn);
+    }
+
+    [Fact]
     public void ARefusedOrderIsReportedAndNotAdded()
     {
         Home();

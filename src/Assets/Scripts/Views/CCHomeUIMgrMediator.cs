@@ -31,6 +31,7 @@ namespace Assets.Scripts.Views
             {
                 ms_Main_Info.Dispatch(info);
             });
+            ccHomeUIMgrView.RequestSolutionSignal.AddListener(() => { ms_Home_RequestSolutionData.Dispatch(0); });
         }
     }
 }
