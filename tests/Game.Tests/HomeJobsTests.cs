@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Text;
 using Assets.Scripts.Comm;
 using Assets.Scripts.Models;
 using Assets.Scripts.Signals;
 using Assets.Scripts.Views;
 using Newtonsoft.Json;
-using strange.extensions.context.impl;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
@@ -26,12 +24,13 @@ public class HomeJobsTests
 
     // ---- the scene, as the login leaves it ----
 
-    static ContextView Home()
+    static void Home()
     {
         World.Reset();
         new GameObject("InitPath").AddComponent<InitPath>();
         World.Frames(1);
         VirtualCCHelper.isTest = false;
+        VirtualCCHelper.HomeSceneType = 0;
         VirtualCCHelper.IsCompleteSyncServerData = true;
         VirtualCCHelper.PHPAccessToken = "token";
         VirtualCCHelper.Solutions = null;
@@ -54,7 +53,6 @@ public class HomeJobsTests
         // The scene's own order view (blank here) asks for the first page once; that load is over
         // before a test builds the view it drives.
         Assert.True(World.Until(() => Sent("GET", Orders).Length == 1 && Loaded()));
-        return UnityEngine.Object.FindObjectOfType<HomeBootstrap>();
     }
 
     /// <summary>The loading overlay is down: the order request that raised it has been answered.</summary>
@@ -116,14 +114,13 @@ public class HomeJobsTests
         }
     }
 
-    static Transform Find(string path) => GameObject.Find(path).transform;
-
     static void Click(Transform t, string path) => t.Find(path).GetComponent<Button>().onClick.Invoke();
 
-    static FakeWeb.Request[] Sent(string method, string url) =>
-        FakeWeb.Requests.ToArray().Where(r => r.Method == method && Uri.UnescapeDataString(r.Url).StartsWith(url)).ToArray();
-
-    static string Body(FakeWeb.Request r) => Uri.UnescapeDataString(r.Url) + "\n" + r.Text;
+    static FakeWeb.Request[] Sent(string method, string url)
+    {
+        lock (FakeWeb.Requests)
+            return FakeWeb.Requests.Where(r => r.Method == method && Uri.UnescapeDataString(r.Url).StartsWith(url)).ToArray();
+    }
 
     static string Reply(object data) => JsonConvert.SerializeObject(new { code = 0, message = "", data });
 
@@ -214,8 +211,7 @@ public class HomeJobsTests
                 "SolutionDetailsPanel/Bottom/AddMap", "SolutionDetailsPanel/Bottom/ImportMap", "SolutionDetailsPanel/FactoryPanel/Panel/Content/Group",
                 "SolutionDetailsPanel/Room/Panel/UnDefinedRoom", "SolutionDetailsPanel/Room/Panel/AddBtn", "SolutionDetailsPanel/Room/Panel/Panel/Group/Kitchen",
                 "SolutionDetailsPanel/Top/Return", "SolutionDetailsPanel/Top/SendOrderPanel/CCButton", "SolutionDetailsPanel/Top/SendOrderPanel/FriendButton",
-                "SolutionDetailsPanel/Top/SendOrderButton", "FriendPanel/Content/ViewPort/Content", "FriendPanel/Top/SendFriendOrderButton", "FriendPanel/Top/ReturnButton")
-                .transform.Find("Top").parent.gameObject;
+                "SolutionDetailsPanel/Top/SendOrderButton", "FriendPanel/Content/ViewPort/Content", "FriendPanel/Top/SendFriendOrderButton", "FriendPanel/Top/ReturnButton");
             v.addSolutionPanel = v.transform.Find("AddSolutionPanel").gameObject;
             v.transform.Find("SolutionDetailsPanel/Room/Panel/Panel/Group/Kitchen").GetComponent<Text>().text = "Kitchen";
             Inspector(v);
@@ -283,10 +279,10 @@ public class HomeJobsTests
     {
         Home();
         var view = OrderManager(Order(1));
-        FakeWeb.Requests.Clear();
+        int listed = Sent("GET", Orders).Length;
         UnityEngine.Object.FindObjectOfType<CCHomeFastToolView>().yxdBtn.onClick.Invoke();
         Assert.True(World.Until(() => view.addSolutionPanel.activeSelf));
-        Assert.Single(Sent("GET", Orders));
+        Assert.Equal(listed + 1, Sent("GET", Orders).Length);
     }
 
     [Fact]
@@ -406,9 +402,9 @@ public class HomeJobsTests
         Assert.Equal(copy, Patched(5).MapsList.Single());
         Assert.Equal("Kitchen", Patched(5).MapsRoomList.Single().roomName);
         // The copy's preview and archive go to the bucket under the folder the maps are fetched from.
-        var puts = FakeWeb.Requests.Where(r => r.Method == "PUT").Select(r => r.Url).ToList();
-        Assert.Contains("http://mobileccsolratro.oss-cn-qingdao.aliyuncs.com/CX/Maps/xge/" + name + "L.png", puts);
-        Assert.Contains("http://mobileccsolratro.oss-cn-qingdao.aliyuncs.com/CX/Maps/xge/" + name + ".zip", puts);
+        const string bucket = "http://mobileccsolratro.oss-cn-qingdao.aliyuncs.com/CX/Maps/xge/";
+        Assert.Single(Sent("PUT", bucket + name + "L.png"));
+        Assert.Single(Sent("PUT", bucket + name + ".zip"));
         Assert.True(File.Exists(VirtualCCHelper.MapsFolderPath + name + "WHData"));
     }
 
@@ -478,7 +474,7 @@ public class HomeJobsTests
         string sent = Sent("POST", "http://fc.example/api/sendCcOrders").Single().Text;
         Assert.Contains("\"thumb_url\":\"http://files.example/CX/Maps/xge/" + name + "L.png\"", sent);
         Assert.Contains("\"width\":1500.0", sent);
-        Assert.Contains(FakeWeb.Requests, r => r.Method == "PUT" && r.Url.EndsWith("/CX/Maps/xge/" + name + "L.png"));
+        Assert.Single(Sent("PUT", "http://mobileccsolratro.oss-cn-qingdao.aliyuncs.com/CX/Maps/xge/" + name + "L.png"));
         Assert.True(World.Until(() => !item.Find("Top/IsSelected").GetComponent<Toggle>().interactable));
         Assert.Contains(map, Patched(5).SendMapsList);
     }
@@ -500,8 +496,7 @@ public class HomeJobsTests
         Click(view.transform, "FriendPanel/Top/SendFriendOrderButton");
         // The copy is stored for the friend, and the order records that it was sent.
         Assert.True(World.Until(() => Sent("PATCH", Orders + "/41").Length == 1 && Sent("PATCH", Orders + "/5").Length == 1));
-        var post = Sent("POST", "http://op-api.example/api/orders").Single().Text;
-        Assert.Contains("12", post);
+        Assert.Matches(@"name=account_id\s+12\s", Sent("POST", "http://op-api.example/api/orders").Single().Text);
         var copy = Patched(41);
         Assert.Equal(new[] { chosen }, copy.MapsList);
         Assert.Equal(7, copy.senderId);
