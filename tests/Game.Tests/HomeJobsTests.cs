@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using Assets.Scripts.Comm;
 using Assets.Scripts.Models;
 using Assets.Scripts.Signals;
@@ -474,6 +475,8 @@ public class HomeJobsTests
         string sent = Sent("POST", "http://fc.example/api/sendCcOrders").Single().Text;
         Assert.Contains("\"thumb_url\":\"http://files.example/CX/Maps/xge/" + name + "L.png\"", sent);
         Assert.Contains("\"width\":1500.0", sent);
+        // The area in square metres, as the order list shows it.
+        Assert.Equal(3.0, double.Parse(Regex.Match(sent, "\"area\":([0-9.E-]+)").Groups[1].Value), 3);
         Assert.Single(Sent("PUT", "http://mobileccsolratro.oss-cn-qingdao.aliyuncs.com/CX/Maps/xge/" + name + "L.png"));
         Assert.True(World.Until(() => !item.Find("Top/IsSelected").GetComponent<Toggle>().interactable));
         Assert.Contains(map, Patched(5).SendMapsList);

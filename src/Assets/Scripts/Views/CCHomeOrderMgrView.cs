@@ -1034,9 +1034,7 @@ namespace Assets.Scripts.Views
                         itemData.jsonContent = jsonContent;
                         itemData.width = parameter.totalWidthMM;
                         itemData.height = parameter.totalHeightMM;
-                        // With the factors as written, 1500 mm by 2000 mm gives 0.0001 × 1500 ×
-                        // 0.001 × 2000 = 0.3.
-                        itemData.area = 0.0001f * parameter.totalWidthMM * 0.001f * parameter.totalHeightMM;
+                        itemData.area = 0.001f * parameter.totalWidthMM * 0.001f * parameter.totalHeightMM;
                         itemData.note = currentOrderItem.CustomerInfo.Other;
 
                         string fileName = VirtualCCHelper.GetGuidString(mapGuid) + "L.png";
