@@ -11,6 +11,7 @@ using Assets.Scripts.Views;
 using Newtonsoft.Json;
 using UniRx;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -362,15 +363,15 @@ public class HomeJobsTests
         Details(view);
         Click(view.transform, "SolutionDetailsPanel/Bottom/AddMap");
         Click(view.transform, "SolutionDetailsPanel/Room/Panel/Panel/Group/Kitchen");
-        Assert.True(World.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Scene_Draw"));
+        Assert.True(World.Until(() => SceneManager.GetActiveScene().name == "Scene_Draw"));
         Assert.Equal(DrawLoadType.CreateOrder, VirtualCCHelper.SceneDraw_LoadType);
         Assert.Equal(5, VirtualCCHelper.CurrentSolutionID);
         Assert.Equal("Kitchen", VirtualCCHelper.FileRoomName);
         Assert.False(view.gameObject.activeInHierarchy);
         VirtualCCHelper.OnOrderCreate();
         World.Frames(2);
-        Assert.Null(UnityEngine.SceneManagement.SceneManager.GetSceneByName("Scene_Draw").name);
-        Assert.Equal("Scene_Home", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.Null(SceneManager.GetSceneByName("Scene_Draw").name);
+        Assert.Equal("Scene_Home", SceneManager.GetActiveScene().name);
         Assert.True(view.gameObject.activeInHierarchy);
     }
 
@@ -416,13 +417,13 @@ public class HomeJobsTests
         var map = Map();
         var view = OrderManager(Order(5, map));
         Click(Details(view), "Center/EnterModify");
-        Assert.True(World.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Scene_Draw"));
+        Assert.True(World.Until(() => SceneManager.GetActiveScene().name == "Scene_Draw"));
         Assert.Equal(DrawLoadType.UpdateOrder, VirtualCCHelper.SceneDraw_LoadType);
         Assert.Equal(VirtualCCHelper.GetGuidString(map), VirtualCCHelper.JsonFileName);
         Assert.Equal(31, VirtualCCHelper.HomeSceneType);
         VirtualCCHelper.OnOrderUpdate();
         World.Frames(2);
-        Assert.Equal("Scene_Home", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.Equal("Scene_Home", SceneManager.GetActiveScene().name);
     }
 
     [Fact]
@@ -554,7 +555,7 @@ public class HomeJobsTests
         Home();
         var library = Library();
         library.addMapsBtn.onClick.Invoke();
-        Assert.True(World.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Scene_Draw"));
+        Assert.True(World.Until(() => SceneManager.GetActiveScene().name == "Scene_Draw"));
         Assert.Equal(1, VirtualCCHelper.DrawType);
         Assert.Null(VirtualCCHelper.JsonFileName);
         Assert.Equal(32, VirtualCCHelper.HomeSceneType);
@@ -626,7 +627,7 @@ public class HomeJobsTests
         UnityEngine.Object.FindObjectOfType<IdentifyConfirmManager>().button_Ok.onClick.Invoke();
         Assert.Null(VirtualCCHelper.Solutions);
         Assert.False(File.Exists(VirtualCCHelper.MapsFolderPath + VirtualCCHelper.GetGuidString(map) + "WHData"));
-        Assert.True(World.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Scene_Login"));
+        Assert.True(World.Until(() => SceneManager.GetActiveScene().name == "Scene_Login"));
     }
 
     // ---- rules and error paths ----
