@@ -110,6 +110,7 @@ public class CCContext : MVCSContext
         mediationBinder.Bind<CCOpeEleUniformGlassView>().To<CCOpeEleUniformGlassMediator>();
         mediationBinder.Bind<CCOpeEleUniformView>().To<CCOpeEleUniformMediator>();
         mediationBinder.Bind<CCOpeEleSecurityFrameView>().To<CCOpeEleSecurityFrameMediator>();
+        mediationBinder.Bind<CCOpeEleWallView>().To<CCOpeEleWallMediator>();
         mediationBinder.Bind<CCUIBaseSashView>().To<CCUIBaseSashMediator>();
 
         mediationBinder.Bind<CCUIWallView>().To<CCUIWallMediator>();

@@ -6,6 +6,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 
@@ -34,6 +35,16 @@ namespace UnityEngine
                     .Where(f => Object.IsSerialized(f, false) && !typeof(Object).IsAssignableFrom(f.FieldType)
                         && !typeof(Events.UnityEventBase).IsAssignableFrom(f.FieldType))
                     .Cast<MemberInfo>().ToList();
+            }
+
+            // Unity builds an object by its parameterless constructor or, with none, runs no
+            // constructor at all; it never passes fields to a constructor's parameters.
+            protected override JsonObjectContract CreateObjectContract(Type objectType)
+            {
+                var contract = base.CreateObjectContract(objectType);
+                contract.DefaultCreator ??= () => RuntimeHelpers.GetUninitializedObject(objectType);
+                contract.DefaultCreatorNonPublic = false;
+                return contract;
             }
 
             protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
