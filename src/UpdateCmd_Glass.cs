@@ -596,8 +596,9 @@ class UpdateCmd_Glass : ICmd
 
         public virtual CCBase GetCCBase()
         {
-            // This is null until Execute or Undo resolves the frame.
-            return _paramterObj.ccBase;
+            // No element, as for the security frame: an offset does not resize the frame, so
+            // UpdateCC records no frame offset for it and Undo must not take one back.
+            return null;
         }
     }
 
