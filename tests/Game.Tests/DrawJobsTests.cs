@@ -317,11 +317,15 @@ public class DrawJobsTests
         Assert.Equal(2, sash.AttachObject.transform.childCount);
 
         Send(SashCount(sash, 3));
-        var three = sash._sashElementList.Select(e => e._sashLeaf).ToList();
+        var three = sash._sashElementList.Select(e => (SashLeaf)e._sashLeaf).ToList();
         Assert.Equal(3, three.Count);
         Span(three[0], In, 0.562667f);
         Span(three[1], 0.487667f, 1.012333f);
         Span(three[2], 0.937333f, Out);
+        // Tracks 0, 1, 0 ("00-11-20"): the outer leaves slide to the middle, the middle one to the left.
+        Assert.Equal(0.487667f, three[0].EndP1M.x, 4);
+        Assert.Equal(In, three[1].EndP1M.x, 4);
+        Assert.Equal(0.487667f, three[2].EndP1M.x, 4);
 
         Press(CommandType.Undo);
         Assert.Equal(2, sash._sashElementList.Count);
