@@ -25,16 +25,23 @@ public class DrawJobsTests
     /// <summary>The prefabs the builders instantiate, with the components and children the assets carry.</summary>
     static void Prefabs()
     {
-        foreach (var path in new[] { "Prefab/Bar", "Prefab/BrickWall", "Prefab/Glass", "Prefab/LinePress", "Prefab/FlyScreen",
-            "Prefab/GlassLeaf", "Prefab/ScreenLeaf", "Prefab/LeafInLeaf", "Prefab/GlassSashGroup", "Prefab/GlassSashLeaf",
-            "Prefab/ScreenSashLeaf", "Prefab/JoinBar", "Prefab/Wall", "Prefab/LockGroup/Lock", "Prefab/LockGroup/Hinger",
-            "Prefab/DoubleGlassLeaf/LeftGlassLeaf/RightGlassLeaf", "Prefab/DoubleScreenLeaf/LeftScreenLeaf/RightScreenLeaf" })
+        foreach (var path in new[] { "Bar", "JoinBar", "BrickWall", "Glass", "LinePress", "FlyScreen", "GlassLeaf", "ScreenLeaf",
+            "LeafInLeaf", "DoubleGlassLeaf", "DoubleScreenLeaf", "GlassSashGroup", "GlassSashLeaf", "ScreenSashLeaf", "Wall",
+            "LockGroup/Lock", "LockGroup/Hinger" })
         {
-            var names = path.Split('/');
-            var prefab = Mesh((GameObject)Resources.Load(string.Join("/", names.Take(path.Contains("Double") ? 2 : names.Length)), typeof(GameObject)));
-            if (path.Contains("Double")) names.Skip(2).ToList().ForEach(n => Mesh(new GameObject(n)).transform.SetParent(prefab.transform));
-            if (path.Contains("SashLeaf")) Mesh(new GameObject("Arrow")).transform.SetParent(prefab.transform);
+            Mesh((GameObject)Resources.Load("Prefab/" + path, typeof(GameObject)));
         }
+        // A double leaf holds its two leaves, a sliding leaf its opening arrow first.
+        Children("DoubleGlassLeaf", "LeftGlassLeaf", "RightGlassLeaf");
+        Children("DoubleScreenLeaf", "LeftScreenLeaf", "RightScreenLeaf");
+        Children("GlassSashLeaf", "Arrow");
+        Children("ScreenSashLeaf", "Arrow");
+    }
+
+    static void Children(string prefab, params string[] names)
+    {
+        var parent = (GameObject)Resources.Load("Prefab/" + prefab, typeof(GameObject));
+        foreach (var name in names) Mesh(new GameObject(name)).transform.SetParent(parent.transform);
     }
 
     static GameObject Mesh(GameObject go)
@@ -200,10 +207,7 @@ public class DrawJobsTests
         Start();
         UnityEngine.Object.FindObjectOfType<CCOpeEleView>().type = CommandType.Undo;
         var first = DrawFrame();
-        float width = VirtualCCHelper.JoinBarWidthMM;
-        Send(new JoinBarParameter(new Vector2(1500, 0), new Vector2(1500 + width, 1200), JoinBarPosition.Right, 0, FrameJoinType.SeparationWithJoin));
-        int joinId = VirtualCCHelper.GetIDByCCGameObject(VirtualCCHelper.CurrentJoinBarCorner);
-        Send(new FrameParameter(new Vector2(1500 + width, 0), 1000f, 1200f, FrameJoinType.SeparationWithJoin, FrameJoinPos.Right, FrameType.Normal, DoorWindowType.Null, VirtualCCHelper.CurrentProductID, joinId));
+        JoinFrameOnTheRight();
         Assert.Equal(3, VirtualCCHelper.ReleationMap.Count);
 
         Press(CommandType.Undo);
@@ -211,7 +215,19 @@ public class DrawJobsTests
 
         Press(CommandType.Redo);
         Press(CommandType.Redo);
-        Span(VirtualCCHelper.ReleationMap.Values.OfType<Frame>().Last(), 1.5f + width / 1000f, 2.5f + width / 1000f);
+        Span(VirtualCCHelper.ReleationMap.Values.OfType<Frame>().Last(), 1.555f, 2.555f);
+    }
+
+    /// <summary>
+    /// A 1000 mm frame joined on the right of the first with a separate 55 mm join bar, sent as
+    /// CCOpeEleFrameView sends it: the join bar, then the frame depending on it.
+    /// </summary>
+    (CCBase join, Frame second) JoinFrameOnTheRight()
+    {
+        Send(new JoinBarParameter(new Vector2(1500, 0), new Vector2(1555, 1200), JoinBarPosition.Right, 0, FrameJoinType.SeparationWithJoin));
+        int joinId = VirtualCCHelper.GetIDByCCGameObject(VirtualCCHelper.CurrentJoinBarCorner);
+        Send(new FrameParameter(new Vector2(1555, 0), 1000f, 1200f, FrameJoinType.SeparationWithJoin, FrameJoinPos.Right, FrameType.Normal, DoorWindowType.Null, VirtualCCHelper.CurrentProductID, joinId));
+        return (VirtualCCHelper.ReleationMap[joinId], VirtualCCHelper.ReleationMap.Values.OfType<Frame>().Last());
     }
 
     /// <summary>Jobs 50-52: each tool released over an empty opening fills it with its element.</summary>
@@ -348,12 +364,7 @@ public class DrawJobsTests
     {
         Start();
         var first = DrawFrame();
-        float width = VirtualCCHelper.JoinBarWidthMM;
-        Send(new JoinBarParameter(new Vector2(1500, 0), new Vector2(1500 + width, 1200), JoinBarPosition.Right, 0, FrameJoinType.SeparationWithJoin));
-        int joinId = VirtualCCHelper.GetIDByCCGameObject(VirtualCCHelper.CurrentJoinBarCorner);
-        Send(new FrameParameter(new Vector2(1500 + width, 0), 1000f, 1200f, FrameJoinType.SeparationWithJoin, FrameJoinPos.Right, FrameType.Normal, DoorWindowType.Null, VirtualCCHelper.CurrentProductID, joinId));
-        var join = VirtualCCHelper.ReleationMap[joinId];
-        var second = VirtualCCHelper.ReleationMap.Values.OfType<Frame>().Last();
+        var (join, second) = JoinFrameOnTheRight();
 
         var resize = new UIFrameParameter { type = CommandType.Update_Frame, Frame = first, TargetID = 0 };
         resize.PreData = new UIFrameParaDetile(first.WallHeightMM, first.P1MM, first.P2MM, first.FrameBarJoinType, first.HBarInfoMode, first.VBarInfoMode);
@@ -362,12 +373,12 @@ public class DrawJobsTests
         Send(resize);
 
         Span(first, 0f, 1.8f);
-        Span(join, 1.8f, 1.8f + width / 1000f);
-        Span(second, 1.8f + width / 1000f, 2.8f + width / 1000f);
+        Span(join, 1.8f, 1.855f);
+        Span(second, 1.855f, 2.855f);
 
         Press(CommandType.Undo);
         Span(first, 0f, 1.5f);
-        Span(second, 1.5f + width / 1000f, 2.5f + width / 1000f);
+        Span(second, 1.555f, 2.555f);
     }
 
     /// <summary>Job 54: deleting the selected mullion takes the sash resting on it too; undo brings both back.</summary>
