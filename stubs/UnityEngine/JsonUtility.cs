@@ -6,6 +6,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 
@@ -36,12 +37,13 @@ namespace UnityEngine
                     .Cast<MemberInfo>().ToList();
             }
 
-            // Unity builds an object with no parameterless constructor without running a constructor.
+            // Unity builds an object by its parameterless constructor or, with none, runs no
+            // constructor at all; it never passes fields to a constructor's parameters.
             protected override JsonObjectContract CreateObjectContract(Type objectType)
             {
                 var contract = base.CreateObjectContract(objectType);
-                if (contract.DefaultCreator == null && !objectType.IsAbstract)
-                    contract.DefaultCreator = () => System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(objectType);
+                contract.DefaultCreator ??= () => RuntimeHelpers.GetUninitializedObject(objectType);
+                contract.DefaultCreatorNonPublic = false;
                 return contract;
             }
 
