@@ -49,5 +49,14 @@ namespace Assets.Scripts.Comm
                     return value;
             }
         }
+
+        /// <summary>
+        /// 双扇只分内开和外开：the open way KJLToGALSARENLeafOpenDirection gives, inward or outward.
+        /// </summary>
+        public static LeafOpenMethod KJLToGALSARENLeafOpenMethod(LeafOpenWay value)
+        {
+            LeafOpenWay way = KJLToGALSARENLeafOpenDirection(value);
+            return way == LeafOpenWay.InwardLeft || way == LeafOpenWay.InwardRight ? LeafOpenMethod.In : LeafOpenMethod.Out;
+        }
     }
 }

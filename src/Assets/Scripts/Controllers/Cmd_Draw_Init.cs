@@ -32,8 +32,8 @@ namespace Assets.Scripts.Controllers
             // menu's button action.
             if (VirtualCCHelper.JsonFileName != null)
             {
-                // Load runs 0.1 seconds later on a UniRx timer, after Execute has returned. The
-                // KJL branch below loads at once.
+                // Load runs 0.1 seconds later on a UniRx timer, after Execute has returned, as
+                // do the KJL load and the frame dialog below.
                 Observable.Timer(TimeSpan.FromSeconds(0.1f))
                        .Subscribe(_ =>
                        {
@@ -42,7 +42,11 @@ namespace Assets.Scripts.Controllers
             }
             else if (VirtualCCHelper.KJLData)
             {
-                VirtualCCHelper.ccCenterView.LoadKJLData();
+                Observable.Timer(TimeSpan.FromSeconds(0.1f))
+                       .Subscribe(_ =>
+                       {
+                           VirtualCCHelper.ccCenterView.LoadKJLData();
+                       });
             }
             else
             {

@@ -524,12 +524,13 @@ namespace Assets.Scripts.Views
             foreach (var sub_normal in submodels)
             {
                 // Unlike the mullion points, P1 and the extent P2 - P1 are used here without the
-                // 0.001 scale.
+                // 0.001 scale. The frame stands alone and is a FrameBEW, which the update below
+                // sets.
                 FrameParameter frameParameter = new FrameParameter(
                     (Vector2) sub_normal.SubModelP1,
                     (float) sub_normal.SubModelP2.x - (float) sub_normal.SubModelP1.x,
                     (float) sub_normal.SubModelP2.y - (float) sub_normal.SubModelP1.y,
-                    FrameJoinType.Null, FrameJoinPos.Null);
+                    FrameJoinType.Null, FrameJoinPos.Null, FrameType.BevelEdgeWindow, DoorWindowType.Null, -1);
 
                 //////处理当前命令Cmd_CreateFrame
                 UIFrameBEWParameter UpdateFrameBEWParameter;
@@ -586,6 +587,9 @@ namespace Assets.Scripts.Views
                 //给UpdateCmd_FrameBEW赋值参数
                 UpdateCmd_FrameBEW update_NormalFrame =
                     new UpdateCmd_FrameBEW(1, UpdateFrameBEWParameter);
+
+                create_NormalFrame.Execute();
+                update_NormalFrame.Execute();
 
 
                 //处理类型名:Mullion joinType:Vertical 竖窗
@@ -734,23 +738,23 @@ namespace Assets.Scripts.Views
                     {
                         {
                             item_GlassDoubleCasement = GlassDoubleCasements[j];
-                            // The center here is P1.x times 0.0005 times the span from P1 to P2,
-                            // not the midpoint of the two points. For P1 = (100, 0) and P2 = (300,
-                            // 200) the span is (200, 200), the factor is 100 * 0.0005 = 0.05, and
-                            // the center is (10, 10). The single casement, screen casement, glass,
-                            // sash, fixed leaf and fly screen blocks below use the same formula.
+                            // The center is the midpoint of P1 and P2 in metres. For P1 = (100, 0)
+                            // and P2 = (300, 200) it is (0.2, 0.1). The single casement, screen
+                            // casement, glass, sash, fixed leaf and fly screen blocks below use the
+                            // same formula.
                             GlassDoubleCasementCenter =
-                                (float) item_GlassDoubleCasement.SubModelP1.x * 0.0005f *
-                                ((Vector2) item_GlassDoubleCasement.SubModelP2 -
+                                0.0005f *
+                                ((Vector2) item_GlassDoubleCasement.SubModelP2 +
                                  (Vector2) item_GlassDoubleCasement.SubModelP1);
                         }
                         //创建实体
                         {
-                            // This double leaf's parameter carries 4j + 4, its create command 4j +
-                            // 5 and its update 4j + 6. In TransCCDataToCmd the same argument holds
-                            // the frame index k.
-                            LeafParameter pragram_glassDoubleCasement = new LeafParameter(
-                                CommandType.Create_DoubleGlassLeaf, 4 * j + 4,
+                            // This double leaf's parameter names the Normal frame's id 0 as its
+                            // owner, its create command takes 4j + 5 and its update 4j + 6, whose
+                            // TargetID is the create's id. The other blocks below pair their ids
+                            // the same way.
+                            DoubleLeafParameter pragram_glassDoubleCasement = new DoubleLeafParameter(
+                                CommandType.Create_DoubleGlassLeaf, 0,
                                 null, GlassDoubleCasementCenter, GlassDoubleCasementCenter);
 
                             CreateCmd_DoubleGlassLeaf create_DoubleGlassLeafCasement =
@@ -795,11 +799,10 @@ namespace Assets.Scripts.Views
                                     break;
                             }
 
-                            // The LeafOpenWay is mapped by the helper, then cast to int and on to
-                            // LeafOpenMethod. Double leaves store it as an open method, while
-                            // single leaves store it as an open way.
-                            UpdateDoubleGlassLeafParameter.PreData._leafOpenMethod = (LeafOpenMethod)(int)
-                                VirtualKJLHelper.KJLToGALSARENLeafOpenDirection(dirtoct);
+                            // Double leaves store an open method (inward or outward), while single
+                            // leaves store the open way itself.
+                            UpdateDoubleGlassLeafParameter.PreData._leafOpenMethod =
+                                VirtualKJLHelper.KJLToGALSARENLeafOpenMethod(dirtoct);
 
 
                             //"1":上部对齐
@@ -828,6 +831,7 @@ namespace Assets.Scripts.Views
                             // settings as PreData.
                             UpdateDoubleGlassLeafParameter.CurrentData =
                                 UpdateDoubleGlassLeafParameter.PreData;
+                            UpdateDoubleGlassLeafParameter.TargetID = 4 * j + 5;
 
                             //给UpdateCmd_DoubleLeaf赋值参数
                             UpdateCmd_DoubleLeaf UpdateCmdDoubleLeaf =
@@ -855,14 +859,14 @@ namespace Assets.Scripts.Views
                         {
                             item_GlassSingleCasement = GlassSingleCasements[j];
                             GlassSingleCasementCenter =
-                                (float) item_GlassSingleCasement.SubModelP1.x * 0.0005f *
-                                ((Vector2) item_GlassSingleCasement.SubModelP2 -
+                                0.0005f *
+                                ((Vector2) item_GlassSingleCasement.SubModelP2 +
                                  (Vector2) item_GlassSingleCasement.SubModelP1);
                         }
                         //创建实体
                         {
                             LeafParameter pragram_glassSingleCasement = new LeafParameter(
-                                CommandType.Create_GlassLeaf, 4 * j + 7,
+                                CommandType.Create_GlassLeaf, 0,
                                 null, GlassSingleCasementCenter, GlassSingleCasementCenter);
 
                             CreateCmd_GlassLeaf create_GlassLeafCasement =
@@ -932,6 +936,7 @@ namespace Assets.Scripts.Views
                             UpdateGlassLeafParameter.PreData._frameJoinType = (BarJoinType) jointype;
                             UpdateGlassLeafParameter.CurrentData =
                                 UpdateGlassLeafParameter.PreData;
+                            UpdateGlassLeafParameter.TargetID = 4 * j + 8;
 
                             //给UpdateCmd_GlassLeaf赋值参数
                             UpdateCmd_GlassLeaf updateCmdGlassLeaf =
@@ -956,14 +961,14 @@ namespace Assets.Scripts.Views
                         {
                             item_ScreenDoubleCasement = ScreenDoubleCasements[j];
                             ScreenDoubleCasementCenter =
-                                (float) item_ScreenDoubleCasement.SubModelP1.x * 0.0005f *
-                                ((Vector2) item_ScreenDoubleCasement.SubModelP2 -
+                                0.0005f *
+                                ((Vector2) item_ScreenDoubleCasement.SubModelP2 +
                                  (Vector2) item_ScreenDoubleCasement.SubModelP1);
                         }
                         //创建实体
                         {
-                            LeafParameter pragram_ScreenDoubleCasement = new LeafParameter(
-                                CommandType.Create_DoubleScreenLeaf, 4 * j + 10,
+                            DoubleLeafParameter pragram_ScreenDoubleCasement = new DoubleLeafParameter(
+                                CommandType.Create_DoubleScreenLeaf, 0,
                                 null, ScreenDoubleCasementCenter, ScreenDoubleCasementCenter);
 
                             CreateCmd_DoubleScreenLeaf create_DoubleScreenLeafCasement =
@@ -1006,8 +1011,8 @@ namespace Assets.Scripts.Views
                                     break;
                             }
 
-                            UpdateDoubleScreenLeafParameter.PreData._leafOpenMethod = (LeafOpenMethod)(int)
-                                VirtualKJLHelper.KJLToGALSARENLeafOpenDirection(dirtoct);
+                            UpdateDoubleScreenLeafParameter.PreData._leafOpenMethod =
+                                VirtualKJLHelper.KJLToGALSARENLeafOpenMethod(dirtoct);
 
 
                             //"1":上部对齐
@@ -1032,6 +1037,7 @@ namespace Assets.Scripts.Views
                             UpdateDoubleScreenLeafParameter.PreData._frameJoinType = (BarJoinType) jointype;
                             UpdateDoubleScreenLeafParameter.CurrentData =
                                 UpdateDoubleScreenLeafParameter.PreData;
+                            UpdateDoubleScreenLeafParameter.TargetID = 4 * j + 11;
 
                             //给UpdateCmd_DoubleLeaf赋值参数
                             UpdateCmd_DoubleLeaf UpdateCmdDoubleLeaf =
@@ -1056,14 +1062,14 @@ namespace Assets.Scripts.Views
                         {
                             item_ScreenSingleCasement = ScreenSingleCasements[j];
                             ScreenSingleCasementCenter =
-                                (float) item_ScreenSingleCasement.SubModelP1.x * 0.0005f *
-                                ((Vector2) item_ScreenSingleCasement.SubModelP2 -
+                                0.0005f *
+                                ((Vector2) item_ScreenSingleCasement.SubModelP2 +
                                  (Vector2) item_ScreenSingleCasement.SubModelP1);
                         }
                         //创建实体
                         {
                             LeafParameter pragram_glassSingleCasement = new LeafParameter(
-                                CommandType.Create_ScreenLeaf, 4 * j + 13,
+                                CommandType.Create_ScreenLeaf, 0,
                                 null, ScreenSingleCasementCenter, ScreenSingleCasementCenter);
 
                             CreateCmd_GlassLeaf create_ScreenLeafCasement =
@@ -1131,6 +1137,7 @@ namespace Assets.Scripts.Views
                             UpdateGlassLeafParameter.PreData._frameJoinType = (BarJoinType) jointype;
                             UpdateGlassLeafParameter.CurrentData =
                                 UpdateGlassLeafParameter.PreData;
+                            UpdateGlassLeafParameter.TargetID = 4 * j + 14;
 
                             //给UpdateCmd_GlassLeaf赋值参数
                             UpdateCmd_GlassLeaf updateCmdGlassLeaf =
@@ -1161,22 +1168,24 @@ namespace Assets.Scripts.Views
                                                                         && !item.SubModelType.Contains(
                                                                             "GlassSingleCasement")
                                                                         && !item.SubModelType.Contains(
-                                                                            "FixedGlassLeaf"));
+                                                                            "FixedGlassLeaf")
+                                                                        && !item.SubModelType.Contains(
+                                                                            "GlassSlidingSash"));
 
-                    // Contains is a substring test. The three excluded types also contain "Glass",
+                    // Contains is a substring test. The four excluded types also contain "Glass",
                     // and each of them is built in its own block.
                     for (int j = 0; j < Glasss.Count; j++)
                     {
                         {
                             item_Glass = Glasss[j];
                             GlassCenter =
-                                (float) item_Glass.SubModelP1.x * 0.0005f *
-                                ((Vector2) item_Glass.SubModelP2 - (Vector2) item_Glass.SubModelP1);
+                                0.0005f *
+                                ((Vector2) item_Glass.SubModelP2 + (Vector2) item_Glass.SubModelP1);
                         }
                         //创建实体
                         {
                             GlassParameter pragram_glass = new GlassParameter(
-                                CommandType.Create_Glass, 4 * j + 13,
+                                CommandType.Create_Glass, 0,
                                 null, GlassCenter, GlassCenter);
 
                             CreateCmd_Glass create_glass =
@@ -1199,15 +1208,14 @@ namespace Assets.Scripts.Views
                         {
                             item_BaseSash = BaseSashs[j];
                             BaseSashCenter =
-                                (float) item_BaseSash.SubModelP1.x * 0.0005f *
-                                ((Vector2) item_BaseSash.SubModelP2 - (Vector2) item_BaseSash.SubModelP1);
+                                0.0005f *
+                                ((Vector2) item_BaseSash.SubModelP2 + (Vector2) item_BaseSash.SubModelP1);
                         }
                         //创建实体
                         {
-                            // Glass sashes use 4j + 13 for the parameter, 4j + 14 for the create
-                            // and 4j + 15 for the update.
+                            // Glass sashes use 4j + 14 for the create and 4j + 15 for the update.
                             SashParameter pragram_BaseSash = new SashParameter(
-                                CommandType.Create_GlassSashs, 4 * j + 13,
+                                CommandType.Create_GlassSashs, 0,
                                 null, BaseSashCenter, BaseSashCenter);
 
                             CreateCmd_Sashs createBaseSash =
@@ -1259,6 +1267,7 @@ namespace Assets.Scripts.Views
                             // Sashes take CurrentData from PreData, so the current params are not
                             // read.
                             UpdateBaseSashParameter.CurrentData = UpdateBaseSashParameter.PreData;
+                            UpdateBaseSashParameter.TargetID = 4 * j + 14;
 
                             ICmd UpdateCmdBaseSashParameter =
                                 new UpdateCmd_Sash(4 * j + 15, UpdateBaseSashParameter);
@@ -1282,14 +1291,14 @@ namespace Assets.Scripts.Views
                         {
                             item_ScreenSash = ScreenSashs[j];
                             ScreenSashCenter =
-                                (float) item_ScreenSash.SubModelP1.x * 0.0005f *
-                                ((Vector2) item_ScreenSash.SubModelP2 - (Vector2) item_ScreenSash.SubModelP1);
+                                0.0005f *
+                                ((Vector2) item_ScreenSash.SubModelP2 + (Vector2) item_ScreenSash.SubModelP1);
                         }
                         //创建实体
                         {
-                            // Screen sashes use 4j + 16, 4j + 17 and 4j + 18.
+                            // Screen sashes use 4j + 17 and 4j + 18.
                             SashParameter prarameter_ScreenSash = new SashParameter(
-                                CommandType.Create_ScreenSashs, 4 * j + 16,
+                                CommandType.Create_ScreenSashs, 0,
                                 null, ScreenSashCenter, ScreenSashCenter);
 
                             CreateCmd_Sashs createScreenSash =
@@ -1333,6 +1342,7 @@ namespace Assets.Scripts.Views
                             UpdateScreenSashParameter.PreData.leafOpenWay = LeafOpenWay.InwardLeft;
 
                             UpdateScreenSashParameter.CurrentData = UpdateScreenSashParameter.PreData;
+                            UpdateScreenSashParameter.TargetID = 4 * j + 17;
 
                             ICmd UpdateCmdBaseSashParameter =
                                 new UpdateCmd_Sash(4 * j + 18, UpdateScreenSashParameter);
@@ -1355,18 +1365,18 @@ namespace Assets.Scripts.Views
                         {
                             item_FixedGlassLeaf = FixedGlassLeafs[j];
                             FixedGlassLeafCenter =
-                                (float) item_FixedGlassLeaf.SubModelP1.x * 0.0005f *
-                                ((Vector2) item_FixedGlassLeaf.SubModelP2 - (Vector2) item_FixedGlassLeaf.SubModelP1);
+                                0.0005f *
+                                ((Vector2) item_FixedGlassLeaf.SubModelP2 + (Vector2) item_FixedGlassLeaf.SubModelP1);
 
                             //添加纱窗
                             if ((bool) item_FixedGlassLeaf.SubModelPreParams
                                 .Find((x) => x.ParamterName == ("IsAddScreen")).ParamterValue)
                             {
                                 // The fly screen is created only when IsAddScreen is true. It is
-                                // created before the leaf and uses the same 4j + 19 and 4j + 20
-                                // numbers as the leaf below.
+                                // created before the leaf and uses the same id 4j + 20 as the leaf
+                                // below.
                                 FlyScreenParameter pragram_FixedGlassLeaf = new FlyScreenParameter(
-                                    CommandType.Create_FlyScreen, 4 * j + 19,
+                                    CommandType.Create_FlyScreen, 0,
                                     null, FixedGlassLeafCenter, FixedGlassLeafCenter);
 
                                 CreateCmd_FlyScreen createregister =
@@ -1377,7 +1387,7 @@ namespace Assets.Scripts.Views
                         //创建实体
                         {
                             LeafParameter pragram_FixedGlassLeaf = new LeafParameter(
-                                CommandType.Create_GlassLeaf, 4 * j + 19,
+                                CommandType.Create_GlassLeaf, 0,
                                 null, FixedGlassLeafCenter, FixedGlassLeafCenter);
 
                             CreateCmd_GlassLeaf createGlassLeaf =
@@ -1553,14 +1563,14 @@ namespace Assets.Scripts.Views
                         {
                             item_FlyScreen = FlyScreens[j];
                             FlyScreenCenter =
-                                (float) item_FlyScreen.SubModelP1.x * 0.0005f *
-                                ((Vector2) item_FlyScreen.SubModelP2 - (Vector2) item_FlyScreen.SubModelP1);
+                                0.0005f *
+                                ((Vector2) item_FlyScreen.SubModelP2 + (Vector2) item_FlyScreen.SubModelP1);
                         }
                         //创建实体
                         {
-                            // 0 * j makes these ids 63 and 64 for every fly screen, whatever j is.
+                            // 0 * j makes the id 64 for every fly screen, whatever j is.
                             FlyScreenParameter pragram_glass = new FlyScreenParameter(
-                                CommandType.Create_FlyScreen, 0 * j + 63,
+                                CommandType.Create_FlyScreen, 0,
                                 null, FlyScreenCenter, FlyScreenCenter);
 
                             CreateCmd_FlyScreen create_FlyScreen =
