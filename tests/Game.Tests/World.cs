@@ -20,6 +20,16 @@ public static class World
     public static void Reset()
     {
         FakeWeb.Start();
+        // Requests of the previous test still on their way come back, and their callbacks run, in
+        // that test's world, not in the next one.
+        for (int quiet = 0, i = 0; quiet < 3 && i < 200; i++)
+        {
+            int served = FakeWeb.Served;
+            Host.Tick(1f / 30f);
+            Thread.Sleep(10);
+            quiet = FakeWeb.Busy == 0 && FakeWeb.Served == served ? quiet + 1 : 0;
+        }
+        FakeWeb.Clear();
         Host.Reset();
         Data = Path.Combine(Path.GetTempPath(), "GameTests", Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(Data);
@@ -66,14 +76,22 @@ public static class FakeWeb
 
     public static readonly List<Request> Requests = new List<Request>();
     public static Func<Request, (int status, string body)> Reply = r => (404, "");
+    public static int Busy, Served;
     static TcpListener listener;
 
-    public static void Start()
+    public static void Clear()
     {
         lock (Requests)
         {
             Requests.Clear();
             Reply = r => (404, "");
+        }
+    }
+
+    public static void Start()
+    {
+        lock (Requests)
+        {
             if (listener != null) return;
             listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -102,20 +120,30 @@ public static class FakeWeb
                 var request = Read(stream);
                 // No tunnels (https): only plain HTTP reaches this server.
                 if (request == null || request.Method == "CONNECT") return;
-                (int status, string body) answer;
-                lock (Requests)
+                Interlocked.Increment(ref Busy);
+                try
                 {
-                    Requests.Add(request);
-                    answer = Reply(request);
+                    (int status, string body) answer;
+                    lock (Requests)
+                    {
+                        Requests.Add(request);
+                        answer = Reply(request);
+                    }
+                    var bytes = Encoding.UTF8.GetBytes(answer.body ?? "");
+                    var head = $"HTTP/1.1 {answer.status} X\r\nContent-Type: application/json\r\nContent-Length: {bytes.Length}\r\n\r\n";
+                    stream.Write(Encoding.ASCII.GetBytes(head));
+                    if (request.Method != "HEAD") stream.Write(bytes);
+                    Interlocked.Increment(ref Served);
                 }
-                var bytes = Encoding.UTF8.GetBytes(answer.body ?? "");
-                var head = $"HTTP/1.1 {answer.status} X\r\nContent-Type: application/json\r\nContent-Length: {bytes.Length}\r\n\r\n";
-                stream.Write(Encoding.ASCII.GetBytes(head));
-                if (request.Method != "HEAD") stream.Write(bytes);
+                finally
+                {
+                    Interlocked.Decrement(ref Busy);
+                }
             }
         }
-        catch (IOException)
+        catch (Exception)
         {
+            // A broken connection or a failing reply ends this connection only.
         }
     }
 
