@@ -39,7 +39,8 @@ public static class Scenes
 
     /// <summary>
     /// Fills a newly loaded scene: one object per root behaviour, their inspector references set,
-    /// then woken; then one object per view type that each context binds to a mediator.
+    /// then woken; then one object per view type that each context binds to a mediator and the
+    /// roots' references have not already placed.
     /// </summary>
     static void Build(string name)
     {
@@ -48,7 +49,8 @@ public static class Scenes
         foreach (var cv in roots.OfType<ContextView>().ToList())
         {
             if (cv.context is MVCSContext context)
-                Wake(context.mediationBinder.BoundViews.Select(t => Create(t, cv.transform)).ToList());
+                Wake(context.mediationBinder.BoundViews.Where(t => UnityEngine.Object.FindObjectsOfType(t).Length == 0)
+                    .Select(t => Create(t, cv.transform)).ToList());
         }
     }
 
