@@ -590,6 +590,11 @@ namespace Assets.Scripts.Views
             CCSHShowModeView showModeView = VirtualSunHouseHelper.CCShowModeView;
             CCSHCaptureView ccCaptureView = VirtualSunHouseHelper.CCCaptureView;
             ComExport comExport = VirtualSunHouseHelper.RootGroup.GetComponent<ComExport>();
+            // The exporter reads VirtualCCHelper's export fields; the model goes with the other
+            // files of this save, under SunHouseHelper's path, name and mode.
+            VirtualCCHelper.ExportPath = SunHouseHelper.ExportPath;
+            VirtualCCHelper.ExportName = SunHouseHelper.ExportName;
+            VirtualCCHelper.ExportMode = SunHouseHelper.ExportMode;
             // Each step is separated by 0.1 seconds, so the mode switch and the object refresh can
             // take effect in later frames before DoExport runs.
             yield return new WaitForSeconds(.1f);

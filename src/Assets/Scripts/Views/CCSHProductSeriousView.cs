@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using BestHTTP;
+using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.UI;
 using strange.extensions.mediation.impl;
@@ -22,8 +24,8 @@ namespace Assets.Scripts.Views
     }
 
     /// <summary>
-    /// Lists the product series. Picking one sets the mullion and leaf widths and reloads the
-    /// centre view.
+    /// Lists the product series, loaded from the server. Picking one sets the mullion and leaf
+    /// widths and reloads the centre view.
     /// </summary>
     public class CCSHProductSeriousView : View
     {
@@ -38,6 +40,14 @@ namespace Assets.Scripts.Views
 
         public void Init()
         {
+            // The series list is the server's ProductSerious.json.
+            new HTTPRequest(new Uri(VirtualSunHouseHelper.GetProductSeriousURL), (request, response) =>
+            {
+                if (response != null && response.IsSuccess)
+                {
+                    SunHouseHelper.ProductSerious = JsonConvert.DeserializeObject<ProductSerious>(response.DataAsText);
+                }
+            }).Send();
             asyncGameObjectSingleton = AsyncGameObjectSingleton.GetInstance();
             ProductSeriousItemPrefab = Resources.Load("Prefab/ProductSeriesItem", typeof(GameObject));
             group = selfGameObject.transform.Find("Panel/Group").gameObject;

@@ -1,0 +1,358 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Assets.Comm.Scripts;
+using Assets.Scripts;
+using Assets.Scripts.Comm;
+using Assets.Scripts.Signals;
+using Assets.Scripts.Views;
+using strange.extensions.context.impl;
+using strange.extensions.mediation.impl;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityStandIn;
+using Xunit;
+
+/// <summary>
+/// The sunroom / free-shape editor (jobs.md §2.E, jobs 70-78), driven through its tool views, panels
+/// and signals in the scene the player loads.
+/// </summary>
+public class SunroomJobsTests
+{
+    const string SeriesJson = "{\"ProductSeriousList\":[{\"Name\":\"S80\",\"FrameWidthM\":\"0.05\",\"MullionWidthM\":\"0.08\",\"LeafWidthM\":\"0.1\"}]}";
+
+    static ContextView scene;
+
+    static T View<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
+
+    /// <summary>
+    /// A view whose scene objects carry what the player's blank ones lack: they get it, and the view
+    /// registers again through its mediator.
+    /// </summary>
+    static T Rewire<T>(Action<T> fill) where T : View => Rewire(View<T>(), fill);
+
+    static T Rewire<T>(T view, Action<T> fill) where T : View
+    {
+        fill(view);
+        view.GetComponent<Mediator>().OnRegister();
+        return view;
+    }
+
+    static Button Button(GameObject target) => target.GetComponent<Button>() ?? target.AddComponent<Button>();
+
+    static GameObject Prefab(string path, params Type[] components)
+    {
+        var prefab = (GameObject)Resources.Load(path, typeof(GameObject));
+        foreach (var type in components) prefab.AddComponent(type);
+        return prefab;
+    }
+
+    /// <summary>
+    /// The sunroom editor as the player loads it, holding what the real scene holds: the prefabs
+    /// carry their meshes, the centre view's object the design canvas and the exporter, the capture
+    /// view a camera, the 2D camera looks at the drawing plane, the mode buttons their images, each
+    /// tool button its own command; the server has the product series.
+    /// </summary>
+    static void Open(string exportName = "")
+    {
+        World.Reset();
+        FakeWeb.Reply = r => r.Url.EndsWith("/SunHouse/ProductSerious/ProductSerious.json") ? (200, SeriesJson) : (404, "");
+        VirtualSunHouseHelper.MullionWidthM = 0.06f;
+        VirtualSunHouseHelper.LeafWidthM = 0.08f;
+        VirtualSunHouseHelper.CmdType = SHCommandType.None;
+        VirtualSunHouseHelper.GALSARENShowMode = ShowMode.TwoDMode;
+        SunHouseHelper.ExportPath = SunHouseHelper.ExportCCCmdPath = World.Data + "/";
+        SunHouseHelper.ExportName = exportName;
+        SunHouseHelper.ExportMode = "fbx";
+        SunHouseHelper.DesignCCResult = "";
+        SunHouseHelper.OnCCSave = null;
+        SunHouseHelper.ProductSerious = null;
+        SunHouseHelper.IsAddToWindowsStorage = false;
+        SunHouseHelper.WindowsDic.Clear();
+        foreach (var name in new[] { "AnyBar", "AnyGlass", "AnyFlyScreen", "AnyGRB", "AnyHQB", "AnyHQBBar", "AnyWall", "AnyLinePress", "AnyLeafBar",
+            "AnyLock", "AnyDoorLock", "AnyHinge", "AnySashLock", "AnySashDoorLock", "AnyLQW" })
+            Prefab("Prefab/AnyFrame/" + name, typeof(MeshFilter), typeof(MeshRenderer), typeof(AnyBarSelfMgr));
+        Prefab("Prefab/AnyFrame/PosPoint", typeof(MeshRenderer), typeof(PosPointData));
+        foreach (var name in new[] { "AnyFrameHInfo", "AnyFrameVInfo", "AnyHInfo", "AnyVInfo", "AnyArcInfo" })
+            Prefab("Prefab/AnyFrame/InfoLabel/" + name, typeof(AnyInfoLabelData));
+        Assert.True(Scenes.Load("DrawAnyFrameBootstrap"));
+        World.Frames(2);
+        scene = View<DrawAnyFrameBootstrap>();
+        var root = VirtualSunHouseHelper.CCCenterView.gameObject;
+        root.AddComponent(typeof(CCSHCenterView).Assembly.GetType("SHDesignCanvas"));
+        root.AddComponent<ComExport>();
+        VirtualSunHouseHelper.CCCaptureView.gameObject.AddComponent<Camera>();
+        var camera = VirtualSunHouseHelper.CameraTwo;
+        camera.gameObject.tag = "MainCamera";
+        camera.orthographic = true;
+        camera.transform.position = new Vector3(1.5f, 1f, -10f);
+        Rewire<CCOpeEleAnyFrameView>(view => view.SelfObject.AddComponent<Toggle>());
+        Rewire<CCSHShowModeView>(view =>
+        {
+            foreach (var button in new[] { view.TwoObject, view.ThreeObject })
+            {
+                button.AddComponent<Image>();
+                Button(button);
+            }
+        });
+        View<CCOpeEleAnyGalsarenDrawBaseView>().type = SHCommandType.Create_AnyGlassLeaf;
+        World.Frames(2);
+    }
+
+    /// <summary>The frame picker's choice, as its OK button hands it to the frame tool.</summary>
+    static AnyFrame Draw(AnyFrameParameter shape)
+    {
+        shape.FrameTypeName = "AnyFrame";
+        View<CCOpeEleAnyFrameView>().AnyFrameSignal.Dispatch(shape);
+        World.Frames(1);
+        return VirtualSunHouseHelper.GALSARENReleationMap.Values.OfType<AnyFrame>().Last();
+    }
+
+    static AnyFrameParameter Rectangle(double widthM = 3, double heightM = 2) =>
+        new AnyFrameParameter_Rectangle { FrameType = AnyFrameType.Rectangle, WidthM = widthM, HeightM = heightM };
+
+    /// <summary>A tool button: its inspector command on the view, and the command it makes current.</summary>
+    static void Tool<T>(SHCommandType type) where T : View
+    {
+        typeof(T).GetField("type", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(View<T>(), type);
+        VirtualSunHouseHelper.CmdType = type;
+    }
+
+    /// <summary>A left click at a point of the drawing plane.</summary>
+    static void Click(double x, double y)
+    {
+        Host.MousePosition = Camera.main.WorldToScreenPoint(new Vector3((float)x, (float)y, 0));
+        Host.SetMouseButton(0, true);
+        World.Frames(1);
+        Host.SetMouseButton(0, false);
+        World.Frames(2);
+    }
+
+    /// <summary>The undo, redo and delete buttons: each is a CCSHOpeEleView with its command.</summary>
+    static void Press(SHCommandType command)
+    {
+        Rewire<CCSHOpeEleView>(view => { view.type = command; Button(view.gameObject); }).GetComponent<Button>().onClick.Invoke();
+        World.Frames(2);
+    }
+
+    static GALSARENDrawBase Occupant(FrameBase frame, double x, double y) =>
+        frame.HoleInfoGroup.Single(hole => VirtualSunHouseHelper.IsInPolygon(new Vector2d(x, y), hole.PtInPathList)).GalsarenDrawBase;
+
+    static IEnumerable<string> Parts() => VirtualSunHouseHelper.GALSARENReleationMap.Values.Select(item => item.TypeName);
+
+    static void AssertPoints(double[] expected, IEnumerable<Vector2d> actual)
+    {
+        var xy = actual.SelectMany(p => new[] { p.x, p.y }).ToArray();
+        Assert.Equal(expected.Length, xy.Length);
+        for (int i = 0; i < xy.Length; i++) Assert.Equal(expected[i], xy[i], 6);
+    }
+
+    public static IEnumerable<object[]> Shapes()
+    {
+        double w = VirtualSunHouseHelper.FrameWidthM;
+        yield return new object[] { Rectangle(), new double[] { 0, 0, 0, 2, 3, 2, 3, 0 },
+            new[] { w, w, w, 2 - w, 3 - w, 2 - w, 3 - w, w } };
+        // Slanted top from (0, 1.2) to (3, 2): moved down by the frame width it rises 0.8 / 3 per
+        // metre and lies w * 3.1048 / 3 lower.
+        double slope = 0.8 / 3, drop = w * Math.Sqrt(3 * 3 + 0.8 * 0.8) / 3;
+        var trapezium = new AnyFrameParameter_RightTrapeziumOnTopRight { FrameType = AnyFrameType.RightTrapeziumOnTopRight, WidthM = 3, HeightM = 2 };
+        trapezium.H1 = 1.2;
+        yield return new object[] { trapezium, new double[] { 0, 0, 0, 1.2, 3, 2, 3, 0 },
+            new[] { w, w, w, 1.2 + slope * w - drop, 3 - w, 1.2 + slope * (3 - w) - drop, 3 - w, w } };
+        // A corner in the middle of the bottom edge: the two bars continue each other, and the inner
+        // point is the corner projected onto the inner line.
+        var custom = new AnyFrameParameter_Custom("AnyFrame", AnyFrameType.Custom, Vector2.zero, 3, 2,
+            new[] { new Vector3d(0, 0, 0), new Vector3d(0, 1, 0), new Vector3d(1, 1, 0), new Vector3d(1, 0, 0), new Vector3d(0.5, 0, 0) }, null);
+        yield return new object[] { custom, new double[] { 0, 0, 0, 2, 3, 2, 3, 0, 1.5, 0 },
+            new[] { w, w, w, 2 - w, 3 - w, 2 - w, 3 - w, w, 1.5, w } };
+    }
+
+    /// <summary>Job 70: a shape picked in the frame dialog becomes a frame with its outer corners and
+    /// its inner corners one frame width inside, one bar object per side.</summary>
+    [Theory]
+    [MemberData(nameof(Shapes))]
+    public void PickedShapeBecomesAFrameWithItsOuterAndInnerCorners(AnyFrameParameter shape, double[] outer, double[] inner)
+    {
+        Open();
+        var frame = Draw(shape);
+        AssertPoints(outer, frame.PtOutGroup.Select(p => (Vector2d)p));
+        AssertPoints(inner, frame.PtInGroup.Select(p => (Vector2d)p));
+        Assert.Equal(outer.Length / 2, frame.FrameBarGroup.Count(bar => bar.AttachObject.transform.parent == frame.AttachObject.transform));
+    }
+
+    /// <summary>Job 70: dragging a rectangle on the drawing plane draws a custom frame there.</summary>
+    [Fact]
+    public void DraggingARectangleDrawsACustomFrameThere()
+    {
+        Open();
+        Rewire<CCAnyFrameDragView>(view => new GameObject("DrawArea").transform.SetParent(view.transform)).gameObject.AddComponent<DragRecognizer>();
+        // The drag starts once the finger has moved 5 pixels, where it then is.
+        var start = Camera.main.WorldToScreenPoint(new Vector3(0.5f, 0.25f, 0));
+        Host.MousePosition = start - new Vector3(5, 0, 0);
+        Host.SetMouseButton(0, true);
+        World.Frames(1);
+        Host.MousePosition = start;
+        World.Frames(1);
+        Host.MousePosition = Camera.main.WorldToScreenPoint(new Vector3(2.5f, 1.75f, 0));
+        World.Frames(1);
+        Host.SetMouseButton(0, false);
+        World.Frames(10);
+
+        var frame = (AnyFrame)VirtualSunHouseHelper.GALSARENReleationMap.Values.Single();
+        Assert.IsType<AnyFrameParameter_Custom>(frame.AnyFrameParameter);
+        var outer = frame.PtOutGroup.SelectMany(p => new[] { p.x, p.y }).ToArray();
+        var expected = new[] { 0.5, 0.25, 0.5, 1.75, 2.5, 1.75, 2.5, 0.25 };
+        for (int i = 0; i < expected.Length; i++) Assert.Equal(expected[i], outer[i], 3);
+    }
+
+    /// <summary>Job 71: mullion clicks split a frame's opening; glass, GRB, wall and HQB clicks each
+    /// fill the opening under the mouse; a click on a filled opening adds nothing.</summary>
+    [Fact]
+    public void ToolClicksSplitAFrameAndFillItsOpenings()
+    {
+        Open();
+        var frame = Draw(Rectangle());
+        Tool<CCOpeEleAnyBarView>(SHCommandType.Create_AnyVBar);
+        Click(1.5, 1);
+        Tool<CCOpeEleAnyBarView>(SHCommandType.Create_AnyHBar);
+        Click(0.75, 1);
+        Click(2.25, 1);
+        Tool<CCOpeEleAnySingleDrawView>(SHCommandType.Create_AnyGlass);
+        Click(0.75, 0.5);
+        Tool<CCOpeEleAnySingleDrawView>(SHCommandType.Create_AnyGRB);
+        Click(0.75, 1.5);
+        Tool<CCOpeEleAnySingleDrawView>(SHCommandType.Create_AnyWall);
+        Click(2.25, 0.5);
+        Tool<CCOpeEleAnyGalsarenDrawBaseView>(SHCommandType.Create_AnyHQB);
+        Click(2.25, 1.5);
+        Tool<CCOpeEleAnySingleDrawView>(SHCommandType.Create_AnyWall);
+        Click(0.75, 0.5);
+
+        Assert.Equal(1.5, frame.VBarList.Single().P1M.x, 6);
+        Assert.Equal(new[] { 1.0, 1.0 }, frame.HBarList.Select(bar => Math.Round(bar.P1M.y, 6)));
+        Assert.Equal(QuationType.Glass, Occupant(frame, 0.75, 0.5).DrawQuationType);
+        Assert.Equal(QuationType.GRB, Occupant(frame, 0.75, 1.5).DrawQuationType);
+        Assert.IsType<AnyWall>(Occupant(frame, 2.25, 0.5));
+        Assert.IsType<AnyHQB>(Occupant(frame, 2.25, 1.5));
+        Assert.Equal(8, VirtualSunHouseHelper.GALSARENReleationMap.Count);
+        Assert.All(frame.GALSARENDrawList, part => Assert.Same(frame.AttachObject.transform, part.AttachObject.transform.parent));
+    }
+
+    /// <summary>Job 72: each leaf, door and sash tool fills a four-corner opening with its part.</summary>
+    [Theory]
+    [InlineData(SHCommandType.Create_AnyGlassLeaf, typeof(AnyGlassLeaf))]
+    [InlineData(SHCommandType.Create_AnyDoubleGlassLeaf, typeof(AnyDoubleGlassLeaf))]
+    [InlineData(SHCommandType.Create_AnyLeafDoor, typeof(AnyGlassLeaf))]
+    [InlineData(SHCommandType.Create_AnyDoubleLeafDoor, typeof(AnyDoubleGlassLeaf))]
+    [InlineData(SHCommandType.Create_AnyGlassSashs, typeof(AnyGlassSashs))]
+    [InlineData(SHCommandType.Create_AnySashDoor, typeof(AnyGlassSashs))]
+    public void LeafDoorAndSashToolsFillTheOpening(SHCommandType command, Type part)
+    {
+        Open();
+        var frame = Draw(Rectangle());
+        if (command == SHCommandType.Create_AnyGlassSashs || command == SHCommandType.Create_AnySashDoor)
+            Tool<CCOpeEleAnySashView>(command);
+        else
+            Tool<CCOpeEleAnyGalsarenDrawBaseView>(command);
+        Click(1.5, 1);
+
+        var made = Occupant(frame, 1.5, 1);
+        Assert.IsType(part, made);
+        Assert.NotNull(made.AttachObject);
+        Assert.Same(made, VirtualSunHouseHelper.GALSARENReleationMap[1]);
+    }
+
+    /// <summary>Job 72: a screen leaf may join a glass leaf in its opening, a second glass leaf may not,
+    /// and a pair of leaves needs a four-corner opening.</summary>
+    [Fact]
+    public void LeavesJoinOnlyTheirCounterpartAndPairsNeedFourCorners()
+    {
+        Open();
+        var frame = Draw(Rectangle());
+        Tool<CCOpeEleAnyGalsarenDrawBaseView>(SHCommandType.Create_AnyGlassLeaf);
+        Click(1.5, 1);
+        Click(1.5, 1);
+        Tool<CCOpeEleAnyGalsarenDrawBaseView>(SHCommandType.Create_AnyScreenLeaf);
+        Click(1.5, 1);
+        var triangle = new AnyFrameParameter_IsoScelesTriangle { FrameType = AnyFrameType.IsoScelesTriangle, WidthM = 3, HeightM = 2 };
+        triangle.P1M = new Vector2d(4, 0);
+        Draw(triangle);
+        Tool<CCOpeEleAnyGalsarenDrawBaseView>(SHCommandType.Create_AnyDoubleGlassLeaf);
+        Click(5.5, 0.5);
+
+        Assert.Equal(new[] { "AnyFrame", "AnyGlassLeaf", "AnyScreenLeaf", "AnyFrame" }, Parts());
+        Assert.Equal(2, frame.GALSARENDrawList.Count);
+    }
+
+    /// <summary>Job 73: the equal split puts its mullion in the middle of the clicked opening, and
+    /// completion glass fills every opening left empty.</summary>
+    [Fact]
+    public void EqualSplitAndCompletionGlassFillTheFrame()
+    {
+        Open();
+        var frame = Draw(Rectangle());
+        VirtualSunHouseHelper.CmdType = SHCommandType.Create_AnyUniform;
+        Click(1, 1);
+        World.Frames(3);
+        Rewire<CCOpeEleCompletionGlassView>(view => Button(view.gameObject)).GetComponent<Button>().onClick.Invoke();
+        World.Frames(5);
+
+        Assert.Equal(1.5, frame.VBarList.Single().P1M.x, 6);
+        Assert.All(frame.HoleInfoGroup, hole => Assert.IsType<AnyGlass>(hole.GalsarenDrawBase));
+        Assert.Equal(2, frame.HoleInfoGroup.Count);
+    }
+
+    /// <summary>Job 73: the arc split divides a semi-oval's arch into four parts, and the triangle
+    /// roof fills a triangle.</summary>
+    [Fact]
+    public void ArcSplitAndTriangleRoofFillTheirShapes()
+    {
+        Open();
+        var arch = Draw(new AnyFrameParameter_SemiOval { FrameType = AnyFrameType.SemiOval, WidthM = 3, HeightM = 1.5 });
+        var triangle = new AnyFrameParameter_IsoScelesTriangle { FrameType = AnyFrameType.IsoScelesTriangle, WidthM = 3, HeightM = 2 };
+        triangle.P1M = new Vector2d(4, 0);
+        var roof = Draw(triangle);
+        VirtualSunHouseHelper.CmdType = SHCommandType.Create_AnyArcUniformFour;
+        Click(1.5, 0.5);
+        Tool<CCOpeEleUniformBevelEdgeBarView>(SHCommandType.Create_AnyTriangleRoofUniformFour);
+        Click(5.5, 0.5);
+
+        Assert.Equal(4, Assert.IsType<AnyArc>(Occupant(arch, 1.5, 0.5)).PartCount);
+        Assert.IsType<AnyTriRoof>(Occupant(roof, 5.5, 0.5));
+    }
+
+    /// <summary>Job 74: a selected mullion opens its panel with its offset; the typed offset moves it
+    /// and the glass beside it follows; undo puts it back.</summary>
+    [Fact]
+    public void MullionPanelMovesTheSelectedMullion()
+    {
+        Open();
+        var panel = Rewire(VirtualSunHouseHelper.ModiBarObject.GetComponent<CCSHUIBarView>(), view => view.BarValueObject.AddComponent<InputField>());
+        var frame = Draw(Rectangle());
+        Tool<CCOpeEleAnyBarView>(SHCommandType.Create_AnyVBar);
+        Click(1.5, 1);
+        Tool<CCOpeEleAnySingleDrawView>(SHCommandType.Create_AnyGlass);
+        Click(0.75, 1);
+        var glass = (AnyGlass)Occupant(frame, 0.75, 1);
+        double area = glass.Area;
+
+        VirtualSunHouseHelper.CmdType = SHCommandType.None;
+        Click(1.5, 1);
+        var bar = frame.VBarList.Single();
+        Assert.Same(bar.AttachObject, VirtualSunHouseHelper.CurrentGameObject);
+        View<CCSHModificationMgrView>().OnModificationClick();
+        var input = panel.BarValueObject.GetComponent<InputField>();
+        Assert.Equal("1500", input.text);
+        input.text = "1200";
+        scene.context.injectionBinder.GetInstance<MS_AnyReturn>().Dispatch();
+        World.Frames(2);
+
+        Assert.Equal(1.2, bar.P1M.x, 6);
+        Assert.Equal(area - 0.3 * 1.9, glass.Area, 3);
+        Press(SHCommandType.Undo);
+        Assert.Equal(1.5, bar.P1M.x, 6);
+        Assert.Equal(area, glass.Area, 6);
+    }
+}
