@@ -55,7 +55,7 @@ public class SunroomJobsTests
     /// view a camera, the 2D camera looks at the drawing plane, the mode buttons their images, each
     /// tool button its own command; the server has the product series.
     /// </summary>
-    static void Open(string exportName = "")
+    static void Open(string exportName = "", string folder = null)
     {
         World.Reset();
         FakeWeb.Reply = r => r.Url.EndsWith("/SunHouse/ProductSerious/ProductSerious.json") ? (200, SeriesJson) : (404, "");
@@ -63,7 +63,8 @@ public class SunroomJobsTests
         VirtualSunHouseHelper.LeafWidthM = 0.08f;
         VirtualSunHouseHelper.CmdType = SHCommandType.None;
         VirtualSunHouseHelper.GALSARENShowMode = ShowMode.TwoDMode;
-        SunHouseHelper.ExportPath = SunHouseHelper.ExportCCCmdPath = World.Data + "/";
+        VirtualSunHouseHelper.CurrentGameObject = null;
+        SunHouseHelper.ExportPath = SunHouseHelper.ExportCCCmdPath = (folder ?? World.Data) + "/";
         SunHouseHelper.ExportName = exportName;
         SunHouseHelper.ExportMode = "fbx";
         SunHouseHelper.DesignCCResult = "";
@@ -98,7 +99,32 @@ public class SunroomJobsTests
             }
         });
         View<CCOpeEleAnyGalsarenDrawBaseView>().type = SHCommandType.Create_AnyGlassLeaf;
-        World.Frames(2);
+        World.Frames(5);
+    }
+
+    static T Signal<T>() => scene.context.injectionBinder.GetInstance<T>();
+
+    /// <summary>A frame split by a mullion at x 1.5, glass in its left opening and a glass leaf in its right.</summary>
+    static AnyFrame DrawDesign()
+    {
+        var frame = Draw(Rectangle());
+        Tool<CCOpeEleAnyBarView>(SHCommandType.Create_AnyVBar);
+        Click(1.5, 1);
+        Tool<CCOpeEleAnySingleDrawView>(SHCommandType.Create_AnyGlass);
+        Click(0.75, 1);
+        Tool<CCOpeEleAnyGalsarenDrawBaseView>(SHCommandType.Create_AnyGlassLeaf);
+        Click(2.25, 1);
+        VirtualSunHouseHelper.CmdType = SHCommandType.None;
+        return frame;
+    }
+
+    /// <summary>The top bar's confirm dialog with its OK button, as the scene holds it.</summary>
+    static Button Dialog<T>(GameObject dialog) where T : ResetConfirmManager
+    {
+        var manager = dialog.AddComponent<T>();
+        manager.button_Ok = Button(new GameObject("Ok"));
+        Rewire<CCSHTopManagerView>(view => { });
+        return manager.button_Ok;
     }
 
     /// <summary>The frame picker's choice, as its OK button hands it to the frame tool.</summary>
@@ -133,7 +159,10 @@ public class SunroomJobsTests
     /// <summary>The undo, redo and delete buttons: each is a CCSHOpeEleView with its command.</summary>
     static void Press(SHCommandType command)
     {
-        Rewire<CCSHOpeEleView>(view => { view.type = command; Button(view.gameObject); }).GetComponent<Button>().onClick.Invoke();
+        var view = View<CCSHOpeEleView>();
+        view.type = command;
+        if (view.GetComponent<Button>() == null) Rewire(view, v => Button(v.gameObject));
+        view.GetComponent<Button>().onClick.Invoke();
         World.Frames(2);
     }
 
@@ -354,5 +383,151 @@ public class SunroomJobsTests
         Press(SHCommandType.Undo);
         Assert.Equal(1.5, bar.P1M.x, 6);
         Assert.Equal(area, glass.Area, 6);
+    }
+
+    /// <summary>Job 75: a frame's own side cannot be deleted; delete removes the selected mullion and
+    /// the glass that rests on it and merges its openings; undo brings both back and redo deletes them
+    /// again.</summary>
+    [Fact]
+    public void DeleteUndoAndRedoActOnTheSelectedMullion()
+    {
+        Open();
+        var frame = DrawDesign();
+        Click(0.025, 1);
+        Assert.Same(frame.FrameBarGroup[0].AttachObject, VirtualSunHouseHelper.CurrentGameObject);
+        Press(SHCommandType.Delete);
+        Assert.Equal(4, VirtualSunHouseHelper.undoList.Count);
+
+        Click(1.5, 1);
+        Press(SHCommandType.Delete);
+        Assert.Equal(new[] { "AnyFrame" }, Parts());
+        Assert.Single(frame.HoleInfoGroup);
+        Press(SHCommandType.Undo);
+
+        Assert.Equal(new[] { "AnyFrame", "MullionBar", "AnyGlass", "AnyGlassLeaf" }, Parts().OrderBy(n => n == "AnyFrame" ? 0 : n == "MullionBar" ? 1 : n == "AnyGlass" ? 2 : 3));
+        Assert.IsType<AnyGlass>(Occupant(frame, 0.75, 1));
+        Assert.NotNull(frame.VBarList.Single().AttachObject);
+        Press(SHCommandType.Redo);
+        Assert.Equal(new[] { "AnyFrame" }, Parts());
+    }
+
+    /// <summary>Job 75: the confirmed reset clears the drawing and its history, so the next frame
+    /// starts the ids again.</summary>
+    [Fact]
+    public void ConfirmedResetClearsTheDrawingAndItsHistory()
+    {
+        Open();
+        var ok = Dialog<ResetConfirmManager>(VirtualSunHouseHelper.ResetConfirmObject);
+        DrawDesign();
+        View<CCSHTopManagerView>().reloadBtn.onClick.Invoke();
+        World.Frames(1);
+        ok.onClick.Invoke();
+        World.Frames(2);
+
+        Assert.Equal(0, VirtualSunHouseHelper.RootGroup.transform.childCount);
+        Assert.Empty(VirtualSunHouseHelper.undoList);
+        Assert.Empty(VirtualSunHouseHelper.GALSARENReleationMap);
+        Draw(Rectangle());
+        Assert.Equal(new[] { 0 }, VirtualSunHouseHelper.GALSARENReleationMap.Keys);
+    }
+
+    /// <summary>Job 76: the confirmed save writes the picture, the command log, the quotation, the
+    /// animation data and the model under one new name next to each other and tells the host;
+    /// opening the editor on that name replays the design.</summary>
+    [Fact]
+    public void SaveWritesTheSunroomFilesAndItsNameReopensTheDesign()
+    {
+        Open();
+        var ok = Dialog<SaveConfirmManager>(VirtualSunHouseHelper.SaveConfirmObject);
+        bool told = false;
+        SunHouseHelper.OnCCSave = () => told = true;
+        var frame = DrawDesign();
+        var leaf = (AnyGlassLeaf)Occupant(frame, 2.25, 1);
+        View<CCSHTopManagerView>().saveBtn.onClick.Invoke();
+        World.Frames(1);
+        ok.onClick.Invoke();
+        Assert.True(World.Until(() => told));
+
+        string folder = World.Data, name = SunHouseHelper.ExportName;
+        string file = Path.Combine(folder, name);
+        Assert.True(Guid.TryParse(name, out _));
+        Assert.Equal("success", SunHouseHelper.DesignCCResult);
+        Assert.All(File.ReadAllLines(file), line => Assert.StartsWith("CreateCmd---", line));
+        Assert.True(File.Exists(file + ".jpg"));
+        Assert.Contains("Geometry::", File.ReadAllText(file + ".fbx"));
+        var quotation = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(file + ".quatationdata"))["Datas"];
+        Assert.Equal(new[] { "MullionBar", leaf.DrawQuationType.ToString() }, quotation.Select(item => (string)item["Type"]));
+        Assert.Equal(leaf.AttachObject.name, (string)Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(file + ".ccdata"))["RotationList"][0]["ItemName"]);
+
+        Open(name, folder);
+        Assert.Equal(new[] { "AnyFrame", "MullionBar", "AnyGlass", "AnyGlassLeaf" }, Parts());
+        Assert.Equal(1.5, ((AnyFrame)VirtualSunHouseHelper.GALSARENReleationMap[0]).VBarList.Single().P1M.x, 6);
+    }
+
+    /// <summary>Job 76: a save the host asked to enter in the windows storage files its name under the
+    /// frame's corner count, once.</summary>
+    [Fact]
+    public void SaveForTheWindowsStorageFilesTheNameUnderTheCornerCount()
+    {
+        Open("sunroom-1");
+        SunHouseHelper.IsAddToWindowsStorage = true;
+        Draw(Rectangle());
+        Signal<MS_AnySave>().Dispatch();
+        Signal<MS_AnySave>().Dispatch();
+
+        Assert.Equal(new[] { "sunroom-1" }, SunHouseHelper.WindowsDic[4]);
+        Assert.False(SunHouseHelper.IsAddToWindowsStorage);
+    }
+
+    /// <summary>Job 77: the series list comes from the server; picking a series sets the mullion and
+    /// leaf widths and rebuilds the drawing with them.</summary>
+    [Fact]
+    public void PickingAProductSeriesRebuildsTheDrawingWithItsWidths()
+    {
+        Open();
+        Prefab("Prefab/ProductSeriesItem", typeof(Button), typeof(Text));
+        var series = Rewire<CCSHProductSeriousView>(view =>
+        {
+            var panel = new GameObject("Panel");
+            panel.transform.SetParent(view.selfGameObject.transform);
+            new GameObject("Group").transform.SetParent(panel.transform);
+        });
+        Assert.True(World.Until(() => SunHouseHelper.ProductSerious != null));
+        DrawDesign();
+        series.productSeriousBtn.onClick.Invoke();
+        var item = series.selfGameObject.transform.Find("Panel/Group").GetChild(0);
+        Assert.Equal("S80", item.GetComponent<Text>().text);
+        item.GetComponent<Button>().onClick.Invoke();
+        World.Frames(2);
+
+        Assert.Equal(0.08, VirtualSunHouseHelper.MullionWidthM, 6);
+        Assert.Equal(0.1, VirtualSunHouseHelper.LeafWidthM, 6);
+        var frame = (AnyFrame)VirtualSunHouseHelper.GALSARENReleationMap[0];
+        Assert.Equal(0.08, frame.VBarList.Single().BarWidthM, 6);
+        Assert.Equal(new[] { "AnyFrame", "MullionBar", "AnyGlass", "AnyGlassLeaf" }, Parts());
+        Assert.False(series.selfGameObject.activeSelf);
+    }
+
+    /// <summary>Job 78: the 3D button recalculates the drawing for 3D, where a wall grows past the
+    /// frame, and the 2D button brings it back.</summary>
+    [Fact]
+    public void ThreeDModeGrowsWallsAndTwoDModeRestoresThem()
+    {
+        Open();
+        var frame = Draw(Rectangle());
+        Tool<CCOpeEleAnySingleDrawView>(SHCommandType.Create_AnyWall);
+        Click(1.5, 1);
+        var wall = Occupant(frame, 1.5, 1).AttachObject.GetComponent<MeshFilter>();
+        Func<double> width = () => wall.mesh.vertices.Max(v => v.x) - wall.mesh.vertices.Min(v => v.x);
+        double flat = width();
+        var mode = View<CCSHShowModeView>();
+
+        mode.ThreeObject.GetComponent<Button>().onClick.Invoke();
+        Assert.Equal(ShowMode.ThreeDMode, VirtualSunHouseHelper.GALSARENShowMode);
+        Assert.True(VirtualSunHouseHelper.CameraThreeObject.activeSelf);
+        Assert.True(width() > flat + 2 * VirtualSunHouseHelper.FrameWidthM);
+        mode.TwoObject.GetComponent<Button>().onClick.Invoke();
+        Assert.Equal(ShowMode.TwoDMode, VirtualSunHouseHelper.GALSARENShowMode);
+        Assert.Equal(flat, width(), 5);
     }
 }
