@@ -27,6 +27,8 @@ public class SunroomJobsTests
 
     static T View<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
 
+    static T Signal<T>() => scene.context.injectionBinder.GetInstance<T>();
+
     /// <summary>
     /// A view whose scene objects carry what the player's blank ones lack: they get it, and the view
     /// registers again through its mediator.
@@ -41,6 +43,21 @@ public class SunroomJobsTests
     }
 
     static Button Button(GameObject target) => target.GetComponent<Button>() ?? target.AddComponent<Button>();
+
+    static T Child<T>(string name, Transform parent) where T : Component
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent);
+        return go.AddComponent<T>();
+    }
+
+    /// <summary>A shape group tab of the frame dialog: a button with its caption and underline.</summary>
+    static Button Tab(string name, Transform parent)
+    {
+        var tab = Child<Button>(name, parent);
+        Child<Image>("Line", Child<Text>("Text", tab.transform).transform);
+        return tab;
+    }
 
     static GameObject Prefab(string path, params Type[] components)
     {
@@ -102,7 +119,17 @@ public class SunroomJobsTests
         World.Frames(5);
     }
 
-    static T Signal<T>() => scene.context.injectionBinder.GetInstance<T>();
+    /// <summary>The frame picker's choice, as its OK button hands it to the frame tool.</summary>
+    static AnyFrame Draw(AnyFrameParameter shape)
+    {
+        shape.FrameTypeName = "AnyFrame";
+        View<CCOpeEleAnyFrameView>().AnyFrameSignal.Dispatch(shape);
+        World.Frames(1);
+        return VirtualSunHouseHelper.GALSARENReleationMap.Values.OfType<AnyFrame>().Last();
+    }
+
+    static AnyFrameParameter Rectangle() =>
+        new AnyFrameParameter_Rectangle { FrameType = AnyFrameType.Rectangle, WidthM = 3, HeightM = 2 };
 
     /// <summary>A frame split by a mullion at x 1.5, glass in its left opening and a glass leaf in its right.</summary>
     static AnyFrame DrawDesign()
@@ -117,27 +144,6 @@ public class SunroomJobsTests
         VirtualSunHouseHelper.CmdType = SHCommandType.None;
         return frame;
     }
-
-    /// <summary>The top bar's confirm dialog with its OK button, as the scene holds it.</summary>
-    static Button Dialog<T>(GameObject dialog) where T : ResetConfirmManager
-    {
-        var manager = dialog.AddComponent<T>();
-        manager.button_Ok = Button(new GameObject("Ok"));
-        Rewire<CCSHTopManagerView>(view => { });
-        return manager.button_Ok;
-    }
-
-    /// <summary>The frame picker's choice, as its OK button hands it to the frame tool.</summary>
-    static AnyFrame Draw(AnyFrameParameter shape)
-    {
-        shape.FrameTypeName = "AnyFrame";
-        View<CCOpeEleAnyFrameView>().AnyFrameSignal.Dispatch(shape);
-        World.Frames(1);
-        return VirtualSunHouseHelper.GALSARENReleationMap.Values.OfType<AnyFrame>().Last();
-    }
-
-    static AnyFrameParameter Rectangle(double widthM = 3, double heightM = 2) =>
-        new AnyFrameParameter_Rectangle { FrameType = AnyFrameType.Rectangle, WidthM = widthM, HeightM = heightM };
 
     /// <summary>A tool button: its inspector command on the view, and the command it makes current.</summary>
     static void Tool<T>(SHCommandType type) where T : View
@@ -166,10 +172,20 @@ public class SunroomJobsTests
         World.Frames(2);
     }
 
+    /// <summary>The top bar's confirm dialog with its OK button, as the scene holds it.</summary>
+    static Button Dialog<T>(GameObject dialog) where T : ResetConfirmManager
+    {
+        var manager = dialog.AddComponent<T>();
+        manager.button_Ok = Button(new GameObject("Ok"));
+        Rewire<CCSHTopManagerView>(view => { });
+        return manager.button_Ok;
+    }
+
     static GALSARENDrawBase Occupant(FrameBase frame, double x, double y) =>
         frame.HoleInfoGroup.Single(hole => VirtualSunHouseHelper.IsInPolygon(new Vector2d(x, y), hole.PtInPathList)).GalsarenDrawBase;
 
-    static IEnumerable<string> Parts() => VirtualSunHouseHelper.GALSARENReleationMap.Values.Select(item => item.TypeName);
+    /// <summary>The registered parts' types, by id.</summary>
+    static IEnumerable<string> Parts() => VirtualSunHouseHelper.GALSARENReleationMap.OrderBy(item => item.Key).Select(item => item.Value.TypeName);
 
     static void AssertPoints(double[] expected, IEnumerable<Vector2d> actual)
     {
@@ -209,6 +225,54 @@ public class SunroomJobsTests
         AssertPoints(outer, frame.PtOutGroup.Select(p => (Vector2d)p));
         AssertPoints(inner, frame.PtInGroup.Select(p => (Vector2d)p));
         Assert.Equal(outer.Length / 2, frame.FrameBarGroup.Count(bar => bar.AttachObject.transform.parent == frame.AttachObject.transform));
+    }
+
+    /// <summary>Job 70: the frame tool opens the shape dialog; a shortcut shape gets one millimetre
+    /// row per length, and OK draws that shape in metres.</summary>
+    [Fact]
+    public void FrameDialogDrawsTheShortcutShapeFromTheTypedMillimetres()
+    {
+        Open();
+        Prefab("Prefab/AnyFrame/UI/UIFrameItem", typeof(Button), typeof(Text), typeof(RawImage));
+        Prefab("Prefab/AnyFrame/UI/UIParaItem", typeof(Text), typeof(InputField));
+        UISHAnyFrameMgr dialog = null;
+        var tool = Rewire<CCOpeEleAnyFrameView>(view =>
+        {
+            var t = view.GUIAnyFrame.transform;
+            dialog = view.GUIAnyFrame.AddComponent<UISHAnyFrameMgr>();
+            dialog.button_Ok = Child<Button>("Ok", t);
+            dialog.button_Cancel = Child<Button>("Cancel", t);
+            dialog.EnterAllFrameBtn = Child<Button>("All", t);
+            dialog.EnterMainBtn = Child<Button>("Main", t);
+            dialog.FrameRectBtn = Child<Button>("Rect", t);
+            dialog.FrameTrapOnRightUpBtn = Child<Button>("TrapOnTopRight", t);
+            dialog.FramePentagonCCBtn = Child<Button>("PentagonCC", t);
+            dialog.FrameRectTopArcBtn = Child<Button>("RectTopArc", t);
+            dialog.FrameIcon = Child<RawImage>("Icon", t);
+            dialog.AllFramePanel = Child<RectTransform>("AllFrames", t).gameObject;
+            dialog.FrameContainers = Child<RectTransform>("Frames", t).gameObject;
+            dialog.FrameParaContainers = Child<RectTransform>("Paras", t).gameObject;
+            dialog.LoadThreeBtn = Tab("FrameThree", t);
+            dialog.LoadFourBtn = Tab("FrameFour", t);
+            dialog.LoadFiveBtn = Tab("FrameFive", t);
+            dialog.LoadSixBtn = Tab("FrameSix", t);
+            dialog.LoadArcBtn = Tab("FrameArc", t);
+            dialog.LoadOtherBtn = Tab("FrameOther", t);
+        });
+        tool.SelfObject.GetComponent<Toggle>().isOn = true;
+        Assert.True(dialog.gameObject.activeSelf);
+        dialog.FrameTrapOnRightUpBtn.onClick.Invoke();
+        World.Frames(1);
+        var typed = new Dictionary<string, string> { { "L", "3000" }, { "H", "2000" }, { "h1", "1200" } };
+        Assert.Equal(typed.Keys.OrderBy(k => k), dialog.FrameParaContainers.transform.Cast<Transform>().Select(row => row.name).OrderBy(k => k));
+        foreach (Transform row in dialog.FrameParaContainers.transform) row.GetComponent<InputField>().text = typed[row.name];
+        dialog.button_Ok.onClick.Invoke();
+        World.Frames(1);
+
+        var frame = (AnyFrame)VirtualSunHouseHelper.GALSARENReleationMap[0];
+        Assert.Equal(AnyFrameType.RightTrapeziumOnTopRight, frame.AnyFrameParameter.FrameType);
+        AssertPoints(new double[] { 0, 0, 0, 1.2, 3, 2, 3, 0 }, frame.PtOutGroup.Select(p => (Vector2d)p));
+        Assert.False(dialog.gameObject.activeSelf);
     }
 
     /// <summary>Job 70: dragging a rectangle on the drawing plane draws a custom frame there.</summary>
@@ -352,13 +416,15 @@ public class SunroomJobsTests
         Assert.IsType<AnyTriRoof>(Occupant(roof, 5.5, 0.5));
     }
 
-    /// <summary>Job 74: a selected mullion opens its panel with its offset; the typed offset moves it
-    /// and the glass beside it follows; undo puts it back.</summary>
+    /// <summary>Job 74: a double-clicked mullion opens its panel with its offset; the offset typed and
+    /// entered moves it and the glass beside it follows; undo puts it back.</summary>
     [Fact]
-    public void MullionPanelMovesTheSelectedMullion()
+    public void MullionPanelMovesTheDoubleClickedMullion()
     {
         Open();
         var panel = Rewire(VirtualSunHouseHelper.ModiBarObject.GetComponent<CCSHUIBarView>(), view => view.BarValueObject.AddComponent<InputField>());
+        Rewire<CCSHModificationMgrView>(view => Button(view.gameObject));
+        Rewire<CCSHUIBackgroundView>(view => Child<Button>("Close", view.transform));
         var frame = Draw(Rectangle());
         Tool<CCOpeEleAnyBarView>(SHCommandType.Create_AnyVBar);
         Click(1.5, 1);
@@ -369,14 +435,16 @@ public class SunroomJobsTests
 
         VirtualSunHouseHelper.CmdType = SHCommandType.None;
         Click(1.5, 1);
+        Click(1.5, 1);
         var bar = frame.VBarList.Single();
         Assert.Same(bar.AttachObject, VirtualSunHouseHelper.CurrentGameObject);
-        View<CCSHModificationMgrView>().OnModificationClick();
         var input = panel.BarValueObject.GetComponent<InputField>();
         Assert.Equal("1500", input.text);
         input.text = "1200";
-        scene.context.injectionBinder.GetInstance<MS_AnyReturn>().Dispatch();
-        World.Frames(2);
+        Host.SetKey(KeyCode.Return, true);
+        World.Frames(1);
+        Host.SetKey(KeyCode.Return, false);
+        World.Frames(1);
 
         Assert.Equal(1.2, bar.P1M.x, 6);
         Assert.Equal(area - 0.3 * 1.9, glass.Area, 3);
@@ -404,7 +472,7 @@ public class SunroomJobsTests
         Assert.Single(frame.HoleInfoGroup);
         Press(SHCommandType.Undo);
 
-        Assert.Equal(new[] { "AnyFrame", "MullionBar", "AnyGlass", "AnyGlassLeaf" }, Parts().OrderBy(n => n == "AnyFrame" ? 0 : n == "MullionBar" ? 1 : n == "AnyGlass" ? 2 : 3));
+        Assert.Equal(new[] { "AnyFrame", "MullionBar", "AnyGlass", "AnyGlassLeaf" }, Parts());
         Assert.IsType<AnyGlass>(Occupant(frame, 0.75, 1));
         Assert.NotNull(frame.VBarList.Single().AttachObject);
         Press(SHCommandType.Redo);
@@ -462,6 +530,31 @@ public class SunroomJobsTests
         Open(name, folder);
         Assert.Equal(new[] { "AnyFrame", "MullionBar", "AnyGlass", "AnyGlassLeaf" }, Parts());
         Assert.Equal(1.5, ((AnyFrame)VirtualSunHouseHelper.GALSARENReleationMap[0]).VBarList.Single().P1M.x, 6);
+    }
+
+    /// <summary>Job 76: the saved log replays edits and deletions too: the reopened design has the
+    /// mullion where it was moved and no deleted leaf.</summary>
+    [Fact]
+    public void ReopenedDesignReplaysItsEditsAndDeletions()
+    {
+        Open();
+        var frame = DrawDesign();
+        var bar = frame.VBarList.Single();
+        var move = new UIAnyBarParameter { cmdType = SHCommandType.Update_AnyBar, Bar = bar, TargetID = 1 };
+        move.PreData.P1Vector = bar.P1MVector;
+        move.PreData.P2Vector = bar.P2MVector;
+        move.CurrentData.P1Vector = new Vector2d(0.4, bar.P1MVector.y);
+        move.CurrentData.P2Vector = new Vector2d(0.4, bar.P2MVector.y);
+        Signal<MS_AnyCommandCtr>().Dispatch(move);
+        Click(2.25, 0.09);
+        Press(SHCommandType.Delete);
+        Signal<MS_AnySave>().Dispatch();
+        string folder = World.Data, name = SunHouseHelper.ExportName;
+
+        Open(name, folder);
+        Assert.Equal(new[] { "AnyFrame", "MullionBar", "AnyGlass" }, Parts());
+        Assert.Equal(1.2, ((AnyFrame)VirtualSunHouseHelper.GALSARENReleationMap[0]).VBarList.Single().P1M.x, 6);
+        Assert.Equal(6, VirtualSunHouseHelper.undoList.Count);
     }
 
     /// <summary>Job 76: a save the host asked to enter in the windows storage files its name under the
