@@ -39,18 +39,19 @@ public static class Scenes
 
     /// <summary>
     /// Fills a newly loaded scene: one object per root behaviour, their inspector references set,
-    /// then woken; then one object per view type that each context binds to a mediator and the
-    /// roots' references have not already placed.
+    /// then woken; then one object per view type that each context binds to a mediator.
     /// </summary>
     static void Build(string name)
     {
+        var scene = new List<MonoBehaviour>();
         var roots = Roots[name].Select(t => Create(t, null)).ToList();
-        Wake(roots);
+        Wake(roots, scene);
         foreach (var cv in roots.OfType<ContextView>().ToList())
         {
+            // A view that a root's reference already brought into the scene is not made twice.
             if (cv.context is MVCSContext context)
-                Wake(context.mediationBinder.BoundViews.Where(t => UnityEngine.Object.FindObjectsOfType(t).Length == 0)
-                    .Select(t => Create(t, cv.transform)).ToList());
+                Wake(context.mediationBinder.BoundViews.Where(t => !scene.Any(b => b.GetType() == t))
+                    .Select(t => Create(t, cv.transform)).ToList(), scene);
         }
     }
 
@@ -62,11 +63,12 @@ public static class Scenes
         return (MonoBehaviour)go.AddComponent(type);
     }
 
-    static void Wake(List<MonoBehaviour> behaviours)
+    static void Wake(List<MonoBehaviour> made, List<MonoBehaviour> scene)
     {
-        var scene = new List<MonoBehaviour>(behaviours);
-        for (int i = 0; i < scene.Count; i++) Fill(scene[i], scene);
-        foreach (var b in scene) b.gameObject.SetActive(true);
+        int first = scene.Count;
+        scene.AddRange(made);
+        for (int i = first; i < scene.Count; i++) Fill(scene[i], scene);
+        for (int i = first; i < scene.Count; i++) scene[i].gameObject.SetActive(true);
     }
 
     /// <summary>
