@@ -67,6 +67,7 @@ public class DrawJobsTests
         VirtualCCHelper.LoadCorner = false;
         VirtualCCHelper.CurrentGameObject = null;
         VirtualCCHelper.CmdType = CommandType.None;
+        VirtualCCHelper.GALSARENShowMode = ShowMode.None;
         Prefabs();
         Assert.True(Scenes.Load("Scene_Draw"));
         World.Frames(1);

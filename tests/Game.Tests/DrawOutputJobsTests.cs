@@ -542,6 +542,7 @@ public class DrawOutputJobsTests
     [Fact]
     public void ColourPanelOpensAndAnOfficialColourGoesOnTheBars()
     {
+        VirtualCCHelper.PHPAccessToken = "token"; // logged in, as the panel expects
         OpenDrawing();
         var colors = View<CCDrawColorView>(v =>
         {
