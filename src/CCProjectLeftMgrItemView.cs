@@ -8,7 +8,6 @@ using UnityEngine;
 public class CCProjectLeftMgrItemView : MonoBehaviour
 {
     public GameObject itemButtonGameObject;
-    public GameObject operationButtonGameObject;
     public GameObject editButtonGameObject;
     public GameObject deleteButtonGameObject;
     public GameObject orderInfoGameObject;

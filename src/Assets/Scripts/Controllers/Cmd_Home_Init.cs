@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Assets.Scripts.Comm;
 using Assets.Scripts.Models;
 using strange.extensions.command.impl;
-using strange.extensions.context.api;
 using UnityEngine;
 
 namespace Assets.Scripts.Controllers
@@ -14,11 +13,6 @@ namespace Assets.Scripts.Controllers
     /// </summary>
     public class Cmd_Home_Init : Command
     {
-        [Inject(ContextKeys.CONTEXT_VIEW)]
-        public GameObject contextView { get; set; }
-
-        public Cmd_Home_Init() { }
-
         public override void Execute()
         {
             Debug.Log("Cmd_Home_Init");
