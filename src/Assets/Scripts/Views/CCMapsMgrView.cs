@@ -67,10 +67,7 @@ namespace Assets.Scripts.Views
                 VirtualCCHelper.currentProductCategory = categories[0];
             }
 
-            for (int i = leftTargetGroup.transform.childCount - 1; i >= 0; i--)
-            {
-                Destroy(leftTargetGroup.transform.GetChild(i).gameObject);
-            }
+            AsyncGameObjectSingleton.GetInstance().DestroyObject(leftTargetGroup);
             preLeftGameObject = null;
             foreach (GALSARENProductCategoryInfo item in categories)
             {
@@ -85,14 +82,14 @@ namespace Assets.Scripts.Views
                 leftMgrItem.onItemButton += delegate (GALSARENProductCategoryInfo productCategoryInfo)
                 {
                     VirtualCCHelper.currentProductCategory = productCategoryInfo;
-                    Highlight(leftMgrItem.itemButtonGameObject);
+                    Highlight(ref preLeftGameObject, leftMgrItem.itemButtonGameObject);
                     FilterSignal.Dispatch();
                 };
                 leftMgrItem.onRenameButton += RenameCategory;
                 leftMgrItem.onDeleteButton += DeleteCategory;
                 if (item == VirtualCCHelper.currentProductCategory)
                 {
-                    Highlight(leftMgrItem.itemButtonGameObject);
+                    Highlight(ref preLeftGameObject, leftMgrItem.itemButtonGameObject);
                 }
             }
         }
@@ -104,10 +101,7 @@ namespace Assets.Scripts.Views
         internal void RefreshRightPanel()
         {
             if (VirtualCCHelper.LocalDBFolderPath == null) return;
-            for (int i = rightTargetGroup.transform.childCount - 1; i >= 0; i--)
-            {
-                Destroy(rightTargetGroup.transform.GetChild(i).gameObject);
-            }
+            AsyncGameObjectSingleton.GetInstance().DestroyObject(rightTargetGroup);
             if (VirtualCCHelper.currentProductCategory == null) return;
 
             for (int i = 0; i < VirtualCCHelper.currentProductCategory.productList.Count; i++)
@@ -186,16 +180,20 @@ namespace Assets.Scripts.Views
             };
         }
 
-        private void Highlight(GameObject itemButtonGameObject)
+        /// <summary>
+        /// Colours the chosen row of a list (this one or the project list) and returns the row
+        /// chosen before to plain.
+        /// </summary>
+        internal static void Highlight(ref GameObject preGameObject, GameObject itemButtonGameObject)
         {
-            if (preLeftGameObject != null)
+            if (preGameObject != null)
             {
-                preLeftGameObject.GetComponent<Image>().color = Color.white;
-                preLeftGameObject.GetComponentInChildren<Text>().color = Color.black;
+                preGameObject.GetComponent<Image>().color = Color.white;
+                preGameObject.GetComponentInChildren<Text>().color = Color.black;
             }
-            preLeftGameObject = itemButtonGameObject;
-            preLeftGameObject.GetComponent<Image>().color = new Color(0xfe / 255f, 0x7b / 255f, 0x4f / 255f);
-            preLeftGameObject.GetComponentInChildren<Text>().color = Color.white;
+            preGameObject = itemButtonGameObject;
+            preGameObject.GetComponent<Image>().color = new Color(0xfe / 255f, 0x7b / 255f, 0x4f / 255f);
+            preGameObject.GetComponentInChildren<Text>().color = Color.white;
         }
     }
 }

@@ -60,10 +60,7 @@ namespace Assets.Scripts.Views
                 VirtualCCHelper.currentProjectCategory = projects[0];
             }
 
-            for (int i = TargetGroup.transform.childCount - 1; i >= 0; i--)
-            {
-                Destroy(TargetGroup.transform.GetChild(i).gameObject);
-            }
+            AsyncGameObjectSingleton.GetInstance().DestroyObject(TargetGroup);
             preGameObject = null;
             foreach (GALSARENProjectCategoryInfo item in projects)
             {
@@ -78,7 +75,7 @@ namespace Assets.Scripts.Views
                 leftMgrItem.onItemButton += delegate (GALSARENProjectCategoryInfo projectCategoryInfo)
                 {
                     VirtualCCHelper.currentProjectCategory = projectCategoryInfo;
-                    Highlight(leftMgrItem.itemButtonGameObject);
+                    CCMapsMgrView.Highlight(ref preGameObject, leftMgrItem.itemButtonGameObject);
                     FilterSignal.Dispatch();
                 };
                 leftMgrItem.onEditButton += delegate (GALSARENProjectCategoryInfo projectCategoryInfo)
@@ -88,7 +85,7 @@ namespace Assets.Scripts.Views
                 leftMgrItem.onDeleteButton += DeleteProject;
                 if (item == VirtualCCHelper.currentProjectCategory)
                 {
-                    Highlight(leftMgrItem.itemButtonGameObject);
+                    CCMapsMgrView.Highlight(ref preGameObject, leftMgrItem.itemButtonGameObject);
                 }
             }
         }
@@ -149,18 +146,6 @@ namespace Assets.Scripts.Views
                 DoDataLoad();
                 FilterSignal.Dispatch();
             };
-        }
-
-        private void Highlight(GameObject itemButtonGameObject)
-        {
-            if (preGameObject != null)
-            {
-                preGameObject.GetComponent<Image>().color = Color.white;
-                preGameObject.GetComponentInChildren<Text>().color = Color.black;
-            }
-            preGameObject = itemButtonGameObject;
-            preGameObject.GetComponent<Image>().color = new Color(0xfe / 255f, 0x7b / 255f, 0x4f / 255f);
-            preGameObject.GetComponentInChildren<Text>().color = Color.white;
         }
     }
 }
