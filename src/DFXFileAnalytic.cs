@@ -91,9 +91,7 @@ public class DFXFileAnalytic : ENTITIES
             case "CIRCLE":
                 CIRCLE circle = Add<CIRCLE>(type);
                 Read(ref circle.CIRCLE_Thickness, 39);
-                Read(ref circle.CIRCLE_Point_x, 10);
-                Read(ref circle.CIRCLE_Point_Y, 20);
-                Read(ref circle.CIRCLE_Point_Z, 30);
+                ReadPoint(ref circle.CIRCLE_Point_x, ref circle.CIRCLE_Point_Y, ref circle.CIRCLE_Point_Z, 10);
                 Read(ref circle.CIRCLE_Radius, 40);
                 circle.Line = circle.gameObject.AddComponent<LineRenderer>();
                 circle.V_CIRCLE_DataDraw();
@@ -101,9 +99,7 @@ public class DFXFileAnalytic : ENTITIES
             case "ARC":
                 ARC arc = Add<ARC>(type);
                 Read(ref arc.ARC_Thickness, 39);
-                Read(ref arc.ARC_Vertex_x, 10);
-                Read(ref arc.ARC_Vertex_Y, 20);
-                Read(ref arc.ARC_Vertex_Z, 30);
+                ReadPoint(ref arc.ARC_Vertex_x, ref arc.ARC_Vertex_Y, ref arc.ARC_Vertex_Z, 10);
                 Read(ref arc.ARC_Radius, 40);
                 Read(ref arc.ARC_Start_angle, 50);
                 Read(ref arc.ARC_End_angle, 51);
@@ -134,18 +130,14 @@ public class DFXFileAnalytic : ENTITIES
                 break;
             case "TEXT":
                 TExT text = Add<TExT>(type);
-                Read(ref text.Alignment_Pointx, 10);
-                Read(ref text.Alignment_PointY, 20);
-                Read(ref text.Alignment_PointZ, 30);
+                ReadPoint(ref text.Alignment_Pointx, ref text.Alignment_PointY, ref text.Alignment_PointZ, 10);
                 Read(ref text.Text_Height, 40);
                 Read(ref text.TExT_Name, 1);
                 Read(ref text.Rotation_Angle_of_Text, 50);
                 break;
             case "MTEXT":
                 MTExT mtext = Add<MTExT>(type);
-                Read(ref mtext.Alignment_Pointx, 10);
-                Read(ref mtext.Alignment_PointY, 20);
-                Read(ref mtext.Alignment_PointZ, 30);
+                ReadPoint(ref mtext.Alignment_Pointx, ref mtext.Alignment_PointY, ref mtext.Alignment_PointZ, 10);
                 Read(ref mtext.Text_Height, 40);
                 Read(ref mtext.Width_Height, 41);
                 Read(ref mtext.Attachment_point, 71);
@@ -159,22 +151,14 @@ public class DFXFileAnalytic : ENTITIES
             case "DIMENSION":
                 DIMENSION dimension = Add<DIMENSION>(type);
                 Read(ref dimension.Block_Name, 2);
-                Read(ref dimension.Definition_Pointx, 10);
-                Read(ref dimension.Definition_PointY, 20);
-                Read(ref dimension.Definition_PointZ, 30);
-                Read(ref dimension.Text_of_the_midpointx, 11);
-                Read(ref dimension.Text_of_the_midpointY, 21);
-                Read(ref dimension.Text_of_the_midpointZ, 31);
+                ReadPoint(ref dimension.Definition_Pointx, ref dimension.Definition_PointY, ref dimension.Definition_PointZ, 10);
+                ReadPoint(ref dimension.Text_of_the_midpointx, ref dimension.Text_of_the_midpointY, ref dimension.Text_of_the_midpointZ, 11);
                 Read(ref dimension.The_type_of_annotation, 70);
                 Read(ref dimension.Attachment_point, 71);
                 Read(ref dimension.The_actual_measurement_results, 42);
                 Read(ref dimension.Dimension_style_name, 3);
-                Read(ref dimension.Linear_and_angle_pointsx, 13);
-                Read(ref dimension.Linear_and_angle_pointsY, 23);
-                Read(ref dimension.Linear_and_angle_pointsZ, 33);
-                Read(ref dimension.Linear_and_angle1_pointsx, 14);
-                Read(ref dimension.Linear_and_angle1_pointsY, 24);
-                Read(ref dimension.Linear_and_angle1_pointsZ, 34);
+                ReadPoint(ref dimension.Linear_and_angle_pointsx, ref dimension.Linear_and_angle_pointsY, ref dimension.Linear_and_angle_pointsZ, 13);
+                ReadPoint(ref dimension.Linear_and_angle1_pointsx, ref dimension.Linear_and_angle1_pointsY, ref dimension.Linear_and_angle1_pointsZ, 14);
                 Read(ref dimension.Angle_points, 50);
                 // The first 330 of a dimension is its reactor; the owner handle comes after it.
                 Read(ref dimension.space, 330);
@@ -193,7 +177,6 @@ public class DFXFileAnalytic : ENTITIES
         T entity = go.AddComponent<T>();
         entity._PrimitiveType = type;
         Read(ref entity._Layer, 8);
-        Read(ref entity._Thickness, 39);
         return entity;
     }
 
@@ -211,6 +194,16 @@ public class DFXFileAnalytic : ENTITIES
                 return;
             }
         }
+    }
+
+    /// <summary>
+    /// Reads a point whose x, y and z the file gives under code, code + 10 and code + 20.
+    /// </summary>
+    private void ReadPoint(ref string x, ref string y, ref string z, int code)
+    {
+        Read(ref x, code);
+        Read(ref y, code + 10);
+        Read(ref z, code + 20);
     }
 
     private string[] All(int code)
