@@ -265,24 +265,8 @@ namespace Assets.Scripts.Comm
 
         #region 形状
         /// <summary>
-        /// Corners of the shape as vectors and the arc height of each edge. The lengths are read
-        /// as follows (W, H the size, L1.. and H1.. the shape's lengths, all in metres):
-        /// triangles: the apex at (W/2,H), or at (L1,H) for the miscellaneous one; right triangles
-        /// have their right angle at the named corner. Trapezium: the top edge starts L1 from the
-        /// left and ends L2 from the right. Right trapezia "Right/Left Up/Down": the named side is
-        /// upright and the short parallel edge, L1 long, lies at the named end; "Top/Bottom
-        /// Left/Right": upright sides, the slanted edge at top or bottom, the named side the full
-        /// H and the other H1. Right pentagons: the named corner is cut L1 along x and H1 along y.
-        /// Pentagon: walls H1 (left) and H2 (right), ridge at x L1; PentagonCC: walls H1, ridge in
-        /// the middle; with stairs: the wall H1 rises to (L1,H2) and on to full height at the far
-        /// side. Hexagons with a gap: an L1 x H1 notch at the named corner; right hexagon: the top
-        /// corners cut by (L1,H1) and (L2,H2); hexagon: side points at heights H1 (left) and H2
-        /// (right), top edge L1 and L2 in from the sides, bottom edge L3 (right) and L4 (left) in.
-        /// Heptagon: walls H1 and H4, roof points (L1,H2), (L2,H), (L3,H3). Octagon: corners cut
-        /// by (L1,H1) top-left, (L2,H2) top-right, (L3,H3) bottom-right, (L4,H4) bottom-left.
-        /// Arcs stand on the given outline: the top-arc rectangle has walls H and an arc of the
-        /// given height above, the arc trapezia an arc of H2 over their slanted top, the semi-oval
-        /// an arc of H over its base, and a quadrant of radius R a quarter circle.
+        /// Corners of the shape as vectors (clockwise, see the file head) and the arc height of
+        /// each edge, from the size W x H and the shape's own lengths L1.. and H1.. in metres.
         /// </summary>
         private void CalPtVector()
         {
