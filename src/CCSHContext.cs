@@ -101,7 +101,6 @@ public class CCSHContext : MVCSContext
         injectionBinder.Bind<MS_AnyDoubleClicked>().ToSingleton();
         injectionBinder.Bind<MS_AnyBackgroundClicked>().ToSingleton();
         injectionBinder.Bind<MS_AnyReturn>().ToSingleton();
-
         // Cmd_DrawAny_Save injects the windows storage.
         injectionBinder.Bind<IWindowService>().To<WindowService>().ToSingleton();
         

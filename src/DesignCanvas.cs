@@ -410,8 +410,7 @@ partial class DesignCanvas : MonoBehaviour
                           waySelfManager.Vertices4 = leaf.OpenWayVertices4;
                           waySelfManager.ptNumber = leaf.OpenWayPtLength;
                           // This depends on the declaration order of LeafOpenWay: every value
-                          // declared before InwardRight (6) gets FullLine 0 and InwardRight and
-                          // later get 1, as in the other open-way meshes.
+                          // declared before InwardRight gets FullLine 0 and InwardRight and later get 1.
                           if (leaf.LeafOpenWay < LeafOpenWay.InwardRight)
                           {
                               waySelfManager.FullLine = 0;

@@ -591,7 +591,6 @@ namespace Assets.Scripts.Views
                 create_NormalFrame.Execute();
                 update_NormalFrame.Execute();
 
-
                 //处理类型名:Mullion joinType:Vertical 竖窗
                 SubModelsItem item_subVertical;
                 FrameParameter create_verticalFrameParameter;
