@@ -15,7 +15,6 @@ namespace Assets.Scripts.Rpc {
         private Stream inputStream;
         private StreamWriter outputStream;
 
-        private string http_method;
         public string http_url;
 
         public HttpProcessor(TcpClient s, HttpServer srv) {
@@ -32,7 +31,7 @@ namespace Assets.Scripts.Rpc {
                 if (tokens.Length != 3) {
                     throw new Exception("invalid http request line");
                 }
-                http_method = tokens[0].ToUpper();
+                string http_method = tokens[0].ToUpper();
                 http_url = tokens[1];
                 int contentLength = 0;
                 string line;

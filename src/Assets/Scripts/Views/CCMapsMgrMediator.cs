@@ -22,10 +22,7 @@ namespace Assets.Scripts.Views
         public override void OnRegister()
         {
             ccMapsMgrView.Init();
-            ccMapsMgrView.FilterSignal.AddListener(() =>
-            {
-                ms_Main_DataFilter.Dispatch();
-            });
+            ccMapsMgrView.FilterSignal.AddListener(ms_Main_DataFilter.Dispatch);
             ms_Main_DataLoad.AddListener(() =>
             {
                 ccMapsMgrView.DoDataLoad();

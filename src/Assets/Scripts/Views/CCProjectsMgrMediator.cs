@@ -22,10 +22,7 @@ namespace Assets.Scripts.Views
         public override void OnRegister()
         {
             ccProjectsMgrView.Init();
-            ccProjectsMgrView.FilterSignal.AddListener(() =>
-            {
-                ms_Main_ProjectDataFilter.Dispatch();
-            });
+            ccProjectsMgrView.FilterSignal.AddListener(ms_Main_ProjectDataFilter.Dispatch);
             ms_Main_ProjectDataLoad.AddListener(() =>
             {
                 ccProjectsMgrView.DoDataLoad();
