@@ -109,7 +109,8 @@ namespace Zentanex.Unity.Communication.Client.Contracts
             int end;
             List<byte> body = new List<byte>();
             string value;
-            if (headers.TryGetValue("Transfer-Encoding", out value) && value.ToLower().Contains("chunked"))
+            bool chunked = headers.TryGetValue("Transfer-Encoding", out value) && value.ToLower().Contains("chunked");
+            if (chunked)
             {
                 end = ReadChunks(bodyStart, body);
             }
@@ -117,22 +118,18 @@ namespace Zentanex.Unity.Communication.Client.Contracts
             {
                 int length = int.Parse(value);
                 end = Received.Count - bodyStart < length ? -1 : bodyStart + length;
-                if (end >= 0)
-                {
-                    body.AddRange(Received.GetRange(bodyStart, length));
-                }
             }
             else
             {
                 end = closed ? Received.Count : -1;
-                if (end >= 0)
-                {
-                    body.AddRange(Received.GetRange(bodyStart, end - bodyStart));
-                }
             }
             if (end < 0)
             {
                 return null;
+            }
+            if (!chunked)
+            {
+                body.AddRange(Received.GetRange(bodyStart, end - bodyStart));
             }
             Received.RemoveRange(0, end);
 
