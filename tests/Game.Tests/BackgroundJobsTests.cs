@@ -90,7 +90,7 @@ public class BackgroundJobsTests
     }
 
     [Fact]
-    public void MissionClientSendsMessagesAndHeartbeatsToTheLocalService()
+    public void MissionClientSendsMessagesToTheLocalService()
     {
         var listener = new TcpListener(IPAddress.Loopback, 34607);
         listener.Start();

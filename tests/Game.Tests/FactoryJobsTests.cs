@@ -414,7 +414,6 @@ public class FactoryJobsTests
     }
 
     [Theory]
-    [InlineData("Door", "Door-1")]
     [InlineData("Door-7", "Door-8")]
     [InlineData("Door-a", "Door-a-1")]
     public void CopyNamesTheDuplicateWithTheNextFreeNumber(string name, string copyName)

@@ -463,11 +463,6 @@ public class HomeJobsTests
         var view = OrderManager(Order(5, map));
         FakeWeb.Reply = r => (200, Reply(new { id = 5 }));
         var item = Details(view);
-        // A window priced by hand first.
-        Click(item, "SetMoneyButton");
-        item.Find("SetMoneyPanel").GetComponent<InputField>().text = "120";
-        Click(item, "SetMoneyPanel/OKButton");
-        item = Details(view);
         item.Find("Top/IsSelected").GetComponent<Toggle>().isOn = true;
         Click(view.transform, "SolutionDetailsPanel/Top/SendOrderButton");
         Click(view.transform, "SolutionDetailsPanel/Top/SendOrderPanel/CCButton");

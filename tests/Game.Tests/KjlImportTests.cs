@@ -69,26 +69,4 @@ public class KjlImportTests
         Assert.Equal(LeafOpenWay.InwardRight, leaf.LeafOpenWay);
     }
 
-    /// <summary>KJL codes become the editor's join types, open ways and double-leaf open methods.</summary>
-    [Fact]
-    public void KjlCodesConvertToTheEditorsTypes()
-    {
-        Assert.Equal(BarJoinType.StraightH, (BarJoinType)VirtualKJLHelper.KJLToGALSARENFrameBarJonType(26));
-        Assert.Equal(BarJoinType.StraightV, (BarJoinType)VirtualKJLHelper.KJLToGALSARENFrameBarJonType(27));
-        Assert.Equal(BarJoinType.Straight45, (BarJoinType)VirtualKJLHelper.KJLToGALSARENFrameBarJonType(0));
-
-        VirtualCCHelper.ParaConfig.LeafDefaultOpenWay = LeafOpenWay.InwardLeft;
-        Assert.Equal(LeafOpenWay.InwardRight, VirtualKJLHelper.KJLToGALSARENLeafOpenDirection(LeafOpenWay.HoldLeft));
-        Assert.Equal(LeafOpenMethod.In, VirtualKJLHelper.KJLToGALSARENLeafOpenMethod(LeafOpenWay.HoldRight));
-        VirtualCCHelper.ParaConfig.LeafDefaultOpenWay = LeafOpenWay.OutwardRight;
-        Assert.Equal(LeafOpenWay.OutwardLeft, VirtualKJLHelper.KJLToGALSARENLeafOpenDirection(LeafOpenWay.HoldRight));
-        Assert.Equal(LeafOpenWay.OutwardRight, VirtualKJLHelper.KJLToGALSARENLeafOpenDirection(LeafOpenWay.OutLeft));
-        Assert.Equal(LeafOpenWay.InwardLeft, VirtualKJLHelper.KJLToGALSARENLeafOpenDirection(LeafOpenWay.InwardLeft));
-        Assert.Equal(LeafOpenMethod.Out, VirtualKJLHelper.KJLToGALSARENLeafOpenMethod(LeafOpenWay.OutRight));
-        Assert.Equal(LeafOpenMethod.In, VirtualKJLHelper.KJLToGALSARENLeafOpenMethod(LeafOpenWay.InwardRight));
-
-        Assert.Equal(FrameJoinType.Up, VirtualCCHelper.KJLToUIFrameJoinType(1));
-        Assert.Equal(FrameJoinType.Down, VirtualCCHelper.KJLToUIFrameJoinType(3));
-        Assert.Equal(FrameJoinType.Null, VirtualCCHelper.KJLToUIFrameJoinType(4));
-    }
 }

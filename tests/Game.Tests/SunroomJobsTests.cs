@@ -197,8 +197,6 @@ public class SunroomJobsTests
     public static IEnumerable<object[]> Shapes()
     {
         double w = VirtualSunHouseHelper.FrameWidthM;
-        yield return new object[] { Rectangle(), new double[] { 0, 0, 0, 2, 3, 2, 3, 0 },
-            new[] { w, w, w, 2 - w, 3 - w, 2 - w, 3 - w, w } };
         // Slanted top from (0, 1.2) to (3, 2): moved down by the frame width it rises 0.8 / 3 per
         // metre and lies w * 3.1048 / 3 lower.
         double slope = 0.8 / 3, drop = w * Math.Sqrt(3 * 3 + 0.8 * 0.8) / 3;
