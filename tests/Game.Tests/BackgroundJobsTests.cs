@@ -10,15 +10,11 @@ using Assets.Scripts.Views;
 using UnityEngine;
 using UnityStandIn;
 using Xunit;
+using static Stage;
 
 /// <summary>The cross-scene and background jobs (jobs.md §2.F).</summary>
 public class BackgroundJobsTests
 {
-    static FakeWeb.Request[] Sent()
-    {
-        lock (FakeWeb.Requests) return FakeWeb.Requests.ToArray();
-    }
-
     /// <summary>The check asks the update file when it is enabled. Only the Android player offers
     /// the update (download and install through the Android helper), so that part can't run here.</summary>
     [Fact]

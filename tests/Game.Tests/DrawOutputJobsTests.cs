@@ -12,6 +12,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Stage;
 
 /// <summary>
 /// The draw scene's output jobs (jobs.md §2.D 55-69): clearing, view modes, animation, saving and
@@ -108,37 +109,9 @@ public class DrawOutputJobsTests
         return view;
     }
 
-    /// <summary>The object at path under parent (made when missing), with a T on it.</summary>
-    static T Child<T>(Component parent, string path) where T : Component
-    {
-        Transform t = parent.transform;
-        foreach (var name in path.Split('/'))
-        {
-            var next = t.Find(name);
-            if (next == null)
-            {
-                next = new GameObject(name).transform;
-                next.SetParent(t, false);
-            }
-            t = next;
-        }
-        return t.GetComponent<T>() ?? t.gameObject.AddComponent<T>();
-    }
-
-    static GameObject Child(Component parent, string path) => Child<Transform>(parent, path).gameObject;
-
     static void Click(Button button) => button.onClick.Invoke();
 
-    /// <summary>The yes/no dialog's prefab; Confirm answers the dialog on screen.</summary>
-    static void ConfirmPrefab()
-    {
-        var prefab = (GameObject)Resources.Load("Prefab/UI/IdentifyConfirm", typeof(GameObject));
-        var dialog = prefab.AddComponent<IdentifyConfirmManager>();
-        dialog.button_Ok = Child<Button>(dialog, "Ok");
-        dialog.button_Cancel = Child<Button>(dialog, "Cancel");
-        dialog.infoLabel = Child<Text>(dialog, "Label");
-    }
-
+    /// <summary>Answers the yes/no dialog on screen.</summary>
     static void Confirm() => Click(UnityEngine.Object.FindObjectsOfType<IdentifyConfirmManager>().Single().button_Ok);
 
     static CCTopSecondMenuView SecondMenu() => View<CCTopSecondMenuView>(v =>
@@ -168,36 +141,6 @@ public class DrawOutputJobsTests
         return View<CC3DRoomView>(v => v.RoomGui = gui);
     }
 
-    /// <summary>Standard output while the action runs (Application.OpenURL logs there).</summary>
-    static string Output(Action action)
-    {
-        var output = new StringWriter();
-        var stdout = Console.Out;
-        Console.SetOut(output);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetOut(stdout);
-        }
-        return output.ToString();
-    }
-
-    /// <summary>The loading overlays' prefabs, as their singletons expect them.</summary>
-    static void LoadingPrefabs()
-    {
-        var loader = (GameObject)Resources.Load("Prefab/Comm/AsyncSceneMgr", typeof(GameObject));
-        var scene = loader.AddComponent<AsyncSceneSingleton>();
-        scene.canvas = loader.AddComponent<Canvas>();
-        scene.circleOutline = loader.AddComponent<Image>();
-        var overlay = (GameObject)Resources.Load("Prefab/Comm/AsyncLoadingMgr", typeof(GameObject));
-        var loading = overlay.AddComponent<AsyncLoadingSingleton>();
-        loading.canvas = overlay.AddComponent<Canvas>();
-        loading.text = overlay.AddComponent<Text>();
-    }
-
     /// <summary>Messages the draw scene shows (MS_Draw_Info).</summary>
     static List<string> Infos()
     {
@@ -221,9 +164,6 @@ public class DrawOutputJobsTests
         VirtualCCHelper.SceneDraw_LoadType = DrawLoadType.CreateOrder;
         return order;
     }
-
-    static FakeWeb.Request[] Sent(string method, string urlPart) =>
-        FakeWeb.Requests.ToArray().Where(r => r.Method == method && r.Url.Contains(urlPart)).ToArray();
 
     [Fact]
     public void FactorySaveUploadsTheDesignRegistersItsQrCodeAndReturnsToTheFactoryScene()
@@ -346,7 +286,7 @@ public class DrawOutputJobsTests
     public void ClearingTheDrawingEmptiesTheHistoryAndTheCanvas()
     {
         var center = OpenDrawing();
-        ConfirmPrefab();
+        DialogPrefab("Prefab/UI/IdentifyConfirm");
         var menu = SecondMenu();
 
         Click(menu.resetBtn);
@@ -372,7 +312,7 @@ public class DrawOutputJobsTests
         VirtualCCHelper.JsonFileName = VirtualCCHelper.GetGuidString(guid);
         order.MapsList.Add(guid);
         order.SendMapsList.Add(guid);
-        ConfirmPrefab();
+        DialogPrefab("Prefab/UI/IdentifyConfirm");
         var infos = Infos();
 
         Click(button == "reset" ? SecondMenu().resetBtn : TopMenu().saveBtn);
@@ -673,7 +613,7 @@ public class DrawOutputJobsTests
     {
         OpenDrawing(draw: false);
         LoadingPrefabs();
-        ConfirmPrefab();
+        DialogPrefab("Prefab/UI/IdentifyConfirm");
         VirtualCCHelper.IsFactoryUser = factory;
         var top = TopMenu();
 

@@ -15,6 +15,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityStandIn;
 using Xunit;
+using static Stage;
 
 /// <summary>
 /// Jobs of the FactoryMain scene (CCMainContext): the views are woken under the scene's context
@@ -36,9 +37,7 @@ public class FactoryJobsTests
         Host.SceneBuilder = name => { };
         new GameObject("InitPath").AddComponent<InitPath>();
         World.Frames(1);
-        var loader = Prefab<AsyncSceneSingleton>("Prefab/Comm/AsyncSceneMgr");
-        loader.canvas = loader.gameObject.AddComponent<Canvas>();
-        loader.circleOutline = loader.gameObject.AddComponent<Image>();
+        LoadingPrefabs();
         VirtualCCHelper.ServerURL = "cc.example";
         VirtualCCHelper.ServerPath = "wincc";
         VirtualCCHelper.IsFactoryUser = true;
@@ -108,18 +107,6 @@ public class FactoryJobsTests
         }
     }
 
-    /// <summary>A child object at path under parent (made as needed) carrying T.</summary>
-    static T Part<T>(Transform parent, string path) where T : Component
-    {
-        foreach (var name in path.Split('/'))
-        {
-            var child = parent.Find(name) ?? new GameObject(name).transform;
-            child.SetParent(parent, false);
-            parent = child;
-        }
-        return parent.GetComponent<T>() ?? parent.gameObject.AddComponent<T>();
-    }
-
     /// <summary>The prefab asset at path, made to carry T as the project's asset does.</summary>
     static T Prefab<T>(string path) where T : Component
     {
@@ -132,8 +119,8 @@ public class FactoryJobsTests
     {
         return Wake<CCInfoCenterView>(context, v =>
         {
-            v.contents = Part<Text>(v.transform, "Contents");
-            Part<Button>(v.transform, "Close");
+            v.contents = Child<Text>(v, "Contents");
+            Child<Button>(v, "Close");
         });
     }
 
@@ -148,9 +135,9 @@ public class FactoryJobsTests
         return Wake<CCLocalDataView>(context, v =>
         {
             v.targetSyncServer = new GameObject("SyncServer").transform;
-            Part<Image>(v.targetSyncServer, "LoadingPanel/Loading/Center");
-            Part<Text>(v.targetSyncServer, "LoadingPanel/PercentNum");
-            v.produceLoadGameObject = Part<Text>(v.transform, "ProduceLoad").gameObject;
+            Child<Image>(v.targetSyncServer, "LoadingPanel/Loading/Center");
+            Child<Text>(v.targetSyncServer, "LoadingPanel/PercentNum");
+            v.produceLoadGameObject = Child<Text>(v, "ProduceLoad").gameObject;
         });
     }
 
@@ -224,8 +211,8 @@ public class FactoryJobsTests
     {
         return Wake<CCFactoryMapDBView>(context, v =>
         {
-            v.TargetGroup = Part<Transform>(v.transform, "Maps").gameObject;
-            v.generalBtn = Part<Button>(v.transform, "General");
+            v.TargetGroup = Child<Transform>(v, "Maps").gameObject;
+            v.generalBtn = Child<Button>(v, "General");
         });
     }
 
@@ -349,8 +336,8 @@ public class FactoryJobsTests
     static void ProjectRowPrefab()
     {
         var row = Prefab<CCProjectLeftMgrItemView>("Prefab/UI/ProjectLeftMgrItem");
-        Part<Text>(row.itemButtonGameObject.transform, "Text");
-        Part<Text>(row.itemButtonGameObject.transform, "InfoText");
+        Child<Text>(row.itemButtonGameObject, "Text");
+        Child<Text>(row.itemButtonGameObject, "InfoText");
     }
 
     static void Fill(CCMainProjectInfoView dialog, string name, string address, string telephone)
@@ -779,7 +766,7 @@ public class FactoryJobsTests
         Prefab<ConfirmationsMgr>("Prefab/UI/Confirmations");
         var context = Context();
         MainView(context);
-        var signature = Wake<WriteGUIMgr>(context, w => w.TargetGroup = Part<DrawLine>(w.transform, "Lines").gameObject);
+        var signature = Wake<WriteGUIMgr>(context, w => w.TargetGroup = Child<DrawLine>(w, "Lines").gameObject);
         var row = MainOrderRow(context);
         Assert.Equal("Li", row.NameText.text);
         Assert.True(World.Until(() => row.ConfirmText.text == "获取"));

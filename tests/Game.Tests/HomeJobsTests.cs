@@ -14,6 +14,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Stage;
 
 /// <summary>
 /// The Home scene's jobs (orders, the map library, the web pages, settings), run through the scene
@@ -41,16 +42,8 @@ public class HomeJobsTests
         VirtualCCHelper.CurrentFactoryID = null;
         VirtualCCHelper.FactoryInfoList = new List<FactoryInfo> { new FactoryInfo { RegisterAgencyData = new RegisterAgencyData { company = "Factory", domain_id = "d1", agencyId = "7", wincc_url = "cc.example", wincc_path = "p" } } };
         Scene_Login.isTourist = false;
-        var loading = Prefab("Prefab/Comm/AsyncLoadingMgr").AddComponent<AsyncLoadingSingleton>();
-        loading.canvas = loading.gameObject.AddComponent<Canvas>();
-        loading.text = loading.GetComponent<Text>();
-        var scenes = Prefab("Prefab/Comm/AsyncSceneMgr").AddComponent<AsyncSceneSingleton>();
-        scenes.canvas = scenes.gameObject.AddComponent<Canvas>();
-        scenes.circleOutline = scenes.GetComponent<Image>();
-        var confirm = Prefab("Prefab/Comm/IdentifyConfirm", "Ok", "Cancel").AddComponent<IdentifyConfirmManager>();
-        confirm.button_Ok = confirm.transform.Find("Ok").GetComponent<Button>();
-        confirm.button_Cancel = confirm.transform.Find("Cancel").GetComponent<Button>();
-        confirm.infoLabel = confirm.GetComponent<Text>();
+        LoadingPrefabs();
+        DialogPrefab("Prefab/Comm/IdentifyConfirm");
         Assert.True(Scenes.Load("Scene_Home"));
         // The scene's own order view (blank here) asks for the first page once; that load is over
         // before a test builds the view it drives.
@@ -118,30 +111,7 @@ public class HomeJobsTests
 
     static void Click(Transform t, string path) => t.Find(path).GetComponent<Button>().onClick.Invoke();
 
-    static FakeWeb.Request[] Sent(string method, string url)
-    {
-        lock (FakeWeb.Requests)
-            return FakeWeb.Requests.Where(r => r.Method == method && Uri.UnescapeDataString(r.Url).StartsWith(url)).ToArray();
-    }
-
     static string Reply(object data) => JsonConvert.SerializeObject(new { code = 0, message = "", data });
-
-    /// <summary>What Debug.Log (and so Application.OpenURL) writes while the action runs.</summary>
-    static string Log(Action action)
-    {
-        var output = new StringWriter();
-        var stdout = Console.Out;
-        Console.SetOut(output);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetOut(stdout);
-        }
-        return output.ToString();
-    }
 
     // ---- the order manager, as Scene_Home and its prefabs hold it ----
 
@@ -335,7 +305,7 @@ public class HomeJobsTests
     {
         Home();
         var view = OrderManager(Order(5));
-        Assert.Contains("Application.OpenURL: http://share.orders.example/mobile.html?id=5", Log(() => Click(Row(view, 0), "Top/Share")));
+        Assert.Contains("Application.OpenURL: http://share.orders.example/mobile.html?id=5", Output(() => Click(Row(view, 0), "Top/Share")));
     }
 
     [Fact]
@@ -608,8 +578,8 @@ public class HomeJobsTests
     {
         Home();
         var helper = UnityEngine.Object.FindObjectOfType<CCHomeDesignHelperView>();
-        Assert.Contains("Application.OpenURL: http://sunroom.partner-one.example/register/preview", Log(() => helper.ygfBtn.onClick.Invoke()));
-        Assert.Contains("Application.OpenURL: http://h5.partner-two.example/", Log(() => helper.qdhBtn.onClick.Invoke()));
+        Assert.Contains("Application.OpenURL: http://sunroom.partner-one.example/register/preview", Output(() => helper.ygfBtn.onClick.Invoke()));
+        Assert.Contains("Application.OpenURL: http://h5.partner-two.example/", Output(() => helper.qdhBtn.onClick.Invoke()));
     }
 
     [Fact]

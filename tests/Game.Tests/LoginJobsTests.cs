@@ -7,6 +7,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityStandIn;
 using Xunit;
+using static Stage;
 
 /// <summary>The login scene's jobs (jobs.md §2.A), from its buttons to the next scene.</summary>
 public class LoginJobsTests
@@ -24,10 +25,12 @@ public class LoginJobsTests
         VirtualCCHelper.CurrentAgencyId = -1;
         VirtualCCHelper.PHPAccessToken = null;
         Scene_Login.isTourist = false;
-        Prefab<AsyncLoadingSingleton>("Prefab/Comm/AsyncLoadingMgr", s => { s.canvas = Add<Canvas>(s, "Canvas"); s.text = Add<Text>(s, "Text"); });
-        Prefab<AsyncSceneSingleton>("Prefab/Comm/AsyncSceneMgr", s => { s.canvas = Add<Canvas>(s, "Canvas"); s.circleOutline = Add<Image>(s, "Circle"); });
-        Prefab<IdentifyConfirmManager>("Prefab/UI/NoticeInfoConfirm", m => { m.infoLabel = Add<Text>(m, "Label"); m.button_Ok = Add<Button>(m, "Ok"); });
-        Prefab<Info_OverDueRemind>("Prefab/Comm/OverDueRemind", m => { m.btn_ok = Add<Button>(m, "Ok"); m.btn_openGW = Add<Button>(m, "GW"); m.Myimage = Add<Image>(m, "Image"); });
+        LoadingPrefabs();
+        DialogPrefab("Prefab/UI/NoticeInfoConfirm");
+        var overdue = Prefab<Info_OverDueRemind>("Prefab/Comm/OverDueRemind");
+        overdue.btn_ok = Child<Button>(overdue, "Ok");
+        overdue.btn_openGW = Child<Button>(overdue, "GW");
+        overdue.Myimage = Child<Image>(overdue, "Image");
         Assert.True(Scenes.Load("Scene_Login"));
         return Started();
     }
@@ -39,60 +42,22 @@ public class LoginJobsTests
         World.Frames(1);
         var login = UnityEngine.Object.FindObjectOfType<Scene_Login>();
         foreach (var path in new[] { "Register/Return", "Register/Info/Verification_code/GetNumBtn" })
-            Add<Button>(login.registerPanel, path);
+            Child<Button>(login.registerPanel, path);
         foreach (var path in new[] { "phone_num", "Verification_code", "password" })
-            Add<InputField>(login.registerPanel, "Register/Info/" + path + "/numInput");
-        Add<Text>(login.enviromentInfo, "Text");
+            Child<InputField>(login.registerPanel, "Register/Info/" + path + "/numInput");
+        Child<Text>(login.enviromentInfo, "Text");
         World.Frames(1);
         return login;
     }
 
-    static void Prefab<T>(string path, Action<T> fill) where T : MonoBehaviour
-    {
-        fill(((GameObject)Resources.Load(path, typeof(GameObject))).AddComponent<T>());
-    }
-
-    static T Add<T>(Component owner, string path) where T : Component => Add<T>(owner.gameObject, path);
-
-    static T Add<T>(GameObject owner, string path) where T : Component
-    {
-        var t = owner.transform;
-        foreach (var name in path.Split('/'))
-        {
-            var next = t.Find(name);
-            if (next == null)
-            {
-                next = new GameObject(name).transform;
-                next.SetParent(t, false);
-            }
-            t = next;
-        }
-        return t.gameObject.AddComponent<T>();
-    }
-
     /// <summary>The text of the notice dialog LoginFailInfo opened last.</summary>
     static string Notice() => UnityEngine.Object.FindObjectsOfType<IdentifyConfirmManager>().LastOrDefault()?.infoLabel.text;
-
-    static FakeWeb.Request[] Sent()
-    {
-        lock (FakeWeb.Requests) return FakeWeb.Requests.ToArray();
-    }
 
     static string Scene => SceneManager.GetActiveScene().name;
 
     static void Click(Button button, int times = 1)
     {
         for (int i = 0; i < times; i++) button.onClick.Invoke();
-    }
-
-    static string Captured(Action action)
-    {
-        var output = new StringWriter();
-        var stdout = Console.Out;
-        Console.SetOut(output);
-        try { action(); }
-        finally { Console.SetOut(stdout); }
-        return output.ToString();
     }
 
     static void LogIn(Scene_Login login, string user, string password)
@@ -200,9 +165,9 @@ public class LoginJobsTests
     {
         var login = StartLogin();
         login.registerPanel.SetActive(true);
-        login.registerPanel.transform.Find("Register/Info/phone_num/numInput").GetComponent<InputField>().text = "13900000000";
-        login.registerPanel.transform.Find("Register/Info/password/numInput").GetComponent<InputField>().text = "pw1";
-        login.registerPanel.transform.Find("Register/Info/Verification_code/numInput").GetComponent<InputField>().text = "4321";
+        Child<InputField>(login.registerPanel, "Register/Info/phone_num/numInput").text = "13900000000";
+        Child<InputField>(login.registerPanel, "Register/Info/password/numInput").text = "pw1";
+        Child<InputField>(login.registerPanel, "Register/Info/Verification_code/numInput").text = "4321";
         FakeWeb.Reply = r => r.Url == RegisterUrl ? (200, "{\"code\":0}") : (404, "");
 
         Click(login.registerBtn);
@@ -233,14 +198,14 @@ public class LoginJobsTests
     public void SmsCodeIsAskedForTheTypedPhoneOnly()
     {
         var login = StartLogin();
-        var getCode = login.registerPanel.transform.Find("Register/Info/Verification_code/GetNumBtn").GetComponent<Button>();
+        var getCode = Child<Button>(login.registerPanel, "Register/Info/Verification_code/GetNumBtn");
         const string codeUrl = "http://op-api.example/api/verify-code/13900000000";
         FakeWeb.Reply = r => r.Url == codeUrl ? (200, "{\"code\":0}") : (404, "");
 
         Click(getCode);
         Assert.Equal("手机号不能为空", Notice());
 
-        login.registerPanel.transform.Find("Register/Info/phone_num/numInput").GetComponent<InputField>().text = "13900000000";
+        Child<InputField>(login.registerPanel, "Register/Info/phone_num/numInput").text = "13900000000";
         Click(getCode);
 
         Assert.True(World.Until(() => Notice() == "验证码 发送成功"));
@@ -259,7 +224,7 @@ public class LoginJobsTests
         Assert.True(VirtualCCHelper.isTest);
         Assert.Equal("切换到测试环境", login.enviromentInfo.GetComponentInChildren<Text>().text);
 
-        Assert.Contains("Application.OpenURL: https://ut.vendor.example/password/phone", Captured(() => Click(login.findpasswordBtn)));
+        Assert.Contains("Application.OpenURL: https://ut.vendor.example/password/phone", Output(() => Click(login.findpasswordBtn)));
 
         LogIn(login, "13800000000", "secret");
         Assert.True(World.Until(() => Sent().Any(r => r.Url == "http://op-api-test.example/api/account/login")));
@@ -269,7 +234,7 @@ public class LoginJobsTests
     public void ForgotPasswordOpensTheProductionPage()
     {
         var login = StartLogin();
-        Assert.Contains("Application.OpenURL: https://u.vendor.example/password/phone", Captured(() => Click(login.findpasswordBtn)));
+        Assert.Contains("Application.OpenURL: https://u.vendor.example/password/phone", Output(() => Click(login.findpasswordBtn)));
     }
 
     [Fact]

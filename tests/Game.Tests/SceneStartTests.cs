@@ -1,6 +1,3 @@
-using System;
-using System.Collections;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using Assets.Scripts.Comm;
@@ -68,17 +65,6 @@ public class SceneStartTests
     [Fact]
     public void SunroomEditorRunsItsStartCommand()
     {
-        var output = new StringWriter();
-        var stdout = Console.Out;
-        Console.SetOut(output);
-        try
-        {
-            Start("DrawAnyFrameBootstrap");
-        }
-        finally
-        {
-            Console.SetOut(stdout);
-        }
-        Assert.Contains("CCSH InitCommand", output.ToString());
+        Assert.Contains("CCSH InitCommand", Stage.Output(() => Start("DrawAnyFrameBootstrap")));
     }
 }

@@ -14,6 +14,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityStandIn;
 using Xunit;
+using static Stage;
 
 /// <summary>
 /// The sunroom / free-shape editor (jobs.md §2.E, jobs 70-78), driven through its tool views, panels
@@ -44,19 +45,12 @@ public class SunroomJobsTests
 
     static Button Button(GameObject target) => target.GetComponent<Button>() ?? target.AddComponent<Button>();
 
-    static T Child<T>(string name, Transform parent) where T : Component
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent);
-        return go.AddComponent<T>();
-    }
-
     /// <summary>A shape group tab of the frame dialog: a button with its caption and underline.</summary>
     static Button Tab(string name, Transform parent)
     {
-        var tab = Child<Button>(name, parent);
-        Child<Image>("Line", Child<Text>("Text", tab.transform).transform);
-        return tab;
+        Child<Text>(parent, name + "/Text");
+        Child<Image>(parent, name + "/Text/Line");
+        return Child<Button>(parent, name);
     }
 
     static GameObject Prefab(string path, params Type[] components)
@@ -238,18 +232,18 @@ public class SunroomJobsTests
         {
             var t = view.GUIAnyFrame.transform;
             dialog = view.GUIAnyFrame.AddComponent<UISHAnyFrameMgr>();
-            dialog.button_Ok = Child<Button>("Ok", t);
-            dialog.button_Cancel = Child<Button>("Cancel", t);
-            dialog.EnterAllFrameBtn = Child<Button>("All", t);
-            dialog.EnterMainBtn = Child<Button>("Main", t);
-            dialog.FrameRectBtn = Child<Button>("Rect", t);
-            dialog.FrameTrapOnRightUpBtn = Child<Button>("TrapOnTopRight", t);
-            dialog.FramePentagonCCBtn = Child<Button>("PentagonCC", t);
-            dialog.FrameRectTopArcBtn = Child<Button>("RectTopArc", t);
-            dialog.FrameIcon = Child<RawImage>("Icon", t);
-            dialog.AllFramePanel = Child<RectTransform>("AllFrames", t).gameObject;
-            dialog.FrameContainers = Child<RectTransform>("Frames", t).gameObject;
-            dialog.FrameParaContainers = Child<RectTransform>("Paras", t).gameObject;
+            dialog.button_Ok = Child<Button>(t, "Ok");
+            dialog.button_Cancel = Child<Button>(t, "Cancel");
+            dialog.EnterAllFrameBtn = Child<Button>(t, "All");
+            dialog.EnterMainBtn = Child<Button>(t, "Main");
+            dialog.FrameRectBtn = Child<Button>(t, "Rect");
+            dialog.FrameTrapOnRightUpBtn = Child<Button>(t, "TrapOnTopRight");
+            dialog.FramePentagonCCBtn = Child<Button>(t, "PentagonCC");
+            dialog.FrameRectTopArcBtn = Child<Button>(t, "RectTopArc");
+            dialog.FrameIcon = Child<RawImage>(t, "Icon");
+            dialog.AllFramePanel = Child<RectTransform>(t, "AllFrames").gameObject;
+            dialog.FrameContainers = Child<RectTransform>(t, "Frames").gameObject;
+            dialog.FrameParaContainers = Child<RectTransform>(t, "Paras").gameObject;
             dialog.LoadThreeBtn = Tab("FrameThree", t);
             dialog.LoadFourBtn = Tab("FrameFour", t);
             dialog.LoadFiveBtn = Tab("FrameFive", t);
@@ -422,7 +416,7 @@ public class SunroomJobsTests
         Open();
         var panel = Rewire(VirtualSunHouseHelper.ModiBarObject.GetComponent<CCSHUIBarView>(), view => view.BarValueObject.AddComponent<InputField>());
         Rewire<CCSHModificationMgrView>(view => Button(view.gameObject));
-        Rewire<CCSHUIBackgroundView>(view => Child<Button>("Close", view.transform));
+        Rewire<CCSHUIBackgroundView>(view => Child<Button>(view, "Close"));
         var frame = Draw(Rectangle());
         Tool<CCOpeEleAnyBarView>(SHCommandType.Create_AnyVBar);
         Click(1.5, 1);
