@@ -22,41 +22,7 @@ public class DrawJobsTests
     const float In = 0.038f, Out = 1.462f, Top = 1.162f;
     ContextView scene;
 
-    /// <summary>The prefabs the builders instantiate, with the components and children the assets carry.</summary>
-    static void Prefabs()
-    {
-        foreach (var path in new[] { "Bar", "JoinBar", "BrickWall", "Glass", "LinePress", "FlyScreen", "GlassLeaf", "ScreenLeaf",
-            "LeafInLeaf", "DoubleGlassLeaf", "DoubleScreenLeaf", "GlassSashGroup", "GlassSashLeaf", "ScreenSashLeaf", "Wall",
-            "LockGroup/Lock", "LockGroup/Hinger" })
-        {
-            Mesh((GameObject)Resources.Load("Prefab/" + path, typeof(GameObject)));
-        }
-        // A double leaf holds its two leaves, a sliding leaf its opening arrow first.
-        Children("DoubleGlassLeaf", "LeftGlassLeaf", "RightGlassLeaf");
-        Children("DoubleScreenLeaf", "LeftScreenLeaf", "RightScreenLeaf");
-        Children("GlassSashLeaf", "Arrow");
-        Children("ScreenSashLeaf", "Arrow");
-    }
-
-    static void Children(string prefab, params string[] names)
-    {
-        var parent = (GameObject)Resources.Load("Prefab/" + prefab, typeof(GameObject));
-        foreach (var name in names) Mesh(new GameObject(name)).transform.SetParent(parent.transform);
-    }
-
-    static GameObject Mesh(GameObject go)
-    {
-        go.AddComponent<MeshFilter>();
-        go.AddComponent<MeshRenderer>().material = (Material)Resources.Load("Materials/Bar", typeof(Material));
-        go.AddComponent<SelfManager>();
-        return go;
-    }
-
-    /// <summary>
-    /// Starts Scene_Draw through the player (opening the design whose command log is given, as the
-    /// order and map lists do), then gives it what its blank inspector objects lack: the
-    /// DesignCanvas on the drawing root and an orthographic main camera facing the frame.
-    /// </summary>
+    /// <summary>Starts Scene_Draw (Stage.DrawScene), opening the design whose command log is given, as the order and map lists do.</summary>
     void Start(string savedLog = null)
     {
         World.Reset();
@@ -64,19 +30,7 @@ public class DrawJobsTests
         VirtualCCHelper.JsonFileName = savedLog == null ? null : "map";
         if (savedLog != null) File.WriteAllText(VirtualCCHelper.MapsFolderPath + "map", savedLog);
         VirtualCCHelper.KJLData = false;
-        VirtualCCHelper.LoadCorner = false;
-        VirtualCCHelper.CurrentGameObject = null;
-        VirtualCCHelper.CmdType = CommandType.None;
-        VirtualCCHelper.GALSARENShowMode = ShowMode.None;
-        Prefabs();
-        Assert.True(Scenes.Load("Scene_Draw"));
-        World.Frames(1);
-        scene = UnityEngine.Object.FindObjectOfType<ContextView>();
-        var camera = VirtualCCHelper.Camera2DObject;
-        camera.AddComponent<Camera>().orthographic = true;
-        camera.tag = "MainCamera";
-        camera.transform.position = new Vector3(0.75f, 0.6f, -10f);
-        VirtualCCHelper.RootGroupObject.AddComponent(typeof(CCCenterView).Assembly.GetType("DesignCanvas"));
+        scene = Stage.DrawScene();
         World.Frames(5);
     }
 

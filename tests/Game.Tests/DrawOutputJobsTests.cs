@@ -26,10 +26,9 @@ public class DrawOutputJobsTests
     static T Signal<T>() => context.context.injectionBinder.GetInstance<T>();
 
     /// <summary>
-    /// Scene_Draw as the player loads it after the login scene's start helpers ran, with what the
-    /// real scene holds: the drawing root carries CCCenterView, DesignCanvas and ComExport, the
-    /// capture object a camera, the prefabs their meshes; then a 1500x1200 frame with a glass leaf
-    /// is drawn through MS_CommandCtr.
+    /// Scene_Draw (Stage.DrawScene) as the player loads it after the login scene's start helpers
+    /// ran, its capture object with a camera and its show-mode panel; then a 1500x1200 frame with a
+    /// glass leaf is drawn through MS_CommandCtr.
     /// </summary>
     static CCCenterView OpenDrawing(bool draw = true)
     {
@@ -49,26 +48,13 @@ public class DrawOutputJobsTests
         start.AddComponent<InitPath>();
         start.AddComponent<InitParaConfig>();
         World.Frames(1);
-        foreach (var name in new[] { "Bar", "Glass", "GlassLeaf", "ScreenLeaf", "Wall", "LockGroup/Lock", "LockGroup/Hinger", "BrickWall" })
-        {
-            var prefab = (GameObject)Resources.Load("Prefab/" + name, typeof(GameObject));
-            prefab.AddComponent<MeshFilter>();
-            prefab.AddComponent<MeshRenderer>();
-            prefab.AddComponent<SelfManager>();
-        }
-        Assert.True(Scenes.Load("Scene_Draw"));
-        World.Frames(3);
-        context = UnityEngine.Object.FindObjectOfType<ContextView>();
+        context = DrawScene();
         var center = UnityEngine.Object.FindObjectOfType<CCCenterView>();
-        center.gameObject.AddComponent(Type.GetType("DesignCanvas, Game"));
-        center.gameObject.AddComponent<ComExport>();
-        VirtualCCHelper.RootGroupObject = center.gameObject;
         // The scene's capture object has its camera before CCCenterView.Init reads it; the
         // player's blank object gets it only now.
         typeof(CCCenterView).GetField("captureCamera", BindingFlags.NonPublic | BindingFlags.Instance)
             .SetValue(center, VirtualCCHelper.CameraCaptureObject.AddComponent<Camera>());
-        VirtualCCHelper.Camera2DObject.AddComponent<Camera>();
-        VirtualCCHelper.Camera2DObject.tag = "MainCamera";
+        World.Frames(2);
         var camera3D = VirtualCCHelper.Camera3DObject;
         VirtualCCHelper.ccShowModeView = View<CCShowModeView>(v =>
         {

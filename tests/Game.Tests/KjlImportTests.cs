@@ -39,21 +39,8 @@ public class KjlImportTests
         VirtualCCHelper.KJLDataPath = VirtualCCHelper.LocalDBFolderPath + "KJLRemoteData/window.json";
         File.WriteAllText(VirtualCCHelper.KJLDataPath, Window);
         VirtualCCHelper.KJLData = true;
-        foreach (var name in new[] { "Bar", "GlassLeaf", "LinePress", "BrickWall", "LockGroup/Lock", "LockGroup/Hinger" })
-        {
-            var prefab = (GameObject)Resources.Load("Prefab/" + name, typeof(GameObject));
-            prefab.AddComponent<MeshFilter>();
-            prefab.AddComponent<MeshRenderer>();
-            prefab.AddComponent<SelfManager>();
-        }
 
-        Assert.True(Scenes.Load("Scene_Draw"));
-        World.Frames(1);
-        // As in the scene: the drawing root carries the centre view and the canvas, the 2D camera is the main one.
-        var center = Object.FindObjectOfType<CCCenterView>();
-        center.gameObject.AddComponent(System.Type.GetType("DesignCanvas, Game"));
-        VirtualCCHelper.RootGroupObject = center.gameObject;
-        VirtualCCHelper.Camera2DObject.AddComponent<Camera>().gameObject.tag = "MainCamera";
+        Stage.DrawScene();
         Assert.True(World.Until(() => VirtualCCHelper.ReleationMap.Values.OfType<GlassLeaf>().Any()));
 
         Assert.False(VirtualCCHelper.KJLData);

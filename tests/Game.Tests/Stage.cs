@@ -1,8 +1,13 @@
 using System;
 using System.IO;
 using System.Linq;
+using Assets.Scripts.Comm;
+using Assets.Scripts.Models;
+using Assets.Scripts.Views;
+using strange.extensions.context.impl;
 using UnityEngine;
 using UnityEngine.UI;
+using Xunit;
 
 /// <summary>
 /// What several job tests set up alike: the parts the Unity scenes and prefabs hold and the
@@ -77,5 +82,49 @@ public static class Stage
     {
         lock (FakeWeb.Requests)
             return FakeWeb.Requests.Where(r => (method == null || r.Method == method) && Uri.UnescapeDataString(r.Url).Contains(url)).ToArray();
+    }
+
+    /// <summary>
+    /// Starts Scene_Draw through the player and gives it what the real scene holds: the prefabs the
+    /// builders instantiate carry their meshes (a double leaf its two leaves, a sliding leaf its
+    /// opening arrow first), the drawing root the DesignCanvas and the exporter, and the 2D camera is
+    /// the orthographic main camera facing a 1500 x 1200 frame. The frame that builds the scene has run.
+    /// </summary>
+    public static ContextView DrawScene()
+    {
+        VirtualCCHelper.LoadCorner = false;
+        VirtualCCHelper.CurrentGameObject = null;
+        VirtualCCHelper.CmdType = CommandType.None;
+        VirtualCCHelper.GALSARENShowMode = ShowMode.None;
+        foreach (var path in new[] { "Bar", "JoinBar", "BrickWall", "Glass", "LinePress", "FlyScreen", "GlassLeaf", "ScreenLeaf",
+            "LeafInLeaf", "DoubleGlassLeaf", "DoubleScreenLeaf", "GlassSashGroup", "GlassSashLeaf", "ScreenSashLeaf", "Wall",
+            "LockGroup/Lock", "LockGroup/Hinger" })
+        {
+            Mesh((GameObject)Resources.Load("Prefab/" + path, typeof(GameObject)));
+        }
+        foreach (var part in new[] { "DoubleGlassLeaf/LeftGlassLeaf", "DoubleGlassLeaf/RightGlassLeaf", "DoubleScreenLeaf/LeftScreenLeaf",
+            "DoubleScreenLeaf/RightScreenLeaf", "GlassSashLeaf/Arrow", "ScreenSashLeaf/Arrow" })
+        {
+            var names = part.Split('/');
+            Mesh(Child(((GameObject)Resources.Load("Prefab/" + names[0], typeof(GameObject))).transform, names[1]));
+        }
+        Assert.True(Scenes.Load("Scene_Draw"));
+        World.Frames(1);
+        var camera = VirtualCCHelper.Camera2DObject;
+        camera.AddComponent<Camera>().orthographic = true;
+        camera.tag = "MainCamera";
+        camera.transform.position = new Vector3(0.75f, 0.6f, -10f);
+        var root = UnityEngine.Object.FindObjectOfType<CCCenterView>().gameObject;
+        root.AddComponent(typeof(CCCenterView).Assembly.GetType("DesignCanvas"));
+        root.AddComponent<ComExport>();
+        VirtualCCHelper.RootGroupObject = root;
+        return UnityEngine.Object.FindObjectOfType<ContextView>();
+    }
+
+    static void Mesh(GameObject go)
+    {
+        go.AddComponent<MeshFilter>();
+        go.AddComponent<MeshRenderer>().material = (Material)Resources.Load("Materials/Bar", typeof(Material));
+        go.AddComponent<SelfManager>();
     }
 }
