@@ -80,20 +80,8 @@ public class DrawOutputJobsTests
         return center;
     }
 
-    /// <summary>
-    /// A view of the draw scene as its inspector holds it: made under the context root, filled,
-    /// then woken, so it registers and its mediator runs Init.
-    /// </summary>
-    static T View<T>(Action<T> fill) where T : strange.extensions.mediation.impl.View
-    {
-        var go = new GameObject(typeof(T).Name);
-        go.SetActive(false);
-        go.transform.SetParent(context.transform, false);
-        var view = go.AddComponent<T>();
-        fill(view);
-        go.SetActive(true);
-        return view;
-    }
+    /// <summary>A view of the draw scene, woken under its context (Stage.Wake).</summary>
+    static T View<T>(Action<T> fill) where T : MonoBehaviour => Wake(context.gameObject, fill);
 
     static void Click(Button button) => button.onClick.Invoke();
 

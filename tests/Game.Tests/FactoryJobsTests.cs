@@ -67,18 +67,9 @@ public class FactoryJobsTests
         return Wake<CCMainRoot>(null, r => r.targetSyncServer = new GameObject("SyncServer")).gameObject;
     }
 
-    /// <summary>A behaviour on a new object under parent, its inspector fields set before it wakes.</summary>
-    static T Wake<T>(GameObject parent, Action<T> inspector = null) where T : MonoBehaviour
-    {
-        var go = new GameObject(typeof(T).Name);
-        go.SetActive(false);
-        if (parent != null) go.transform.SetParent(parent.transform, false);
-        var behaviour = go.AddComponent<T>();
-        inspector?.Invoke(behaviour);
-        Inspector(behaviour);
-        go.SetActive(true);
-        return behaviour;
-    }
+    /// <summary>Stage.Wake, with the inspector references the test left empty set.</summary>
+    static T Wake<T>(GameObject parent, Action<T> inspector = null) where T : MonoBehaviour =>
+        Stage.Wake<T>(parent, b => { inspector?.Invoke(b); Inspector(b); });
 
     /// <summary>
     /// Sets the inspector references the test left empty: a GameObject field gets a child carrying

@@ -55,17 +55,8 @@ public class HomeJobsTests
 
     static T Signal<T>() => UnityEngine.Object.FindObjectOfType<HomeBootstrap>().context.injectionBinder.GetInstance<T>();
 
-    /// <summary>A view of the scene: its objects are built first, then it wakes under the context and gets its mediator.</summary>
-    static T View<T>(Action<T> fill) where T : MonoBehaviour
-    {
-        var go = new GameObject(typeof(T).Name);
-        go.SetActive(false);
-        go.transform.SetParent(UnityEngine.Object.FindObjectOfType<HomeBootstrap>().transform, false);
-        var view = go.AddComponent<T>();
-        fill(view);
-        go.SetActive(true);
-        return view;
-    }
+    /// <summary>A view of the scene, woken under its context (Stage.Wake).</summary>
+    static T View<T>(Action<T> fill) where T : MonoBehaviour => Wake(UnityEngine.Object.FindObjectOfType<HomeBootstrap>().gameObject, fill);
 
     static readonly Type[] UiParts = { typeof(Button), typeof(Text), typeof(InputField), typeof(Toggle), typeof(Image), typeof(RawImage), typeof(ObservableLongPointerDownTrigger) };
 

@@ -36,6 +36,21 @@ public static class Stage
 
     public static GameObject Child(Component parent, string path) => Child<Transform>(parent, path).gameObject;
 
+    /// <summary>
+    /// A behaviour of a scene on a new object under parent (the scene's context view), its inspector
+    /// fields filled before it wakes, so it joins the context and its mediator starts it.
+    /// </summary>
+    public static T Wake<T>(GameObject parent, Action<T> fill) where T : MonoBehaviour
+    {
+        var go = new GameObject(typeof(T).Name);
+        go.SetActive(false);
+        if (parent != null) go.transform.SetParent(parent.transform, false);
+        var behaviour = go.AddComponent<T>();
+        fill(behaviour);
+        go.SetActive(true);
+        return behaviour;
+    }
+
     /// <summary>The prefab the code loads from Resources at path, carrying T as the asset does.</summary>
     public static T Prefab<T>(string path) where T : Component =>
         ((GameObject)Resources.Load(path, typeof(GameObject))).AddComponent<T>();
