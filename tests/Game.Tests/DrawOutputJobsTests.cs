@@ -33,6 +33,7 @@ public class DrawOutputJobsTests
     static CCCenterView OpenDrawing(bool draw = true)
     {
         World.Reset();
+        VirtualCCHelper.isTest = false;
         VirtualCCHelper.JsonFileName = null;
         VirtualCCHelper.IsFactoryUser = false;
         VirtualCCHelper.DrawType = 0;
