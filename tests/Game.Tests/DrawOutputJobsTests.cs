@@ -164,17 +164,19 @@ public class DrawOutputJobsTests
         Assert.Contains(VirtualCCHelper.FactoryMaps.productList, m => VirtualCCHelper.GetGuidString(m.Guid) == name);
         foreach (var key in new[] { ".png", ".zip", ".fbx", ".ccdata", "QR.png" })
             Assert.Single(Sent("PUT", "/CX/Maps/xge/" + name + key));
-        Assert.Equal("http://op-api.example/qr/7", new ZXing.BarcodeReader().Decode(Png(QRGenerate.GetInstance().Path + name + "QR.png")).Text);
+        Assert.Equal("http://op-api.example/qr/7", QrText(QRGenerate.GetInstance().Path + name + "QR.png"));
         var design = Sent("POST", "/api/CCDesignMobile/Postcc_design_mobile").Single();
         Assert.Equal("http://cc.example:8089/winc/api/CCDesignMobile/Postcc_design_mobile", design.Url);
         Assert.Contains("\"php_index\":7", design.Text);
         Assert.Contains("\"url\":\"http://files.example/CX/Maps/xge/" + name + "\"", design.Text);
     }
 
-    static ZXing.LuminanceSource Png(string path)
+    /// <summary>The text of the QR code in the PNG file (a pure code: a few codes are not found otherwise).</summary>
+    static string QrText(string path)
     {
         var image = StbImageSharp.ImageResult.FromMemory(File.ReadAllBytes(path), StbImageSharp.ColorComponents.RedGreenBlueAlpha);
-        return new ZXing.RGBLuminanceSource(image.Data, image.Width, image.Height, ZXing.RGBLuminanceSource.BitmapFormat.RGBA32);
+        var code = new ZXing.RGBLuminanceSource(image.Data, image.Width, image.Height, ZXing.RGBLuminanceSource.BitmapFormat.RGBA32);
+        return new ZXing.BarcodeReader { Options = { PureBarcode = true } }.Decode(code).Text;
     }
 
     [Fact]
@@ -434,8 +436,7 @@ public class DrawOutputJobsTests
         Click(panel.btn_Save);
 
         string name = VirtualCCHelper.JsonFileName;
-        Assert.Equal("http://3d.zenravan.example/?mode=mobile&source=http://files.example/CX/Maps/xge/" + name,
-            new ZXing.BarcodeReader().Decode(Png(SaveFileDialog.Answer + ".png")).Text);
+        Assert.Equal("http://3d.zenravan.example/?mode=mobile&source=http://files.example/CX/Maps/xge/" + name, QrText(SaveFileDialog.Answer + ".png"));
         foreach (var key in new[] { ".png", ".zip", ".fbx", ".animation" })
             Assert.Single(Sent("PUT", "/CX/Maps/xge/" + name + key));
         Assert.Single(Sent("PATCH", "/api/account/orders/12"));
