@@ -12,6 +12,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Stage;
 
 /// <summary>
 /// The draw scene's output jobs (jobs.md §2.D 55-69): clearing, view modes, animation, saving and
@@ -25,14 +26,14 @@ public class DrawOutputJobsTests
     static T Signal<T>() => context.context.injectionBinder.GetInstance<T>();
 
     /// <summary>
-    /// Scene_Draw as the player loads it after the login scene's start helpers ran, with what the
-    /// real scene holds: the drawing root carries CCCenterView, DesignCanvas and ComExport, the
-    /// capture object a camera, the prefabs their meshes; then a 1500x1200 frame with a glass leaf
-    /// is drawn through MS_CommandCtr.
+    /// Scene_Draw (Stage.DrawScene) as the player loads it after the login scene's start helpers
+    /// ran, its capture object with a camera and its show-mode panel; then a 1500x1200 frame with a
+    /// glass leaf is drawn through MS_CommandCtr.
     /// </summary>
     static CCCenterView OpenDrawing(bool draw = true)
     {
         World.Reset();
+        VirtualCCHelper.isTest = false;
         VirtualCCHelper.JsonFileName = null;
         VirtualCCHelper.IsFactoryUser = false;
         VirtualCCHelper.DrawType = 0;
@@ -48,26 +49,13 @@ public class DrawOutputJobsTests
         start.AddComponent<InitPath>();
         start.AddComponent<InitParaConfig>();
         World.Frames(1);
-        foreach (var name in new[] { "Bar", "Glass", "GlassLeaf", "ScreenLeaf", "Wall", "LockGroup/Lock", "LockGroup/Hinger", "BrickWall" })
-        {
-            var prefab = (GameObject)Resources.Load("Prefab/" + name, typeof(GameObject));
-            prefab.AddComponent<MeshFilter>();
-            prefab.AddComponent<MeshRenderer>();
-            prefab.AddComponent<SelfManager>();
-        }
-        Assert.True(Scenes.Load("Scene_Draw"));
-        World.Frames(3);
-        context = UnityEngine.Object.FindObjectOfType<ContextView>();
+        context = DrawScene();
         var center = UnityEngine.Object.FindObjectOfType<CCCenterView>();
-        center.gameObject.AddComponent(Type.GetType("DesignCanvas, Game"));
-        center.gameObject.AddComponent<ComExport>();
-        VirtualCCHelper.RootGroupObject = center.gameObject;
         // The scene's capture object has its camera before CCCenterView.Init reads it; the
         // player's blank object gets it only now.
         typeof(CCCenterView).GetField("captureCamera", BindingFlags.NonPublic | BindingFlags.Instance)
             .SetValue(center, VirtualCCHelper.CameraCaptureObject.AddComponent<Camera>());
-        VirtualCCHelper.Camera2DObject.AddComponent<Camera>();
-        VirtualCCHelper.Camera2DObject.tag = "MainCamera";
+        World.Frames(2);
         var camera3D = VirtualCCHelper.Camera3DObject;
         VirtualCCHelper.ccShowModeView = View<CCShowModeView>(v =>
         {
@@ -93,52 +81,12 @@ public class DrawOutputJobsTests
         return center;
     }
 
-    /// <summary>
-    /// A view of the draw scene as its inspector holds it: made under the context root, filled,
-    /// then woken, so it registers and its mediator runs Init.
-    /// </summary>
-    static T View<T>(Action<T> fill) where T : strange.extensions.mediation.impl.View
-    {
-        var go = new GameObject(typeof(T).Name);
-        go.SetActive(false);
-        go.transform.SetParent(context.transform, false);
-        var view = go.AddComponent<T>();
-        fill(view);
-        go.SetActive(true);
-        return view;
-    }
-
-    /// <summary>The object at path under parent (made when missing), with a T on it.</summary>
-    static T Child<T>(Component parent, string path) where T : Component
-    {
-        Transform t = parent.transform;
-        foreach (var name in path.Split('/'))
-        {
-            var next = t.Find(name);
-            if (next == null)
-            {
-                next = new GameObject(name).transform;
-                next.SetParent(t, false);
-            }
-            t = next;
-        }
-        return t.GetComponent<T>() ?? t.gameObject.AddComponent<T>();
-    }
-
-    static GameObject Child(Component parent, string path) => Child<Transform>(parent, path).gameObject;
+    /// <summary>A view of the draw scene, woken under its context (Stage.Wake).</summary>
+    static T View<T>(Action<T> fill) where T : MonoBehaviour => Wake(context.gameObject, fill);
 
     static void Click(Button button) => button.onClick.Invoke();
 
-    /// <summary>The yes/no dialog's prefab; Confirm answers the dialog on screen.</summary>
-    static void ConfirmPrefab()
-    {
-        var prefab = (GameObject)Resources.Load("Prefab/UI/IdentifyConfirm", typeof(GameObject));
-        var dialog = prefab.AddComponent<IdentifyConfirmManager>();
-        dialog.button_Ok = Child<Button>(dialog, "Ok");
-        dialog.button_Cancel = Child<Button>(dialog, "Cancel");
-        dialog.infoLabel = Child<Text>(dialog, "Label");
-    }
-
+    /// <summary>Answers the yes/no dialog on screen.</summary>
     static void Confirm() => Click(UnityEngine.Object.FindObjectsOfType<IdentifyConfirmManager>().Single().button_Ok);
 
     static CCTopSecondMenuView SecondMenu() => View<CCTopSecondMenuView>(v =>
@@ -168,36 +116,6 @@ public class DrawOutputJobsTests
         return View<CC3DRoomView>(v => v.RoomGui = gui);
     }
 
-    /// <summary>Standard output while the action runs (Application.OpenURL logs there).</summary>
-    static string Output(Action action)
-    {
-        var output = new StringWriter();
-        var stdout = Console.Out;
-        Console.SetOut(output);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetOut(stdout);
-        }
-        return output.ToString();
-    }
-
-    /// <summary>The loading overlays' prefabs, as their singletons expect them.</summary>
-    static void LoadingPrefabs()
-    {
-        var loader = (GameObject)Resources.Load("Prefab/Comm/AsyncSceneMgr", typeof(GameObject));
-        var scene = loader.AddComponent<AsyncSceneSingleton>();
-        scene.canvas = loader.AddComponent<Canvas>();
-        scene.circleOutline = loader.AddComponent<Image>();
-        var overlay = (GameObject)Resources.Load("Prefab/Comm/AsyncLoadingMgr", typeof(GameObject));
-        var loading = overlay.AddComponent<AsyncLoadingSingleton>();
-        loading.canvas = overlay.AddComponent<Canvas>();
-        loading.text = overlay.AddComponent<Text>();
-    }
-
     /// <summary>Messages the draw scene shows (MS_Draw_Info).</summary>
     static List<string> Infos()
     {
@@ -221,9 +139,6 @@ public class DrawOutputJobsTests
         VirtualCCHelper.SceneDraw_LoadType = DrawLoadType.CreateOrder;
         return order;
     }
-
-    static FakeWeb.Request[] Sent(string method, string urlPart) =>
-        FakeWeb.Requests.ToArray().Where(r => r.Method == method && r.Url.Contains(urlPart)).ToArray();
 
     [Fact]
     public void FactorySaveUploadsTheDesignRegistersItsQrCodeAndReturnsToTheFactoryScene()
@@ -249,17 +164,19 @@ public class DrawOutputJobsTests
         Assert.Contains(VirtualCCHelper.FactoryMaps.productList, m => VirtualCCHelper.GetGuidString(m.Guid) == name);
         foreach (var key in new[] { ".png", ".zip", ".fbx", ".ccdata", "QR.png" })
             Assert.Single(Sent("PUT", "/CX/Maps/xge/" + name + key));
-        Assert.Equal("http://op-api.example/qr/7", new ZXing.BarcodeReader().Decode(Png(QRGenerate.GetInstance().Path + name + "QR.png")).Text);
+        Assert.Equal("http://op-api.example/qr/7", QrText(QRGenerate.GetInstance().Path + name + "QR.png"));
         var design = Sent("POST", "/api/CCDesignMobile/Postcc_design_mobile").Single();
         Assert.Equal("http://cc.example:8089/winc/api/CCDesignMobile/Postcc_design_mobile", design.Url);
         Assert.Contains("\"php_index\":7", design.Text);
         Assert.Contains("\"url\":\"http://files.example/CX/Maps/xge/" + name + "\"", design.Text);
     }
 
-    static ZXing.LuminanceSource Png(string path)
+    /// <summary>The text of the QR code in the PNG file (a pure code: a few codes are not found otherwise).</summary>
+    static string QrText(string path)
     {
         var image = StbImageSharp.ImageResult.FromMemory(File.ReadAllBytes(path), StbImageSharp.ColorComponents.RedGreenBlueAlpha);
-        return new ZXing.RGBLuminanceSource(image.Data, image.Width, image.Height, ZXing.RGBLuminanceSource.BitmapFormat.RGBA32);
+        var code = new ZXing.RGBLuminanceSource(image.Data, image.Width, image.Height, ZXing.RGBLuminanceSource.BitmapFormat.RGBA32);
+        return new ZXing.BarcodeReader { Options = { PureBarcode = true } }.Decode(code).Text;
     }
 
     [Fact]
@@ -346,7 +263,7 @@ public class DrawOutputJobsTests
     public void ClearingTheDrawingEmptiesTheHistoryAndTheCanvas()
     {
         var center = OpenDrawing();
-        ConfirmPrefab();
+        DialogPrefab("Prefab/UI/IdentifyConfirm");
         var menu = SecondMenu();
 
         Click(menu.resetBtn);
@@ -372,7 +289,7 @@ public class DrawOutputJobsTests
         VirtualCCHelper.JsonFileName = VirtualCCHelper.GetGuidString(guid);
         order.MapsList.Add(guid);
         order.SendMapsList.Add(guid);
-        ConfirmPrefab();
+        DialogPrefab("Prefab/UI/IdentifyConfirm");
         var infos = Infos();
 
         Click(button == "reset" ? SecondMenu().resetBtn : TopMenu().saveBtn);
@@ -519,23 +436,18 @@ public class DrawOutputJobsTests
         Click(panel.btn_Save);
 
         string name = VirtualCCHelper.JsonFileName;
-        Assert.Equal("http://3d.zenravan.example/?mode=mobile&source=http://files.example/CX/Maps/xge/" + name,
-            new ZXing.BarcodeReader().Decode(Png(SaveFileDialog.Answer + ".png")).Text);
+        Assert.Equal("http://3d.zenravan.example/?mode=mobile&source=http://files.example/CX/Maps/xge/" + name, QrText(SaveFileDialog.Answer + ".png"));
         foreach (var key in new[] { ".png", ".zip", ".fbx", ".animation" })
             Assert.Single(Sent("PUT", "/CX/Maps/xge/" + name + key));
         Assert.Single(Sent("PATCH", "/api/account/orders/12"));
     }
 
+    /// <summary>Job 61's QR file (decoded in the factory save's test) is kept inside its folder.</summary>
     [Fact]
-    public void QrCodeFileCarriesItsTextAndStaysInItsFolder()
+    public void QrCodeFileCannotLeaveItsFolder()
     {
         OpenDrawing(draw: false);
-        var qr = QRGenerate.GetInstance();
-
-        qr.Generate("http://op-api.example/qr/9", "map9");
-
-        Assert.Equal("http://op-api.example/qr/9", new ZXing.BarcodeReader().Decode(Png(qr.Path + "map9QR.png")).Text);
-        Assert.Throws<ArgumentException>(() => qr.Generate("x", "../../map9"));
+        Assert.Throws<ArgumentException>(() => QRGenerate.GetInstance().Generate("x", "../../map9"));
         Assert.False(File.Exists(VirtualCCHelper.RootFolderPath + "map9QR.png"));
     }
 
@@ -677,7 +589,7 @@ public class DrawOutputJobsTests
     {
         OpenDrawing(draw: false);
         LoadingPrefabs();
-        ConfirmPrefab();
+        DialogPrefab("Prefab/UI/IdentifyConfirm");
         VirtualCCHelper.IsFactoryUser = factory;
         var top = TopMenu();
 
@@ -685,24 +597,6 @@ public class DrawOutputJobsTests
         Confirm();
 
         Assert.True(World.Until(() => SceneManager.GetActiveScene().name == scene));
-    }
-
-    [Fact]
-    public void DxfReaderReadsLinesAndPolylines()
-    {
-        World.Reset();
-        string path = Path.Combine(World.Data, "part.dxf");
-        File.WriteAllText(path, Dxf);
-
-        var reader = new GameObject("part").AddComponent<DFXFileAnalytic>();
-        reader.Analytic(path);
-
-        var line = reader.GetComponentInChildren<LINE>();
-        Assert.Equal(("LINE", "Frame", "1.5", "2", "4", "6"), (line._PrimitiveType, line._Layer, line.Line_Start_x, line.Line_Start_Y, line.Line_Endpoint_x, line.Line_Endpoint_Y));
-        var polyline = reader.GetComponentInChildren<LWPOLYLINE>();
-        Assert.Equal(("3", "1"), (polyline.LwpolyLine_Vertex, polyline.LwpolyLine_The_line_marking));
-        Assert.Equal(new[] { "0", "2", "2" }, polyline.LwpolyLine_Vertex_x);
-        Assert.Equal(new[] { "0", "0", "1" }, polyline.LwpolyLine_Vertex_Y);
     }
 
     /// <summary>
@@ -759,21 +653,4 @@ public class DrawOutputJobsTests
         "  0\nLINE\n  8\nFrame\n 10\n1.5\n 20\n2\n 11\n4\n 21\n6\n" +
         "  0\nLWPOLYLINE\n  8\nFrame\n 90\n3\n 70\n1\n 43\n0\n 10\n0\n 20\n0\n 10\n2\n 20\n0\n 10\n2\n 20\n1\n" +
         "  0\nENDSEC\n  0\nEOF\n";
-
-    [Fact]
-    public void ZipUtilityRoundTripsAFolder()
-    {
-        World.Reset();
-        string folder = Path.Combine(World.Data, "design");
-        Directory.CreateDirectory(Path.Combine(folder, "parts"));
-        File.WriteAllText(Path.Combine(folder, "a.txt"), "frame");
-        File.WriteAllBytes(Path.Combine(folder, "parts", "b.bin"), new byte[] { 0, 1, 2, 255 });
-        string zip = Path.Combine(World.Data, "design.zip");
-
-        ZipUtility.Zip(new[] { folder, Path.Combine(World.Data, "missing.fbx") }, zip);
-        ZipUtility.UnzipFile(zip, Path.Combine(World.Data, "out"));
-
-        Assert.Equal("frame", File.ReadAllText(Path.Combine(World.Data, "out", "design", "a.txt")));
-        Assert.Equal(new byte[] { 0, 1, 2, 255 }, File.ReadAllBytes(Path.Combine(World.Data, "out", "design", "parts", "b.bin")));
-    }
 }

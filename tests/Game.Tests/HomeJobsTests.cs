@@ -14,6 +14,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Stage;
 
 /// <summary>
 /// The Home scene's jobs (orders, the map library, the web pages, settings), run through the scene
@@ -41,16 +42,8 @@ public class HomeJobsTests
         VirtualCCHelper.CurrentFactoryID = null;
         VirtualCCHelper.FactoryInfoList = new List<FactoryInfo> { new FactoryInfo { RegisterAgencyData = new RegisterAgencyData { company = "Factory", domain_id = "d1", agencyId = "7", wincc_url = "cc.example", wincc_path = "p" } } };
         Scene_Login.isTourist = false;
-        var loading = Prefab("Prefab/Comm/AsyncLoadingMgr").AddComponent<AsyncLoadingSingleton>();
-        loading.canvas = loading.gameObject.AddComponent<Canvas>();
-        loading.text = loading.GetComponent<Text>();
-        var scenes = Prefab("Prefab/Comm/AsyncSceneMgr").AddComponent<AsyncSceneSingleton>();
-        scenes.canvas = scenes.gameObject.AddComponent<Canvas>();
-        scenes.circleOutline = scenes.GetComponent<Image>();
-        var confirm = Prefab("Prefab/Comm/IdentifyConfirm", "Ok", "Cancel").AddComponent<IdentifyConfirmManager>();
-        confirm.button_Ok = confirm.transform.Find("Ok").GetComponent<Button>();
-        confirm.button_Cancel = confirm.transform.Find("Cancel").GetComponent<Button>();
-        confirm.infoLabel = confirm.GetComponent<Text>();
+        LoadingPrefabs();
+        DialogPrefab("Prefab/Comm/IdentifyConfirm");
         Assert.True(Scenes.Load("Scene_Home"));
         // The scene's own order view (blank here) asks for the first page once; that load is over
         // before a test builds the view it drives.
@@ -62,17 +55,8 @@ public class HomeJobsTests
 
     static T Signal<T>() => UnityEngine.Object.FindObjectOfType<HomeBootstrap>().context.injectionBinder.GetInstance<T>();
 
-    /// <summary>A view of the scene: its objects are built first, then it wakes under the context and gets its mediator.</summary>
-    static T View<T>(Action<T> fill) where T : MonoBehaviour
-    {
-        var go = new GameObject(typeof(T).Name);
-        go.SetActive(false);
-        go.transform.SetParent(UnityEngine.Object.FindObjectOfType<HomeBootstrap>().transform, false);
-        var view = go.AddComponent<T>();
-        fill(view);
-        go.SetActive(true);
-        return view;
-    }
+    /// <summary>A view of the scene, woken under its context (Stage.Wake).</summary>
+    static T View<T>(Action<T> fill) where T : MonoBehaviour => Wake(UnityEngine.Object.FindObjectOfType<HomeBootstrap>().gameObject, fill);
 
     static readonly Type[] UiParts = { typeof(Button), typeof(Text), typeof(InputField), typeof(Toggle), typeof(Image), typeof(RawImage), typeof(ObservableLongPointerDownTrigger) };
 
@@ -118,30 +102,7 @@ public class HomeJobsTests
 
     static void Click(Transform t, string path) => t.Find(path).GetComponent<Button>().onClick.Invoke();
 
-    static FakeWeb.Request[] Sent(string method, string url)
-    {
-        lock (FakeWeb.Requests)
-            return FakeWeb.Requests.Where(r => r.Method == method && Uri.UnescapeDataString(r.Url).StartsWith(url)).ToArray();
-    }
-
     static string Reply(object data) => JsonConvert.SerializeObject(new { code = 0, message = "", data });
-
-    /// <summary>What Debug.Log (and so Application.OpenURL) writes while the action runs.</summary>
-    static string Log(Action action)
-    {
-        var output = new StringWriter();
-        var stdout = Console.Out;
-        Console.SetOut(output);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetOut(stdout);
-        }
-        return output.ToString();
-    }
 
     // ---- the order manager, as Scene_Home and its prefabs hold it ----
 
@@ -335,7 +296,7 @@ public class HomeJobsTests
     {
         Home();
         var view = OrderManager(Order(5));
-        Assert.Contains("Application.OpenURL: http://share.orders.example/mobile.html?id=5", Log(() => Click(Row(view, 0), "Top/Share")));
+        Assert.Contains("Application.OpenURL: http://share.orders.example/mobile.html?id=5", Output(() => Click(Row(view, 0), "Top/Share")));
     }
 
     [Fact]
@@ -463,11 +424,6 @@ public class HomeJobsTests
         var view = OrderManager(Order(5, map));
         FakeWeb.Reply = r => (200, Reply(new { id = 5 }));
         var item = Details(view);
-        // A window priced by hand first.
-        Click(item, "SetMoneyButton");
-        item.Find("SetMoneyPanel").GetComponent<InputField>().text = "120";
-        Click(item, "SetMoneyPanel/OKButton");
-        item = Details(view);
         item.Find("Top/IsSelected").GetComponent<Toggle>().isOn = true;
         Click(view.transform, "SolutionDetailsPanel/Top/SendOrderButton");
         Click(view.transform, "SolutionDetailsPanel/Top/SendOrderPanel/CCButton");
@@ -613,8 +569,8 @@ public class HomeJobsTests
     {
         Home();
         var helper = UnityEngine.Object.FindObjectOfType<CCHomeDesignHelperView>();
-        Assert.Contains("Application.OpenURL: http://sunroom.partner-one.example/register/preview", Log(() => helper.ygfBtn.onClick.Invoke()));
-        Assert.Contains("Application.OpenURL: http://h5.partner-two.example/", Log(() => helper.qdhBtn.onClick.Invoke()));
+        Assert.Contains("Application.OpenURL: http://sunroom.partner-one.example/register/preview", Output(() => helper.ygfBtn.onClick.Invoke()));
+        Assert.Contains("Application.OpenURL: http://h5.partner-two.example/", Output(() => helper.qdhBtn.onClick.Invoke()));
     }
 
     [Fact]

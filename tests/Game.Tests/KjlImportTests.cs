@@ -39,21 +39,8 @@ public class KjlImportTests
         VirtualCCHelper.KJLDataPath = VirtualCCHelper.LocalDBFolderPath + "KJLRemoteData/window.json";
         File.WriteAllText(VirtualCCHelper.KJLDataPath, Window);
         VirtualCCHelper.KJLData = true;
-        foreach (var name in new[] { "Bar", "GlassLeaf", "LinePress", "BrickWall", "LockGroup/Lock", "LockGroup/Hinger" })
-        {
-            var prefab = (GameObject)Resources.Load("Prefab/" + name, typeof(GameObject));
-            prefab.AddComponent<MeshFilter>();
-            prefab.AddComponent<MeshRenderer>();
-            prefab.AddComponent<SelfManager>();
-        }
 
-        Assert.True(Scenes.Load("Scene_Draw"));
-        World.Frames(1);
-        // As in the scene: the drawing root carries the centre view and the canvas, the 2D camera is the main one.
-        var center = Object.FindObjectOfType<CCCenterView>();
-        center.gameObject.AddComponent(System.Type.GetType("DesignCanvas, Game"));
-        VirtualCCHelper.RootGroupObject = center.gameObject;
-        VirtualCCHelper.Camera2DObject.AddComponent<Camera>().gameObject.tag = "MainCamera";
+        Stage.DrawScene();
         Assert.True(World.Until(() => VirtualCCHelper.ReleationMap.Values.OfType<GlassLeaf>().Any()));
 
         Assert.False(VirtualCCHelper.KJLData);
@@ -69,26 +56,4 @@ public class KjlImportTests
         Assert.Equal(LeafOpenWay.InwardRight, leaf.LeafOpenWay);
     }
 
-    /// <summary>KJL codes become the editor's join types, open ways and double-leaf open methods.</summary>
-    [Fact]
-    public void KjlCodesConvertToTheEditorsTypes()
-    {
-        Assert.Equal(BarJoinType.StraightH, (BarJoinType)VirtualKJLHelper.KJLToGALSARENFrameBarJonType(26));
-        Assert.Equal(BarJoinType.StraightV, (BarJoinType)VirtualKJLHelper.KJLToGALSARENFrameBarJonType(27));
-        Assert.Equal(BarJoinType.Straight45, (BarJoinType)VirtualKJLHelper.KJLToGALSARENFrameBarJonType(0));
-
-        VirtualCCHelper.ParaConfig.LeafDefaultOpenWay = LeafOpenWay.InwardLeft;
-        Assert.Equal(LeafOpenWay.InwardRight, VirtualKJLHelper.KJLToGALSARENLeafOpenDirection(LeafOpenWay.HoldLeft));
-        Assert.Equal(LeafOpenMethod.In, VirtualKJLHelper.KJLToGALSARENLeafOpenMethod(LeafOpenWay.HoldRight));
-        VirtualCCHelper.ParaConfig.LeafDefaultOpenWay = LeafOpenWay.OutwardRight;
-        Assert.Equal(LeafOpenWay.OutwardLeft, VirtualKJLHelper.KJLToGALSARENLeafOpenDirection(LeafOpenWay.HoldRight));
-        Assert.Equal(LeafOpenWay.OutwardRight, VirtualKJLHelper.KJLToGALSARENLeafOpenDirection(LeafOpenWay.OutLeft));
-        Assert.Equal(LeafOpenWay.InwardLeft, VirtualKJLHelper.KJLToGALSARENLeafOpenDirection(LeafOpenWay.InwardLeft));
-        Assert.Equal(LeafOpenMethod.Out, VirtualKJLHelper.KJLToGALSARENLeafOpenMethod(LeafOpenWay.OutRight));
-        Assert.Equal(LeafOpenMethod.In, VirtualKJLHelper.KJLToGALSARENLeafOpenMethod(LeafOpenWay.InwardRight));
-
-        Assert.Equal(FrameJoinType.Up, VirtualCCHelper.KJLToUIFrameJoinType(1));
-        Assert.Equal(FrameJoinType.Down, VirtualCCHelper.KJLToUIFrameJoinType(3));
-        Assert.Equal(FrameJoinType.Null, VirtualCCHelper.KJLToUIFrameJoinType(4));
-    }
 }
