@@ -599,6 +599,24 @@ public class DrawOutputJobsTests
         Assert.True(World.Until(() => SceneManager.GetActiveScene().name == scene));
     }
 
+    [Fact]
+    public void DxfReaderReadsLinesAndPolylines()
+    {
+        World.Reset();
+        string path = Path.Combine(World.Data, "part.dxf");
+        File.WriteAllText(path, Dxf);
+
+        var reader = new GameObject("part").AddComponent<DFXFileAnalytic>();
+        reader.Analytic(path);
+
+        var line = reader.GetComponentInChildren<LINE>();
+        Assert.Equal(("LINE", "Frame", "1.5", "2", "4", "6"), (line._PrimitiveType, line._Layer, line.Line_Start_x, line.Line_Start_Y, line.Line_Endpoint_x, line.Line_Endpoint_Y));
+        var polyline = reader.GetComponentInChildren<LWPOLYLINE>();
+        Assert.Equal(("3", "1"), (polyline.LwpolyLine_Vertex, polyline.LwpolyLine_The_line_marking));
+        Assert.Equal(new[] { "0", "2", "2" }, polyline.LwpolyLine_Vertex_x);
+        Assert.Equal(new[] { "0", "0", "1" }, polyline.LwpolyLine_Vertex_Y);
+    }
+
     /// <summary>
     /// MINEDxF writes the template with every read entity placed by its block; its save button is
     /// drawn by OnGUI (the host's immediate GUI), so the test calls the method that button calls.
@@ -653,4 +671,21 @@ public class DrawOutputJobsTests
         "  0\nLINE\n  8\nFrame\n 10\n1.5\n 20\n2\n 11\n4\n 21\n6\n" +
         "  0\nLWPOLYLINE\n  8\nFrame\n 90\n3\n 70\n1\n 43\n0\n 10\n0\n 20\n0\n 10\n2\n 20\n0\n 10\n2\n 20\n1\n" +
         "  0\nENDSEC\n  0\nEOF\n";
+
+    [Fact]
+    public void ZipUtilityRoundTripsAFolder()
+    {
+        World.Reset();
+        string folder = Path.Combine(World.Data, "design");
+        Directory.CreateDirectory(Path.Combine(folder, "parts"));
+        File.WriteAllText(Path.Combine(folder, "a.txt"), "frame");
+        File.WriteAllBytes(Path.Combine(folder, "parts", "b.bin"), new byte[] { 0, 1, 2, 255 });
+        string zip = Path.Combine(World.Data, "design.zip");
+
+        ZipUtility.Zip(new[] { folder, Path.Combine(World.Data, "missing.fbx") }, zip);
+        ZipUtility.UnzipFile(zip, Path.Combine(World.Data, "out"));
+
+        Assert.Equal("frame", File.ReadAllText(Path.Combine(World.Data, "out", "design", "a.txt")));
+        Assert.Equal(new byte[] { 0, 1, 2, 255 }, File.ReadAllBytes(Path.Combine(World.Data, "out", "design", "parts", "b.bin")));
+    }
 }

@@ -31,7 +31,10 @@ public static class World
         }
         FakeWeb.Clear();
         Host.Reset();
-        Data = Path.Combine(Path.GetTempPath(), "GameTests", Guid.NewGuid().ToString("N"));
+        // The data folders of an earlier run go at this run's first reset.
+        string root = Path.Combine(Path.GetTempPath(), "GameTests");
+        if (Data == null && Directory.Exists(root)) Directory.Delete(root, true);
+        Data = Path.Combine(root, Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(Data);
         Host.DataFolder = Data;
     }
