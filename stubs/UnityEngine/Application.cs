@@ -8,9 +8,9 @@ namespace UnityEngine
 {
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, WebGLPlayer = 17 }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
-    public enum UserAuthorization { WebCam = 1, Microphone = 2 }
+    public enum UserAuthorization { WebCam }
 
     public static class Application
     {
@@ -20,8 +20,6 @@ namespace UnityEngine
 
         public static string dataPath => Folder("Game_Data");
         public static string persistentDataPath => Folder("PersistentData");
-        public static string streamingAssetsPath => Folder("Game_Data/StreamingAssets");
-        public static string temporaryCachePath => Folder("Temp");
 
         static string Folder(string name)
         {

@@ -2,7 +2,7 @@
 // and Gizmos. Nothing is drawn; OnDrawGizmos is never called by this host.
 namespace UnityEngine
 {
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAnchor { MiddleCenter, MiddleRight }
 
     public class GUIStyleState
     {

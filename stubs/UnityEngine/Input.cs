@@ -45,7 +45,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0, Return = 13, C = 99, L = 108, P = 112, Q = 113, R = 114, S = 115, T = 116, Y = 121,
+        Return = 13, C = 99, L = 108, P = 112, Q = 113, R = 114, S = 115, T = 116, Y = 121,
         KeypadEnter = 271, F1 = 282, F2 = 283, F3 = 284, F4 = 285, F5 = 286, F6 = 287, F7 = 288, F8 = 289, F9 = 290, F10 = 291
     }
 }
