@@ -1,5 +1,5 @@
-// Stands in for FingerGestures (global namespace): the finger read from UnityEngine.Input (the
-// first touch, else the left mouse button) and the gesture data its recognizers send.
+// Stands in for FingerGestures (global namespace): the finger read from UnityEngine.Input (the left
+// mouse button; there is no touch screen) and the gesture data its recognizers send.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -22,11 +22,10 @@ public class FingerGestures
             if (frame == Time.frameCount)
                 return;
             frame = Time.frameCount;
-            bool touch = Input.touchCount > 0;
-            Vector2 position = touch ? Input.GetTouch(0).position : (Vector2)Input.mousePosition;
+            Vector2 position = Input.mousePosition;
             PreviousPosition = IsDown ? Position : position;
             Position = position;
-            IsDown = touch || Input.GetMouseButton(0);
+            IsDown = Input.GetMouseButton(0);
         }
     }
 

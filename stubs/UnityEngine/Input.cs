@@ -1,4 +1,5 @@
-// Stands in for UnityEngine.Input: reads the state that UnityStandIn.Host holds (idle by default).
+// Stands in for UnityEngine.Input: reads the mouse and keys that UnityStandIn.Host sets (idle by
+// default); there is no touch screen, and the axes stay at rest.
 using System.Collections.Generic;
 using UnityStandIn;
 
@@ -6,7 +7,7 @@ namespace UnityEngine
 {
     public struct Touch
     {
-        public Vector2 position { get; set; }
+        public Vector2 position { get; }
     }
 
     public static class Input
@@ -38,9 +39,9 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) => mouse[1].Contains(button);
         public static bool GetMouseButtonUp(int button) => mouse[2].Contains(button);
         public static bool GetKeyDown(KeyCode key) => keys[1].Contains((int)key);
-        public static float GetAxis(string axisName) => Host.Axes.TryGetValue(axisName, out var value) ? value : 0f;
-        public static int touchCount => Host.Touches.Count;
-        public static Touch GetTouch(int index) => Host.Touches[index];
+        public static float GetAxis(string axisName) => 0f;
+        public static int touchCount => 0;
+        public static Touch GetTouch(int index) => throw new System.ArgumentException("Index out of bounds.");
     }
 
     public enum KeyCode

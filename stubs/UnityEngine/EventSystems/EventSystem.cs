@@ -35,7 +35,7 @@ namespace UnityEngine.EventSystems
 
         public Vector2 position { get; set; }
         public Vector2 pressPosition { get; set; }
-        public GameObject pointerEnter { get; set; }
+        public GameObject pointerEnter => null;
         public Camera enterEventCamera => null;
     }
 

@@ -7,8 +7,6 @@ namespace UnityEngine
 {
     public sealed class Camera : Behaviour
     {
-        float? m_Aspect;
-
         internal Camera() { }
 
         // The first enabled camera on an active GameObject tagged "MainCamera".
@@ -25,12 +23,8 @@ namespace UnityEngine
         public int pixelWidth => targetTexture != null ? targetTexture.width : Screen.width;
         public int pixelHeight => targetTexture != null ? targetTexture.height : Screen.height;
 
-        // Width over height of the target, unless set.
-        public float aspect
-        {
-            get => m_Aspect ?? (pixelHeight > 0 ? (float)pixelWidth / pixelHeight : 1f);
-            set => m_Aspect = value;
-        }
+        // Width over height of the target.
+        public float aspect => pixelHeight > 0 ? (float)pixelWidth / pixelHeight : 1f;
 
         // Draws the scene in Unity; nothing is drawn here.
         public void Render() { }

@@ -7,7 +7,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
         public Collider collider { get; internal set; }
         public Transform transform => collider != null ? collider.transform : null;
     }
@@ -95,7 +94,7 @@ namespace UnityEngine
                 if (d.HasValue && d.Value < best)
                 {
                     best = d.Value;
-                    hitInfo = new RaycastHit { point = ray.GetPoint(d.Value), distance = d.Value, collider = collider };
+                    hitInfo = new RaycastHit { point = ray.GetPoint(d.Value), collider = collider };
                 }
             }
             return hitInfo.collider != null;

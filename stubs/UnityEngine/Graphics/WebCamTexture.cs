@@ -4,7 +4,7 @@ namespace UnityEngine
 {
     public struct WebCamDevice
     {
-        public string name { get; internal set; }
+        public string name { get; }
     }
 
     public sealed class WebCamTexture : Texture
@@ -22,13 +22,12 @@ namespace UnityEngine
 
         public static WebCamDevice[] devices => new WebCamDevice[0];
 
-        public bool isPlaying { get; private set; }
         public int videoRotationAngle => 0;
         public bool videoVerticallyMirrored => false;
 
-        public void Play() => isPlaying = true;
-        public void Pause() => isPlaying = false;
-        public void Stop() => isPlaying = false;
+        public void Play() { }
+        public void Pause() { }
+        public void Stop() { }
 
         public Color32[] GetPixels32() => new Color32[width * height];
     }

@@ -6,7 +6,7 @@ namespace UnityEngine
         public Vector3 center;
         public Vector3 extents;
 
-        public Vector3 size { get => extents * 2f; set => extents = value * 0.5f; }
+        public Vector3 size => extents * 2f;
         public Vector3 min => center - extents;
         public Vector3 max => center + extents;
 
