@@ -2,7 +2,7 @@
 // holds nothing, since nothing is rendered.
 namespace UnityEngine
 {
-    public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
+    public enum TextureWrapMode { Repeat }
 
     public class Texture : Object
     {

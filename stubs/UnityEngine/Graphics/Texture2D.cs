@@ -39,8 +39,8 @@ namespace UnityEngine
             return m_Pixels[Wrap(y, height) * width + Wrap(x, width)];
         }
 
-        int Wrap(int i, int size) =>
-            wrapMode == TextureWrapMode.Repeat ? ((i % size) + size) % size : Math.Min(Math.Max(i, 0), size - 1);
+        // Repeat, the one wrap mode the code uses.
+        static int Wrap(int i, int size) => ((i % size) + size) % size;
 
         // Bilinear sample at normalized coordinates, texel centres at (i + 0.5) / size.
         public Color GetPixelBilinear(float u, float v)
