@@ -2,13 +2,13 @@
 // its settings (nothing is drawn).
 namespace UnityEngine
 {
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera }
+    public enum RenderMode { ScreenSpaceCamera }
 
     public sealed class Canvas : Behaviour
     {
         public RenderMode renderMode { get; set; }
         public Camera worldCamera { get; set; }
-        public float planeDistance { get; set; } = 100f;
+        public float planeDistance { get; set; }
     }
 
     public sealed class CanvasGroup : Behaviour

@@ -11,8 +11,6 @@ namespace UnityEngine
         Vector2 m_AnchorMin = new Vector2(0.5f, 0.5f), m_AnchorMax = new Vector2(0.5f, 0.5f);
         Vector2 m_SizeDelta = new Vector2(100f, 100f), m_Pivot = new Vector2(0.5f, 0.5f);
 
-        internal RectTransform() { }
-
         public Vector2 sizeDelta { get => m_SizeDelta; set => m_SizeDelta = value; }
 
         Vector2 ParentSize() => parent is RectTransform p ? p.rect.size : Vector2.zero;

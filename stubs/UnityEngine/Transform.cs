@@ -15,8 +15,6 @@ namespace UnityEngine
         [NonSerialized] Transform m_Parent;
         [NonSerialized] internal readonly List<Transform> children = new List<Transform>();
 
-        internal Transform() { }
-
         public Vector3 localPosition { get => m_LocalPosition; set => m_LocalPosition = value; }
         public Quaternion localRotation { get => m_LocalRotation; set => m_LocalRotation = value; }
         public Vector3 localScale { get => m_LocalScale; set => m_LocalScale = value; }

@@ -7,8 +7,6 @@ namespace UnityEngine
 {
     public sealed class Camera : Behaviour
     {
-        internal Camera() { }
-
         // The first enabled camera on an active GameObject tagged "MainCamera".
         public static Camera main =>
             FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.gameObject.tag == "MainCamera");

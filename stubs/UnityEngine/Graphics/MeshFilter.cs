@@ -6,8 +6,6 @@ namespace UnityEngine
     {
         Mesh m_Mesh;
 
-        internal MeshFilter() { }
-
         public Mesh sharedMesh => m_Mesh;
 
         public Mesh mesh

@@ -13,8 +13,6 @@ namespace UnityEngine
 
     public class Collider : Component
     {
-        internal Collider() { }
-
         public bool enabled { get; set; } = true;
 
         // Distance along the ray to the nearest hit, or null.
@@ -25,8 +23,6 @@ namespace UnityEngine
     {
         Mesh m_Mesh;
         bool m_MeshSet;
-
-        internal MeshCollider() { }
 
         // Unless set, the mesh of the object's MeshFilter, as Unity assigns on adding the collider.
         public Mesh sharedMesh

@@ -3,7 +3,7 @@ namespace UnityEngine
 {
     public static class RenderSettings
     {
-        public static float reflectionIntensity { get; set; } = 1f;
+        public static float reflectionIntensity { get; set; }
         public static Material skybox { get; set; }
     }
 }

@@ -8,12 +8,10 @@ namespace UnityEngine
     {
         Material m_Material;
 
-        internal Renderer() { }
-
-        public bool enabled { get; set; } = true;
+        public bool enabled { get; set; }
         public int sortingOrder { get; set; }
-        public ShadowCastingMode shadowCastingMode { get; set; } = ShadowCastingMode.On;
-        public bool receiveShadows { get; set; } = true;
+        public ShadowCastingMode shadowCastingMode { get; set; }
+        public bool receiveShadows { get; set; }
 
         public Material material
         {
@@ -29,13 +27,10 @@ namespace UnityEngine
         }
     }
 
-    public sealed class MeshRenderer : Renderer
-    {
-        internal MeshRenderer() { }
-    }
+    public sealed class MeshRenderer : Renderer { }
 }
 
 namespace UnityEngine.Rendering
 {
-    public enum ShadowCastingMode { Off, On }
+    public enum ShadowCastingMode { Off }
 }

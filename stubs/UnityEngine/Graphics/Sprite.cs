@@ -3,8 +3,6 @@ namespace UnityEngine
 {
     public sealed class Sprite : Object
     {
-        internal Sprite() { }
-
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite();
     }
 }

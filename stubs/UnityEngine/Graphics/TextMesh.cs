@@ -3,10 +3,8 @@ namespace UnityEngine
 {
     public sealed class TextMesh : Component
     {
-        internal TextMesh() { }
-
-        public string text { get; set; } = "Hello World";
-        public Color color { get; set; } = Color.white;
-        public float characterSize { get; set; } = 1f;
+        public string text { get; set; }
+        public Color color { get; set; }
+        public float characterSize { get; set; }
     }
 }

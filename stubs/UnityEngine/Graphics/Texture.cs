@@ -6,8 +6,6 @@ namespace UnityEngine
 
     public class Texture : Object
     {
-        internal Texture() { }
-
         public virtual int width { get; set; }
         public virtual int height { get; set; }
         public TextureWrapMode wrapMode { get; set; }
