@@ -1,12 +1,12 @@
-// Stands in for the project's vendored EventTriggerListener (UGUI extension): an EventTrigger that
-// raises OnMouseClick when the pointer clicks its GameObject.
+// Stands in for the project's vendored EventTriggerListener (UGUI extension): the click event of a
+// GameObject, which no pointer raises here (nothing is drawn to click on).
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UGuiExtention
 {
-    public class EventTriggerListener : EventTrigger
+    public class EventTriggerListener : MonoBehaviour
     {
         public UnityEvent<PointerEventData> OnMouseClick = new UnityEvent<PointerEventData>();
 
@@ -17,11 +17,6 @@ namespace UGuiExtention
         {
             var listener = go.GetComponent<EventTriggerListener>();
             return listener != null ? listener : go.AddComponent<EventTriggerListener>();
-        }
-
-        public override void OnPointerClick(PointerEventData eventData)
-        {
-            OnMouseClick.Invoke(eventData);
         }
     }
 }

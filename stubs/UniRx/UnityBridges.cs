@@ -66,7 +66,7 @@ namespace UniRx
     }
 
     /// <summary>Fires when the pointer stays down on this object for IntervalSecond.</summary>
-    public class ObservableLongPointerDownTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
+    public class ObservableLongPointerDownTrigger : MonoBehaviour
     {
         public float IntervalSecond = 1f;
 
@@ -81,11 +81,6 @@ namespace UniRx
         public void OnPointerDown(PointerEventData eventData)
         {
             raiseTime = Time.time + IntervalSecond;
-        }
-
-        public void OnPointerUp(PointerEventData eventData)
-        {
-            raiseTime = null;
         }
 
         private void Update()
