@@ -14,10 +14,5 @@ namespace AsyncTcpFramework
         public int ID { get; } = Interlocked.Increment(ref lastId);
         public ConnectType TypeOfConnect { get; internal set; }
         public ExitType TypeOfExit { get; internal set; }
-
-        /// <summary>
-        /// The datagram a ReceivedDatagram event reports.
-        /// </summary>
-        public string Datagram { get; internal set; }
     }
 }

@@ -64,10 +64,7 @@ namespace AsyncTcpFramework
                 {
                     received += new string(chars, 0, decoder.GetChars(bytes, 0, count, chars, 0));
                     foreach (var datagram in Resovlver.Resolve(ref received))
-                    {
-                        session.Datagram = datagram;
                         ReceivedDatagram?.Invoke(this, new NetEventArgs(session));
-                    }
                 }
                 session.TypeOfExit = Session.ExitType.NormalExit;
             }

@@ -9,7 +9,7 @@ namespace I2.Loc
     {
         static readonly string[] languages = { "Chinese", "English" };
 
-        public static string CurrentLanguage { get; set; } = languages[0];
+        public static string CurrentLanguage { get; set; }
 
         public static bool HasLanguage(string Language, bool AllowDiscartingRegion, bool Initialize)
         {

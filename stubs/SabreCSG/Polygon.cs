@@ -4,10 +4,7 @@ using UnityEngine;
 
 namespace Sabresaurus.SabreCSG
 {
-    public interface IDeepCopyable<T>
-    {
-        T DeepCopy();
-    }
+    public interface IDeepCopyable<T> { }
 
     public class Vertex
     {

@@ -26,10 +26,6 @@ public struct Vector3d
     public static Vector3d operator -(Vector3d a, Vector3d b) => new Vector3d(a.x - b.x, a.y - b.y, a.z - b.z);
     // A planar point minus a spatial one keeps the depth (the plain conversions would make it ambiguous).
     public static Vector3d operator -(Vector2d a, Vector3d b) => new Vector3d(a.x - b.x, a.y - b.y, -b.z);
-    public static Vector3d operator -(Vector3d a) => new Vector3d(-a.x, -a.y, -a.z);
-    public static Vector3d operator *(Vector3d a, double d) => new Vector3d(a.x * d, a.y * d, a.z * d);
-    public static Vector3d operator *(double d, Vector3d a) => new Vector3d(a.x * d, a.y * d, a.z * d);
-    public static Vector3d operator /(Vector3d a, double d) => new Vector3d(a.x / d, a.y / d, a.z / d);
 
     public static implicit operator Vector3d(Vector3 v) => new Vector3d(v.x, v.y, v.z);
     public static implicit operator Vector3(Vector3d v) => new Vector3((float)v.x, (float)v.y, (float)v.z);
