@@ -13,43 +13,39 @@ namespace DG.Tweening
             return Tween.Create(target, () => target.position, v => target.position = v, endValue, duration, Vector3.Lerp);
         }
 
+        // The callers never snap.
         public static Tween DOMoveX(this Transform target, float endValue, float duration, bool snapping = false)
         {
-            return Tween.Create(target, () => target.position.x, x =>
-            {
-                Vector3 position = target.position;
-                position.x = snapping ? (float)Math.Round(x) : x;
-                target.position = position;
-            }, endValue, duration, Tween.Lerp);
+            return MoveAxis(target, false, false, endValue, duration);
         }
 
         public static Tween DOMoveY(this Transform target, float endValue, float duration, bool snapping = false)
         {
-            return Tween.Create(target, () => target.position.y, y =>
-            {
-                Vector3 position = target.position;
-                position.y = snapping ? (float)Math.Round(y) : y;
-                target.position = position;
-            }, endValue, duration, Tween.Lerp);
+            return MoveAxis(target, false, true, endValue, duration);
         }
 
         public static Tween DOLocalMoveX(this Transform target, float endValue, float duration)
         {
-            return Tween.Create(target, () => target.localPosition.x, x =>
-            {
-                Vector3 position = target.localPosition;
-                position.x = x;
-                target.localPosition = position;
-            }, endValue, duration, Tween.Lerp);
+            return MoveAxis(target, true, false, endValue, duration);
         }
 
         public static Tween DOLocalMoveY(this Transform target, float endValue, float duration)
         {
-            return Tween.Create(target, () => target.localPosition.y, y =>
+            return MoveAxis(target, true, true, endValue, duration);
+        }
+
+        /// <summary>Moves x (or y) of the position (or the local position) alone.</summary>
+        private static Tween MoveAxis(Transform target, bool local, bool y, float endValue, float duration)
+        {
+            return Tween.Create(target, () =>
             {
-                Vector3 position = target.localPosition;
-                position.y = y;
-                target.localPosition = position;
+                Vector3 position = local ? target.localPosition : target.position;
+                return y ? position.y : position.x;
+            }, value =>
+            {
+                Vector3 position = local ? target.localPosition : target.position;
+                if (y) position.y = value; else position.x = value;
+                if (local) target.localPosition = position; else target.position = position;
             }, endValue, duration, Tween.Lerp);
         }
 

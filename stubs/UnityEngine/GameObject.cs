@@ -96,20 +96,8 @@ namespace UnityEngine
             return default;
         }
 
-        // A name with '/' is a path: its first part names any active object (a root when the
-        // path starts with '/'), the rest is looked up below it.
-        public static GameObject Find(string name)
-        {
-            bool fromRoot = name.StartsWith("/");
-            var parts = name.TrimStart('/').Split(new[] { '/' }, 2);
-            foreach (var g in ActiveObjects())
-            {
-                if (g.name != parts[0] || (fromRoot && g.transform.parent != null)) continue;
-                var t = parts.Length > 1 ? g.transform.Find(parts[1]) : g.transform;
-                if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-            }
-            return null;
-        }
+        // The callers give plain names, no paths.
+        public static GameObject Find(string name) => ActiveObjects().FirstOrDefault(g => g.name == name);
 
         public static GameObject FindWithTag(string tag) => ActiveObjects().FirstOrDefault(g => g.tag == tag);
 

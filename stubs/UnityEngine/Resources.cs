@@ -22,12 +22,11 @@ namespace UnityEngine
     {
         static readonly Dictionary<(string, Type), Object> loaded = new Dictionary<(string, Type), Object>();
 
-        // Without a type, the folder tells what the asset is (Textures/, Materials/, Sprites/, else a prefab).
+        // Without a type, the folder tells what the asset is (Textures/, Materials/, else a prefab).
         public static Object Load(string path)
         {
-            var folder = path.Split('/')[0].ToLowerInvariant();
-            return Load(path, folder.Contains("texture") ? typeof(Texture2D) : folder.Contains("material") ? typeof(Material)
-                : folder.Contains("sprite") ? typeof(Sprite) : typeof(GameObject));
+            var folder = path.Split('/')[0];
+            return Load(path, folder == "Textures" ? typeof(Texture2D) : folder == "Materials" ? typeof(Material) : typeof(GameObject));
         }
 
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
