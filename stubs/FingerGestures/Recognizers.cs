@@ -2,7 +2,6 @@
 // OnDrag(DragGesture) messages to its own GameObject and to the object under the finger where the
 // drag began; PinchRecognizer and TBOrbit are the switches the camera carries (nothing here
 // receives pinches or orbits).
-using System.Reflection;
 using UnityEngine;
 
 public class DragRecognizer : MonoBehaviour
@@ -54,19 +53,9 @@ public class DragRecognizer : MonoBehaviour
     {
         gesture.Phase = phase;
         gesture.Position = finger.Position;
-        Send(gameObject);
+        gameObject.SendMessage("OnDrag", gesture);
         if (selection != null && selection != gameObject)
-            Send(selection);
-    }
-
-    /// <summary>
-    /// Calls OnDrag(DragGesture) on every behaviour of the target, as SendMessage does.
-    /// </summary>
-    void Send(GameObject target)
-    {
-        foreach (var behaviour in target.GetComponents<MonoBehaviour>())
-            behaviour.GetType().GetMethod("OnDrag", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(DragGesture) }, null)
-                ?.Invoke(behaviour, new object[] { gesture });
+            selection.SendMessage("OnDrag", gesture);
     }
 }
 

@@ -2,7 +2,6 @@
 // a post calls the method of that name, with the Notification, on the observer's GameObject, as
 // SendMessage does.
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 
 public class NotificationCenter : MonoBehaviour
@@ -35,9 +34,7 @@ public class NotificationCenter : MonoBehaviour
         observers.RemoveAll(observer => observer == null);
         var notification = new Notification(aSender, aName, aData);
         foreach (var observer in observers.ToArray())
-            foreach (var behaviour in observer.GetComponents<MonoBehaviour>())
-                behaviour.GetType().GetMethod(aName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(Notification) }, null)
-                    ?.Invoke(behaviour, new object[] { notification });
+            observer.gameObject.SendMessage(aName, notification);
     }
 }
 

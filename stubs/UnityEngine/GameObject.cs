@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine
@@ -98,6 +99,14 @@ namespace UnityEngine
 
         // The callers give plain names, no paths.
         public static GameObject Find(string name) => ActiveObjects().FirstOrDefault(g => g.name == name);
+
+        // Calls the named method taking the value on each behaviour, as SendMessage does.
+        internal void SendMessage(string methodName, object value)
+        {
+            foreach (var behaviour in GetComponents<MonoBehaviour>())
+                behaviour.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { value.GetType() }, null)
+                    ?.Invoke(behaviour, new[] { value });
+        }
 
         public static GameObject FindWithTag(string tag) => ActiveObjects().FirstOrDefault(g => g.tag == tag);
 

@@ -1,10 +1,10 @@
 // Stands in for UnityFBXExporter: writes the meshes under a GameObject to an ASCII FBX (7.3) file,
 // one model per MeshFilter, in the object's own space, turned right-handed (x mirrored).
 using System;
-using System.Globalization;
 using System.IO;
 using System.Text;
 using UnityEngine;
+using static ObjExporterScript;
 
 namespace UnityFBXExporter
 {
@@ -59,7 +59,5 @@ namespace UnityFBXExporter
                 return false;
             }
         }
-
-        static string F(float value) => value.ToString(CultureInfo.InvariantCulture);
     }
 }

@@ -62,5 +62,5 @@ public static class ObjExporterScript
         return sb.ToString();
     }
 
-    static string F(float value) => value.ToString(CultureInfo.InvariantCulture);
+    internal static string F(float value) => value.ToString(CultureInfo.InvariantCulture);
 }
