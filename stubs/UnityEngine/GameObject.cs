@@ -29,7 +29,6 @@ namespace UnityEngine
         public Transform transform { get; }
         public GameObject gameObject => this;
         public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
         public bool activeSelf => activeFlag;
         public bool active => activeInHierarchy;
         public bool activeInHierarchy =>

@@ -49,11 +49,8 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent);
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            var copy = (T)Clone(original, null, t => t.SetPositionAndRotation(position, rotation));
-            return copy;
-        }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
+            (T)Clone(original, null, t => t.SetPositionAndRotation(position, rotation));
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
 
@@ -100,7 +97,7 @@ namespace UnityEngine
 
         static GameObject CloneHierarchy(GameObject source, Dictionary<Object, Object> map)
         {
-            var go = new GameObject(source.name, null) { tag = source.tag, layer = source.layer };
+            var go = new GameObject(source.name, null) { tag = source.tag };
             go.SetActiveSilently(source.activeSelf);
             map[source] = go;
             map[source.transform] = go.transform;

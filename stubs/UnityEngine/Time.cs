@@ -5,25 +5,21 @@ namespace UnityEngine
     {
         public static float deltaTime { get; private set; }
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
         public static int frameCount { get; private set; }
-        public static float timeScale { get; set; } = 1f;
 
         internal static void Advance(float seconds)
         {
             frameCount++;
-            deltaTime = seconds * timeScale;
-            time += deltaTime;
-            unscaledTime += seconds;
+            deltaTime = seconds;
+            time += seconds;
             realtimeSinceStartup += seconds;
         }
 
         internal static void Reset()
         {
-            deltaTime = time = unscaledTime = realtimeSinceStartup = 0f;
+            deltaTime = time = realtimeSinceStartup = 0f;
             frameCount = 0;
-            timeScale = 1f;
         }
     }
 }

@@ -1,4 +1,6 @@
 // Stands in for UnityEngine.Bounds: an axis-aligned box given by center and extents.
+using System;
+
 namespace UnityEngine
 {
     public struct Bounds
@@ -7,20 +9,14 @@ namespace UnityEngine
         public Vector3 extents;
 
         public Vector3 size => extents * 2f;
-        public Vector3 min => center - extents;
-        public Vector3 max => center + extents;
-
-        public void SetMinMax(Vector3 min, Vector3 max)
-        {
-            extents = (max - min) * 0.5f;
-            center = min + extents;
-        }
 
         public void Encapsulate(Vector3 point)
         {
-            Vector3 lo = min, hi = max;
-            SetMinMax(new Vector3(Mathf.Min(lo.x, point.x), Mathf.Min(lo.y, point.y), Mathf.Min(lo.z, point.z)),
-                      new Vector3(Mathf.Max(hi.x, point.x), Mathf.Max(hi.y, point.y), Mathf.Max(hi.z, point.z)));
+            Vector3 lo = center - extents, hi = center + extents;
+            lo = new Vector3(Math.Min(lo.x, point.x), Math.Min(lo.y, point.y), Math.Min(lo.z, point.z));
+            hi = new Vector3(Math.Max(hi.x, point.x), Math.Max(hi.y, point.y), Math.Max(hi.z, point.z));
+            extents = (hi - lo) * 0.5f;
+            center = lo + extents;
         }
     }
 }

@@ -31,7 +31,7 @@ namespace UnityEngine
         {
             float vdot = Vector3.Dot(ray.direction, normal);
             float ndot = -Vector3.Dot(ray.origin, normal) - distance;
-            if (Mathf.Approximately(vdot, 0f))
+            if (System.Math.Abs(vdot) < Mathf.Epsilon * 8f)
             {
                 enter = 0f;
                 return false;

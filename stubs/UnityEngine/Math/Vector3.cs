@@ -58,18 +58,20 @@ namespace UnityEngine
             return vector - planeNormal * (Dot(vector, planeNormal) / sqrMag);
         }
 
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => LerpUnclamped(a, b, Mathf.Clamp01(t));
-        public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) =>
-            new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
+        public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
+        {
+            t = Mathf.Clamp01(t);
+            return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
+        }
 
         // Spherical interpolation: the direction turns at constant speed, the length goes linearly.
         public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
         {
             t = Mathf.Clamp01(t);
             float magA = a.magnitude, magB = b.magnitude;
-            if (magA < kEpsilon || magB < kEpsilon) return LerpUnclamped(a, b, t);
+            if (magA < kEpsilon || magB < kEpsilon) return Lerp(a, b, t);
             float dot = Dot(a, b) / (magA * magB);
-            if (dot > 1f - kEpsilon) return LerpUnclamped(a, b, t);
+            if (dot > 1f - kEpsilon) return Lerp(a, b, t);
             Vector3 dirA = a / magA;
             Vector3 axis;
             float angle;
@@ -86,7 +88,7 @@ namespace UnityEngine
                 axis = Cross(a, b).normalized;
                 angle = (float)Math.Acos(dot) * t;
             }
-            return Quaternion.AngleAxis(angle * Mathf.Rad2Deg, axis) * dirA * Mathf.LerpUnclamped(magA, magB, t);
+            return Quaternion.AngleAxis(angle * Mathf.Rad2Deg, axis) * dirA * (magA + (magB - magA) * t);
         }
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
@@ -102,11 +104,10 @@ namespace UnityEngine
         public override bool Equals(object other) => other is Vector3 v && Equals(v);
         public override int GetHashCode() => x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2);
 
-        public override string ToString() => ToString("F1");
-        public string ToString(string format)
+        public override string ToString()
         {
             IFormatProvider p = CultureInfo.InvariantCulture.NumberFormat;
-            return "(" + x.ToString(format, p) + ", " + y.ToString(format, p) + ", " + z.ToString(format, p) + ")";
+            return "(" + x.ToString("F1", p) + ", " + y.ToString("F1", p) + ", " + z.ToString("F1", p) + ")";
         }
     }
 }
