@@ -20,6 +20,7 @@ namespace BestHTTP
         readonly OnRequestFinishedDelegate callback;
         readonly Dictionary<string, string> headers = new Dictionary<string, string>();
         List<KeyValuePair<string, string>> fields;
+        bool done;
 
         public HTTPRequest(Uri uri) : this(uri, HTTPMethods.Get, null) { }
 
@@ -40,7 +41,6 @@ namespace BestHTTP
         /// Null until the request is done, and null when it failed or timed out.
         /// </summary>
         public HTTPResponse Response { get; private set; }
-        public HTTPRequestStates State { get; private set; }
 
         public void SetHeader(string name, string value)
         {
@@ -58,7 +58,6 @@ namespace BestHTTP
         public HTTPRequest Send()
         {
             Loom.Initialize();
-            State = HTTPRequestStates.Processing;
             var message = new HttpRequestMessage(new HttpMethod(method.ToString().ToUpperInvariant()), Uri);
             if (fields != null)
             {
@@ -86,35 +85,29 @@ namespace BestHTTP
         async Task Process(HttpRequestMessage message)
         {
             HTTPResponse response = null;
-            HTTPRequestStates state;
             using (var timeout = new CancellationTokenSource(Timeout))
             {
                 try
                 {
                     using (var answer = await client.SendAsync(message, timeout.Token))
                         response = new HTTPResponse((int)answer.StatusCode, await answer.Content.ReadAsByteArrayAsync(timeout.Token));
-                    state = HTTPRequestStates.Finished;
-                }
-                catch (OperationCanceledException)
-                {
-                    state = HTTPRequestStates.TimedOut;
                 }
                 catch (Exception)
                 {
-                    state = HTTPRequestStates.Error;
+                    // A failed or timed-out request has no response.
                 }
             }
             Loom.QueueOnMainThread(() =>
             {
                 Response = response;
-                State = state;
+                done = true;
                 callback?.Invoke(this, response);
             });
         }
 
         object IEnumerator.Current => null;
 
-        bool IEnumerator.MoveNext() => State < HTTPRequestStates.Finished;
+        bool IEnumerator.MoveNext() => !done;
 
         void IEnumerator.Reset() { }
     }

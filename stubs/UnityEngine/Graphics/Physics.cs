@@ -14,9 +14,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
-
-        // Distance along the ray to the nearest hit, or null.
-        internal virtual float? Raycast(Ray ray) => null;
     }
 
     public sealed class MeshCollider : Collider
@@ -39,7 +36,8 @@ namespace UnityEngine
             set { m_Mesh = value; m_MeshSet = true; }
         }
 
-        internal override float? Raycast(Ray ray)
+        // Distance along the ray to the nearest hit, or null.
+        internal float? Raycast(Ray ray)
         {
             Mesh mesh = sharedMesh;
             if (mesh == null) return null;
@@ -83,7 +81,7 @@ namespace UnityEngine
         {
             hitInfo = default;
             float best = float.PositiveInfinity;
-            foreach (var collider in Object.FindObjectsOfType<Collider>())
+            foreach (var collider in Object.FindObjectsOfType<MeshCollider>())
             {
                 if (!collider.enabled) continue;
                 float? d = collider.Raycast(ray);

@@ -88,14 +88,9 @@ namespace UnityEngine
         // Uploads to the GPU in Unity; here the pixels are already where they are read.
         public void Apply() { }
 
-        // Reads from the screen or the active render texture, where nothing has been drawn.
-        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps = true)
-        {
-            int w = Math.Min((int)source.width, width - destX), h = Math.Min((int)source.height, height - destY);
-            for (int j = 0; j < h; j++)
-                for (int i = 0; i < w; i++)
-                    SetPixel(destX + i, destY + j, new Color(0f, 0f, 0f, 0f));
-        }
+        // Reads from the screen or the active render texture, where nothing has been drawn: the
+        // callers read into new textures, which are blank already.
+        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps = true) { }
 
         public byte[] EncodeToPNG()
         {

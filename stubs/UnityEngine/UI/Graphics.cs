@@ -42,6 +42,6 @@ namespace UnityEngine.UI
     {
         [SerializeField] string m_Text = "";
 
-        public virtual string text { get => m_Text; set => m_Text = value ?? ""; }
+        public string text { get => m_Text; set => m_Text = value ?? ""; }
     }
 }
