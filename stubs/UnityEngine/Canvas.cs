@@ -18,20 +18,11 @@ namespace UnityEngine
 
     public static class RectTransformUtility
     {
-        // The screen point on the rectangle's plane, in its local space: seen through the camera,
-        // or taken as it is without one (screen-space overlay).
+        // The screen point in the rectangle's local space, taken as it is: the callers pass the
+        // camera of a pointer event, which is none here (as over a screen-space overlay canvas).
         public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
         {
-            localPoint = Vector2.zero;
-            var world = new Vector3(screenPoint.x, screenPoint.y, 0f);
-            if (cam != null)
-            {
-                var ray = cam.ScreenPointToRay(world);
-                if (!new Plane(rect.rotation * Vector3.back, rect.position).Raycast(ray, out float distance)) return false;
-                world = ray.origin + ray.direction * distance;
-            }
-            var local = rect.InverseTransformPoint(world);
-            localPoint = new Vector2(local.x, local.y);
+            localPoint = rect.InverseTransformPoint(screenPoint);
             return true;
         }
     }

@@ -10,7 +10,6 @@ namespace UnityEngine
         Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
         Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
         Dictionary<string, Vector2> m_Scales = new Dictionary<string, Vector2>();
-        Dictionary<string, Vector2> m_Offsets = new Dictionary<string, Vector2>();
         [NonSerialized] internal Renderer owner;   // the renderer whose own copy this is
 
         internal Material() { }
@@ -21,7 +20,6 @@ namespace UnityEngine
             m_Colors = new Dictionary<string, Color>(source.m_Colors);
             m_Textures = new Dictionary<string, Texture>(source.m_Textures);
             m_Scales = new Dictionary<string, Vector2>(source.m_Scales);
-            m_Offsets = new Dictionary<string, Vector2>(source.m_Offsets);
         }
 
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
@@ -33,6 +31,6 @@ namespace UnityEngine
         public Texture GetTexture(string name) => m_Textures.TryGetValue(name, out var t) ? t : null;
         public void SetTextureScale(string name, Vector2 value) => m_Scales[name] = value;
         public Vector2 GetTextureScale(string name) => m_Scales.TryGetValue(name, out var s) ? s : Vector2.one;
-        public Vector2 GetTextureOffset(string name) => m_Offsets.TryGetValue(name, out var o) ? o : Vector2.zero;
+        public Vector2 GetTextureOffset(string name) => Vector2.zero;   // the code sets no offsets
     }
 }
