@@ -120,10 +120,6 @@ namespace DG.Tweening
                     onComplete?.Invoke();
                     return true;
                 }
-                if (duration <= 0f)
-                {
-                    return false; // an endless loop of zero length steps once a frame
-                }
                 elapsed -= duration;
             }
             float position = elapsed / duration;
