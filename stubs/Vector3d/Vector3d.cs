@@ -14,9 +14,7 @@ public struct Vector3d
     public static Vector3d forward => new Vector3d(0d, 0d, 1d);
     public static Vector3d back => new Vector3d(0d, 0d, -1d);
 
-    [Newtonsoft.Json.JsonIgnore] public double magnitude => Math.Sqrt(x * x + y * y + z * z);
-
-    public static double Distance(Vector3d a, Vector3d b) => (a - b).magnitude;
+    public static double Distance(Vector3d a, Vector3d b) => Math.Sqrt(Dot(a - b, a - b));
     public static double Dot(Vector3d lhs, Vector3d rhs) => lhs.x * rhs.x + lhs.y * rhs.y + lhs.z * rhs.z;
 
     public static Vector3d Cross(Vector3d lhs, Vector3d rhs) =>

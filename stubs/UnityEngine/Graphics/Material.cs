@@ -1,5 +1,5 @@
-// Stands in for UnityEngine.Material: named shader properties (colours, textures, texture scales);
-// nothing is drawn.
+// Stands in for UnityEngine.Material: named textures and texture scales; colours only matter to
+// drawing, so they are not kept (nothing is drawn).
 using System;
 using System.Collections.Generic;
 
@@ -7,7 +7,6 @@ namespace UnityEngine
 {
     public class Material : Object
     {
-        Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
         Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
         Dictionary<string, Vector2> m_Scales = new Dictionary<string, Vector2>();
         [NonSerialized] internal Renderer owner;   // the renderer whose own copy this is
@@ -17,16 +16,14 @@ namespace UnityEngine
         public Material(Material source)
         {
             name = source.name;
-            m_Colors = new Dictionary<string, Color>(source.m_Colors);
             m_Textures = new Dictionary<string, Texture>(source.m_Textures);
             m_Scales = new Dictionary<string, Vector2>(source.m_Scales);
         }
 
-        public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
+        public Color color { set { } }
         public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
 
-        public void SetColor(string name, Color value) => m_Colors[name] = value;
-        public Color GetColor(string name) => m_Colors.TryGetValue(name, out var c) ? c : Color.white;
+        public void SetColor(string name, Color value) { }
         public void SetTexture(string name, Texture value) => m_Textures[name] = value;
         public Texture GetTexture(string name) => m_Textures.TryGetValue(name, out var t) ? t : null;
         public void SetTextureScale(string name, Vector2 value) => m_Scales[name] = value;
