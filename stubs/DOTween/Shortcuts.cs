@@ -1,6 +1,5 @@
 // Stands in for DOTween's shortcut extensions (DG.Tweening): tweens of Transform, CanvasGroup and Image
 // values, started from the value they hold when the tween starts.
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 

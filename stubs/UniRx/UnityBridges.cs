@@ -1,6 +1,5 @@
 // Stands in for UniRx's Unity bridges: UnityEvent and uGUI events as observables, AsyncOperation
 // completion, and the project's long-press trigger.
-using System;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
