@@ -26,27 +26,24 @@ namespace UnityEngine
             if (method != null) Call(method);
         }
 
-        internal object Call(MethodInfo method, params object[] args)
+        internal void Call(MethodInfo method)
         {
             try
             {
-                var result = method.Invoke(this, args.Length == 0 ? null : args);
-                if (result is IEnumerator routine && method.Name == nameof(Message.Start)) StartCoroutine(routine);
-                return result;
+                if (method.Invoke(this, null) is IEnumerator routine && method.Name == nameof(Message.Start)) StartCoroutine(routine);
             }
             catch (TargetInvocationException e)
             {
                 Debug.LogException(e.InnerException);
-                return null;
             }
         }
 
-        // An instance method of the script's own classes, of any access, with the given parameter count.
-        internal static MethodInfo FindMethod(Type type, string name, int parameters = 0)
+        // An instance method of the script's own classes, of any access, without parameters.
+        internal static MethodInfo FindMethod(Type type, string name)
         {
             for (var t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
                 foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (m.Name == name && m.GetParameters().Length == parameters && !m.IsGenericMethodDefinition) return m;
+                    if (m.Name == name && m.GetParameters().Length == 0 && !m.IsGenericMethodDefinition) return m;
             return null;
         }
 

@@ -39,10 +39,10 @@ namespace UnityEngine
 
         internal virtual void DestroyNow() => destroyed = true;
 
+        // The callers pass GameObjects.
         public static void DontDestroyOnLoad(Object target)
         {
-            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null) go.transform.rootTransform.gameObject.MoveToScene(SceneManager.dontDestroyOnLoad);
+            if (target is GameObject go) go.transform.rootTransform.gameObject.MoveToScene(SceneManager.dontDestroyOnLoad);
         }
 
         public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null);
