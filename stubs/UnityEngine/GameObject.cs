@@ -109,7 +109,7 @@ namespace UnityEngine
 
         public static GameObject FindWithTag(string tag) => ActiveObjects().FirstOrDefault(g => g.tag == tag);
 
-        static IEnumerable<GameObject> ActiveObjects() =>
+        internal static IEnumerable<GameObject> ActiveObjects() =>
             SceneManager.AllRoots().SelectMany(r => r.transform.SelfAndDescendants()).Select(t => t.gameObject)
                 .Where(g => g.activeInHierarchy);
 

@@ -59,8 +59,7 @@ namespace UnityEngine
         // Objects of the type on active GameObjects of the loaded scenes (prefabs are in no scene).
         public static Object[] FindObjectsOfType(Type type)
         {
-            var found = SceneManager.AllRoots().SelectMany(r => r.transform.SelfAndDescendants())
-                .Select(t => t.gameObject).Where(g => g.activeInHierarchy)
+            var found = GameObject.ActiveObjects()
                 .SelectMany<GameObject, Object>(g => type == typeof(GameObject) ? new Object[] { g } : g.components.Where(type.IsInstanceOfType))
                 .ToList();
             var result = Array.CreateInstance(type, found.Count);
