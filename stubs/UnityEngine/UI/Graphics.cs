@@ -6,9 +6,7 @@ namespace UnityEngine.UI
 {
     public abstract class Graphic : UIBehaviour
     {
-        [SerializeField] Color m_Color = Color.white;
-
-        public Color color { get => m_Color; set => m_Color = value; }
+        public Color color { get; set; } = Color.white;
         public RectTransform rectTransform => (RectTransform)transform;
     }
 
@@ -16,25 +14,21 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        [SerializeField] Sprite m_Sprite;
         [SerializeField] float m_FillAmount = 1f;
-        [SerializeField] bool m_FillClockwise = true;
 
-        public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
+        public Sprite sprite { get; set; }
         public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
-        public bool fillClockwise { get => m_FillClockwise; set => m_FillClockwise = value; }
+        public bool fillClockwise { get; set; } = true;
     }
 
     public class RawImage : MaskableGraphic
     {
-        [SerializeField] Texture m_Texture;
-
-        public Texture texture { get => m_Texture; set => m_Texture = value; }
+        public Texture texture { get; set; }
 
         // The rectangle takes the texture's size in pixels.
         public void SetNativeSize()
         {
-            if (m_Texture != null) rectTransform.sizeDelta = new Vector2(m_Texture.width, m_Texture.height);
+            if (texture != null) rectTransform.sizeDelta = new Vector2(texture.width, texture.height);
         }
     }
 

@@ -7,20 +7,15 @@ namespace UnityEngine.UI
 {
     public class GridLayoutGroup : UIBehaviour
     {
-        [SerializeField] Vector2 m_CellSize = new Vector2(100f, 100f);
-
-        public Vector2 cellSize { get => m_CellSize; set => m_CellSize = value; }
+        public Vector2 cellSize { get; set; } = new Vector2(100f, 100f);
     }
 
     public class AspectRatioFitter : UIBehaviour
     {
         public enum AspectMode { None, EnvelopeParent }
 
-        [SerializeField] AspectMode m_AspectMode;
-        [SerializeField] float m_AspectRatio = 1f;
-
-        public AspectMode aspectMode { get => m_AspectMode; set => m_AspectMode = value; }
-        public float aspectRatio { get => m_AspectRatio; set => m_AspectRatio = value; }
+        public AspectMode aspectMode { get; set; }
+        public float aspectRatio { get; set; }
     }
 
     public class GraphicRaycaster : UIBehaviour

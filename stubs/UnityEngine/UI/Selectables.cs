@@ -11,23 +11,19 @@ namespace UnityEngine.UI
 {
     public class Selectable : UIBehaviour
     {
-        [SerializeField] bool m_Interactable = true;
-
-        public bool interactable { get => m_Interactable; set => m_Interactable = value; }
+        public bool interactable { get; set; } = true;
     }
 
     public class Button : Selectable
     {
-        [Serializable] public class ButtonClickedEvent : UnityEvent { }
+        public class ButtonClickedEvent : UnityEvent { }
 
-        [SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
-
-        public ButtonClickedEvent onClick => m_OnClick;
+        public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
     }
 
     public class Toggle : Selectable
     {
-        [Serializable] public class ToggleEvent : UnityEvent<bool> { }
+        public class ToggleEvent : UnityEvent<bool> { }
 
         [SerializeField] bool m_IsOn;
         [SerializeField] ToggleGroup m_Group;
@@ -84,13 +80,12 @@ namespace UnityEngine.UI
 
     public class InputField : Selectable
     {
-        [Serializable] public class OnChangeEvent : UnityEvent<string> { }
+        public class OnChangeEvent : UnityEvent<string> { }
 
         static InputField focused;
         [SerializeField] string m_Text = "";
-        [SerializeField] OnChangeEvent m_OnValueChanged = new OnChangeEvent();
 
-        public OnChangeEvent onValueChanged => m_OnValueChanged;
+        public OnChangeEvent onValueChanged { get; } = new OnChangeEvent();
 
         public string text
         {
@@ -100,7 +95,7 @@ namespace UnityEngine.UI
                 value = value ?? "";
                 if (m_Text == value) return;
                 m_Text = value;
-                m_OnValueChanged.Invoke(value);
+                onValueChanged.Invoke(value);
             }
         }
 
@@ -111,12 +106,11 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        [Serializable] public class SliderEvent : UnityEvent<float> { }
+        public class SliderEvent : UnityEvent<float> { }
 
         [SerializeField] float m_Value;
-        [SerializeField] SliderEvent m_OnValueChanged = new SliderEvent();
 
-        public SliderEvent onValueChanged => m_OnValueChanged;
+        public SliderEvent onValueChanged { get; } = new SliderEvent();
 
         public float value
         {
@@ -126,7 +120,7 @@ namespace UnityEngine.UI
                 value = Mathf.Clamp01(value);
                 if (m_Value == value) return;
                 m_Value = value;
-                m_OnValueChanged.Invoke(value);
+                onValueChanged.Invoke(value);
             }
         }
     }
@@ -136,46 +130,35 @@ namespace UnityEngine.UI
         [Serializable]
         public class OptionData
         {
-            [SerializeField] string m_Text;
-
-            public string text { get => m_Text; set => m_Text = value; }
+            public string text { get; set; }
         }
 
-        [Serializable] public class DropdownEvent : UnityEvent<int> { }
+        public class DropdownEvent : UnityEvent<int> { }
 
-        [SerializeField] Text m_CaptionText;
         [SerializeField] int m_Value;
-        [SerializeField] List<OptionData> m_Options = new List<OptionData>();
-        [SerializeField] DropdownEvent m_OnValueChanged = new DropdownEvent();
 
-        public Text captionText => m_CaptionText;
-        public List<OptionData> options => m_Options;
-        public DropdownEvent onValueChanged => m_OnValueChanged;
+        // The caption is an inspector reference, which no scene sets here: there is none to show
+        // the selected option.
+        public Text captionText { get; }
+        public List<OptionData> options { get; } = new List<OptionData>();
+        public DropdownEvent onValueChanged { get; } = new DropdownEvent();
 
         public int value
         {
             get => m_Value;
             set
             {
-                if (value == m_Value || m_Options.Count == 0) return;
-                m_Value = Math.Clamp(value, 0, m_Options.Count - 1);
-                RefreshShownValue();
-                m_OnValueChanged.Invoke(m_Value);
+                if (value == m_Value || options.Count == 0) return;
+                m_Value = Math.Clamp(value, 0, options.Count - 1);
+                onValueChanged.Invoke(m_Value);
             }
         }
 
-        // The caption shows the selected option's text.
-        public void RefreshShownValue()
-        {
-            if (m_CaptionText != null)
-                m_CaptionText.text = m_Options.Count > 0 ? m_Options[Math.Clamp(m_Value, 0, m_Options.Count - 1)].text : "";
-        }
+        public void RefreshShownValue() { }
     }
 
     public class Scrollbar : Selectable
     {
-        [SerializeField] float m_Value;
-
-        public float value { get => m_Value; set => m_Value = Mathf.Clamp01(value); }
+        public float value { get; set; }
     }
 }
