@@ -13,9 +13,8 @@ namespace UnityEngine
     public class Object
     {
         [NonSerialized] internal bool destroyed;
-        string objectName = "";
 
-        public virtual string name { get => objectName; set => objectName = value; }
+        public virtual string name { get; set; } = "";
 
         public override string ToString() => name + " (" + GetType().FullName + ")";
 

@@ -4,14 +4,12 @@ namespace UnityEngine
 {
     public struct Ray
     {
-        Vector3 m_Origin, m_Direction;
+        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
 
-        public Ray(Vector3 origin, Vector3 direction) { m_Origin = origin; m_Direction = direction.normalized; }
+        public Vector3 origin { get; }
+        public Vector3 direction { get; }
 
-        public Vector3 origin => m_Origin;
-        public Vector3 direction => m_Direction;
-
-        public Vector3 GetPoint(float distance) => m_Origin + m_Direction * distance;
+        public Vector3 GetPoint(float distance) => origin + direction * distance;
     }
 
     public struct Plane
