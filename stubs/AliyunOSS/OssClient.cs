@@ -18,11 +18,11 @@ namespace Aliyun.OSS
         readonly string accessKeySecret;
 
         /// <summary>
-        /// An endpoint without a scheme is taken as http, as the SDK does.
+        /// The callers' endpoint is a host name without a scheme, taken as http, as the SDK does.
         /// </summary>
         public OssClient(string endpoint, string accessKeyId, string accessKeySecret)
         {
-            this.endpoint = new Uri(endpoint.Contains("://") ? endpoint : "http://" + endpoint);
+            this.endpoint = new Uri("http://" + endpoint);
             this.accessKeyId = accessKeyId;
             this.accessKeySecret = accessKeySecret;
         }
@@ -34,11 +34,8 @@ namespace Aliyun.OSS
         {
             const string contentType = "application/octet-stream";
             string date = DateTime.UtcNow.ToString("r");
-            // The bucket goes in front of the host name; an IP address or the local host takes it in the path.
-            bool pathStyle = endpoint.HostNameType != UriHostNameType.Dns || endpoint.IsLoopback;
-            var uri = pathStyle
-                ? new UriBuilder(endpoint) { Path = bucketName + "/" + key }.Uri
-                : new UriBuilder(endpoint) { Host = bucketName + "." + endpoint.Host, Path = key }.Uri;
+            // The bucket goes in front of the host name.
+            var uri = new UriBuilder(endpoint) { Host = bucketName + "." + endpoint.Host, Path = key }.Uri;
             var request = new HttpRequestMessage(HttpMethod.Put, uri) { Content = new ByteArrayContent(File.ReadAllBytes(fileToUpload)) };
             request.Content.Headers.ContentType = new MediaTypeHeaderValue(contentType);
             request.Headers.TryAddWithoutValidation("Date", date);
