@@ -33,8 +33,7 @@ namespace UnityEngine
         public bool isDone => download.IsCompleted;
         public override bool keepWaiting => !isDone;
 
-        public string error => !isDone ? null
-            : download.IsFaulted ? download.Exception.GetBaseException().Message : download.IsCanceled ? "Request canceled" : null;
+        public string error => isDone && download.IsFaulted ? download.Exception.GetBaseException().Message : null;
 
         public byte[] bytes => isDone && error == null ? download.Result : new byte[0];
 
