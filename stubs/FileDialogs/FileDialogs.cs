@@ -1,6 +1,7 @@
 // Stands in for the comdlg32 file-dialog wrappers (OpenFileDlg/SaveFileDlg with
-// OpenFileDialog.GetOpenFileName/SaveFileDialog.GetSaveFileName): an OS dialog is the host's, so it
-// answers with the path the player or a test puts in Answer, and is cancelled while Answer is null.
+// OpenFileDialog.GetOpenFileName/SaveFileDialog.GetSaveFileName): an OS dialog is the host's, so the
+// open dialog is cancelled, and the save dialog answers with the path a test puts in Answer
+// (cancelled while Answer is null).
 using System.IO;
 using System.Runtime.InteropServices;
 
@@ -30,18 +31,7 @@ public class SaveFileDlg : FileDlg { }
 
 public static class OpenFileDialog
 {
-    /// <summary>
-    /// The file the user picks; null cancels.
-    /// </summary>
-    public static string Answer;
-
-    public static bool GetOpenFileName(OpenFileDlg ofd)
-    {
-        if (Answer == null)
-            return false;
-        ofd.file = Answer;
-        return true;
-    }
+    public static bool GetOpenFileName(OpenFileDlg ofd) => false;
 }
 
 public static class SaveFileDialog
