@@ -13,8 +13,6 @@ namespace UnityEngine
 
     public class RenderTexture : Texture
     {
-        internal RenderTexture() { }
-
         public RenderTexture(int width, int height, int depth)
         {
             this.width = width;
