@@ -1,6 +1,5 @@
 // Stands in for UniRx's Unity bridges: UnityEvent and uGUI events as observables, AsyncOperation
 // completion, and the project's long-press trigger.
-using System;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
@@ -66,7 +65,7 @@ namespace UniRx
     }
 
     /// <summary>Fires when the pointer stays down on this object for IntervalSecond.</summary>
-    public class ObservableLongPointerDownTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
+    public class ObservableLongPointerDownTrigger : MonoBehaviour
     {
         public float IntervalSecond = 1f;
 
@@ -81,11 +80,6 @@ namespace UniRx
         public void OnPointerDown(PointerEventData eventData)
         {
             raiseTime = Time.time + IntervalSecond;
-        }
-
-        public void OnPointerUp(PointerEventData eventData)
-        {
-            raiseTime = null;
         }
 
         private void Update()

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine
@@ -28,7 +29,6 @@ namespace UnityEngine
         public Transform transform { get; }
         public GameObject gameObject => this;
         public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
         public bool activeSelf => activeFlag;
         public bool active => activeInHierarchy;
         public bool activeInHierarchy =>
@@ -96,24 +96,20 @@ namespace UnityEngine
             return default;
         }
 
-        // A name with '/' is a path: its first part names any active object (a root when the
-        // path starts with '/'), the rest is looked up below it.
-        public static GameObject Find(string name)
+        // The callers give plain names, no paths.
+        public static GameObject Find(string name) => ActiveObjects().FirstOrDefault(g => g.name == name);
+
+        // Calls the named method taking the value on each behaviour, as SendMessage does.
+        internal void SendMessage(string methodName, object value)
         {
-            bool fromRoot = name.StartsWith("/");
-            var parts = name.TrimStart('/').Split(new[] { '/' }, 2);
-            foreach (var g in ActiveObjects())
-            {
-                if (g.name != parts[0] || (fromRoot && g.transform.parent != null)) continue;
-                var t = parts.Length > 1 ? g.transform.Find(parts[1]) : g.transform;
-                if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-            }
-            return null;
+            foreach (var behaviour in GetComponents<MonoBehaviour>())
+                behaviour.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { value.GetType() }, null)
+                    ?.Invoke(behaviour, new[] { value });
         }
 
         public static GameObject FindWithTag(string tag) => ActiveObjects().FirstOrDefault(g => g.tag == tag);
 
-        static IEnumerable<GameObject> ActiveObjects() =>
+        internal static IEnumerable<GameObject> ActiveObjects() =>
             SceneManager.AllRoots().SelectMany(r => r.transform.SelfAndDescendants()).Select(t => t.gameObject)
                 .Where(g => g.activeInHierarchy);
 

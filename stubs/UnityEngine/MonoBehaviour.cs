@@ -26,27 +26,24 @@ namespace UnityEngine
             if (method != null) Call(method);
         }
 
-        internal object Call(MethodInfo method, params object[] args)
+        internal void Call(MethodInfo method)
         {
             try
             {
-                var result = method.Invoke(this, args.Length == 0 ? null : args);
-                if (result is IEnumerator routine && method.Name == nameof(Message.Start)) StartCoroutine(routine);
-                return result;
+                if (method.Invoke(this, null) is IEnumerator routine && method.Name == nameof(Message.Start)) StartCoroutine(routine);
             }
             catch (TargetInvocationException e)
             {
                 Debug.LogException(e.InnerException);
-                return null;
             }
         }
 
-        // An instance method of the script's own classes, of any access, with the given parameter count.
-        internal static MethodInfo FindMethod(Type type, string name, int parameters = 0)
+        // An instance method of the script's own classes, of any access, without parameters.
+        internal static MethodInfo FindMethod(Type type, string name)
         {
             for (var t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
                 foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (m.Name == name && m.GetParameters().Length == parameters && !m.IsGenericMethodDefinition) return m;
+                    if (m.Name == name && m.GetParameters().Length == 0 && !m.IsGenericMethodDefinition) return m;
             return null;
         }
 
@@ -118,11 +115,6 @@ namespace UnityEngine
 
         public void StopCoroutine(string methodName) => Host.StopCoroutines(this, methodName);
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null) routine.done = true;
-        }
-
         public void StopAllCoroutines() => Host.StopCoroutines(this, null);
 
         public void Invoke(string methodName, float time) => Host.invokes.Add((this, methodName, Time.time + time));
@@ -149,7 +141,7 @@ namespace UnityEngine
         public abstract bool keepWaiting { get; }
         public object Current => null;
         public bool MoveNext() => keepWaiting;
-        public virtual void Reset() { }
+        public void Reset() { }
     }
 
     // A running coroutine: a stack of nested enumerators and what the top one waits for.

@@ -13,9 +13,8 @@ namespace UnityEngine
     public class Object
     {
         [NonSerialized] internal bool destroyed;
-        string objectName = "";
 
-        public virtual string name { get => objectName; set => objectName = value; }
+        public virtual string name { get; set; } = "";
 
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
@@ -39,21 +38,18 @@ namespace UnityEngine
 
         internal virtual void DestroyNow() => destroyed = true;
 
+        // The callers pass GameObjects.
         public static void DontDestroyOnLoad(Object target)
         {
-            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null) go.transform.rootTransform.gameObject.MoveToScene(SceneManager.dontDestroyOnLoad);
+            if (target is GameObject go) go.transform.rootTransform.gameObject.MoveToScene(SceneManager.dontDestroyOnLoad);
         }
 
         public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null);
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent);
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            var copy = (T)Clone(original, null, t => t.SetPositionAndRotation(position, rotation));
-            return copy;
-        }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
+            (T)Clone(original, null, t => t.SetPositionAndRotation(position, rotation));
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
 
@@ -62,8 +58,7 @@ namespace UnityEngine
         // Objects of the type on active GameObjects of the loaded scenes (prefabs are in no scene).
         public static Object[] FindObjectsOfType(Type type)
         {
-            var found = SceneManager.AllRoots().SelectMany(r => r.transform.SelfAndDescendants())
-                .Select(t => t.gameObject).Where(g => g.activeInHierarchy)
+            var found = GameObject.ActiveObjects()
                 .SelectMany<GameObject, Object>(g => type == typeof(GameObject) ? new Object[] { g } : g.components.Where(type.IsInstanceOfType))
                 .ToList();
             var result = Array.CreateInstance(type, found.Count);
@@ -100,7 +95,7 @@ namespace UnityEngine
 
         static GameObject CloneHierarchy(GameObject source, Dictionary<Object, Object> map)
         {
-            var go = new GameObject(source.name, null) { tag = source.tag, layer = source.layer };
+            var go = new GameObject(source.name, null) { tag = source.tag };
             go.SetActiveSilently(source.activeSelf);
             map[source] = go;
             map[source.transform] = go.transform;

@@ -7,10 +7,6 @@ namespace UnityEngine
 {
     public sealed class Camera : Behaviour
     {
-        float? m_Aspect;
-
-        internal Camera() { }
-
         // The first enabled camera on an active GameObject tagged "MainCamera".
         public static Camera main =>
             FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.gameObject.tag == "MainCamera");
@@ -18,19 +14,15 @@ namespace UnityEngine
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
         public float fieldOfView { get; set; } = 60f;
-        public float nearClipPlane { get; set; } = 0.3f;
+        public float nearClipPlane { get; } = 0.3f;
         public float depth { get; set; }
         public RenderTexture targetTexture { get; set; }
 
         public int pixelWidth => targetTexture != null ? targetTexture.width : Screen.width;
         public int pixelHeight => targetTexture != null ? targetTexture.height : Screen.height;
 
-        // Width over height of the target, unless set.
-        public float aspect
-        {
-            get => m_Aspect ?? (pixelHeight > 0 ? (float)pixelWidth / pixelHeight : 1f);
-            set => m_Aspect = value;
-        }
+        // Width over height of the target.
+        public float aspect => pixelHeight > 0 ? (float)pixelWidth / pixelHeight : 1f;
 
         // Draws the scene in Unity; nothing is drawn here.
         public void Render() { }

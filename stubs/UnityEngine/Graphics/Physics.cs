@@ -7,27 +7,19 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
         public Collider collider { get; internal set; }
         public Transform transform => collider != null ? collider.transform : null;
     }
 
     public class Collider : Component
     {
-        internal Collider() { }
-
         public bool enabled { get; set; } = true;
-
-        // Distance along the ray to the nearest hit, or null.
-        internal virtual float? Raycast(Ray ray) => null;
     }
 
     public sealed class MeshCollider : Collider
     {
         Mesh m_Mesh;
         bool m_MeshSet;
-
-        internal MeshCollider() { }
 
         // Unless set, the mesh of the object's MeshFilter, as Unity assigns on adding the collider.
         public Mesh sharedMesh
@@ -44,7 +36,8 @@ namespace UnityEngine
             set { m_Mesh = value; m_MeshSet = true; }
         }
 
-        internal override float? Raycast(Ray ray)
+        // Distance along the ray to the nearest hit, or null.
+        internal float? Raycast(Ray ray)
         {
             Mesh mesh = sharedMesh;
             if (mesh == null) return null;
@@ -88,14 +81,14 @@ namespace UnityEngine
         {
             hitInfo = default;
             float best = float.PositiveInfinity;
-            foreach (var collider in Object.FindObjectsOfType<Collider>())
+            foreach (var collider in Object.FindObjectsOfType<MeshCollider>())
             {
                 if (!collider.enabled) continue;
                 float? d = collider.Raycast(ray);
                 if (d.HasValue && d.Value < best)
                 {
                     best = d.Value;
-                    hitInfo = new RaycastHit { point = ray.GetPoint(d.Value), distance = d.Value, collider = collider };
+                    hitInfo = new RaycastHit { point = ray.GetPoint(d.Value), collider = collider };
                 }
             }
             return hitInfo.collider != null;

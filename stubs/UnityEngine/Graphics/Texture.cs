@@ -2,21 +2,17 @@
 // holds nothing, since nothing is rendered.
 namespace UnityEngine
 {
-    public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
+    public enum TextureWrapMode { Repeat }
 
     public class Texture : Object
     {
-        internal Texture() { }
-
-        public virtual int width { get; set; }
-        public virtual int height { get; set; }
+        public int width { get; set; }
+        public int height { get; set; }
         public TextureWrapMode wrapMode { get; set; }
     }
 
     public class RenderTexture : Texture
     {
-        internal RenderTexture() { }
-
         public RenderTexture(int width, int height, int depth)
         {
             this.width = width;

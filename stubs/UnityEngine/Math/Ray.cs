@@ -4,14 +4,12 @@ namespace UnityEngine
 {
     public struct Ray
     {
-        Vector3 m_Origin, m_Direction;
+        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
 
-        public Ray(Vector3 origin, Vector3 direction) { m_Origin = origin; m_Direction = direction.normalized; }
+        public Vector3 origin { get; }
+        public Vector3 direction { get; }
 
-        public Vector3 origin { get => m_Origin; set => m_Origin = value; }
-        public Vector3 direction { get => m_Direction; set => m_Direction = value.normalized; }
-
-        public Vector3 GetPoint(float distance) => m_Origin + m_Direction * distance;
+        public Vector3 GetPoint(float distance) => origin + direction * distance;
     }
 
     public struct Plane
@@ -31,7 +29,7 @@ namespace UnityEngine
         {
             float vdot = Vector3.Dot(ray.direction, normal);
             float ndot = -Vector3.Dot(ray.origin, normal) - distance;
-            if (Mathf.Approximately(vdot, 0f))
+            if (System.Math.Abs(vdot) < Mathf.Epsilon * 8f)
             {
                 enter = 0f;
                 return false;
