@@ -27,10 +27,15 @@ namespace UnityStandIn
 
         // ---- Input state (idle by default) ----
         public static Vector3 MousePosition;
+        public static readonly Dictionary<string, float> Axes = new Dictionary<string, float>();
+        public static readonly List<Touch> Touches = new List<Touch>();
 
         // A press or release counts as "Down"/"Up" during the next Tick.
         public static void SetMouseButton(int button, bool pressed) => Input.Set(Input.mouse, button, pressed);
         public static void SetKey(KeyCode key, bool pressed) => Input.Set(Input.keys, (int)key, pressed);
+
+        // Screen size in pixels.
+        public static int ScreenWidth = 1920, ScreenHeight = 1080;
 
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         internal static readonly List<UnityEngine.Coroutine> coroutines = new List<UnityEngine.Coroutine>();
@@ -100,6 +105,8 @@ namespace UnityStandIn
             Time.Reset();
             Input.Reset();
             MousePosition = default;
+            Axes.Clear();
+            Touches.Clear();
             QuitRequested = quitSent = false;
         }
 

@@ -1,5 +1,4 @@
-// Stands in for UnityEngine.Input: reads the mouse and keys that UnityStandIn.Host sets (idle by
-// default); there is no touch screen, and the axes stay at rest.
+// Stands in for UnityEngine.Input: reads the state that UnityStandIn.Host holds (idle by default).
 using System.Collections.Generic;
 using UnityStandIn;
 
@@ -7,7 +6,7 @@ namespace UnityEngine
 {
     public struct Touch
     {
-        public Vector2 position { get; }
+        public Vector2 position { get; set; }
     }
 
     public static class Input
@@ -39,14 +38,14 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) => mouse[1].Contains(button);
         public static bool GetMouseButtonUp(int button) => mouse[2].Contains(button);
         public static bool GetKeyDown(KeyCode key) => keys[1].Contains((int)key);
-        public static float GetAxis(string axisName) => 0f;
-        public static int touchCount => 0;
-        public static Touch GetTouch(int index) => throw new System.ArgumentException("Index out of bounds.");
+        public static float GetAxis(string axisName) => Host.Axes.TryGetValue(axisName, out var value) ? value : 0f;
+        public static int touchCount => Host.Touches.Count;
+        public static Touch GetTouch(int index) => Host.Touches[index];
     }
 
     public enum KeyCode
     {
-        Return = 13, C = 99, L = 108, P = 112, Q = 113, R = 114, S = 115, T = 116, Y = 121,
+        None = 0, Return = 13, C = 99, L = 108, P = 112, Q = 113, R = 114, S = 115, T = 116, Y = 121,
         KeypadEnter = 271, F1 = 282, F2 = 283, F3 = 284, F4 = 285, F5 = 286, F6 = 287, F7 = 288, F8 = 289, F9 = 290, F10 = 291
     }
 }

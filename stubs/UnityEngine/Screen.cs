@@ -1,10 +1,10 @@
-// Stands in for UnityEngine.Screen: a full-HD window.
+// Stands in for UnityEngine.Screen: a window of UnityStandIn.Host's screen size.
 namespace UnityEngine
 {
     public static class Screen
     {
-        public static int width => 1920;
-        public static int height => 1080;
+        public static int width => UnityStandIn.Host.ScreenWidth;
+        public static int height => UnityStandIn.Host.ScreenHeight;
         public static float dpi => 96f;
     }
 }
