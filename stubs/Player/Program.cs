@@ -1,6 +1,6 @@
 // The start: plays Unity's part for this program. Unity loads a scene and calls the scripts in it;
 // the scenes are not in the repo, so Scenes.cs names the behaviours each one holds.
-// Usage: Player <scene name or build index> [--frames N] [--data <folder>]
+// Usage: Player <scene name or build index> [--frames N] [--data <folder>] [< actions (Actions.cs)]
 using System;
 using UnityStandIn;
 using UnityEngine.SceneManagement;
@@ -24,6 +24,7 @@ public static class Program
             Console.Error.WriteLine("No such scene: " + scene);
             return 1;
         }
+        if (Console.IsInputRedirected) Actions.Play(Console.In);
         Run(frames);
         return 0;
     }

@@ -1,14 +1,16 @@
 // Stands in for the project's vendored EventTriggerListener (UGUI extension): the click event of a
-// GameObject, which no pointer raises here (nothing is drawn to click on).
+// GameObject, raised by the player's click action.
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UGuiExtention
 {
-    public class EventTriggerListener : MonoBehaviour
+    public class EventTriggerListener : MonoBehaviour, IPointerClickHandler
     {
         public UnityEvent<PointerEventData> OnMouseClick = new UnityEvent<PointerEventData>();
+
+        public void OnPointerClick(PointerEventData eventData) => OnMouseClick.Invoke(eventData);
 
         /// <summary>
         /// The object's listener, added on first use.

@@ -65,7 +65,7 @@ namespace UniRx
     }
 
     /// <summary>Fires when the pointer stays down on this object for IntervalSecond.</summary>
-    public class ObservableLongPointerDownTrigger : MonoBehaviour
+    public class ObservableLongPointerDownTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     {
         public float IntervalSecond = 1f;
 
@@ -80,6 +80,11 @@ namespace UniRx
         public void OnPointerDown(PointerEventData eventData)
         {
             raiseTime = Time.time + IntervalSecond;
+        }
+
+        public void OnPointerUp(PointerEventData eventData)
+        {
+            raiseTime = null;
         }
 
         private void Update()

@@ -1,5 +1,6 @@
 // The host side of the Unity stand-in (src never calls it): the player or a test runs frames,
-// names the scenes, fills them, and sets the input state that UnityEngine.Input reads.
+// names the scenes, fills them, sets the input state that UnityEngine.Input reads, and finds the
+// objects the user's input names.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -36,6 +37,12 @@ namespace UnityStandIn
 
         // Screen size in pixels.
         public static int ScreenWidth = 1920, ScreenHeight = 1080;
+
+        // Each active object of the scenes with its path of names from its root ("Root/Child"), depth first.
+        public static IEnumerable<(string path, GameObject go)> Objects() =>
+            GameObject.ActiveObjects().Select(g => (PathOf(g.transform), g));
+
+        static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         internal static readonly List<UnityEngine.Coroutine> coroutines = new List<UnityEngine.Coroutine>();

@@ -237,10 +237,12 @@ public class LoginJobsTests
         Assert.Contains("Application.OpenURL: https://u.vendor.example/password/phone", Output(() => Click(login.findpasswordBtn)));
     }
 
+    /// <summary>The user's clicks, as the player reads them: two quick clicks on the logo keep the
+    /// cache, three clear it and show the notice for a second.</summary>
     [Fact]
     public void TripleClickOnTheLogoClearsTheLocalCache()
     {
-        var login = StartLogin();
+        StartLogin();
         var files = new[]
         {
             VirtualCCHelper.MapsFolderPath + "m.zip", VirtualCCHelper.OrderFolderPath + "o.json",
@@ -252,17 +254,14 @@ public class LoginJobsTests
             Directory.CreateDirectory(Path.GetDirectoryName(f));
             File.WriteAllText(f, "x");
         }
+        static string Play(params string[] lines) => Output(() => Actions.Play(new StringReader(string.Join("\n", lines))));
 
-        Click(login.logoBtn, 2);
-        World.Frames(20);
+        Play("click Scene_Login/logoBtn", "click Scene_Login/logoBtn", "wait 20");
         Assert.All(files, f => Assert.True(File.Exists(f)));
 
-        Click(login.logoBtn, 3);
-        World.Frames(20);
+        Assert.Contains("Scene_Login/delInfo", Play("click Scene_Login/logoBtn", "click Scene_Login/logoBtn", "click Scene_Login/logoBtn", "wait 20", "show Scene_Login/delInfo"));
         Assert.All(files, f => Assert.False(File.Exists(f)));
-        Assert.True(login.delInfo.activeSelf);
-        World.Frames(40);
-        Assert.False(login.delInfo.activeSelf);
+        Assert.DoesNotContain("Scene_Login/delInfo", Play("wait 40", "show Scene_Login"));
     }
 
     [Fact]

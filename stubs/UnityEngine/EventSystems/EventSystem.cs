@@ -1,6 +1,6 @@
 // Stands in for UnityEngine.EventSystems: the event system, pointer event data and the handler
-// interfaces. Nothing is drawn, so no pointer is ever over a UI object, raycasts find nothing and
-// no handler is called.
+// interfaces. Nothing is drawn, so no pointer is ever over a UI object and raycasts find nothing;
+// the handlers are called by the player's click and hold actions (stubs/Player/Actions.cs).
 using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
@@ -29,15 +29,15 @@ namespace UnityEngine.EventSystems
 
         public Vector2 position { get; set; }
         public Vector2 pressPosition { get; set; }
-        public GameObject pointerEnter => null;
+        public GameObject pointerEnter { get; set; }
         public Camera enterEventCamera => null;
     }
 
     public struct RaycastResult { }
 
-    public interface IPointerClickHandler { }
-    public interface IPointerDownHandler { }
-    public interface IPointerUpHandler { }
+    public interface IPointerClickHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IPointerDownHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler { void OnPointerUp(PointerEventData eventData); }
     public interface IDragHandler { }
     public interface IEndDragHandler { }
 }

@@ -1,6 +1,6 @@
 // Stands in for UnityEngine.UI's controls (Selectable, Button, Toggle, ToggleGroup, InputField, Slider,
-// Dropdown, Scrollbar): values set by code raise their events as in Unity; a click happens only when
-// code invokes onClick.
+// Dropdown, Scrollbar): values set by code raise their events as in Unity; a click (the player's
+// click action) presses a Button or flips a Toggle.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,14 +14,19 @@ namespace UnityEngine.UI
         public bool interactable { get; set; } = true;
     }
 
-    public class Button : Selectable
+    public class Button : Selectable, IPointerClickHandler
     {
         public class ButtonClickedEvent : UnityEvent { }
 
         public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
+
+        public void OnPointerClick(PointerEventData eventData)
+        {
+            if (interactable) onClick.Invoke();
+        }
     }
 
-    public class Toggle : Selectable
+    public class Toggle : Selectable, IPointerClickHandler
     {
         public class ToggleEvent : UnityEvent<bool> { }
 
@@ -62,6 +67,11 @@ namespace UnityEngine.UI
         }
 
         void OnEnable() => Register();
+
+        public void OnPointerClick(PointerEventData eventData)
+        {
+            if (interactable) isOn = !isOn;
+        }
         void OnDisable() => m_Group?.toggles.Remove(this);
     }
 
