@@ -118,7 +118,7 @@ public class Scene_Login : MonoBehaviour
         {
             isTourist = false;
             loginButton.interactable = false;
-            Login();
+            LoginToCC();
         });
 
         // 当使用OnClickAsObservable方法时,当用户点击 Button 时发出通知
@@ -187,6 +187,16 @@ public class Scene_Login : MonoBehaviour
             }
 
             RegisterSendCodeSgc();
+        });
+
+        // The role panel LoginToCC opens for an account that is both dealer and factory: each choice logs in as that role.
+        transform.Find("Canvas/Panel_SelectRole/Btn_Agency").GetComponent<Button>().OnClickAsObservable().Subscribe(_ =>
+        {
+            LoginRole(LoginRoleEnum.Agency);
+        });
+        transform.Find("Canvas/Panel_SelectRole/Btn_Factory").GetComponent<Button>().OnClickAsObservable().Subscribe(_ =>
+        {
+            LoginRole(LoginRoleEnum.Factory);
         });
 
 

@@ -46,6 +46,9 @@ public class LoginJobsTests
         foreach (var path in new[] { "phone_num", "Verification_code", "password" })
             Child<InputField>(login.registerPanel, "Register/Info/" + path + "/numInput");
         Child<Text>(login.enviromentInfo, "Text");
+        foreach (var path in new[] { "Canvas/Panel_SelectRole/Btn_Agency", "Canvas/Panel_SelectRole/Btn_Factory" })
+            Child<Button>(login, path);
+        Child(login, "Canvas/Panel_SelectRole").SetActive(false);
         World.Frames(1);
         return login;
     }
@@ -67,34 +70,11 @@ public class LoginJobsTests
         Click(login.loginButton);
     }
 
-    [Fact]
-    public void LoginChecksThePhpAccountThenTheRegisterServiceAndOpensHome()
-    {
-        var login = StartLogin();
-        string oldMap = VirtualCCHelper.MapsFolderPath + "old.zip";
-        File.WriteAllText(oldMap, "a map of the last account");
-        FakeWeb.Reply = r =>
-            r.Url == LoginUrl ? (200, "{\"code\":0,\"data\":{\"api_token\":\"T1\",\"ucenter_id\":\"77\",\"is_stoped\":0}}")
-            : r.Url == "http://api-host.example:8001/api/services/Register/User/GetUser?UCenterId=77&UcenterPhone=13800000000"
-                ? (200, "{\"success\":true,\"result\":{\"Id\":\"42\"}}")
-            : (404, "");
-
-        LogIn(login, "13800000000", "secret");
-
-        Assert.True(World.Until(() => Scene == "Scene_Home"));
-        Assert.Contains("secret", Sent().First(r => r.Url == LoginUrl).Text);
-        Assert.Equal("T1", VirtualCCHelper.PHPAccessToken);
-        Assert.Equal(42, VirtualCCHelper.CurrentAgencyId);
-        Assert.False(File.Exists(oldMap));
-        Assert.Equal("13800000000", PlayerPrefs.GetString("username"));
-    }
-
     /// <summary>The stopped account (§4) and every server refusal keep the user on the login
     /// scene with the reason shown.</summary>
     [Theory]
     [InlineData("{\"code\":0,\"data\":{\"api_token\":\"T1\",\"ucenter_id\":\"77\",\"is_stoped\":1}}", null, "当前账号已停用，请及时续费")]
     [InlineData("{\"code\":1,\"message\":\"密码错误\"}", null, "密码错误")]
-    [InlineData("{\"code\":0,\"data\":{\"api_token\":\"T1\",\"ucenter_id\":\"77\",\"is_stoped\":0}}", "{\"success\":false,\"error\":\"no user\"}", "CC接口错误,success is false, info=no user")]
     public void RefusedLoginStaysOnTheLoginScene(string account, string user, string notice)
     {
         var login = StartLogin();
@@ -154,7 +134,7 @@ public class LoginJobsTests
 
         Assert.True(World.Until(() => Notice() == "扫个窗php后台 验证账号系统失败"));
         Assert.True(login.TouristLoginButton.interactable);
-        FakeWeb.Reply = r => r.Url == LoginUrl ? (200, "{\"code\":0,\"data\":{\"api_token\":\"T\",\"is_stoped\":0}}") : (404, "");
+        FakeWeb.Reply = r => r.Url == LoginUrl ? (200, "{\"code\":0,\"data\":{\"api_token\":\"T\",\"is_stoped\":0,\"account_agency_registers\":[]}}") : (404, "");
         LogIn(login, "13800000000", "secret");
         Assert.True(World.Until(() => Scene == "Scene_Home"));
         Assert.False(Scene_Login.isTourist);
@@ -281,5 +261,75 @@ public class LoginJobsTests
 
         Assert.Equal("", login._userField.text);
         Assert.Equal("", login._passwordField.text);
+    }
+
+    // ---- login by role (jobs.md 3), behind the account check: the account is set paid here ----
+
+    const string Dealer = "{\"agency_id\":\"7\",\"register_id\":3,\"register\":{\"company\":\"Factory\",\"wincc_url\":\"cc.example\",\"wincc_path\":\"p\",\"domain_id\":\"d1\"}}";
+    const string OwnFactory = "{\"company\":\"Own\",\"wincc_url\":\"own.example\",\"wincc_path\":\"q\",\"domain_id\":\"d2\"}";
+
+    /// <summary>Logs in from the login button a paid account (is_stoped 0) with its own factory
+    /// (or none) and the dealer registrations given.</summary>
+    static Scene_Login LogInAs(string factory, params string[] dealers)
+    {
+        var login = StartLogin();
+        VirtualCCHelper.FactoryInfoList = null;
+        VirtualCCHelper.ServerURL = VirtualCCHelper.ServerPath = null;
+        VirtualCCHelper.IsFactoryUser = false;
+        string account = "{\"code\":0,\"data\":{\"api_token\":\"T1\",\"is_stoped\":0,\"factory_register_id\":\"5\",\"factory_register\":"
+            + (factory ?? "null") + ",\"account_agency_registers\":[" + string.Join(",", dealers) + "]}}";
+        FakeWeb.Reply = r => r.Url == LoginUrl ? (200, account) : (404, "");
+        LogIn(login, "13800000000", "secret");
+        return login;
+    }
+
+    static void LandsAsDealer()
+    {
+        Assert.True(World.Until(() => Scene == "Scene_Home"));
+        var factory = VirtualCCHelper.FactoryInfoList.Single().RegisterAgencyData;
+        Assert.Equal(("d1", "7", "cc.example", "p"), (factory.domain_id, factory.agencyId, factory.wincc_url, factory.wincc_path));
+        Assert.False(VirtualCCHelper.IsFactoryUser);
+    }
+
+    static void LandsAsFactory()
+    {
+        Assert.True(World.Until(() => Scene == "Scene_FactoryMain"));
+        Assert.Equal("own.example", VirtualCCHelper.ServerURL);
+        Assert.Equal("q", VirtualCCHelper.ServerPath);
+        Assert.True(VirtualCCHelper.IsFactoryUser);
+    }
+
+    [Fact]
+    public void DealerLoginOpensHomeWithItsFactories()
+    {
+        LogInAs(null, Dealer);
+        LandsAsDealer();
+        Assert.Contains("secret", Sent().First(r => r.Url == LoginUrl).Text);
+        Assert.Equal("T1", VirtualCCHelper.PHPAccessToken);
+        Assert.Equal("13800000000", PlayerPrefs.GetString("username"));
+    }
+
+    [Fact]
+    public void FactoryLoginOpensFactoryMainOnItsServer()
+    {
+        LogInAs(OwnFactory);
+        LandsAsFactory();
+    }
+
+    /// <summary>An account that is both asks for the role on the role panel; each choice lands where that role's login does.</summary>
+    [Theory]
+    [InlineData(LoginRoleEnum.Agency)]
+    [InlineData(LoginRoleEnum.Factory)]
+    public void DealerAndFactoryAccountChoosesItsRole(LoginRoleEnum role)
+    {
+        var panel = LogInAs(OwnFactory, Dealer).transform.Find("Canvas/Panel_SelectRole");
+        Assert.True(World.Until(() => panel.gameObject.activeSelf));
+        World.Frames(30);
+        Assert.Equal("Scene_Login", Scene);
+
+        Click(panel.Find("Btn_" + role).GetComponent<Button>());
+
+        if (role == LoginRoleEnum.Agency) LandsAsDealer();
+        else LandsAsFactory();
     }
 }
