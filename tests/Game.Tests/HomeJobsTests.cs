@@ -364,9 +364,10 @@ public class HomeJobsTests
         Assert.True(World.Until(() => view.transform.Find("SolutionDetailsPanel/Content/ViewPort/Content").childCount == 1));
         Assert.Equal(copy, Patched(5).MapsList.Single());
         Assert.Equal("Kitchen", Patched(5).MapsRoomList.Single().roomName);
-        // The copy's preview and archive go to the bucket under the folder the maps are fetched from.
+        // The copy's preview and archive go to the bucket under the folder the maps are fetched from,
+        // the preview under the name the order list and details read ({guid}.png).
         const string bucket = "http://mobileccsolratro.oss-cn-qingdao.aliyuncs.com/CX/Maps/xge/";
-        Assert.Single(Sent("PUT", bucket + name + "L.png"));
+        Assert.Single(Sent("PUT", bucket + name + ".png"));
         Assert.Single(Sent("PUT", bucket + name + ".zip"));
         Assert.True(File.Exists(VirtualCCHelper.MapsFolderPath + name + "WHData"));
     }
@@ -472,6 +473,12 @@ public class HomeJobsTests
             new cc_design_mobile { id = 1, factory_user = true, design_name = VirtualCCHelper.GetGuidString(Map()) },
             new cc_design_mobile { id = 2, user_id = 7, design_name = VirtualCCHelper.GetGuidString(Map()), catelog_name = "Doors" },
         };
+        return OpenLibrary();
+    }
+
+    /// <summary>Opens the map library from the functions panel; it shows the first factory's maps.</summary>
+    static CCHomeMapsView OpenLibrary()
+    {
         Prefab("Prefab/Home/Home_CC_Functions_Maps_Type_Item", "Select", "UnSelect");
         Prefab("Prefab/Home/Home_Import_MapItem", "MapPicture", "Info", "IsSelect");
         var library = View<CCHomeMapsView>(v =>
@@ -637,5 +644,81 @@ public class HomeJobsTests
         Assert.True(World.Until(() => Sent("PATCH", Orders + "/5").Length == 5));
         Assert.Empty(VirtualCCHelper.Solutions.OrderItems[0].SendMapsList);
         Assert.True(item.Find("Center/MapPicture/StatusButton_UnSend").GetComponent<Button>().interactable);
+    }
+
+    // ---- slips seen on ordinary input ----
+
+    /// <summary>A new dealer's factory has no designs yet: the sync keeps the empty list it was
+    /// given, and the library opens with its two fixed directories only.</summary>
+    [Fact]
+    public void AFactoryWithNoDesignsYetOpensAnEmptyLibrary()
+    {
+        Home();
+        VirtualCCHelper.IsCompleteSyncServerData = false;
+        FakeWeb.Reply = r => r.Url == "http://cc.example:8089/p/api/product/byagent/7" ? (200, "{\"ProductInfoList\":[]}")
+            : r.Url.StartsWith("http://cc.example:8089/p/api/") ? (200, "[]") : (404, "");
+        View<CCHomeLocalDataView>(v => v.targetSyncServer = Ui(v.gameObject, "Sync/LoadingPanel/Panel/Loading/Center", "Sync/LoadingPanel/Panel/PercentNum").transform.Find("Sync"));
+        Assert.True(World.Until(() => VirtualCCHelper.IsCompleteSyncServerData, 600));
+        var library = OpenLibrary();
+        Assert.Equal(new[] { "全部", "厂家图库" }, Names(library.mapsTypeGroup));
+        Assert.Equal(0, library.mapItemGroup.transform.childCount);
+    }
+
+    /// <summary>Each order row sums the areas of its own windows, whatever order their size files
+    /// arrive in after the rows are drawn (as after a login).</summary>
+    [Fact]
+    public void EachOrderRowShowsTheAreaOfItsOwnWindows()
+    {
+        Home();
+        Guid[] first = { Guid.NewGuid(), Guid.NewGuid() }, second = { Guid.NewGuid(), Guid.NewGuid() };
+        var view = OrderManager(Order(1, first), Order(2, second));
+        foreach (var map in new[] { first[0], second[0], second[1], first[1] })
+        {
+            File.WriteAllText(VirtualCCHelper.MapsFolderPath + VirtualCCHelper.GetGuidString(map) + "WHData",
+                JsonConvert.SerializeObject(new DrawPictureParameter { totalWidthMM = 1000, totalHeightMM = 1000 }));
+            World.Frames(1);
+        }
+        foreach (Transform row in view.solutionContentObj.transform)
+            Assert.Equal("数量:2个/2樘/2.00平米", row.Find("Total/TotalInfo").GetComponent<Text>().text);
+    }
+
+    /// <summary>Reopening an order's details leaves the shared send button with the new rows'
+    /// handlers only: a window ticked again is sent once.</summary>
+    [Fact]
+    public void AWindowTickedAfterReopeningTheDetailsIsSentOnce()
+    {
+        Home();
+        var view = OrderManager(Order(5, Map()));
+        FakeWeb.Reply = r => (200, Reply(new { id = 5 }));
+        Details(view).Find("Top/IsSelected").GetComponent<Toggle>().isOn = true;
+        Details(view).Find("Top/IsSelected").GetComponent<Toggle>().isOn = true;
+        Click(view.transform, "SolutionDetailsPanel/Top/SendOrderButton");
+        Click(view.transform, "SolutionDetailsPanel/Top/SendOrderPanel/CCButton");
+        Assert.True(World.Until(() => VirtualCCHelper.Solutions.OrderItems[0].SendMapsList.Count == 1));
+        World.Frames(30);
+        Assert.Single(Sent("POST", "http://fc.example/api/sendCcOrders"));
+    }
+
+    /// <summary>A second long press on a window of the details, or on the order's row, adds no
+    /// second delete: the window goes with one update, the order with one DELETE.</summary>
+    [Fact]
+    public void LongPressingTwiceStillDeletesOnce()
+    {
+        Home();
+        var view = OrderManager(Order(5, Map(), Map()));
+        var window = Details(view);
+        foreach (var touch in new[] { window.Find("Touch"), Row(view, 0).Find("EnterDetails") })
+            for (int i = 0; i < 2; i++)
+            {
+                touch.GetComponent<ObservableLongPointerDownTrigger>().OnPointerDown(null);
+                World.Frames(40);
+            }
+        Click(window, "DelPanel/DelBtn");
+        Assert.True(World.Until(() => window == null));
+        Click(Row(view, 0), "DelPanel/DelBtn");
+        Assert.True(World.Until(() => Sent("GET", Orders).Length >= 3 && Loaded()));
+        World.Frames(30);
+        Assert.Single(Sent("PATCH", Orders + "/5"));
+        Assert.Single(Sent("DELETE", Orders + "/5"));
     }
 }

@@ -345,6 +345,7 @@ namespace Assets.Scripts.Server
                         else if (ccDesignLst.Count <= 0)
                         {
                             Debug.Log("服务端(cc) 厂家数据为空");
+                            item.RemoteMapsListData = ccDesignLst;
                         }
                         else
                         {

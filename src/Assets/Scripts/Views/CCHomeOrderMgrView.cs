@@ -90,7 +90,6 @@ namespace Assets.Scripts.Views
         UnityEngine.Object detailMapItemPrefab;
         UnityEngine.Object friendItemPrefab;
 
-        double size = 0;
         int addEventCount = 0;
         UnityEngine.Object identifyPrefab;
 
@@ -497,26 +496,27 @@ namespace Assets.Scripts.Views
                 solutionItem.transform.Find("EnterDetails").GetComponent<ObservableLongPointerDownTrigger>().OnLongPointerDownAsObservable().Subscribe(_ =>
                 {
                     solutionItem.transform.Find("DelPanel").gameObject.SetActive(true);
+                });
 
-                    solutionItem.transform.Find("DelPanel").GetComponent<Button>().OnClickAsObservable().Subscribe(__ =>
-                    {
-                        solutionItem.transform.Find("DelPanel").gameObject.SetActive(false);
-                    });
+                solutionItem.transform.Find("DelPanel").GetComponent<Button>().OnClickAsObservable().Subscribe(__ =>
+                {
+                    solutionItem.transform.Find("DelPanel").gameObject.SetActive(false);
+                });
 
-                    solutionItem.transform.Find("DelPanel/DelBtn").GetComponent<Button>().OnClickAsObservable().Subscribe(__ =>
-                    {
-                        List<int> param_order_ids = new List<int>();
-                        param_order_ids.Add(orderList[currentDataIndex].SolutionId);
+                solutionItem.transform.Find("DelPanel/DelBtn").GetComponent<Button>().OnClickAsObservable().Subscribe(__ =>
+                {
+                    List<int> param_order_ids = new List<int>();
+                    param_order_ids.Add(orderList[currentDataIndex].SolutionId);
 
-                        // After a delete succeeds, the current page is requested again and the
-                        // list is cleared.
-                        DelSolutionSignal.Dispatch(param_order_ids, delegate () {
-                            RequestSolutionSignal.Dispatch(currentPageIndex);
-                            gameObjectSingletonMgr.DestroyObject(solutionContentObj);
-                        });
+                    // After a delete succeeds, the current page is requested again and the
+                    // list is cleared.
+                    DelSolutionSignal.Dispatch(param_order_ids, delegate () {
+                        RequestSolutionSignal.Dispatch(currentPageIndex);
+                        gameObjectSingletonMgr.DestroyObject(solutionContentObj);
                     });
                 });
-                double count = 0d;
+                // The row's running area total, shared by the Reload of each of its maps.
+                double[] count = { 0d };
                 double totalMoney = 0d;
                 double res = 1d ;
                 // Adds up the money strings that parse as double. Empty or non-numeric entries are
@@ -562,7 +562,7 @@ namespace Assets.Scripts.Views
                 // here. count is still 0 at this point, so the row shows 0 for everything.
                 if (orderList[currentDataIndex].MapsList.Count == 0)
                 {
-                    solutionItem.transform.Find("Total/TotalInfo").GetComponent<Text>().text = "数量:" + orderList[currentDataIndex].MapsList.Count + "个/" + orderList[currentDataIndex].MapsList.Count + "樘/" + VirtualCCHelper.RoundM(count) + "平米";
+                    solutionItem.transform.Find("Total/TotalInfo").GetComponent<Text>().text = "数量:" + orderList[currentDataIndex].MapsList.Count + "个/" + orderList[currentDataIndex].MapsList.Count + "樘/" + VirtualCCHelper.RoundM(count[0]) + "平米";
                 }
 
                 solutionItem.transform.Find("Total/TotalMoney").GetComponent<Text>().text = "金额:<color=#FF0000>¥" + totalMoney + "</color>";
@@ -615,11 +615,10 @@ namespace Assets.Scripts.Views
 
         /// <summary>
         /// Polls once per frame (yield return 0) until the map's WHData file exists, then adds the
-        /// map's area in square metres to the field size and writes the running total into the
-        /// row's text. It waits forever if the file never appears. The same field size serves every
-        /// row, and index 0 resets it, so the maps of one row are summed starting from zero.
+        /// map's area in square metres to the row's total (totalSize, one per row) and writes the
+        /// running total into the row's text. It waits forever if the file never appears.
         /// </summary>
-        IEnumerator Reload(Guid mapGuid, Text text, int count, double totalSize, int index)
+        IEnumerator Reload(Guid mapGuid, Text text, int count, double[] totalSize, int index)
         {
             while (true)
             {
@@ -637,14 +636,10 @@ namespace Assets.Scripts.Views
                         Debug.LogError("反序列化 DrawPictureParameter 失败");
                         yield break;
                     };
-                    if (index == 0)
-                    {
-                        size = 0;
-                    }
                     // The sizes are in millimetres and are turned into metres before they are
                     // multiplied. Example: 1500 mm by 2000 mm gives 1.5 × 2.0 = 3.0 square metres.
-                    size += (parameter.totalWidthMM * 0.001f * (parameter.totalHeightMM * 0.001f));
-                    text.text = "数量:" + count + "个/"+ count + "樘/" + VirtualCCHelper.RoundM(size) + "平米";
+                    totalSize[0] += (parameter.totalWidthMM * 0.001f * (parameter.totalHeightMM * 0.001f));
+                    text.text = "数量:" + count + "个/"+ count + "樘/" + VirtualCCHelper.RoundM(totalSize[0]) + "平米";
                     yield break;
                 }
                 else
@@ -689,6 +684,9 @@ namespace Assets.Scripts.Views
                 sendOrderButton.SetActive(true);
                 // The send button stays disabled until a map toggle is checked.
                 sendOrderButton.GetComponent<Button>().interactable = false;
+                // The shared buttons keep only this build's handlers: an earlier build's act on rows that are gone.
+                foreach (Button shared in new[] { cc_button, returnFriendButton, friend_button, sendOrderButton.GetComponent<Button>() })
+                    shared.onClick.RemoveAllListeners();
 
                 // When the order has no maps, the method stops here. Then no buttons are wired,
                 // and the order is never marked opened.
@@ -807,62 +805,62 @@ namespace Assets.Scripts.Views
                     mapItemObj.transform.Find("Touch").GetComponent<ObservableLongPointerDownTrigger>().OnLongPointerDownAsObservable().Subscribe(_ =>
                     {
                         mapItemObj.transform.Find("DelPanel").gameObject.SetActive(true);
+                    });
           
-                        mapItemObj.transform.Find("DelPanel").GetComponent<Button>().OnClickAsObservable().Subscribe(__ =>
+                    mapItemObj.transform.Find("DelPanel").GetComponent<Button>().OnClickAsObservable().Subscribe(__ =>
+                    {
+                        mapItemObj.transform.Find("DelPanel").gameObject.SetActive(false);
+                    });
+
+                    mapItemObj.transform.Find("DelPanel/DelBtn").GetComponent<Button>().OnClickAsObservable().Subscribe(__ =>
+                    {
+                        //localy delete map data
+                        if (currentOrderItem.MapsList.Contains(mapGuid))
                         {
-                            mapItemObj.transform.Find("DelPanel").gameObject.SetActive(false);
-                        });
-
-                        mapItemObj.transform.Find("DelPanel/DelBtn").GetComponent<Button>().OnClickAsObservable().Subscribe(__ =>
+                            currentOrderItem.MapsList.Remove(mapGuid);
+                        }
+                        if (currentOrderItem.ConfirmMapsList.Contains(mapGuid))
                         {
-                            //localy delete map data
-                            if (currentOrderItem.MapsList.Contains(mapGuid))
+                            currentOrderItem.ConfirmMapsList.Remove(mapGuid);
+                        }
+                        if (currentOrderItem.SendMapsList.Contains(mapGuid))
+                        {
+                            currentOrderItem.SendMapsList.Remove(mapGuid);
+                        }
+                        //request delete ....
+                        VirtualCCHelper.Request_Order_Update(currentOrderItem.SolutionId, currentOrderItem.SeriousObject(), (HTTPRequest req, HTTPResponse res) =>
+                        {
+                            try
                             {
-                                currentOrderItem.MapsList.Remove(mapGuid);
-                            }
-                            if (currentOrderItem.ConfirmMapsList.Contains(mapGuid))
-                            {
-                                currentOrderItem.ConfirmMapsList.Remove(mapGuid);
-                            }
-                            if (currentOrderItem.SendMapsList.Contains(mapGuid))
-                            {
-                                currentOrderItem.SendMapsList.Remove(mapGuid);
-                            }
-                            //request delete ....
-                            VirtualCCHelper.Request_Order_Update(currentOrderItem.SolutionId, currentOrderItem.SeriousObject(), (HTTPRequest req, HTTPResponse res) =>
-                            {
-                                try
-                                {
-                                    if (res.IsSuccess == false) {
-                                        throw new Exception("更新订单 失败");
-                                    }
-
-                                    Order_Add add_result = JsonConvert.DeserializeObject<Order_Add>(System.Text.Encoding.UTF8.GetString(res.Data));
-
-                                    if (add_result == null)
-                                    {
-                                        throw new Exception("更新订单 失败（数据为空）");
-                                    }
-
-                                    if (add_result.code != 0)
-                                    {
-                                        throw new Exception(add_result.message);
-                                    }
-                                    Debug.Log("删除订单中某个窗户数据成功");
-                                    VirtualCCHelper.Solutions.SyncData();
-
-                                    // The row is destroyed only after the server accepts the
-                                    // update.
-                                    mapItemObj.SetActive(false);
-                                    UnityEngine.Object.Destroy(mapItemObj);
+                                if (res.IsSuccess == false) {
+                                    throw new Exception("更新订单 失败");
                                 }
-                                catch (Exception err)
+
+                                Order_Add add_result = JsonConvert.DeserializeObject<Order_Add>(System.Text.Encoding.UTF8.GetString(res.Data));
+
+                                if (add_result == null)
                                 {
-                                    Debug.LogError("Exception:" + err.ToString());
-                                    InfoSignal.Dispatch("保存异常:" + err.ToString());
+                                    throw new Exception("更新订单 失败（数据为空）");
                                 }
-                            }).Send();
-                        });
+
+                                if (add_result.code != 0)
+                                {
+                                    throw new Exception(add_result.message);
+                                }
+                                Debug.Log("删除订单中某个窗户数据成功");
+                                VirtualCCHelper.Solutions.SyncData();
+
+                                // The row is destroyed only after the server accepts the
+                                // update.
+                                mapItemObj.SetActive(false);
+                                UnityEngine.Object.Destroy(mapItemObj);
+                            }
+                            catch (Exception err)
+                            {
+                                Debug.LogError("Exception:" + err.ToString());
+                                InfoSignal.Dispatch("保存异常:" + err.ToString());
+                            }
+                        }).Send();
                     });
 
                     mapItemObj.transform.Find("Center/EnterModify").GetComponent<Button>().OnClickAsObservable().Subscribe(_ =>
@@ -1715,7 +1713,7 @@ namespace Assets.Scripts.Views
 
                         var asyncList_1 = Observable.Start(() => {
                             return ossApi.UploadFile(VirtualCCHelper.MapsFolderPath + fileName + "L.png",
-                                                    string.Format("{0}/{1}L.png", VirtualCCHelper.OssFactorFolderKey, fileName));
+                                                    string.Format("{0}/{1}.png", VirtualCCHelper.OssFactorFolderKey, fileName));
                         });
 
                         var asyncList_2 = Observable.Start(() => {
