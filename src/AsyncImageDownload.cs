@@ -1,11 +1,14 @@
+using System;
 using System.Collections;
 using System.IO;
+using System.Security.Cryptography;
+using System.Text;
 using Assets.Scripts.Comm;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Shows images by URL through a local cache: the file for a URL is path + the URL's hash code.
+/// Shows images by URL through a local cache: the file for a URL is CacheFile(url).
 /// A cached image is read from disk, any other is downloaded, cached and then shown. The
 /// signature pad saves its picture into the same folder under the order's name.
 /// </summary>
@@ -37,9 +40,17 @@ public class AsyncImageDownload : MonoBehaviour
         get { return VirtualCCHelper.LocalDBFolderPath + "ImageCache/"; }
     }
 
+    /// <summary>
+    /// The cache file for a URL or name: path + its MD5 in hex, the same in every run.
+    /// </summary>
+    public string CacheFile(string url)
+    {
+        return path + BitConverter.ToString(MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(url))).Replace("-", "");
+    }
+
     public bool CheckImage(string url)
     {
-        return File.Exists(path + url.GetHashCode());
+        return File.Exists(CacheFile(url));
     }
 
     public void SetAsyncImage(string url, Image image)
@@ -47,7 +58,7 @@ public class AsyncImageDownload : MonoBehaviour
         if (CheckImage(url))
         {
             Texture2D texture = new Texture2D(2, 2);
-            texture.LoadImage(File.ReadAllBytes(path + url.GetHashCode()));
+            texture.LoadImage(File.ReadAllBytes(CacheFile(url)));
             SetSprite(texture, image);
         }
         else
@@ -67,7 +78,7 @@ public class AsyncImageDownload : MonoBehaviour
                 yield break;
             }
             Texture2D texture = www.texture;
-            File.WriteAllBytes(path + url.GetHashCode(), texture.EncodeToPNG());
+            File.WriteAllBytes(CacheFile(url), texture.EncodeToPNG());
             SetSprite(texture, image);
         }
     }

@@ -129,9 +129,9 @@ public class CCProductItemView : MonoBehaviour
     {
         try
         {
-            // Thumbnails are read from LocalDBFolderPath + name + "S.png"; a missing or unreadable
+            // Thumbnails are read from MapsFolderPath + name + "S.png"; a missing or unreadable
             // file is logged and the old sprite stays.
-            path = VirtualCCHelper.LocalDBFolderPath + path + "S.png";
+            path = VirtualCCHelper.MapsFolderPath + path + "S.png";
             FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read);
             fs.Seek(0, SeekOrigin.Begin);
             byte[] buffer = new byte[fs.Length];

@@ -34,13 +34,13 @@ public class GALSARENMapInfo
     }
 
     /// <summary>
-    /// Deletes the design file and its four companions. Product maps sit in LocalDBFolderPath;
+    /// Deletes the design file and its four companions. Product maps sit in MapsFolderPath;
     /// project maps in the sub folder of the category that lists them, or of the current category
     /// once they have been taken off its list.
     /// </summary>
     public void DeleteFiles()
     {
-        String dirName = VirtualCCHelper.LocalDBFolderPath;
+        String dirName = isProject ? VirtualCCHelper.LocalDBFolderPath : VirtualCCHelper.MapsFolderPath;
         if (isProject)
         {
             GALSARENProjectCategoryInfo category = VirtualCCHelper.ProjectCategoryInfoData.ProjectCategoryInfoList.Find(item => item.productList.Contains(this));

@@ -103,9 +103,8 @@ public class WriteGUIMgr : MonoBehaviour
 
         //保存图片
         byte[] pngData = mTexture.EncodeToPNG();
-        // The file is named with the hash code of the signature name, appended to the download
-        // path.
-        File.WriteAllBytes(asyncImageDownload.path + ConfirmationsMgr.name.GetHashCode(), pngData);
+        // The file is the download cache's file for the signature name.
+        File.WriteAllBytes(asyncImageDownload.CacheFile(ConfirmationsMgr.name), pngData);
 
         //销毁
         mTexture = null;

@@ -61,6 +61,18 @@ public class FactoryJobsTests
         VirtualCCHelper.type = 1;
     }
 
+    /// <summary>
+    /// Scene_FactoryMain as the player loads it, after Start; its context view, under which a test
+    /// wakes the views it drives. The scenes the jobs open are then only recorded, as in Start.
+    /// </summary>
+    static GameObject FactoryScene()
+    {
+        Assert.True(Scenes.Load("Scene_FactoryMain"));
+        World.Frames(1);
+        Host.SceneBuilder = name => { };
+        return UnityEngine.Object.FindObjectOfType<CCMainRoot>().gameObject;
+    }
+
     /// <summary>The scene's context view.</summary>
     static GameObject Context()
     {
@@ -177,6 +189,25 @@ public class FactoryJobsTests
         Assert.False(VirtualCCHelper.IsCompleteSyncServerData);
         Assert.Empty(VirtualCCHelper.FactoryMaps.productList);
         Assert.False(File.Exists(VirtualCCHelper.ConfigFolderPath + VirtualCCHelper.LocalFactoryMapsFileName));
+    }
+
+    [Fact]
+    public void FirstSyncMakesTheFactoryMapsCategory()
+    {
+        Start();
+        VirtualCCHelper.IsCompleteSyncServerData = false;
+        FakeWeb.Reply = r => r.Url == "http://cc.example:8089/wincc/api/CCDesignMobile/GetDesignMobile"
+            ? (200, "[{\"id\":7,\"design_name\":\"" + Guid1 + "\",\"factory_user\":true}]")
+            : r.Url.StartsWith("http://files.example/") && !r.Url.EndsWith(".zip") ? (200, "file") : (404, "");
+        var scene = FactoryScene();
+        VirtualCCHelper.ProductCategoryInfoData = new GALSARENProductCategoryInfoData { ProductCategoryInfoList = new List<GALSARENProductCategoryInfo>() };
+        LocalDataView(scene);
+        Assert.True(World.Until(() => VirtualCCHelper.IsCompleteSyncServerData));
+
+        var category = VirtualCCHelper.ProductCategoryInfoData.ProductCategoryInfoList.Single();
+        Assert.Equal("FactoryMaps", category.Name);
+        Assert.Equal(Guid1, category.productList.Single().MapName);
+        Assert.Contains(Guid1, Read(VirtualCCHelper.ConfigFolderPath + VirtualCCHelper.LocalProductCategoryFileName));
     }
 
     // ---- 34-36. List, open, draw and delete factory maps ----
@@ -479,6 +510,69 @@ public class FactoryJobsTests
         Assert.Equal("没有选择操作窗型", Notice(view));
     }
 
+    [Fact]
+    public void ProductsTabWorksOnTheMapsInTheMapsFolder()
+    {
+        Start();
+        string maps = VirtualCCHelper.MapsFolderPath;
+        var template = new GALSARENMapInfo { MapID = 100, MapName = Guid1 };
+        var doors = new GALSARENProductCategoryInfo { Id = 2, Name = "Doors" };
+        VirtualCCHelper.ProductCategoryInfoData = new GALSARENProductCategoryInfoData
+        {
+            ProductCategoryInfoList = new List<GALSARENProductCategoryInfo> { new GALSARENProductCategoryInfo { Id = 1, Name = "FactoryMaps", productList = { template } }, doors }
+        };
+        VirtualCCHelper.currentProductCategory = VirtualCCHelper.ProductCategoryInfoData.ProductCategoryInfoList[0];
+        VirtualCCHelper.type = 2;
+        Design(maps, Guid1);
+        File.WriteAllBytes(maps + Guid1 + "S.png", new Texture2D(1, 1).EncodeToPNG());
+        Prefab<CCLeftMgrItemView>("Prefab/UI/ProductLeftMgrItem");
+        Prefab<CCProductItemView>("Prefab/UI/ProductItem");
+        var view = MainView(FactoryScene());
+
+        // The copy redraws the scene's products tab, whose tiles show each map's thumbnail.
+        view.copyItem(template);
+        var copy = VirtualCCHelper.currentProductCategory.productList[1];
+        Assert.True(DesignOnDisk(maps, copy.MapName));
+        Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<CCProductItemView>().Count(tile => tile.SpriteObject.GetComponent<Image>().sprite != null));
+        view.reNameItem(copy);
+        Answer(view.getnameViewGameObject.GetComponent<CCMainGetnameView>(), "Door");
+        Assert.True(DesignOnDisk(maps, "Door"));
+        Assert.DoesNotContain(DesignFiles, suffix => File.Exists(maps + copy.MapName + suffix));
+
+        view.moveToItem(VirtualCCHelper.currentProductCategory.productList[1]);
+        var dialog = view.moveToViewGameObject.GetComponent<CCMainMoveToView>();
+        dialog.TargetGroup.GetComponentInChildren<CCLeftMgrItemView>().onItemButtonClicked();
+        dialog.onOkButtonClicked();
+        Assert.Equal("Door-1", doors.productList.Single().MapName);
+        Assert.True(DesignOnDisk(maps, "Door-1"));
+
+        view.deleteItem(template);
+        view.confirmViewGameObject.GetComponent<CCMainConfirmView>().onOkButtonClicked();
+        Assert.DoesNotContain(DesignFiles, suffix => File.Exists(maps + Guid1 + suffix));
+    }
+
+    [Fact]
+    public void NewDesignAndKjlImportOpenNoEarlierMap()
+    {
+        Start();
+        Projects("Villa");
+        FakeWeb.Reply = r => r.Url == "http://kjl.example/window.json" ? (200, "{}") : (404, "");
+        var view = MainView(FactoryScene());
+
+        // The name the last save left.
+        VirtualCCHelper.JsonFileName = Guid1;
+        view.onAddButtonClicked();
+        Assert.Null(VirtualCCHelper.JsonFileName);
+
+        VirtualCCHelper.JsonFileName = Guid1;
+        VirtualCCHelper.KJLData = false;
+        World.Frames(1);
+        view.remoteDataMgr.inputField.text = "http://kjl.example/window.json";
+        view.remoteDataMgr.loadBtn.onClick.Invoke();
+        Assert.True(World.Until(() => VirtualCCHelper.KJLData));
+        Assert.Null(VirtualCCHelper.JsonFileName);
+    }
+
     // ---- 39. Import a template by QR code ----
 
     /// <summary>
@@ -526,7 +620,7 @@ public class FactoryJobsTests
         var imported = project.productList.Single();
         Assert.True(DesignOnDisk(Folder(project), imported.MapName));
         Assert.Contains(imported.MapName, ProjectsJson);
-        Assert.Equal(imported.MapName, VirtualCCHelper.JsonFileName);
+        Assert.EndsWith("/" + imported.MapName, VirtualCCHelper.JsonFileName);
         World.Frames(1);
         Assert.Equal("Scene_Draw", SceneManager.GetActiveScene().name);
     }
@@ -546,6 +640,29 @@ public class FactoryJobsTests
         CodeRead(view.qrSaner, "TP001");
         Assert.True(World.Until(() => view.qrSaner.info.text == info));
         Assert.False(view.qrSaner.infoRawIamge.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ScannedTemplateOpensWithItsDrawing()
+    {
+        Start();
+        Projects("Villa");
+        FactoryTemplate();
+        // The template's command log as the draw scene saves it: one 1500 x 1200 frame of the default profiles.
+        File.WriteAllText(VirtualCCHelper.MapsFolderPath + Guid1, "100---{\"id\":0,\"_paramterObj\":" + JsonUtility.ToJson(
+            new FrameParameter(Vector2.zero, 1500f, 1200f, FrameJoinType.Null, FrameJoinPos.Null, FrameType.Normal, DoorWindowType.Null, 666666)) + ",\"cmdID\":100}");
+        FakeWeb.Reply = r => r.Url == "http://op-api.example/api/cc-profiles/qr-code/TP001"
+            ? (200, "{\"code\":0,\"data\":{\"id\":1,\"url\":\"u\",\"map_guid\":\"" + Guid1 + "\"}}") : (404, "");
+        var view = MainView(FactoryScene());
+        CodeRead(view.qrSaner, "TP001");
+        Assert.True(World.Until(() => view.qrSaner.infoRawIamge.gameObject.activeSelf));
+        typeof(QRScaner).GetMethod("DoAdd", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view.qrSaner, null);
+        World.Frames(1);
+
+        Stage.DrawScene();
+        World.Frames(5);
+        Assert.Equal(1, VirtualCCHelper.undoList.Count);
+        Assert.Equal(1.5f, ((Frame)VirtualCCHelper.ReleationMap[0]).P2M.x, 4);
     }
 
     // ---- 41. Order form ----
@@ -573,18 +690,91 @@ public class FactoryJobsTests
         Start();
         var project = Projects("Villa")[0];
         AddDesign(project, "Door");
+        File.WriteAllText(Folder(project) + "DoorCCData", "{\"FrameList\":[]}");
         OrdersSaved(Order("Door", status));
+        OrderRowPrefab();
         var context = Context();
         LocalDataView(context);
         var view = MainView(context, v =>
         {
-            v.orderUIGameObject = new GameObject("OrderUI");
+            v.orderUIGameObject = Wake<CCOrderDetailView>(context).gameObject;
             v.orderUIGameObject.SetActive(false);
         });
 
         view.onSendOrderButtonClicked();
         Assert.Equal(opens, view.orderUIGameObject.activeSelf);
         Assert.Equal(notice, Notice(view));
+    }
+
+    /// <summary>
+    /// The order form's row prefab. The player's Dropdown has no caption, which the row writes to,
+    /// so the prefab carries Captions, which gives each of its dropdowns one as the row wakes.
+    /// </summary>
+    static void OrderRowPrefab()
+    {
+        var prefab = (GameObject)Resources.Load("Prefab/UI/OrderDetailItem", typeof(GameObject));
+        prefab.AddComponent<Captions>();
+        var row = prefab.AddComponent<CCOrderDetailItemView>();
+        Inspector(row);
+        foreach (var dropdown in new[] { row.DropDownObjectTop, row.DropDownObjectSecond, row.DropDownObjectThird }) dropdown.AddComponent<Dropdown>();
+    }
+
+    sealed class Captions : MonoBehaviour
+    {
+        void Awake()
+        {
+            foreach (var dropdown in GetComponentsInChildren<Dropdown>(true))
+                typeof(Dropdown).GetField("<captionText>k__BackingField", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(dropdown, dropdown.GetComponent<Text>());
+        }
+    }
+
+    [Fact]
+    public void OrderFormSendsEachMapWithItsChoicesAndTheListsShowIt()
+    {
+        Start();
+        VirtualCCHelper.ServerURL = "localhost";
+        var project = Projects("Villa")[0];
+        project.Address = "Road 1";
+        project.Telephone = "555";
+        Sizes(project, "Door", 5, 2000, 1500);
+        // Drawn with product 5, a C60 under the categories Windows and Casement.
+        File.WriteAllText(Folder(project) + "DoorCCData", "{\"FrameList\":[{\"typeName\":\"Normal\",\"jsonData\":\"{\\\"ProductID\\\":5}\"}]}");
+        AddDesign(project, "Window");
+        OrdersSaved(Order("Window", CCOrderStatus.SendSuccess));
+        File.WriteAllText(VirtualCCHelper.ConfigFolderPath + VirtualCCHelper.LocalProduceFileName,
+            "{\"ProductInfoList\":[{\"Id\":-1,\"ParentId\":0,\"Name\":\"Windows\"},{\"Id\":-2,\"ParentId\":-1,\"Name\":\"Casement\"},{\"Id\":5,\"ParentId\":-2,\"Name\":\"C60\"}]}");
+        OrderRowPrefab();
+        Prefab<CCOrderListItemView>("Prefab/UI/OrderListItem");
+        Prefab<CCMainOrderListItem>("Prefab/UI/MainOrderItem");
+        var scene = FactoryScene();
+        LocalDataView(scene);
+        var form = Wake<CCOrderDetailView>(scene);
+        form.gameObject.SetActive(false);
+        var view = MainView(scene, v => v.orderUIGameObject = form.gameObject);
+
+        view.onSendOrderButtonClicked();
+        var row = form.TargetGroup.GetComponentsInChildren<CCOrderDetailItemView>().Single();
+        Assert.Equal("Item-Door", row.name);
+        row.onAddButtonClicked();
+        row.otherInfoInputFieldGameObject.GetComponent<InputField>().text = "white";
+        using (var server = new FactoryServer("{\"rtnInfo\":\"success\"}"))
+        {
+            form.onOkButtonClicked();
+            Assert.True(World.Until(() => VirtualCCHelper.OrderDB.LocalOrderList.Last().OrderStatus == CCOrderStatus.SendSuccess));
+            Assert.StartsWith("POST /wincc/api/OrderFromForKS/PostPendingOrderbyKS HTTP/1.1", server.Request);
+            Assert.EndsWith("\r\n\r\n" + Read(VirtualCCHelper.OrderFolderPath + "Door"), server.Request);
+        }
+        var sent = JsonUtility.FromJson<CustomerOrderMapper>(Read(VirtualCCHelper.OrderFolderPath + "Door"));
+        Assert.Equal("Villa", sent.OrderGroupData.customer_name);
+        var design = sent.CcOrderDataList.Single();
+        Assert.Equal(("C60", 2, "white", 2000.0), (design.productName, design.count, design.note, design.width));
+
+        var orders = Wake<CCOrderListView>(scene);
+        Assert.Equal(new[] { "发送成功", "发送成功" }, orders.TargetGroup.GetComponentsInChildren<CCOrderListItemView>().Select(i => i.StatusTextGameObject.GetComponent<Text>().text));
+        var mainOrder = Wake<CCMainOrderListView>(scene).TargetGroup.GetComponentInChildren<CCMainOrderListItem>();
+        Assert.Equal("Villa", mainOrder.NameText.text);
+        Assert.Equal("555", mainOrder.TelephoneText.text);
+        Assert.Contains("\"Villa\"", Read(VirtualCCHelper.ConfigFolderPath + VirtualCCHelper.LocalMainOrderInfoFileName));
     }
 
     // ---- 42. Quote the price ----
@@ -774,7 +964,7 @@ public class FactoryJobsTests
         signature.DoSave();
         Assert.True(World.Until(() => contract.gameObject.activeSelf));
         Assert.True(VirtualCCHelper.MainGUI.activeSelf);
-        Assert.True(File.Exists(LocalDB + "ImageCache/" + "M1".GetHashCode()));
+        Assert.True(File.Exists(LocalDB + "ImageCache/F31E1EEF20F64733A18C538073E78396"));
         Assert.True(contract.NameGameObject.activeSelf);
     }
 
@@ -798,6 +988,29 @@ public class FactoryJobsTests
         var subOrder = UnityEngine.Object.FindObjectOfType<CCChildOrderItem>();
         Assert.Equal(status, subOrder?.statusText.text);
         Assert.Equal(status != null, World.Until(() => subOrder?.targetImage.texture != null, 10));
+    }
+
+    [Fact]
+    public void ContractPageAndSignatureKeptInAnEarlierRunAreFound()
+    {
+        Start();
+        FakeWeb.Reply = r => r.Url == "http://cc.example:8089/wincc/api/OrderFromForKS/GetOrderGroupImage?ids=M1"
+            ? (200, "{\"rtnInfo\":\"success\",\"custorderGuid\":[{\"key\":\"1\",\"value\":\"http://files.example/M1-1.png\"}]}")
+            : (404, "");
+        Prefab<ConfirmationsMgr>("Prefab/UI/Confirmations");
+        // What an earlier run cached: the contract page, by its address, and the signature, by the main order.
+        Directory.CreateDirectory(LocalDB + "ImageCache");
+        File.WriteAllBytes(LocalDB + "ImageCache/A493FA84FF3FD39F85F1E7F0568C850E", new Texture2D(1, 1).EncodeToPNG());
+        File.WriteAllBytes(LocalDB + "ImageCache/F31E1EEF20F64733A18C538073E78396", new Texture2D(1, 1).EncodeToPNG());
+        var scene = FactoryScene();
+        MainView(scene);
+        var row = MainOrderRow(scene);
+        Assert.True(World.Until(() => row.ConfirmText.text == "加载"));
+
+        row.ConfirmBtn.onClick.Invoke();
+        Assert.True(World.Until(() => VirtualCCHelper.ConfirmGUI != null));
+        Assert.True(VirtualCCHelper.ConfirmGUI.GetComponent<ConfirmationsMgr>().NameGameObject.activeSelf);
+        Assert.Empty(Sent("GET", "M1-1.png"));
     }
 
     // ---- 45. Settings ----
@@ -837,6 +1050,20 @@ public class FactoryJobsTests
         view.onShaShanButtonClicked();
         World.Frames(1);
         Assert.Equal(new[] { "4扇" }, Rows(view.TargetGroup1));
+    }
+
+    [Fact]
+    public void FreshInstallOffersTheLeafCountsToChooseOpeningWaysFor()
+    {
+        Start();
+        var view = SettingView(FactoryScene());
+
+        view.onBoShanButtonClicked();
+        World.Frames(1);
+        Assert.Equal(new[] { "2扇", "3扇", "4扇" }, Rows(view.TargetGroup1));
+        view.onShaShanButtonClicked();
+        World.Frames(1);
+        Assert.Equal(new[] { "2扇" }, Rows(view.TargetGroup1));
     }
 
     [Fact]

@@ -254,15 +254,15 @@ namespace Assets.Scripts.Views
                     foreach (GALSARENMapInfo unmvMapInfo in mapInfos)
                     {
                         var fileName = unmvMapInfo.MapName;
-                        // In product mode every map sits directly in LocalDBFolderPath. The files
+                        // In product mode every map sits directly in MapsFolderPath. The files
                         // only get a new name in the same folder, and the map's category changes
                         // only through the list moves below.
-                        var sourceMapInfoPath = VirtualCCHelper.LocalDBFolderPath + fileName;
+                        var sourceMapInfoPath = VirtualCCHelper.MapsFolderPath + fileName;
 
                         // For a map named room-3, the copy becomes room-4, or the next free number
                         // after it.
-                        var newFileName = getAvailableName(Comm.VirtualCCHelper.LocalDBFolderPath, fileName);
-                        var newMapInfoPath = Comm.VirtualCCHelper.LocalDBFolderPath +  newFileName;
+                        var newFileName = getAvailableName(Comm.VirtualCCHelper.MapsFolderPath, fileName);
+                        var newMapInfoPath = Comm.VirtualCCHelper.MapsFolderPath +  newFileName;
                         
                         // The copy-before-delete order and the failure behavior are the same as in
                         // project mode.

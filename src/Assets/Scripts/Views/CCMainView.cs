@@ -149,9 +149,11 @@ namespace Assets.Scripts.Views
                             item.dateTime = DateTime.Now.ToString("yyyy年MM月dd日 HH:mm:ss");
                             VirtualCCHelper.currentProjectCategory.productList.Add(item);
                             // Persists the category list before leaving the screen; JsonFileName
-                            // tells the next level which file to open.
+                            // tells the next level which file to open. The draw scene reads
+                            // MapsFolderPath + JsonFileName, and the copy sits in the project's
+                            // folder beside MapsFolder.
                             VirtualCCHelper.ProjectCategoryInfoData.SyncProjectCategory();
-                            VirtualCCHelper.JsonFileName = item.MapName;
+                            VirtualCCHelper.JsonFileName = "../" + dirName + "/" + item.MapName;
                             var levelSelect = GetComponent<LevelSelect>();
                             // Level 2 is also where onAddButtonClicked and the remote-data handler
                             // send the user.
@@ -168,7 +170,7 @@ namespace Assets.Scripts.Views
                 {
                     if (VirtualCCHelper.currentProjectCategory != null)
                     {
-                        
+                        VirtualCCHelper.JsonFileName = null;
                         var levelSelect = GetComponent<LevelSelect>();
                         levelSelect.JumpLevel(2);
                         remoteGameObject.SetActive(false);
@@ -412,6 +414,7 @@ namespace Assets.Scripts.Views
                     if (filterMapInfos.Count > 0)
                     {
                         orderUIGameObject.SetActive(true);
+                        orderUIGameObject.GetComponent<CCOrderDetailView>().showDialog(filterMapInfos);
                         // Clears the selected flag on the collected items and reloads, so the list
                         // redraws unselected while the order panel is open.
                         foreach (var item in selectedMapInfos)
@@ -520,6 +523,7 @@ namespace Assets.Scripts.Views
             {
                 if (VirtualCCHelper.currentProjectCategory != null)
                 {
+                    VirtualCCHelper.JsonFileName = null;
                     var levelSelect = GetComponent<LevelSelect>();
                     levelSelect.JumpLevel(2);
                 }
@@ -532,6 +536,7 @@ namespace Assets.Scripts.Views
             {
                 if (VirtualCCHelper.currentProductCategory != null)
                 {
+                    VirtualCCHelper.JsonFileName = null;
                     var levelSelect = GetComponent<LevelSelect>();
                     levelSelect.JumpLevel(2);
                 }
@@ -727,11 +732,11 @@ namespace Assets.Scripts.Views
                     foreach (var mapInfo in selectedMapInfos)
                     {
                         var mapName = mapInfo.MapName;
-                        // Product items live directly under LocalDBFolderPath, with no category
+                        // Product items live directly under MapsFolderPath, with no category
                         // subdirectory.
-                        var srcSubPath = VirtualCCHelper.LocalDBFolderPath + mapName;
-                        var destFileName = getAvailableName(VirtualCCHelper.LocalDBFolderPath, mapName);
-                        var destSubPath = VirtualCCHelper.LocalDBFolderPath + destFileName;
+                        var srcSubPath = VirtualCCHelper.MapsFolderPath + mapName;
+                        var destFileName = getAvailableName(VirtualCCHelper.MapsFolderPath, mapName);
+                        var destSubPath = VirtualCCHelper.MapsFolderPath + destFileName;
                         File.Copy(srcSubPath, destSubPath);
                         File.Copy(srcSubPath + "S.png", destSubPath + "S.png");
                         File.Copy(srcSubPath + "L.png", destSubPath + "L.png");
@@ -903,9 +908,9 @@ namespace Assets.Scripts.Views
             else if (VirtualCCHelper.type == 2)
             {
                 var mapName = mapInfo.MapName;
-                var srcSubPath = VirtualCCHelper.LocalDBFolderPath + mapName;
-                var destFileName = getAvailableName(VirtualCCHelper.LocalDBFolderPath, mapName);
-                var destSubPath = VirtualCCHelper.LocalDBFolderPath + destFileName;
+                var srcSubPath = VirtualCCHelper.MapsFolderPath + mapName;
+                var destFileName = getAvailableName(VirtualCCHelper.MapsFolderPath, mapName);
+                var destSubPath = VirtualCCHelper.MapsFolderPath + destFileName;
                 File.Copy(srcSubPath, destSubPath);
                 File.Copy(srcSubPath + "S.png", destSubPath + "S.png");
                 File.Copy(srcSubPath + "L.png", destSubPath + "L.png");
@@ -978,9 +983,9 @@ namespace Assets.Scripts.Views
                 else if (VirtualCCHelper.type == 2)
                 {
                     var mapName = mapInfo.MapName;
-                    var srcSubPath = VirtualCCHelper.LocalDBFolderPath + mapName;
-                    var destFileName = getAvailableName(VirtualCCHelper.LocalDBFolderPath, value);
-                    var destSubPath = VirtualCCHelper.LocalDBFolderPath + destFileName;
+                    var srcSubPath = VirtualCCHelper.MapsFolderPath + mapName;
+                    var destFileName = getAvailableName(VirtualCCHelper.MapsFolderPath, value);
+                    var destSubPath = VirtualCCHelper.MapsFolderPath + destFileName;
                     File.Copy(srcSubPath, destSubPath);
                     File.Copy(srcSubPath + "S.png", destSubPath + "S.png");
                     File.Copy(srcSubPath + "L.png", destSubPath + "L.png");
