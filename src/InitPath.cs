@@ -1,3 +1,4 @@
+using Assets.Comm.Scripts;
 using Assets.Scripts.Comm;
 using UnityEngine;
 
@@ -39,6 +40,8 @@ public class InitPath : MonoBehaviour {
         // directly.
         VirtualCCHelper.LocalDBFolderPath = VirtualCCHelper.RootFolderPath + "LocalDB/";
         VirtualCCHelper.MapsFolderPath = VirtualCCHelper.LocalDBFolderPath + "MapsFolder/";
+        // The sunroom editor files its saves (command log, model and data) with the window designs.
+        SunHouseHelper.ExportPath = SunHouseHelper.ExportCCCmdPath = VirtualCCHelper.MapsFolderPath;
         VirtualCCHelper.OrderFolderPath = VirtualCCHelper.LocalDBFolderPath + "OrderDB/";
         VirtualCCHelper.ConfigFolderPath = VirtualCCHelper.LocalDBFolderPath + "Config/";
         VirtualCCHelper.GTFolderPath = VirtualCCHelper.LocalDBFolderPath + "GTFolder/";

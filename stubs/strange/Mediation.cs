@@ -90,7 +90,10 @@ namespace strange.extensions.mediation.impl
                 }
                 child.registeredWithContext = true;
                 injectionBinder.Inject(child, null);
-                if (mediators.TryGetValue(child.GetType(), out Type mediatorType))
+                // A view whose object already carries its mediator (an Instantiate copy of a
+                // registered view) gets no second one, as Strange's MediationBinder checks.
+                if (mediators.TryGetValue(child.GetType(), out Type mediatorType)
+                    && !Array.Exists(child.gameObject.GetComponents<Mediator>(), mediatorType.IsInstanceOfType))
                 {
                     var mediator = (Mediator)child.gameObject.AddComponent(mediatorType);
                     injectionBinder.Inject(mediator, new Dictionary<Type, object> { { child.GetType(), child } });

@@ -353,4 +353,53 @@ public class DrawJobsTests
         Span(Only<Bar>(), 0.731f, 0.769f);
         Span(Only<GlassSash>(), In, 0.731f);
     }
+
+    /// <summary>
+    /// Job 53: a double-click on a separation-arc frame or on a wall, or a click on the frame's
+    /// width label, opens the matching edit panel filled with the element's values.
+    /// </summary>
+    [Fact]
+    public void SeparationArcFrameItsLabelAndAWallOpenTheirEditPanels()
+    {
+        Start();
+        Send(new FrameParameter(Vector2.zero, 1500f, 1200f, FrameJoinType.Null, FrameJoinPos.Null, FrameType.SeparationArc, DoorWindowType.Null, VirtualCCHelper.CurrentProductID));
+        var frame = (FrameSA)VirtualCCHelper.ReleationMap[0];
+        UnityEngine.Object.FindObjectOfType<CCOpeEleWallView>().type = CommandType.Create_Wall;
+        Use(CommandType.Create_Wall, 0.5f, 0.4f);
+        var sa = Restart<CCUIFrameSAView>(v => Inputs(v.WidthInputObject, v.HeightInputObject, v.WallHeightInputObject));
+        var label = Restart<CCUIFrameSAAncillaryView>(v => Inputs(v.WidthInputObject, v.HeightInputObject));
+        var wall = UnityEngine.Object.FindObjectOfType<CCUIWallView>();
+        Restart<CCModificationMgrView>(v =>
+        {
+            (v.ModiFrameSA, v.ModiFrameSAAncillary, v.ModiWall) = (sa.gameObject, label.gameObject, wall.gameObject);
+            v.gameObject.AddComponent<UnityEngine.UI.Button>();
+        });
+        var doubleClick = scene.context.injectionBinder.GetInstance<MS_DoubleClicked>();
+
+        VirtualCCHelper.CurrentGameObject = frame.AttachObject;
+        doubleClick.Dispatch();
+        Assert.Equal("1500", sa.WidthInputObject.GetComponent<UnityEngine.UI.InputField>().text);
+
+        VirtualCCHelper.CurrentGameObject = Stage.Child(frame.hDownInfoLabel.AttachObject.transform, "CValue/FrameHDownValue");
+        scene.context.injectionBinder.GetInstance<MS_AutoModi>().Dispatch("FrameHDownValue");
+        Assert.Equal("1200", label.HeightInputObject.GetComponent<UnityEngine.UI.InputField>().text);
+
+        VirtualCCHelper.CurrentGameObject = Only<Wall>().AttachObject;
+        doubleClick.Dispatch();
+        Assert.True(wall.UpNoToggle.isOn);
+    }
+
+    /// <summary>The player's view of type T, given what the scene's object holds (fill) and started again.</summary>
+    static T Restart<T>(Action<T> fill) where T : strange.extensions.mediation.impl.View
+    {
+        var view = UnityEngine.Object.FindObjectOfType<T>();
+        fill(view);
+        view.GetComponent<strange.extensions.mediation.impl.Mediator>().OnRegister();
+        return view;
+    }
+
+    static void Inputs(params GameObject[] objects)
+    {
+        foreach (var input in objects) input.AddComponent<UnityEngine.UI.InputField>();
+    }
 }

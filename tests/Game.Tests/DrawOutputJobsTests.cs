@@ -301,6 +301,31 @@ public class DrawOutputJobsTests
         Assert.False(File.Exists(VirtualCCHelper.MapsFolderPath + VirtualCCHelper.JsonFileName));
     }
 
+    /// <summary>
+    /// A factory map opened from Scene_FactoryMain is in no order (only the Home scene loads
+    /// orders): it is undone, cleared and saved as any map.
+    /// </summary>
+    [Theory]
+    [InlineData("undo")]
+    [InlineData("reset")]
+    [InlineData("save")]
+    public void AMapOfNoOrderIsUndoneClearedAndSaved(string button)
+    {
+        OpenDrawing();
+        VirtualCCHelper.IsFactoryUser = true;
+        VirtualCCHelper.Solutions = null;
+        VirtualCCHelper.JsonFileName = VirtualCCHelper.GetGuidString(Guid.NewGuid());
+        DialogPrefab("Prefab/UI/IdentifyConfirm");
+
+        if (button == "undo") Signal<MS_CommandCtr>().Dispatch(new BaseParameter(CommandType.Undo));
+        else Click(button == "reset" ? SecondMenu().resetBtn : TopMenu().saveBtn);
+        World.Frames(3);
+
+        Assert.Equal(button == "undo" ? 1 : 2, VirtualCCHelper.ReleationMap.Count);
+        Assert.Equal(button == "reset", UnityEngine.Object.FindObjectsOfType<IdentifyConfirmManager>().Any());
+        Assert.Equal(button == "save", File.Exists(VirtualCCHelper.MapsFolderPath + VirtualCCHelper.JsonFileName));
+    }
+
     [Fact]
     public void ShowModesSwitchBetweenTheDrawingAndTheThreeDView()
     {
@@ -440,6 +465,23 @@ public class DrawOutputJobsTests
         foreach (var key in new[] { ".png", ".zip", ".fbx", ".animation" })
             Assert.Single(Sent("PUT", "/CX/Maps/xge/" + name + key));
         Assert.Single(Sent("PATCH", "/api/account/orders/12"));
+    }
+
+    /// <summary>The web QR save exports a copy of the drawing root; afterwards one undo still takes back one step.</summary>
+    [Fact]
+    public void AfterTheWebQrSaveACommandRunsOnce()
+    {
+        var center = OpenDrawing();
+        Order();
+        LoadingPrefabs();
+
+        Signal<MS_Draw_FX>().Dispatch();
+        string model = VirtualCCHelper.MapsFolderPath + VirtualCCHelper.JsonFileName + ".fbx";
+        Assert.True(World.Until(() => File.Exists(model) && GameObject.Find("OutPut") == null, 600));
+        Signal<MS_CommandCtr>().Dispatch(new BaseParameter(CommandType.Undo));
+
+        Assert.IsType<Frame>(Assert.Single(VirtualCCHelper.ReleationMap).Value);
+        Assert.Same(center, VirtualCCHelper.ccCenterView);
     }
 
     /// <summary>Job 61's QR file (decoded in the factory save's test) is kept inside its folder.</summary>

@@ -389,6 +389,22 @@ public class SunroomJobsTests
         Assert.Equal(2, frame.HoleInfoGroup.Count);
     }
 
+    /// <summary>Job 73: completion glass fills the empty openings of every frame, not only of the last one drawn.</summary>
+    [Fact]
+    public void CompletionGlassFillsTheOpeningsOfEveryFrame()
+    {
+        Open();
+        var first = Draw(Rectangle());
+        var shape = Rectangle();
+        shape.P1M = new Vector2d(4, 0);
+        var second = Draw(shape);
+
+        Rewire<CCOpeEleCompletionGlassView>(view => Button(view.gameObject)).GetComponent<Button>().onClick.Invoke();
+        World.Frames(5);
+
+        Assert.All(new[] { first, second }, frame => Assert.IsType<AnyGlass>(Assert.Single(frame.HoleInfoGroup).GalsarenDrawBase));
+    }
+
     /// <summary>Job 73: the arc split divides a semi-oval's arch into four parts, and the triangle
     /// roof fills a triangle.</summary>
     [Fact]
@@ -443,6 +459,28 @@ public class SunroomJobsTests
         Press(SHCommandType.Undo);
         Assert.Equal(1.5, bar.P1M.x, 6);
         Assert.Equal(area, glass.Area, 6);
+    }
+
+    /// <summary>Job 74: the frame's width typed in its value panel resizes a right triangle (right, up).</summary>
+    [Fact]
+    public void FrameValuePanelResizesARightTriangleOnTheRightUp()
+    {
+        Open();
+        var panel = Rewire(VirtualSunHouseHelper.ModiFrameValueObject.GetComponent<CCSHUIFrameValueView>(), view =>
+        {
+            view.ValueObject.AddComponent<InputField>();
+            Button(view.SubmitObject);
+        });
+        Rewire<CCSHModificationMgrView>(view => Button(view.gameObject));
+        var frame = Draw(new AnyFrameParameter_RightTriangleOnRightUp { FrameType = AnyFrameType.RightTriangleOnRightUp, WidthM = 3, HeightM = 2 });
+
+        VirtualSunHouseHelper.CurrentGameObject = Child(frame.FrameHProjectionInfoLabelList[0].AttachObject.transform, "Value/FrameValue");
+        Signal<MS_AnyAutoModi>().Dispatch("FrameValue");
+        panel.ValueObject.GetComponent<InputField>().text = "2500";
+        panel.SubmitObject.GetComponent<Button>().onClick.Invoke();
+        World.Frames(2);
+
+        AssertPoints(new double[] { 0, 2, 2.5, 2, 2.5, 0 }, frame.PtOutGroup.Select(p => (Vector2d)p));
     }
 
     /// <summary>Job 75: a frame's own side cannot be deleted; delete removes the selected mullion and
@@ -522,6 +560,23 @@ public class SunroomJobsTests
         Open(name, folder);
         Assert.Equal(new[] { "AnyFrame", "MullionBar", "AnyGlass", "AnyGlassLeaf" }, Parts());
         Assert.Equal(1.5, ((AnyFrame)VirtualSunHouseHelper.GALSARENReleationMap[0]).VBarList.Single().P1M.x, 6);
+    }
+
+    /// <summary>Job 76: after the start helpers ran (InitPath), the save files the sunroom in the
+    /// LocalDB maps folder, as the window designs are filed.</summary>
+    [Fact]
+    public void SaveFilesTheSunroomInTheMapsFolderTheStartHelpersSet()
+    {
+        Open();
+        new GameObject("Start").AddComponent<InitPath>();
+        World.Frames(1);
+        Draw(Rectangle());
+        Signal<MS_AnySave>().Dispatch();
+
+        string file = VirtualCCHelper.MapsFolderPath + SunHouseHelper.ExportName;
+        Assert.True(World.Until(() => SunHouseHelper.DesignCCResult == "success"));
+        Assert.True(File.Exists(file));
+        Assert.True(File.Exists(file + ".fbx"));
     }
 
     /// <summary>Job 76: the saved log replays edits and deletions too: the reopened design has the

@@ -313,7 +313,7 @@ namespace Assets.Scripts.Comm
         }
 
 
-        public AnyFrameParameter_RightTriangleOnRightUp(AnyFrameParameter_RightTriangleOnLeftUp _anyFrame) : base(_anyFrame)
+        public AnyFrameParameter_RightTriangleOnRightUp(AnyFrameParameter_RightTriangleOnRightUp _anyFrame) : base(_anyFrame)
         {
         }
     }

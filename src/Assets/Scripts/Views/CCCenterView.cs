@@ -135,9 +135,9 @@ namespace Assets.Scripts.Views
             }
 
 
-            // The lock only applies when a design file is loaded. With JsonFileName null, every
-            // request passes straight through.
-            if (VirtualCCHelper.JsonFileName != null)
+            // The lock only applies to a saved map of an order (what the save's order branch
+            // saves: no factory user, no library map); any other request passes straight through.
+            if (VirtualCCHelper.JsonFileName != null && !VirtualCCHelper.IsFactoryUser && VirtualCCHelper.DrawType != 1)
             {
                 OrderItem currentOrderItem = VirtualCCHelper.Solutions.OrderItems.Find(item => item.SolutionId == VirtualCCHelper.CurrentSolutionID);
 

@@ -27,6 +27,7 @@ namespace Assets.Scripts.Views
         public GameObject ModiFrame;
         public GameObject ModiFrameBEW;
         public GameObject ModiFrameTR;
+        public GameObject ModiFrameSA;
         public GameObject ModiFrameCA;
         public GameObject ModiFrameCAS;
         public GameObject ModiFrameA;
@@ -42,12 +43,14 @@ namespace Assets.Scripts.Views
         public GameObject ModiBarAncillary;
         public GameObject ModiFrameBEWAncillary;
         public GameObject ModiFrameTRAncillary;
+        public GameObject ModiFrameSAAncillary;
         public GameObject ModiFrameCAAncillary;
         public GameObject ModiFrameCASAncillary;
         public GameObject ModiJoinBar;
         public GameObject ModiCornerBarGroup;
         public GameObject ModiGlass;
         public GameObject ModiSecurityFrame;
+        public GameObject ModiWall;
 
         public GameObject Btn_Mullion;
         public GameObject Btn_Leaf;
@@ -99,6 +102,7 @@ namespace Assets.Scripts.Views
                 ModiFrameUC.GetComponent<RectTransform>().DOMoveX(screenWidth + ModiFrameUC.GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10f, fMoveTime).OnComplete(() => { ModiFrameUC.SetActive(false); });
                 ModiFrameBEW.GetComponent<RectTransform>().DOMoveX(screenWidth + ModiFrameBEW.GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10f, fMoveTime).OnComplete(() => { ModiFrameBEW.SetActive(false); });
                 ModiFrameTR.GetComponent<RectTransform>().DOMoveX(screenWidth + ModiFrameTR.GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10f, fMoveTime).OnComplete(() => { ModiFrameTR.SetActive(false); });
+                ModiFrameSA.GetComponent<RectTransform>().DOMoveX(screenWidth + ModiFrameSA.GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10f, fMoveTime).OnComplete(() => { ModiFrameSA.SetActive(false); });
                 ModiFrameCA.GetComponent<RectTransform>().DOMoveX(screenWidth + ModiFrameCA.GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10f, fMoveTime).OnComplete(() => { ModiFrameCA.SetActive(false); });
                 ModiBar.GetComponent<RectTransform>().DOMoveX(screenWidth + ModiBar.GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10f, fMoveTime).OnComplete(() => { ModiBar.SetActive(false); });
                 ModiFrameCAS.GetComponent<RectTransform>().DOMoveX(screenWidth + ModiFrameCAS.GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10f, fMoveTime).OnComplete(() => { ModiFrameCAS.SetActive(false); });
@@ -110,6 +114,7 @@ namespace Assets.Scripts.Views
                 ModiFrameAncillary.GetComponent<RectTransform>().DOMoveX(screenWidth + ModiFrameAncillary.GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10f, fMoveTime).OnComplete(() => { ModiFrameAncillary.SetActive(false); });
                 ModiFrameBEWAncillary.GetComponent<RectTransform>().DOMoveX(screenWidth + ModiFrameBEWAncillary.GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10f, fMoveTime).OnComplete(() => { ModiFrameBEWAncillary.SetActive(false); });
                 ModiFrameTRAncillary.GetComponent<RectTransform>().DOMoveX(screenWidth + ModiFrameTRAncillary.GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10f, fMoveTime).OnComplete(() => { ModiFrameTRAncillary.SetActive(false); });
+                ModiFrameSAAncillary.GetComponent<RectTransform>().DOMoveX(screenWidth + ModiFrameSAAncillary.GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10f, fMoveTime).OnComplete(() => { ModiFrameSAAncillary.SetActive(false); });
                 ModiFrameCAAncillary.GetComponent<RectTransform>().DOMoveX(screenWidth + ModiFrameCAAncillary.GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10f, fMoveTime).OnComplete(() => { ModiFrameCAAncillary.SetActive(false); });
                 ModiBarAncillary.GetComponent<RectTransform>().DOMoveX(screenWidth + ModiBarAncillary.GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10f, fMoveTime).OnComplete(() => { ModiBarAncillary.SetActive(false); });
                 ModiFrameCASAncillary.GetComponent<RectTransform>().DOMoveX(screenWidth + ModiFrameCASAncillary.GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10f, fMoveTime).OnComplete(() => { ModiFrameCASAncillary.SetActive(false); });
@@ -117,6 +122,7 @@ namespace Assets.Scripts.Views
                 ModiCornerBarGroup.GetComponent<RectTransform>().DOMoveX(screenWidth + ModiCornerBarGroup.GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10f, fMoveTime).OnComplete(() => { ModiCornerBarGroup.SetActive(false); });
                 ModiGlass.GetComponent<RectTransform>().DOMoveX(screenWidth + ModiGlass.GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10f, fMoveTime).OnComplete(() => { ModiGlass.SetActive(false); });
                 ModiSecurityFrame.GetComponent<RectTransform>().DOMoveX(screenWidth + ModiSecurityFrame.GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10f, fMoveTime).OnComplete(() => { ModiSecurityFrame.SetActive(false); });
+                ModiWall.GetComponent<RectTransform>().DOMoveX(screenWidth + ModiWall.GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10f, fMoveTime).OnComplete(() => { ModiWall.SetActive(false); });
             }
             else
             {
@@ -128,6 +134,7 @@ namespace Assets.Scripts.Views
                 ModiFrameUC.SetActive(false);
                 ModiFrameBEW.SetActive(false);
                 ModiFrameTR.SetActive(false);
+                ModiFrameSA.SetActive(false);
                 ModiFrameCA.SetActive(false);
                 ModiBar.SetActive(false);
                 ModiFrameCAS.SetActive(false);
@@ -139,6 +146,7 @@ namespace Assets.Scripts.Views
                 ModiFrameAncillary.SetActive(false);
                 ModiFrameBEWAncillary.SetActive(false);
                 ModiFrameTRAncillary.SetActive(false);
+                ModiFrameSAAncillary.SetActive(false);
                 ModiFrameCAAncillary.SetActive(false);
                 ModiBarAncillary.SetActive(false);
                 ModiFrameCASAncillary.SetActive(false);
@@ -146,6 +154,7 @@ namespace Assets.Scripts.Views
                 ModiCornerBarGroup.SetActive(false);
                 ModiGlass.SetActive(false);
                 ModiSecurityFrame.SetActive(false);
+                ModiWall.SetActive(false);
             }
         }
 
@@ -308,6 +317,23 @@ namespace Assets.Scripts.Views
                         }
                     }
 
+                    if (aCCBase.TypeName == "FrameSA")
+                    {
+                        FrameSA aFrame = aCCBase as FrameSA;
+                        if (aFrame != null)
+                        {
+                            ModiFrameSA.SetActive(true);
+                            if (effectType == 0)
+                            {
+                                ModiFrameSA.GetComponent<RectTransform>().DOMoveX(screenWidth - ModiFrameSA.GetComponent<RectTransform>().sizeDelta.x * 0.5f, 0.5f).OnComplete(() => { });
+                            }
+                            CCUIFrameSAView aCCUIFrameView = ModiFrameSA.GetComponent<CCUIFrameSAView>();
+                            aCCUIFrameView.SetFrame(aFrame);
+                            aCCUIFrameView.Refresh();
+                            backGround.SetActive(true);
+                        }
+                    }
+
                     if (aCCBase.TypeName == "FrameCA")
                     {
                         FrameCA aFrame = aCCBase as FrameCA;
@@ -321,6 +347,23 @@ namespace Assets.Scripts.Views
                             CCUIFrameCAView aCCUIFrameView = ModiFrameCA.GetComponent<CCUIFrameCAView>();
                             aCCUIFrameView.SetFrame(aFrame);
                             aCCUIFrameView.Refresh();
+                            backGround.SetActive(true);
+                        }
+                    }
+
+                    if (aCCBase.TypeName == "Wall")
+                    {
+                        Wall aWall = aCCBase as Wall;
+                        if (aWall != null)
+                        {
+                            ModiWall.SetActive(true);
+                            if (effectType == 0)
+                            {
+                                ModiWall.GetComponent<RectTransform>().DOMoveX(screenWidth - ModiWall.GetComponent<RectTransform>().sizeDelta.x * 0.5f, 0.5f).OnComplete(() => { });
+                            }
+                            CCUIWallView aCCUIWallView = ModiWall.GetComponent<CCUIWallView>();
+                            aCCUIWallView.SetWall(aWall);
+                            aCCUIWallView.Refresh();
                             backGround.SetActive(true);
                         }
                     }
@@ -719,6 +762,22 @@ namespace Assets.Scripts.Views
                             ModiFrameTRAncillary.GetComponent<RectTransform>().DOMoveX(screenWidth - ModiFrameTRAncillary.GetComponent<RectTransform>().sizeDelta.x * 0.5f, 0.5f).OnComplete(() => { });
                         }
                         CCUIFrameTRAncillaryView aCCUIFrameView = ModiFrameTRAncillary.GetComponent<CCUIFrameTRAncillaryView>();
+                        aCCUIFrameView.SetFrame(aFrame);
+                        aCCUIFrameView.Refresh();
+                        backGround.SetActive(true);
+                    }
+                }
+                else if (aFrameCCBase.TypeName == "FrameSA")
+                {
+                    FrameSA aFrame = aFrameCCBase as FrameSA;
+                    if (aFrame != null)
+                    {
+                        ModiFrameSAAncillary.SetActive(true);
+                        if (effectType == 0)
+                        {
+                            ModiFrameSAAncillary.GetComponent<RectTransform>().DOMoveX(screenWidth - ModiFrameSAAncillary.GetComponent<RectTransform>().sizeDelta.x * 0.5f, 0.5f).OnComplete(() => { });
+                        }
+                        CCUIFrameSAAncillaryView aCCUIFrameView = ModiFrameSAAncillary.GetComponent<CCUIFrameSAAncillaryView>();
                         aCCUIFrameView.SetFrame(aFrame);
                         aCCUIFrameView.Refresh();
                         backGround.SetActive(true);

@@ -1,8 +1,8 @@
 /*
  * Fills every unused opening of every AnyFrame with glass in a single button press. The click sets
  * the shared command and collects the centre of each hole whose IsUse is false, converted to frame
- * coordinates. A coroutine then dispatches one copy of the parameter per centre on ClickSignal,
- * spaced at least 0.01 s apart.
+ * coordinates. A coroutine then dispatches one copy of the parameter per centre, with the id of
+ * that centre's frame, on ClickSignal, spaced at least 0.01 s apart.
  */
 using Assets.Scripts.Comm;
 using strange.extensions.mediation.impl;
@@ -43,7 +43,7 @@ namespace Assets.Scripts.Views
                 return;
             }
             var paraList = new GALSARENSingleDrawParameter();
-            var touchPt = new List<Vector2d>();
+            var touchPt = new List<(int ownID, Vector2d pt)>();
             foreach (var item in VirtualSunHouseHelper.GALSARENReleationMap)
             {
                 // Only entries whose TypeName is "AnyFrame" and that cast to AnyFrame are filled;
@@ -66,7 +66,7 @@ namespace Assets.Scripts.Views
                                 var avgY = hole.PtList.Average(pt => pt.y);
 
                                 var target = frame.TransAbsoluteToVector(new Vector3d((float)avgX, (float)avgY, 0f));
-                                touchPt.Add(target);
+                                touchPt.Add((item.Key, target));
                             }
                         });
                     }
@@ -79,12 +79,13 @@ namespace Assets.Scripts.Views
             }
         }
 
-        private IEnumerator SendGlassSignal(List<Vector2d> worldList, GALSARENSingleDrawParameter targetGlassParameter)
+        private IEnumerator SendGlassSignal(List<(int ownID, Vector2d pt)> worldList, GALSARENSingleDrawParameter targetGlassParameter)
         {
             for (int i = 0; i < worldList.Count; i++)
             {
                 var glassParameter = new GALSARENSingleDrawParameter(targetGlassParameter);
-                glassParameter.WorldPosVector = worldList[i];
+                glassParameter.OwnID = worldList[i].ownID;
+                glassParameter.WorldPosVector = worldList[i].pt;
                 ClickSignal.Dispatch(glassParameter);
                 yield return new WaitForSeconds(0.01f);
             }

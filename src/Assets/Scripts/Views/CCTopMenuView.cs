@@ -46,13 +46,13 @@ namespace Assets.Scripts.Views
         }
 
         /// <summary>
-        /// With no JsonFileName there is nothing to check, so the save signal fires at once. A save
-        /// is refused only when the design's guid is in MapsList and also in ConfirmMapsList or
-        /// SendMapsList.
+        /// A map of no order (no JsonFileName, a factory map, a library map) is not checked, so the
+        /// save signal fires at once. A save is refused only when the design's guid is in MapsList
+        /// and also in ConfirmMapsList or SendMapsList.
         /// </summary>
         void DoSave()
         {
-            if(VirtualCCHelper.JsonFileName != null)
+            if(VirtualCCHelper.JsonFileName != null && !VirtualCCHelper.IsFactoryUser && VirtualCCHelper.DrawType != 1)
             {
                 var Item = VirtualCCHelper.Solutions.OrderItems.Find(item => item.SolutionId == VirtualCCHelper.CurrentSolutionID);
                 if (Item == null)

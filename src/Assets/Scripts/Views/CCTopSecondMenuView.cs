@@ -55,13 +55,13 @@ namespace Assets.Scripts.Views
 
         /// <summary>
         /// The clear action uses the same lock as saving: a design that has been confirmed or sent
-        /// cannot be cleared. With no JsonFileName the check is skipped and only the dialog is
-        /// shown.
+        /// cannot be cleared. For a map of no order (as in the save) the check is skipped and only
+        /// the dialog is shown.
         /// </summary>
         void DoReload()
         {
             //校验是否允许生产并发送
-            if (VirtualCCHelper.JsonFileName != null)
+            if (VirtualCCHelper.JsonFileName != null && !VirtualCCHelper.IsFactoryUser && VirtualCCHelper.DrawType != 1)
             {
                 var Item = VirtualCCHelper.Solutions.OrderItems.Find(item => item.SolutionId == VirtualCCHelper.CurrentSolutionID);
                 if (Item == null)
