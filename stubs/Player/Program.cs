@@ -1,6 +1,6 @@
 // The start: plays Unity's part for this program. Unity loads a scene and calls the scripts in it;
 // the scenes are not in the repo, so Scenes.cs names the behaviours each one holds.
-// Usage: Player <scene name or build index> [--frames N] [--data <folder>]
+// Usage: Player <scene name or build index> [--frames N] [--data <folder>] [--platform <RuntimePlatform name>]
 using System;
 using UnityStandIn;
 using UnityEngine.SceneManagement;
@@ -18,6 +18,7 @@ public static class Program
         {
             if (args[i] == "--frames") frames = int.Parse(args[i + 1]);
             else if (args[i] == "--data") Host.DataFolder = args[i + 1];
+            else if (args[i] == "--platform") Host.Platform = Enum.Parse<UnityEngine.RuntimePlatform>(args[i + 1]);
         }
         if (!Scenes.Load(scene))
         {

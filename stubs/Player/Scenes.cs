@@ -1,11 +1,17 @@
-// The player's scene table: which behaviours each scene of the program holds (the Unity scene files
-// are not in the repo), and how a loaded scene is filled. Build indices follow CCSceneEnum.
+// The player's scene table: which behaviours each scene of the program holds (the Unity scene and
+// prefab files are not in the repo), what their objects hold and are set to where no code sets it,
+// and how a loaded scene is filled with placeholders (see UnityEngine.GameObject). Build indices
+// follow CCSceneEnum.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using Assets.Comm.Scripts;
+using Assets.Scripts.Comm;
+using Assets.Scripts.Views;
 using strange.extensions.context.impl;
+using strange.extensions.mediation.impl;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityStandIn;
@@ -15,15 +21,86 @@ public static class Scenes
     public static readonly string[] BuildScenes =
         { "Scene_Login", "Scene_Home", "Scene_Draw", "Scene_FactoryMain", "DrawAnyFrameBootstrap" };
 
+    // The login scene's start-up helpers: folders, saved settings, the scene loader.
+    static readonly Type[] StartUp = { typeof(InitPath), typeof(InitParaConfig), typeof(ForeverManager) };
+
+    // The behaviours each scene holds at its root (a view goes under the scene's context view).
     static readonly Dictionary<string, Type[]> Roots = new Dictionary<string, Type[]>
     {
-        { "Scene_Login", new[] { typeof(InitPath), typeof(InitParaConfig), typeof(ForeverManager), typeof(CCLoginRoot), typeof(Scene_Login) } },
+        { "Scene_Login", StartUp.Concat(new[] { typeof(CCLoginRoot), typeof(Scene_Login),
+            typeof(DefaultLanguage), typeof(MultiClickMgr), typeof(LoginMgr), typeof(PlatformMgr), typeof(VELVOVOMgr), typeof(CCGetDeviceInfo),
+            typeof(PingDelayTime) }).ToArray() },
         { "Scene_Home", new[] { typeof(HomeBootstrap) } },
-        { "Scene_Draw", new[] { typeof(DrawBootstrap) } },
-        { "Scene_FactoryMain", new[] { typeof(CCMainRoot) } },
+        { "Scene_Draw", new[] { typeof(DrawBootstrap), typeof(CCVersionChecker), typeof(DXFMgr), typeof(CCBlueToothInput), typeof(KShowMgr),
+            typeof(ThreeModeMgr), typeof(ColorSetMgr), typeof(ProfileColorMgr), typeof(ProfileBtnMgr), typeof(TextureMgr), typeof(WindowDataMgr) } },
+        { "Scene_FactoryMain", new[] { typeof(CCMainRoot), typeof(CCSettingView), typeof(WriteGUIMgr) } },
         // The sunroom editor: the code names no scene for it.
-        { "DrawAnyFrameBootstrap", new[] { typeof(DrawAnyFrameBootstrap) } },
+        { "DrawAnyFrameBootstrap", new[] { typeof(DrawAnyFrameBootstrap), typeof(CtrBtnMgr), typeof(SHParaWall) } },
     };
+
+    // What the objects that inspector references give hold (by the referencing class and field), and
+    // what a job needs of them that no code sets. A lookup on the placeholder adds a behaviour, filled.
+    static readonly Dictionary<(Type, string), Action<GameObject>> Parts = new Dictionary<(Type, string), Action<GameObject>>
+    {
+        // The drawing root is the centre view's object (saving and sharing look the view up there).
+        { (typeof(DrawBootstrap), "RootGroupObject"), go => go.GetComponent<CCCenterView>() },
+        // The 2D cameras are the orthographic main cameras facing the drawing plane; the draw scene's zooms and pans.
+        { (typeof(DrawBootstrap), "Camera2DObject"), go => { MainCamera(go); go.GetComponent<CamZoomAndMove2D>(); } },
+        { (typeof(DrawAnyFrameBootstrap), "CameraTwo"), MainCamera },
+        // The home order list's scrollbar carries the tag its view finds it by.
+        { (typeof(CCHomeOrderMgrView), "SelfGameObject"), go => go.transform.Find("Scrollbar").gameObject.tag = "ScrollbarControl" },
+        // The order-format panel.
+        { (typeof(CCDrawOrderFormatView), "SelfObject"), go => go.GetComponent<CCDrawOrderFormat>() },
+        // The sunroom's event system, raycaster and cameras publish themselves.
+        { (typeof(DrawAnyFrameBootstrap), "UIEventSystem"), go => go.GetComponent<EventSystemMgr>() },
+        { (typeof(DrawAnyFrameBootstrap), "UIGraphicRaycaster"), go => go.GetComponent<GraphicRaycasterMgr>() },
+        { (typeof(DrawAnyFrameBootstrap), "CameraThree"), go => go.GetComponent<CameraThreeMgr>() },
+        // The factory scene's sync overlay, order form and parameter settings.
+        { (typeof(CCMainRoot), "targetSyncServer"), go => go.GetComponent<SyncServerData>() },
+        { (typeof(CCMainView), "orderUIGameObject"), go => go.GetComponent<CCOrderDetailItemView>() },
+        { (typeof(CCSettingView), "ParaSettingPanel"), go => { go.GetComponent<ParaWall>(); go.GetComponent<ParaLock>(); go.GetComponent<ParaGenTex>();
+            go.GetComponent<ParaSkyBox>(); go.GetComponent<ParaLoadDXF>(); go.GetComponent<ParaLeafOpen>(); } },
+        // The sunroom's frame dialog tells its shortcut buttons and shape-group tabs by object name.
+        { (typeof(UISHAnyFrameMgr), "FrameRectBtn"), go => go.name = "Rect" },
+        { (typeof(UISHAnyFrameMgr), "FrameTrapOnRightUpBtn"), go => go.name = "TrapOnTopRight" },
+        { (typeof(UISHAnyFrameMgr), "FramePentagonCCBtn"), go => go.name = "PentagonCC" },
+        { (typeof(UISHAnyFrameMgr), "FrameRectTopArcBtn"), go => go.name = "RectTopArc" },
+        { (typeof(UISHAnyFrameMgr), "LoadThreeBtn"), go => go.name = "FrameThree" },
+        { (typeof(UISHAnyFrameMgr), "LoadFourBtn"), go => go.name = "FrameFour" },
+        { (typeof(UISHAnyFrameMgr), "LoadFiveBtn"), go => go.name = "FrameFive" },
+        { (typeof(UISHAnyFrameMgr), "LoadSixBtn"), go => go.name = "FrameSix" },
+        { (typeof(UISHAnyFrameMgr), "LoadArcBtn"), go => go.name = "FrameArc" },
+        { (typeof(UISHAnyFrameMgr), "LoadOtherBtn"), go => go.name = "FrameOther" },
+    };
+
+    // Inspector values of the scene's behaviours that no code sets.
+    static readonly Dictionary<Type, Action<MonoBehaviour>> Values = new Dictionary<Type, Action<MonoBehaviour>>
+    {
+        // The show-mode view turns the draw scene's 3D camera on and off.
+        { typeof(CCShowModeView), b => { if (made.OfType<DrawBootstrap>().LastOrDefault() is DrawBootstrap d) ((CCShowModeView)b).Camera3DObj = d.Camera3DObject; } },
+        // The sunroom's reset button asks through the scene's reset dialog.
+        { typeof(CtrBtnMgr), b => { if (made.OfType<DrawAnyFrameBootstrap>().LastOrDefault() is DrawAnyFrameBootstrap d) ((CtrBtnMgr)b).ResetConfirmObject = d.ResetConfirmObject; } },
+        // The sunroom's leaf tool (glass has its own tool, CCOpeEleAnySingleDrawView).
+        { typeof(CCOpeEleAnyGalsarenDrawBaseView), b => ((CCOpeEleAnyGalsarenDrawBaseView)b).type = SHCommandType.Create_AnyGlassLeaf },
+    };
+
+    // Scene behaviours whose objects start hidden: the factory scene's settings screen opens from its main screen.
+    static readonly HashSet<Type> Hidden = new HashSet<Type> { typeof(CCSettingView) };
+
+    // Prefabs (Resources paths) and what they hold that no lookup makes.
+    static readonly Dictionary<string, Action<GameObject>> Prefabs = new Dictionary<string, Action<GameObject>>
+    {
+        // A sliding leaf's first child is its opening arrow.
+        { "Prefab/GlassSashLeaf", go => go.transform.Find("Arrow") },
+        { "Prefab/ScreenSashLeaf", go => go.transform.Find("Arrow") },
+    };
+
+    static void MainCamera(GameObject go)
+    {
+        go.GetComponent<Camera>().orthographic = true;
+        go.tag = "MainCamera";
+        go.transform.position = new Vector3(0, 0, -10);
+    }
 
     /// <summary>Asks for a scene by name or build index; it loads at the end of the next frame.</summary>
     public static bool Load(string nameOrIndex)
@@ -33,9 +110,31 @@ public static class Scenes
         string name = int.TryParse(nameOrIndex, out int index) && index >= 0 && index < BuildScenes.Length
             ? BuildScenes[index] : nameOrIndex;
         if (!Roots.ContainsKey(name)) return false;
+        // A scene the login leads to, started first, finds what the login's start-up helpers leave:
+        // they run in the frame before it loads.
+        if (name != BuildScenes[0] && name != "DrawAnyFrameBootstrap" && VirtualCCHelper.LocalDBFolderPath == null)
+        {
+            int first = made.Count;
+            foreach (var t in StartUp) Create(t, null);
+            Wake(first);
+        }
         SceneManager.LoadScene(name);
         return true;
     }
+
+    // The program's behaviours the player made or filled, the first of a type in a scene standing
+    // for it where another's inspector references that type.
+    static readonly List<MonoBehaviour> made = new List<MonoBehaviour>();
+
+    // A behaviour a placeholder gains when it is looked up gets its references as a scene's does.
+    static Scenes() => Host.FillReferences = b =>
+    {
+        if (b.GetType().Assembly != typeof(CCLoginRoot).Assembly) return;
+        made.Add(b);
+        int first = made.Count;
+        Fill(b);
+        Wake(first);
+    };
 
     /// <summary>
     /// Fills a newly loaded scene: one object per root behaviour, their inspector references set,
@@ -43,40 +142,52 @@ public static class Scenes
     /// </summary>
     static void Build(string name)
     {
-        var scene = new List<MonoBehaviour>();
-        var roots = Roots[name].Select(t => Create(t, null)).ToList();
-        Wake(roots, scene);
+        made.RemoveAll(b => b == null);
+        foreach (var prefab in Prefabs) prefab.Value((GameObject)Resources.Load(prefab.Key, typeof(GameObject)));
+        int first = made.Count;
+        var roots = new List<MonoBehaviour>();
+        foreach (var t in Roots[name])
+            roots.Add(Create(t, typeof(View).IsAssignableFrom(t) ? roots.OfType<ContextView>().First().transform : null));
+        Wake(first);
         foreach (var cv in roots.OfType<ContextView>().ToList())
         {
             // A view that a root's reference already brought into the scene is not made twice.
             if (cv.context is MVCSContext context)
-                Wake(context.mediationBinder.BoundViews.Where(t => !scene.Any(b => b.GetType() == t))
-                    .Select(t => Create(t, cv.transform)).ToList(), scene);
+            {
+                first = made.Count;
+                foreach (var t in context.mediationBinder.BoundViews.Where(t => !made.Any(b => b != null && b.GetType() == t && Host.InScene(b.gameObject))))
+                    Create(t, cv.transform);
+                Wake(first);
+            }
         }
     }
 
+    // An inactive placeholder object holding the behaviour; Wake fills and activates it.
     static MonoBehaviour Create(Type type, Transform parent)
     {
-        var go = new GameObject(type.Name);
+        var go = Host.Placeholder(type.Name);
         go.SetActive(false);
         if (parent != null) go.transform.SetParent(parent, false);
-        return (MonoBehaviour)go.AddComponent(type);
+        var b = (MonoBehaviour)go.AddComponent(type);
+        made.Add(b);
+        return b;
     }
 
-    static void Wake(List<MonoBehaviour> made, List<MonoBehaviour> scene)
+    // Fills the behaviours made from index first on (their references may make more), then wakes them.
+    static void Wake(int first)
     {
-        int first = scene.Count;
-        scene.AddRange(made);
-        for (int i = first; i < scene.Count; i++) Fill(scene[i], scene);
-        for (int i = first; i < scene.Count; i++) scene[i].gameObject.SetActive(true);
+        for (int i = first; i < made.Count; i++) Fill(made[i]);
+        int last = made.Count;
+        for (int i = first; i < last; i++) made[i].gameObject.SetActive(!Hidden.Contains(made[i].GetType()));
     }
 
     /// <summary>
     /// Sets what a scene's inspector would: each null public or [SerializeField] field gets the
-    /// program's behaviour of its type already in the scene, else a blank object of its type;
-    /// strings, arrays and lists come empty, as Unity's serializer leaves them.
+    /// program's behaviour of its type already in the scene, else a placeholder object of its type
+    /// (holding what Parts gives it); strings, arrays and lists come empty, as Unity's serializer
+    /// leaves them.
     /// </summary>
-    static void Fill(MonoBehaviour b, List<MonoBehaviour> scene)
+    static void Fill(MonoBehaviour b)
     {
         for (var t = b.GetType(); t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
         {
@@ -84,13 +195,14 @@ public static class Scenes
             {
                 if (f.IsInitOnly || f.GetValue(b) != null) continue;
                 if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
-                object value = Blank(f.FieldType, f.Name, b, scene);
+                object value = Blank(f.FieldType, f.Name, b);
                 if (value != null) f.SetValue(b, value);
             }
         }
+        if (Values.TryGetValue(b.GetType(), out var set)) set(b);
     }
 
-    static object Blank(Type type, string name, MonoBehaviour owner, List<MonoBehaviour> scene)
+    static object Blank(Type type, string name, MonoBehaviour owner)
     {
         if (type == typeof(string)) return "";
         if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
@@ -98,22 +210,17 @@ public static class Scenes
         if (!typeof(UnityEngine.Object).IsAssignableFrom(type) || type.IsAbstract) return null;
         if (typeof(MonoBehaviour).IsAssignableFrom(type) && type.Assembly == typeof(CCLoginRoot).Assembly)
         {
-            var found = scene.FirstOrDefault(type.IsInstanceOfType);
-            if (found != null) return found;
-            var made = Create(type, owner.transform);
-            scene.Add(made);
-            return made;
+            // A prefab's references stay within the prefab.
+            var found = Host.InScene(owner.gameObject)
+                ? made.FirstOrDefault(m => m != null && type.IsInstanceOfType(m) && Host.InScene(m.gameObject)) : null;
+            return found ?? Create(type, owner.transform);
         }
-        if (type == typeof(GameObject)) return Child(name, owner);
-        if (type == typeof(Transform)) return Child(name, owner).transform;
-        if (typeof(Component).IsAssignableFrom(type)) return Child(name, owner).AddComponent(type);
-        return Activator.CreateInstance(type, true);
-    }
-
-    static GameObject Child(string name, MonoBehaviour owner)
-    {
-        var go = new GameObject(name);
+        if (!typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject)) return Activator.CreateInstance(type, true);
+        var go = Host.Placeholder(name);
         go.transform.SetParent(owner.transform, false);
-        return go;
+        object value = type == typeof(GameObject) ? go : (object)go.AddComponent(type);
+        for (var t = owner.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+            if (Parts.TryGetValue((t, name), out var part)) part(go);
+        return value;
     }
 }

@@ -1,22 +1,36 @@
 // Stands in for UnityEngine.AndroidJavaClass/AndroidJavaObject: there is no Java VM on this player,
-// so calls return default values (a Java object comes back as a blank stand-in).
+// so each call is logged (Debug.Log) and returns a default value (a Java object comes back as a
+// stand-in named after the member that gave it).
 using System;
+using System.Linq;
 
 namespace UnityEngine
 {
     public class AndroidJavaObject : IDisposable
     {
-        public AndroidJavaObject(string className, params object[] args) { }
+        readonly string className;
 
-        static T Blank<T>() => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject("") : default;
+        public AndroidJavaObject(string className, params object[] args) : this(className)
+        {
+            Log("new", args);
+        }
 
-        public void Call(string methodName, params object[] args) { }
-        public T Call<T>(string methodName, params object[] args) => Blank<T>();
-        public T Get<T>(string fieldName) => Blank<T>();
-        public T GetStatic<T>(string fieldName) => Blank<T>();
-        public void CallStatic(string methodName, params object[] args) { }
-        public T CallStatic<T>(string methodName, params object[] args) => Blank<T>();
+        // A Java class, or an object the VM handed back: made without a call.
+        private protected AndroidJavaObject(string className) => this.className = className;
+
+        T Blank<T>(string member) => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(className + "." + member) : default;
+
+        void Log(string member, object[] args) =>
+            Debug.Log("Android " + className + "." + member + (args == null ? "" : "(" + string.Join(", ", args.Select(a => a?.ToString() ?? "null")) + ")"));
+
+        public void Call(string methodName, params object[] args) => Log(methodName, args);
+        public T Call<T>(string methodName, params object[] args) { Log(methodName, args); return Blank<T>(methodName); }
+        public T Get<T>(string fieldName) { Log(fieldName, null); return Blank<T>(fieldName); }
+        public T GetStatic<T>(string fieldName) { Log(fieldName, null); return Blank<T>(fieldName); }
+        public void CallStatic(string methodName, params object[] args) => Log(methodName, args);
+        public T CallStatic<T>(string methodName, params object[] args) { Log(methodName, args); return Blank<T>(methodName); }
         public void Dispose() { }
+        public override string ToString() => className;
     }
 
     public class AndroidJavaClass : AndroidJavaObject

@@ -1,5 +1,5 @@
-// Stands in for UnityEngine.Application: a Windows player; data paths under UnityStandIn.Host.DataFolder;
-// OpenURL is logged, Quit sets Host.QuitRequested.
+// Stands in for UnityEngine.Application: the platform is the host's setting (a Windows player unless
+// set); data paths under UnityStandIn.Host.DataFolder; OpenURL is logged, Quit sets Host.QuitRequested.
 using System.IO;
 using System.Net.NetworkInformation;
 using UnityStandIn;
@@ -14,7 +14,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static RuntimePlatform platform => RuntimePlatform.WindowsPlayer;
+        public static RuntimePlatform platform => Host.Platform;
         public static bool isEditor => false;
         public static string version => "1.0.0";
 

@@ -1,5 +1,8 @@
 // Stands in for UnityEngine.GameObject: a node of a scene holding components; activation runs
-// Awake/OnEnable/OnDisable of its behaviours as in Unity.
+// Awake/OnEnable/OnDisable of its behaviours as in Unity. A placeholder (what the player makes for a
+// missing scene or prefab asset) holds what is looked up on it: GetComponent of a concrete type it
+// lacks adds that type (a renderer with a blank material; a behaviour gets its inspector references
+// first, then wakes).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,6 +16,7 @@ namespace UnityEngine
         [NonSerialized] internal readonly List<Component> components = new List<Component>();
         [NonSerialized] internal SceneData sceneData;   // the scene of a root object; null for a prefab
         [NonSerialized] bool activeFlag = true;
+        [NonSerialized] internal bool placeholder;
 
         public GameObject() : this("New Game Object") { }
 
@@ -62,15 +66,27 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
-        public Component AddComponent(Type componentType)
+        public Component AddComponent(Type componentType) => AddComponent(componentType, false);
+
+        internal Component AddComponent(Type componentType, bool asset)
         {
             if (typeof(Transform).IsAssignableFrom(componentType)) return transform;
             var component = Attach((Component)Activator.CreateInstance(componentType, true));
+            if (asset && component is Renderer renderer) renderer.material = new Material { name = name };
+            if (asset && component is MonoBehaviour filled) UnityStandIn.Host.FillReferences?.Invoke(filled);
             if (activeInHierarchy && component is MonoBehaviour behaviour) behaviour.WakeUp();
             return component;
         }
 
         public T GetComponent<T>()
+        {
+            var found = Held<T>();
+            return found != null || !placeholder || !typeof(Component).IsAssignableFrom(typeof(T)) || typeof(T).IsAbstract
+                ? found : (T)(object)AddComponent(typeof(T), true);
+        }
+
+        // The component of the type this object holds, without a placeholder's adding.
+        internal T Held<T>()
         {
             foreach (var c in components)
                 if (c is T found && !c.destroyed) return found;
@@ -79,7 +95,11 @@ namespace UnityEngine
 
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
 
-        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+        public T GetComponentInChildren<T>(bool includeInactive = false)
+        {
+            var found = GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+            return found != null || !placeholder ? found : GetComponent<T>();
+        }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
             transform.SelfAndDescendants().Where(t => includeInactive || t.gameObject.activeInHierarchy)
@@ -90,14 +110,18 @@ namespace UnityEngine
             for (var t = transform; t != null; t = t.parent)
             {
                 if (!t.gameObject.activeInHierarchy) continue;
-                var found = t.gameObject.GetComponent<T>();
+                var found = t.gameObject.Held<T>();
                 if (found != null) return found;
             }
             return default;
         }
 
-        // The callers give plain names, no paths.
-        public static GameObject Find(string name) => ActiveObjects().FirstOrDefault(g => g.name == name);
+        // The callers give plain names, no paths. A name no object has is a missing scene object:
+        // a placeholder root in the active scene.
+        public static GameObject Find(string name) =>
+            ActiveObjects().FirstOrDefault(g => g.name == name)
+            ?? (SceneManager.AllRoots().SelectMany(r => r.transform.SelfAndDescendants()).Any(t => t.name == name)
+                ? null : UnityStandIn.Host.Placeholder(name));
 
         // Calls the named method taking the value on each behaviour, as SendMessage does.
         internal void SendMessage(string methodName, object value)

@@ -20,7 +20,20 @@ namespace UnityStandIn
         // Fills a newly loaded scene, which is the active scene while it runs.
         public static Action<string> SceneBuilder;
 
+        // Sets a behaviour's inspector references as the scene's are set (the player's scene table),
+        // for a behaviour a placeholder gains when it is looked up.
+        public static Action<MonoBehaviour> FillReferences;
+
+        // A new root object standing in for a missing asset (see GameObject): a placeholder.
+        public static GameObject Placeholder(string name) => new GameObject(name) { placeholder = true };
+
+        // Whether the object is in a loaded scene (a prefab is in none).
+        public static bool InScene(GameObject go) => go.transform.rootTransform.gameObject.sceneData != null;
+
         public static bool QuitRequested;
+
+        // The platform the player reports (Application.platform).
+        public static RuntimePlatform Platform = RuntimePlatform.WindowsPlayer;
 
         // Root of Application's data paths and of the PlayerPrefs file.
         public static string DataFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "UnityStandIn");
@@ -108,6 +121,7 @@ namespace UnityStandIn
             Axes.Clear();
             Touches.Clear();
             QuitRequested = quitSent = false;
+            Platform = RuntimePlatform.WindowsPlayer;
         }
 
         internal static void ScheduleDestroy(UnityEngine.Object target, float due) => doomed.Add((target, due));

@@ -95,7 +95,7 @@ namespace UnityEngine
 
         static GameObject CloneHierarchy(GameObject source, Dictionary<Object, Object> map)
         {
-            var go = new GameObject(source.name, null) { tag = source.tag };
+            var go = new GameObject(source.name, null) { tag = source.tag, placeholder = source.placeholder };
             go.SetActiveSilently(source.activeSelf);
             map[source] = go;
             map[source.transform] = go.transform;

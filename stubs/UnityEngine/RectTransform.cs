@@ -21,7 +21,7 @@ namespace UnityEngine
             get
             {
                 var parentSize = ParentSize();
-                var size = parent == null && gameObject.GetComponent<Canvas>() != null ? new Vector2(Screen.width, Screen.height)
+                var size = parent == null && gameObject.Held<Canvas>() != null ? new Vector2(Screen.width, Screen.height)
                     : new Vector2(m_SizeDelta.x + parentSize.x * (m_AnchorMax.x - m_AnchorMin.x), m_SizeDelta.y + parentSize.y * (m_AnchorMax.y - m_AnchorMin.y));
                 return new Rect(-m_Pivot.x * size.x, -m_Pivot.y * size.y, size.x, size.y);
             }

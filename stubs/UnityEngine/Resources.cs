@@ -1,6 +1,6 @@
 // Stands in for UnityEngine.Resources: the project's art is not here, so every load gives a blank
-// placeholder (a GameObject prefab that is in no scene, a prefab carrying the asked component, or a
-// blank object of the asked type), the same one for the same path as Unity's cache does.
+// placeholder (a placeholder GameObject prefab that is in no scene, one carrying the asked component,
+// or a blank object of the asked type), the same one for the same path as Unity's cache does.
 using System;
 using System.Collections.Generic;
 
@@ -37,8 +37,8 @@ namespace UnityEngine
             var name = path.Substring(path.LastIndexOf('/') + 1);
             if (systemTypeInstance == typeof(GameObject) || typeof(Component).IsAssignableFrom(systemTypeInstance))
             {
-                var prefab = new GameObject(name, null);
-                asset = systemTypeInstance == typeof(GameObject) ? (Object)prefab : prefab.AddComponent(systemTypeInstance);
+                var prefab = new GameObject(name, null) { placeholder = true };
+                asset = systemTypeInstance == typeof(GameObject) ? (Object)prefab : prefab.AddComponent(systemTypeInstance, true);
             }
             else asset = (Object)Activator.CreateInstance(systemTypeInstance, true);
             asset.name = name;

@@ -117,7 +117,11 @@ namespace UnityEngine
 
         public int childCount => children.Count;
 
-        public Transform GetChild(int index) => children[index];
+        public Transform GetChild(int index)
+        {
+            while (gameObject.placeholder && index >= children.Count) Placeholder("Child" + children.Count);
+            return children[index];
+        }
 
         public void SetAsFirstSibling()
         {
@@ -127,16 +131,24 @@ namespace UnityEngine
             siblings.Insert(0, this);
         }
 
-        // A path of child names separated by '/'; inactive children count.
+        // A path of child names separated by '/'; inactive children count. A placeholder's missing
+        // child is made (a placeholder too).
         public Transform Find(string n)
         {
             var t = this;
             foreach (var part in n.Split('/'))
             {
-                t = t.children.FirstOrDefault(c => c.name == part);
+                t = t.children.FirstOrDefault(c => c.name == part) ?? (t.gameObject.placeholder ? t.Placeholder(part) : null);
                 if (t == null) return null;
             }
             return t;
+        }
+
+        Transform Placeholder(string name)
+        {
+            var child = new GameObject(name, null) { placeholder = true }.transform;
+            child.Attach(this, true);
+            return child;
         }
 
         public IEnumerator GetEnumerator()

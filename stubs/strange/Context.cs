@@ -71,7 +71,7 @@ namespace strange.extensions.context.impl
         {
             for (Transform parent = view.transform.parent; parent != null; parent = parent.parent)
             {
-                var root = parent.GetComponent<ContextView>();
+                var root = parent.gameObject.Held<ContextView>();
                 if (root != null && root.context != null)
                 {
                     return root.context;

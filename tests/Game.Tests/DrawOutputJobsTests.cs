@@ -27,8 +27,7 @@ public class DrawOutputJobsTests
 
     /// <summary>
     /// Scene_Draw (Stage.DrawScene) as the player loads it after the login scene's start helpers
-    /// ran, its capture object with a camera and its show-mode panel; then a 1500x1200 frame with a
-    /// glass leaf is drawn through MS_CommandCtr.
+    /// ran; then a 1500x1200 frame with a glass leaf is drawn through MS_CommandCtr.
     /// </summary>
     static CCCenterView OpenDrawing(bool draw = true)
     {
@@ -51,26 +50,7 @@ public class DrawOutputJobsTests
         World.Frames(1);
         context = DrawScene();
         var center = UnityEngine.Object.FindObjectOfType<CCCenterView>();
-        // The scene's capture object has its camera before CCCenterView.Init reads it; the
-        // player's blank object gets it only now.
-        typeof(CCCenterView).GetField("captureCamera", BindingFlags.NonPublic | BindingFlags.Instance)
-            .SetValue(center, VirtualCCHelper.CameraCaptureObject.AddComponent<Camera>());
         World.Frames(2);
-        var camera3D = VirtualCCHelper.Camera3DObject;
-        VirtualCCHelper.ccShowModeView = View<CCShowModeView>(v =>
-        {
-            v.status2D = Child<Image>(v, "2D");
-            v.status3D = Child<Image>(v, "3D");
-            v.statusCAD = Child<Image>(v, "CAD");
-            v.SelectPanel = Child(v, "Select");
-            v.Camera3DObj = camera3D;
-            v.MasksObject = new GameObject[0];
-            v.twoBtn = Child<Button>(v, "Two");
-            v.threeBtn = Child<Button>(v, "Three");
-            v.cadBtn = Child<Button>(v, "Cad");
-            v.LoadCorner = Child<Button>(v, "Corner").gameObject;
-            Child<Text>(v, "Corner/Text");
-        });
         if (draw)
         {
             var ctr = Signal<MS_CommandCtr>();
@@ -148,7 +128,6 @@ public class DrawOutputJobsTests
         VirtualCCHelper.FactoryMaps = new FactoryMaps();
         VirtualCCHelper.DomainID = "2";
         VirtualCCHelper.RegisterID = "3";
-        LoadingPrefabs();
         FakeWeb.Reply = r => r.Url.Contains("cc-profiles")
             ? (200, "{\"code\":0,\"message\":\"\",\"data\":{\"id\":7,\"url\":\"http://op-api.example/qr/7\",\"map_guid\":\"x\"}}")
             : (200, "{}");
@@ -190,7 +169,6 @@ public class DrawOutputJobsTests
         VirtualCCHelper.SceneDraw_LoadType = DrawLoadType.CreateMap;
         bool back = false;
         VirtualCCHelper.OnMapCreate = () => back = true;
-        LoadingPrefabs();
         FakeWeb.Reply = r => (200, "{}");
 
         Signal<MS_Draw_Save>().Dispatch();
@@ -212,7 +190,6 @@ public class DrawOutputJobsTests
         var order = Order();
         bool back = false;
         VirtualCCHelper.OnOrderCreate = () => back = true;
-        LoadingPrefabs();
         FakeWeb.Reply = r => (200, "{\"code\":0,\"message\":\"\"}");
 
         Signal<MS_Draw_Save>().Dispatch();
@@ -245,7 +222,6 @@ public class DrawOutputJobsTests
         if (fault == "no order") VirtualCCHelper.CurrentSolutionID = 13;
         bool back = false;
         VirtualCCHelper.OnOrderCreate = () => back = true;
-        LoadingPrefabs();
         var infos = Infos();
         FakeWeb.Reply = r => fault == "zip missing" && r.Method == "HEAD" ? (404, "")
             : (200, "{\"code\":" + (fault == "refused" ? 3 : 0) + ",\"message\":\"order closed\"}");
@@ -263,7 +239,6 @@ public class DrawOutputJobsTests
     public void ClearingTheDrawingEmptiesTheHistoryAndTheCanvas()
     {
         var center = OpenDrawing();
-        DialogPrefab("Prefab/UI/IdentifyConfirm");
         var menu = SecondMenu();
 
         Click(menu.resetBtn);
@@ -289,7 +264,6 @@ public class DrawOutputJobsTests
         VirtualCCHelper.JsonFileName = VirtualCCHelper.GetGuidString(guid);
         order.MapsList.Add(guid);
         order.SendMapsList.Add(guid);
-        DialogPrefab("Prefab/UI/IdentifyConfirm");
         var infos = Infos();
 
         Click(button == "reset" ? SecondMenu().resetBtn : TopMenu().saveBtn);
@@ -319,11 +293,6 @@ public class DrawOutputJobsTests
     public void CadExportWritesTheWindowOutlineAndDrawsIt()
     {
         OpenDrawing();
-        View<CCCADGroupView>(v =>
-        {
-            v.SelfGameObject = Child(v, "Group");
-            Child<Image>(v.SelfGameObject.transform, "Mask/Panel/Circle");
-        });
         var cad = WindowGameObjectSingleton.GetInstance();
 
         Click(VirtualCCHelper.ccShowModeView.cadBtn);
@@ -367,7 +336,6 @@ public class DrawOutputJobsTests
         Order();
         bool back = false;
         VirtualCCHelper.OnOrderCreate = () => back = true;
-        LoadingPrefabs();
         var top = TopMenu();
         FakeWeb.Reply = r => (200, "{\"code\":0,\"message\":\"\"}");
 
@@ -416,7 +384,6 @@ public class DrawOutputJobsTests
     {
         OpenDrawing();
         Order();
-        LoadingPrefabs();
         var prefab = (GameObject)Resources.Load("Prefab/Comm/QRShowPanel", typeof(GameObject));
         var qr = prefab.AddComponent<QRPanel>();
         qr.btn_Close = Child<Button>(qr, "Close");
@@ -588,8 +555,6 @@ public class DrawOutputJobsTests
     public void ReturnAsksThenGoesBackToTheUsersStartScene(bool factory, string scene)
     {
         OpenDrawing(draw: false);
-        LoadingPrefabs();
-        DialogPrefab("Prefab/UI/IdentifyConfirm");
         VirtualCCHelper.IsFactoryUser = factory;
         var top = TopMenu();
 
@@ -658,11 +623,13 @@ public class DrawOutputJobsTests
         Directory.CreateDirectory(folder);
         File.WriteAllText(folder + "frame.dxf", "kept");
         FakeWeb.Reply = r => (200, Dxf);
+        // The scene's own DXFMgr asked for all seven at its start, when the server had none.
+        int sent = Sent("GET", "http://storage.example/dxf/0/").Length;
 
         new GameObject("DXF").AddComponent<DXFMgr>();
         World.Frames(1);
 
-        Assert.Equal(6, Sent("GET", "http://storage.example/dxf/0/").Length);
+        Assert.Equal(sent + 6, Sent("GET", "http://storage.example/dxf/0/").Length);
         Assert.Equal("kept", File.ReadAllText(folder + "frame.dxf"));
         Assert.Equal(Dxf, File.ReadAllText(folder + "mullion.dxf"));
     }

@@ -37,7 +37,6 @@ public class FactoryJobsTests
         Host.SceneBuilder = name => { };
         new GameObject("InitPath").AddComponent<InitPath>();
         World.Frames(1);
-        LoadingPrefabs();
         VirtualCCHelper.ServerURL = "cc.example";
         VirtualCCHelper.ServerPath = "wincc";
         VirtualCCHelper.IsFactoryUser = true;
@@ -527,8 +526,8 @@ public class FactoryJobsTests
         Assert.True(DesignOnDisk(Folder(project), imported.MapName));
         Assert.Contains(imported.MapName, ProjectsJson);
         Assert.Equal(imported.MapName, VirtualCCHelper.JsonFileName);
-        World.Frames(1);
-        Assert.Equal("Scene_Draw", SceneManager.GetActiveScene().name);
+        // The scene's LoadMain object shows the load's progress before the scene comes.
+        Assert.True(World.Until(() => SceneManager.GetActiveScene().name == "Scene_Draw"));
     }
 
     [Theory]

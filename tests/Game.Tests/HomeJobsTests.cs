@@ -42,10 +42,8 @@ public class HomeJobsTests
         VirtualCCHelper.CurrentFactoryID = null;
         VirtualCCHelper.FactoryInfoList = new List<FactoryInfo> { new FactoryInfo { RegisterAgencyData = new RegisterAgencyData { company = "Factory", domain_id = "d1", agencyId = "7", wincc_url = "cc.example", wincc_path = "p" } } };
         Scene_Login.isTourist = false;
-        LoadingPrefabs();
-        DialogPrefab("Prefab/Comm/IdentifyConfirm");
         Assert.True(Scenes.Load("Scene_Home"));
-        // The scene's own order view (blank here) asks for the first page once; that load is over
+        // The scene's own order view asks for the first page once; that load is over
         // before a test builds the view it drives.
         Assert.True(World.Until(() => Sent("GET", Orders).Length == 1 && Loaded()));
     }

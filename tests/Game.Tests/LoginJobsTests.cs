@@ -15,8 +15,7 @@ public class LoginJobsTests
     const string LoginUrl = "http://op-api.example/api/account/login";
     const string RegisterUrl = "http://op-api.example/api/account/register";
 
-    /// <summary>Starts Scene_Login through the player, with the prefabs and the register panel's
-    /// children the Unity assets carry; Start has run when it returns.</summary>
+    /// <summary>Starts Scene_Login through the player; Start has run when it returns.</summary>
     static Scene_Login StartLogin(Action before = null)
     {
         World.Reset();
@@ -25,28 +24,15 @@ public class LoginJobsTests
         VirtualCCHelper.CurrentAgencyId = -1;
         VirtualCCHelper.PHPAccessToken = null;
         Scene_Login.isTourist = false;
-        LoadingPrefabs();
-        DialogPrefab("Prefab/UI/NoticeInfoConfirm");
-        var overdue = Prefab<Info_OverDueRemind>("Prefab/Comm/OverDueRemind");
-        overdue.btn_ok = Child<Button>(overdue, "Ok");
-        overdue.btn_openGW = Child<Button>(overdue, "GW");
-        overdue.Myimage = Child<Image>(overdue, "Image");
         Assert.True(Scenes.Load("Scene_Login"));
         return Started();
     }
 
-    /// <summary>Runs the frame that builds the login scene, gives its blank objects the children
-    /// Start looks up, then the frame that starts it.</summary>
+    /// <summary>Runs the frame that builds the login scene, then the frame that starts it.</summary>
     static Scene_Login Started()
     {
-        World.Frames(1);
+        World.Frames(2);
         var login = UnityEngine.Object.FindObjectOfType<Scene_Login>();
-        foreach (var path in new[] { "Register/Return", "Register/Info/Verification_code/GetNumBtn" })
-            Child<Button>(login.registerPanel, path);
-        foreach (var path in new[] { "phone_num", "Verification_code", "password" })
-            Child<InputField>(login.registerPanel, "Register/Info/" + path + "/numInput");
-        Child<Text>(login.enviromentInfo, "Text");
-        World.Frames(1);
         return login;
     }
 

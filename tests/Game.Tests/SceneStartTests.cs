@@ -1,19 +1,36 @@
+using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using Assets.Scripts.Comm;
 using Assets.Scripts.Signals;
 using strange.extensions.context.impl;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Each scene starts through the player's own loading code, and its start command runs.</summary>
+/// <summary>Each scene starts through the player's own loading code, its start command runs, and
+/// nothing it holds logs an exception.</summary>
 public class SceneStartTests
 {
     static ContextView Start(string scene)
     {
         World.Reset();
-        Assert.True(Scenes.Load(scene));
-        World.Frames(3);
+        var errors = new StringWriter();
+        var stderr = Console.Error;
+        Console.SetError(errors);
+        try
+        {
+            Assert.True(Scenes.Load(scene));
+            World.Frames(60);
+        }
+        finally
+        {
+            Console.SetError(stderr);
+        }
+        // An exception that reached the player is logged whole (its type first); errors the code
+        // logs itself for a server's failure may stay.
+        Assert.False(Regex.IsMatch(errors.ToString(), @"(?m)^[\w.]+Exception: "), errors.ToString());
         var view = UnityEngine.Object.FindObjectOfType<ContextView>();
         Assert.NotNull(view.context);
         return view;
@@ -40,6 +57,9 @@ public class SceneStartTests
     [Fact]
     public void FactoryMainSceneRunsItsStartCommand()
     {
+        // A factory login leaves the factory's server.
+        VirtualCCHelper.ServerURL = "cc.example";
+        VirtualCCHelper.ServerPath = "wincc";
         var view = Start("Scene_FactoryMain");
         Assert.IsType<CCMainRoot>(view);
         Assert.True(OnceCommandRan<MS_Main_Init>(view));
@@ -56,6 +76,10 @@ public class SceneStartTests
     [Fact]
     public void DrawSceneRunsItsStartCommand()
     {
+        // A logged-in user starts a new drawing.
+        VirtualCCHelper.PHPAccessToken = "token";
+        VirtualCCHelper.JsonFileName = null;
+        VirtualCCHelper.KJLData = false;
         VirtualCCHelper.undoList.Add(new object());
         Start("Scene_Draw");
         Assert.Empty(VirtualCCHelper.undoList);

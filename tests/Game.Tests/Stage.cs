@@ -55,26 +55,6 @@ public static class Stage
     public static T Prefab<T>(string path) where T : Component =>
         ((GameObject)Resources.Load(path, typeof(GameObject))).AddComponent<T>();
 
-    /// <summary>The loading overlays' prefabs, as their singletons expect them.</summary>
-    public static void LoadingPrefabs()
-    {
-        var scenes = Prefab<AsyncSceneSingleton>("Prefab/Comm/AsyncSceneMgr");
-        scenes.canvas = scenes.gameObject.AddComponent<Canvas>();
-        scenes.circleOutline = scenes.gameObject.AddComponent<Image>();
-        var loading = Prefab<AsyncLoadingSingleton>("Prefab/Comm/AsyncLoadingMgr");
-        loading.canvas = loading.gameObject.AddComponent<Canvas>();
-        loading.text = loading.gameObject.AddComponent<Text>();
-    }
-
-    /// <summary>The yes/no (or notice) dialog's prefab at path.</summary>
-    public static void DialogPrefab(string path)
-    {
-        var dialog = Prefab<IdentifyConfirmManager>(path);
-        dialog.button_Ok = Child<Button>(dialog, "Ok");
-        dialog.button_Cancel = Child<Button>(dialog, "Cancel");
-        dialog.infoLabel = Child<Text>(dialog, "Label");
-    }
-
     /// <summary>What the program writes to standard output (Debug.Log, Application.OpenURL) while the action runs.</summary>
     public static string Output(Action action)
     {
@@ -100,10 +80,8 @@ public static class Stage
     }
 
     /// <summary>
-    /// Starts Scene_Draw through the player and gives it what the real scene holds: the prefabs the
-    /// builders instantiate carry their meshes (a double leaf its two leaves, a sliding leaf its
-    /// opening arrow first), the drawing root the DesignCanvas and the exporter, and the 2D camera is
-    /// the orthographic main camera facing a 1500 x 1200 frame. The frame that builds the scene has run.
+    /// Starts Scene_Draw through the player, with the drawing state the earlier scenes leave cleared.
+    /// The frame that builds the scene has run.
     /// </summary>
     public static ContextView DrawScene()
     {
@@ -111,35 +89,8 @@ public static class Stage
         VirtualCCHelper.CurrentGameObject = null;
         VirtualCCHelper.CmdType = CommandType.None;
         VirtualCCHelper.GALSARENShowMode = ShowMode.None;
-        foreach (var path in new[] { "Bar", "JoinBar", "BrickWall", "Glass", "LinePress", "FlyScreen", "GlassLeaf", "ScreenLeaf",
-            "LeafInLeaf", "DoubleGlassLeaf", "DoubleScreenLeaf", "GlassSashGroup", "GlassSashLeaf", "ScreenSashLeaf", "Wall",
-            "LockGroup/Lock", "LockGroup/Hinger" })
-        {
-            Mesh((GameObject)Resources.Load("Prefab/" + path, typeof(GameObject)));
-        }
-        foreach (var part in new[] { "DoubleGlassLeaf/LeftGlassLeaf", "DoubleGlassLeaf/RightGlassLeaf", "DoubleScreenLeaf/LeftScreenLeaf",
-            "DoubleScreenLeaf/RightScreenLeaf", "GlassSashLeaf/Arrow", "ScreenSashLeaf/Arrow" })
-        {
-            var names = part.Split('/');
-            Mesh(Child(((GameObject)Resources.Load("Prefab/" + names[0], typeof(GameObject))).transform, names[1]));
-        }
         Assert.True(Scenes.Load("Scene_Draw"));
         World.Frames(1);
-        var camera = VirtualCCHelper.Camera2DObject;
-        camera.AddComponent<Camera>().orthographic = true;
-        camera.tag = "MainCamera";
-        camera.transform.position = new Vector3(0.75f, 0.6f, -10f);
-        var root = UnityEngine.Object.FindObjectOfType<CCCenterView>().gameObject;
-        root.AddComponent(typeof(CCCenterView).Assembly.GetType("DesignCanvas"));
-        root.AddComponent<ComExport>();
-        VirtualCCHelper.RootGroupObject = root;
         return UnityEngine.Object.FindObjectOfType<ContextView>();
-    }
-
-    static void Mesh(GameObject go)
-    {
-        go.AddComponent<MeshFilter>();
-        go.AddComponent<MeshRenderer>().material = (Material)Resources.Load("Materials/Bar", typeof(Material));
-        go.AddComponent<SelfManager>();
     }
 }

@@ -45,14 +45,6 @@ public class SunroomJobsTests
 
     static Button Button(GameObject target) => target.GetComponent<Button>() ?? target.AddComponent<Button>();
 
-    /// <summary>A shape group tab of the frame dialog: a button with its caption and underline.</summary>
-    static Button Tab(string name, Transform parent)
-    {
-        Child<Text>(parent, name + "/Text");
-        Child<Image>(parent, name + "/Text/Line");
-        return Child<Button>(parent, name);
-    }
-
     static GameObject Prefab(string path, params Type[] components)
     {
         var prefab = (GameObject)Resources.Load(path, typeof(GameObject));
@@ -61,10 +53,7 @@ public class SunroomJobsTests
     }
 
     /// <summary>
-    /// The sunroom editor as the player loads it, holding what the real scene holds: the prefabs
-    /// carry their meshes, the centre view's object the design canvas and the exporter, the capture
-    /// view a camera, the 2D camera looks at the drawing plane, the mode buttons their images, each
-    /// tool button its own command; the server has the product series.
+    /// The sunroom editor as the player loads it; the server has the product series.
     /// </summary>
     static void Open(string exportName = "", string folder = null)
     {
@@ -83,33 +72,11 @@ public class SunroomJobsTests
         SunHouseHelper.ProductSerious = null;
         SunHouseHelper.IsAddToWindowsStorage = false;
         SunHouseHelper.WindowsDic.Clear();
-        foreach (var name in new[] { "AnyBar", "AnyGlass", "AnyFlyScreen", "AnyGRB", "AnyHQB", "AnyHQBBar", "AnyWall", "AnyLinePress", "AnyLeafBar",
-            "AnyLock", "AnyDoorLock", "AnyHinge", "AnySashLock", "AnySashDoorLock", "AnyLQW" })
-            Prefab("Prefab/AnyFrame/" + name, typeof(MeshFilter), typeof(MeshRenderer), typeof(AnyBarSelfMgr));
-        Prefab("Prefab/AnyFrame/PosPoint", typeof(MeshRenderer), typeof(PosPointData));
-        foreach (var name in new[] { "AnyFrameHInfo", "AnyFrameVInfo", "AnyHInfo", "AnyVInfo", "AnyArcInfo" })
-            Prefab("Prefab/AnyFrame/InfoLabel/" + name, typeof(AnyInfoLabelData));
         Assert.True(Scenes.Load("DrawAnyFrameBootstrap"));
         World.Frames(2);
         scene = View<DrawAnyFrameBootstrap>();
-        var root = VirtualSunHouseHelper.CCCenterView.gameObject;
-        root.AddComponent(typeof(CCSHCenterView).Assembly.GetType("SHDesignCanvas"));
-        root.AddComponent<ComExport>();
-        VirtualSunHouseHelper.CCCaptureView.gameObject.AddComponent<Camera>();
-        var camera = VirtualSunHouseHelper.CameraTwo;
-        camera.gameObject.tag = "MainCamera";
-        camera.orthographic = true;
-        camera.transform.position = new Vector3(1.5f, 1f, -10f);
-        Rewire<CCOpeEleAnyFrameView>(view => view.SelfObject.AddComponent<Toggle>());
-        Rewire<CCSHShowModeView>(view =>
-        {
-            foreach (var button in new[] { view.TwoObject, view.ThreeObject })
-            {
-                button.AddComponent<Image>();
-                Button(button);
-            }
-        });
-        View<CCOpeEleAnyGalsarenDrawBaseView>().type = SHCommandType.Create_AnyGlassLeaf;
+        // The 2D camera looks at the middle of the 3 x 2 m frames these tests draw.
+        VirtualSunHouseHelper.CameraTwo.transform.position = new Vector3(1.5f, 1f, -10f);
         World.Frames(5);
     }
 
@@ -167,13 +134,7 @@ public class SunroomJobsTests
     }
 
     /// <summary>The top bar's confirm dialog with its OK button, as the scene holds it.</summary>
-    static Button Dialog<T>(GameObject dialog) where T : ResetConfirmManager
-    {
-        var manager = dialog.AddComponent<T>();
-        manager.button_Ok = Button(new GameObject("Ok"));
-        Rewire<CCSHTopManagerView>(view => { });
-        return manager.button_Ok;
-    }
+    static Button Dialog<T>(GameObject dialog) where T : ResetConfirmManager => dialog.GetComponent<T>().button_Ok;
 
     static GALSARENDrawBase Occupant(FrameBase frame, double x, double y) =>
         frame.HoleInfoGroup.Single(hole => VirtualSunHouseHelper.IsInPolygon(new Vector2d(x, y), hole.PtInPathList)).GalsarenDrawBase;
@@ -225,32 +186,8 @@ public class SunroomJobsTests
     public void FrameDialogDrawsTheShortcutShapeFromTheTypedMillimetres()
     {
         Open();
-        Prefab("Prefab/AnyFrame/UI/UIFrameItem", typeof(Button), typeof(Text), typeof(RawImage));
-        Prefab("Prefab/AnyFrame/UI/UIParaItem", typeof(Text), typeof(InputField));
-        UISHAnyFrameMgr dialog = null;
-        var tool = Rewire<CCOpeEleAnyFrameView>(view =>
-        {
-            var t = view.GUIAnyFrame.transform;
-            dialog = view.GUIAnyFrame.AddComponent<UISHAnyFrameMgr>();
-            dialog.button_Ok = Child<Button>(t, "Ok");
-            dialog.button_Cancel = Child<Button>(t, "Cancel");
-            dialog.EnterAllFrameBtn = Child<Button>(t, "All");
-            dialog.EnterMainBtn = Child<Button>(t, "Main");
-            dialog.FrameRectBtn = Child<Button>(t, "Rect");
-            dialog.FrameTrapOnRightUpBtn = Child<Button>(t, "TrapOnTopRight");
-            dialog.FramePentagonCCBtn = Child<Button>(t, "PentagonCC");
-            dialog.FrameRectTopArcBtn = Child<Button>(t, "RectTopArc");
-            dialog.FrameIcon = Child<RawImage>(t, "Icon");
-            dialog.AllFramePanel = Child<RectTransform>(t, "AllFrames").gameObject;
-            dialog.FrameContainers = Child<RectTransform>(t, "Frames").gameObject;
-            dialog.FrameParaContainers = Child<RectTransform>(t, "Paras").gameObject;
-            dialog.LoadThreeBtn = Tab("FrameThree", t);
-            dialog.LoadFourBtn = Tab("FrameFour", t);
-            dialog.LoadFiveBtn = Tab("FrameFive", t);
-            dialog.LoadSixBtn = Tab("FrameSix", t);
-            dialog.LoadArcBtn = Tab("FrameArc", t);
-            dialog.LoadOtherBtn = Tab("FrameOther", t);
-        });
+        var tool = View<CCOpeEleAnyFrameView>();
+        var dialog = tool.GUIAnyFrame.GetComponent<UISHAnyFrameMgr>();
         tool.SelfObject.GetComponent<Toggle>().isOn = true;
         Assert.True(dialog.gameObject.activeSelf);
         dialog.FrameTrapOnRightUpBtn.onClick.Invoke();

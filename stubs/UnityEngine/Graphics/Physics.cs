@@ -28,7 +28,7 @@ namespace UnityEngine
             {
                 if (!m_MeshSet)
                 {
-                    m_Mesh = GetComponent<MeshFilter>()?.sharedMesh;
+                    m_Mesh = gameObject.Held<MeshFilter>()?.sharedMesh;
                     m_MeshSet = true;
                 }
                 return m_Mesh;

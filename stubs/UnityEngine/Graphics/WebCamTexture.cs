@@ -1,10 +1,10 @@
-// Stands in for UnityEngine.WebCamTexture: there is no camera device, so the device list is empty
-// and a started texture shows blank frames of the requested size.
+// Stands in for UnityEngine.WebCamTexture: the player has one camera device, a placeholder whose
+// texture shows blank frames of the requested size.
 namespace UnityEngine
 {
     public struct WebCamDevice
     {
-        public string name { get; }
+        public string name => "Camera";
     }
 
     public sealed class WebCamTexture : Texture
@@ -20,7 +20,7 @@ namespace UnityEngine
             height = requestedHeight;
         }
 
-        public static WebCamDevice[] devices => new WebCamDevice[0];
+        public static WebCamDevice[] devices => new WebCamDevice[1];
 
         public int videoRotationAngle => 0;
         public bool videoVerticallyMirrored => false;

@@ -137,9 +137,9 @@ namespace UnityEngine.UI
 
         [SerializeField] int m_Value;
 
-        // The caption is an inspector reference, which no scene sets here: there is none to show
-        // the selected option.
-        public Text captionText { get; }
+        // The caption is an inspector reference: a placeholder's dropdown holds one (its "Label"
+        // child, as Unity's own dropdown does); no other is set here.
+        public Text captionText => gameObject != null && gameObject.placeholder ? transform.Find("Label").GetComponent<Text>() : null;
         public List<OptionData> options { get; } = new List<OptionData>();
         public DropdownEvent onValueChanged { get; } = new DropdownEvent();
 

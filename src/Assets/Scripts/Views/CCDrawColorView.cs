@@ -67,7 +67,7 @@ namespace Assets.Scripts.Views
 		internal void Init()
 		{
 			currentOrderImageUrl = null;
-			currentOrder = VirtualCCHelper.Solutions.OrderItems.FirstOrDefault(f => f.SolutionId == VirtualCCHelper.CurrentSolutionID)?.OrderStatusList.FirstOrDefault(f => VirtualCCHelper.GetGuidString(f.guid) == VirtualCCHelper.JsonFileName);
+			currentOrder = VirtualCCHelper.Solutions?.OrderItems.FirstOrDefault(f => f.SolutionId == VirtualCCHelper.CurrentSolutionID)?.OrderStatusList.FirstOrDefault(f => VirtualCCHelper.GetGuidString(f.guid) == VirtualCCHelper.JsonFileName);
 			VirtualCCHelper.Mat_BarProfile = Resources.Load<Material>("Materials/Mat_BarProfile");
 			VirtualCCHelper.Mat_BarTwo = Resources.Load<Material>("Materials/Mat_BarTwo");
 			VirtualCCHelper.Mat_BarThree = Resources.Load<Material>("Materials/Mat_BarThree");
