@@ -37,7 +37,6 @@ public class FactoryJobsTests
         Host.SceneBuilder = name => { };
         new GameObject("InitPath").AddComponent<InitPath>();
         World.Frames(1);
-        LoadingPrefabs();
         VirtualCCHelper.ServerURL = "cc.example";
         VirtualCCHelper.ServerPath = "wincc";
         VirtualCCHelper.IsFactoryUser = true;
@@ -621,8 +620,8 @@ public class FactoryJobsTests
         Assert.True(DesignOnDisk(Folder(project), imported.MapName));
         Assert.Contains(imported.MapName, ProjectsJson);
         Assert.EndsWith("/" + imported.MapName, VirtualCCHelper.JsonFileName);
-        World.Frames(1);
-        Assert.Equal("Scene_Draw", SceneManager.GetActiveScene().name);
+        // The scene's LoadMain object shows the load's progress before the scene comes.
+        Assert.True(World.Until(() => SceneManager.GetActiveScene().name == "Scene_Draw"));
     }
 
     [Theory]
@@ -657,8 +656,8 @@ public class FactoryJobsTests
         CodeRead(view.qrSaner, "TP001");
         Assert.True(World.Until(() => view.qrSaner.infoRawIamge.gameObject.activeSelf));
         typeof(QRScaner).GetMethod("DoAdd", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view.qrSaner, null);
-        World.Frames(1);
 
+        Assert.True(World.Until(() => SceneManager.GetActiveScene().name == "Scene_Draw"));
         Stage.DrawScene();
         World.Frames(5);
         Assert.Equal(1, VirtualCCHelper.undoList.Count);
@@ -692,7 +691,6 @@ public class FactoryJobsTests
         AddDesign(project, "Door");
         File.WriteAllText(Folder(project) + "DoorCCData", "{\"FrameList\":[]}");
         OrdersSaved(Order("Door", status));
-        OrderRowPrefab();
         var context = Context();
         LocalDataView(context);
         var view = MainView(context, v =>
@@ -704,28 +702,6 @@ public class FactoryJobsTests
         view.onSendOrderButtonClicked();
         Assert.Equal(opens, view.orderUIGameObject.activeSelf);
         Assert.Equal(notice, Notice(view));
-    }
-
-    /// <summary>
-    /// The order form's row prefab. The player's Dropdown has no caption, which the row writes to,
-    /// so the prefab carries Captions, which gives each of its dropdowns one as the row wakes.
-    /// </summary>
-    static void OrderRowPrefab()
-    {
-        var prefab = (GameObject)Resources.Load("Prefab/UI/OrderDetailItem", typeof(GameObject));
-        prefab.AddComponent<Captions>();
-        var row = prefab.AddComponent<CCOrderDetailItemView>();
-        Inspector(row);
-        foreach (var dropdown in new[] { row.DropDownObjectTop, row.DropDownObjectSecond, row.DropDownObjectThird }) dropdown.AddComponent<Dropdown>();
-    }
-
-    sealed class Captions : MonoBehaviour
-    {
-        void Awake()
-        {
-            foreach (var dropdown in GetComponentsInChildren<Dropdown>(true))
-                typeof(Dropdown).GetField("<captionText>k__BackingField", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(dropdown, dropdown.GetComponent<Text>());
-        }
     }
 
     [Fact]
@@ -743,7 +719,6 @@ public class FactoryJobsTests
         OrdersSaved(Order("Window", CCOrderStatus.SendSuccess));
         File.WriteAllText(VirtualCCHelper.ConfigFolderPath + VirtualCCHelper.LocalProduceFileName,
             "{\"ProductInfoList\":[{\"Id\":-1,\"ParentId\":0,\"Name\":\"Windows\"},{\"Id\":-2,\"ParentId\":-1,\"Name\":\"Casement\"},{\"Id\":5,\"ParentId\":-2,\"Name\":\"C60\"}]}");
-        OrderRowPrefab();
         Prefab<CCOrderListItemView>("Prefab/UI/OrderListItem");
         Prefab<CCMainOrderListItem>("Prefab/UI/MainOrderItem");
         var scene = FactoryScene();
@@ -997,14 +972,13 @@ public class FactoryJobsTests
         FakeWeb.Reply = r => r.Url == "http://cc.example:8089/wincc/api/OrderFromForKS/GetOrderGroupImage?ids=M1"
             ? (200, "{\"rtnInfo\":\"success\",\"custorderGuid\":[{\"key\":\"1\",\"value\":\"http://files.example/M1-1.png\"}]}")
             : (404, "");
-        Prefab<ConfirmationsMgr>("Prefab/UI/Confirmations");
         // What an earlier run cached: the contract page, by its address, and the signature, by the main order.
         Directory.CreateDirectory(LocalDB + "ImageCache");
         File.WriteAllBytes(LocalDB + "ImageCache/A493FA84FF3FD39F85F1E7F0568C850E", new Texture2D(1, 1).EncodeToPNG());
         File.WriteAllBytes(LocalDB + "ImageCache/F31E1EEF20F64733A18C538073E78396", new Texture2D(1, 1).EncodeToPNG());
-        var scene = FactoryScene();
-        MainView(scene);
-        var row = MainOrderRow(scene);
+        var context = Context();
+        MainView(context);
+        var row = MainOrderRow(context);
         Assert.True(World.Until(() => row.ConfirmText.text == "加载"));
 
         row.ConfirmBtn.onClick.Invoke();
