@@ -13,7 +13,9 @@ using Assets.Scripts.Views;
 using strange.extensions.context.impl;
 using strange.extensions.mediation.impl;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using UnityStandIn;
 
 public static class Scenes
@@ -55,11 +57,11 @@ public static class Scenes
         { (typeof(DrawAnyFrameBootstrap), "UIEventSystem"), go => go.GetComponent<EventSystemMgr>() },
         { (typeof(DrawAnyFrameBootstrap), "UIGraphicRaycaster"), go => go.GetComponent<GraphicRaycasterMgr>() },
         { (typeof(DrawAnyFrameBootstrap), "CameraThree"), go => go.GetComponent<CameraThreeMgr>() },
-        // The factory scene's sync overlay, order form and parameter settings.
+        // The factory scene's sync overlay, order form and parameter settings (each its own child).
         { (typeof(CCMainRoot), "targetSyncServer"), go => go.GetComponent<SyncServerData>() },
         { (typeof(CCMainView), "orderUIGameObject"), go => go.GetComponent<CCOrderDetailView>() },
-        { (typeof(CCSettingView), "ParaSettingPanel"), go => { go.GetComponent<ParaWall>(); go.GetComponent<ParaLock>(); go.GetComponent<ParaGenTex>();
-            go.GetComponent<ParaSkyBox>(); go.GetComponent<ParaLoadDXF>(); go.GetComponent<ParaLeafOpen>(); } },
+        { (typeof(CCSettingView), "ParaSettingPanel"), go => { Part<ParaWall>(go); Part<ParaLock>(go); Part<ParaGenTex>(go);
+            Part<ParaSkyBox>(go); Part<ParaLoadDXF>(go); Part<ParaLeafOpen>(go); } },
         // The sunroom's frame dialog tells its shortcut buttons and shape-group tabs by object name.
         { (typeof(UISHAnyFrameMgr), "FrameRectBtn"), go => go.name = "Rect" },
         { (typeof(UISHAnyFrameMgr), "FrameTrapOnRightUpBtn"), go => go.name = "TrapOnTopRight" },
@@ -82,8 +84,69 @@ public static class Scenes
         { typeof(CtrBtnMgr), b => { if (made.OfType<DrawAnyFrameBootstrap>().LastOrDefault() is DrawAnyFrameBootstrap d) ((CtrBtnMgr)b).ResetConfirmObject = d.ResetConfirmObject; } },
         // The role panel opens only for an account that is both dealer and factory (Scene_Login.LoginToCC).
         { typeof(Scene_Login), b => b.transform.Find("Canvas/Panel_SelectRole").gameObject.SetActive(false) },
+        // The main screen's settings button shows the settings screen (the inspector calls SetActive on it).
+        { typeof(CCMainView), b => b.transform.Find("settingButton").GetComponent<Button>().onClick.AddListener(
+            () => made.OfType<CCSettingView>().Last(v => v != null).gameObject.SetActive(true)) },
         // The sunroom's leaf tool (glass has its own tool, CCOpeEleAnySingleDrawView).
         { typeof(CCOpeEleAnyGalsarenDrawBaseView), b => ((CCOpeEleAnyGalsarenDrawBaseView)b).type = SHCommandType.Create_AnyGlassLeaf },
+    };
+
+    // Handlers the scene and prefab files wire in the inspector (a control's event calls them, no code
+    // does): "method" is a placeholder child named after it, "field:method" the object of that field
+    // or path. The control follows the method's parameter: none a Button, bool a Toggle, int a
+    // Dropdown (options 0-9), string an InputField.
+    static readonly Dictionary<Type, string> Inspector = new Dictionary<Type, string>
+    {
+        // The factory scene, its dialogs and list rows.
+        { typeof(CCMainView), "sendOrderBtn:onSendOrderButtonClicked projectButtonGameObject:onType1ButtonClicked mapButtonGameObject:onType2ButtonClicked " +
+            "onRefreshButtonClicked onImportButtonClicked onAddButtonClicked onOpenCameraClicked onProjectSelectButtonClicked onProductSelectButtonClicked " +
+            "onDeleteButtonClicked onCopyButtonClicked onMoveToButtonClicked onCancelButtonClicked onShowMineViewButtonClicked DoOpenShowPanel DoLoadRemoteData" },
+        { typeof(CCMapsMgrView), "onAddButtonClicked" },
+        { typeof(CCProjectsMgrView), "onAddButtonClicked" },
+        { typeof(CCFactoryMapDBView), "DoDraw DoDelete" },
+        { typeof(CCSettingView), "boShanButtonGameObject:onBoShanButtonClicked shaShanButtonGameObject:onShaShanButtonClicked dataButtonGameObject:onDataSettingButtonClicked " +
+            "paraButtonGameObject:onParaSettingButtonClicked onBackButtonClicked onClearPrjectButtonClicked onClearPrductButtonClicked onClearOrderButtonClicked onClearAllButtonClicked" },
+        { typeof(CCMainConfirmView), "onOkButtonClicked onCancelButtonClicked" },
+        { typeof(CCMainGetnameView), "onOkButtonClicked onCancelButtonClicked" },
+        { typeof(CCMainImportView), "onOkButtonClicked onCancelButtonClicked" },
+        { typeof(CCMainMoveToView), "onOkButtonClicked onCancelButtonClicked" },
+        { typeof(CCMainProjectInfoView), "onOkButtonClicked onCancelButtonClicked" },
+        { typeof(CCMainRenameView), "onOkButtonClicked onCancelButtonClicked" },
+        { typeof(CCOrderDetailView), "onOkButtonClicked onCancelButtonClicked onPriceButtonClicked" },
+        { typeof(CCOrderPriceView), "onOrderListButtonClicked" },
+        { typeof(CCOrderListView), "onBackButtonClicked" },
+        { typeof(CCMainOrderListView), "onBackButtonClicked" },
+        { typeof(CCMineView), "onCloseButtonClicked" },
+        { typeof(QRScaner), "DoExit" },
+        { typeof(ConfirmationsMgr), "CloseConfirm DoSignature OnPreConfirm OnNextConfirm" },
+        { typeof(CCChildOrderMgr), "DoClose" },
+        { typeof(WriteGUIMgr), "DoClean DoSave" },
+        { typeof(CCProductItemView), "moreButton:onMoreButtonClicked selectPanel:onSelectedPanelClicked onDeleteButton1Clicked onCopyButton1Clicked onMoveToButton1Clicked onRenameButton1Clicked" },
+        { typeof(CCProjectItemView), "moreButton:onMoreButtonClicked selectPanel:onSelectedPanelClicked onDeleteButtonClicked onCopyButtonClicked onMoveToButtonClicked onRenameButtonClicked" },
+        { typeof(CCFactoryMapItemView), "moreButton:onMoreButtonClicked onDeleteButton1Clicked onRenameButton1Clicked" },
+        { typeof(CCLeftMgrItemView), "itemButtonGameObject:onItemButtonClicked operationButtonGameObject:onOperationButtonClicked " +
+            "renameButtonGameObject:onRenameButtonClicked deleteButtonGameObject:onDeleteButtonClicked" },
+        { typeof(CCProjectLeftMgrItemView), "itemButtonGameObject:onItemButtonClicked editButtonGameObject:onEditButtonClicked deleteButtonGameObject:onDeleteButtonClicked onOperationButtonClicked" },
+        { typeof(CCOrderListItemView), "onResendButtonClicked" },
+        // The draw scene.
+        { typeof(CCCenterView), "DoRender" },
+        { typeof(CCCaptureCameraView), "SignalRender SendBtnObject:SendSolraTro" },
+        { typeof(CCLeftMenuMgrView), "DrawTool/ShowBtn:DoBtnShowClicked DrawToolImage:DoDrawTool ColorToolImage:DoColorTool" },
+        { typeof(CCDrawColorView), "DoClick_InRoom DoClick_InProfile DoClick_InGlass DoClick_InLock DoClick_InHinger" },
+        { typeof(CCShowModeView), "DoOpenPanel" },
+        { typeof(CCVersionUpdateView), "onOkButtonClicked onCancelButtonClicked" },
+        { typeof(CCBlueToothInput), "liangChiBaoButton:onShowBlueToothButtonClicked onStartMeasureButtonClicked" },
+        { typeof(ColorSetMgr), "DoClickInTexture" },
+        { typeof(ProfileColorMgr), "ClickBtn DoClosePanel" },
+        { typeof(GUISecurityFrameCreate), "DoArrow OnButtonOk OnButtonCancel" },
+        { typeof(GUIUniformGlassCreate), "DoArrow OnButtonOk OnButtonCancel" },
+        // The sunroom editor.
+        { typeof(CtrBtnMgr), "DoExit DoReload" },
+        { typeof(CCSHLeftMenuMgrView), "UpdateDrawToolPanel UpdateFastToolPanel" },
+        { typeof(CCSHUIAnyLeafView), "DoOpenMethodChange DoInOpenChange DoOutOpenChange" },
+        { typeof(CCSHUIAnyDoubleLeafView), "DoOpenMethodChange" },
+        { typeof(SHGUIArcUniformMgr), "DoSetType OnButtonOk OnButtonCancel" },
+        { typeof(SashTypeManager), "SelectSashType" },
     };
 
     // Scene behaviours whose objects start hidden: the factory scene's settings screen opens from its main screen.
@@ -96,6 +159,9 @@ public static class Scenes
         { "Prefab/GlassSashLeaf", go => go.transform.Find("Arrow") },
         { "Prefab/ScreenSashLeaf", go => go.transform.Find("Arrow") },
     };
+
+    // A child object named after the type, holding it.
+    static void Part<T>(GameObject go) where T : Component => go.transform.Find(typeof(T).Name).GetComponent<T>();
 
     static void MainCamera(GameObject go)
     {
@@ -145,6 +211,7 @@ public static class Scenes
     static void Build(string name)
     {
         made.RemoveAll(b => b == null);
+        wired.RemoveWhere(b => b == null);
         foreach (var prefab in Prefabs) prefab.Value((GameObject)Resources.Load(prefab.Key, typeof(GameObject)));
         int first = made.Count;
         var roots = new List<MonoBehaviour>();
@@ -202,7 +269,38 @@ public static class Scenes
             }
         }
         if (Values.TryGetValue(b.GetType(), out var set)) set(b);
+        if (Inspector.TryGetValue(b.GetType(), out var calls) && wired.Add(b)) Wire(b, calls);
     }
+
+    // Behaviours whose inspector calls are hooked (one a lookup adds while another is filled is filled twice).
+    static readonly HashSet<MonoBehaviour> wired = new HashSet<MonoBehaviour>();
+
+    /// <summary>Hooks each inspector-wired handler of the behaviour to its control's event.</summary>
+    static void Wire(MonoBehaviour b, string calls)
+    {
+        foreach (var call in calls.Split(' '))
+        {
+            string[] parts = call.Split(':');
+            var m = b.GetType().GetMethods().First(x => x.Name == parts[^1] && x.GetParameters().Length <= 1);
+            var go = (b.GetType().GetField(parts[0])?.GetValue(b) switch { GameObject g => g, Component c => c.gameObject, _ => null })
+                ?? b.transform.Find(parts[0]).gameObject;
+            switch (m.GetParameters().FirstOrDefault()?.ParameterType.Name)
+            {
+                case null: go.GetComponent<Button>().onClick.AddListener((UnityAction)m.CreateDelegate(typeof(UnityAction), b)); break;
+                case "Boolean": Hook(go.GetComponent<Toggle>().onValueChanged, b, m); break;
+                case "Int32":
+                    // It starts at the last option, so a pick of any other calls the handler.
+                    var list = go.GetComponent<Dropdown>();
+                    list.options.AddRange(Enumerable.Range(0, 10).Select(i => new Dropdown.OptionData { text = i.ToString() }));
+                    list.value = 9;
+                    Hook(list.onValueChanged, b, m);
+                    break;
+                default: Hook(go.GetComponent<InputField>().onValueChanged, b, m); break;
+            }
+        }
+    }
+
+    static void Hook<T>(UnityEvent<T> e, MonoBehaviour b, MethodInfo m) => e.AddListener((UnityAction<T>)m.CreateDelegate(typeof(UnityAction<T>), b));
 
     static object Blank(Type type, string name, MonoBehaviour owner)
     {

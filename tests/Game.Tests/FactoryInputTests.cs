@@ -1,0 +1,28 @@
+using System.IO;
+using Assets.Scripts.Comm;
+using Xunit;
+using static Stage;
+
+/// <summary>A FactoryMain job as its user runs it: the player's input reaches the handlers the scene wires in the inspector.</summary>
+public class FactoryInputTests
+{
+    [Fact]
+    public void NewProjectFromTheProjectsTabIsListedAndKept()
+    {
+        World.Reset();
+        VirtualCCHelper.LocalDBFolderPath = null;
+        VirtualCCHelper.ProjectCategoryInfoData = null;
+        VirtualCCHelper.currentProjectCategory = null;
+        Assert.True(Scenes.Load("Scene_FactoryMain"));
+        const string Projects = "CCMainRoot/CCProjectsMgrView", Dialog = Projects + "/CCMainProjectInfoView/";
+
+        string shown = Output(() => Actions.Play(new StringReader(string.Join("\n", "click " + Projects + "/onAddButtonClicked",
+            "type " + Dialog + "nameInputFieldGameObject Villa", "type " + Dialog + "addressInputFieldGameObject Road 1",
+            "type " + Dialog + "telephoneInputFieldGameObject 555", "click " + Dialog + "onOkButtonClicked", "show " + Projects))));
+
+        Assert.Matches(Projects + "/TargetGroup/Item-1 Text=\"[0-9.]+ Villa\"", shown);
+        Assert.DoesNotContain(Dialog + "projectInfoDialogGameObject", shown);
+        Assert.True(Directory.Exists(VirtualCCHelper.LocalDBFolderPath + VirtualCCHelper.currentProjectCategory.getSubDirName()));
+        Assert.Contains("\"Road 1\"", File.ReadAllText(VirtualCCHelper.ConfigFolderPath + VirtualCCHelper.LocalProjectCategoryFileName));
+    }
+}
