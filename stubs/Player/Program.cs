@@ -19,6 +19,8 @@ public static class Program
             if (args[i] == "--frames") frames = int.Parse(args[i + 1]);
             else if (args[i] == "--data") Host.DataFolder = args[i + 1];
         }
+        // The business's servers are stood in for on this machine, their data kept in the data folder.
+        ServersStandIn.Servers.Start(System.IO.Path.Combine(Host.DataFolder, "Servers"));
         if (!Scenes.Load(scene))
         {
             Console.Error.WriteLine("No such scene: " + scene);

@@ -29,24 +29,23 @@ public class BackgroundJobsTests
         checker.downLoadPanel = new GameObject("DownLoad");
         go.SetActive(true);
 
-        Assert.True(World.Until(() => Sent().Any(r => r.Url == "http://files.example/CX/Version/Update_CX.json")));
+        Assert.True(World.Until(() => Site.Asked("GET", "http://files.example/CX/Version/Update_CX.json").Length == 1));
     }
 
+    /// <summary>The counter shows the accounts the platform has.</summary>
     [Fact]
-    public void OnlineCounterShowsTodaysLoginsAndPollsEveryFiveSeconds()
+    public void OnlineCounterShowsTheAccountsAndPollsEveryFiveSeconds()
     {
         World.Reset();
-        const string url = "http://api-host.example:8089/windowccprofile/api/AnalysisTotal/GetAnalysisTotal";
-        Func<int> asked = () => Sent().Count(r => r.Url == url);
-        FakeWeb.Reply = r => r.Url == url
-            ? (200, "{\"data\":[{\"key\":\"Today_Login_Count\",\"value\":\"12\"}]}") : (404, "");
+        Func<int> asked = () => Site.Asked("GET", "http://api-host.example:8089/windowccprofile/api/AnalysisTotal/GetAnalysisTotal").Length;
+        foreach (var phone in new[] { "13800000001", "13800000002", "13800000003" }) Site.Account(phone, int.Parse(phone.Substring(10)));
         var log = new StringWriter();
         var stdout = Console.Out;
         Console.SetOut(log);
         try
         {
             new GameObject("Ping").AddComponent<PingDelayTime>();
-            Assert.True(World.Until(() => log.ToString().Contains("刷新人数:12")));
+            Assert.True(World.Until(() => log.ToString().Contains("刷新人数:3")));
             World.Frames(30 * 4);
             Assert.Equal(1, asked());
             Assert.True(World.Until(() => asked() == 2, 60));

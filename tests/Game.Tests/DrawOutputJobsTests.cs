@@ -124,8 +124,11 @@ public class DrawOutputJobsTests
         return infos;
     }
 
-    /// <summary>An order of the current customer, as the Home scene opens the drawing for it.</summary>
-    static OrderItem Order()
+    /// <summary>
+    /// An order of the logged-in customer, as the Home scene opens the drawing for it; the platform
+    /// keeps it unless told otherwise.
+    /// </summary>
+    static OrderItem Order(bool onPlatform = true)
     {
         var order = new OrderItem
         {
@@ -133,6 +136,8 @@ public class DrawOutputJobsTests
             SendMapsList = new List<Guid>(), MapsRoomList = new List<RoomMapInfo>(),
             OrderStatusList = new List<OrderStatusInfo>(),
         };
+        LoggedIn();
+        if (onPlatform) Site.Put(new { id = 12, account_id = 1, detail = Newtonsoft.Json.JsonConvert.SerializeObject(order) }, "platform", "orders", "12.json");
         VirtualCCHelper.Solutions = new Solutions();
         VirtualCCHelper.Solutions.OrderItems.Add(order);
         VirtualCCHelper.CurrentSolutionID = 12;
@@ -140,18 +145,26 @@ public class DrawOutputJobsTests
         return order;
     }
 
+    /// <summary>What a login leaves: the platform's account and its token.</summary>
+    static void LoggedIn()
+    {
+        Site.Account("13800000000");
+        VirtualCCHelper.PHPAccessToken = "token";
+    }
+
+    /// <summary>A design's files in the object store.</summary>
+    static string Stored(string file) => Site.File("oss", "CX", "Maps", "xge", file);
+
     [Fact]
-    public void FactorySaveUploadsTheDesignRegistersItsQrCodeAndReturnsToTheFactoryScene()
+    public void FactorySaveUploadsTheDesignRegistersItsQrCodeAndTheFactorySceneSyncsIt()
     {
         OpenDrawing();
+        LoggedIn();
         VirtualCCHelper.IsFactoryUser = true;
         VirtualCCHelper.FactoryMaps = new FactoryMaps();
         VirtualCCHelper.DomainID = "2";
         VirtualCCHelper.RegisterID = "3";
         LoadingPrefabs();
-        FakeWeb.Reply = r => r.Url.Contains("cc-profiles")
-            ? (200, "{\"code\":0,\"message\":\"\",\"data\":{\"id\":7,\"url\":\"http://op-api.example/qr/7\",\"map_guid\":\"x\"}}")
-            : (200, "{}");
 
         Signal<MS_Draw_Save>().Dispatch();
         Assert.True(World.Until(() => SceneManager.GetActiveScene().name == "Scene_FactoryMain", 600));
@@ -163,12 +176,22 @@ public class DrawOutputJobsTests
         Assert.StartsWith("100---", File.ReadAllText(maps));
         Assert.Contains(VirtualCCHelper.FactoryMaps.productList, m => VirtualCCHelper.GetGuidString(m.Guid) == name);
         foreach (var key in new[] { ".png", ".zip", ".fbx", ".ccdata", "QR.png" })
-            Assert.Single(Sent("PUT", "/CX/Maps/xge/" + name + key));
-        Assert.Equal("http://op-api.example/qr/7", QrText(QRGenerate.GetInstance().Path + name + "QR.png"));
-        var design = Sent("POST", "/api/CCDesignMobile/Postcc_design_mobile").Single();
-        Assert.Equal("http://cc.example:8089/winc/api/CCDesignMobile/Postcc_design_mobile", design.Url);
-        Assert.Contains("\"php_index\":7", design.Text);
-        Assert.Contains("\"url\":\"http://files.example/CX/Maps/xge/" + name + "\"", design.Text);
+            Assert.True(File.Exists(Stored(name + key)), key);
+        var profile = Site.Kept("platform", "cc-profiles").All.Single();
+        Assert.Equal((name, "cc.example", "winc", "2", "3"), ((string)profile["map_guid"], (string)profile["server_ip"], (string)profile["server_name"], (string)profile["domain_id"], (string)profile["register_id"]));
+        Assert.Equal((string)profile["url"], QrText(QRGenerate.GetInstance().Path + name + "QR.png"));
+        var design = Site.Kept("cc", "cc.example", "winc", "designs").All.Single().ToObject<cc_design_mobile>();
+        Assert.Equal((name, (int)profile["id"], true), (design.design_name, design.php_index, design.factory_user));
+        Assert.Equal("http://files.example/CX/Maps/xge/" + name, design.url);
+
+        // Scene_FactoryMain's sync lists the design and downloads it (its files gone here first, as on another device).
+        foreach (var file in Directory.GetFiles(VirtualCCHelper.MapsFolderPath)) File.Delete(file);
+        VirtualCCHelper.IsCompleteSyncServerData = false;
+        VirtualCCHelper.FactoryMaps = new FactoryMaps();
+        FactoryJobsTests.LocalDataView(UnityEngine.Object.FindObjectOfType<CCMainRoot>().gameObject);
+        Assert.True(World.Until(() => VirtualCCHelper.IsCompleteSyncServerData, 600));
+        Assert.Equal(name, VirtualCCHelper.GetGuidString(VirtualCCHelper.FactoryMaps.productList.Single().Guid));
+        Assert.StartsWith("100---", File.ReadAllText(maps));
     }
 
     /// <summary>The text of the QR code in the PNG file (a pure code: a few codes are not found otherwise).</summary>
@@ -191,15 +214,14 @@ public class DrawOutputJobsTests
         bool back = false;
         VirtualCCHelper.OnMapCreate = () => back = true;
         LoadingPrefabs();
-        FakeWeb.Reply = r => (200, "{}");
 
         Signal<MS_Draw_Save>().Dispatch();
         Assert.True(World.Until(() => back, 600));
 
         string name = VirtualCCHelper.JsonFileName;
         foreach (var key in new[] { ".png", ".zip", ".fbx", ".ccdata" })
-            Assert.Single(Sent("PUT", "/CX/Maps/xge/" + name + key));
-        var design = Newtonsoft.Json.JsonConvert.DeserializeObject<cc_design_mobile>(Sent("POST", "Postcc_design_mobile").Single().Text);
+            Assert.True(File.Exists(Stored(name + key)), key);
+        var design = Site.Kept("cc", "cc.example", "winc", "designs").All.Single().ToObject<cc_design_mobile>();
         Assert.Equal((name, 41, "Doors", false), (design.design_name, design.user_id, design.catelog_name, design.factory_user));
         Assert.Equal("http://files.example/CX/Maps/xge/" + name, design.url);
         Assert.Equal(name, VirtualCCHelper.CurrentMapData.Single().design_name);
@@ -213,7 +235,6 @@ public class DrawOutputJobsTests
         bool back = false;
         VirtualCCHelper.OnOrderCreate = () => back = true;
         LoadingPrefabs();
-        FakeWeb.Reply = r => (200, "{\"code\":0,\"message\":\"\"}");
 
         Signal<MS_Draw_Save>().Dispatch();
         Assert.True(World.Until(() => back, 600));
@@ -224,31 +245,32 @@ public class DrawOutputJobsTests
         Assert.Equal(("1500*1200", "1扇/0固"), (order.MapsRoomList.Single().sizeInfo, order.MapsRoomList.Single().countInfo));
         Assert.Equal(MapOperationEnum.Create, order.OrderStatusList.Single().mapOperations.Single().mapOperations);
         foreach (var key in new[] { ".png", ".zip", ".fbx" })
-            Assert.Single(Sent("PUT", "/CX/Maps/xge/" + name + key));
-        Assert.Single(Sent("HEAD", "http://files.example/CX/Maps/xge/" + name + ".zip"));
-        var patch = Sent("PATCH", "/api/account/orders/12?detail=").Single();
-        Assert.Contains(name, Uri.UnescapeDataString(patch.Url));
+            Assert.True(File.Exists(Stored(name + key)), key);
+        Assert.Equal(new[] { guid }, PlatformOrder().MapsList);
     }
+
+    /// <summary>The order as the platform keeps it.</summary>
+    static OrderItem PlatformOrder() => Newtonsoft.Json.JsonConvert.DeserializeObject<OrderItem>((string)Site.Kept("platform", "orders").Find(12)["detail"]);
 
     /// <summary>
     /// The order save stops with a message when the order is missing, when the zip did not reach
-    /// the file server, or when the order server refuses the update; the scene is kept.
+    /// the file server (its upload failed), or when the platform refuses the update (it has no such
+    /// order); the scene is kept.
     /// </summary>
     [Theory]
     [InlineData("no order", "当前Order为空")]
     [InlineData("zip missing", "保存异常: 远端文件上传失败")]
-    [InlineData("refused", "保存异常: System.Exception: order closed")]
+    [InlineData("refused", "保存异常: System.Exception: 订单不存在")]
     public void OrderSaveStopsWithAMessage(string fault, string message)
     {
         OpenDrawing();
-        Order();
+        Order(onPlatform: fault != "refused");
         if (fault == "no order") VirtualCCHelper.CurrentSolutionID = 13;
         bool back = false;
         VirtualCCHelper.OnOrderCreate = () => back = true;
         LoadingPrefabs();
         var infos = Infos();
-        FakeWeb.Reply = r => fault == "zip missing" && r.Method == "HEAD" ? (404, "")
-            : (200, "{\"code\":" + (fault == "refused" ? 3 : 0) + ",\"message\":\"order closed\"}");
+        if (fault == "zip missing") Site.Fault(r => r.Method == "PUT" && r.Path.EndsWith(".zip"), 500);
 
         Signal<MS_Draw_Save>().Dispatch();
         Assert.True(World.Until(() => infos.Count > 0, 600));
@@ -256,7 +278,7 @@ public class DrawOutputJobsTests
         Assert.StartsWith(message, infos.Single());
         World.Frames(10);
         Assert.False(back);
-        Assert.Equal(fault == "refused" ? 1 : 0, Sent("PATCH", "/api/account/orders/").Length);
+        Assert.Equal(fault == "refused" ? 1 : 0, Site.Asked("PATCH").Length);
     }
 
     [Fact]
@@ -394,13 +416,12 @@ public class DrawOutputJobsTests
         VirtualCCHelper.OnOrderCreate = () => back = true;
         LoadingPrefabs();
         var top = TopMenu();
-        FakeWeb.Reply = r => (200, "{\"code\":0,\"message\":\"\"}");
 
         Click(Child<Button>(top, "DoRender"));
-        Assert.True(World.Until(() => Sent("POST", "http://op-api.example/api/account/temp-window-models").Length == 1, 600));
+        Assert.True(World.Until(() => Site.Kept("platform", "temp-window-models").All.Any(), 600));
 
-        Assert.Contains("{\"guidStr\":\"" + VirtualCCHelper.JsonFileName + "\"}", Sent("POST", "temp-window-models").Single().Text);
-        Assert.Single(Sent("PATCH", "/api/account/orders/12"));
+        Assert.Equal("{\"guidStr\":\"" + VirtualCCHelper.JsonFileName + "\"}", (string)Site.Kept("platform", "temp-window-models").All.Single()["detail"]);
+        Assert.Equal(new[] { VirtualCCHelper.GetGuid(VirtualCCHelper.JsonFileName) }, PlatformOrder().MapsList);
         World.Frames(5);
         Assert.False(back);
     }
@@ -452,7 +473,6 @@ public class DrawOutputJobsTests
         qr.saveInfo = Child(qr, "SaveInfo");
         qr.rawImage = Child<RawImage>(qr, "Image");
         var room = Room();
-        FakeWeb.Reply = r => (200, "{\"code\":0,\"message\":\"\"}");
 
         Click(room.RoomGui.transform.Find("DoFX").GetComponent<Button>());
         QRPanel panel = null;
@@ -463,8 +483,8 @@ public class DrawOutputJobsTests
         string name = VirtualCCHelper.JsonFileName;
         Assert.Equal("http://3d.zenravan.example/?mode=mobile&source=http://files.example/CX/Maps/xge/" + name, QrText(SaveFileDialog.Answer + ".png"));
         foreach (var key in new[] { ".png", ".zip", ".fbx", ".animation" })
-            Assert.Single(Sent("PUT", "/CX/Maps/xge/" + name + key));
-        Assert.Single(Sent("PATCH", "/api/account/orders/12"));
+            Assert.True(File.Exists(Stored(name + key)), key);
+        Assert.Equal(new[] { VirtualCCHelper.GetGuid(name) }, PlatformOrder().MapsList);
     }
 
     /// <summary>The web QR save exports a copy of the drawing root; afterwards one undo still takes back one step.</summary>
@@ -699,12 +719,13 @@ public class DrawOutputJobsTests
         string folder = VirtualCCHelper.DXFFolderPath + "0/";
         Directory.CreateDirectory(folder);
         File.WriteAllText(folder + "frame.dxf", "kept");
-        FakeWeb.Reply = r => (200, Dxf);
+        foreach (var name in new[] { "bb", "frame", "leafglass", "leafscreen", "mullion", "yxfixglass", "zj" })
+            Site.Put(Dxf, "storage", "dxf", "0", name + ".dxf");
 
         new GameObject("DXF").AddComponent<DXFMgr>();
         World.Frames(1);
 
-        Assert.Equal(6, Sent("GET", "http://storage.example/dxf/0/").Length);
+        Assert.Equal(6, Site.Asked("GET", "http://storage.example/dxf/0/").Length);
         Assert.Equal("kept", File.ReadAllText(folder + "frame.dxf"));
         Assert.Equal(Dxf, File.ReadAllText(folder + "mullion.dxf"));
     }

@@ -2,11 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
-using System.Text;
-using System.Threading;
 using Assets.Scripts.Comm;
 using Assets.Scripts.Models;
 using Assets.Scripts.Views;
@@ -133,7 +129,7 @@ public class FactoryJobsTests
 
     // ---- 33. Sync factory maps ----
 
-    static CCLocalDataView LocalDataView(GameObject context)
+    internal static CCLocalDataView LocalDataView(GameObject context)
     {
         return Wake<CCLocalDataView>(context, v =>
         {
@@ -153,11 +149,8 @@ public class FactoryJobsTests
         {
             ProductCategoryInfoList = new List<GALSARENProductCategoryInfo> { new GALSARENProductCategoryInfo { Id = 1, Name = "FactoryMaps" } }
         };
-        FakeWeb.Reply = r =>
-            r.Url == "http://cc.example:8089/wincc/api/CCDesignMobile/GetDesignMobile"
-                ? (200, "[{\"id\":7,\"design_name\":\"" + Guid1 + "\",\"factory_user\":true},{\"id\":8,\"design_name\":\"" + Guid2 + "\",\"factory_user\":false}]")
-            : r.Url.StartsWith("http://files.example/CX/Maps/xge/" + Guid1) && !r.Url.EndsWith(".zip") ? (200, "file " + r.Url)
-            : (404, "");
+        OnServer(7, Guid1, true);
+        OnServer(8, Guid2, false);
 
         var view = LocalDataView(Context());
         Assert.True(World.Until(() => VirtualCCHelper.IsCompleteSyncServerData));
@@ -167,19 +160,31 @@ public class FactoryJobsTests
         Assert.Equal(Guid1, VirtualCCHelper.ProductCategoryInfoData.ProductCategoryInfoList[0].productList.Single().MapName);
         foreach (var suffix in new[] { "", ".png", "L.png", "CCData", "WHData" })
         {
-            Assert.Equal("file http://files.example/CX/Maps/xge/" + Guid1 + suffix, Read(VirtualCCHelper.MapsFolderPath + Guid1 + suffix));
+            Assert.Equal("file " + Guid1 + suffix, Read(VirtualCCHelper.MapsFolderPath + Guid1 + suffix));
         }
         Assert.False(view.targetSyncServer.gameObject.activeSelf);
     }
 
+    /// <summary>
+    /// A design the factory server keeps, as a save leaves it, with its files in the object store
+    /// when it is a factory's (no zip: the files one by one).
+    /// </summary>
+    static void OnServer(int id, string guid, bool factory)
+    {
+        Site.Put(new cc_design_mobile { id = id, design_name = guid, factory_user = factory }, "cc", "cc.example", "wincc", "designs", id + ".json");
+        foreach (var suffix in factory ? new[] { "", ".png", "L.png", "CCData", "WHData" } : new string[0])
+            Site.Put("file " + guid + suffix, "oss", "CX", "Maps", "xge", guid + suffix);
+    }
+
     [Theory]
-    [InlineData(500, "", "服务端(cc) 请求同步厂家图库无响应")]
-    [InlineData(200, "[{\"id\":8,\"design_name\":\"" + Guid2 + "\",\"factory_user\":false}]", null)]
-    public void SyncWithNoReplyOrNoFactoryMapsHidesTheOverlayAndStaysToDo(int status, string body, string info)
+    [InlineData(true, "服务端(cc) 请求同步厂家图库无响应")]
+    [InlineData(false, null)]
+    public void SyncWithNoReplyOrNoFactoryMapsHidesTheOverlayAndStaysToDo(bool down, string info)
     {
         Start();
         VirtualCCHelper.IsCompleteSyncServerData = false;
-        FakeWeb.Reply = r => (status, body);
+        OnServer(8, Guid2, false);
+        if (down) Site.Fault(r => true, 500);
         var context = Context();
         var infoView = InfoCenter(context);
         var view = LocalDataView(context);
@@ -196,9 +201,7 @@ public class FactoryJobsTests
     {
         Start();
         VirtualCCHelper.IsCompleteSyncServerData = false;
-        FakeWeb.Reply = r => r.Url == "http://cc.example:8089/wincc/api/CCDesignMobile/GetDesignMobile"
-            ? (200, "[{\"id\":7,\"design_name\":\"" + Guid1 + "\",\"factory_user\":true}]")
-            : r.Url.StartsWith("http://files.example/") && !r.Url.EndsWith(".zip") ? (200, "file") : (404, "");
+        OnServer(7, Guid1, true);
         var scene = FactoryScene();
         VirtualCCHelper.ProductCategoryInfoData = new GALSARENProductCategoryInfoData { ProductCategoryInfoList = new List<GALSARENProductCategoryInfo>() };
         LocalDataView(scene);
@@ -269,14 +272,16 @@ public class FactoryJobsTests
         Assert.Null(VirtualCCHelper.JsonFileName);
     }
 
+    /// <summary>A map the server no longer has can't be deleted there: the server's refusal is shown, and the map goes here all the same.</summary>
     [Theory]
-    [InlineData(200, null)]
-    [InlineData(500, "删除远端错误！")]
-    public void DeletingAFactoryMapRemovesItHereAndOnTheServer(int status, string info)
+    [InlineData(true, null)]
+    [InlineData(false, "删除远端错误！")]
+    public void DeletingAFactoryMapRemovesItHereAndOnTheServer(bool onServer, string info)
     {
         Start();
         FactoryMapsSaved();
-        FakeWeb.Reply = r => (status, "");
+        if (onServer) OnServer(7, Guid1, true);
+        OnServer(8, Guid2, true);
         var context = Context();
         var infoView = InfoCenter(context);
         var view = FactoryMapDBView(context);
@@ -285,9 +290,8 @@ public class FactoryJobsTests
         Assert.True(World.Until(() => VirtualCCHelper.FactoryMaps.productList[0].Selected));
 
         view.DoDelete();
-        Assert.True(World.Until(() => FakeWeb.Requests.Count == 1 && Info(infoView) == info && VirtualCCHelper.CurrentMapData.Count == (status == 200 ? 1 : 2)));
-        var request = FakeWeb.Requests.Single();
-        Assert.Equal("DELETE http://cc.example:8089/wincc/api/CCDesignMobile/Deletecc_design_mobile?id=7", request.Method + " " + request.Url);
+        Assert.True(World.Until(() => Site.Asked("DELETE").Length == 1 && Info(infoView) == info && VirtualCCHelper.CurrentMapData.Count == (onServer ? 1 : 2)));
+        Assert.Equal(new[] { 8 }, Site.Kept("cc", "cc.example", "wincc", "designs").All.Select(d => (int)d["id"]));
         Assert.DoesNotContain(Guid1, Read(VirtualCCHelper.ConfigFolderPath + VirtualCCHelper.LocalFactoryMapsFileName));
         Assert.Equal(new[] { Guid2 }, Items(view).Select(i => i.nameText.GetComponent<Text>().text));
     }
@@ -556,7 +560,7 @@ public class FactoryJobsTests
     {
         Start();
         Projects("Villa");
-        FakeWeb.Reply = r => r.Url == "http://kjl.example/window.json" ? (200, "{}") : (404, "");
+        Site.Put("{}", "oss", "kjl", "window.json");
         var view = MainView(FactoryScene());
 
         // The name the last save left.
@@ -567,7 +571,7 @@ public class FactoryJobsTests
         VirtualCCHelper.JsonFileName = Guid1;
         VirtualCCHelper.KJLData = false;
         World.Frames(1);
-        view.remoteDataMgr.inputField.text = "http://kjl.example/window.json";
+        view.remoteDataMgr.inputField.text = "http://files.example/kjl/window.json";
         view.remoteDataMgr.loadBtn.onClick.Invoke();
         Assert.True(World.Until(() => VirtualCCHelper.KJLData));
         Assert.Null(VirtualCCHelper.JsonFileName);
@@ -608,8 +612,7 @@ public class FactoryJobsTests
         Start();
         var project = Projects("Villa")[0];
         FactoryTemplate();
-        FakeWeb.Reply = r => r.Url == "http://op-api.example/api/cc-profiles/qr-code/TP001"
-            ? (200, "{\"code\":0,\"data\":{\"id\":1,\"url\":\"u\",\"map_guid\":\"" + Guid1 + "\"}}") : (404, "");
+        Profile(Guid1);
         var view = MainView(Context());
 
         CodeRead(view.qrSaner, "GZN0000-0143=TP001");
@@ -625,16 +628,21 @@ public class FactoryJobsTests
         Assert.Equal("Scene_Draw", SceneManager.GetActiveScene().name);
     }
 
+    /// <summary>The QR profile the platform keeps for the code TP001, naming the map.</summary>
+    static void Profile(string map) =>
+        Site.Put(new { id = 1, code = "TP001", url = "http://op-api.example/cc-profiles?code=TP001", map_guid = map }, "platform", "cc-profiles", "1.json");
+
     [Theory]
-    [InlineData(200, "{\"code\":1,\"message\":\"none\",\"data\":null}", "TP001\nPHP服务端查无此画图信息，请重新扫描")]
-    [InlineData(200, "{\"code\":0,\"data\":{\"id\":1,\"map_guid\":\"" + Guid2 + "\"}}", "TP001\n当前厂家无此窗型，请重新扫描")]
-    [InlineData(500, "", "\nPHP服务端接口无反应")]
-    public void ScannedCodeWithNoFactoryTemplateShowsWhy(int status, string body, string info)
+    [InlineData(null, false, "TP001\nPHP服务端查无此画图信息，请重新扫描")]
+    [InlineData(Guid2, false, "TP001\n当前厂家无此窗型，请重新扫描")]
+    [InlineData(null, true, "\nPHP服务端接口无反应")]
+    public void ScannedCodeWithNoFactoryTemplateShowsWhy(string map, bool down, string info)
     {
         Start();
         Projects("Villa");
         FactoryTemplate();
-        FakeWeb.Reply = r => (status, body);
+        if (map != null) Profile(map);
+        if (down) Site.Fault(r => true, 500);
         var view = MainView(Context());
 
         CodeRead(view.qrSaner, "TP001");
@@ -651,8 +659,7 @@ public class FactoryJobsTests
         // The template's command log as the draw scene saves it: one 1500 x 1200 frame of the default profiles.
         File.WriteAllText(VirtualCCHelper.MapsFolderPath + Guid1, "100---{\"id\":0,\"_paramterObj\":" + JsonUtility.ToJson(
             new FrameParameter(Vector2.zero, 1500f, 1200f, FrameJoinType.Null, FrameJoinPos.Null, FrameType.Normal, DoorWindowType.Null, 666666)) + ",\"cmdID\":100}");
-        FakeWeb.Reply = r => r.Url == "http://op-api.example/api/cc-profiles/qr-code/TP001"
-            ? (200, "{\"code\":0,\"data\":{\"id\":1,\"url\":\"u\",\"map_guid\":\"" + Guid1 + "\"}}") : (404, "");
+        Profile(Guid1);
         var view = MainView(FactoryScene());
         CodeRead(view.qrSaner, "TP001");
         Assert.True(World.Until(() => view.qrSaner.infoRawIamge.gameObject.activeSelf));
@@ -732,7 +739,6 @@ public class FactoryJobsTests
     public void OrderFormSendsEachMapWithItsChoicesAndTheListsShowIt()
     {
         Start();
-        VirtualCCHelper.ServerURL = "localhost";
         var project = Projects("Villa")[0];
         project.Address = "Road 1";
         project.Telephone = "555";
@@ -757,14 +763,9 @@ public class FactoryJobsTests
         Assert.Equal("Item-Door", row.name);
         row.onAddButtonClicked();
         row.otherInfoInputFieldGameObject.GetComponent<InputField>().text = "white";
-        using (var server = new FactoryServer("{\"rtnInfo\":\"success\"}"))
-        {
-            form.onOkButtonClicked();
-            Assert.True(World.Until(() => VirtualCCHelper.OrderDB.LocalOrderList.Last().OrderStatus == CCOrderStatus.SendSuccess));
-            Assert.StartsWith("POST /wincc/api/OrderFromForKS/PostPendingOrderbyKS HTTP/1.1", server.Request);
-            Assert.EndsWith("\r\n\r\n" + Read(VirtualCCHelper.OrderFolderPath + "Door"), server.Request);
-        }
-        var sent = JsonUtility.FromJson<CustomerOrderMapper>(Read(VirtualCCHelper.OrderFolderPath + "Door"));
+        form.onOkButtonClicked();
+        Assert.True(World.Until(() => VirtualCCHelper.OrderDB.LocalOrderList.Last().OrderStatus == CCOrderStatus.SendSuccess));
+        var sent = Site.Kept("cc", "cc.example", "wincc", "orders").All.Single().ToObject<CustomerOrderMapper>();
         Assert.Equal("Villa", sent.OrderGroupData.customer_name);
         var design = sent.CcOrderDataList.Single();
         Assert.Equal(("C60", 2, "white", 2000.0), (design.productName, design.count, design.note, design.width));
@@ -775,6 +776,8 @@ public class FactoryJobsTests
         Assert.Equal("Villa", mainOrder.NameText.text);
         Assert.Equal("555", mainOrder.TelephoneText.text);
         Assert.Contains("\"Villa\"", Read(VirtualCCHelper.ConfigFolderPath + VirtualCCHelper.LocalMainOrderInfoFileName));
+        // The main order keeps the child order the factory server gave the design.
+        Assert.Contains("{\"key\":\"" + design.guid + "\",\"value\":\"1-1\"}", Read(VirtualCCHelper.ConfigFolderPath + VirtualCCHelper.LocalMainOrderInfoFileName));
     }
 
     // ---- 42. Quote the price ----
@@ -797,7 +800,7 @@ public class FactoryJobsTests
         Sizes(project, "Door", 5, 2000, 1500);
         Sizes(project, "Sketch", 0, 1000, 1000);
         Sizes(project, "Unknown", 9, 1000, 1000);
-        FakeWeb.Reply = r => r.Url == "http://cc.example:8089/wincc/api/product/getproductlist" ? (200, Products) : (404, "");
+        Site.Put(Products, "cc", "cc.example", "wincc", "products.json");
         Prefab<CCProjectItemView>("Prefab/UI/ProjectItem");
         var context = Context();
         var list = Wake<CCProjectDBView>(context);
@@ -816,6 +819,7 @@ public class FactoryJobsTests
         var project = Projects("Villa")[0];
         Sizes(project, "Door", 5, 2000, 1500);
         File.WriteAllText(VirtualCCHelper.ConfigFolderPath + VirtualCCHelper.LocalProduceFileName, Products);
+        Site.Fault(r => true, 500);
         ProjectRowPrefab();
         Prefab<CCProjectItemView>("Prefab/UI/ProjectItem");
         var context = Context();
@@ -854,77 +858,44 @@ public class FactoryJobsTests
 
     // ---- 43. Resend a saved order ----
 
-    /// <summary>
-    /// The factory server for the Zentanex client, which opens its own socket to ServerURL:8089:
-    /// it answers one request on this host with reply and keeps the request's text.
-    /// </summary>
-    sealed class FactoryServer : IDisposable
-    {
-        readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 8089);
-        public string Request;
-
-        public FactoryServer(string reply)
-        {
-            listener.Start();
-            new Thread(() =>
-            {
-                try
-                {
-                    using (var client = listener.AcceptTcpClient())
-                    {
-                        var stream = client.GetStream();
-                        var received = new List<byte>();
-                        var buffer = new byte[4096];
-                        while (!Complete(received)) received.AddRange(buffer.Take(stream.Read(buffer, 0, buffer.Length)));
-                        Request = Encoding.UTF8.GetString(received.ToArray());
-                        var body = Encoding.UTF8.GetBytes(reply);
-                        stream.Write(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + body.Length + "\r\n\r\n").Concat(body).ToArray());
-                    }
-                }
-                catch (SocketException)
-                {
-                }
-            }) { IsBackground = true }.Start();
-        }
-
-        static bool Complete(List<byte> received)
-        {
-            var text = Encoding.UTF8.GetString(received.ToArray());
-            int end = text.IndexOf("\r\n\r\n");
-            if (end < 0) return false;
-            var length = text.Split("\r\n").FirstOrDefault(h => h.StartsWith("Content-Length:"));
-            return received.Count >= Encoding.UTF8.GetByteCount(text.Substring(0, end + 4)) + (length == null ? 0 : int.Parse(length.Substring(15)));
-        }
-
-        public void Dispose() => listener.Stop();
-    }
-
+    /// <summary>The factory server keeps the order file it is sent; a file that is no order is refused.</summary>
     [Theory]
-    [InlineData("{\"rtnInfo\":\"success\"}", CCOrderStatus.SendSuccess)]
-    [InlineData("{\"rtnInfo\":\"error\"}", CCOrderStatus.SendFail)]
-    public void ResendingAnOrderPostsItsFileAndKeepsTheOutcome(string reply, CCOrderStatus status)
+    [InlineData("{\"OrderGroupData\":{\"guid\":\"g\"},\"CcOrderDataList\":[{\"guid\":\"g-Door\"}]}", CCOrderStatus.SendSuccess)]
+    [InlineData("Door", CCOrderStatus.SendFail)]
+    public void ResendingAnOrderPostsItsFileAndKeepsTheOutcome(string file, CCOrderStatus status)
     {
         Start();
-        VirtualCCHelper.ServerURL = "localhost";
         Projects("Villa");
         OrdersSaved(Order("Door", CCOrderStatus.UnSend));
-        File.WriteAllText(VirtualCCHelper.OrderFolderPath + "Door", "{\"order\":\"Door\"}");
+        File.WriteAllText(VirtualCCHelper.OrderFolderPath + "Door", file);
         Prefab<CCOrderListItemView>("Prefab/UI/OrderListItem");
-        using (var server = new FactoryServer(reply))
-        {
-            var context = Context();
-            LocalDataView(context);
-            var view = Wake<CCOrderListView>(context);
-            view.TargetGroup.GetComponentInChildren<CCOrderListItemView>().onResendButtonClicked();
+        var context = Context();
+        LocalDataView(context);
+        var view = Wake<CCOrderListView>(context);
+        view.TargetGroup.GetComponentInChildren<CCOrderListItemView>().onResendButtonClicked();
 
-            Assert.True(World.Until(() => VirtualCCHelper.OrderDB.LocalOrderList[0].OrderStatus == status));
-            Assert.StartsWith("POST /wincc/api/OrderFromForKS/PostPendingOrderbyKS HTTP/1.1", server.Request);
-            Assert.EndsWith("\r\n\r\n{\"order\":\"Door\"}", server.Request);
-        }
+        Assert.True(World.Until(() => VirtualCCHelper.OrderDB.LocalOrderList[0].OrderStatus == status));
+        var kept = Site.Kept("cc", "cc.example", "wincc", "orders").All.SingleOrDefault();
+        Assert.Equal(status == CCOrderStatus.SendSuccess ? "g-Door" : null, (string)kept?["CcOrderDataList"][0]["guid"]);
         Assert.Contains("\"OrderStatus\":" + (int)status, Read(VirtualCCHelper.ConfigFolderPath + VirtualCCHelper.LocalOrderInfoFileName));
     }
 
     // ---- 44. Main orders, status, contract and signature ----
+
+    /// <summary>
+    /// The main order the order form sent (group guid M1): its one design's order on the factory
+    /// server, with the child order's status and contract pages as the factory's file gives them.
+    /// </summary>
+    static void MainOrderOnServer(string status, params string[] pages)
+    {
+        Site.Put(new
+        {
+            id = 1,
+            OrderGroupData = new { guid = "M1" },
+            CcOrderDataList = pages.Select((page, i) => new { guid = "g-Door", custorderGuid = "C" + (i + 1), status, thumb_url = "http://files.example/" + page }),
+        }, "cc", "cc.example", "wincc", "orders", "1.json");
+        foreach (var page in pages) Site.Put(new Texture2D(2, 2).EncodeToPNG(), "oss", page);
+    }
 
     static CCMainOrderListItem MainOrderRow(GameObject context)
     {
@@ -941,9 +912,7 @@ public class FactoryJobsTests
     public void MainOrderShowsItsContractPagesAndKeepsTheSignature()
     {
         Start();
-        FakeWeb.Reply = r => r.Url == "http://cc.example:8089/wincc/api/OrderFromForKS/GetOrderGroupImage?ids=M1"
-            ? (200, "{\"rtnInfo\":\"success\",\"custorderGuid\":[{\"key\":\"1\",\"value\":\"http://files.example/M1-1.png\"},{\"key\":\"2\",\"value\":\"http://files.example/M1-2.png\"}]}")
-            : (404, "");
+        MainOrderOnServer("已接收", "M1-1.png", "M1-2.png");
         Prefab<ConfirmationsMgr>("Prefab/UI/Confirmations");
         var context = Context();
         MainView(context);
@@ -968,22 +937,23 @@ public class FactoryJobsTests
         Assert.True(contract.NameGameObject.activeSelf);
     }
 
+    /// <summary>The factory's file gives the child order's status; an order the server does not have is not handled there yet.</summary>
     [Theory]
-    [InlineData("{\"rtnInfo\":\"success\",\"custorderGuid\":[{\"key\":\"C1\",\"value\":\"生产中\"}]}", "子单号:C1\n状态:生产中", "")]
-    [InlineData("{\"rtnInfo\":\"none\"}", null, "远端未处理")]
-    public void MainOrderStatusListsItsSubOrders(string reply, string status, string other)
+    [InlineData(true, "子单号:C1\n状态:生产中", "")]
+    [InlineData(false, null, "远端未处理")]
+    public void MainOrderStatusListsItsSubOrders(bool onServer, string status, string other)
     {
         Start();
         var project = Projects("Villa")[0];
         AddDesign(project, "Door");
         OrdersSaved(Order("Door", CCOrderStatus.SendSuccess));
-        FakeWeb.Reply = r => r.Url == "http://cc.example:8089/wincc/api/OrderFromForKS/GetOrderStatus?ids=M1" ? (200, reply) : (404, "");
+        if (onServer) MainOrderOnServer("生产中", "M1-1.png");
         Prefab<CCChildOrderMgr>("Prefab/UI/ChildOrderGUI");
         Prefab<CCChildOrderItem>("Prefab/UI/ChildOrderItem");
         var row = MainOrderRow(Context());
 
         row.StatusBtn.onClick.Invoke();
-        Assert.True(World.Until(() => FakeWeb.Requests.Any(r => r.Url.Contains("GetOrderStatus")) && row.OtherText.text == other
+        Assert.True(World.Until(() => Site.Asked("GET", "http://cc.example:8089/wincc/api/OrderFromForKS/GetOrderStatus").Length == 1 && row.OtherText.text == other
             && (status == null || UnityEngine.Object.FindObjectOfType<CCChildOrderItem>() != null)));
         var subOrder = UnityEngine.Object.FindObjectOfType<CCChildOrderItem>();
         Assert.Equal(status, subOrder?.statusText.text);
@@ -994,9 +964,7 @@ public class FactoryJobsTests
     public void ContractPageAndSignatureKeptInAnEarlierRunAreFound()
     {
         Start();
-        FakeWeb.Reply = r => r.Url == "http://cc.example:8089/wincc/api/OrderFromForKS/GetOrderGroupImage?ids=M1"
-            ? (200, "{\"rtnInfo\":\"success\",\"custorderGuid\":[{\"key\":\"1\",\"value\":\"http://files.example/M1-1.png\"}]}")
-            : (404, "");
+        MainOrderOnServer("已接收", "M1-1.png");
         Prefab<ConfirmationsMgr>("Prefab/UI/Confirmations");
         // What an earlier run cached: the contract page, by its address, and the signature, by the main order.
         Directory.CreateDirectory(LocalDB + "ImageCache");
@@ -1010,7 +978,7 @@ public class FactoryJobsTests
         row.ConfirmBtn.onClick.Invoke();
         Assert.True(World.Until(() => VirtualCCHelper.ConfirmGUI != null));
         Assert.True(VirtualCCHelper.ConfirmGUI.GetComponent<ConfirmationsMgr>().NameGameObject.activeSelf);
-        Assert.Empty(Sent("GET", "M1-1.png"));
+        Assert.Empty(Site.Asked("GET", "http://files.example/M1-1.png"));
     }
 
     // ---- 45. Settings ----

@@ -27,9 +27,12 @@ public class HomeJobsTests
 
     // ---- the scene, as the login leaves it ----
 
-    static void Home()
+    /// <summary>Scene_Home with what the login leaves: the account's token (its account on the
+    /// platform) and its factory; a restart keeps the data folder of the run before.</summary>
+    static void Home(bool restart = false)
     {
-        World.Reset();
+        World.Reset(restart);
+        Site.Account("13800000000", 7);
         new GameObject("InitPath").AddComponent<InitPath>();
         World.Frames(1);
         VirtualCCHelper.isTest = false;
@@ -44,10 +47,11 @@ public class HomeJobsTests
         Scene_Login.isTourist = false;
         LoadingPrefabs();
         DialogPrefab("Prefab/Comm/IdentifyConfirm");
+        int listed = Site.Asked("GET", Orders).Length;
         Assert.True(Scenes.Load("Scene_Home"));
         // The scene's own order view (blank here) asks for the first page once; that load is over
         // before a test builds the view it drives.
-        Assert.True(World.Until(() => Sent("GET", Orders).Length == 1 && Loaded()));
+        Assert.True(World.Until(() => Site.Asked("GET", Orders).Length == listed + 1 && Loaded()));
     }
 
     /// <summary>The loading overlay is down: the order request that raised it has been answered.</summary>
@@ -102,8 +106,6 @@ public class HomeJobsTests
 
     static void Click(Transform t, string path) => t.Find(path).GetComponent<Button>().onClick.Invoke();
 
-    static string Reply(object data) => JsonConvert.SerializeObject(new { code = 0, message = "", data });
-
     // ---- the order manager, as Scene_Home and its prefabs hold it ----
 
     static OrderItem Order(int id, params Guid[] maps) => new OrderItem
@@ -120,18 +122,11 @@ public class HomeJobsTests
         OrderStatusList = new List<OrderStatusInfo>(),
     };
 
-    /// <summary>The order platform: GET lists the orders; POST, PATCH and DELETE succeed (a new order gets id 40).</summary>
+    /// <summary>The account's orders, on the platform.</summary>
     static void OrdersServer(params OrderItem[] orders)
     {
-        FakeWeb.Reply = r =>
-        {
-            string url = Uri.UnescapeDataString(r.Url);
-            if (r.Method == "GET" && url == Orders)
-                return (200, Reply(orders.Select(o => new { id = o.SolutionId, detail = JsonConvert.SerializeObject(o) })));
-            if (url.StartsWith(Orders) || url.StartsWith("http://op-api.example/api/orders"))
-                return (200, Reply(new { id = 40 }));
-            return (404, "");
-        };
+        foreach (var o in orders)
+            Site.Put(new { id = o.SolutionId, account_id = 7, detail = JsonConvert.SerializeObject(o) }, "platform", "orders", o.SolutionId + ".json");
     }
 
     /// <summary>A map drawn earlier: its size data, design data and preview in the maps folder.</summary>
@@ -179,7 +174,8 @@ public class HomeJobsTests
             v.transform.Find("SolutionDetailsPanel/Room/Panel/Panel/Group/Kitchen").GetComponent<Text>().text = "Kitchen";
             Inspector(v);
         });
-        Assert.True(World.Until(() => view.solutionContentObj.transform.childCount == Math.Min(6, orders.Length)));
+        int count = Site.Kept("platform", "orders").All.Count();
+        Assert.True(World.Until(() => view.solutionContentObj.transform.childCount == Math.Min(6, count) && Loaded()));
         return view;
     }
 
@@ -193,8 +189,8 @@ public class HomeJobsTests
         return maps.childCount > 0 ? maps.GetChild(0) : null;
     }
 
-    static OrderItem Patched(int id) =>
-        JsonConvert.DeserializeObject<OrderItem>(Uri.UnescapeDataString(Sent("PATCH", Orders + "/" + id).Last().Url).Split("?detail=")[1]);
+    /// <summary>The order as the platform keeps it.</summary>
+    static OrderItem Patched(int id) => JsonConvert.DeserializeObject<OrderItem>((string)Site.Kept("platform", "orders").Find(id)["detail"]);
 
     // ---- jobs ----
 
@@ -204,17 +200,10 @@ public class HomeJobsTests
         Home();
         VirtualCCHelper.IsCompleteSyncServerData = false;
         string design = Guid.NewGuid().ToString();
-        FakeWeb.Reply = r =>
-        {
-            string url = r.Url;
-            if (url == "http://cc.example:8089/p/api/product/byagent/7") return (200, "{\"ProductInfoList\":[]}");
-            if (url == "http://cc.example:8089/p/api/CCDesignMobile/GetDesignMobile")
-                return (200, JsonConvert.SerializeObject(new[] { new cc_design_mobile { id = 3, user_id = 7, design_name = design, catelog_name = "Doors" } }));
-            if (url.StartsWith("http://cc.example:8089/p/api/")) return (200, "[]");
-            // No zip on OSS: the map's files are fetched one by one.
-            if (url.StartsWith(VirtualCCHelper.OssFactorFolderPath + design) && !url.EndsWith(".zip")) return (200, url.Substring(url.LastIndexOf('/') + 1));
-            return (404, "");
-        };
+        Site.Put(new cc_design_mobile { id = 3, user_id = 7, design_name = design, catelog_name = "Doors" }, "cc", "cc.example", "p", "designs", "3.json");
+        // No zip in the store: the map's files are fetched one by one.
+        foreach (var suffix in new[] { "", ".png", "L.png", "CCData", "WHData" })
+            Site.Put(design + suffix, "oss", "CX", "Maps", "xge", design + suffix);
         View<CCHomeLocalDataView>(v => v.targetSyncServer = Ui(v.gameObject, "Sync/LoadingPanel/Panel/Loading/Center", "Sync/LoadingPanel/Panel/PercentNum").transform.Find("Sync"));
         Assert.True(World.Until(() => VirtualCCHelper.IsCompleteSyncServerData, 600));
         var factory = VirtualCCHelper.FactoryInfoList[0];
@@ -232,9 +221,9 @@ public class HomeJobsTests
         Assert.Equal("1/2", view.PageText.text);
         Assert.Equal("Street 8 / ", Row(view, 0).Find("Top/Title").GetComponent<Text>().text);
         // The page's maps that are not on disk are looked up on OSS before they are fetched.
-        Assert.True(World.Until(() => Sent("HEAD", VirtualCCHelper.OssFactorFolderPath).Length == 6));
+        Assert.True(World.Until(() => Site.Asked("HEAD", VirtualCCHelper.OssFactorFolderPath).Length == 6));
         view.BtnNext.onClick.Invoke();
-        Assert.True(World.Until(() => view.PageText.text == "2/2" && Sent("GET", Orders).Length == 3 && Loaded()));
+        Assert.True(World.Until(() => view.PageText.text == "2/2" && Site.Asked("GET", Orders).Length == 3 && Loaded()));
     }
 
     [Fact]
@@ -242,14 +231,16 @@ public class HomeJobsTests
     {
         Home();
         var view = OrderManager(Order(1));
-        int listed = Sent("GET", Orders).Length;
+        int listed = Site.Asked("GET", Orders).Length;
         UnityEngine.Object.FindObjectOfType<CCHomeFastToolView>().yxdBtn.onClick.Invoke();
         Assert.True(World.Until(() => view.addSolutionPanel.activeSelf));
-        Assert.Equal(listed + 1, Sent("GET", Orders).Length);
+        Assert.Equal(listed + 1, Site.Asked("GET", Orders).Length);
     }
 
+    /// <summary>The order is the platform's, under the id it gives: after a restart over the same
+    /// data folder it is listed again.</summary>
     [Fact]
-    public void CreatingAnOrderPostsItAndStoresTheServerId()
+    public void CreatingAnOrderKeepsItOnThePlatformUnderItsId()
     {
         Home();
         var view = OrderManager(Order(1));
@@ -257,10 +248,13 @@ public class HomeJobsTests
         view.transform.Find("AddSolutionPanel/Address/Input").GetComponent<InputField>().text = "Road #3";
         view.transform.Find("AddSolutionPanel/User/Input").GetComponent<InputField>().text = "Li";
         Click(view.transform, "AddSolutionPanel/Top/Save");
-        Assert.True(World.Until(() => VirtualCCHelper.Solutions.OrderItems[0].SolutionId == 40));
-        Assert.Contains("Road -3", Sent("POST", Orders).Single().Text);
-        Assert.Equal("Li", Patched(40).CustomerInfo.Name);
+        Assert.True(World.Until(() => VirtualCCHelper.Solutions.OrderItems[0].SolutionId == 2));
+        Assert.Equal(("Road -3", "Li", 2), (Patched(2).CustomerInfo.Address, Patched(2).CustomerInfo.Name, Patched(2).SolutionId));
         Assert.True(World.Until(() => view.solutionContentObj.transform.childCount == 2));
+
+        Home(restart: true);
+        view = OrderManager();
+        Assert.Equal("Road -3 / ", Row(view, 0).Find("Top/Title").GetComponent<Text>().text);
     }
 
     [Fact]
@@ -287,8 +281,8 @@ public class HomeJobsTests
         Row(view, 0).Find("EnterDetails").GetComponent<ObservableLongPointerDownTrigger>().OnPointerDown(null);
         World.Frames(40);
         Click(Row(view, 0), "DelPanel/DelBtn");
-        Assert.True(World.Until(() => Sent("GET", Orders).Length == 3 && Loaded()));
-        Assert.Single(Sent("DELETE", Orders + "/5"));
+        Assert.True(World.Until(() => Site.Asked("GET", Orders).Length == 3 && Loaded()));
+        Assert.Null(Site.Kept("platform", "orders").Find(5));
     }
 
     [Fact]
@@ -366,9 +360,8 @@ public class HomeJobsTests
         Assert.Equal("Kitchen", Patched(5).MapsRoomList.Single().roomName);
         // The copy's preview and archive go to the bucket under the folder the maps are fetched from,
         // the preview under the name the order list and details read ({guid}.png).
-        const string bucket = "http://mobileccsolratro.oss-cn-qingdao.aliyuncs.com/CX/Maps/xge/";
-        Assert.Single(Sent("PUT", bucket + name + ".png"));
-        Assert.Single(Sent("PUT", bucket + name + ".zip"));
+        Assert.True(File.Exists(Site.File("oss", "CX", "Maps", "xge", name + ".png")));
+        Assert.True(File.Exists(Site.File("oss", "CX", "Maps", "xge", name + ".zip")));
         Assert.True(File.Exists(VirtualCCHelper.MapsFolderPath + name + "WHData"));
     }
 
@@ -412,7 +405,7 @@ public class HomeJobsTests
         Click(item, "SetMoneyButton");
         item.Find("SetMoneyPanel").GetComponent<InputField>().text = "120";
         Click(item, "SetMoneyPanel/OKButton");
-        Assert.True(World.Until(() => Sent("PATCH", Orders + "/5").Length == 1));
+        Assert.True(World.Until(() => Patched(5).OrderStatusList.Count == 1));
         Assert.Equal("120", Patched(5).OrderStatusList.Single().money);
         Assert.Equal("金额:<color=#FF0000> ¥120</color>", Details(view).Find("Bottom/Money").GetComponent<Text>().text);
     }
@@ -423,19 +416,18 @@ public class HomeJobsTests
         Home();
         var map = Map();
         var view = OrderManager(Order(5, map));
-        FakeWeb.Reply = r => (200, Reply(new { id = 5 }));
         var item = Details(view);
         item.Find("Top/IsSelected").GetComponent<Toggle>().isOn = true;
         Click(view.transform, "SolutionDetailsPanel/Top/SendOrderButton");
         Click(view.transform, "SolutionDetailsPanel/Top/SendOrderPanel/CCButton");
         Assert.True(World.Until(() => VirtualCCHelper.Solutions.OrderItems[0].SendMapsList.Contains(map)));
         string name = VirtualCCHelper.GetGuidString(map);
-        string sent = Sent("POST", "http://fc.example/api/sendCcOrders").Single().Text;
+        string sent = Site.Kept("intake", "orders").All.Single()["data"].ToString(Formatting.None);
         Assert.Contains("\"thumb_url\":\"http://files.example/CX/Maps/xge/" + name + "L.png\"", sent);
         Assert.Contains("\"width\":1500.0", sent);
         // The area in square metres, as the order list shows it.
         Assert.Equal(3.0, double.Parse(Regex.Match(sent, "\"area\":([0-9.E-]+)").Groups[1].Value), 3);
-        Assert.Single(Sent("PUT", "http://mobileccsolratro.oss-cn-qingdao.aliyuncs.com/CX/Maps/xge/" + name + "L.png"));
+        Assert.True(File.Exists(Site.File("oss", "CX", "Maps", "xge", name + "L.png")));
         Assert.True(World.Until(() => !item.Find("Top/IsSelected").GetComponent<Toggle>().interactable));
         Assert.Contains(map, Patched(5).SendMapsList);
     }
@@ -446,9 +438,7 @@ public class HomeJobsTests
         Home();
         var chosen = Map();
         var view = OrderManager(Order(5, Map(), chosen));
-        FakeWeb.Reply = r => Uri.UnescapeDataString(r.Url) == "http://op-api.example/api/account/friends"
-            ? (200, Reply(new[] { new { id = 12, name = "Wang" } }))
-            : (200, Reply(new { id = 41 }));
+        Site.Account("13900000000", 12, "wang", new { name = "Wang" });
         Details(view).Find("Top/IsSelected").GetComponent<Toggle>().isOn = true;
         Click(view.transform, "SolutionDetailsPanel/Top/SendOrderPanel/FriendButton");
         var friends = view.transform.Find("FriendPanel/Content/ViewPort/Content");
@@ -456,9 +446,9 @@ public class HomeJobsTests
         friends.GetChild(0).Find("IsSelected").GetComponent<Toggle>().isOn = true;
         Click(view.transform, "FriendPanel/Top/SendFriendOrderButton");
         // The copy is stored for the friend, and the order records that it was sent.
-        Assert.True(World.Until(() => Sent("PATCH", Orders + "/41").Length == 1 && Sent("PATCH", Orders + "/5").Length == 1));
-        Assert.Matches(@"name=account_id\s+12\s", Sent("POST", "http://op-api.example/api/orders").Single().Text);
-        var copy = Patched(41);
+        Assert.True(World.Until(() => Site.Asked("PATCH", Orders + "/6").Length == 1 && Site.Asked("PATCH", Orders + "/5").Length == 1));
+        Assert.Equal(12, (int)Site.Kept("platform", "orders").Find(6)["account_id"]);
+        var copy = Patched(6);
         Assert.Equal(new[] { chosen }, copy.MapsList);
         Assert.Equal(7, copy.senderId);
         Assert.False(copy.isOpen);
@@ -473,6 +463,8 @@ public class HomeJobsTests
             new cc_design_mobile { id = 1, factory_user = true, design_name = VirtualCCHelper.GetGuidString(Map()) },
             new cc_design_mobile { id = 2, user_id = 7, design_name = VirtualCCHelper.GetGuidString(Map()), catelog_name = "Doors" },
         };
+        foreach (var design in VirtualCCHelper.FactoryInfoList[0].RemoteMapsListData)
+            Site.Put(design, "cc", "cc.example", "p", "designs", design.id + ".json");
         return OpenLibrary();
     }
 
@@ -529,12 +521,12 @@ public class HomeJobsTests
     {
         Home();
         var library = Library();
-        FakeWeb.Reply = r => (200, "");
         string name = VirtualCCHelper.CurrentMapData[1].design_name;
         library.mapItemGroup.transform.GetChild(1).Find("IsSelect").GetComponent<Toggle>().isOn = true;
         library.delMapsBtn.onClick.Invoke();
         Assert.True(World.Until(() => VirtualCCHelper.CurrentMapData.Count == 1));
-        Assert.Single(Sent("DELETE", "http://cc.example:8089/p/api/CCDesignMobile/Deletecc_design_mobile?id=2"));
+        Assert.Null(Site.Kept("cc", "cc.example", "p", "designs").Find(2));
+        Assert.NotNull(Site.Kept("cc", "cc.example", "p", "designs").Find(1));
         Assert.False(File.Exists(VirtualCCHelper.MapsFolderPath + name + "WHData"));
         World.Frames(1);
         Assert.Equal(1, library.mapItemGroup.transform.childCount);
@@ -617,13 +609,13 @@ public class HomeJobsTests
         var view = OrderManager(Order(1));
         var info = new List<string>();
         Signal<MS_Home_Info>().AddListener(info.Add);
-        FakeWeb.Reply = r => (200, JsonConvert.SerializeObject(new { code = 1, message = "refused" }));
+        Site.Fault(r => r.Method == "POST" && r.Url.ToString() == Orders, 200, JsonConvert.SerializeObject(new { code = 1, message = "refused" }));
         Click(view.transform, "Top/SolutionAdd");
         view.transform.Find("AddSolutionPanel/Address/Input").GetComponent<InputField>().text = "Road 3";
         Click(view.transform, "AddSolutionPanel/Top/Save");
         Assert.True(World.Until(() => info.Contains("refused")));
         Assert.Single(VirtualCCHelper.Solutions.OrderItems);
-        Assert.Empty(Sent("PATCH", Orders));
+        Assert.Single(Site.Kept("platform", "orders").All);
     }
 
     [Fact]
@@ -634,14 +626,14 @@ public class HomeJobsTests
         var view = OrderManager(Order(5, map));
         var info = new List<string>();
         Signal<MS_Home_Info>().AddListener(info.Add);
-        FakeWeb.Reply = r => r.Url.StartsWith("http://fc.example") ? (500, "") : (200, Reply(new { id = 5 }));
+        Site.Fault(r => r.Url.Host == "fc.example", 500);
         var item = Details(view);
         item.Find("Top/IsSelected").GetComponent<Toggle>().isOn = true;
         Click(view.transform, "SolutionDetailsPanel/Top/SendOrderPanel/CCButton");
         Assert.True(World.Until(() => info.Contains("网络异常:保存数据到cc出错")));
-        Assert.Equal(5, Sent("POST", "http://fc.example/api/sendCcOrders").Length);
+        Assert.Equal(5, Site.Asked("POST", "http://fc.example/api/sendCcOrders").Length);
         // Each try records it in the order's history.
-        Assert.True(World.Until(() => Sent("PATCH", Orders + "/5").Length == 5));
+        Assert.True(World.Until(() => Site.Asked("PATCH", Orders + "/5").Length == 5));
         Assert.Empty(VirtualCCHelper.Solutions.OrderItems[0].SendMapsList);
         Assert.True(item.Find("Center/MapPicture/StatusButton_UnSend").GetComponent<Button>().interactable);
     }
@@ -655,8 +647,6 @@ public class HomeJobsTests
     {
         Home();
         VirtualCCHelper.IsCompleteSyncServerData = false;
-        FakeWeb.Reply = r => r.Url == "http://cc.example:8089/p/api/product/byagent/7" ? (200, "{\"ProductInfoList\":[]}")
-            : r.Url.StartsWith("http://cc.example:8089/p/api/") ? (200, "[]") : (404, "");
         View<CCHomeLocalDataView>(v => v.targetSyncServer = Ui(v.gameObject, "Sync/LoadingPanel/Panel/Loading/Center", "Sync/LoadingPanel/Panel/PercentNum").transform.Find("Sync"));
         Assert.True(World.Until(() => VirtualCCHelper.IsCompleteSyncServerData, 600));
         var library = OpenLibrary();
@@ -689,14 +679,13 @@ public class HomeJobsTests
     {
         Home();
         var view = OrderManager(Order(5, Map()));
-        FakeWeb.Reply = r => (200, Reply(new { id = 5 }));
         Details(view).Find("Top/IsSelected").GetComponent<Toggle>().isOn = true;
         Details(view).Find("Top/IsSelected").GetComponent<Toggle>().isOn = true;
         Click(view.transform, "SolutionDetailsPanel/Top/SendOrderButton");
         Click(view.transform, "SolutionDetailsPanel/Top/SendOrderPanel/CCButton");
         Assert.True(World.Until(() => VirtualCCHelper.Solutions.OrderItems[0].SendMapsList.Count == 1));
         World.Frames(30);
-        Assert.Single(Sent("POST", "http://fc.example/api/sendCcOrders"));
+        Assert.Single(Site.Kept("intake", "orders").All);
     }
 
     /// <summary>A second long press on a window of the details, or on the order's row, adds no
@@ -716,9 +705,9 @@ public class HomeJobsTests
         Click(window, "DelPanel/DelBtn");
         Assert.True(World.Until(() => window == null));
         Click(Row(view, 0), "DelPanel/DelBtn");
-        Assert.True(World.Until(() => Sent("GET", Orders).Length >= 3 && Loaded()));
+        Assert.True(World.Until(() => Site.Asked("GET", Orders).Length >= 3 && Loaded()));
         World.Frames(30);
-        Assert.Single(Sent("PATCH", Orders + "/5"));
-        Assert.Single(Sent("DELETE", Orders + "/5"));
+        Assert.Single(Site.Asked("PATCH", Orders + "/5"));
+        Assert.Single(Site.Asked("DELETE", Orders + "/5"));
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using Assets.Scripts.Comm;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -12,9 +13,6 @@ using static Stage;
 /// <summary>The login scene's jobs (jobs.md §2.A), from its buttons to the next scene.</summary>
 public class LoginJobsTests
 {
-    const string LoginUrl = "http://op-api.example/api/account/login";
-    const string RegisterUrl = "http://op-api.example/api/account/register";
-
     /// <summary>Starts Scene_Login through the player, with the prefabs and the register panel's
     /// children the Unity assets carry; Start has run when it returns.</summary>
     static Scene_Login StartLogin(Action before = null)
@@ -70,24 +68,23 @@ public class LoginJobsTests
         Click(login.loginButton);
     }
 
-    /// <summary>The stopped account (§4) and every server refusal keep the user on the login
-    /// scene with the reason shown.</summary>
+    /// <summary>The platform answers every account unpaid (§4), so a login is refused as stopped;
+    /// a wrong password is refused too; the user stays on the login scene with the reason shown.</summary>
     [Theory]
-    [InlineData("{\"code\":0,\"data\":{\"api_token\":\"T1\",\"ucenter_id\":\"77\",\"is_stoped\":1}}", null, "当前账号已停用，请及时续费")]
-    [InlineData("{\"code\":1,\"message\":\"密码错误\"}", null, "密码错误")]
-    public void RefusedLoginStaysOnTheLoginScene(string account, string user, string notice)
+    [InlineData("secret", "当前账号已停用，请及时续费")]
+    [InlineData("wrong", "账号或密码错误")]
+    public void RefusedLoginStaysOnTheLoginScene(string password, string notice)
     {
         var login = StartLogin();
-        FakeWeb.Reply = r => r.Url == LoginUrl ? (200, account) : r.Url.Contains("GetUser") ? (200, user) : (404, "");
+        Site.Account("13800000000");
 
-        LogIn(login, "13800000000", "secret");
+        LogIn(login, "13800000000", password);
 
         Assert.True(World.Until(() => Notice() == notice));
         World.Frames(30);
         Assert.Equal("Scene_Login", Scene);
         Assert.True(login.loginButton.interactable);
-        Assert.Equal(-1, VirtualCCHelper.CurrentAgencyId);
-        if (user == null) Assert.DoesNotContain(Sent(), r => r.Url.Contains("GetUser"));
+        Assert.Null(VirtualCCHelper.PHPAccessToken);
     }
 
     /// <summary>The server decides the expiry (§4): its message opens the overdue dialog, and the
@@ -96,7 +93,7 @@ public class LoginJobsTests
     public void ExpiredAccountGetsTheOverdueDialog()
     {
         var login = StartLogin();
-        FakeWeb.Reply = r => r.Url == LoginUrl ? (200, "{\"code\":1,\"message\":\"账号已经过期\"}") : (404, "");
+        Site.Fault(r => r.Path == "/api/account/login", 200, "{\"code\":1,\"message\":\"账号已经过期\"}");
 
         LogIn(login, "13800000000", "secret");
 
@@ -110,14 +107,13 @@ public class LoginJobsTests
     public void GuestLoginUsesTheFixedAccountAndOpensHomeAsGuest()
     {
         var login = StartLogin();
-        FakeWeb.Reply = r => r.Url == LoginUrl ? (200, "{\"code\":0,\"data\":{\"api_token\":\"G\",\"is_stoped\":0}}") : (404, "");
+        Site.Account("13512345678", 2, "guest", new { password = "123456", ucenter_id = (string)null });
+        Site.Paid();
 
         Click(login.TouristLoginButton);
 
         Assert.True(World.Until(() => Scene == "Scene_Home"));
-        var form = Sent().Single(r => r.Url == LoginUrl).Text;
-        Assert.Contains("13512345678", form);
-        Assert.Contains("123456", form);
+        Assert.Equal("guest", VirtualCCHelper.PHPAccessToken);
         Assert.True(Scene_Login.isTourist);
         Assert.Equal(0, VirtualCCHelper.CurrentAgencyId);
     }
@@ -128,44 +124,50 @@ public class LoginJobsTests
     public void RefusedGuestLoginLeavesNoGuestBehind()
     {
         var login = StartLogin();
-        FakeWeb.Reply = r => (500, "");
+        Site.Account("13800000000");
+        Site.Paid();
+        bool down = true;
+        Site.Fault(r => down, 500);
 
         Click(login.TouristLoginButton);
 
         Assert.True(World.Until(() => Notice() == "扫个窗php后台 验证账号系统失败"));
         Assert.True(login.TouristLoginButton.interactable);
-        FakeWeb.Reply = r => r.Url == LoginUrl ? (200, "{\"code\":0,\"data\":{\"api_token\":\"T\",\"is_stoped\":0,\"account_agency_registers\":[]}}") : (404, "");
+        down = false;
         LogIn(login, "13800000000", "secret");
         Assert.True(World.Until(() => Scene == "Scene_Home"));
         Assert.False(Scene_Login.isTourist);
     }
 
+    /// <summary>Registering with the code the SMS brought keeps the account (a login then finds it),
+    /// and closes the panel.</summary>
     [Fact]
-    public void RegisterSendsTheFormAndClosesThePanel()
+    public void RegisterWithTheSmsCodeKeepsTheAccountAndClosesThePanel()
+    {
+        var login = StartLogin();
+        Site.Put("4321", "platform", "codes", "13900000000");
+        login.registerPanel.SetActive(true);
+        Child<InputField>(login.registerPanel, "Register/Info/phone_num/numInput").text = "13900000000";
+        Child<InputField>(login.registerPanel, "Register/Info/password/numInput").text = "pw1";
+        Child<InputField>(login.registerPanel, "Register/Info/Verification_code/numInput").text = "4321";
+
+        Click(login.registerBtn);
+
+        Assert.True(World.Until(() => Notice() == "注册成功"));
+        Assert.False(login.registerPanel.activeSelf);
+        LogIn(login, "13900000000", "pw1");
+        Assert.True(World.Until(() => Notice() == "当前账号已停用，请及时续费"));
+    }
+
+    /// <summary>With no code sent to the phone the platform refuses the registration.</summary>
+    [Fact]
+    public void RefusedRegistrationKeepsThePanelOpen()
     {
         var login = StartLogin();
         login.registerPanel.SetActive(true);
         Child<InputField>(login.registerPanel, "Register/Info/phone_num/numInput").text = "13900000000";
         Child<InputField>(login.registerPanel, "Register/Info/password/numInput").text = "pw1";
         Child<InputField>(login.registerPanel, "Register/Info/Verification_code/numInput").text = "4321";
-        FakeWeb.Reply = r => r.Url == RegisterUrl ? (200, "{\"code\":0}") : (404, "");
-
-        Click(login.registerBtn);
-
-        Assert.True(World.Until(() => Notice() == "注册成功"));
-        var form = Sent().Single(r => r.Url == RegisterUrl).Text;
-        Assert.Contains("13900000000", form);
-        Assert.Contains("pw1", form);
-        Assert.Contains("4321", form);
-        Assert.False(login.registerPanel.activeSelf);
-    }
-
-    [Fact]
-    public void RefusedRegistrationKeepsThePanelOpen()
-    {
-        var login = StartLogin();
-        login.registerPanel.SetActive(true);
-        FakeWeb.Reply = r => r.Url == RegisterUrl ? (200, "{\"code\":422,\"message\":\"验证码错误\"}") : (404, "");
 
         Click(login.registerBtn);
 
@@ -179,8 +181,6 @@ public class LoginJobsTests
     {
         var login = StartLogin();
         var getCode = Child<Button>(login.registerPanel, "Register/Info/Verification_code/GetNumBtn");
-        const string codeUrl = "http://op-api.example/api/verify-code/13900000000";
-        FakeWeb.Reply = r => r.Url == codeUrl ? (200, "{\"code\":0}") : (404, "");
 
         Click(getCode);
         Assert.Equal("手机号不能为空", Notice());
@@ -189,7 +189,7 @@ public class LoginJobsTests
         Click(getCode);
 
         Assert.True(World.Until(() => Notice() == "验证码 发送成功"));
-        Assert.Equal("GET", Sent().Single(r => r.Url == codeUrl).Method);
+        Assert.Matches("^[0-9]{4}$", File.ReadAllText(Site.File("platform", "codes", "13900000000")));
         Assert.True(login.sendCodeBtn.interactable);
     }
 
@@ -207,7 +207,7 @@ public class LoginJobsTests
         Assert.Contains("Application.OpenURL: https://ut.vendor.example/password/phone", Output(() => Click(login.findpasswordBtn)));
 
         LogIn(login, "13800000000", "secret");
-        Assert.True(World.Until(() => Sent().Any(r => r.Url == "http://op-api-test.example/api/account/login")));
+        Assert.True(World.Until(() => Site.Asked("POST", "http://op-api-test.example/api/account/login").Length == 1));
     }
 
     [Fact]
@@ -267,17 +267,17 @@ public class LoginJobsTests
     const string Dealer = "{\"agency_id\":\"7\",\"register_id\":3,\"register\":{\"company\":\"Factory\",\"wincc_url\":\"cc.example\",\"wincc_path\":\"p\",\"domain_id\":\"d1\"}}";
     const string OwnFactory = "{\"company\":\"Own\",\"wincc_url\":\"own.example\",\"wincc_path\":\"q\",\"domain_id\":\"d2\"}";
 
-    /// <summary>Logs in from the login button a paid account (is_stoped 0) with its own factory
-    /// (or none) and the dealer registrations given.</summary>
+    /// <summary>Logs in from the login button an account with its own factory (or none) and the
+    /// dealer registrations given, as the user put them in its file, answered as paid (Site.Paid).</summary>
     static Scene_Login LogInAs(string factory, params string[] dealers)
     {
         var login = StartLogin();
         VirtualCCHelper.FactoryInfoList = null;
         VirtualCCHelper.ServerURL = VirtualCCHelper.ServerPath = null;
         VirtualCCHelper.IsFactoryUser = false;
-        string account = "{\"code\":0,\"data\":{\"api_token\":\"T1\",\"is_stoped\":0,\"factory_register_id\":\"5\",\"factory_register\":"
-            + (factory ?? "null") + ",\"account_agency_registers\":[" + string.Join(",", dealers) + "]}}";
-        FakeWeb.Reply = r => r.Url == LoginUrl ? (200, account) : (404, "");
+        Site.Account("13800000000", more: JObject.Parse("{\"factory_register_id\":\"5\",\"factory_register\":" + (factory ?? "null")
+            + ",\"account_agency_registers\":[" + string.Join(",", dealers) + "]}"));
+        Site.Paid();
         LogIn(login, "13800000000", "secret");
         return login;
     }
@@ -303,8 +303,7 @@ public class LoginJobsTests
     {
         LogInAs(null, Dealer);
         LandsAsDealer();
-        Assert.Contains("secret", Sent().First(r => r.Url == LoginUrl).Text);
-        Assert.Equal("T1", VirtualCCHelper.PHPAccessToken);
+        Assert.Equal("token", VirtualCCHelper.PHPAccessToken);
         Assert.Equal("13800000000", PlayerPrefs.GetString("username"));
     }
 

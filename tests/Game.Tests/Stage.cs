@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using Assets.Scripts.Comm;
 using Assets.Scripts.Models;
 using Assets.Scripts.Views;
@@ -90,13 +89,6 @@ public static class Stage
             Console.SetOut(stdout);
         }
         return output.ToString();
-    }
-
-    /// <summary>The requests the fake web server had, of the method (any if null), whose unescaped address contains url.</summary>
-    public static FakeWeb.Request[] Sent(string method = null, string url = "")
-    {
-        lock (FakeWeb.Requests)
-            return FakeWeb.Requests.Where(r => (method == null || r.Method == method) && Uri.UnescapeDataString(r.Url).Contains(url)).ToArray();
     }
 
     /// <summary>

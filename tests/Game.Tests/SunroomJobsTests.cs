@@ -69,7 +69,7 @@ public class SunroomJobsTests
     static void Open(string exportName = "", string folder = null)
     {
         World.Reset();
-        FakeWeb.Reply = r => r.Url.EndsWith("/SunHouse/ProductSerious/ProductSerious.json") ? (200, SeriesJson) : (404, "");
+        Site.Put(SeriesJson, "oss", "SunHouse", "ProductSerious", "ProductSerious.json");
         VirtualSunHouseHelper.MullionWidthM = 0.06f;
         VirtualSunHouseHelper.LeafWidthM = 0.08f;
         VirtualSunHouseHelper.CmdType = SHCommandType.None;

@@ -1,10 +1,11 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
+using System.Diagnostics;
+using System.Linq;
 using System.Threading;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using ServersStandIn;
 using UnityStandIn;
 using Xunit;
 
@@ -17,26 +18,46 @@ public static class World
 {
     public static string Data { get; private set; }
 
-    public static void Reset()
+    /// <summary>This test process's folder: each process has its own, so test runs at once keep their data.</summary>
+    static readonly string root = Path.Combine(Path.GetTempPath(), "GameTests", Environment.ProcessId.ToString());
+
+    /// <summary>A fresh world; a restart keeps the data folder (the servers' data with it), as a new run over it does.</summary>
+    public static void Reset(bool restart = false)
     {
-        FakeWeb.Start();
         // Requests of the previous test still on their way come back, and their callbacks run, in
         // that test's world, not in the next one.
-        for (int quiet = 0, i = 0; quiet < 3 && i < 200; i++)
+        for (int quiet = 0, i = 0; quiet < 4 && i < 200; i++)
         {
-            int served = FakeWeb.Served;
+            int served = Servers.Served;
             Host.Tick(1f / 30f);
-            Thread.Sleep(10);
-            quiet = FakeWeb.Busy == 0 && FakeWeb.Served == served ? quiet + 1 : 0;
+            Thread.Sleep(15);
+            quiet = Servers.Busy == 0 && Servers.Served == served ? quiet + 1 : 0;
         }
-        FakeWeb.Clear();
+        Servers.TestAnswer = null;
         Host.Reset();
-        // The data folders of an earlier run go at this run's first reset.
-        string root = Path.Combine(Path.GetTempPath(), "GameTests");
-        if (Data == null && Directory.Exists(root)) Directory.Delete(root, true);
-        Data = Path.Combine(root, Guid.NewGuid().ToString("N"));
+        // The data folders of earlier runs that have ended go at this run's first reset.
+        if (Data == null)
+        {
+            foreach (var folder in Directory.Exists(Path.GetDirectoryName(root)) ? Directory.GetDirectories(Path.GetDirectoryName(root)) : new string[0])
+                if (!int.TryParse(Path.GetFileName(folder), out int process) || process == Environment.ProcessId || !Running(process)) Directory.Delete(folder, true);
+        }
+        if (!restart || Data == null) Data = Path.Combine(root, Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(Data);
         Host.DataFolder = Data;
+        // The program's servers, started as the player starts them, on this test's data folder.
+        Servers.Start(Path.Combine(Data, "Servers"));
+    }
+
+    static bool Running(int process)
+    {
+        try
+        {
+            using (Process.GetProcessById(process)) return true;
+        }
+        catch (ArgumentException)
+        {
+            return false;
+        }
     }
 
     /// <summary>Runs player frames.</summary>
@@ -62,125 +83,57 @@ public static class World
 }
 
 /// <summary>
-/// Stands in for the program's servers in tests: a local HTTP server set as the process's proxy,
-/// so every request the program sends by HTTP reaches it with its full address. Each test sets
-/// Reply; Requests records what arrived.
+/// The servers' stand-in as the tests meet it: its folder seeded as a user would and read for what it
+/// kept, and, in test code alone, a server fault or a paid account in place of its own answer.
 /// </summary>
-public static class FakeWeb
+public static class Site
 {
-    public class Request
+    /// <summary>A path in the servers' folder.</summary>
+    public static string File(params string[] path) => Servers.PathOf(path);
+
+    /// <summary>Writes the file in the servers' folder (bytes or text as they are, anything else as JSON).</summary>
+    public static void Put(object content, params string[] path)
     {
-        public string Method;
-        public string Url;
-        public Dictionary<string, string> Headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-        public byte[] Body = new byte[0];
-        public string Text => Encoding.UTF8.GetString(Body);
+        Directory.CreateDirectory(Path.GetDirectoryName(File(path)));
+        System.IO.File.WriteAllBytes(File(path), content as byte[] ?? System.Text.Encoding.UTF8.GetBytes(content as string ?? JToken.FromObject(content).ToString()));
     }
 
-    public static readonly List<Request> Requests = new List<Request>();
-    public static Func<Request, (int status, string body)> Reply = r => (404, "");
-    public static int Busy, Served;
-    static TcpListener listener;
-
-    public static void Clear()
+    /// <summary>A platform account, as registering leaves it (the id is also its user-centre id), with any fields added.</summary>
+    public static void Account(string phone, int id = 1, string token = "token", object more = null)
     {
-        lock (Requests)
-        {
-            Requests.Clear();
-            Reply = r => (404, "");
-        }
+        var account = JObject.FromObject(new { id, phone, name = phone, password = "secret", api_token = token, ucenter_id = id.ToString(), factory_register = (object)null, account_agency_registers = new object[0] });
+        if (more != null) account.Merge(JObject.FromObject(more), new JsonMergeSettings { MergeNullValueHandling = MergeNullValueHandling.Merge });
+        Put(account, "platform", "accounts", phone + ".json");
     }
 
-    public static void Start()
+    /// <summary>The records the servers keep in the folder at path (platform/orders, cc/host/path/designs, ...).</summary>
+    public static Table Kept(params string[] path) => new Table(path);
+
+    /// <summary>The requests the servers had, of the method, whose address starts with url (the servers' log).</summary>
+    public static string[] Asked(string method, string url = "http://")
     {
-        lock (Requests)
-        {
-            if (listener != null) return;
-            listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            System.Net.Http.HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
-            new Thread(Accept) { IsBackground = true }.Start();
-        }
+        string log = File("requests.log");
+        return System.IO.File.Exists(log) ? System.IO.File.ReadAllLines(log).Where(l => l.StartsWith(method + " " + url)).ToArray() : new string[0];
     }
 
-    static void Accept()
-    {
-        while (true)
-        {
-            var client = listener.AcceptTcpClient();
-            new Thread(() => Serve(client)) { IsBackground = true }.Start();
-        }
-    }
+    /// <summary>Test code only: the requests for which answers get this reply instead of the servers' own.</summary>
+    public static void Fault(Func<Request, bool> which, int status, string body = "") =>
+        Answer((request, own) => which(request) ? new Reply(status, body) : own());
 
-    static void Serve(TcpClient client)
+    /// <summary>
+    /// Test code only: logins are answered as paid (is_stoped 0), to run what lies behind the account
+    /// check; the servers' stand-in answers every account unpaid.
+    /// </summary>
+    public static void Paid() => Answer((request, own) =>
     {
-        using (client)
-        try
-        {
-            var stream = client.GetStream();
-            while (true)
-            {
-                var request = Read(stream);
-                // No tunnels (https): only plain HTTP reaches this server.
-                if (request == null || request.Method == "CONNECT") return;
-                Interlocked.Increment(ref Busy);
-                try
-                {
-                    (int status, string body) answer;
-                    lock (Requests)
-                    {
-                        Requests.Add(request);
-                        answer = Reply(request);
-                    }
-                    var bytes = Encoding.UTF8.GetBytes(answer.body ?? "");
-                    var head = $"HTTP/1.1 {answer.status} X\r\nContent-Type: application/json\r\nContent-Length: {bytes.Length}\r\n\r\n";
-                    stream.Write(Encoding.ASCII.GetBytes(head));
-                    if (request.Method != "HEAD") stream.Write(bytes);
-                    Interlocked.Increment(ref Served);
-                }
-                finally
-                {
-                    Interlocked.Decrement(ref Busy);
-                }
-            }
-        }
-        catch (Exception)
-        {
-            // A broken connection or a failing reply ends this connection only.
-        }
-    }
+        var reply = own();
+        if (request.Path == "/api/account/login") reply.Text = reply.Text.Replace("\"is_stoped\":1", "\"is_stoped\":0");
+        return reply;
+    });
 
-    static Request Read(Stream stream)
+    static void Answer(Func<Request, Func<Reply>, Reply> answer)
     {
-        string line = ReadLine(stream);
-        if (string.IsNullOrEmpty(line)) return null;
-        var parts = line.Split(' ');
-        var request = new Request { Method = parts[0], Url = parts[1] };
-        for (string h = ReadLine(stream); !string.IsNullOrEmpty(h); h = ReadLine(stream))
-        {
-            int colon = h.IndexOf(':');
-            if (colon < 0) return null;
-            request.Headers[h.Substring(0, colon).Trim()] = h.Substring(colon + 1).Trim();
-        }
-        if (request.Headers.TryGetValue("Content-Length", out var length))
-        {
-            request.Body = new byte[int.Parse(length)];
-            for (int read = 0; read < request.Body.Length;)
-            {
-                read += stream.Read(request.Body, read, request.Body.Length - read);
-            }
-        }
-        return request;
-    }
-
-    static string ReadLine(Stream stream)
-    {
-        var line = new StringBuilder();
-        for (int b = stream.ReadByte(); b >= 0; b = stream.ReadByte())
-        {
-            if (b == '\n') return line.ToString().TrimEnd('\r');
-            line.Append((char)b);
-        }
-        return line.Length > 0 ? line.ToString() : null;
+        var before = Servers.TestAnswer;
+        Servers.TestAnswer = before == null ? answer : (request, own) => answer(request, () => before(request, own));
     }
 }

@@ -23,6 +23,7 @@ namespace Zentanex.Unity.Communication.Client.Models
         SocketClient socketClient;
         protected bool finished;
         protected HttpResponse response;
+        bool viaProxy;
         public
         HttpRequest()
         {
@@ -127,6 +128,15 @@ namespace Zentanex.Unity.Communication.Client.Models
                 host = hostString;
                 port = "80";
             }
+            // The process's HTTP proxy (HttpClient.DefaultProxy) is used as by the other clients:
+            // the request goes to it, naming its full address.
+            Uri proxy = System.Net.Http.HttpClient.DefaultProxy.GetProxy(new Uri(Url));
+            viaProxy = proxy != null && proxy != new Uri(Url);
+            if (viaProxy)
+            {
+                host = proxy.Host;
+                port = proxy.Port.ToString();
+            }
 
             if (Regex.IsMatch(host, @"\d{1,3}\.\d{1,3}\.\d{1,3}\.\d{1,3}"))
             {
@@ -190,7 +200,7 @@ namespace Zentanex.Unity.Communication.Client.Models
                 default:
                     break;
             }
-            requestLine = string.Format(RequestLine, requestMethor, local);
+            requestLine = string.Format(RequestLine, requestMethor, viaProxy ? Url : local);
             Headers["Host"] = hostString;
             Headers["Content-Length"] = Data.Length.ToString();
             MemoryStream stream = new MemoryStream();
