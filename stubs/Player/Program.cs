@@ -32,12 +32,15 @@ public static class Program
         return 0;
     }
 
-    /// <summary>Runs frames until the count is reached or the program quits.</summary>
+    /// <summary>Runs frames, at most 30 a second as Unity does, until the count is reached or the program quits.</summary>
     public static void Run(int frames)
     {
+        var clock = System.Diagnostics.Stopwatch.StartNew();
         for (int i = 0; i < frames && !Host.QuitRequested; i++)
         {
             Host.Tick(FrameTime);
+            int ahead = (int)((i + 1) * FrameTime * 1000 - clock.ElapsedMilliseconds);
+            if (ahead > 0) System.Threading.Thread.Sleep(ahead);
         }
     }
 }
