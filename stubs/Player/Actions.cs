@@ -1,7 +1,8 @@
 // The user's input, which Unity takes from the screen, pointer and keyboard: the player reads actions
 // one a line, plays each before the next frame, and shows the screen as text (nothing is drawn).
 // PATH names an active object by its names from a scene root, e.g. Scene_Login/loginButton.
-//   click PATH           a click on the object (handlers of the object or its nearest parent that has any)
+//   click PATH           a click on the object (handlers of the object or its nearest parent that has any);
+//                        PATH#N is the N-th object of that path (as show lists them)
 //   hold PATH            a long press: pointer down, the frames of its long-press trigger, pointer up
 //   type PATH TEXT       an InputField's text        pick PATH N      a Dropdown's or Slider's value
 //   key NAME             a KeyCode, pressed for one frame
@@ -106,8 +107,14 @@ public static class Actions
     static float Number(string word) =>
         float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out float n) ? n : throw new Unreadable("not a number: " + word);
 
-    static GameObject Find(string path) =>
-        Host.Objects().FirstOrDefault(o => o.path == path).go ?? throw new Unreadable("no active object " + path);
+    // PATH#N is the N-th active object of that path, in the order show lists them.
+    static GameObject Find(string path)
+    {
+        int at = path.LastIndexOf('#');
+        if (at > 0 && int.TryParse(path.Substring(at + 1), out int n)) path = path.Substring(0, at);
+        else n = 1;
+        return Host.Objects().Where(o => o.path == path).Skip(n - 1).FirstOrDefault().go ?? throw new Unreadable("no active object " + path);
+    }
 
     static T Get<T>(string path) where T : Component =>
         Find(path).GetComponent<T>() ?? throw new Unreadable("no " + typeof(T).Name + " on " + path);
@@ -149,6 +156,7 @@ public static class Actions
     static string Shows(Component c) => c switch
     {
         Text text => " Text=" + JsonConvert.ToString(text.text),
+        TextMesh mesh => " Text=" + JsonConvert.ToString(mesh.text),
         InputField field => " InputField=" + JsonConvert.ToString(field.text),
         Toggle toggle => " Toggle=" + (toggle.isOn ? "on" : "off"),
         Dropdown list => " Dropdown=" + list.value + (list.value < list.options.Count ? " " + JsonConvert.ToString(list.options[list.value].text) : ""),

@@ -36,8 +36,9 @@ public static class Scenes
         { "Scene_Draw", new[] { typeof(DrawBootstrap), typeof(CCVersionChecker), typeof(DXFMgr), typeof(CCBlueToothInput), typeof(KShowMgr),
             typeof(ThreeModeMgr), typeof(ColorSetMgr), typeof(ProfileColorMgr), typeof(ProfileBtnMgr), typeof(TextureMgr), typeof(WindowDataMgr) } },
         { "Scene_FactoryMain", new[] { typeof(CCMainRoot), typeof(CCSettingView), typeof(WriteGUIMgr) } },
-        // The sunroom editor: the code names no scene for it.
-        { "DrawAnyFrameBootstrap", new[] { typeof(DrawAnyFrameBootstrap), typeof(CtrBtnMgr), typeof(SHParaWall) } },
+        // The sunroom editor: the code names no scene for it. It is an app of its own (the home
+        // screen opens it as another package), so its first scene sets the folders it saves in.
+        { "DrawAnyFrameBootstrap", new[] { typeof(InitPath), typeof(DrawAnyFrameBootstrap), typeof(CtrBtnMgr), typeof(SHParaWall) } },
     };
 
     // What the objects that inspector references give hold (by the referencing class and field), and
@@ -62,6 +63,9 @@ public static class Scenes
         { (typeof(CCMainView), "orderUIGameObject"), go => go.GetComponent<CCOrderDetailView>() },
         { (typeof(CCSettingView), "ParaSettingPanel"), go => { Part<ParaWall>(go); Part<ParaLock>(go); Part<ParaGenTex>(go);
             Part<ParaSkyBox>(go); Part<ParaLoadDXF>(go); Part<ParaLeafOpen>(go); } },
+        // The sunroom's equal split offers 2 to 9 panes (the panel counts 2 + the picked option).
+        { (typeof(SHGUIUniformGlassCreate), "uniformCountDropDown"), go => go.GetComponent<Dropdown>().options.AddRange(
+            Enumerable.Range(2, 8).Select(n => new Dropdown.OptionData { text = n.ToString() })) },
         // The sunroom's frame dialog tells its shortcut buttons and shape-group tabs by object name.
         { (typeof(UISHAnyFrameMgr), "FrameRectBtn"), go => go.name = "Rect" },
         { (typeof(UISHAnyFrameMgr), "FrameTrapOnRightUpBtn"), go => go.name = "TrapOnTopRight" },
@@ -87,8 +91,28 @@ public static class Scenes
         // The main screen's settings button shows the settings screen (the inspector calls SetActive on it).
         { typeof(CCMainView), b => b.transform.Find("settingButton").GetComponent<Button>().onClick.AddListener(
             () => made.OfType<CCSettingView>().Last(v => v != null).gameObject.SetActive(true)) },
-        // The sunroom's leaf tool (glass has its own tool, CCOpeEleAnySingleDrawView).
-        { typeof(CCOpeEleAnyGalsarenDrawBaseView), b => ((CCOpeEleAnyGalsarenDrawBaseView)b).type = SHCommandType.Create_AnyGlassLeaf },
+        // The update dialog is the version checker's update view: the view and its dialog on that object, the
+        // checker's background and download panel its own.
+        { typeof(CCVersionChecker), b =>
+        {
+            var c = (CCVersionChecker)b;
+            var v = c.updateViewGameObject.GetComponent<CCVersionUpdateView>();
+            (v.updateDialogGameObject, v.dialogBgGameObject, v.downLoadPanelGameObject) = (c.updateViewGameObject, c.background, c.downLoadPanel);
+        } },
+        // The sunroom's drag area: FingerGestures' drag recognizer on its object sends it OnDrag.
+        { typeof(CCAnyFrameDragView), b => b.GetComponent<DragRecognizer>() },
+    };
+
+    // Tool buttons a scene holds several of, one per command its inspector sets in the view's type
+    // field; each object is named after its command.
+    static readonly Dictionary<Type, string> Tools = new Dictionary<Type, string>
+    {
+        { typeof(CCOpeEleAnyBarView), "Create_AnyVBar Create_AnyHBar" },
+        { typeof(CCOpeEleAnySingleDrawView), "Create_AnyGlass Create_AnyFlyScreen Create_AnyWall Create_AnyGRB" },
+        { typeof(CCOpeEleAnyGalsarenDrawBaseView), "Create_AnyGlassLeaf Create_AnyScreenLeaf Create_AnyDoubleGlassLeaf Create_AnyDoubleScreenLeaf " +
+            "Create_AnyHQB Create_AnyLeafDoor Create_AnyDoubleLeafDoor" },
+        { typeof(CCOpeEleAnySashView), "Create_AnyGlassSashs Create_AnySashDoor" },
+        { typeof(CCSHOpeEleView), "Undo Redo Delete" },
     };
 
     // Handlers the scene and prefab files wire in the inspector (a control's event calls them, no code
@@ -158,7 +182,30 @@ public static class Scenes
         // A sliding leaf's first child is its opening arrow.
         { "Prefab/GlassSashLeaf", go => go.transform.Find("Arrow") },
         { "Prefab/ScreenSashLeaf", go => go.transform.Find("Arrow") },
+        // A sunroom frame's size labels: a click on their value (CValue) edits it, by the collider there.
+        { "Prefab/AnyFrame/InfoLabel/AnyFrameHInfo", go => ClickArea(go.transform.Find("CValue"), "FrameValue") },
+        { "Prefab/AnyFrame/InfoLabel/AnyFrameVInfo", go => ClickArea(go.transform.Find("CValue"), "FrameValue") },
     };
+
+    // A child holding a 0.3 x 0.15 m collider facing the camera, and nothing else (so no placeholder).
+    static void ClickArea(Transform parent, string name)
+    {
+        if (parent.Cast<Transform>().Any(child => child.name == name)) return;
+        var go = new GameObject(name);
+        go.transform.SetParent(parent, false);
+        var mesh = new Mesh { vertices = new[] { new Vector3(-0.15f, -0.075f), new Vector3(-0.15f, 0.075f), new Vector3(0.15f, 0.075f), new Vector3(0.15f, -0.075f) } };
+        mesh.triangles = new[] { 0, 1, 2, 0, 2, 3 };
+        go.AddComponent<MeshFilter>().mesh = mesh;
+        go.AddComponent<MeshCollider>();
+    }
+
+    // A tool button: named after its command, which is its view's inspector type.
+    static void Tool(MonoBehaviour view, string command)
+    {
+        view.name = command;
+        var type = view.GetType().GetField("type");
+        if (Tools.ContainsKey(view.GetType())) type.SetValue(view, Enum.Parse(type.FieldType, command));
+    }
 
     // A child object named after the type, holding it.
     static void Part<T>(GameObject go) where T : Component => go.transform.Find(typeof(T).Name).GetComponent<T>();
@@ -225,7 +272,8 @@ public static class Scenes
             {
                 first = made.Count;
                 foreach (var t in context.mediationBinder.BoundViews.Where(t => !made.Any(b => b != null && b.GetType() == t && Host.InScene(b.gameObject))))
-                    Create(t, cv.transform);
+                    foreach (var command in Tools.TryGetValue(t, out var commands) ? commands.Split(' ') : new[] { t.Name })
+                        Tool(Create(t, cv.transform), command);
                 Wake(first);
             }
         }

@@ -6,56 +6,105 @@ using System.Net.Sockets;
 using System.Text;
 using Assets.Scripts.Comm;
 using Assets.Scripts.Rpc;
-using Assets.Scripts.Views;
 using UnityEngine;
 using UnityStandIn;
 using Xunit;
 using static Stage;
 
-/// <summary>The cross-scene and background jobs (jobs.md §2.F).</summary>
+/// <summary>
+/// The cross-scene and background jobs (jobs.md §2.F) in the scenes that hold them, with the
+/// servers' stand-in answering. The analytics (job 83) only log: the statistics service is outside
+/// the app.
+/// </summary>
 public class BackgroundJobsTests
 {
-    /// <summary>The check asks the update file when it is enabled. Only the Android player offers
-    /// the update (download and install through the Android helper), so that part can't run here.</summary>
-    [Fact]
-    public void VersionCheckAsksTheUpdateFileWhenEnabled()
+    /// <summary>The user's input lines, played by the player; what it printed.</summary>
+    static string Play(params string[] lines) => Output(() => Actions.Play(new StringReader(string.Join("\n", lines))));
+
+    /// <summary>Scene_Draw, which holds the update check, started on the platform with the update file on the server.</summary>
+    static void StartDrawScene(RuntimePlatform platform, string version)
     {
         World.Reset();
-        var go = new GameObject("Version");
-        go.SetActive(false);
-        var checker = go.AddComponent<CCVersionChecker>();
-        checker.updateViewGameObject = new GameObject("UpdateView");
-        checker.background = new GameObject("Background");
-        checker.downLoadPanel = new GameObject("DownLoad");
-        go.SetActive(true);
-
-        Assert.True(World.Until(() => Site.Asked("GET", "http://files.example/CX/Version/Update_CX.json").Length == 1));
+        Host.Platform = platform;
+        // A new process: the login's start-up helpers run before the scene, as the player runs them.
+        VirtualCCHelper.LocalDBFolderPath = null;
+        Site.Put("{\"Android\":{\"version\":\"" + version + "\",\"note\":\"Faster drawing\",\"download_url\":\"http://files.example/CX/Version/update.apk\"}," +
+            "\"iOS\":{\"version\":\"" + version + "\",\"note\":\"\",\"download_url\":\"http://files.example/CX/Version/ios\"}}", "oss", "CX", "Version", "Update_CX.json");
+        Site.Put(Encoding.ASCII.GetBytes("the new app"), "oss", "CX", "Version", "update.apk");
+        Assert.True(Scenes.Load("Scene_Draw"));
     }
 
-    /// <summary>The counter shows the accounts the platform has.</summary>
+    const string Dialog = "CCVersionChecker/updateViewGameObject/";
+
+    /// <summary>Job 79: the draw scene asks the update file; on Android a newer version is offered,
+    /// and its OK downloads the package into the app's folder and installs it through the Android
+    /// helper.</summary>
+    [Fact]
+    public void UpdateCheckOffersTheNewerVersionAndOkDownloadsAndInstallsIt()
+    {
+        StartDrawScene(RuntimePlatform.Android, "2.0.0");
+        string shown = Play("wait 20", "show " + Dialog.TrimEnd('/'));
+        Assert.Contains(Dialog + "titleTextGameObject Text=\"新版本\"", shown);
+        Assert.Contains(Dialog + "contentTextGameObject Text=\"Faster drawing\"", shown);
+
+        string log = Play("click " + Dialog + "onOkButtonClicked", "wait 20");
+        Assert.Equal("the new app", File.ReadAllText(VirtualCCHelper.RootFolderPath + "update.apk"));
+        Assert.Contains("Android com.pelveza.androidhelper.AndroidHelper.InstallApk(com.unity3d.player.UnityPlayer.currentActivity, " +
+            VirtualCCHelper.RootFolderPath + ", update.apk)", log);
+    }
+
+    /// <summary>Job 79: the update is offered only for a version above the app's own (1.0.0), and
+    /// only to the Android player.</summary>
+    [Theory]
+    [InlineData(RuntimePlatform.Android, "1.0.1", true)]
+    [InlineData(RuntimePlatform.Android, "1.0.0", false)]
+    [InlineData(RuntimePlatform.WindowsPlayer, "2.0.0", false)]
+    public void UpdateIsOfferedOnlyForANewerVersionOnAndroid(RuntimePlatform platform, string version, bool offered)
+    {
+        StartDrawScene(platform, version);
+        Assert.Equal(offered, Play("wait 20", "show CCVersionChecker").Contains("Text=\"新版本\""));
+        Assert.Single(Site.Asked("GET", "http://files.example/CX/Version/Update_CX.json"));
+    }
+
+    const string Counter = "http://api-host.example:8089/windowccprofile/api/AnalysisTotal/GetAnalysisTotal";
+
+    /// <summary>Job 80: the login scene's counter shows the accounts the platform has and asks again
+    /// five seconds after each answer; a server error leaves the count and the polling goes on.</summary>
     [Fact]
     public void OnlineCounterShowsTheAccountsAndPollsEveryFiveSeconds()
     {
         World.Reset();
-        Func<int> asked = () => Site.Asked("GET", "http://api-host.example:8089/windowccprofile/api/AnalysisTotal/GetAnalysisTotal").Length;
         foreach (var phone in new[] { "13800000001", "13800000002", "13800000003" }) Site.Account(phone, int.Parse(phone.Substring(10)));
-        var log = new StringWriter();
-        var stdout = Console.Out;
-        Console.SetOut(log);
+        int asked = 0;
+        Site.Fault(request => request.Path.EndsWith("GetAnalysisTotal") && ++asked == 2, 500);
+        Assert.True(Scenes.Load("Scene_Login"));
+
+        Assert.Contains("刷新人数:3", Frames(30));
+        Assert.Single(Site.Asked("GET", Counter));
+        Assert.Contains("CC 请求分析数据出错", Frames(150 + 30));
+        Assert.Equal(2, Site.Asked("GET", Counter).Length);
+        Assert.Contains("刷新人数:3", Frames(150 + 30));
+        Assert.Equal(3, Site.Asked("GET", Counter).Length);
+    }
+
+    /// <summary>Runs frames (without the player's pace); what the program printed and logged as errors.</summary>
+    static string Frames(int count)
+    {
+        var errors = new StringWriter();
+        var stderr = Console.Error;
+        Console.SetError(errors);
         try
         {
-            new GameObject("Ping").AddComponent<PingDelayTime>();
-            Assert.True(World.Until(() => log.ToString().Contains("刷新人数:3")));
-            World.Frames(30 * 4);
-            Assert.Equal(1, asked());
-            Assert.True(World.Until(() => asked() == 2, 60));
+            return Output(() => World.Until(() => false, count)) + errors;
         }
         finally
         {
-            Console.SetOut(stdout);
+            Console.SetError(stderr);
         }
     }
 
+    /// <summary>Job 81: the local command server (no scene holds it, nothing takes its events) answers
+    /// a GET and hands the escaped text to its frame event.</summary>
     [Fact]
     public void LocalCommandServerHandsTheEscapedTextToItsFrameEvent()
     {
@@ -84,6 +133,8 @@ public class BackgroundJobsTests
         }
     }
 
+    /// <summary>Job 82: the mission client (nothing in the app uses it) sends its messages to the
+    /// local service.</summary>
     [Fact]
     public void MissionClientSendsMessagesToTheLocalService()
     {

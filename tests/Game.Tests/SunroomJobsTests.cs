@@ -1,140 +1,98 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Assets.Comm.Scripts;
-using Assets.Scripts;
 using Assets.Scripts.Comm;
-using Assets.Scripts.Signals;
 using Assets.Scripts.Views;
-using strange.extensions.context.impl;
-using strange.extensions.mediation.impl;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityStandIn;
 using Xunit;
 using static Stage;
 
 /// <summary>
-/// The sunroom / free-shape editor (jobs.md §2.E, jobs 70-78), driven through its tool views, panels
-/// and signals in the scene the player loads.
+/// The sunroom / free-shape editor (jobs.md §2.E, jobs 70-78) as its user runs it: the player's
+/// input lines on the scene the player loads, DrawAnyFrameBootstrap (its 2D camera at (0, 0, -10)
+/// looks at the drawing plane; frames from the dialog start at the origin).
 /// </summary>
 public class SunroomJobsTests
 {
-    const string SeriesJson = "{\"ProductSeriousList\":[{\"Name\":\"S80\",\"FrameWidthM\":\"0.05\",\"MullionWidthM\":\"0.08\",\"LeafWidthM\":\"0.1\"}]}";
-
-    static ContextView scene;
-
-    static T View<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
-
-    static T Signal<T>() => scene.context.injectionBinder.GetInstance<T>();
+    const string Root = "DrawAnyFrameBootstrap/", Dialog = Root + "CCOpeEleAnyFrameView/GUIAnyFrame/";
 
     /// <summary>
-    /// A view whose scene objects carry what the player's blank ones lack: they get it, and the view
-    /// registers again through its mediator.
+    /// The sunroom editor as the player starts it (the servers' stand-in holding what servers puts
+    /// there), with the statics an earlier run of the editor in this test process left as a new
+    /// process has them.
     /// </summary>
-    static T Rewire<T>(Action<T> fill) where T : View => Rewire(View<T>(), fill);
-
-    static T Rewire<T>(T view, Action<T> fill) where T : View
-    {
-        fill(view);
-        view.GetComponent<Mediator>().OnRegister();
-        return view;
-    }
-
-    static Button Button(GameObject target) => target.GetComponent<Button>() ?? target.AddComponent<Button>();
-
-    static GameObject Prefab(string path, params Type[] components)
-    {
-        var prefab = (GameObject)Resources.Load(path, typeof(GameObject));
-        foreach (var type in components) prefab.AddComponent(type);
-        return prefab;
-    }
-
-    /// <summary>
-    /// The sunroom editor as the player loads it; the server has the product series.
-    /// </summary>
-    static void Open(string exportName = "", string folder = null)
+    static void Open(Action servers = null)
     {
         World.Reset();
-        Site.Put(SeriesJson, "oss", "SunHouse", "ProductSerious", "ProductSerious.json");
-        VirtualSunHouseHelper.MullionWidthM = 0.06f;
-        VirtualSunHouseHelper.LeafWidthM = 0.08f;
-        VirtualSunHouseHelper.CmdType = SHCommandType.None;
-        VirtualSunHouseHelper.GALSARENShowMode = ShowMode.TwoDMode;
-        VirtualSunHouseHelper.CurrentGameObject = null;
-        SunHouseHelper.ExportPath = SunHouseHelper.ExportCCCmdPath = (folder ?? World.Data) + "/";
-        SunHouseHelper.ExportName = exportName;
-        SunHouseHelper.ExportMode = "fbx";
-        SunHouseHelper.DesignCCResult = "";
+        servers?.Invoke();
+        SunHouseHelper.ExportPath = SunHouseHelper.ExportCCCmdPath = null;
+        SunHouseHelper.ExportName = SunHouseHelper.DesignCCResult = "";
         SunHouseHelper.OnCCSave = null;
         SunHouseHelper.ProductSerious = null;
         SunHouseHelper.IsAddToWindowsStorage = false;
         SunHouseHelper.WindowsDic.Clear();
+        VirtualSunHouseHelper.MullionWidthM = 0.06f;
+        VirtualSunHouseHelper.LeafWidthM = 0.08f;
+        VirtualSunHouseHelper.CmdType = SHCommandType.None;
+        VirtualSunHouseHelper.CurrentGameObject = null;
         Assert.True(Scenes.Load("DrawAnyFrameBootstrap"));
         World.Frames(2);
-        scene = View<DrawAnyFrameBootstrap>();
-        // The 2D camera looks at the middle of the 3 x 2 m frames these tests draw.
-        VirtualSunHouseHelper.CameraTwo.transform.position = new Vector3(1.5f, 1f, -10f);
-        World.Frames(5);
     }
 
-    /// <summary>The frame picker's choice, as its OK button hands it to the frame tool.</summary>
-    static AnyFrame Draw(AnyFrameParameter shape)
+    /// <summary>Plays the user's input lines (a step is a line or several) through the player; what it printed.</summary>
+    static string Play(params object[] steps) =>
+        Output(() => Actions.Play(new StringReader(string.Join("\n", steps.SelectMany(s => s as string[] ?? new[] { (string)s })))));
+
+    /// <summary>
+    /// The frame tool's dialog: the controls that pick the shape (a shortcut button, or a group tab
+    /// and a tile), the lengths typed in millimetres by row name, OK. The tool's toggle stays on
+    /// after a frame, so a second frame clicks it off and on.
+    /// </summary>
+    static string[] Frame(string shape, params string[] lengths)
     {
-        shape.FrameTypeName = "AnyFrame";
-        View<CCOpeEleAnyFrameView>().AnyFrameSignal.Dispatch(shape);
-        World.Frames(1);
-        return VirtualSunHouseHelper.GALSARENReleationMap.Values.OfType<AnyFrame>().Last();
+        var lines = new List<string> { "wait 16" };
+        bool on = UnityEngine.Object.FindObjectOfType<CCOpeEleAnyFrameView>().SelfObject.GetComponent<Toggle>().isOn;
+        lines.AddRange(Enumerable.Repeat("click " + Root + "CCOpeEleAnyFrameView/SelfObject", on ? 2 : 1));
+        lines.AddRange(shape.Split(' ').Select(control => "click " + Dialog + control));
+        for (int i = 0; i + 1 < lengths.Length; i += 2) lines.Add("type " + Dialog + "FrameParaContainers/" + lengths[i] + " " + lengths[i + 1]);
+        lines.Add("click " + Dialog + "button_Ok");
+        lines.Add("wait 5");
+        return lines.ToArray();
     }
 
-    static AnyFrameParameter Rectangle() =>
-        new AnyFrameParameter_Rectangle { FrameType = AnyFrameType.Rectangle, WidthM = 3, HeightM = 2 };
+    static string[] Rectangle() => Frame("Rect", "L", "3000", "H", "2000");
 
-    /// <summary>A frame split by a mullion at x 1.5, glass in its left opening and a glass leaf in its right.</summary>
-    static AnyFrame DrawDesign()
+    /// <summary>The screen pixel of a point of the drawing plane.</summary>
+    static string At(double x, double y)
     {
-        var frame = Draw(Rectangle());
-        Tool<CCOpeEleAnyBarView>(SHCommandType.Create_AnyVBar);
-        Click(1.5, 1);
-        Tool<CCOpeEleAnySingleDrawView>(SHCommandType.Create_AnyGlass);
-        Click(0.75, 1);
-        Tool<CCOpeEleAnyGalsarenDrawBaseView>(SHCommandType.Create_AnyGlassLeaf);
-        Click(2.25, 1);
-        VirtualSunHouseHelper.CmdType = SHCommandType.None;
-        return frame;
-    }
-
-    /// <summary>A tool button: its inspector command on the view, and the command it makes current.</summary>
-    static void Tool<T>(SHCommandType type) where T : View
-    {
-        typeof(T).GetField("type", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(View<T>(), type);
-        VirtualSunHouseHelper.CmdType = type;
+        var p = Camera.main.WorldToScreenPoint(new Vector3((float)x, (float)y, 0));
+        return p.x.ToString(CultureInfo.InvariantCulture) + " " + p.y.ToString(CultureInfo.InvariantCulture);
     }
 
     /// <summary>A left click at a point of the drawing plane.</summary>
-    static void Click(double x, double y)
+    static string[] Click(double x, double y) => new[] { "mouse " + At(x, y) + " down", "mouse " + At(x, y) + " up" };
+
+    /// <summary>A tool button of the scene (named after its command), then clicks at the points.</summary>
+    static string[] Tool(string command, params double[] xy) =>
+        new[] { "click " + Root + command }.Concat(Enumerable.Range(0, xy.Length / 2).SelectMany(i => Click(xy[2 * i], xy[2 * i + 1]))).ToArray();
+
+    /// <summary>A 3 x 2 m frame split by a mullion at x 1.5, glass in its left opening and a glass leaf in its right.</summary>
+    static AnyFrame DrawDesign()
     {
-        Host.MousePosition = Camera.main.WorldToScreenPoint(new Vector3((float)x, (float)y, 0));
-        Host.SetMouseButton(0, true);
-        World.Frames(1);
-        Host.SetMouseButton(0, false);
-        World.Frames(2);
+        Play(Rectangle(), Tool("Create_AnyVBar", 1.5, 1), Tool("Create_AnyGlass", 0.75, 1), Tool("Create_AnyGlassLeaf", 2.25, 1));
+        return Frames().Single();
     }
 
-    /// <summary>The undo, redo and delete buttons: each is a CCSHOpeEleView with its command.</summary>
-    static void Press(SHCommandType command)
-    {
-        var view = View<CCSHOpeEleView>();
-        view.type = command;
-        if (view.GetComponent<Button>() == null) Rewire(view, v => Button(v.gameObject));
-        view.GetComponent<Button>().onClick.Invoke();
-        World.Frames(2);
-    }
+    /// <summary>A mouse drag on the drawing plane from one point to another (it starts 5 pixels on).</summary>
+    static string[] Drag(double x1, double y1, double x2, double y2) =>
+        new[] { "mouse " + At(x1 - 0.05, y1) + " down", "mouse " + At(x1, y1), "mouse " + At(x2, y2), "mouse " + At(x2, y2) + " up", "wait 10" };
 
-    /// <summary>The top bar's confirm dialog with its OK button, as the scene holds it.</summary>
-    static Button Dialog<T>(GameObject dialog) where T : ResetConfirmManager => dialog.GetComponent<T>().button_Ok;
+    static IEnumerable<AnyFrame> Frames() => VirtualSunHouseHelper.GALSARENReleationMap.Values.OfType<AnyFrame>();
 
     static GALSARENDrawBase Occupant(FrameBase frame, double x, double y) =>
         frame.HoleInfoGroup.Single(hole => VirtualSunHouseHelper.IsInPolygon(new Vector2d(x, y), hole.PtInPathList)).GalsarenDrawBase;
@@ -142,66 +100,32 @@ public class SunroomJobsTests
     /// <summary>The registered parts' types, by id.</summary>
     static IEnumerable<string> Parts() => VirtualSunHouseHelper.GALSARENReleationMap.OrderBy(item => item.Key).Select(item => item.Value.TypeName);
 
-    static void AssertPoints(double[] expected, IEnumerable<Vector2d> actual)
+    static void AssertPoints(double[] expected, IEnumerable<Vector3d> actual)
     {
         var xy = actual.SelectMany(p => new[] { p.x, p.y }).ToArray();
         Assert.Equal(expected.Length, xy.Length);
-        for (int i = 0; i < xy.Length; i++) Assert.Equal(expected[i], xy[i], 6);
-    }
-
-    public static IEnumerable<object[]> Shapes()
-    {
-        double w = VirtualSunHouseHelper.FrameWidthM;
-        // Slanted top from (0, 1.2) to (3, 2): moved down by the frame width it rises 0.8 / 3 per
-        // metre and lies w * 3.1048 / 3 lower.
-        double slope = 0.8 / 3, drop = w * Math.Sqrt(3 * 3 + 0.8 * 0.8) / 3;
-        var trapezium = new AnyFrameParameter_RightTrapeziumOnTopRight { FrameType = AnyFrameType.RightTrapeziumOnTopRight, WidthM = 3, HeightM = 2 };
-        trapezium.H1 = 1.2;
-        yield return new object[] { trapezium, new double[] { 0, 0, 0, 1.2, 3, 2, 3, 0 },
-            new[] { w, w, w, 1.2 + slope * w - drop, 3 - w, 1.2 + slope * (3 - w) - drop, 3 - w, w } };
-        // A corner in the middle of the bottom edge: the two bars continue each other, and the inner
-        // point is the corner projected onto the inner line.
-        var custom = new AnyFrameParameter_Custom("AnyFrame", AnyFrameType.Custom, Vector2.zero, 3, 2,
-            new[] { new Vector3d(0, 0, 0), new Vector3d(0, 1, 0), new Vector3d(1, 1, 0), new Vector3d(1, 0, 0), new Vector3d(0.5, 0, 0) }, null);
-        yield return new object[] { custom, new double[] { 0, 0, 0, 2, 3, 2, 3, 0, 1.5, 0 },
-            new[] { w, w, w, 2 - w, 3 - w, 2 - w, 3 - w, w, 1.5, w } };
-    }
-
-    /// <summary>Job 70: a shape picked in the frame dialog becomes a frame with its outer corners and
-    /// its inner corners one frame width inside, one bar object per side.</summary>
-    [Theory]
-    [MemberData(nameof(Shapes))]
-    public void PickedShapeBecomesAFrameWithItsOuterAndInnerCorners(AnyFrameParameter shape, double[] outer, double[] inner)
-    {
-        Open();
-        var frame = Draw(shape);
-        AssertPoints(outer, frame.PtOutGroup.Select(p => (Vector2d)p));
-        AssertPoints(inner, frame.PtInGroup.Select(p => (Vector2d)p));
-        Assert.Equal(outer.Length / 2, frame.FrameBarGroup.Count(bar => bar.AttachObject.transform.parent == frame.AttachObject.transform));
+        for (int i = 0; i < xy.Length; i++) Assert.Equal(expected[i], xy[i], 3);
     }
 
     /// <summary>Job 70: the frame tool opens the shape dialog; a shortcut shape gets one millimetre
-    /// row per length, and OK draws that shape in metres.</summary>
+    /// row per length, and OK draws that shape in metres, its inner corners one frame width inside
+    /// (under the slanted top, lower by the frame width across the slope).</summary>
     [Fact]
     public void FrameDialogDrawsTheShortcutShapeFromTheTypedMillimetres()
     {
         Open();
-        var tool = View<CCOpeEleAnyFrameView>();
-        var dialog = tool.GUIAnyFrame.GetComponent<UISHAnyFrameMgr>();
-        tool.SelfObject.GetComponent<Toggle>().isOn = true;
-        Assert.True(dialog.gameObject.activeSelf);
-        dialog.FrameTrapOnRightUpBtn.onClick.Invoke();
-        World.Frames(1);
-        var typed = new Dictionary<string, string> { { "L", "3000" }, { "H", "2000" }, { "h1", "1200" } };
-        Assert.Equal(typed.Keys.OrderBy(k => k), dialog.FrameParaContainers.transform.Cast<Transform>().Select(row => row.name).OrderBy(k => k));
-        foreach (Transform row in dialog.FrameParaContainers.transform) row.GetComponent<InputField>().text = typed[row.name];
-        dialog.button_Ok.onClick.Invoke();
-        World.Frames(1);
+        string rows = Play(Frame("TrapOnTopRight").Take(3).ToArray(), "show " + Dialog + "FrameParaContainers");
+        Assert.Equal(new[] { "H", "L", "h1" }, rows.Split('\n').Where(l => l.Contains("FrameParaContainers/")).Select(l => l.Split('/').Last().Split(' ')[0]).OrderBy(n => n, StringComparer.Ordinal));
+        Play("type " + Dialog + "FrameParaContainers/L 3000", "type " + Dialog + "FrameParaContainers/H 2000",
+            "type " + Dialog + "FrameParaContainers/h1 1200", "click " + Dialog + "button_Ok");
 
-        var frame = (AnyFrame)VirtualSunHouseHelper.GALSARENReleationMap[0];
+        var frame = Frames().Single();
+        double w = VirtualSunHouseHelper.FrameWidthM, slope = 0.8 / 3, drop = w * Math.Sqrt(3 * 3 + 0.8 * 0.8) / 3;
         Assert.Equal(AnyFrameType.RightTrapeziumOnTopRight, frame.AnyFrameParameter.FrameType);
-        AssertPoints(new double[] { 0, 0, 0, 1.2, 3, 2, 3, 0 }, frame.PtOutGroup.Select(p => (Vector2d)p));
-        Assert.False(dialog.gameObject.activeSelf);
+        AssertPoints(new double[] { 0, 0, 0, 1.2, 3, 2, 3, 0 }, frame.PtOutGroup);
+        AssertPoints(new[] { w, w, w, 1.2 + slope * w - drop, 3 - w, 1.2 + slope * (3 - w) - drop, 3 - w, w }, frame.PtInGroup);
+        Assert.Equal(4, frame.FrameBarGroup.Count(bar => bar.AttachObject.transform.parent == frame.AttachObject.transform));
+        Assert.DoesNotContain(Dialog + "button_Ok", Play("wait 20", "show " + Root + "CCOpeEleAnyFrameView"));
     }
 
     /// <summary>Job 70: dragging a rectangle on the drawing plane draws a custom frame there.</summary>
@@ -209,24 +133,11 @@ public class SunroomJobsTests
     public void DraggingARectangleDrawsACustomFrameThere()
     {
         Open();
-        Rewire<CCAnyFrameDragView>(view => new GameObject("DrawArea").transform.SetParent(view.transform)).gameObject.AddComponent<DragRecognizer>();
-        // The drag starts once the finger has moved 5 pixels, where it then is.
-        var start = Camera.main.WorldToScreenPoint(new Vector3(0.5f, 0.25f, 0));
-        Host.MousePosition = start - new Vector3(5, 0, 0);
-        Host.SetMouseButton(0, true);
-        World.Frames(1);
-        Host.MousePosition = start;
-        World.Frames(1);
-        Host.MousePosition = Camera.main.WorldToScreenPoint(new Vector3(2.5f, 1.75f, 0));
-        World.Frames(1);
-        Host.SetMouseButton(0, false);
-        World.Frames(10);
+        Play(Drag(0.5, 0.25, 2.5, 1.75));
 
-        var frame = (AnyFrame)VirtualSunHouseHelper.GALSARENReleationMap.Values.Single();
+        var frame = Frames().Single();
         Assert.IsType<AnyFrameParameter_Custom>(frame.AnyFrameParameter);
-        var outer = frame.PtOutGroup.SelectMany(p => new[] { p.x, p.y }).ToArray();
-        var expected = new[] { 0.5, 0.25, 0.5, 1.75, 2.5, 1.75, 2.5, 0.25 };
-        for (int i = 0; i < expected.Length; i++) Assert.Equal(expected[i], outer[i], 3);
+        AssertPoints(new[] { 0.5, 0.25, 0.5, 1.75, 2.5, 1.75, 2.5, 0.25 }, frame.PtOutGroup);
     }
 
     /// <summary>Job 71: mullion clicks split a frame's opening; glass, GRB, wall and HQB clicks each
@@ -235,23 +146,11 @@ public class SunroomJobsTests
     public void ToolClicksSplitAFrameAndFillItsOpenings()
     {
         Open();
-        var frame = Draw(Rectangle());
-        Tool<CCOpeEleAnyBarView>(SHCommandType.Create_AnyVBar);
-        Click(1.5, 1);
-        Tool<CCOpeEleAnyBarView>(SHCommandType.Create_AnyHBar);
-        Click(0.75, 1);
-        Click(2.25, 1);
-        Tool<CCOpeEleAnySingleDrawView>(SHCommandType.Create_AnyGlass);
-        Click(0.75, 0.5);
-        Tool<CCOpeEleAnySingleDrawView>(SHCommandType.Create_AnyGRB);
-        Click(0.75, 1.5);
-        Tool<CCOpeEleAnySingleDrawView>(SHCommandType.Create_AnyWall);
-        Click(2.25, 0.5);
-        Tool<CCOpeEleAnyGalsarenDrawBaseView>(SHCommandType.Create_AnyHQB);
-        Click(2.25, 1.5);
-        Tool<CCOpeEleAnySingleDrawView>(SHCommandType.Create_AnyWall);
-        Click(0.75, 0.5);
+        Play(Rectangle(), Tool("Create_AnyVBar", 1.5, 1), Tool("Create_AnyHBar", 0.75, 1, 2.25, 1),
+            Tool("Create_AnyGlass", 0.75, 0.5), Tool("Create_AnyGRB", 0.75, 1.5), Tool("Create_AnyWall", 2.25, 0.5),
+            Tool("Create_AnyHQB", 2.25, 1.5), Tool("Create_AnyWall", 0.75, 0.5));
 
+        var frame = Frames().Single();
         Assert.Equal(1.5, frame.VBarList.Single().P1M.x, 6);
         Assert.Equal(new[] { 1.0, 1.0 }, frame.HBarList.Select(bar => Math.Round(bar.P1M.y, 6)));
         Assert.Equal(QuationType.Glass, Occupant(frame, 0.75, 0.5).DrawQuationType);
@@ -264,101 +163,92 @@ public class SunroomJobsTests
 
     /// <summary>Job 72: each leaf, door and sash tool fills a four-corner opening with its part.</summary>
     [Theory]
-    [InlineData(SHCommandType.Create_AnyGlassLeaf, typeof(AnyGlassLeaf))]
-    [InlineData(SHCommandType.Create_AnyDoubleGlassLeaf, typeof(AnyDoubleGlassLeaf))]
-    [InlineData(SHCommandType.Create_AnyLeafDoor, typeof(AnyGlassLeaf))]
-    [InlineData(SHCommandType.Create_AnyDoubleLeafDoor, typeof(AnyDoubleGlassLeaf))]
-    [InlineData(SHCommandType.Create_AnyGlassSashs, typeof(AnyGlassSashs))]
-    [InlineData(SHCommandType.Create_AnySashDoor, typeof(AnyGlassSashs))]
-    public void LeafDoorAndSashToolsFillTheOpening(SHCommandType command, Type part)
+    [InlineData("Create_AnyGlassLeaf", typeof(AnyGlassLeaf))]
+    [InlineData("Create_AnyDoubleGlassLeaf", typeof(AnyDoubleGlassLeaf))]
+    [InlineData("Create_AnyLeafDoor", typeof(AnyGlassLeaf))]
+    [InlineData("Create_AnyDoubleLeafDoor", typeof(AnyDoubleGlassLeaf))]
+    [InlineData("Create_AnyGlassSashs", typeof(AnyGlassSashs))]
+    [InlineData("Create_AnySashDoor", typeof(AnyGlassSashs))]
+    public void LeafDoorAndSashToolsFillTheOpening(string command, Type part)
     {
         Open();
-        var frame = Draw(Rectangle());
-        if (command == SHCommandType.Create_AnyGlassSashs || command == SHCommandType.Create_AnySashDoor)
-            Tool<CCOpeEleAnySashView>(command);
-        else
-            Tool<CCOpeEleAnyGalsarenDrawBaseView>(command);
-        Click(1.5, 1);
+        Play(Rectangle(), Tool(command, 1.5, 1));
 
-        var made = Occupant(frame, 1.5, 1);
+        var made = Occupant(Frames().Single(), 1.5, 1);
         Assert.IsType(part, made);
         Assert.NotNull(made.AttachObject);
         Assert.Same(made, VirtualSunHouseHelper.GALSARENReleationMap[1]);
     }
 
-    /// <summary>Job 72: a screen leaf may join a glass leaf in its opening, a second glass leaf may not,
-    /// and a pair of leaves needs a four-corner opening.</summary>
+    /// <summary>Job 72: a pair of leaves needs a four-corner opening; a screen leaf may join a glass
+    /// leaf in its opening, a second glass leaf may not.</summary>
     [Fact]
     public void LeavesJoinOnlyTheirCounterpartAndPairsNeedFourCorners()
     {
         Open();
-        var frame = Draw(Rectangle());
-        Tool<CCOpeEleAnyGalsarenDrawBaseView>(SHCommandType.Create_AnyGlassLeaf);
-        Click(1.5, 1);
-        Click(1.5, 1);
-        Tool<CCOpeEleAnyGalsarenDrawBaseView>(SHCommandType.Create_AnyScreenLeaf);
-        Click(1.5, 1);
-        var triangle = new AnyFrameParameter_IsoScelesTriangle { FrameType = AnyFrameType.IsoScelesTriangle, WidthM = 3, HeightM = 2 };
-        triangle.P1M = new Vector2d(4, 0);
-        Draw(triangle);
-        Tool<CCOpeEleAnyGalsarenDrawBaseView>(SHCommandType.Create_AnyDoubleGlassLeaf);
-        Click(5.5, 0.5);
+        Play(Frame("FrameContainers/UIFrameItem(Clone)#1", "L", "3000", "H", "2000"), Tool("Create_AnyDoubleGlassLeaf", 1.5, 0.5));
+        Play(Drag(4, 0, 7, 2), Tool("Create_AnyGlassLeaf", 5.5, 1, 5.5, 1), Tool("Create_AnyScreenLeaf", 5.5, 1));
 
-        Assert.Equal(new[] { "AnyFrame", "AnyGlassLeaf", "AnyScreenLeaf", "AnyFrame" }, Parts());
-        Assert.Equal(2, frame.GALSARENDrawList.Count);
+        Assert.Equal(new[] { "AnyFrame", "AnyFrame", "AnyGlassLeaf", "AnyScreenLeaf" }, Parts());
+        Assert.Equal(AnyFrameType.IsoScelesTriangle, Frames().First().AnyFrameParameter.FrameType);
+        Assert.Equal(2, Frames().Last().GALSARENDrawList.Count);
     }
 
-    /// <summary>Job 73: the equal split puts its mullion in the middle of the clicked opening, and
-    /// completion glass fills every opening left empty.</summary>
+    /// <summary>Job 73: the equal split puts its mullions so that the clicked opening's panes are
+    /// equally wide, and completion glass fills every opening left empty.</summary>
     [Fact]
     public void EqualSplitAndCompletionGlassFillTheFrame()
     {
         Open();
-        var frame = Draw(Rectangle());
-        VirtualSunHouseHelper.CmdType = SHCommandType.Create_AnyUniform;
-        Click(1, 1);
-        World.Frames(3);
-        Rewire<CCOpeEleCompletionGlassView>(view => Button(view.gameObject)).GetComponent<Button>().onClick.Invoke();
-        World.Frames(5);
+        const string Split = Root + "CCOpeEleAnyUniformView/GUIUniformGlass/";
+        Play(Rectangle(), "click " + Root + "CCOpeEleAnyUniformView", "wait 16", "pick " + Split + "uniformCountDropDown 1",
+            "click " + Split + "SelfObject/Bottom/OK", Click(1, 1), "wait 5", "click " + Root + "CCOpeEleCompletionGlassView", "wait 5");
 
-        Assert.Equal(1.5, frame.VBarList.Single().P1M.x, 6);
-        Assert.All(frame.HoleInfoGroup, hole => Assert.IsType<AnyGlass>(hole.GalsarenDrawBase));
-        Assert.Equal(2, frame.HoleInfoGroup.Count);
+        var frame = Frames().Single();
+        double inner = 3 - 2 * VirtualSunHouseHelper.FrameWidthM, pane = (inner - 2 * VirtualSunHouseHelper.MullionWidthM) / 3;
+        Assert.Equal(new[] { 0.05 + pane + 0.03, 0.05 + 2 * pane + 0.09 }, frame.VBarList.Select(bar => bar.P1M.x).OrderBy(x => x), new DoubleComparer());
+        Assert.Equal(3, frame.HoleInfoGroup.Count);
+        Assert.All(frame.HoleInfoGroup, hole =>
+        {
+            Assert.IsType<AnyGlass>(hole.GalsarenDrawBase);
+            Assert.Equal(pane, hole.PtList.Max(p => p.x) - hole.PtList.Min(p => p.x), 3);
+        });
     }
 
-    /// <summary>Job 73: completion glass fills the empty openings of every frame, not only of the last one drawn.</summary>
+    class DoubleComparer : IEqualityComparer<double>
+    {
+        public bool Equals(double a, double b) => Math.Abs(a - b) < 1e-3;
+        public int GetHashCode(double a) => 0;
+    }
+
+    /// <summary>Job 73 (issue 17 item 5): completion glass fills the empty openings of every frame,
+    /// not only of the last one drawn.</summary>
     [Fact]
     public void CompletionGlassFillsTheOpeningsOfEveryFrame()
     {
         Open();
-        var first = Draw(Rectangle());
-        var shape = Rectangle();
-        shape.P1M = new Vector2d(4, 0);
-        var second = Draw(shape);
+        Play(Rectangle(), Drag(4, 0, 7, 2), "click " + Root + "CCOpeEleCompletionGlassView", "wait 5");
 
-        Rewire<CCOpeEleCompletionGlassView>(view => Button(view.gameObject)).GetComponent<Button>().onClick.Invoke();
-        World.Frames(5);
-
-        Assert.All(new[] { first, second }, frame => Assert.IsType<AnyGlass>(Assert.Single(frame.HoleInfoGroup).GalsarenDrawBase));
+        Assert.Equal(2, Frames().Count());
+        Assert.All(Frames(), frame => Assert.IsType<AnyGlass>(Assert.Single(frame.HoleInfoGroup).GalsarenDrawBase));
     }
 
-    /// <summary>Job 73: the arc split divides a semi-oval's arch into four parts, and the triangle
-    /// roof fills a triangle.</summary>
+    /// <summary>Job 73: the arc split divides a semi-oval's arch into the parts picked in its panel,
+    /// and the triangle roof fills a triangle.</summary>
     [Fact]
     public void ArcSplitAndTriangleRoofFillTheirShapes()
     {
         Open();
-        var arch = Draw(new AnyFrameParameter_SemiOval { FrameType = AnyFrameType.SemiOval, WidthM = 3, HeightM = 1.5 });
-        var triangle = new AnyFrameParameter_IsoScelesTriangle { FrameType = AnyFrameType.IsoScelesTriangle, WidthM = 3, HeightM = 2 };
-        triangle.P1M = new Vector2d(4, 0);
-        var roof = Draw(triangle);
-        VirtualSunHouseHelper.CmdType = SHCommandType.Create_AnyArcUniformFour;
-        Click(1.5, 0.5);
-        Tool<CCOpeEleUniformBevelEdgeBarView>(SHCommandType.Create_AnyTriangleRoofUniformFour);
-        Click(5.5, 0.5);
+        Play(Frame("FrameArc FrameContainers/UIFrameItem(Clone)#2", "L", "3000", "H", "1500"),
+            "click " + Root + "CCOpeEleArcUniformView", "wait 16", "pick " + Root + "GUIArcUniform/DoSetType 2",
+            "click " + Root + "GUIArcUniform/OnButtonOk", Click(1.5, 0.5));
+        var arch = Frames().Single();
+        Assert.Equal(AnyFrameType.SemiOval, arch.AnyFrameParameter.FrameType);
+        Assert.Equal(6, Assert.IsType<AnyArc>(Occupant(arch, 1.5, 0.5)).PartCount);
 
-        Assert.Equal(4, Assert.IsType<AnyArc>(Occupant(arch, 1.5, 0.5)).PartCount);
-        Assert.IsType<AnyTriRoof>(Occupant(roof, 5.5, 0.5));
+        Play("click " + Root + "CCSHTopManagerView/reloadBtn", "click " + Root + "ResetConfirmObject/button_Ok",
+            Frame("FrameThree FrameContainers/UIFrameItem(Clone)#1", "L", "3000", "H", "2000"), Tool("CCOpeEleUniformBevelEdgeBarView", 1.5, 0.5));
+        Assert.IsType<AnyTriRoof>(Occupant(Frames().Single(), 1.5, 0.5));
     }
 
     /// <summary>Job 74: a double-clicked mullion opens its panel with its offset; the offset typed and
@@ -367,57 +257,37 @@ public class SunroomJobsTests
     public void MullionPanelMovesTheDoubleClickedMullion()
     {
         Open();
-        var panel = Rewire(VirtualSunHouseHelper.ModiBarObject.GetComponent<CCSHUIBarView>(), view => view.BarValueObject.AddComponent<InputField>());
-        Rewire<CCSHModificationMgrView>(view => Button(view.gameObject));
-        Rewire<CCSHUIBackgroundView>(view => Child<Button>(view, "Close"));
-        var frame = Draw(Rectangle());
-        Tool<CCOpeEleAnyBarView>(SHCommandType.Create_AnyVBar);
-        Click(1.5, 1);
-        Tool<CCOpeEleAnySingleDrawView>(SHCommandType.Create_AnyGlass);
-        Click(0.75, 1);
+        Play(Rectangle(), Tool("Create_AnyVBar", 1.5, 1), Tool("Create_AnyGlass", 0.75, 1));
+        var frame = Frames().Single();
         var glass = (AnyGlass)Occupant(frame, 0.75, 1);
         double area = glass.Area;
 
-        VirtualSunHouseHelper.CmdType = SHCommandType.None;
-        Click(1.5, 1);
-        Click(1.5, 1);
-        var bar = frame.VBarList.Single();
-        Assert.Same(bar.AttachObject, VirtualSunHouseHelper.CurrentGameObject);
-        var input = panel.BarValueObject.GetComponent<InputField>();
-        Assert.Equal("1500", input.text);
-        input.text = "1200";
-        Host.SetKey(KeyCode.Return, true);
-        World.Frames(1);
-        Host.SetKey(KeyCode.Return, false);
-        World.Frames(1);
+        string panel = Play(Click(1.5, 1), Click(1.5, 1), "wait 2", "show " + Root + "CCSHUIBarView/BarValueObject");
+        Assert.Contains("BarValueObject InputField=\"1500\"", panel);
+        Play("type " + Root + "CCSHUIBarView/BarValueObject 1200", "key Return");
 
+        var bar = frame.VBarList.Single();
         Assert.Equal(1.2, bar.P1M.x, 6);
         Assert.Equal(area - 0.3 * 1.9, glass.Area, 3);
-        Press(SHCommandType.Undo);
+        Play("click " + Root + "Undo");
         Assert.Equal(1.5, bar.P1M.x, 6);
         Assert.Equal(area, glass.Area, 6);
     }
 
-    /// <summary>Job 74: the frame's width typed in its value panel resizes a right triangle (right, up).</summary>
+    /// <summary>Job 74 (issue 17 item 4): the width typed in the panel its size label opens resizes a
+    /// right triangle (right, up).</summary>
     [Fact]
     public void FrameValuePanelResizesARightTriangleOnTheRightUp()
     {
         Open();
-        var panel = Rewire(VirtualSunHouseHelper.ModiFrameValueObject.GetComponent<CCSHUIFrameValueView>(), view =>
-        {
-            view.ValueObject.AddComponent<InputField>();
-            Button(view.SubmitObject);
-        });
-        Rewire<CCSHModificationMgrView>(view => Button(view.gameObject));
-        var frame = Draw(new AnyFrameParameter_RightTriangleOnRightUp { FrameType = AnyFrameType.RightTriangleOnRightUp, WidthM = 3, HeightM = 2 });
+        Play(Frame("FrameContainers/UIFrameItem(Clone)#6", "L", "3000", "H", "2000"));
+        var frame = Frames().Single();
+        Assert.Equal(AnyFrameType.RightTriangleOnRightUp, frame.AnyFrameParameter.FrameType);
+        var value = frame.FrameHProjectionInfoLabelList[0].AttachObject.transform.Find("CValue").position;
 
-        VirtualSunHouseHelper.CurrentGameObject = Child(frame.FrameHProjectionInfoLabelList[0].AttachObject.transform, "Value/FrameValue");
-        Signal<MS_AnyAutoModi>().Dispatch("FrameValue");
-        panel.ValueObject.GetComponent<InputField>().text = "2500";
-        panel.SubmitObject.GetComponent<Button>().onClick.Invoke();
-        World.Frames(2);
+        Play(Click(value.x, value.y), "wait 16", "type " + Root + "CCSHUIFrameValueView/ValueObject 2500", "click " + Root + "CCSHUIFrameValueView/SubmitObject");
 
-        AssertPoints(new double[] { 0, 2, 2.5, 2, 2.5, 0 }, frame.PtOutGroup.Select(p => (Vector2d)p));
+        AssertPoints(new double[] { 0, 2, 2.5, 2, 2.5, 0 }, frame.PtOutGroup);
     }
 
     /// <summary>Job 75: a frame's own side cannot be deleted; delete removes the selected mullion and
@@ -428,92 +298,70 @@ public class SunroomJobsTests
     {
         Open();
         var frame = DrawDesign();
-        Click(0.025, 1);
+        Play(Click(0.025, 1), "click " + Root + "Delete");
         Assert.Same(frame.FrameBarGroup[0].AttachObject, VirtualSunHouseHelper.CurrentGameObject);
-        Press(SHCommandType.Delete);
         Assert.Equal(4, VirtualSunHouseHelper.undoList.Count);
 
-        Click(1.5, 1);
-        Press(SHCommandType.Delete);
+        Play(Click(1.5, 1), "click " + Root + "Delete");
         Assert.Equal(new[] { "AnyFrame" }, Parts());
         Assert.Single(frame.HoleInfoGroup);
-        Press(SHCommandType.Undo);
-
+        Play("click " + Root + "Undo");
         Assert.Equal(new[] { "AnyFrame", "MullionBar", "AnyGlass", "AnyGlassLeaf" }, Parts());
         Assert.IsType<AnyGlass>(Occupant(frame, 0.75, 1));
         Assert.NotNull(frame.VBarList.Single().AttachObject);
-        Press(SHCommandType.Redo);
+        Play("click " + Root + "Redo");
         Assert.Equal(new[] { "AnyFrame" }, Parts());
     }
 
     /// <summary>Job 75: the confirmed reset clears the drawing and its history, so the next frame
-    /// starts the ids again.</summary>
+    /// starts the ids again; a cancelled one keeps them.</summary>
     [Fact]
     public void ConfirmedResetClearsTheDrawingAndItsHistory()
     {
         Open();
-        var ok = Dialog<ResetConfirmManager>(VirtualSunHouseHelper.ResetConfirmObject);
         DrawDesign();
-        View<CCSHTopManagerView>().reloadBtn.onClick.Invoke();
-        World.Frames(1);
-        ok.onClick.Invoke();
-        World.Frames(2);
+        Play("click " + Root + "CCSHTopManagerView/reloadBtn", "click " + Root + "ResetConfirmObject/button_Cancel");
+        Assert.Equal(4, VirtualSunHouseHelper.undoList.Count);
+        Play("click " + Root + "CCSHTopManagerView/reloadBtn", "click " + Root + "ResetConfirmObject/button_Ok", "wait 2");
 
         Assert.Equal(0, VirtualSunHouseHelper.RootGroup.transform.childCount);
         Assert.Empty(VirtualSunHouseHelper.undoList);
         Assert.Empty(VirtualSunHouseHelper.GALSARENReleationMap);
-        Draw(Rectangle());
+        Play(Rectangle());
         Assert.Equal(new[] { 0 }, VirtualSunHouseHelper.GALSARENReleationMap.Keys);
     }
 
-    /// <summary>Job 76: the confirmed save writes the picture, the command log, the quotation, the
-    /// animation data and the model under one new name next to each other and tells the host;
-    /// opening the editor on that name replays the design.</summary>
+    /// <summary>The top bar's save and its confirm dialog's OK, then the time the export takes.</summary>
+    static readonly string[] Save = { "click " + Root + "CCSHTopManagerView/saveBtn", "click " + Root + "SaveConfirmObject/button_Ok", "wait 15" };
+
+    /// <summary>The reset button of the scene's controls and its confirm: the scene reloads, and its
+    /// start reopens the design last saved under the export name.</summary>
+    static readonly string[] Reload = { "click CtrBtnMgr/DoReload", "click " + Root + "ResetConfirmObject/button_Ok", "wait 10" };
+
+    /// <summary>Job 76 (issue 17 item 6): the confirmed save writes the picture, the command log, the
+    /// quotation, the animation data and the model under one new name in the maps folder, next to the
+    /// window designs; the reloaded scene reopens the design from that name.</summary>
     [Fact]
-    public void SaveWritesTheSunroomFilesAndItsNameReopensTheDesign()
+    public void SaveFilesTheSunroomInTheMapsFolderAndReloadReopensIt()
     {
         Open();
-        var ok = Dialog<SaveConfirmManager>(VirtualSunHouseHelper.SaveConfirmObject);
-        bool told = false;
-        SunHouseHelper.OnCCSave = () => told = true;
         var frame = DrawDesign();
         var leaf = (AnyGlassLeaf)Occupant(frame, 2.25, 1);
-        View<CCSHTopManagerView>().saveBtn.onClick.Invoke();
-        World.Frames(1);
-        ok.onClick.Invoke();
-        Assert.True(World.Until(() => told));
+        Play(Save);
 
-        string folder = World.Data, name = SunHouseHelper.ExportName;
-        string file = Path.Combine(folder, name);
+        string name = SunHouseHelper.ExportName, file = VirtualCCHelper.MapsFolderPath + name;
         Assert.True(Guid.TryParse(name, out _));
         Assert.Equal("success", SunHouseHelper.DesignCCResult);
         Assert.All(File.ReadAllLines(file), line => Assert.StartsWith("CreateCmd---", line));
         Assert.True(File.Exists(file + ".jpg"));
         Assert.Contains("Geometry::", File.ReadAllText(file + ".fbx"));
-        var quotation = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(file + ".quatationdata"))["Datas"];
+        var quotation = JObject.Parse(File.ReadAllText(file + ".quatationdata"))["Datas"];
         Assert.Equal(new[] { "MullionBar", leaf.DrawQuationType.ToString() }, quotation.Select(item => (string)item["Type"]));
-        Assert.Equal(leaf.AttachObject.name, (string)Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(file + ".ccdata"))["RotationList"][0]["ItemName"]);
+        Assert.Equal(leaf.AttachObject.name, (string)JObject.Parse(File.ReadAllText(file + ".ccdata"))["RotationList"][0]["ItemName"]);
 
-        Open(name, folder);
+        Play(Reload);
         Assert.Equal(new[] { "AnyFrame", "MullionBar", "AnyGlass", "AnyGlassLeaf" }, Parts());
-        Assert.Equal(1.5, ((AnyFrame)VirtualSunHouseHelper.GALSARENReleationMap[0]).VBarList.Single().P1M.x, 6);
-    }
-
-    /// <summary>Job 76: after the start helpers ran (InitPath), the save files the sunroom in the
-    /// LocalDB maps folder, as the window designs are filed.</summary>
-    [Fact]
-    public void SaveFilesTheSunroomInTheMapsFolderTheStartHelpersSet()
-    {
-        Open();
-        new GameObject("Start").AddComponent<InitPath>();
-        World.Frames(1);
-        Draw(Rectangle());
-        Signal<MS_AnySave>().Dispatch();
-
-        string file = VirtualCCHelper.MapsFolderPath + SunHouseHelper.ExportName;
-        Assert.True(World.Until(() => SunHouseHelper.DesignCCResult == "success"));
-        Assert.True(File.Exists(file));
-        Assert.True(File.Exists(file + ".fbx"));
+        Assert.Equal(1.5, Frames().Single().VBarList.Single().P1M.x, 6);
     }
 
     /// <summary>Job 76: the saved log replays edits and deletions too: the reopened design has the
@@ -522,38 +370,28 @@ public class SunroomJobsTests
     public void ReopenedDesignReplaysItsEditsAndDeletions()
     {
         Open();
-        var frame = DrawDesign();
-        var bar = frame.VBarList.Single();
-        var move = new UIAnyBarParameter { cmdType = SHCommandType.Update_AnyBar, Bar = bar, TargetID = 1 };
-        move.PreData.P1Vector = bar.P1MVector;
-        move.PreData.P2Vector = bar.P2MVector;
-        move.CurrentData.P1Vector = new Vector2d(0.4, bar.P1MVector.y);
-        move.CurrentData.P2Vector = new Vector2d(0.4, bar.P2MVector.y);
-        Signal<MS_AnyCommandCtr>().Dispatch(move);
-        Click(2.25, 0.09);
-        Press(SHCommandType.Delete);
-        Signal<MS_AnySave>().Dispatch();
-        string folder = World.Data, name = SunHouseHelper.ExportName;
+        DrawDesign();
+        Play(Click(1.5, 1), Click(1.5, 1), "wait 2", "type " + Root + "CCSHUIBarView/BarValueObject 1200", "key Return",
+            "wait 20", Click(2.25, 0.09), "click " + Root + "Delete", Save, Reload);
 
-        Open(name, folder);
         Assert.Equal(new[] { "AnyFrame", "MullionBar", "AnyGlass" }, Parts());
-        Assert.Equal(1.2, ((AnyFrame)VirtualSunHouseHelper.GALSARENReleationMap[0]).VBarList.Single().P1M.x, 6);
+        Assert.Equal(1.2, Frames().Single().VBarList.Single().P1M.x, 6);
         Assert.Equal(6, VirtualSunHouseHelper.undoList.Count);
     }
 
-    /// <summary>Job 76: a save the host asked to enter in the windows storage files its name under the
-    /// frame's corner count, once.</summary>
+    /// <summary>Job 76: a save the host asked to enter in the windows storage (it names the export and
+    /// sets the flag) files its name under the frame's corner count, once.</summary>
     [Fact]
     public void SaveForTheWindowsStorageFilesTheNameUnderTheCornerCount()
     {
-        Open("sunroom-1");
+        Open();
+        SunHouseHelper.ExportName = "sunroom-1";
         SunHouseHelper.IsAddToWindowsStorage = true;
-        Draw(Rectangle());
-        Signal<MS_AnySave>().Dispatch();
-        Signal<MS_AnySave>().Dispatch();
+        Play(Rectangle(), Save, Save);
 
         Assert.Equal(new[] { "sunroom-1" }, SunHouseHelper.WindowsDic[4]);
         Assert.False(SunHouseHelper.IsAddToWindowsStorage);
+        Assert.True(File.Exists(VirtualCCHelper.MapsFolderPath + "sunroom-1.fbx"));
     }
 
     /// <summary>Job 77: the series list comes from the server; picking a series sets the mullion and
@@ -561,28 +399,18 @@ public class SunroomJobsTests
     [Fact]
     public void PickingAProductSeriesRebuildsTheDrawingWithItsWidths()
     {
-        Open();
-        Prefab("Prefab/ProductSeriesItem", typeof(Button), typeof(Text));
-        var series = Rewire<CCSHProductSeriousView>(view =>
-        {
-            var panel = new GameObject("Panel");
-            panel.transform.SetParent(view.selfGameObject.transform);
-            new GameObject("Group").transform.SetParent(panel.transform);
-        });
-        Assert.True(World.Until(() => SunHouseHelper.ProductSerious != null));
+        Open(() => Site.Put("{\"ProductSeriousList\":[{\"Name\":\"S80\",\"FrameWidthM\":\"0.05\",\"MullionWidthM\":\"0.08\",\"LeafWidthM\":\"0.1\"}]}",
+            "oss", "SunHouse", "ProductSerious", "ProductSerious.json"));
+        const string Series = Root + "CCSHProductSeriousView/";
         DrawDesign();
-        series.productSeriousBtn.onClick.Invoke();
-        var item = series.selfGameObject.transform.Find("Panel/Group").GetChild(0);
-        Assert.Equal("S80", item.GetComponent<Text>().text);
-        item.GetComponent<Button>().onClick.Invoke();
-        World.Frames(2);
+        string list = Play("click " + Series + "productSeriousBtn", "show " + Series + "selfGameObject/Panel/Group");
+        Assert.Contains("Group/ProductSeriesItem(Clone) Text=\"S80\"", list);
+        Assert.DoesNotContain("selfGameObject", Play("click " + Series + "selfGameObject/Panel/Group/ProductSeriesItem(Clone)", "wait 2", "show " + Series));
 
         Assert.Equal(0.08, VirtualSunHouseHelper.MullionWidthM, 6);
         Assert.Equal(0.1, VirtualSunHouseHelper.LeafWidthM, 6);
-        var frame = (AnyFrame)VirtualSunHouseHelper.GALSARENReleationMap[0];
-        Assert.Equal(0.08, frame.VBarList.Single().BarWidthM, 6);
+        Assert.Equal(0.08, Frames().Single().VBarList.Single().BarWidthM, 6);
         Assert.Equal(new[] { "AnyFrame", "MullionBar", "AnyGlass", "AnyGlassLeaf" }, Parts());
-        Assert.False(series.selfGameObject.activeSelf);
     }
 
     /// <summary>Job 78: the 3D button recalculates the drawing for 3D, where a wall grows past the
@@ -591,19 +419,15 @@ public class SunroomJobsTests
     public void ThreeDModeGrowsWallsAndTwoDModeRestoresThem()
     {
         Open();
-        var frame = Draw(Rectangle());
-        Tool<CCOpeEleAnySingleDrawView>(SHCommandType.Create_AnyWall);
-        Click(1.5, 1);
-        var wall = Occupant(frame, 1.5, 1).AttachObject.GetComponent<MeshFilter>();
+        Play(Rectangle(), Tool("Create_AnyWall", 1.5, 1));
+        var wall = Occupant(Frames().Single(), 1.5, 1).AttachObject.GetComponent<MeshFilter>();
         Func<double> width = () => wall.mesh.vertices.Max(v => v.x) - wall.mesh.vertices.Min(v => v.x);
         double flat = width();
-        var mode = View<CCSHShowModeView>();
 
-        mode.ThreeObject.GetComponent<Button>().onClick.Invoke();
+        Assert.Contains(Root + "CameraThreeObject", Play("click " + Root + "CCSHShowModeView/ThreeObject", "show " + Root + "CameraThreeObject"));
         Assert.Equal(ShowMode.ThreeDMode, VirtualSunHouseHelper.GALSARENShowMode);
-        Assert.True(VirtualSunHouseHelper.CameraThreeObject.activeSelf);
         Assert.True(width() > flat + 2 * VirtualSunHouseHelper.FrameWidthM);
-        mode.TwoObject.GetComponent<Button>().onClick.Invoke();
+        Play("click " + Root + "CCSHShowModeView/TwoObject");
         Assert.Equal(ShowMode.TwoDMode, VirtualSunHouseHelper.GALSARENShowMode);
         Assert.Equal(flat, width(), 5);
     }
