@@ -5,16 +5,17 @@ using Assets.Scripts.Comm;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
-using UnityStandIn;
 using Xunit;
 using static Stage;
 
-/// <summary>The login scene's jobs (jobs.md §2.A), from its buttons to the next scene.</summary>
+/// <summary>The login scene's jobs (jobs.md §2.A), as its user runs them: input lines played through the
+/// player's Scene_Login, from its buttons to the next scene.</summary>
 public class LoginJobsTests
 {
-    /// <summary>Starts Scene_Login through the player; Start has run when it returns.</summary>
-    static Scene_Login StartLogin(Action before = null)
+    const string Login = "Scene_Login/", Register = "Scene_Login/registerPanel/Register/Info/";
+
+    /// <summary>Loads Scene_Login through the player; the first lines played start it.</summary>
+    static void StartLogin(Action before = null)
     {
         World.Reset();
         before?.Invoke();
@@ -23,50 +24,53 @@ public class LoginJobsTests
         VirtualCCHelper.PHPAccessToken = null;
         Scene_Login.isTourist = false;
         Assert.True(Scenes.Load("Scene_Login"));
-        return Started();
     }
 
-    /// <summary>Runs the frame that builds the login scene, then the frame that starts it.</summary>
-    static Scene_Login Started()
+    /// <summary>Plays the user's input lines as the player reads them; returns what it printed. Every line must play.</summary>
+    static string Play(params string[] lines)
     {
-        World.Frames(2);
-        var login = UnityEngine.Object.FindObjectOfType<Scene_Login>();
-        return login;
+        var errors = new StringWriter();
+        var stderr = Console.Error;
+        Console.SetError(errors);
+        string shown;
+        try
+        {
+            shown = Output(() => Actions.Play(new StringReader(string.Join("\n", lines))));
+        }
+        finally
+        {
+            Console.SetError(stderr);
+        }
+        Assert.DoesNotContain("Can't play", errors.ToString());
+        return shown;
     }
 
-    /// <summary>The text of the notice dialog LoginFailInfo opened last.</summary>
+    static string[] LogIn(string user, string password) =>
+        new[] { "type " + Login + "_userField " + user, "type " + Login + "_passwordField " + password, "click " + Login + "loginButton" };
+
+    /// <summary>The text of the notice dialog the login scene opened last.</summary>
     static string Notice() => UnityEngine.Object.FindObjectsOfType<IdentifyConfirmManager>().LastOrDefault()?.infoLabel.text;
+
+    static Scene_Login Scene_Login => UnityEngine.Object.FindObjectOfType<Scene_Login>();
 
     static string Scene => SceneManager.GetActiveScene().name;
 
-    static void Click(Button button, int times = 1)
-    {
-        for (int i = 0; i < times; i++) button.onClick.Invoke();
-    }
-
-    static void LogIn(Scene_Login login, string user, string password)
-    {
-        login._userField.text = user;
-        login._passwordField.text = password;
-        Click(login.loginButton);
-    }
-
-    /// <summary>The platform answers every account unpaid (§4), so a login is refused as stopped;
+    /// <summary>The servers' stand-in answers every account unpaid (§4), so a login is refused as stopped;
     /// a wrong password is refused too; the user stays on the login scene with the reason shown.</summary>
     [Theory]
     [InlineData("secret", "当前账号已停用，请及时续费")]
     [InlineData("wrong", "账号或密码错误")]
     public void RefusedLoginStaysOnTheLoginScene(string password, string notice)
     {
-        var login = StartLogin();
+        StartLogin();
         Site.Account("13800000000");
 
-        LogIn(login, "13800000000", password);
+        Play(LogIn("13800000000", password));
 
         Assert.True(World.Until(() => Notice() == notice));
         World.Frames(30);
         Assert.Equal("Scene_Login", Scene);
-        Assert.True(login.loginButton.interactable);
+        Assert.DoesNotContain("not interactable", Play("show " + Login + "loginButton"));
         Assert.Null(VirtualCCHelper.PHPAccessToken);
     }
 
@@ -75,10 +79,10 @@ public class LoginJobsTests
     [Fact]
     public void ExpiredAccountGetsTheOverdueDialog()
     {
-        var login = StartLogin();
+        StartLogin();
         Site.Fault(r => r.Path == "/api/account/login", 200, "{\"code\":1,\"message\":\"账号已经过期\"}");
 
-        LogIn(login, "13800000000", "secret");
+        Play(LogIn("13800000000", "secret"));
 
         Assert.True(World.Until(() => UnityEngine.Object.FindObjectOfType<Info_OverDueRemind>() != null));
         World.Frames(30);
@@ -89,11 +93,11 @@ public class LoginJobsTests
     [Fact]
     public void GuestLoginUsesTheFixedAccountAndOpensHomeAsGuest()
     {
-        var login = StartLogin();
+        StartLogin();
         Site.Account("13512345678", 2, "guest", new { password = "123456", ucenter_id = (string)null });
         Site.Paid();
 
-        Click(login.TouristLoginButton);
+        Play("click " + Login + "TouristLoginButton");
 
         Assert.True(World.Until(() => Scene == "Scene_Home"));
         Assert.Equal("guest", VirtualCCHelper.PHPAccessToken);
@@ -106,39 +110,38 @@ public class LoginJobsTests
     [Fact]
     public void RefusedGuestLoginLeavesNoGuestBehind()
     {
-        var login = StartLogin();
+        StartLogin();
         Site.Account("13800000000");
         Site.Paid();
         bool down = true;
         Site.Fault(r => down, 500);
 
-        Click(login.TouristLoginButton);
+        Play("click " + Login + "TouristLoginButton");
 
         Assert.True(World.Until(() => Notice() == "扫个窗php后台 验证账号系统失败"));
-        Assert.True(login.TouristLoginButton.interactable);
+        Assert.DoesNotContain("not interactable", Play("show " + Login + "TouristLoginButton"));
         down = false;
-        LogIn(login, "13800000000", "secret");
+        Play(LogIn("13800000000", "secret"));
         Assert.True(World.Until(() => Scene == "Scene_Home"));
         Assert.False(Scene_Login.isTourist);
     }
 
-    /// <summary>Registering with the code the SMS brought keeps the account (a login then finds it),
-    /// and closes the panel.</summary>
+    /// <summary>Registering with the code the SMS brought keeps the account (a login then finds it,
+    /// and is refused as unpaid), and closes the panel.</summary>
     [Fact]
     public void RegisterWithTheSmsCodeKeepsTheAccountAndClosesThePanel()
     {
-        var login = StartLogin();
-        Site.Put("4321", "platform", "codes", "13900000000");
-        login.registerPanel.SetActive(true);
-        Child<InputField>(login.registerPanel, "Register/Info/phone_num/numInput").text = "13900000000";
-        Child<InputField>(login.registerPanel, "Register/Info/password/numInput").text = "pw1";
-        Child<InputField>(login.registerPanel, "Register/Info/Verification_code/numInput").text = "4321";
+        StartLogin();
+        Play("click " + Login + "openRegisterBtn", "type " + Register + "phone_num/numInput 13900000000",
+            "click " + Register + "Verification_code/GetNumBtn");
+        Assert.True(World.Until(() => Notice() == "验证码 发送成功"));
+        string code = File.ReadAllText(Site.File("platform", "codes", "13900000000"));
 
-        Click(login.registerBtn);
+        Play("type " + Register + "password/numInput pw1", "type " + Register + "Verification_code/numInput " + code, "click " + Login + "registerBtn");
 
         Assert.True(World.Until(() => Notice() == "注册成功"));
-        Assert.False(login.registerPanel.activeSelf);
-        LogIn(login, "13900000000", "pw1");
+        Assert.DoesNotContain(Login + "registerPanel", Play("show Scene_Login"));
+        Play(LogIn("13900000000", "pw1"));
         Assert.True(World.Until(() => Notice() == "当前账号已停用，请及时续费"));
     }
 
@@ -146,34 +149,30 @@ public class LoginJobsTests
     [Fact]
     public void RefusedRegistrationKeepsThePanelOpen()
     {
-        var login = StartLogin();
-        login.registerPanel.SetActive(true);
-        Child<InputField>(login.registerPanel, "Register/Info/phone_num/numInput").text = "13900000000";
-        Child<InputField>(login.registerPanel, "Register/Info/password/numInput").text = "pw1";
-        Child<InputField>(login.registerPanel, "Register/Info/Verification_code/numInput").text = "4321";
+        StartLogin();
 
-        Click(login.registerBtn);
+        Play("click " + Login + "openRegisterBtn", "type " + Register + "phone_num/numInput 13900000000",
+            "type " + Register + "password/numInput pw1", "type " + Register + "Verification_code/numInput 4321", "click " + Login + "registerBtn");
 
         Assert.True(World.Until(() => Notice() == "验证码错误"));
-        Assert.True(login.registerPanel.activeSelf);
-        Assert.True(login.registerBtn.interactable);
+        string shown = Play("show Scene_Login");
+        Assert.Contains(Login + "registerPanel", shown);
+        Assert.DoesNotContain(Login + "registerBtn Button=not interactable", shown);
     }
 
     [Fact]
     public void SmsCodeIsAskedForTheTypedPhoneOnly()
     {
-        var login = StartLogin();
-        var getCode = Child<Button>(login.registerPanel, "Register/Info/Verification_code/GetNumBtn");
+        StartLogin();
 
-        Click(getCode);
+        Play("click " + Login + "openRegisterBtn", "click " + Register + "Verification_code/GetNumBtn");
         Assert.Equal("手机号不能为空", Notice());
 
-        Child<InputField>(login.registerPanel, "Register/Info/phone_num/numInput").text = "13900000000";
-        Click(getCode);
+        Play("type " + Register + "phone_num/numInput 13900000000", "click " + Register + "Verification_code/GetNumBtn");
 
         Assert.True(World.Until(() => Notice() == "验证码 发送成功"));
         Assert.Matches("^[0-9]{4}$", File.ReadAllText(Site.File("platform", "codes", "13900000000")));
-        Assert.True(login.sendCodeBtn.interactable);
+        Assert.DoesNotContain("not interactable", Play("show " + Login + "sendCodeBtn"));
     }
 
     /// <summary>Three quick clicks on the test button switch to the test servers: forgot password
@@ -181,31 +180,30 @@ public class LoginJobsTests
     [Fact]
     public void TripleClickSwitchesToTheTestServers()
     {
-        var login = StartLogin();
-        Click(login.testBtn, 3);
-        World.Frames(20);
+        StartLogin();
+
+        Assert.Contains("Text=\"切换到测试环境\"", Play("click " + Login + "testBtn", "click " + Login + "testBtn", "click " + Login + "testBtn",
+            "wait 20", "show " + Login + "enviromentInfo"));
         Assert.True(VirtualCCHelper.isTest);
-        Assert.Equal("切换到测试环境", login.enviromentInfo.GetComponentInChildren<Text>().text);
 
-        Assert.Contains("Application.OpenURL: https://ut.vendor.example/password/phone", Output(() => Click(login.findpasswordBtn)));
-
-        LogIn(login, "13800000000", "secret");
+        Assert.Contains("Application.OpenURL: https://ut.vendor.example/password/phone", Play("click " + Login + "findpasswordBtn"));
+        Play(LogIn("13800000000", "secret"));
         Assert.True(World.Until(() => Site.Asked("POST", "http://op-api-test.example/api/account/login").Length == 1));
     }
 
     [Fact]
     public void ForgotPasswordOpensTheProductionPage()
     {
-        var login = StartLogin();
-        Assert.Contains("Application.OpenURL: https://u.vendor.example/password/phone", Output(() => Click(login.findpasswordBtn)));
+        StartLogin();
+        Assert.Contains("Application.OpenURL: https://u.vendor.example/password/phone", Play("click " + Login + "findpasswordBtn"));
     }
 
-    /// <summary>The user's clicks, as the player reads them: two quick clicks on the logo keep the
-    /// cache, three clear it and show the notice for a second.</summary>
+    /// <summary>Two quick clicks on the logo keep the cache, three clear it and show the notice for a second.</summary>
     [Fact]
     public void TripleClickOnTheLogoClearsTheLocalCache()
     {
         StartLogin();
+        Play("wait 1");
         var files = new[]
         {
             VirtualCCHelper.MapsFolderPath + "m.zip", VirtualCCHelper.OrderFolderPath + "o.json",
@@ -217,7 +215,6 @@ public class LoginJobsTests
             Directory.CreateDirectory(Path.GetDirectoryName(f));
             File.WriteAllText(f, "x");
         }
-        static string Play(params string[] lines) => Output(() => Actions.Play(new StringReader(string.Join("\n", lines))));
 
         Play("click Scene_Login/logoBtn", "click Scene_Login/logoBtn", "wait 20");
         Assert.All(files, f => Assert.True(File.Exists(f)));
@@ -230,87 +227,65 @@ public class LoginJobsTests
     [Fact]
     public void SavedLoginFillsTheFieldsAndKeyCForgetsIt()
     {
-        var login = StartLogin(() =>
+        StartLogin(() =>
         {
             PlayerPrefs.SetString("username", "13800000000");
             PlayerPrefs.SetString("password", "secret");
         });
-        Assert.Equal("13800000000", login._userField.text);
-        Assert.Equal("secret", login._passwordField.text);
+        string[] fields = { "show " + Login + "_userField", "show " + Login + "_passwordField" };
 
-        Host.SetKey(KeyCode.C, true);
-        login = Started();
+        Assert.Equal(new[] { Login + "_userField InputField=\"13800000000\"", Login + "_passwordField InputField=\"secret\"" }, Lines(Play(fields)));
 
-        Assert.Equal("", login._userField.text);
-        Assert.Equal("", login._passwordField.text);
+        Assert.Equal(new[] { Login + "_userField InputField=\"\"", Login + "_passwordField InputField=\"\"" }, Lines(Play(new[] { "key C", "wait 2" }.Concat(fields).ToArray())));
     }
+
+    static string[] Lines(string shown) => shown.Split('\n', StringSplitOptions.RemoveEmptyEntries).Where(l => l.StartsWith(Login)).ToArray();
 
     // ---- login by role (jobs.md 3), behind the account check: the account is set paid here ----
 
-    const string Dealer = "{\"agency_id\":\"7\",\"register_id\":3,\"register\":{\"company\":\"Factory\",\"wincc_url\":\"cc.example\",\"wincc_path\":\"p\",\"domain_id\":\"d1\"}}";
-    const string OwnFactory = "{\"company\":\"Own\",\"wincc_url\":\"own.example\",\"wincc_path\":\"q\",\"domain_id\":\"d2\"}";
-
-    /// <summary>Logs in from the login button an account with its own factory (or none) and the
-    /// dealer registrations given, as the user put them in its file, answered as paid (Site.Paid).</summary>
-    static Scene_Login LogInAs(string factory, params string[] dealers)
+    /// <summary>A paid login (Site.Paid) of an account with the roles the user put in its file: a dealer
+    /// lands in Home with its factories, a factory in FactoryMain on its server; an account that is both
+    /// chooses on the role panel, and each choice lands where that role's login does.</summary>
+    [Theory]
+    [InlineData(false, true, null)]
+    [InlineData(true, false, null)]
+    [InlineData(true, true, "Btn_Agency")]
+    [InlineData(true, true, "Btn_Factory")]
+    public void LoginByRoleOpensHomeForADealerAndFactoryMainForAFactory(bool factory, bool dealer, string choice)
     {
-        var login = StartLogin();
+        StartLogin();
         VirtualCCHelper.FactoryInfoList = null;
         VirtualCCHelper.ServerURL = VirtualCCHelper.ServerPath = null;
         VirtualCCHelper.IsFactoryUser = false;
-        Site.Account("13800000000", more: JObject.Parse("{\"factory_register_id\":\"5\",\"factory_register\":" + (factory ?? "null")
-            + ",\"account_agency_registers\":[" + string.Join(",", dealers) + "]}"));
+        Site.Account("13800000000", more: JObject.Parse("{\"factory_register_id\":\"5\",\"factory_register\":"
+            + (factory ? "{\"company\":\"Own\",\"wincc_url\":\"own.example\",\"wincc_path\":\"q\",\"domain_id\":\"d2\"}" : "null")
+            + ",\"account_agency_registers\":[" + (dealer ? "{\"agency_id\":\"7\",\"register_id\":3,\"register\":{\"company\":\"Factory\","
+            + "\"wincc_url\":\"cc.example\",\"wincc_path\":\"p\",\"domain_id\":\"d1\"}}" : "") + "]}"));
         Site.Paid();
-        LogIn(login, "13800000000", "secret");
-        return login;
-    }
 
-    static void LandsAsDealer()
-    {
-        Assert.True(World.Until(() => Scene == "Scene_Home"));
-        var factory = VirtualCCHelper.FactoryInfoList.Single().RegisterAgencyData;
-        Assert.Equal(("d1", "7", "cc.example", "p"), (factory.domain_id, factory.agencyId, factory.wincc_url, factory.wincc_path));
-        Assert.False(VirtualCCHelper.IsFactoryUser);
-    }
+        Play(LogIn("13800000000", "secret"));
 
-    static void LandsAsFactory()
-    {
-        Assert.True(World.Until(() => Scene == "Scene_FactoryMain"));
-        Assert.Equal("own.example", VirtualCCHelper.ServerURL);
-        Assert.Equal("q", VirtualCCHelper.ServerPath);
-        Assert.True(VirtualCCHelper.IsFactoryUser);
-    }
-
-    [Fact]
-    public void DealerLoginOpensHomeWithItsFactories()
-    {
-        LogInAs(null, Dealer);
-        LandsAsDealer();
+        if (choice != null)
+        {
+            Assert.True(World.Until(() => Scene_Login.transform.Find("Canvas/Panel_SelectRole").gameObject.activeSelf));
+            World.Frames(30);
+            Assert.Equal("Scene_Login", Scene);
+            Play("click " + Login + "Canvas/Panel_SelectRole/" + choice);
+        }
+        if (!factory || choice == "Btn_Agency")
+        {
+            Assert.True(World.Until(() => Scene == "Scene_Home"));
+            var home = VirtualCCHelper.FactoryInfoList.Single().RegisterAgencyData;
+            Assert.Equal(("d1", "7", "cc.example", "p"), (home.domain_id, home.agencyId, home.wincc_url, home.wincc_path));
+            Assert.False(VirtualCCHelper.IsFactoryUser);
+        }
+        else
+        {
+            Assert.True(World.Until(() => Scene == "Scene_FactoryMain"));
+            Assert.Equal(("own.example", "q"), (VirtualCCHelper.ServerURL, VirtualCCHelper.ServerPath));
+            Assert.True(VirtualCCHelper.IsFactoryUser);
+        }
         Assert.Equal("token", VirtualCCHelper.PHPAccessToken);
         Assert.Equal("13800000000", PlayerPrefs.GetString("username"));
-    }
-
-    [Fact]
-    public void FactoryLoginOpensFactoryMainOnItsServer()
-    {
-        LogInAs(OwnFactory);
-        LandsAsFactory();
-    }
-
-    /// <summary>An account that is both asks for the role on the role panel; each choice lands where that role's login does.</summary>
-    [Theory]
-    [InlineData(LoginRoleEnum.Agency)]
-    [InlineData(LoginRoleEnum.Factory)]
-    public void DealerAndFactoryAccountChoosesItsRole(LoginRoleEnum role)
-    {
-        var panel = LogInAs(OwnFactory, Dealer).transform.Find("Canvas/Panel_SelectRole");
-        Assert.True(World.Until(() => panel.gameObject.activeSelf));
-        World.Frames(30);
-        Assert.Equal("Scene_Login", Scene);
-
-        Click(panel.Find("Btn_" + role).GetComponent<Button>());
-
-        if (role == LoginRoleEnum.Agency) LandsAsDealer();
-        else LandsAsFactory();
     }
 }
