@@ -87,6 +87,11 @@ public static class Scenes
         // The main screen's settings button shows the settings screen (the inspector calls SetActive on it).
         { typeof(CCMainView), b => b.transform.Find("settingButton").GetComponent<Button>().onClick.AddListener(
             () => made.OfType<CCSettingView>().Last(v => v != null).gameObject.SetActive(true)) },
+        // The home order view's new-order form is the panel under its own object.
+        { typeof(CCHomeOrderMgrView), b => ((CCHomeOrderMgrView)b).addSolutionPanel = ((CCHomeOrderMgrView)b).SelfGameObject.transform.Find("AddSolutionPanel").gameObject },
+        // The map library that the home functions panel and UI manager open is the scene's library view.
+        { typeof(CCHomeFunctionsView), b => ((CCHomeFunctionsView)b).MapDB = made.OfType<CCHomeMapsView>().Last(v => v != null).gameObject },
+        { typeof(CCHomeUIMgrView), b => ((CCHomeUIMgrView)b).MapDB = made.OfType<CCHomeMapsView>().Last(v => v != null).gameObject },
         // The sunroom's leaf tool (glass has its own tool, CCOpeEleAnySingleDrawView).
         { typeof(CCOpeEleAnyGalsarenDrawBaseView), b => ((CCOpeEleAnyGalsarenDrawBaseView)b).type = SHCommandType.Create_AnyGlassLeaf },
     };

@@ -2,109 +2,84 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using Assets.Scripts.Comm;
 using Assets.Scripts.Models;
-using Assets.Scripts.Signals;
-using Assets.Scripts.Views;
 using Newtonsoft.Json;
-using UniRx;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using UnityStandIn;
 using Xunit;
 using static Stage;
 
 /// <summary>
-/// The Home scene's jobs (orders, the map library, the web pages, settings), run through the scene
-/// the player loads, its signals and the views' buttons. The Unity scene and prefabs are not in the
-/// repo, so each test builds the objects a view looks up, as the scene or prefab would hold them.
+/// The Home scene's jobs (jobs.md §2.B: orders, the map library, the web pages, settings), run
+/// through the scene the player loads, as a dealer's login leaves it, with the user's input played
+/// through the player (Actions) on the scene's own controls.
 /// </summary>
 public class HomeJobsTests
 {
     const string Orders = "http://op-api.example/api/account/orders";
+    const string OrderView = "HomeBootstrap/CCHomeOrderMgrView/", Self = OrderView + "SelfGameObject/", Form = Self + "AddSolutionPanel/",
+        Row = OrderView + "solutionContentObj/Home_OrderMgr_SolutionItem(Clone)/", Details = Self + "SolutionDetailsPanel/",
+        Window = Details + "Content/ViewPort/Content/Home_OrderMgr_SolutionDetails_MapItem(Clone)/", Library = "HomeBootstrap/CCHomeMapsView/";
 
     // ---- the scene, as the login leaves it ----
 
-    /// <summary>Scene_Home with what the login leaves: the account's token (its account on the
-    /// platform) and its factory; a restart keeps the data folder of the run before.</summary>
-    static void Home(bool restart = false)
+    /// <summary>
+    /// Scene_Home as a dealer's login leaves it (Scene_Login.LoginRole): the platform account's
+    /// token, its factory from account_agency_registers, the sync not yet run (the login scene's
+    /// start-up helpers reset it). The servers are seeded first; a restart keeps the data folder
+    /// of the run before. Returns when the sync is over and the first page of orders is listed.
+    /// </summary>
+    static void Home(Action seed = null, bool restart = false)
     {
         World.Reset(restart);
         Site.Account("13800000000", 7);
-        new GameObject("InitPath").AddComponent<InitPath>();
-        World.Frames(1);
-        VirtualCCHelper.isTest = false;
-        VirtualCCHelper.HomeSceneType = 0;
-        VirtualCCHelper.IsCompleteSyncServerData = true;
-        VirtualCCHelper.PHPAccessToken = "token";
+        seed?.Invoke();
+        // A new run: nothing is left of an earlier one, and the start-up helpers run again.
+        VirtualCCHelper.LocalDBFolderPath = null;
         VirtualCCHelper.Solutions = null;
         VirtualCCHelper.JsonFileName = null;
-        VirtualCCHelper.CurrentAgencyId = 7;
+        VirtualCCHelper.CurrentAgencyId = 0;
         VirtualCCHelper.CurrentFactoryID = null;
-        VirtualCCHelper.FactoryInfoList = new List<FactoryInfo> { new FactoryInfo { RegisterAgencyData = new RegisterAgencyData { company = "Factory", domain_id = "d1", agencyId = "7", wincc_url = "cc.example", wincc_path = "p" } } };
+        VirtualCCHelper.CurrentMapData = null;
+        VirtualCCHelper.isTest = false;
+        VirtualCCHelper.IsFactoryUser = false;
+        VirtualCCHelper.HomeSceneType = 0;
+        VirtualCCHelper.PHPAccessToken = "token";
+        VirtualCCHelper.FactoryInfoList = new List<FactoryInfo> { Factory("Factory", "d1", "7", "cc.example", "p") };
         Scene_Login.isTourist = false;
         int listed = Site.Asked("GET", Orders).Length;
         Assert.True(Scenes.Load("Scene_Home"));
-        // The scene's own order view asks for the first page once; that load is over
-        // before a test builds the view it drives.
-        Assert.True(World.Until(() => Site.Asked("GET", Orders).Length == listed + 1 && Loaded()));
+        Assert.True(World.Until(() => VirtualCCHelper.IsCompleteSyncServerData && Site.Asked("GET", Orders).Length == listed + 1 && Loaded(), 900));
     }
+
+    static FactoryInfo Factory(string company, string domain, string agency, string url, string path) =>
+        new FactoryInfo { RegisterAgencyData = new RegisterAgencyData { company = company, domain_id = domain, agencyId = agency, wincc_url = url, wincc_path = path } };
 
     /// <summary>The loading overlay is down: the order request that raised it has been answered.</summary>
     static bool Loaded() => !AsyncLoadingSingleton.GetInstance().canvas.enabled;
 
-    static T Signal<T>() => UnityEngine.Object.FindObjectOfType<HomeBootstrap>().context.injectionBinder.GetInstance<T>();
+    /// <summary>Plays the user's input lines through the player; returns what it printed.</summary>
+    static string Play(params string[] lines) => Output(() => Actions.Play(new StringReader(string.Join("\n", lines))));
 
-    /// <summary>A view of the scene, woken under its context (Stage.Wake).</summary>
-    static T View<T>(Action<T> fill) where T : MonoBehaviour => Wake(UnityEngine.Object.FindObjectOfType<HomeBootstrap>().gameObject, fill);
+    /// <summary>The active objects under the path and what they show (`show`).</summary>
+    static string Screen(string path) => Play("show " + path.TrimEnd('/'));
 
-    static readonly Type[] UiParts = { typeof(Button), typeof(Text), typeof(InputField), typeof(Toggle), typeof(Image), typeof(RawImage), typeof(ObservableLongPointerDownTrigger) };
+    /// <summary>What the object at the path shows (`show`).</summary>
+    static string Shown(string path) => Regex.Match(Play("show " + path), "^" + Regex.Escape(path) + "( .*)?$", RegexOptions.Multiline).Groups[1].Value.Trim();
 
-    /// <summary>The objects on the given paths under root, each with the UI parts views look up on it.</summary>
-    static GameObject Ui(GameObject root, params string[] paths)
-    {
-        foreach (var path in paths)
-        {
-            var t = root.transform;
-            foreach (var part in path.Split('/'))
-            {
-                var child = t.Find(part);
-                if (child == null)
-                {
-                    child = new GameObject(part).transform;
-                    child.SetParent(t, false);
-                    foreach (var type in UiParts) child.gameObject.AddComponent(type);
-                }
-                t = child;
-            }
-        }
-        return root;
-    }
+    /// <summary>The message the Home scene's info pop-up shows.</summary>
+    static string Info() => Part("CCHomeInfoCenterView").GetComponent<Assets.Scripts.Views.CCHomeInfoCenterView>().contents.text;
 
-    /// <summary>A prefab the code loads from Resources: its root and the given children carry the UI parts.</summary>
-    static GameObject Prefab(string path, params string[] children)
-    {
-        var prefab = (GameObject)Resources.Load(path, typeof(GameObject));
-        foreach (var type in UiParts) prefab.AddComponent(type);
-        return Ui(prefab, children);
-    }
+    /// <summary>The scene's object at the path under its context view (hidden or not).</summary>
+    static Transform Part(string path) => GameObject.Find("HomeBootstrap").transform.Find(path);
 
-    /// <summary>Sets each empty inspector field of the view to an object of its own, as the scene would.</summary>
-    static void Inspector(MonoBehaviour view)
-    {
-        foreach (var f in view.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
-        {
-            if (f.GetValue(view) != null || !typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType)) continue;
-            var go = Ui(view.gameObject, f.Name).transform.Find(f.Name).gameObject;
-            f.SetValue(view, f.FieldType == typeof(GameObject) ? go : go.GetComponents<Component>().FirstOrDefault(f.FieldType.IsInstanceOfType) ?? go.AddComponent(f.FieldType));
-        }
-    }
+    static Transform Rows => Part("CCHomeOrderMgrView/solutionContentObj");
 
-    static void Click(Transform t, string path) => t.Find(path).GetComponent<Button>().onClick.Invoke();
-
-    // ---- the order manager, as Scene_Home and its prefabs hold it ----
+    // ---- orders ----
 
     static OrderItem Order(int id, params Guid[] maps) => new OrderItem
     {
@@ -121,118 +96,84 @@ public class HomeJobsTests
     };
 
     /// <summary>The account's orders, on the platform.</summary>
-    static void OrdersServer(params OrderItem[] orders)
+    static Action OnPlatform(params OrderItem[] orders) => () =>
     {
         foreach (var o in orders)
             Site.Put(new { id = o.SolutionId, account_id = 7, detail = JsonConvert.SerializeObject(o) }, "platform", "orders", o.SolutionId + ".json");
-    }
+    };
 
-    /// <summary>A map drawn earlier: its size data, design data and preview in the maps folder.</summary>
-    static Guid Map()
+    /// <summary>A window drawn earlier on this device: its size data, design data and preview in the maps folder.</summary>
+    static void Map(Guid guid)
     {
-        var guid = Guid.NewGuid();
         string path = VirtualCCHelper.MapsFolderPath + VirtualCCHelper.GetGuidString(guid);
+        Directory.CreateDirectory(VirtualCCHelper.MapsFolderPath);
         File.WriteAllText(path + "WHData", JsonConvert.SerializeObject(new DrawPictureParameter { totalWidthMM = 1500, totalHeightMM = 2000, leafAndFixedGlass = "1/2", countAndArea = "3" }));
         File.WriteAllText(path + "CCData", "1---{}");
         File.WriteAllText(path + "L.png", "png");
-        return guid;
     }
 
-    /// <summary>The order manager with the orders listed (first page drawn).</summary>
-    static CCHomeOrderMgrView OrderManager(params OrderItem[] orders)
+    /// <summary>Home with the orders on the platform, their windows drawn on this device.</summary>
+    static void HomeWith(params OrderItem[] orders)
     {
-        OrdersServer(orders);
-        var scrollbar = Ui(new GameObject("Scroll"), "Bar").transform.Find("Bar").gameObject;
-        scrollbar.AddComponent<Scrollbar>();
-        scrollbar.tag = "ScrollbarControl";
-        Ui(new GameObject("Bottom"), "CountImage", "CountText");
-        Prefab("Prefab/Home/Home_OrderMgr_SolutionItem", "EnterDetails", "Top/Share", "Top/Title", "DelPanel/DelBtn", "Content/Panel/Group",
-            "Total/TotalInfo", "Total/CreateTime", "Total/OrderTime", "Total/TotalMoney", "Total/Note",
-            "Bottom/AuditInfo", "Bottom/SendInfo", "Bottom/SourceInfo", "Bottom/NewOrderImage");
-        Prefab("Prefab/Home/Home_OrderMgr_SolutionItem_MapItem", "Status_Send");
-        Prefab("Prefab/Home/Home_OrderMgr_SolutionDetails_MapItem", "DelPanel/DelBtn", "SetMoneyPanel/OKButton", "SetMoneyPanel/NOButton", "SetMoneyButton",
-            "Bottom/Room", "Bottom/Money", "Touch", "Center/EnterModify", "Center/MapPicture/StatusButton_UnSend", "Center/MapPicture/StatusButton_Send",
-            "Center/Label_Info", "Center/UnContinesOrderFormat", "Btn_Operation", "Panel_Operations/Panel/Infos", "Top/IsSelected");
-        Prefab("Prefab/Home/Home_CC_Functions_Maps_FactoryItem");
-        Prefab("Prefab/Home/Home_Friend_Item", "IsSelected", "CustomerName");
-        var view = View<CCHomeOrderMgrView>(v =>
-        {
-            v.SelfGameObject = Ui(v.gameObject, "Top/Sunhouse", "Top/SolutionAdd",
-                "AddSolutionPanel/FactoryPanel/Panel/Content/Group", "AddSolutionPanel/Address/Input", "AddSolutionPanel/User/Input",
-                "AddSolutionPanel/Phone/Input", "AddSolutionPanel/Measure/Input", "AddSolutionPanel/Install/Input", "AddSolutionPanel/Other/Input",
-                "AddSolutionPanel/Company/FactoryLabel", "AddSolutionPanel/Company/More", "AddSolutionPanel/Top/Save", "AddSolutionPanel/Top/Return",
-                "SolutionDetailsPanel/Content/ViewPort/Content", "SolutionDetailsPanel/Info/Address/Name", "SolutionDetailsPanel/Info/Other/Name",
-                "SolutionDetailsPanel/Info/FactoryLabel", "SolutionDetailsPanel/Info/User/Name", "SolutionDetailsPanel/Info/Phone/Name",
-                "SolutionDetailsPanel/Info/Measure/Name", "SolutionDetailsPanel/Info/Install/Name", "SolutionDetailsPanel/Info/ModifyCompany",
-                "SolutionDetailsPanel/Bottom/AddMap", "SolutionDetailsPanel/Bottom/ImportMap", "SolutionDetailsPanel/FactoryPanel/Panel/Content/Group",
-                "SolutionDetailsPanel/Room/Panel/UnDefinedRoom", "SolutionDetailsPanel/Room/Panel/AddBtn", "SolutionDetailsPanel/Room/Panel/Panel/Group/Kitchen",
-                "SolutionDetailsPanel/Top/Return", "SolutionDetailsPanel/Top/SendOrderPanel/CCButton", "SolutionDetailsPanel/Top/SendOrderPanel/FriendButton",
-                "SolutionDetailsPanel/Top/SendOrderButton", "FriendPanel/Content/ViewPort/Content", "FriendPanel/Top/SendFriendOrderButton", "FriendPanel/Top/ReturnButton");
-            v.addSolutionPanel = v.transform.Find("AddSolutionPanel").gameObject;
-            v.transform.Find("SolutionDetailsPanel/Room/Panel/Panel/Group/Kitchen").GetComponent<Text>().text = "Kitchen";
-            Inspector(v);
-        });
-        int count = Site.Kept("platform", "orders").All.Count();
-        Assert.True(World.Until(() => view.solutionContentObj.transform.childCount == Math.Min(6, count) && Loaded()));
-        return view;
+        Home(OnPlatform(orders));
+        foreach (var map in orders.SelectMany(o => o.MapsList)) Map(map);
     }
 
-    static Transform Row(CCHomeOrderMgrView view, int index) => view.solutionContentObj.transform.GetChild(index);
-
-    /// <summary>Opens the first order's details; returns the newest map row, if any.</summary>
-    static Transform Details(CCHomeOrderMgrView view)
-    {
-        Click(Row(view, 0), "EnterDetails");
-        var maps = view.transform.Find("SolutionDetailsPanel/Content/ViewPort/Content");
-        return maps.childCount > 0 ? maps.GetChild(0) : null;
-    }
+    /// <summary>Opens the first order's details.</summary>
+    static void OpenDetails() => Play("click " + Row + "EnterDetails");
 
     /// <summary>The order as the platform keeps it.</summary>
     static OrderItem Patched(int id) => JsonConvert.DeserializeObject<OrderItem>((string)Site.Kept("platform", "orders").Find(id)["detail"]);
+
+    /// <summary>A design in the factory's library: its record on the factory's server, its files in the store.</summary>
+    static string Design(int id, bool factory, string catalog = null)
+    {
+        string design = Guid.NewGuid().ToString();
+        Site.Put(new cc_design_mobile { id = id, user_id = factory ? 0 : 7, factory_user = factory, design_name = design, catelog_name = catalog }, "cc", "cc.example", "p", "designs", id + ".json");
+        Site.Put(JsonConvert.SerializeObject(new DrawPictureParameter { totalWidthMM = 1500, totalHeightMM = 2000 }), "oss", "CX", "Maps", "xge", design + "WHData");
+        foreach (var suffix in new[] { "", ".png", "L.png", "CCData" })
+            Site.Put(design + suffix, "oss", "CX", "Maps", "xge", design + suffix);
+        return design;
+    }
 
     // ---- jobs ----
 
     [Fact]
     public void SyncingFactoryDataFetchesEachFactorysDataAndDownloadsItsMaps()
     {
-        Home();
-        VirtualCCHelper.IsCompleteSyncServerData = false;
-        string design = Guid.NewGuid().ToString();
-        Site.Put(new cc_design_mobile { id = 3, user_id = 7, design_name = design, catelog_name = "Doors" }, "cc", "cc.example", "p", "designs", "3.json");
+        string design = null;
         // No zip in the store: the map's files are fetched one by one.
-        foreach (var suffix in new[] { "", ".png", "L.png", "CCData", "WHData" })
-            Site.Put(design + suffix, "oss", "CX", "Maps", "xge", design + suffix);
-        View<CCHomeLocalDataView>(v => v.targetSyncServer = Ui(v.gameObject, "Sync/LoadingPanel/Panel/Loading/Center", "Sync/LoadingPanel/Panel/PercentNum").transform.Find("Sync"));
-        Assert.True(World.Until(() => VirtualCCHelper.IsCompleteSyncServerData, 600));
+        Home(() => design = Design(3, false, "Doors"));
         var factory = VirtualCCHelper.FactoryInfoList[0];
         Assert.NotNull(factory.ProductInfoData);
         Assert.Equal(design, factory.RemoteMapsListData.Single().design_name);
-        Assert.Equal(design + "WHData", File.ReadAllText(VirtualCCHelper.MapsFolderPath + design + "WHData"));
+        Assert.Equal(design + "CCData", File.ReadAllText(VirtualCCHelper.MapsFolderPath + design + "CCData"));
         Assert.Equal(100, VirtualCCHelper.SyncServerLoadingValue);
+        Assert.DoesNotContain("targetSyncServer", Play("show HomeBootstrap/CCHomeLocalDataView"));
     }
 
     [Fact]
     public void OrdersAreListedSixToAPage()
     {
-        Home();
-        var view = OrderManager(Enumerable.Range(1, 8).Select(i => Order(i, Guid.NewGuid())).ToArray());
-        Assert.Equal("1/2", view.PageText.text);
-        Assert.Equal("Street 8 / ", Row(view, 0).Find("Top/Title").GetComponent<Text>().text);
+        Home(OnPlatform(Enumerable.Range(1, 8).Select(i => Order(i, Guid.NewGuid())).ToArray()));
+        Assert.Equal("Text=\"1/2\"", Shown(OrderView + "PageText"));
+        Assert.Equal("Text=\"Street 8 / \"", Shown(Row + "Top/Title"));
+        Assert.Equal(6, Rows.childCount);
         // The page's maps that are not on disk are looked up on OSS before they are fetched.
         Assert.True(World.Until(() => Site.Asked("HEAD", VirtualCCHelper.OssFactorFolderPath).Length == 6));
-        view.BtnNext.onClick.Invoke();
-        Assert.True(World.Until(() => view.PageText.text == "2/2" && Site.Asked("GET", Orders).Length == 3 && Loaded()));
+        Play("click " + OrderView + "BtnNext");
+        Assert.True(World.Until(() => Site.Asked("GET", Orders).Length == 2 && Loaded()));
+        Assert.Equal("Text=\"2/2\"", Shown(OrderView + "PageText"));
     }
 
     [Fact]
     public void QuickOrderListsTheOrdersAndOpensTheNewOrderForm()
     {
-        Home();
-        var view = OrderManager(Order(1));
-        int listed = Site.Asked("GET", Orders).Length;
-        UnityEngine.Object.FindObjectOfType<CCHomeFastToolView>().yxdBtn.onClick.Invoke();
-        Assert.True(World.Until(() => view.addSolutionPanel.activeSelf));
-        Assert.Equal(listed + 1, Site.Asked("GET", Orders).Length);
+        Home(OnPlatform(Order(1)));
+        Assert.DoesNotContain(Form, Screen(Self));
+        Play("click HomeBootstrap/CCHomeFastToolView/yxdBtn");
+        Assert.True(World.Until(() => Site.Asked("GET", Orders).Length == 2 && Loaded()));
+        Assert.Contains(Form + "Top/Save", Screen(Self));
     }
 
     /// <summary>The order is the platform's, under the id it gives: after a restart over the same
@@ -240,209 +181,180 @@ public class HomeJobsTests
     [Fact]
     public void CreatingAnOrderKeepsItOnThePlatformUnderItsId()
     {
-        Home();
-        var view = OrderManager(Order(1));
-        Click(view.transform, "Top/SolutionAdd");
-        view.transform.Find("AddSolutionPanel/Address/Input").GetComponent<InputField>().text = "Road #3";
-        view.transform.Find("AddSolutionPanel/User/Input").GetComponent<InputField>().text = "Li";
-        Click(view.transform, "AddSolutionPanel/Top/Save");
-        Assert.True(World.Until(() => VirtualCCHelper.Solutions.OrderItems[0].SolutionId == 2));
+        Home(OnPlatform(Order(1)));
+        Play("click " + Self + "Top/SolutionAdd", "type " + Form + "Address/Input Road #3", "type " + Form + "User/Input Li", "click " + Form + "Top/Save");
+        Assert.True(World.Until(() => Rows.childCount == 2 && Loaded()));
         Assert.Equal(("Road -3", "Li", 2), (Patched(2).CustomerInfo.Address, Patched(2).CustomerInfo.Name, Patched(2).SolutionId));
-        Assert.True(World.Until(() => view.solutionContentObj.transform.childCount == 2));
+        Assert.Equal("Text=\"Road -3 / \"", Shown(Row + "Top/Title"));
 
         Home(restart: true);
-        view = OrderManager();
-        Assert.Equal("Road -3 / ", Row(view, 0).Find("Top/Title").GetComponent<Text>().text);
+        Assert.Equal("Text=\"Road -3 / \"", Shown(Row + "Top/Title"));
+        Assert.Equal(2, Rows.childCount);
     }
 
     [Fact]
     public void ChoosingTheOrdersFactorySwitchesTheFactoryServer()
     {
-        Home();
-        VirtualCCHelper.FactoryInfoList.Add(new FactoryInfo { RegisterAgencyData = new RegisterAgencyData { company = "Second", domain_id = "d2", agencyId = "9", wincc_url = "cc2.example", wincc_path = "q" } });
-        var view = OrderManager(Order(1));
-        Click(view.transform, "Top/SolutionAdd");
-        Click(view.transform, "AddSolutionPanel/Company/More");
-        var group = view.transform.Find("AddSolutionPanel/FactoryPanel/Panel/Content/Group");
-        group.GetChild(1).GetComponent<Button>().onClick.Invoke();
-        Assert.Equal("cc2.example", VirtualCCHelper.ServerURL);
-        Assert.Equal("q", VirtualCCHelper.ServerPath);
-        Assert.Equal(9, VirtualCCHelper.CurrentAgencyId);
-        Assert.Equal("Second", view.transform.Find("AddSolutionPanel/Company/FactoryLabel").GetComponent<Text>().text);
+        Home(OnPlatform(Order(1)));
+        VirtualCCHelper.FactoryInfoList.Add(Factory("Second", "d2", "9", "cc2.example", "q"));
+        Play("click " + Self + "Top/SolutionAdd", "click " + Form + "Company/More", "click " + Form + "FactoryPanel/Panel/Content/Group/d2");
+        Assert.Equal(("cc2.example", "q", 9), (VirtualCCHelper.ServerURL, VirtualCCHelper.ServerPath, VirtualCCHelper.CurrentAgencyId));
+        Assert.Equal("Text=\"Second\"", Shown(Form + "Company/FactoryLabel"));
+        Play("type " + Form + "Address/Input Road 3", "click " + Form + "Top/Save");
+        Assert.True(World.Until(() => Rows.childCount == 2 && Loaded()));
+        Assert.Equal("d2", Patched(2).domainID);
     }
 
     [Fact]
     public void DeletingAnOrderSendsItsIdAndReloadsThePage()
     {
-        Home();
-        var view = OrderManager(Order(5));
-        Row(view, 0).Find("EnterDetails").GetComponent<ObservableLongPointerDownTrigger>().OnPointerDown(null);
-        World.Frames(40);
-        Click(Row(view, 0), "DelPanel/DelBtn");
-        Assert.True(World.Until(() => Site.Asked("GET", Orders).Length == 3 && Loaded()));
-        Assert.Null(Site.Kept("platform", "orders").Find(5));
+        Home(OnPlatform(Order(5), Order(6)));
+        Play("hold " + Row + "EnterDetails", "click " + Row + "DelPanel/DelBtn");
+        Assert.True(World.Until(() => Site.Asked("GET", Orders).Length == 2 && Loaded()));
+        Assert.Null(Site.Kept("platform", "orders").Find(6));
+        Assert.NotNull(Site.Kept("platform", "orders").Find(5));
+        Assert.Equal("Text=\"Street 5 / \"", Shown(Row + "Top/Title"));
     }
 
     [Fact]
     public void SharingAnOrderOpensItsSharePage()
     {
-        Home();
-        var view = OrderManager(Order(5));
-        Assert.Contains("Application.OpenURL: http://share.orders.example/mobile.html?id=5", Output(() => Click(Row(view, 0), "Top/Share")));
+        Home(OnPlatform(Order(5)));
+        Assert.Contains("Application.OpenURL: http://share.orders.example/mobile.html?id=5", Play("click " + Row + "Top/Share"));
     }
 
     [Fact]
     public void OrderDetailsShowEachMapsRoomSizePriceAndHistory()
     {
-        Home();
-        var map = Map();
-        var order = Order(5, map);
-        order.OrderStatusList.Add(new OrderStatusInfo { guid = map, money = "300", mapOperations = new List<OrderStatusInfoItem> { new OrderStatusInfoItem { operationTime = "t1", mapOperations = MapOperationEnum.Create, name = "Li" } } });
-        var view = OrderManager(order);
-        var item = Details(view);
-        Assert.Equal("项目地址:Street 5", view.transform.Find("SolutionDetailsPanel/Info/Address/Name").GetComponent<Text>().text);
-        Assert.Equal("位置:Kitchen", item.Find("Bottom/Room").GetComponent<Text>().text);
-        Assert.Equal("金额:<color=#FF0000> ¥300</color>", item.Find("Bottom/Money").GetComponent<Text>().text);
-        Assert.Equal("尺寸: 1500*2000;\n数量: 1/2/3", item.Find("Center/Label_Info").GetComponent<Text>().text);
-        Click(item, "Btn_Operation");
-        Assert.Equal("t1  订单创建  Li\n", item.Find("Panel_Operations/Panel/Infos").GetComponent<Text>().text);
+        var order = Order(5, Guid.NewGuid());
+        order.OrderStatusList.Add(new OrderStatusInfo { guid = order.MapsList[0], money = "300", mapOperations = new List<OrderStatusInfoItem> { new OrderStatusInfoItem { operationTime = "t1", mapOperations = MapOperationEnum.Create, name = "Li" } } });
+        HomeWith(order);
+        OpenDetails();
+        Assert.Equal("Text=\"项目地址:Street 5\"", Shown(Details + "Info/Address/Name"));
+        Assert.Equal("Text=\"位置:Kitchen\"", Shown(Window + "Bottom/Room"));
+        Assert.Equal("Text=\"金额:<color=#FF0000> ¥300</color>\"", Shown(Window + "Bottom/Money"));
+        Assert.Equal("Text=\"尺寸: 1500*2000;\\n数量: 1/2/3\"", Shown(Window + "Center/Label_Info"));
+        Play("click " + Window + "Btn_Operation");
+        Assert.Equal("Text=\"t1  订单创建  Li\\n\"", Shown(Window + "Panel_Operations/Panel/Infos"));
     }
 
     [Fact]
     public void AddingAWindowOpensTheDrawSceneOverTheOrderUntilItIsSaved()
     {
-        Home();
-        var view = OrderManager(Order(5));
-        Details(view);
-        Click(view.transform, "SolutionDetailsPanel/Bottom/AddMap");
-        Click(view.transform, "SolutionDetailsPanel/Room/Panel/Panel/Group/Kitchen");
+        Home(OnPlatform(Order(5)));
+        OpenDetails();
+        Play("click " + Details + "Bottom/AddMap", "type " + Details + "Room/Panel/UnDefinedRoom Kitchen", "click " + Details + "Room/Panel/AddBtn");
         Assert.True(World.Until(() => SceneManager.GetActiveScene().name == "Scene_Draw"));
-        Assert.Equal(DrawLoadType.CreateOrder, VirtualCCHelper.SceneDraw_LoadType);
-        Assert.Equal(5, VirtualCCHelper.CurrentSolutionID);
-        Assert.Equal("Kitchen", VirtualCCHelper.FileRoomName);
-        Assert.False(view.gameObject.activeInHierarchy);
-        VirtualCCHelper.OnOrderCreate();
-        World.Frames(2);
+        Assert.Equal((DrawLoadType.CreateOrder, 5, "Kitchen"), (VirtualCCHelper.SceneDraw_LoadType, VirtualCCHelper.CurrentSolutionID, VirtualCCHelper.FileRoomName));
+        Assert.DoesNotContain(OrderView, Play("show"));
+        // Saved in the draw scene, the window is the order's, and Home is back with it listed.
+        Play("click DrawBootstrap/CCTopMenuView/saveBtn");
+        Assert.True(World.Until(() => SceneManager.GetActiveScene().name == "Scene_Home" && Patched(5).MapsList.Count == 1, 600));
         Assert.Null(SceneManager.GetSceneByName("Scene_Draw").name);
-        Assert.Equal("Scene_Home", SceneManager.GetActiveScene().name);
-        Assert.True(view.gameObject.activeInHierarchy);
+        Assert.Equal("Kitchen", Patched(5).MapsRoomList.Single().roomName);
+        Assert.Equal("Text=\"位置:Kitchen\"", Shown(Window + "Bottom/Room"));
     }
 
+    /// <summary>
+    /// The library's windows reach the picker through the factory sync, with no factory chosen
+    /// since the login; the copies' preview and archive go to the store under the names the order
+    /// list reads ({guid}.png), and the order is updated with them.
+    /// </summary>
     [Fact]
     public void ImportingLibraryWindowsCopiesThemUploadsTheirFilesAndUpdatesTheOrder()
     {
-        Home();
-        var source = Map();
-        VirtualCCHelper.CurrentMapData = new List<cc_design_mobile> { new cc_design_mobile { id = 3, factory_user = true, design_name = VirtualCCHelper.GetGuidString(source) } };
-        var import = Prefab("Prefab/Home/Panel_CC_Import", "Add", "Cancel", "Maps", "Types").AddComponent<CCHomeImport>();
-        import.AddBtn = import.transform.Find("Add").GetComponent<Button>();
-        import.CancelBtn = import.transform.Find("Cancel").GetComponent<Button>();
-        import.mapItemGroup = import.transform.Find("Maps").gameObject;
-        import.mapsTypeGroup = import.transform.Find("Types").gameObject;
-        Prefab("Prefab/Home/Home_CC_Functions_Maps_Type_Item", "Select", "UnSelect");
-        Prefab("Prefab/Home/Home_Import_MapItem", "MapPicture", "Info", "IsSelect");
-        var view = OrderManager(Order(5));
-        Details(view);
-        Click(view.transform, "SolutionDetailsPanel/Bottom/ImportMap");
-        Click(view.transform, "SolutionDetailsPanel/Room/Panel/Panel/Group/Kitchen");
-        var picker = UnityEngine.Object.FindObjectOfType<CCHomeImport>();
-        picker.mapItemGroup.transform.GetChild(0).Find("IsSelect").GetComponent<Toggle>().isOn = true;
-        picker.AddBtn.onClick.Invoke();
-        var order = VirtualCCHelper.Solutions.OrderItems[0];
-        var copy = order.MapsList.Single();
-        Assert.NotEqual(source, copy);
-        string name = VirtualCCHelper.GetGuidString(copy);
-        // Once the order is updated, its details show the copy.
-        Assert.True(World.Until(() => view.transform.Find("SolutionDetailsPanel/Content/ViewPort/Content").childCount == 1));
-        Assert.Equal(copy, Patched(5).MapsList.Single());
+        string source = null;
+        Home(() => { OnPlatform(Order(5))(); source = Design(3, true); });
+        OpenDetails();
+        Play("click " + Details + "Bottom/ImportMap", "type " + Details + "Room/Panel/UnDefinedRoom Kitchen", "click " + Details + "Room/Panel/AddBtn",
+            "click HomeBootstrap/Panel_CC_Import(Clone)/mapItemGroup/Home_Import_MapItem(Clone)/IsSelect", "click HomeBootstrap/Panel_CC_Import(Clone)/AddBtn");
+        Assert.True(World.Until(() => Site.Asked("PATCH", Orders + "/5").Length == 1 && Patched(5).MapsList.Count == 1, 600));
+        var copy = Patched(5).MapsList.Single();
+        Assert.NotEqual(source, copy.ToString());
         Assert.Equal("Kitchen", Patched(5).MapsRoomList.Single().roomName);
-        // The copy's preview and archive go to the bucket under the folder the maps are fetched from,
-        // the preview under the name the order list and details read ({guid}.png).
+        string name = VirtualCCHelper.GetGuidString(copy);
         Assert.True(File.Exists(Site.File("oss", "CX", "Maps", "xge", name + ".png")));
         Assert.True(File.Exists(Site.File("oss", "CX", "Maps", "xge", name + ".zip")));
         Assert.True(File.Exists(VirtualCCHelper.MapsFolderPath + name + "WHData"));
+        // Once the order is updated, its details show the copy.
+        Assert.True(World.Until(() => Screen(Details).Contains(Window + "Center/EnterModify")));
     }
 
     [Fact]
     public void EditingAWindowOpensItInTheDrawSceneOverTheOrder()
     {
-        Home();
-        var map = Map();
-        var view = OrderManager(Order(5, map));
-        Click(Details(view), "Center/EnterModify");
+        var map = Guid.NewGuid();
+        HomeWith(Order(5, map));
+        OpenDetails();
+        Play("click " + Window + "Center/EnterModify");
         Assert.True(World.Until(() => SceneManager.GetActiveScene().name == "Scene_Draw"));
-        Assert.Equal(DrawLoadType.UpdateOrder, VirtualCCHelper.SceneDraw_LoadType);
-        Assert.Equal(VirtualCCHelper.GetGuidString(map), VirtualCCHelper.JsonFileName);
-        Assert.Equal(31, VirtualCCHelper.HomeSceneType);
-        VirtualCCHelper.OnOrderUpdate();
-        World.Frames(2);
-        Assert.Equal("Scene_Home", SceneManager.GetActiveScene().name);
+        Assert.Equal((DrawLoadType.UpdateOrder, VirtualCCHelper.GetGuidString(map), 31), (VirtualCCHelper.SceneDraw_LoadType, VirtualCCHelper.JsonFileName, VirtualCCHelper.HomeSceneType));
+        // Saved in the draw scene, the window's new size is the order's, and Home is back.
+        Play("click DrawBootstrap/CCTopMenuView/saveBtn");
+        Assert.True(World.Until(() => SceneManager.GetActiveScene().name == "Scene_Home" && Site.Asked("PATCH", Orders + "/5").Length == 1, 600));
+        Assert.NotNull(Patched(5).MapsRoomList.Single().sizeInfo);
+        Assert.Null(SceneManager.GetSceneByName("Scene_Draw").name);
     }
 
     [Fact]
     public void RemovingAWindowUpdatesTheOrderWithoutIt()
     {
-        Home();
-        var keep = Map();
-        var remove = Map();
-        var view = OrderManager(Order(5, keep, remove));
-        var item = Details(view);
-        item.Find("Touch").GetComponent<ObservableLongPointerDownTrigger>().OnPointerDown(null);
-        World.Frames(40);
-        Click(item, "DelPanel/DelBtn");
-        Assert.True(World.Until(() => item == null));
+        Guid keep = Guid.NewGuid(), remove = Guid.NewGuid();
+        HomeWith(Order(5, keep, remove));
+        OpenDetails();
+        // The newest window is listed first.
+        Play("hold " + Window + "Touch", "click " + Window + "DelPanel/DelBtn");
+        Assert.True(World.Until(() => Site.Asked("PATCH", Orders + "/5").Length == 1));
         Assert.Equal(new[] { keep }, Patched(5).MapsList);
+        World.Frames(2);
+        Assert.Equal(1, Regex.Matches(Screen(Details), Regex.Escape(Window + "Touch")).Count);
     }
 
     [Fact]
     public void PricingAWindowByHandStoresThePriceInTheOrder()
     {
-        Home();
-        var view = OrderManager(Order(5, Map()));
-        var item = Details(view);
-        Click(item, "SetMoneyButton");
-        item.Find("SetMoneyPanel").GetComponent<InputField>().text = "120";
-        Click(item, "SetMoneyPanel/OKButton");
+        HomeWith(Order(5, Guid.NewGuid()));
+        OpenDetails();
+        Play("click " + Window + "SetMoneyButton", "type " + Window + "SetMoneyPanel 120", "click " + Window + "SetMoneyPanel/OKButton");
         Assert.True(World.Until(() => Patched(5).OrderStatusList.Count == 1));
         Assert.Equal("120", Patched(5).OrderStatusList.Single().money);
-        Assert.Equal("金额:<color=#FF0000> ¥120</color>", Details(view).Find("Bottom/Money").GetComponent<Text>().text);
+        Assert.Equal("Text=\"金额:<color=#FF0000> ¥120</color>\"", Shown(Window + "Bottom/Money"));
     }
+
+    /// <summary>Ticks the first window of the open details and sends it to the factory.</summary>
+    static void SendTicked() => Play("click " + Window + "Top/IsSelected", "click " + Details + "Top/SendOrderButton", "click " + Details + "Top/SendOrderPanel/CCButton");
 
     [Fact]
     public void SendingAWindowToTheFactoryUploadsItsPreviewPostsTheOrderAndMarksItSent()
     {
-        Home();
-        var map = Map();
-        var view = OrderManager(Order(5, map));
-        var item = Details(view);
-        item.Find("Top/IsSelected").GetComponent<Toggle>().isOn = true;
-        Click(view.transform, "SolutionDetailsPanel/Top/SendOrderButton");
-        Click(view.transform, "SolutionDetailsPanel/Top/SendOrderPanel/CCButton");
-        Assert.True(World.Until(() => VirtualCCHelper.Solutions.OrderItems[0].SendMapsList.Contains(map)));
+        var map = Guid.NewGuid();
+        HomeWith(Order(5, map));
+        OpenDetails();
+        SendTicked();
+        Assert.True(World.Until(() => Site.Asked("PATCH", Orders + "/5").Length == 2));
         string name = VirtualCCHelper.GetGuidString(map);
         string sent = Site.Kept("intake", "orders").All.Single()["data"].ToString(Formatting.None);
         Assert.Contains("\"thumb_url\":\"http://files.example/CX/Maps/xge/" + name + "L.png\"", sent);
         Assert.Contains("\"width\":1500.0", sent);
+        Assert.Contains("\"user_id\":7", sent);
         // The area in square metres, as the order list shows it.
         Assert.Equal(3.0, double.Parse(Regex.Match(sent, "\"area\":([0-9.E-]+)").Groups[1].Value), 3);
         Assert.True(File.Exists(Site.File("oss", "CX", "Maps", "xge", name + "L.png")));
-        Assert.True(World.Until(() => !item.Find("Top/IsSelected").GetComponent<Toggle>().interactable));
         Assert.Contains(map, Patched(5).SendMapsList);
+        Assert.True(World.Until(() => Shown(Window + "Top/IsSelected") == "Toggle=off"));
+        Assert.Contains(Window + "Center/MapPicture/StatusButton_Send", Screen(Window + "Center"));
     }
 
     [Fact]
     public void SendingAnOrderToAFriendPostsACopyWithTheChosenWindows()
     {
-        Home();
-        var chosen = Map();
-        var view = OrderManager(Order(5, Map(), chosen));
+        Guid other = Guid.NewGuid(), chosen = Guid.NewGuid();
+        HomeWith(Order(5, other, chosen));
         Site.Account("13900000000", 12, "wang", new { name = "Wang" });
-        Details(view).Find("Top/IsSelected").GetComponent<Toggle>().isOn = true;
-        Click(view.transform, "SolutionDetailsPanel/Top/SendOrderPanel/FriendButton");
-        var friends = view.transform.Find("FriendPanel/Content/ViewPort/Content");
-        Assert.True(World.Until(() => friends.childCount == 1));
-        friends.GetChild(0).Find("IsSelected").GetComponent<Toggle>().isOn = true;
-        Click(view.transform, "FriendPanel/Top/SendFriendOrderButton");
+        OpenDetails();
+        Play("click " + Window + "Top/IsSelected", "click " + Details + "Top/SendOrderButton", "click " + Details + "Top/SendOrderPanel/FriendButton");
+        Assert.True(World.Until(() => Screen(Self + "FriendPanel").Contains("Home_Friend_Item(Clone)/IsSelected")));
+        Play("click " + Self + "FriendPanel/Content/ViewPort/Content/Home_Friend_Item(Clone)/IsSelected", "click " + Self + "FriendPanel/Top/SendFriendOrderButton");
         // The copy is stored for the friend, and the order records that it was sent.
         Assert.True(World.Until(() => Site.Asked("PATCH", Orders + "/6").Length == 1 && Site.Asked("PATCH", Orders + "/5").Length == 1));
         Assert.Equal(12, (int)Site.Kept("platform", "orders").Find(6)["account_id"]);
@@ -454,110 +366,79 @@ public class HomeJobsTests
 
     // ---- the map library ----
 
-    static CCHomeMapsView Library()
+    /// <summary>Home after the sync brought a factory design and one of the dealer's own ("Doors"); the library opened from the functions panel.</summary>
+    static (string factory, string own) OpenLibrary()
     {
-        VirtualCCHelper.FactoryInfoList[0].RemoteMapsListData = new List<cc_design_mobile>
-        {
-            new cc_design_mobile { id = 1, factory_user = true, design_name = VirtualCCHelper.GetGuidString(Map()) },
-            new cc_design_mobile { id = 2, user_id = 7, design_name = VirtualCCHelper.GetGuidString(Map()), catelog_name = "Doors" },
-        };
-        foreach (var design in VirtualCCHelper.FactoryInfoList[0].RemoteMapsListData)
-            Site.Put(design, "cc", "cc.example", "p", "designs", design.id + ".json");
-        return OpenLibrary();
+        (string, string) designs = default;
+        Home(() => designs = (Design(1, true), Design(2, false, "Doors")));
+        Play("click HomeBootstrap/CCHomeFunctionsView/mapDBBtn");
+        return designs;
     }
 
-    /// <summary>Opens the map library from the functions panel; it shows the first factory's maps.</summary>
-    static CCHomeMapsView OpenLibrary()
-    {
-        Prefab("Prefab/Home/Home_CC_Functions_Maps_Type_Item", "Select", "UnSelect");
-        Prefab("Prefab/Home/Home_Import_MapItem", "MapPicture", "Info", "IsSelect");
-        var library = View<CCHomeMapsView>(v =>
-        {
-            v.selfGameObject = Ui(v.gameObject, "Center/More", "Center/FactoryLabel");
-            Inspector(v);
-            v.mapsTypeGroup.AddComponent<ToggleGroup>();
-        });
-        var functions = View<CCHomeFunctionsView>(v =>
-        {
-            v.MapDB = library.gameObject;
-            Inspector(v);
-        });
-        functions.mapDBBtn.onClick.Invoke();
-        World.Frames(1);
-        return library;
-    }
-
-    static string[] Names(GameObject group) => group.transform.Cast<Transform>().Select(t => t.name).ToArray();
+    static string[] Listed(string group) => Regex.Matches(Screen(Library + group), "^" + Regex.Escape(Library + group) + "/([^/ ]+)(?: |$)", RegexOptions.Multiline).Select(m => m.Groups[1].Value).ToArray();
 
     [Fact]
     public void TheMapLibraryListsTheDealersDirectoriesAndMaps()
     {
-        Home();
-        var library = Library();
-        Assert.True(library.gameObject.activeSelf);
-        Assert.Equal(new[] { "全部", "厂家图库", "Doors" }, Names(library.mapsTypeGroup));
-        Assert.Equal(2, library.mapItemGroup.transform.childCount);
-        library.mapsTypeGroup.transform.Find("Doors").GetComponent<Toggle>().isOn = true;
-        World.Frames(1);
-        Assert.Equal(1, library.mapItemGroup.transform.childCount);
+        OpenLibrary();
+        Assert.Equal("Text=\"Factory\"", Shown(Library + "selfGameObject/Center/FactoryLabel"));
+        Assert.Equal(new[] { "全部", "厂家图库", "Doors" }, Listed("mapsTypeGroup"));
+        Assert.Equal(2, Listed("mapItemGroup").Length);
+        Play("click " + Library + "mapsTypeGroup/Doors");
+        Assert.Single(Listed("mapItemGroup"));
     }
 
     [Fact]
-    public void DrawingANewLibraryMapOpensTheDrawScene()
+    public void DrawingANewLibraryMapSavesItToTheFactoryAndComesBackToTheLibrary()
     {
-        Home();
-        var library = Library();
-        library.addMapsBtn.onClick.Invoke();
+        OpenLibrary();
+        // Maps are drawn into one of the dealer's own directories.
+        Play("click " + Library + "mapsTypeGroup/Doors", "click " + Library + "addMapsBtn");
         Assert.True(World.Until(() => SceneManager.GetActiveScene().name == "Scene_Draw"));
-        Assert.Equal(1, VirtualCCHelper.DrawType);
-        Assert.Null(VirtualCCHelper.JsonFileName);
-        Assert.Equal(32, VirtualCCHelper.HomeSceneType);
+        Assert.Equal((1, null, 32), (VirtualCCHelper.DrawType, VirtualCCHelper.JsonFileName, VirtualCCHelper.HomeSceneType));
+        // Saved in the draw scene, the map is the dealer's on the factory's server, and Home opens
+        // again on the library, the map in its directory.
+        Play("click DrawBootstrap/CCTopMenuView/saveBtn");
+        Assert.True(World.Until(() => SceneManager.GetActiveScene().name == "Scene_Home" && Loaded(), 600));
+        var saved = Site.Kept("cc", "cc.example", "p", "designs").All.Select(d => d.ToObject<cc_design_mobile>()).Single(d => d.id > 2);
+        Assert.Equal((7, "Doors", false), (saved.user_id, saved.catelog_name, saved.factory_user));
+        World.Frames(2);
+        Play("click " + Library + "mapsTypeGroup/Doors");
+        Assert.Equal(2, Listed("mapItemGroup").Length);
     }
 
     [Fact]
     public void DeletingLibraryMapsDeletesThemOnTheFactoryServerAndOnDisk()
     {
-        Home();
-        var library = Library();
-        string name = VirtualCCHelper.CurrentMapData[1].design_name;
-        library.mapItemGroup.transform.GetChild(1).Find("IsSelect").GetComponent<Toggle>().isOn = true;
-        library.delMapsBtn.onClick.Invoke();
-        Assert.True(World.Until(() => VirtualCCHelper.CurrentMapData.Count == 1));
-        Assert.Null(Site.Kept("cc", "cc.example", "p", "designs").Find(2));
+        var (_, own) = OpenLibrary();
+        Play("click " + Library + "mapsTypeGroup/Doors", "click " + Library + "mapItemGroup/Home_Import_MapItem(Clone)/IsSelect", "click " + Library + "delMapsBtn");
+        Assert.True(World.Until(() => Site.Kept("cc", "cc.example", "p", "designs").Find(2) == null));
         Assert.NotNull(Site.Kept("cc", "cc.example", "p", "designs").Find(1));
-        Assert.False(File.Exists(VirtualCCHelper.MapsFolderPath + name + "WHData"));
+        Assert.True(World.Until(() => !File.Exists(VirtualCCHelper.MapsFolderPath + own + "WHData")));
         World.Frames(1);
-        Assert.Equal(1, library.mapItemGroup.transform.childCount);
+        Assert.Empty(Listed("mapItemGroup"));
     }
 
     [Fact]
     public void AddingALibraryDirectoryListsAndSelectsIt()
     {
-        Home();
-        var library = Library();
-        library.addDirectoryBtn.onClick.Invoke();
-        Assert.True(library.addDirectoryPanel.activeSelf);
-        library.addDirectoryPanel_nameInput.text = "Balcony";
-        library.addDirectoryPanel_submitBtn.onClick.Invoke();
-        World.Frames(1);
-        Assert.Equal(new[] { "全部", "厂家图库", "Doors", "Balcony" }, Names(library.mapsTypeGroup));
-        Assert.Equal("Balcony", VirtualCCHelper.CurrentMapsDBTypeName);
-        Assert.Equal(0, library.mapItemGroup.transform.childCount);
-        Assert.True(library.addMapsBtn.interactable);
+        OpenLibrary();
+        Play("click " + Library + "addDirectoryBtn", "type " + Library + "addDirectoryPanel_nameInput Balcony", "click " + Library + "addDirectoryPanel_submitBtn");
+        Assert.Equal(new[] { "全部", "厂家图库", "Doors", "Balcony" }, Listed("mapsTypeGroup"));
+        Assert.Equal("Toggle=on", Shown(Library + "mapsTypeGroup/Balcony"));
+        Assert.Empty(Listed("mapItemGroup"));
     }
 
-    // ---- web pages, partner sites, settings ----
+    // ---- web pages, partner sites, the sunroom app, settings ----
 
     [Fact]
     public void TheBottomTabsLoadTheirMobilePagesInTheWebView()
     {
         Home();
-        string[] tabs = { "Btn_ChatList", "Btn_AddressList", "Btn_CC", "Btn_SampleList", "Btn_Config" };
-        var bar = View<CCHomeBottomFunView>(v => Ui(v.gameObject, tabs.Select(t => "ToggleGroup/" + t + "/UnSelect").Append("ToggleGroup/Btn_CC/CountImage").ToArray()));
         var web = UnityEngine.Object.FindObjectOfType<UniWebView>();
-        bar.transform.Find("ToggleGroup/Btn_ChatList").GetComponent<Toggle>().isOn = true;
+        Play("click HomeBootstrap/CCHomeBottomFunView/ToggleGroup/Btn_ChatList");
         Assert.Equal("http://op-mobile.example/home", web.Url);
-        bar.transform.Find("ToggleGroup/Btn_Config").GetComponent<Toggle>().isOn = true;
+        Play("click HomeBootstrap/CCHomeBottomFunView/ToggleGroup/Btn_Config");
         Assert.Equal("http://op-mobile.example/mine", web.Url);
     }
 
@@ -565,53 +446,56 @@ public class HomeJobsTests
     public void ThePartnerButtonsOpenThePartnerSites()
     {
         Home();
-        var helper = UnityEngine.Object.FindObjectOfType<CCHomeDesignHelperView>();
-        Assert.Contains("Application.OpenURL: http://sunroom.partner-one.example/register/preview", Output(() => helper.ygfBtn.onClick.Invoke()));
-        Assert.Contains("Application.OpenURL: http://h5.partner-two.example/", Output(() => helper.qdhBtn.onClick.Invoke()));
+        Assert.Contains("Application.OpenURL: http://sunroom.partner-one.example/register/preview", Play("click HomeBootstrap/CCHomeDesignHelperView/ygfBtn"));
+        Assert.Contains("Application.OpenURL: http://h5.partner-two.example/", Play("click HomeBootstrap/CCHomeDesignHelperView/qdhBtn"));
+    }
+
+    /// <summary>On a phone without the sunroom app the button opens its download page (the app
+    /// itself, another program, can't be started here).</summary>
+    [Theory]
+    [InlineData(RuntimePlatform.Android, "https://www.pgyer.com/bBv6")]
+    [InlineData(RuntimePlatform.IPhonePlayer, "https://www.pgyer.com/X9h6")]
+    public void TheSunhouseButtonOpensTheSunroomAppsDownloadPage(RuntimePlatform platform, string page)
+    {
+        Home(OnPlatform(Order(1)));
+        Host.Platform = platform;
+        Assert.Contains("Application.OpenURL: " + page, Play("click " + Self + "Top/Sunhouse"));
     }
 
     [Fact]
     public void ClearingTheCacheWipesTheLocalDataAndReturnsToLogin()
     {
-        Home();
-        var map = Map();
-        VirtualCCHelper.Solutions = new Solutions();
-        UnityEngine.Object.FindObjectOfType<CCHomeSettingView>().delCacheBtn.onClick.Invoke();
-        UnityEngine.Object.FindObjectOfType<IdentifyConfirmManager>().button_Ok.onClick.Invoke();
+        HomeWith(Order(5, Guid.NewGuid()));
+        var map = Directory.GetFiles(VirtualCCHelper.MapsFolderPath).First();
+        Play("click HomeBootstrap/CCHomeFunctionsView/settingBtn", "click HomeBootstrap/CCHomeSettingView/delCacheBtn", "click IdentifyConfirm(Clone)/button_Ok");
         Assert.Null(VirtualCCHelper.Solutions);
-        Assert.False(File.Exists(VirtualCCHelper.MapsFolderPath + VirtualCCHelper.GetGuidString(map) + "WHData"));
+        Assert.False(File.Exists(map));
         Assert.True(World.Until(() => SceneManager.GetActiveScene().name == "Scene_Login"));
     }
 
     // ---- rules and error paths ----
 
+    /// <summary>Home loaded again from the draw scene (HOME_CREATION) redraws the orders it holds at
+    /// once, without asking the platform.</summary>
     [Fact]
     public void BackFromDrawingAnOrdersWindowTheOrdersAreRedrawn()
     {
-        World.Reset();
-        VirtualCCHelper.Solutions = new Solutions();
+        Home(OnPlatform(Order(1)));
         VirtualCCHelper.HomeSceneType = (int)EHomeScene.HOME_CREATION;
-        Scenes.Load("Scene_Home");
-        World.Frames(1);
-        int redrawn = 0;
-        Signal<MS_Home_ResponseSolutionData>().AddListener(() => redrawn++);
-        // The UI manager asks for the orders 0.02 s in, before the order view's own first page (0.1 s).
-        World.Frames(1);
-        Assert.Equal(1, redrawn);
+        Assert.True(Scenes.Load("Scene_Home"));
+        // The UI manager redraws 0.02 s in, before the order view's own first page (0.1 s).
+        World.Frames(2);
+        Assert.Equal("Street 1 / ", Rows.GetChild(0).Find("Top/Title").GetComponent<Text>().text);
+        Assert.Single(Site.Asked("GET", Orders));
     }
 
     [Fact]
     public void ARefusedOrderIsReportedAndNotAdded()
     {
-        Home();
-        var view = OrderManager(Order(1));
-        var info = new List<string>();
-        Signal<MS_Home_Info>().AddListener(info.Add);
+        Home(OnPlatform(Order(1)));
         Site.Fault(r => r.Method == "POST" && r.Url.ToString() == Orders, 200, JsonConvert.SerializeObject(new { code = 1, message = "refused" }));
-        Click(view.transform, "Top/SolutionAdd");
-        view.transform.Find("AddSolutionPanel/Address/Input").GetComponent<InputField>().text = "Road 3";
-        Click(view.transform, "AddSolutionPanel/Top/Save");
-        Assert.True(World.Until(() => info.Contains("refused")));
+        Play("click " + Self + "Top/SolutionAdd", "type " + Form + "Address/Input Road 3", "click " + Form + "Top/Save");
+        Assert.True(World.Until(() => Info() == "refused"));
         Assert.Single(VirtualCCHelper.Solutions.OrderItems);
         Assert.Single(Site.Kept("platform", "orders").All);
     }
@@ -619,24 +503,19 @@ public class HomeJobsTests
     [Fact]
     public void AnOrderIntakeThatKeepsFailingIsTriedFiveTimesThenReported()
     {
-        Home();
-        var map = Map();
-        var view = OrderManager(Order(5, map));
-        var info = new List<string>();
-        Signal<MS_Home_Info>().AddListener(info.Add);
+        HomeWith(Order(5, Guid.NewGuid()));
         Site.Fault(r => r.Url.Host == "fc.example", 500);
-        var item = Details(view);
-        item.Find("Top/IsSelected").GetComponent<Toggle>().isOn = true;
-        Click(view.transform, "SolutionDetailsPanel/Top/SendOrderPanel/CCButton");
-        Assert.True(World.Until(() => info.Contains("网络异常:保存数据到cc出错")));
+        OpenDetails();
+        SendTicked();
+        Assert.True(World.Until(() => Info() == "网络异常:保存数据到cc出错"));
         Assert.Equal(5, Site.Asked("POST", "http://fc.example/api/sendCcOrders").Length);
         // Each try records it in the order's history.
         Assert.True(World.Until(() => Site.Asked("PATCH", Orders + "/5").Length == 5));
-        Assert.Empty(VirtualCCHelper.Solutions.OrderItems[0].SendMapsList);
-        Assert.True(item.Find("Center/MapPicture/StatusButton_UnSend").GetComponent<Button>().interactable);
+        Assert.Empty(Patched(5).SendMapsList);
+        Assert.Equal("Text=\"发送窗型\"", Shown(Window + "Center/MapPicture/StatusButton_UnSend"));
     }
 
-    // ---- slips seen on ordinary input ----
+    // ---- slips seen on ordinary input (issue 15) ----
 
     /// <summary>A new dealer's factory has no designs yet: the sync keeps the empty list it was
     /// given, and the library opens with its two fixed directories only.</summary>
@@ -644,12 +523,9 @@ public class HomeJobsTests
     public void AFactoryWithNoDesignsYetOpensAnEmptyLibrary()
     {
         Home();
-        VirtualCCHelper.IsCompleteSyncServerData = false;
-        View<CCHomeLocalDataView>(v => v.targetSyncServer = Ui(v.gameObject, "Sync/LoadingPanel/Panel/Loading/Center", "Sync/LoadingPanel/Panel/PercentNum").transform.Find("Sync"));
-        Assert.True(World.Until(() => VirtualCCHelper.IsCompleteSyncServerData, 600));
-        var library = OpenLibrary();
-        Assert.Equal(new[] { "全部", "厂家图库" }, Names(library.mapsTypeGroup));
-        Assert.Equal(0, library.mapItemGroup.transform.childCount);
+        Play("click HomeBootstrap/CCHomeFunctionsView/mapDBBtn");
+        Assert.Equal(new[] { "全部", "厂家图库" }, Listed("mapsTypeGroup"));
+        Assert.Empty(Listed("mapItemGroup"));
     }
 
     /// <summary>Each order row sums the areas of its own windows, whatever order their size files
@@ -657,17 +533,16 @@ public class HomeJobsTests
     [Fact]
     public void EachOrderRowShowsTheAreaOfItsOwnWindows()
     {
-        Home();
         Guid[] first = { Guid.NewGuid(), Guid.NewGuid() }, second = { Guid.NewGuid(), Guid.NewGuid() };
-        var view = OrderManager(Order(1, first), Order(2, second));
+        Home(OnPlatform(Order(1, first), Order(2, second)));
         foreach (var map in new[] { first[0], second[0], second[1], first[1] })
         {
             File.WriteAllText(VirtualCCHelper.MapsFolderPath + VirtualCCHelper.GetGuidString(map) + "WHData",
                 JsonConvert.SerializeObject(new DrawPictureParameter { totalWidthMM = 1000, totalHeightMM = 1000 }));
             World.Frames(1);
         }
-        foreach (Transform row in view.solutionContentObj.transform)
-            Assert.Equal("数量:2个/2樘/2.00平米", row.Find("Total/TotalInfo").GetComponent<Text>().text);
+        var shown = Screen(OrderView + "solutionContentObj");
+        Assert.Equal(2, Regex.Matches(shown, Regex.Escape("TotalInfo Text=\"数量:2个/2樘/2.00平米\"")).Count);
     }
 
     /// <summary>Reopening an order's details leaves the shared send button with the new rows'
@@ -675,15 +550,15 @@ public class HomeJobsTests
     [Fact]
     public void AWindowTickedAfterReopeningTheDetailsIsSentOnce()
     {
-        Home();
-        var view = OrderManager(Order(5, Map()));
-        Details(view).Find("Top/IsSelected").GetComponent<Toggle>().isOn = true;
-        Details(view).Find("Top/IsSelected").GetComponent<Toggle>().isOn = true;
-        Click(view.transform, "SolutionDetailsPanel/Top/SendOrderButton");
-        Click(view.transform, "SolutionDetailsPanel/Top/SendOrderPanel/CCButton");
-        Assert.True(World.Until(() => VirtualCCHelper.Solutions.OrderItems[0].SendMapsList.Count == 1));
+        HomeWith(Order(5, Guid.NewGuid()));
+        OpenDetails();
+        Play("click " + Window + "Top/IsSelected", "click " + Details + "Top/Return");
+        OpenDetails();
+        SendTicked();
+        Assert.True(World.Until(() => Site.Asked("PATCH", Orders + "/5").Length >= 2));
         World.Frames(30);
         Assert.Single(Site.Kept("intake", "orders").All);
+        Assert.Equal(2, Site.Asked("PATCH", Orders + "/5").Length);
     }
 
     /// <summary>A second long press on a window of the details, or on the order's row, adds no
@@ -691,19 +566,12 @@ public class HomeJobsTests
     [Fact]
     public void LongPressingTwiceStillDeletesOnce()
     {
-        Home();
-        var view = OrderManager(Order(5, Map(), Map()));
-        var window = Details(view);
-        foreach (var touch in new[] { window.Find("Touch"), Row(view, 0).Find("EnterDetails") })
-            for (int i = 0; i < 2; i++)
-            {
-                touch.GetComponent<ObservableLongPointerDownTrigger>().OnPointerDown(null);
-                World.Frames(40);
-            }
-        Click(window, "DelPanel/DelBtn");
-        Assert.True(World.Until(() => window == null));
-        Click(Row(view, 0), "DelPanel/DelBtn");
-        Assert.True(World.Until(() => Site.Asked("GET", Orders).Length >= 3 && Loaded()));
+        HomeWith(Order(5, Guid.NewGuid(), Guid.NewGuid()));
+        OpenDetails();
+        Play("hold " + Window + "Touch", "hold " + Window + "Touch", "click " + Window + "DelPanel/DelBtn");
+        Assert.True(World.Until(() => Site.Asked("PATCH", Orders + "/5").Length >= 1));
+        Play("click " + Details + "Top/Return", "hold " + Row + "EnterDetails", "hold " + Row + "EnterDetails", "click " + Row + "DelPanel/DelBtn");
+        Assert.True(World.Until(() => Site.Asked("GET", Orders).Length >= 2 && Loaded()));
         World.Frames(30);
         Assert.Single(Site.Asked("PATCH", Orders + "/5"));
         Assert.Single(Site.Asked("DELETE", Orders + "/5"));

@@ -358,6 +358,8 @@ namespace Assets.Scripts.Server
                         if (this.currentIndex >= VirtualCCHelper.FactoryInfoList.Count)
                         {
                             Debug.Log("图库数据:请求同步结束");
+                            // The current factory's designs are the ones just synced.
+                            VirtualCCHelper.UpdateFactoryData();
                             List<cc_design_mobile> downMapsList = new List<cc_design_mobile>();
                             VirtualCCHelper.FactoryInfoList.ForEach(element =>
                             {
