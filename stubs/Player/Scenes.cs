@@ -101,6 +101,11 @@ public static class Scenes
         } },
         // The sunroom's drag area: FingerGestures' drag recognizer on its object sends it OnDrag.
         { typeof(CCAnyFrameDragView), b => b.GetComponent<DragRecognizer>() },
+        // The home order view's new-order form is the panel under its own object.
+        { typeof(CCHomeOrderMgrView), b => ((CCHomeOrderMgrView)b).addSolutionPanel = ((CCHomeOrderMgrView)b).SelfGameObject.transform.Find("AddSolutionPanel").gameObject },
+        // The map library that the home functions panel and UI manager open is the scene's library view.
+        { typeof(CCHomeFunctionsView), b => ((CCHomeFunctionsView)b).MapDB = made.OfType<CCHomeMapsView>().Last(v => v != null).gameObject },
+        { typeof(CCHomeUIMgrView), b => ((CCHomeUIMgrView)b).MapDB = made.OfType<CCHomeMapsView>().Last(v => v != null).gameObject },
     };
 
     // Tool buttons a scene holds several of, one per command its inspector sets in the view's type
