@@ -57,8 +57,7 @@ public static class Scenes
         { (typeof(DrawAnyFrameBootstrap), "UIEventSystem"), go => go.GetComponent<EventSystemMgr>() },
         { (typeof(DrawAnyFrameBootstrap), "UIGraphicRaycaster"), go => go.GetComponent<GraphicRaycasterMgr>() },
         { (typeof(DrawAnyFrameBootstrap), "CameraThree"), go => go.GetComponent<CameraThreeMgr>() },
-        // The factory scene's sync overlay, order form and parameter settings (each its own child).
-        { (typeof(CCMainRoot), "targetSyncServer"), go => go.GetComponent<SyncServerData>() },
+        // The factory scene's order form and parameter settings (each its own child).
         { (typeof(CCMainView), "orderUIGameObject"), go => go.GetComponent<CCOrderDetailView>() },
         { (typeof(CCSettingView), "ParaSettingPanel"), go => { Part<ParaWall>(go); Part<ParaLock>(go); Part<ParaGenTex>(go);
             Part<ParaSkyBox>(go); Part<ParaLoadDXF>(go); Part<ParaLeafOpen>(go); } },
@@ -84,9 +83,17 @@ public static class Scenes
         { typeof(CtrBtnMgr), b => { if (made.OfType<DrawAnyFrameBootstrap>().LastOrDefault() is DrawAnyFrameBootstrap d) ((CtrBtnMgr)b).ResetConfirmObject = d.ResetConfirmObject; } },
         // The role panel opens only for an account that is both dealer and factory (Scene_Login.LoginToCC).
         { typeof(Scene_Login), b => b.transform.Find("Canvas/Panel_SelectRole").gameObject.SetActive(false) },
-        // The main screen's settings button shows the settings screen (the inspector calls SetActive on it).
-        { typeof(CCMainView), b => b.transform.Find("settingButton").GetComponent<Button>().onClick.AddListener(
-            () => made.OfType<CCSettingView>().Last(v => v != null).gameObject.SetActive(true)) },
+        // The main screen's settings, resend-list and main-order-list buttons show those screens (the inspector
+        // calls SetActive on them); its tabs hold the projects' and the products' panels, whose tiles act through it.
+        { typeof(CCMainView), b => { var v = (CCMainView)b; Opens<CCSettingView>(v, "settingButton"); Opens<CCOrderListView>(v, "orderListButton");
+            Opens<CCMainOrderListView>(v, "mainOrderListButton"); Under<CCProjectsMgrView>(v.projectGameObject); Under<CCProjectDBView>(v.projectGameObject);
+            Under<CCMapsMgrView>(v.mapGameObject); } },
+        // The rows' operation panels and buttons start hidden; the more or operation button shows them.
+        { typeof(CCProjectItemView), b => ((CCProjectItemView)b).operationPanel.SetActive(false) },
+        { typeof(CCProductItemView), b => ((CCProductItemView)b).operationPanel.SetActive(false) },
+        { typeof(CCFactoryMapItemView), b => ((CCFactoryMapItemView)b).operationPanel.SetActive(false) },
+        { typeof(CCLeftMgrItemView), b => { ((CCLeftMgrItemView)b).renameButtonGameObject.SetActive(false); ((CCLeftMgrItemView)b).deleteButtonGameObject.SetActive(false); } },
+        { typeof(CCProjectLeftMgrItemView), b => { ((CCProjectLeftMgrItemView)b).editButtonGameObject.SetActive(false); ((CCProjectLeftMgrItemView)b).deleteButtonGameObject.SetActive(false); } },
         // The sunroom's leaf tool (glass has its own tool, CCOpeEleAnySingleDrawView).
         { typeof(CCOpeEleAnyGalsarenDrawBaseView), b => ((CCOpeEleAnyGalsarenDrawBaseView)b).type = SHCommandType.Create_AnyGlassLeaf },
     };
@@ -121,9 +128,12 @@ public static class Scenes
         { typeof(ConfirmationsMgr), "CloseConfirm DoSignature OnPreConfirm OnNextConfirm" },
         { typeof(CCChildOrderMgr), "DoClose" },
         { typeof(WriteGUIMgr), "DoClean DoSave" },
-        { typeof(CCProductItemView), "moreButton:onMoreButtonClicked selectPanel:onSelectedPanelClicked onDeleteButton1Clicked onCopyButton1Clicked onMoveToButton1Clicked onRenameButton1Clicked" },
-        { typeof(CCProjectItemView), "moreButton:onMoreButtonClicked selectPanel:onSelectedPanelClicked onDeleteButtonClicked onCopyButtonClicked onMoveToButtonClicked onRenameButtonClicked" },
-        { typeof(CCFactoryMapItemView), "moreButton:onMoreButtonClicked onDeleteButton1Clicked onRenameButton1Clicked" },
+        { typeof(CCProductItemView), "moreButton:onMoreButtonClicked selectPanel:onSelectedPanelClicked operationPanel/onDeleteButton1Clicked:onDeleteButton1Clicked " +
+            "operationPanel/onCopyButton1Clicked:onCopyButton1Clicked operationPanel/onMoveToButton1Clicked:onMoveToButton1Clicked operationPanel/onRenameButton1Clicked:onRenameButton1Clicked" },
+        { typeof(CCProjectItemView), "moreButton:onMoreButtonClicked selectPanel:onSelectedPanelClicked operationPanel/onDeleteButtonClicked:onDeleteButtonClicked " +
+            "operationPanel/onCopyButtonClicked:onCopyButtonClicked operationPanel/onMoveToButtonClicked:onMoveToButtonClicked operationPanel/onRenameButtonClicked:onRenameButtonClicked" },
+        { typeof(CCMapItemView), "onSelectedPanelClicked" },
+        { typeof(CCFactoryMapItemView), "moreButton:onMoreButtonClicked operationPanel/onDeleteButton1Clicked:onDeleteButton1Clicked operationPanel/onRenameButton1Clicked:onRenameButton1Clicked" },
         { typeof(CCLeftMgrItemView), "itemButtonGameObject:onItemButtonClicked operationButtonGameObject:onOperationButtonClicked " +
             "renameButtonGameObject:onRenameButtonClicked deleteButtonGameObject:onDeleteButtonClicked" },
         { typeof(CCProjectLeftMgrItemView), "itemButtonGameObject:onItemButtonClicked editButtonGameObject:onEditButtonClicked deleteButtonGameObject:onDeleteButtonClicked onOperationButtonClicked" },
@@ -149,8 +159,24 @@ public static class Scenes
         { typeof(SashTypeManager), "SelectSashType" },
     };
 
-    // Scene behaviours whose objects start hidden: the factory scene's settings screen opens from its main screen.
-    static readonly HashSet<Type> Hidden = new HashSet<Type> { typeof(CCSettingView) };
+    // Scene behaviours whose objects start hidden: the factory scene's settings, order form, order lists and quote open from its screens.
+    static readonly HashSet<Type> Hidden = new HashSet<Type>
+        { typeof(CCSettingView), typeof(CCOrderDetailView), typeof(CCOrderListView), typeof(CCMainOrderListView), typeof(CCOrderPriceView) };
+
+    // Fields that name an object of the scene another field or behaviour has (the panel a view hides or another shows).
+    static readonly Dictionary<(Type, string), Func<GameObject>> Same = new Dictionary<(Type, string), Func<GameObject>>
+    {
+        { (typeof(CCOrderListView), "orderListViewGameObject"), Own<CCOrderListView> },
+        { (typeof(CCOrderPriceView), "orderListViewGameObject"), Own<CCOrderListView> },
+        { (typeof(CCMainOrderListView), "mainOrderObject"), Own<CCMainOrderListView> },
+        { (typeof(CCMainView), "moveToViewGameObject"), Own<CCMainMoveToView> },
+        // The factory scene's one sync overlay: the root shows it while a sync is due, the sync's view runs its bar and hides it
+        // (SyncServerData, an older overlay script, is left out: it resets the shared progress when it ends, which stops that bar).
+        { (typeof(CCLocalDataView), "targetSyncServer"), () => made.OfType<CCMainRoot>().LastOrDefault(r => r != null)?.targetSyncServer },
+    };
+
+    // The object of the scene's T.
+    static GameObject Own<T>() where T : MonoBehaviour => made.OfType<T>().LastOrDefault(m => m != null && Host.InScene(m.gameObject))?.gameObject;
 
     // Prefabs (Resources paths) and what they hold that no lookup makes.
     static readonly Dictionary<string, Action<GameObject>> Prefabs = new Dictionary<string, Action<GameObject>>
@@ -159,6 +185,13 @@ public static class Scenes
         { "Prefab/GlassSashLeaf", go => go.transform.Find("Arrow") },
         { "Prefab/ScreenSashLeaf", go => go.transform.Find("Arrow") },
     };
+
+    // The button, a child of the main screen, shows the scene's T.
+    static void Opens<T>(CCMainView v, string button) where T : MonoBehaviour => v.transform.Find(button).GetComponent<Button>().onClick.AddListener(
+        () => made.OfType<T>().Last(t => t != null).gameObject.SetActive(true));
+
+    // The scene's T goes under the panel.
+    static void Under<T>(GameObject panel) where T : MonoBehaviour => made.OfType<T>().Last(t => t != null).transform.SetParent(panel.transform, false);
 
     // A child object named after the type, holding it.
     static void Part<T>(GameObject go) where T : Component => go.transform.Find(typeof(T).Name).GetComponent<T>();
@@ -316,6 +349,7 @@ public static class Scenes
             return found ?? Create(type, owner.transform);
         }
         if (!typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject)) return Activator.CreateInstance(type, true);
+        if (Same.TryGetValue((owner.GetType(), name), out var same) && same() is GameObject own) return type == typeof(Transform) ? own.transform : (object)own;
         var go = Host.Placeholder(name);
         go.transform.SetParent(owner.transform, false);
         object value = type == typeof(GameObject) ? go : (object)go.AddComponent(type);

@@ -1,5 +1,6 @@
 // Stands in for UnityEngine.Application: the platform is the host's setting (a Windows player unless
-// set); data paths under UnityStandIn.Host.DataFolder; OpenURL is logged, Quit sets Host.QuitRequested.
+// set); data paths under UnityStandIn.Host.DataFolder, the desktop install (a new one gets the files the
+// build installs, LocalDB/); OpenURL is logged, Quit sets Host.QuitRequested.
 using System.IO;
 using System.Net.NetworkInformation;
 using UnityStandIn;
@@ -24,8 +25,20 @@ namespace UnityEngine
         static string Folder(string name)
         {
             var path = Path.Combine(Host.DataFolder, name);
+            // A new install gets the files the build installs beside its data folder.
+            if (name == "Game_Data" && !Directory.Exists(path)) Install(Path.Combine(System.AppContext.BaseDirectory, "LocalDB"), Path.Combine(Host.DataFolder, "LocalDB"));
             Directory.CreateDirectory(path);
             return path.Replace('\\', '/');
+        }
+
+        static void Install(string from, string to)
+        {
+            foreach (var file in Directory.Exists(from) ? Directory.GetFiles(from, "*", SearchOption.AllDirectories) : new string[0])
+            {
+                var target = Path.Combine(to, Path.GetRelativePath(from, file));
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                if (!File.Exists(target)) File.Copy(file, target);
+            }
         }
 
         public static NetworkReachability internetReachability =>

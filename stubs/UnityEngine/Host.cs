@@ -48,6 +48,9 @@ namespace UnityStandIn
         public static void SetMouseButton(int button, bool pressed) => Input.Set(Input.mouse, button, pressed);
         public static void SetKey(KeyCode key, bool pressed) => Input.Set(Input.keys, (int)key, pressed);
 
+        // What the camera sees, a frame of the size the code asks for (the pixels of a code held up to it); blank when null.
+        public static Color32[] CameraFrame;
+
         // Screen size in pixels.
         public static int ScreenWidth = 1920, ScreenHeight = 1080;
 
@@ -127,6 +130,7 @@ namespace UnityStandIn
             MousePosition = default;
             Axes.Clear();
             Touches.Clear();
+            CameraFrame = null;
             QuitRequested = quitSent = false;
             Platform = RuntimePlatform.WindowsPlayer;
         }

@@ -167,7 +167,7 @@ public class DrawOutputJobsTests
         foreach (var file in Directory.GetFiles(VirtualCCHelper.MapsFolderPath)) File.Delete(file);
         VirtualCCHelper.IsCompleteSyncServerData = false;
         VirtualCCHelper.FactoryMaps = new FactoryMaps();
-        FactoryJobsTests.LocalDataView(UnityEngine.Object.FindObjectOfType<CCMainRoot>().gameObject);
+        Assert.True(Scenes.Load("Scene_FactoryMain"));
         Assert.True(World.Until(() => VirtualCCHelper.IsCompleteSyncServerData, 600));
         Assert.Equal(name, VirtualCCHelper.GetGuidString(VirtualCCHelper.FactoryMaps.productList.Single().Guid));
         Assert.StartsWith("100---", File.ReadAllText(maps));

@@ -7,14 +7,11 @@ using static Stage;
 public class FactoryInputTests
 {
     [Fact]
-    public void NewProjectFromTheProjectsTabIsListedAndKept()
+    public void NewProjectFromTheProjectsTabIsListedAndKeptAndItsFolderFollowsItsRename()
     {
-        World.Reset();
-        VirtualCCHelper.LocalDBFolderPath = null;
-        VirtualCCHelper.ProjectCategoryInfoData = null;
-        VirtualCCHelper.currentProjectCategory = null;
+        FactoryJobsTests.LoggedIn();
         Assert.True(Scenes.Load("Scene_FactoryMain"));
-        const string Projects = "CCMainRoot/CCProjectsMgrView", Dialog = Projects + "/CCMainProjectInfoView/";
+        const string Projects = "CCMainRoot/CCMainView/projectGameObject/CCProjectsMgrView", Dialog = Projects + "/CCMainProjectInfoView/";
 
         string shown = Output(() => Actions.Play(new StringReader(string.Join("\n", "click " + Projects + "/onAddButtonClicked",
             "type " + Dialog + "nameInputFieldGameObject Villa", "type " + Dialog + "addressInputFieldGameObject Road 1",
@@ -22,7 +19,16 @@ public class FactoryInputTests
 
         Assert.Matches(Projects + "/TargetGroup/Item-1 Text=\"[0-9.]+ Villa\"", shown);
         Assert.DoesNotContain(Dialog + "projectInfoDialogGameObject", shown);
-        Assert.True(Directory.Exists(VirtualCCHelper.LocalDBFolderPath + VirtualCCHelper.currentProjectCategory.getSubDirName()));
+        string folder = VirtualCCHelper.LocalDBFolderPath + VirtualCCHelper.currentProjectCategory.getSubDirName();
+        Assert.True(Directory.Exists(folder));
         Assert.Contains("\"Road 1\"", File.ReadAllText(VirtualCCHelper.ConfigFolderPath + VirtualCCHelper.LocalProjectCategoryFileName));
+
+        shown = Output(() => Actions.Play(new StringReader(string.Join("\n", "click " + Projects + "/TargetGroup/Item-1/onOperationButtonClicked",
+            "click " + Projects + "/TargetGroup/Item-1/editButtonGameObject", "type " + Dialog + "nameInputFieldGameObject Villa B",
+            "click " + Dialog + "onOkButtonClicked", "show " + Projects))));
+        Assert.Matches(Projects + "/TargetGroup/Item-1 Text=\"[0-9.]+ Villa B\"", shown);
+        Assert.False(Directory.Exists(folder));
+        Assert.True(Directory.Exists(VirtualCCHelper.LocalDBFolderPath + VirtualCCHelper.currentProjectCategory.getSubDirName()));
+        Assert.Contains("\"Villa B\"", File.ReadAllText(VirtualCCHelper.ConfigFolderPath + VirtualCCHelper.LocalProjectCategoryFileName));
     }
 }

@@ -50,10 +50,6 @@ public static class Stage
         return behaviour;
     }
 
-    /// <summary>The prefab the code loads from Resources at path, carrying T as the asset does.</summary>
-    public static T Prefab<T>(string path) where T : Component =>
-        ((GameObject)Resources.Load(path, typeof(GameObject))).AddComponent<T>();
-
     /// <summary>What the program writes to standard output (Debug.Log, Application.OpenURL) while the action runs.</summary>
     public static string Output(Action action)
     {

@@ -1,5 +1,7 @@
 // Stands in for UnityEngine.WebCamTexture: the player has one camera device, a placeholder whose
-// texture shows blank frames of the requested size.
+// texture shows blank frames of the requested size, or what the host puts before it (Host.CameraFrame).
+using UnityStandIn;
+
 namespace UnityEngine
 {
     public struct WebCamDevice
@@ -29,6 +31,6 @@ namespace UnityEngine
         public void Pause() { }
         public void Stop() { }
 
-        public Color32[] GetPixels32() => new Color32[width * height];
+        public Color32[] GetPixels32() => Host.CameraFrame?.Length == width * height ? Host.CameraFrame : new Color32[width * height];
     }
 }

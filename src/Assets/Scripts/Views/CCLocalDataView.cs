@@ -41,14 +41,6 @@ namespace Assets.Scripts.Views
         /// </summary>
         private string localProduceData;
 
-        /// <summary>
-        /// The opening-way settings a fresh install starts from, so the settings page lists a leaf
-        /// count to pick from: for each count the sash code names, one opening way it knows for it
-        /// (two leaves: BaseSash's own "00-11").
-        /// </summary>
-        private const string DefaultSetting = "{\"boShanList\":[{\"shanShu\":\"2\",\"Name\":\"00-11\"},{\"shanShu\":\"3\",\"Name\":\"00-11-22\"},"
-            + "{\"shanShu\":\"4\",\"Name\":\"00-11-21-30\"}],\"shaShanList\":[{\"shanShu\":\"2\",\"Name\":\"00-11\"}]}";
-
         private List<string> downMapsURLList = new List<string>();
         /// <summary>
         /// Completed and queued download counts. Progress is 100 * current / total.
@@ -101,8 +93,7 @@ namespace Assets.Scripts.Views
             VirtualCCHelper.CurrentERPColorData = VirtualCCHelper.CurrentERPColorData ?? LoadLocalFile<JsonERPColor>(VirtualCCHelper.LocalERPColorFileName);
             if (VirtualCCHelper.SettingDB == null)
             {
-                string setting = VirtualCCHelper.LoadFile(VirtualCCHelper.ConfigFolderPath + VirtualCCHelper.LocalSettingFileName);
-                VirtualCCHelper.SettingDB = JsonUtility.FromJson<GALSARENSettingDB>(setting == "error" ? DefaultSetting : setting);
+                VirtualCCHelper.SettingDB = LoadLocalFile<GALSARENSettingDB>(VirtualCCHelper.LocalSettingFileName);
                 VirtualCCHelper.SettingDB.fillDict();
             }
         }
