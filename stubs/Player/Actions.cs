@@ -77,7 +77,7 @@ public static class Actions
             case "pick":
                 var picked = Find(Word(words, 1));
                 float value = Number(Word(words, 2));
-                if (picked.GetComponent<Dropdown>() is Dropdown dropdown) dropdown.value = (int)value;
+                if (picked.GetComponents<Dropdown>().FirstOrDefault() is Dropdown dropdown) dropdown.value = (int)value;
                 else Get<Slider>(words[1]).value = value;
                 return 1;
             case "key":
@@ -151,6 +151,7 @@ public static class Actions
         Text text => " Text=" + JsonConvert.ToString(text.text),
         InputField field => " InputField=" + JsonConvert.ToString(field.text),
         Toggle toggle => " Toggle=" + (toggle.isOn ? "on" : "off"),
+        Slider slider => " Slider=" + slider.value.ToString(CultureInfo.InvariantCulture),
         Dropdown list => " Dropdown=" + list.value + (list.value < list.options.Count ? " " + JsonConvert.ToString(list.options[list.value].text) : ""),
         Image image when image.sprite != null => " Image=" + image.sprite.name,
         Button button when !button.interactable => " Button=not interactable",

@@ -9,6 +9,7 @@ using System.Linq;
 using System.Reflection;
 using Assets.Comm.Scripts;
 using Assets.Scripts.Comm;
+using Assets.Scripts.Models;
 using Assets.Scripts.Views;
 using strange.extensions.context.impl;
 using strange.extensions.mediation.impl;
@@ -48,9 +49,15 @@ public static class Scenes
         { (typeof(DrawBootstrap), "RootGroupObject"), go => go.GetComponent<CCCenterView>() },
         // The 2D cameras are the orthographic main cameras facing the drawing plane; the draw scene's zooms and pans.
         { (typeof(DrawBootstrap), "Camera2DObject"), go => { MainCamera(go); go.GetComponent<CamZoomAndMove2D>(); } },
+        // The frame menu is the frame tool, its command set in the inspector.
+        { (typeof(DrawBootstrap), "MenuFrameObject"), go => go.GetComponent<CCOpeEleFrameView>().type = CommandType.Create_Frame },
         { (typeof(DrawAnyFrameBootstrap), "CameraTwo"), MainCamera },
         // The home order list's scrollbar carries the tag its view finds it by.
         { (typeof(CCHomeOrderMgrView), "SelfGameObject"), go => go.transform.Find("Scrollbar").gameObject.tag = "ScrollbarControl" },
+        // The sash panel's leaf count slider runs over the leaf counts (it skips those it has no layout for).
+        { (typeof(CCUIBaseSashView), "SashCountValueObject"), go => { var s = go.GetComponent<Slider>(); (s.minValue, s.maxValue, s.wholeNumbers) = (2, 7, true); } },
+        // The sample room's buttons lie beside its view, whose own children (the room it loads) it clears.
+        { (typeof(CC3DRoomView), "RoomGui"), go => go.transform.SetParent(go.transform.parent.parent, false) },
         // The order-format panel.
         { (typeof(CCDrawOrderFormatView), "SelfObject"), go => go.GetComponent<CCDrawOrderFormat>() },
         // The sunroom's event system, raycaster and cameras publish themselves.
@@ -80,6 +87,10 @@ public static class Scenes
     {
         // The show-mode view turns the draw scene's 3D camera on and off.
         { typeof(CCShowModeView), b => { if (made.OfType<DrawBootstrap>().LastOrDefault() is DrawBootstrap d) ((CCShowModeView)b).Camera3DObj = d.Camera3DObject; } },
+        // A drawn part's SelfManager stands for the part's own object where the code names no other (a prefab's reference to its root).
+        { typeof(SelfManager), b => ((SelfManager)b).OwnGameObject = b.gameObject },
+        // The draw scene's edit panels are its panel views.
+        { typeof(CCModificationMgrView), b => { foreach (var panel in Panels) panel.Key.SetValue(b, made.Last(m => m != null && m.GetType() == panel.Value).gameObject); } },
         // The sunroom's reset button asks through the scene's reset dialog.
         { typeof(CtrBtnMgr), b => { if (made.OfType<DrawAnyFrameBootstrap>().LastOrDefault() is DrawAnyFrameBootstrap d) ((CtrBtnMgr)b).ResetConfirmObject = d.ResetConfirmObject; } },
         // The role panel opens only for an account that is both dealer and factory (Scene_Login.LoginToCC).
@@ -149,8 +160,30 @@ public static class Scenes
         { typeof(SashTypeManager), "SelectSashType" },
     };
 
+    // Tool buttons whose command is set in the inspector: one object each, named after its command.
+    static readonly Dictionary<Type, CommandType[]> Tools = new Dictionary<Type, CommandType[]>
+    {
+        { typeof(CCOpeEleView), new[] { CommandType.Undo, CommandType.Redo, CommandType.Delete } },
+        { typeof(CCOpeEleBarView), new[] { CommandType.Create_HBar, CommandType.Create_VBar } },
+        { typeof(CCOpeEleGlassView), new[] { CommandType.Create_Glass } },
+        { typeof(CCOpeEleFlyScreenView), new[] { CommandType.Create_FlyScreen } },
+        { typeof(CCOpeEleGlassLeafView), new[] { CommandType.Create_GlassLeaf } },
+        { typeof(CCOpeEleScreenLeafView), new[] { CommandType.Create_ScreenLeaf } },
+        { typeof(CCOpeEleDoubleGlassLeafView), new[] { CommandType.Create_DoubleGlassLeaf } },
+        { typeof(CCOpeEleDoubleScreenLeafView), new[] { CommandType.Create_DoubleScreenLeaf } },
+        { typeof(CCOpeEleGlassSashView), new[] { CommandType.Create_GlassSashs } },
+        { typeof(CCOpeEleScreenSashView), new[] { CommandType.Create_ScreenSashs } },
+        { typeof(CCOpeEleGlassFoldLeafView), new[] { CommandType.Create_FoldLeaf } },
+        { typeof(CCOpeEleLeafInLeafView), new[] { CommandType.Create_LeafInLeaf } },
+        { typeof(CCOpeEleWallView), new[] { CommandType.Create_Wall } },
+    };
+
     // Scene behaviours whose objects start hidden: the factory scene's settings screen opens from its main screen.
     static readonly HashSet<Type> Hidden = new HashSet<Type> { typeof(CCSettingView) };
+
+    // The draw scene's edit panels, hidden until CCModificationMgrView opens one: its field ModiX holds CCUIXView (ModiSash CCUIBaseSashView).
+    static readonly Dictionary<FieldInfo, Type> Panels = typeof(CCModificationMgrView).GetFields().Where(f => f.Name.StartsWith("Modi")).ToDictionary(f => f,
+        f => typeof(CCUIFrameView).Assembly.GetType("Assets.Scripts.Views.CCUI" + f.Name.Substring(4) + "View") ?? typeof(CCUIFrameView).Assembly.GetType("Assets.Scripts.Views.CCUIBase" + f.Name.Substring(4) + "View"));
 
     // Prefabs (Resources paths) and what they hold that no lookup makes.
     static readonly Dictionary<string, Action<GameObject>> Prefabs = new Dictionary<string, Action<GameObject>>
@@ -158,7 +191,27 @@ public static class Scenes
         // A sliding leaf's first child is its opening arrow.
         { "Prefab/GlassSashLeaf", go => go.transform.Find("Arrow") },
         { "Prefab/ScreenSashLeaf", go => go.transform.Find("Arrow") },
+        // A frame's dimension label shows its value (CValue), clicked on a collider named after the label.
+        { "Prefab/FrameHDownInfo", go => Label(go, "FrameHDownValue") },
+        { "Prefab/FrameVRightInfo", go => Label(go, "FrameVRightValue") },
+        { "Prefab/FrameHUpInfo", go => Label(go, "FrameHUpValue") },
+        { "Prefab/FrameVLeftInfo", go => Label(go, "FrameVLeftValue") },
     };
+
+    // Under the label's value, a 0.2 x 0.1 m quad collider facing the 2D camera, made once: an object
+    // of its own, not a placeholder, so the click's look-up of a SelfManager on it finds none.
+    static void Label(GameObject label, string name)
+    {
+        var value = label.transform.Find("CValue");
+        if (value.GetComponentsInChildren<MeshCollider>(true).Length > 0) return;
+        var collider = new GameObject(name).AddComponent<MeshCollider>();
+        collider.transform.SetParent(value, false);
+        collider.sharedMesh = new Mesh
+        {
+            vertices = new[] { new Vector3(-0.1f, -0.05f, 0), new Vector3(-0.1f, 0.05f, 0), new Vector3(0.1f, 0.05f, 0), new Vector3(0.1f, -0.05f, 0) },
+            triangles = new[] { 0, 1, 2, 0, 2, 3 },
+        };
+    }
 
     // A child object named after the type, holding it.
     static void Part<T>(GameObject go) where T : Component => go.transform.Find(typeof(T).Name).GetComponent<T>();
@@ -225,7 +278,15 @@ public static class Scenes
             {
                 first = made.Count;
                 foreach (var t in context.mediationBinder.BoundViews.Where(t => !made.Any(b => b != null && b.GetType() == t && Host.InScene(b.gameObject))))
-                    Create(t, cv.transform);
+                {
+                    if (!Tools.TryGetValue(t, out var commands)) Create(t, cv.transform);
+                    else foreach (var command in commands)
+                    {
+                        var tool = Create(t, cv.transform);
+                        tool.gameObject.name = command.ToString();
+                        t.GetField("type").SetValue(tool, command);
+                    }
+                }
                 Wake(first);
             }
         }
@@ -247,7 +308,7 @@ public static class Scenes
     {
         for (int i = first; i < made.Count; i++) Fill(made[i]);
         int last = made.Count;
-        for (int i = first; i < last; i++) made[i].gameObject.SetActive(!Hidden.Contains(made[i].GetType()));
+        for (int i = first; i < last; i++) made[i].gameObject.SetActive(!Hidden.Contains(made[i].GetType()) && !Panels.ContainsValue(made[i].GetType()));
     }
 
     /// <summary>
@@ -258,6 +319,12 @@ public static class Scenes
     /// </summary>
     static void Fill(MonoBehaviour b)
     {
+        // A draw edit panel is its own SelfObject (it opens by activating its object, and closes
+        // itself), and its XInputObject is its row Group/X, whose input field the panel reads.
+        if (Panels.ContainsValue(b.GetType()))
+            foreach (var f in b.GetType().GetFields().Where(f => f.FieldType == typeof(GameObject) && (f.Name == "SelfObject" || f.Name.EndsWith("InputObject"))))
+                f.SetValue(b, f.Name == "SelfObject" ? b.gameObject : b.transform.Find("Group/" + f.Name.Replace("InputObject", "")).gameObject);
+        if (Values.TryGetValue(b.GetType(), out var set)) set(b);
         for (var t = b.GetType(); t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
         {
             foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -268,7 +335,6 @@ public static class Scenes
                 if (value != null) f.SetValue(b, value);
             }
         }
-        if (Values.TryGetValue(b.GetType(), out var set)) set(b);
         if (Inspector.TryGetValue(b.GetType(), out var calls) && wired.Add(b)) Wire(b, calls);
     }
 

@@ -113,7 +113,7 @@ namespace UnityEngine
                 var found = t.gameObject.Held<T>();
                 if (found != null) return found;
             }
-            return default;
+            return placeholder ? GetComponent<T>() : default;
         }
 
         // The callers give plain names, no paths. A name no object has is a missing scene object:

@@ -17,7 +17,7 @@ using static Stage;
 /// <summary>
 /// The draw scene's output jobs (jobs.md §2.D 55-69): clearing, view modes, animation, saving and
 /// uploading, render hand-off, 3D web QR, QR codes, CAD/DXF export, colours, order format, sample
-/// room, room photo and return.
+/// room, room photo and return, from the scene's buttons (the player's input lines).
 /// </summary>
 public class DrawOutputJobsTests
 {
@@ -25,9 +25,11 @@ public class DrawOutputJobsTests
 
     static T Signal<T>() => context.context.injectionBinder.GetInstance<T>();
 
+    static void Play(params string[] lines) => DrawJobsTests.Play(lines);
+
     /// <summary>
     /// Scene_Draw (Stage.DrawScene) as the player loads it after the login scene's start helpers
-    /// ran; then a 1500x1200 frame with a glass leaf is drawn through MS_CommandCtr.
+    /// ran; then the user draws a 1500x1200 frame with a glass leaf.
     /// </summary>
     static CCCenterView OpenDrawing(bool draw = true)
     {
@@ -44,57 +46,20 @@ public class DrawOutputJobsTests
         VirtualCCHelper.Solutions = new Solutions();
         SaveFileDialog.Answer = null;
         PlayerPrefs.SetInt("ParaConfigLeafDefaultOpenWay", (int)LeafOpenWay.InwardLeft);
-        var start = new GameObject("Start");
-        start.AddComponent<InitPath>();
-        start.AddComponent<InitParaConfig>();
-        World.Frames(1);
-        context = DrawScene();
-        var center = UnityEngine.Object.FindObjectOfType<CCCenterView>();
+        DrawScene();
         World.Frames(2);
-        if (draw)
-        {
-            var ctr = Signal<MS_CommandCtr>();
-            ctr.Dispatch(new FrameParameter(Vector2.zero, 1500, 1200, FrameJoinType.Null, FrameJoinPos.Null) { ProductID = VirtualCCHelper.CurrentProductID });
-            var frame = (Frame)VirtualCCHelper.ReleationMap[0];
-            ctr.Dispatch(new LeafParameter(CommandType.Create_GlassLeaf, 0, frame, Vector3.zero, new Vector3(0.75f, 0.6f, 0)));
-        }
-        return center;
+        context = UnityEngine.Object.FindObjectOfType<ContextView>();
+        if (draw) Play(DrawJobsTests.Frame().Concat(DrawJobsTests.Use("Create_GlassLeaf", 0.75f, 0.6f)).ToArray());
+        return UnityEngine.Object.FindObjectOfType<CCCenterView>();
     }
 
-    /// <summary>A view of the draw scene, woken under its context (Stage.Wake).</summary>
-    static T View<T>(Action<T> fill) where T : MonoBehaviour => Wake(context.gameObject, fill);
-
-    static void Click(Button button) => button.onClick.Invoke();
+    /// <summary>The sample room, entered from the menu in the 2D view.</summary>
+    const string EnterRoom = "click DrawBootstrap/CCMenuView/TopSecond/DoRoom";
 
     /// <summary>Answers the yes/no dialog on screen.</summary>
-    static void Confirm() => Click(UnityEngine.Object.FindObjectsOfType<IdentifyConfirmManager>().Single().button_Ok);
+    const string Confirm = "click IdentifyConfirm(Clone)/button_Ok";
 
-    static CCTopSecondMenuView SecondMenu() => View<CCTopSecondMenuView>(v =>
-    {
-        v.resetBtn = Child<Button>(v, "Reset");
-        v.colorBtn = Child<Button>(v, "Color");
-        v.animationBtn = Child<Button>(v, "Animation");
-    });
-
-    static CCTopMenuView TopMenu() => View<CCTopMenuView>(v =>
-    {
-        v.saveBtn = Child<Button>(v, "Save");
-        v.retureBtn = Child<Button>(v, "Return");
-        Child<Button>(v, "DoRender");
-    });
-
-    /// <summary>The sample room: its buttons' panel, its prefab and the 2D camera it is shown on.</summary>
-    static CC3DRoomView Room()
-    {
-        var prefab = (GameObject)Resources.Load("Prefab/Draw/3DRoom", typeof(GameObject));
-        prefab.AddComponent<Canvas>();
-        Child<RawImage>(prefab.transform, "Background");
-        var gui = new GameObject("RoomGui");
-        gui.transform.SetParent(context.transform, false);
-        foreach (var name in new[] { "DoReturn", "DoColor", "DoAnimation", "DoPhoto", "DoFX" })
-            Child<Button>(gui.transform, name);
-        return View<CC3DRoomView>(v => v.RoomGui = gui);
-    }
+    const string Save = "click DrawBootstrap/CCTopMenuView/saveBtn", Reset = "click DrawBootstrap/CCTopSecondMenuView/resetBtn";
 
     /// <summary>Messages the draw scene shows (MS_Draw_Info).</summary>
     static List<string> Infos()
@@ -135,17 +100,17 @@ public class DrawOutputJobsTests
     /// <summary>A design's files in the object store.</summary>
     static string Stored(string file) => Site.File("oss", "CX", "Maps", "xge", file);
 
+    /// <summary>
+    /// Issue 13: a factory user's design saved in Scene_Draw lands in the store with its QR code,
+    /// and Scene_FactoryMain's sync lists and downloads it on a device that does not have it.
+    /// </summary>
     [Fact]
     public void FactorySaveUploadsTheDesignRegistersItsQrCodeAndTheFactorySceneSyncsIt()
     {
         OpenDrawing();
-        LoggedIn();
-        VirtualCCHelper.IsFactoryUser = true;
-        VirtualCCHelper.FactoryMaps = new FactoryMaps();
-        VirtualCCHelper.DomainID = "2";
-        VirtualCCHelper.RegisterID = "3";
+        DrawJobsTests.FactoryUser();
 
-        Signal<MS_Draw_Save>().Dispatch();
+        Play(Save);
         Assert.True(World.Until(() => SceneManager.GetActiveScene().name == "Scene_FactoryMain", 600));
 
         string name = VirtualCCHelper.JsonFileName;
@@ -163,11 +128,12 @@ public class DrawOutputJobsTests
         Assert.Equal((name, (int)profile["id"], true), (design.design_name, design.php_index, design.factory_user));
         Assert.Equal("http://files.example/CX/Maps/xge/" + name, design.url);
 
-        // Scene_FactoryMain's sync lists the design and downloads it (its files gone here first, as on another device).
+        // Scene_FactoryMain started on another device (the design's files not there) syncs it.
+        World.Frames(30);
         foreach (var file in Directory.GetFiles(VirtualCCHelper.MapsFolderPath)) File.Delete(file);
         VirtualCCHelper.IsCompleteSyncServerData = false;
         VirtualCCHelper.FactoryMaps = new FactoryMaps();
-        FactoryJobsTests.LocalDataView(UnityEngine.Object.FindObjectOfType<CCMainRoot>().gameObject);
+        Assert.True(Scenes.Load("Scene_FactoryMain"));
         Assert.True(World.Until(() => VirtualCCHelper.IsCompleteSyncServerData, 600));
         Assert.Equal(name, VirtualCCHelper.GetGuidString(VirtualCCHelper.FactoryMaps.productList.Single().Guid));
         Assert.StartsWith("100---", File.ReadAllText(maps));
@@ -193,7 +159,7 @@ public class DrawOutputJobsTests
         bool back = false;
         VirtualCCHelper.OnMapCreate = () => back = true;
 
-        Signal<MS_Draw_Save>().Dispatch();
+        Play(Save);
         Assert.True(World.Until(() => back, 600));
 
         string name = VirtualCCHelper.JsonFileName;
@@ -213,7 +179,7 @@ public class DrawOutputJobsTests
         bool back = false;
         VirtualCCHelper.OnOrderCreate = () => back = true;
 
-        Signal<MS_Draw_Save>().Dispatch();
+        Play(Save);
         Assert.True(World.Until(() => back, 600));
 
         string name = VirtualCCHelper.JsonFileName;
@@ -248,7 +214,7 @@ public class DrawOutputJobsTests
         var infos = Infos();
         if (fault == "zip missing") Site.Fault(r => r.Method == "PUT" && r.Path.EndsWith(".zip"), 500);
 
-        Signal<MS_Draw_Save>().Dispatch();
+        Play(Save);
         Assert.True(World.Until(() => infos.Count > 0, 600));
 
         Assert.StartsWith(message, infos.Single());
@@ -261,11 +227,8 @@ public class DrawOutputJobsTests
     public void ClearingTheDrawingEmptiesTheHistoryAndTheCanvas()
     {
         var center = OpenDrawing();
-        var menu = SecondMenu();
 
-        Click(menu.resetBtn);
-        Confirm();
-        World.Frames(1);
+        Play(Reset, Confirm);
 
         Assert.Empty(VirtualCCHelper.undoList);
         Assert.Empty(VirtualCCHelper.ReleationMap);
@@ -288,8 +251,7 @@ public class DrawOutputJobsTests
         order.SendMapsList.Add(guid);
         var infos = Infos();
 
-        Click(button == "reset" ? SecondMenu().resetBtn : TopMenu().saveBtn);
-        World.Frames(3);
+        Play(button == "reset" ? Reset : Save, "wait 2");
 
         Assert.Equal(new[] { "已发送窗型 无法修改" }, infos);
         Assert.Empty(UnityEngine.Object.FindObjectsOfType<IdentifyConfirmManager>());
@@ -312,9 +274,7 @@ public class DrawOutputJobsTests
         VirtualCCHelper.Solutions = null;
         VirtualCCHelper.JsonFileName = VirtualCCHelper.GetGuidString(Guid.NewGuid());
 
-        if (button == "undo") Signal<MS_CommandCtr>().Dispatch(new BaseParameter(CommandType.Undo));
-        else Click(button == "reset" ? SecondMenu().resetBtn : TopMenu().saveBtn);
-        World.Frames(3);
+        Play(button == "undo" ? "click DrawBootstrap/Undo" : button == "reset" ? Reset : Save, "wait 2");
 
         Assert.Equal(button == "undo" ? 1 : 2, VirtualCCHelper.ReleationMap.Count);
         Assert.Equal(button == "reset", UnityEngine.Object.FindObjectsOfType<IdentifyConfirmManager>().Any());
@@ -327,10 +287,10 @@ public class DrawOutputJobsTests
         OpenDrawing();
         var mode = VirtualCCHelper.ccShowModeView;
 
-        Click(mode.threeBtn);
+        Play("click DrawBootstrap/CCShowModeView/threeBtn");
         Assert.Equal((ShowMode.ThreeDMode, true, false), (VirtualCCHelper.GALSARENShowMode, mode.Camera3DObj.activeSelf, mode.LoadCorner.activeSelf));
 
-        Click(mode.twoBtn);
+        Play("click DrawBootstrap/CCShowModeView/twoBtn");
         Assert.Equal((ShowMode.TwoDMode, false, true), (VirtualCCHelper.GALSARENShowMode, mode.Camera3DObj.activeSelf, mode.LoadCorner.activeSelf));
         Assert.True(VirtualCCHelper.RootGroupObject.activeSelf);
     }
@@ -341,7 +301,7 @@ public class DrawOutputJobsTests
         OpenDrawing();
         var cad = WindowGameObjectSingleton.GetInstance();
 
-        Click(VirtualCCHelper.ccShowModeView.cadBtn);
+        Play("click DrawBootstrap/CCShowModeView/cadBtn");
         Assert.True(World.Until(() => cad.transform.childCount > 0));
 
         Assert.False(VirtualCCHelper.RootGroupObject.activeSelf);
@@ -352,8 +312,7 @@ public class DrawOutputJobsTests
         Assert.Equal(new[] { "BB", "Frame", "Frame", "GlassLeaf", "LeafGlass", "LeafGlass" },
             Enumerable.Range(0, cad.transform.childCount).Select(i => cad.transform.GetChild(i).name).OrderBy(n => n, StringComparer.Ordinal));
 
-        Click(VirtualCCHelper.ccShowModeView.twoBtn);
-        World.Frames(1);
+        Play("click DrawBootstrap/CCShowModeView/twoBtn");
         Assert.True(VirtualCCHelper.RootGroupObject.activeSelf);
         Assert.Equal(0, cad.transform.childCount);
     }
@@ -362,12 +321,12 @@ public class DrawOutputJobsTests
     public void AnimationSwingsTheLeafOpenAndShut()
     {
         OpenDrawing();
-        var menu = SecondMenu();
+        var menu = UnityEngine.Object.FindObjectOfType<CCTopSecondMenuView>();
         var leaf = VirtualCCHelper.ReleationMap.Values.OfType<GlassLeaf>().Single();
 
-        Click(menu.animationBtn);
+        Play("click DrawBootstrap/CCTopSecondMenuView/animationBtn");
         Assert.False(menu.animationBtn.interactable);
-        World.Frames(61);
+        World.Frames(60);
         Assert.Equal(75, leaf.Angle);
         Assert.Equal(75f, leaf.AttachObject.transform.localEulerAngles.y, 1);
         World.Frames(61);
@@ -382,9 +341,8 @@ public class DrawOutputJobsTests
         Order();
         bool back = false;
         VirtualCCHelper.OnOrderCreate = () => back = true;
-        var top = TopMenu();
 
-        Click(Child<Button>(top, "DoRender"));
+        Play("click DrawBootstrap/CCTopMenuView/DoRender");
         Assert.True(World.Until(() => Site.Kept("platform", "temp-window-models").All.Any(), 600));
 
         Assert.Equal("{\"guidStr\":\"" + VirtualCCHelper.JsonFileName + "\"}", (string)Site.Kept("platform", "temp-window-models").All.Single()["detail"]);
@@ -397,24 +355,12 @@ public class DrawOutputJobsTests
     public void RenderCaptureHandsTheDesignSizeToTheRenderApp()
     {
         OpenDrawing();
-        var placeholder = UnityEngine.Object.FindObjectOfType<CCCaptureCameraView>();
-        UnityEngine.Object.DestroyImmediate(placeholder.gameObject);
-        var capture = View<CCCaptureCameraView>(v =>
-        {
-            v.gameObject.AddComponent<Camera>();
-            v.barMaterial = VirtualCCHelper.Mat_BarTwo;
-            v.process = Child<Image>(v, "Process");
-            v.indicator = Child<Text>(v, "Indicator");
-            v.MessageCenter = Child<Text>(v, "Message");
-            v.Progress = Child(v, "Progress");
-            v.SendBtnObject = Child(v, "Send");
-            v.CloseBtn = Child<Button>(v, "Close");
-        });
-        VirtualCCHelper.ccCenterView.DoRender();
-        World.Frames(3);
-        Assert.True(capture.SendBtnObject.activeSelf);
+        var capture = UnityEngine.Object.FindObjectOfType<CCCaptureCameraView>();
 
-        string output = Output(capture.SendSolraTro);
+        // The drawing's render button, then the capture's send button once it shows.
+        Play("click DrawBootstrap/RootGroupObject/DoRender", "wait 3");
+        Assert.True(capture.SendBtnObject.activeSelf);
+        string output = Output(() => Play("click DrawBootstrap/CCCaptureCameraView/SendBtnObject"));
 
         string url = output.Split('\n').Single(l => l.StartsWith("Application.OpenURL: ")).Substring(21).Trim();
         Assert.StartsWith("cc://", url);
@@ -429,22 +375,11 @@ public class DrawOutputJobsTests
     {
         OpenDrawing();
         Order();
-        var prefab = (GameObject)Resources.Load("Prefab/Comm/QRShowPanel", typeof(GameObject));
-        var qr = prefab.AddComponent<QRPanel>();
-        qr.btn_Close = Child<Button>(qr, "Close");
-        qr.btn_Open = Child<Button>(qr, "Open");
-        qr.btn_Copy = Child<Button>(qr, "Copy");
-        qr.btn_Save = Child<Button>(qr, "Save");
-        qr.copyInfo = Child(qr, "CopyInfo");
-        qr.saveInfo = Child(qr, "SaveInfo");
-        qr.rawImage = Child<RawImage>(qr, "Image");
-        var room = Room();
 
-        Click(room.RoomGui.transform.Find("DoFX").GetComponent<Button>());
-        QRPanel panel = null;
-        Assert.True(World.Until(() => (panel = UnityEngine.Object.FindObjectOfType<QRPanel>()) != null, 600));
+        Play(EnterRoom, "click DrawBootstrap/RoomGui/DoFX");
+        Assert.True(World.Until(() => UnityEngine.Object.FindObjectOfType<QRPanel>() != null, 600));
         SaveFileDialog.Answer = Path.Combine(World.Data, "link");
-        Click(panel.btn_Save);
+        Play("click QRShowPanel(Clone)/btn_Save");
 
         string name = VirtualCCHelper.JsonFileName;
         Assert.Equal("http://3d.zenravan.example/?mode=mobile&source=http://files.example/CX/Maps/xge/" + name, QrText(SaveFileDialog.Answer + ".png"));
@@ -460,10 +395,10 @@ public class DrawOutputJobsTests
         var center = OpenDrawing();
         Order();
 
-        Signal<MS_Draw_FX>().Dispatch();
+        Play(EnterRoom, "click DrawBootstrap/RoomGui/DoFX");
         string model = VirtualCCHelper.MapsFolderPath + VirtualCCHelper.JsonFileName + ".fbx";
         Assert.True(World.Until(() => File.Exists(model) && UnityEngine.Object.FindObjectsOfType<CCCenterView>().Length == 1, 600));
-        Signal<MS_CommandCtr>().Dispatch(new BaseParameter(CommandType.Undo));
+        Play("click DrawBootstrap/RoomGui/DoReturn", "click DrawBootstrap/Undo");
 
         Assert.IsType<Frame>(Assert.Single(VirtualCCHelper.ReleationMap).Value);
         Assert.Same(center, VirtualCCHelper.ccCenterView);
@@ -483,30 +418,16 @@ public class DrawOutputJobsTests
     {
         VirtualCCHelper.PHPAccessToken = "token"; // logged in, as the panel expects
         OpenDrawing();
-        var colors = View<CCDrawColorView>(v =>
-        {
-            v.SelfObject = Child(v, "Panel");
-            v.groups = Child(v, "Groups");
-            v.hiddenBtn = Child<Button>(v, "Hide");
-            v.officalButton = Child<Button>(v, "Offical");
-            Child<Text>(v, "Offical/Text");
-            v.personalButton = Child<Button>(v, "Personal");
-            Child<Text>(v, "Personal/Text");
-            v.colorCardEditButton = Child<Button>(v, "Edit");
-            v.officalContent = Child(v, "OfficalContent");
-            v.personalContent = Child(v, "PersonalContent");
-            v.GlassGroup = new List<GameObject>();
-        });
-        var menu = SecondMenu();
+        var colors = UnityEngine.Object.FindObjectOfType<CCDrawColorView>();
 
-        Click(menu.colorBtn);
+        Play("click DrawBootstrap/CCTopSecondMenuView/colorBtn");
         Assert.True(colors.IsOpenState && colors.SelfObject.activeSelf);
-        colors.DoClick_InProfile("3");
+        Play("type DrawBootstrap/CCDrawColorView/DoClick_InProfile 3");
 
         var texture = Resources.Load<Texture>("Textures/Color_Profile/3");
         Assert.Same(texture, VirtualCCHelper.Mat_BarTwo.mainTexture);
         Assert.Equal("Textures/Color_Profile/3", CCDrawColorView.currentOrderImageUrl);
-        Click(colors.hiddenBtn);
+        Play("click DrawBootstrap/CCDrawColorView/hiddenBtn");
         Assert.False(colors.IsOpenState);
     }
 
@@ -519,38 +440,13 @@ public class DrawOutputJobsTests
         var product = new ProductInfoKS { Id = 5, ParentId = 1, Name = "P65", OrderFormats = new List<order_format> { count, width } };
         VirtualCCHelper.CurrentProductData = new ProductInfoData { ProductInfoList = new List<ProductInfoKS> { new ProductInfoKS { Id = 1, ParentId = 0, Name = "Series" }, product } };
         VirtualCCHelper.CurrentProductInfoKS = null;
-        foreach (var name in new[] { "Prefab/Draw/Series_Item", "Prefab/Draw/Series_ProductItem" })
-        {
-            var item = (GameObject)Resources.Load(name, typeof(GameObject));
-            item.AddComponent<Image>();
-            item.AddComponent<Button>();
-            Child<Text>(item.transform, "Text");
-        }
-        var row = ((GameObject)Resources.Load("Prefab/UI/OrderFormatItem", typeof(GameObject))).AddComponent<CCOrderFormatItemView>();
-        row.NameTextGameObject = Child<Text>(row, "Name").gameObject;
-        row.ValueInputFieldGameObject = Child<InputField>(row, "Value").gameObject;
-        row.DropDownObjectValue = Child<Dropdown>(row, "Choice").gameObject;
-        var format = View<CCDrawOrderFormatView>(v =>
-        {
-            v.SelfObject = Child(v, "Panel");
-            v.MenuOpenOrderFormatBtn = Child<Button>(v, "Open");
-            foreach (var path in new[] { "Content_Products/Serious/Group", "Content_Products/Data/Group", "Content_OrderFormat/OrderFormats/Group" })
-                Child(v.SelfObject.transform, path);
-            Child<RawImage>(v.SelfObject.transform, "Center/RawImage");
-            Child<InputField>(v.SelfObject.transform, "Center/Title_Count/InputField");
-            Child<Button>(v.SelfObject.transform, "Center/Title_Products/Btn");
-            Child<Text>(v.SelfObject.transform, "Center/Title_Products/Btn/Text");
-            Child<Button>(v.SelfObject.transform, "Bottom/Save");
-            Child<Button>(v.SelfObject.transform, "Bottom/Cancel");
-        });
+        var format = UnityEngine.Object.FindObjectOfType<CCDrawOrderFormatView>();
         var panel = format.SelfObject.transform;
+        const string Panel = "DrawBootstrap/CCDrawOrderFormatView/SelfObject/";
 
-        Click(format.MenuOpenOrderFormatBtn);
-        Click(panel.Find("Center/Title_Products/Btn").GetComponent<Button>());
-        Click(panel.Find("Content_Products/Serious/Group/Item-Series").GetComponent<Button>());
-        Click(panel.Find("Content_Products/Data/Group/Item-P65").GetComponent<Button>());
-        panel.Find("Center/Title_Count/InputField").GetComponent<InputField>().text = "3";
-        Click(panel.Find("Bottom/Save").GetComponent<Button>());
+        Play("click DrawBootstrap/CCDrawOrderFormatView/MenuOpenOrderFormatBtn", "click " + Panel + "Center/Title_Products/Btn",
+            "click " + Panel + "Content_Products/Serious/Group/Item-Series", "click " + Panel + "Content_Products/Data/Group/Item-P65",
+            "type " + Panel + "Center/Title_Count/InputField 3", "click " + Panel + "Bottom/Save");
 
         Assert.Same(product, VirtualCCHelper.CurrentProductInfoKS);
         Assert.Equal("3", count.value);
@@ -562,24 +458,19 @@ public class DrawOutputJobsTests
     public void SampleRoomOpensOnlyInTwoDAndReturnsToTheMenu()
     {
         OpenDrawing();
-        var room = Room();
-        var menu = View<CCMenuView>(v => Child<Button>(v, "TopSecond/DoRoom"));
+        var room = UnityEngine.Object.FindObjectOfType<CC3DRoomView>();
         var infos = Infos();
-        var enter = menu.transform.Find("TopSecond/DoRoom").GetComponent<Button>();
 
-        Click(VirtualCCHelper.ccShowModeView.threeBtn);
-        Click(enter);
+        Play("click DrawBootstrap/CCShowModeView/threeBtn", "click DrawBootstrap/CCMenuView/TopSecond/DoRoom");
         Assert.Equal(new[] { "请2D模式下进去样板间" }, infos);
         Assert.False(room.RoomGui.activeSelf);
 
-        Click(VirtualCCHelper.ccShowModeView.twoBtn);
-        Click(enter);
+        Play("click DrawBootstrap/CCShowModeView/twoBtn", EnterRoom);
         Assert.True(room.RoomGui.activeSelf && VirtualCCHelper.In2DRoomStatus);
         Assert.False(VirtualCCHelper.GUIMenuObject.activeSelf);
         Assert.Same(Resources.Load<Texture>("Textures/Color_Room/0"), room.transform.Find("RoomGui/Background").GetComponent<RawImage>().texture);
 
-        Click(room.RoomGui.transform.Find("DoReturn").GetComponent<Button>());
-        World.Frames(1);
+        Play("click DrawBootstrap/RoomGui/DoReturn");
         Assert.False(room.RoomGui.activeSelf || VirtualCCHelper.In2DRoomStatus);
         Assert.True(VirtualCCHelper.GUIMenuObject.activeSelf);
         Assert.Equal(0, room.transform.childCount);
@@ -589,24 +480,38 @@ public class DrawOutputJobsTests
     public void RoomPhotoFromTheGalleryBecomesTheBackdrop()
     {
         OpenDrawing();
-        var room = Room();
-        Signal<MS_Draw_DoEnterRoom>().Dispatch();
-        var photo = View<CCRoomPhotoView>(v =>
-        {
-            v.SelfObject = Child(v, "Panel");
-            foreach (var path in new[] { "Background", "Function/TakePhoto", "Function/LocalPhoto", "TakePhotoPanel/OK", "TakePhotoPanel/Cancel", "TakePhotoPanel/Return", "TakePhotoPanel/Take" })
-                Child<Button>(v.SelfObject.transform, path);
-            Child<RawImage>(v.SelfObject.transform, "TakePhotoPanel/RawImage");
-        });
+        var photo = UnityEngine.Object.FindObjectOfType<CCRoomPhotoView>();
         Directory.CreateDirectory(NativeGallery.GalleryFolder);
         File.WriteAllBytes(Path.Combine(NativeGallery.GalleryFolder, "room.png"), new Texture2D(40, 30).EncodeToPNG());
 
-        Click(room.RoomGui.transform.Find("DoPhoto").GetComponent<Button>());
+        Play(EnterRoom, "click DrawBootstrap/RoomGui/DoPhoto");
         Assert.True(photo.SelfObject.activeSelf);
-        Click(photo.SelfObject.transform.Find("Function/LocalPhoto").GetComponent<Button>());
+        Play("click DrawBootstrap/CCRoomPhotoView/SelfObject/Function/LocalPhoto");
 
         Assert.Equal((40, 30), (VirtualCCHelper.RoomRaw.texture.width, VirtualCCHelper.RoomRaw.texture.height));
         Assert.False(photo.SelfObject.activeSelf);
+    }
+
+    /// <summary>
+    /// Job 68: on Android the laser measure's buttons call its plug-in; the length it sends back
+    /// (metres and a unit letter) lands in millimetres in the focused field, here the width of the
+    /// single-dimension panel that a click on the frame's width label opens.
+    /// </summary>
+    [Fact]
+    public void LaserMeasureFillsTheFocusedFieldInMillimetres()
+    {
+        OpenDrawing();
+        UnityStandIn.Host.Platform = RuntimePlatform.Android;
+        var label = ((Frame)VirtualCCHelper.ReleationMap[0]).hDownInfoLabel.CenterPos;
+
+        string calls = Output(() => Play(new[] { "click CCBlueToothInput/liangChiBaoButton", "click CCBlueToothInput/onStartMeasureButtonClicked",
+            "click DrawBootstrap/CCModificationMgrView" }.Concat(DrawJobsTests.Click(label.x, label.y)).ToArray()));
+        Assert.Contains(".openLiangChiBao()", calls);
+        Assert.Contains(".startMeasure()", calls);
+        // The plug-in's reading, which its native side sends to the object (UnitySendMessage).
+        UnityEngine.Object.FindObjectOfType<CCBlueToothInput>().ReceiveData("1.234m");
+
+        Assert.Equal("1234", UnityEngine.Object.FindObjectOfType<CCUIFrameAncillaryView>().WidthInputObject.GetComponentInChildren<InputField>().text);
     }
 
     [Theory]
@@ -616,10 +521,8 @@ public class DrawOutputJobsTests
     {
         OpenDrawing(draw: false);
         VirtualCCHelper.IsFactoryUser = factory;
-        var top = TopMenu();
 
-        Click(top.retureBtn);
-        Confirm();
+        Play("click DrawBootstrap/CCTopMenuView/retureBtn", Confirm);
 
         Assert.True(World.Until(() => SceneManager.GetActiveScene().name == scene));
     }
@@ -678,19 +581,20 @@ public class DrawOutputJobsTests
     [Fact]
     public void DxfProfilesAreDownloadedOnlyWhenMissing()
     {
-        OpenDrawing(draw: false);
+        World.Reset();
+        foreach (var name in new[] { "bb", "frame", "leafglass", "leafscreen", "mullion", "yxfixglass", "zj" })
+            Site.Put(Dxf, "storage", "dxf", "0", name + ".dxf");
+        DrawScene();
+        // The start-up helpers set the folders in the frame the scene loads at the end of; DXFMgr starts in the next.
+        World.Frames(1);
         string folder = VirtualCCHelper.DXFFolderPath + "0/";
         Directory.CreateDirectory(folder);
         File.WriteAllText(folder + "frame.dxf", "kept");
-        foreach (var name in new[] { "bb", "frame", "leafglass", "leafscreen", "mullion", "yxfixglass", "zj" })
-            Site.Put(Dxf, "storage", "dxf", "0", name + ".dxf");
-        // The scene's own DXFMgr asked for all seven at its start, when the server had none.
-        int sent = Site.Asked("GET", "http://storage.example/dxf/0/").Length;
 
-        new GameObject("DXF").AddComponent<DXFMgr>();
-        World.Frames(1);
+        World.Frames(2);
 
-        Assert.Equal(sent + 6, Site.Asked("GET", "http://storage.example/dxf/0/").Length);
+        Assert.True(World.Until(() => File.Exists(folder + "mullion.dxf")));
+        Assert.Equal(6, Site.Asked("GET", "http://storage.example/dxf/0/").Length);
         Assert.Equal("kept", File.ReadAllText(folder + "frame.dxf"));
         Assert.Equal(Dxf, File.ReadAllText(folder + "mullion.dxf"));
     }

@@ -30,17 +30,15 @@ public class KjlImportTests
         World.Reset();
         VirtualCCHelper.JsonFileName = null;
         VirtualCCHelper.CurrentProductData = new ProductInfoData { ProductInfoList = new System.Collections.Generic.List<ProductInfoKS>() };
-        var start = new GameObject("Start");
-        start.AddComponent<InitPath>();
-        start.AddComponent<InitParaConfig>();
+        Stage.DrawScene();
+        // Where RemoteDataMgr's download puts the file, and the flag its OnDownLoad sets; the start-up
+        // helpers set the folders in the frame the scene loads at the end of, which reads the flag.
+        VirtualCCHelper.KJLData = true;
         World.Frames(1);
-        // Where RemoteDataMgr's download puts the file, and the flags its OnDownLoad sets.
         Directory.CreateDirectory(VirtualCCHelper.LocalDBFolderPath + "KJLRemoteData/");
         VirtualCCHelper.KJLDataPath = VirtualCCHelper.LocalDBFolderPath + "KJLRemoteData/window.json";
         File.WriteAllText(VirtualCCHelper.KJLDataPath, Window);
-        VirtualCCHelper.KJLData = true;
 
-        Stage.DrawScene();
         Assert.True(World.Until(() => VirtualCCHelper.ReleationMap.Values.OfType<GlassLeaf>().Any()));
 
         Assert.False(VirtualCCHelper.KJLData);

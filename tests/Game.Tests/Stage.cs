@@ -72,17 +72,17 @@ public static class Stage
     }
 
     /// <summary>
-    /// Starts Scene_Draw through the player, with the drawing state the earlier scenes leave cleared.
-    /// The frame that builds the scene has run.
+    /// Asks the player for Scene_Draw, with the drawing state the earlier scenes leave cleared. In the
+    /// next frame the login scene's start-up helpers set the folders in this test's data folder,
+    /// and the scene loads at its end.
     /// </summary>
-    public static ContextView DrawScene()
+    public static void DrawScene()
     {
+        VirtualCCHelper.LocalDBFolderPath = null;
         VirtualCCHelper.LoadCorner = false;
         VirtualCCHelper.CurrentGameObject = null;
         VirtualCCHelper.CmdType = CommandType.None;
         VirtualCCHelper.GALSARENShowMode = ShowMode.None;
         Assert.True(Scenes.Load("Scene_Draw"));
-        World.Frames(1);
-        return UnityEngine.Object.FindObjectOfType<ContextView>();
     }
 }

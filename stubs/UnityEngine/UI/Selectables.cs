@@ -122,12 +122,17 @@ namespace UnityEngine.UI
 
         public SliderEvent onValueChanged { get; } = new SliderEvent();
 
+        // The range the inspector sets (0 to 1 unless set), in whole numbers when wholeNumbers is set.
+        public float minValue { get; set; }
+        public float maxValue { get; set; } = 1f;
+        public bool wholeNumbers { get; set; }
+
         public float value
         {
             get => m_Value;
             set
             {
-                value = Mathf.Clamp01(value);
+                value = Math.Clamp(wholeNumbers ? MathF.Round(value) : value, minValue, maxValue);
                 if (m_Value == value) return;
                 m_Value = value;
                 onValueChanged.Invoke(value);

@@ -239,6 +239,9 @@ namespace Assets.Scripts.Comm
             hDownInfoLabel = new InfoLabel(P1M, P2M, InfoLabelType.Level3, InfoLabelDirection.HorizentalDown);
             //构造垂直防盗条
             vRightInfoLabel = new InfoLabel(P1M, P2M, InfoLabelType.Level3, InfoLabelDirection.VerticalRight);
+            // The top and left labels are not drawn, but ReCal's base moves them.
+            hUpInfoLabel = new InfoLabel(new Vector2(P1M.x, P2M.y), P2M, InfoLabelType.Level3, InfoLabelDirection.HorizentalUp);
+            vLeftInfoLabel = new InfoLabel(P1M, new Vector2(P1M.x, P2M.y), InfoLabelType.Level3, InfoLabelDirection.VerticalLeft);
             //构造砖墙
 
             if (wallShow)
