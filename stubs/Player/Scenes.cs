@@ -9,6 +9,7 @@ using System.Linq;
 using System.Reflection;
 using Assets.Comm.Scripts;
 using Assets.Scripts.Comm;
+using Assets.Scripts.Models;
 using Assets.Scripts.Views;
 using strange.extensions.context.impl;
 using strange.extensions.mediation.impl;
@@ -49,9 +50,15 @@ public static class Scenes
         { (typeof(DrawBootstrap), "RootGroupObject"), go => go.GetComponent<CCCenterView>() },
         // The 2D cameras are the orthographic main cameras facing the drawing plane; the draw scene's zooms and pans.
         { (typeof(DrawBootstrap), "Camera2DObject"), go => { MainCamera(go); go.GetComponent<CamZoomAndMove2D>(); } },
+        // The frame menu is the frame tool, its command set in the inspector.
+        { (typeof(DrawBootstrap), "MenuFrameObject"), go => go.GetComponent<CCOpeEleFrameView>().type = CommandType.Create_Frame },
         { (typeof(DrawAnyFrameBootstrap), "CameraTwo"), MainCamera },
         // The home order list's scrollbar carries the tag its view finds it by.
         { (typeof(CCHomeOrderMgrView), "SelfGameObject"), go => go.transform.Find("Scrollbar").gameObject.tag = "ScrollbarControl" },
+        // The sash panel's leaf count slider runs over the leaf counts (it skips those it has no layout for).
+        { (typeof(CCUIBaseSashView), "SashCountValueObject"), go => { var s = go.GetComponent<Slider>(); (s.minValue, s.maxValue, s.wholeNumbers) = (2, 7, true); } },
+        // The sample room's buttons lie beside its view, whose own children (the room it loads) it clears.
+        { (typeof(CC3DRoomView), "RoomGui"), go => go.transform.SetParent(go.transform.parent.parent, false) },
         // The order-format panel.
         { (typeof(CCDrawOrderFormatView), "SelfObject"), go => go.GetComponent<CCDrawOrderFormat>() },
         // The sunroom's event system, raycaster and cameras publish themselves.
@@ -83,6 +90,10 @@ public static class Scenes
     {
         // The show-mode view turns the draw scene's 3D camera on and off.
         { typeof(CCShowModeView), b => { if (made.OfType<DrawBootstrap>().LastOrDefault() is DrawBootstrap d) ((CCShowModeView)b).Camera3DObj = d.Camera3DObject; } },
+        // A drawn part's SelfManager stands for the part's own object where the code names no other (a prefab's reference to its root).
+        { typeof(SelfManager), b => ((SelfManager)b).OwnGameObject = b.gameObject },
+        // The draw scene's edit panels are its panel views.
+        { typeof(CCModificationMgrView), b => { foreach (var panel in Panels) panel.Key.SetValue(b, made.Last(m => m != null && m.GetType() == panel.Value).gameObject); } },
         // The sunroom's reset button asks through the scene's reset dialog.
         { typeof(CtrBtnMgr), b => { if (made.OfType<DrawAnyFrameBootstrap>().LastOrDefault() is DrawAnyFrameBootstrap d) ((CtrBtnMgr)b).ResetConfirmObject = d.ResetConfirmObject; } },
         // The role panel opens only for an account that is both dealer and factory (Scene_Login.LoginToCC).
@@ -125,6 +136,19 @@ public static class Scenes
             "Create_AnyHQB Create_AnyLeafDoor Create_AnyDoubleLeafDoor" },
         { typeof(CCOpeEleAnySashView), "Create_AnyGlassSashs Create_AnySashDoor" },
         { typeof(CCSHOpeEleView), "Undo Redo Delete" },
+        { typeof(CCOpeEleView), "Undo Redo Delete" },
+        { typeof(CCOpeEleBarView), "Create_HBar Create_VBar" },
+        { typeof(CCOpeEleGlassView), "Create_Glass" },
+        { typeof(CCOpeEleFlyScreenView), "Create_FlyScreen" },
+        { typeof(CCOpeEleGlassLeafView), "Create_GlassLeaf" },
+        { typeof(CCOpeEleScreenLeafView), "Create_ScreenLeaf" },
+        { typeof(CCOpeEleDoubleGlassLeafView), "Create_DoubleGlassLeaf" },
+        { typeof(CCOpeEleDoubleScreenLeafView), "Create_DoubleScreenLeaf" },
+        { typeof(CCOpeEleGlassSashView), "Create_GlassSashs" },
+        { typeof(CCOpeEleScreenSashView), "Create_ScreenSashs" },
+        { typeof(CCOpeEleGlassFoldLeafView), "Create_FoldLeaf" },
+        { typeof(CCOpeEleLeafInLeafView), "Create_LeafInLeaf" },
+        { typeof(CCOpeEleWallView), "Create_Wall" },
     };
 
     // Handlers the scene and prefab files wire in the inspector (a control's event calls them, no code
@@ -207,6 +231,10 @@ public static class Scenes
     // The object of the scene's T.
     static GameObject Own<T>() where T : MonoBehaviour => made.OfType<T>().LastOrDefault(m => m != null && Host.InScene(m.gameObject))?.gameObject;
 
+    // The draw scene's edit panels, hidden until CCModificationMgrView opens one: its field ModiX holds CCUIXView (ModiSash CCUIBaseSashView).
+    static readonly Dictionary<FieldInfo, Type> Panels = typeof(CCModificationMgrView).GetFields().Where(f => f.Name.StartsWith("Modi")).ToDictionary(f => f,
+        f => typeof(CCUIFrameView).Assembly.GetType("Assets.Scripts.Views.CCUI" + f.Name.Substring(4) + "View") ?? typeof(CCUIFrameView).Assembly.GetType("Assets.Scripts.Views.CCUIBase" + f.Name.Substring(4) + "View"));
+
     // Prefabs (Resources paths) and what they hold that no lookup makes.
     static readonly Dictionary<string, Action<GameObject>> Prefabs = new Dictionary<string, Action<GameObject>>
     {
@@ -216,9 +244,15 @@ public static class Scenes
         // A sunroom frame's size labels: a click on their value (CValue) edits it, by the collider there.
         { "Prefab/AnyFrame/InfoLabel/AnyFrameHInfo", go => ClickArea(go.transform.Find("CValue"), "FrameValue") },
         { "Prefab/AnyFrame/InfoLabel/AnyFrameVInfo", go => ClickArea(go.transform.Find("CValue"), "FrameValue") },
+        // A frame's dimension label shows its value (CValue), clicked on a collider named after the label.
+        { "Prefab/FrameHDownInfo", go => ClickArea(go.transform.Find("CValue"), "FrameHDownValue") },
+        { "Prefab/FrameVRightInfo", go => ClickArea(go.transform.Find("CValue"), "FrameVRightValue") },
+        { "Prefab/FrameHUpInfo", go => ClickArea(go.transform.Find("CValue"), "FrameHUpValue") },
+        { "Prefab/FrameVLeftInfo", go => ClickArea(go.transform.Find("CValue"), "FrameVLeftValue") },
     };
 
-    // A child holding a 0.3 x 0.15 m collider facing the camera, and nothing else (so no placeholder).
+    // A child holding a 0.3 x 0.15 m collider facing the camera, and nothing else: not a placeholder, so
+    // the click's look-up of a SelfManager on it finds none.
     static void ClickArea(Transform parent, string name)
     {
         if (parent.Cast<Transform>().Any(child => child.name == name)) return;
@@ -333,7 +367,7 @@ public static class Scenes
     {
         for (int i = first; i < made.Count; i++) Fill(made[i]);
         int last = made.Count;
-        for (int i = first; i < last; i++) made[i].gameObject.SetActive(!Hidden.Contains(made[i].GetType()));
+        for (int i = first; i < last; i++) made[i].gameObject.SetActive(!Hidden.Contains(made[i].GetType()) && !Panels.ContainsValue(made[i].GetType()));
     }
 
     /// <summary>
@@ -344,6 +378,11 @@ public static class Scenes
     /// </summary>
     static void Fill(MonoBehaviour b)
     {
+        // A draw edit panel is its own SelfObject (it opens by activating its object, and closes
+        // itself), and its XInputObject is its row Group/X, whose input field the panel reads.
+        if (Panels.ContainsValue(b.GetType()))
+            foreach (var f in b.GetType().GetFields().Where(f => f.FieldType == typeof(GameObject) && (f.Name == "SelfObject" || f.Name.EndsWith("InputObject"))))
+                f.SetValue(b, f.Name == "SelfObject" ? b.gameObject : b.transform.Find("Group/" + f.Name.Replace("InputObject", "")).gameObject);
         for (var t = b.GetType(); t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
         {
             foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
