@@ -18,9 +18,6 @@ using static Stage;
 /// </summary>
 public class BackgroundJobsTests
 {
-    /// <summary>The user's input lines, played by the player; what it printed.</summary>
-    static string Play(params string[] lines) => Output(() => Actions.Play(new StringReader(string.Join("\n", lines))));
-
     /// <summary>Scene_Draw, which holds the update check, started on the platform with the update file on the server.</summary>
     static void StartDrawScene(RuntimePlatform platform, string version)
     {

@@ -12,6 +12,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Stage;
 
 /// <summary>
 /// Jobs 46-54, the window and door editor of Scene_Draw, as its user draws: the frame dialog, the
@@ -53,9 +54,6 @@ public class DrawJobsTests
         VirtualCCHelper.RegisterID = "3";
         VirtualCCHelper.FactoryMaps = new FactoryMaps();
     }
-
-    /// <summary>Plays the user's input lines (the player's Actions) in the running scene.</summary>
-    internal static void Play(params string[] lines) => Actions.Play(new StringReader(string.Join("\n", lines)));
 
     /// <summary>The first frame, its type and size chosen in the dialog that opens on an empty drawing.</summary>
     internal static string[] Frame(string type = "Normal") => new[]

@@ -25,8 +25,6 @@ public class DrawOutputJobsTests
 
     static T Signal<T>() => context.context.injectionBinder.GetInstance<T>();
 
-    static void Play(params string[] lines) => DrawJobsTests.Play(lines);
-
     /// <summary>
     /// Scene_Draw (Stage.DrawScene) as the player loads it after the login scene's start helpers
     /// ran; then the user draws a 1500x1200 frame with a glass leaf.
@@ -360,7 +358,7 @@ public class DrawOutputJobsTests
         // The drawing's render button, then the capture's send button once it shows.
         Play("click DrawBootstrap/RootGroupObject/DoRender", "wait 3");
         Assert.True(capture.SendBtnObject.activeSelf);
-        string output = Output(() => Play("click DrawBootstrap/CCCaptureCameraView/SendBtnObject"));
+        string output = Play("click DrawBootstrap/CCCaptureCameraView/SendBtnObject");
 
         string url = output.Split('\n').Single(l => l.StartsWith("Application.OpenURL: ")).Substring(21).Trim();
         Assert.StartsWith("cc://", url);
@@ -504,8 +502,8 @@ public class DrawOutputJobsTests
         UnityStandIn.Host.Platform = RuntimePlatform.Android;
         var label = ((Frame)VirtualCCHelper.ReleationMap[0]).hDownInfoLabel.CenterPos;
 
-        string calls = Output(() => Play(new[] { "click CCBlueToothInput/liangChiBaoButton", "click CCBlueToothInput/onStartMeasureButtonClicked",
-            "click DrawBootstrap/CCModificationMgrView" }.Concat(DrawJobsTests.Click(label.x, label.y)).ToArray()));
+        string calls = Play(new[] { "click CCBlueToothInput/liangChiBaoButton", "click CCBlueToothInput/onStartMeasureButtonClicked",
+            "click DrawBootstrap/CCModificationMgrView" }.Concat(DrawJobsTests.Click(label.x, label.y)).ToArray());
         Assert.Contains(".openLiangChiBao()", calls);
         Assert.Contains(".startMeasure()", calls);
         // The plug-in's reading, which its native side sends to the object (UnitySendMessage).

@@ -13,9 +13,9 @@ public class FactoryInputTests
         Assert.True(Scenes.Load("Scene_FactoryMain"));
         const string Projects = "CCMainRoot/CCMainView/projectGameObject/CCProjectsMgrView", Dialog = Projects + "/CCMainProjectInfoView/";
 
-        string shown = Output(() => Actions.Play(new StringReader(string.Join("\n", "click " + Projects + "/onAddButtonClicked",
+        string shown = Play("click " + Projects + "/onAddButtonClicked",
             "type " + Dialog + "nameInputFieldGameObject Villa", "type " + Dialog + "addressInputFieldGameObject Road 1",
-            "type " + Dialog + "telephoneInputFieldGameObject 555", "click " + Dialog + "onOkButtonClicked", "show " + Projects))));
+            "type " + Dialog + "telephoneInputFieldGameObject 555", "click " + Dialog + "onOkButtonClicked", "show " + Projects);
 
         Assert.Matches(Projects + "/TargetGroup/Item-1 Text=\"[0-9.]+ Villa\"", shown);
         Assert.DoesNotContain(Dialog + "projectInfoDialogGameObject", shown);
@@ -23,9 +23,9 @@ public class FactoryInputTests
         Assert.True(Directory.Exists(folder));
         Assert.Contains("\"Road 1\"", File.ReadAllText(VirtualCCHelper.ConfigFolderPath + VirtualCCHelper.LocalProjectCategoryFileName));
 
-        shown = Output(() => Actions.Play(new StringReader(string.Join("\n", "click " + Projects + "/TargetGroup/Item-1/onOperationButtonClicked",
+        shown = Play("click " + Projects + "/TargetGroup/Item-1/onOperationButtonClicked",
             "click " + Projects + "/TargetGroup/Item-1/editButtonGameObject", "type " + Dialog + "nameInputFieldGameObject Villa B",
-            "click " + Dialog + "onOkButtonClicked", "show " + Projects))));
+            "click " + Dialog + "onOkButtonClicked", "show " + Projects);
         Assert.Matches(Projects + "/TargetGroup/Item-1 Text=\"[0-9.]+ Villa B\"", shown);
         Assert.False(Directory.Exists(folder));
         Assert.True(Directory.Exists(VirtualCCHelper.LocalDBFolderPath + VirtualCCHelper.currentProjectCategory.getSubDirName()));

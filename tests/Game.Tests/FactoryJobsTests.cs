@@ -70,7 +70,7 @@ public class FactoryJobsTests
     }
 
     /// <summary>Plays the user's input lines through the player; what it printed (`show`).</summary>
-    static string Play(params string[] lines) => Output(() => Actions.Play(new StringReader(string.Join("\n", lines.Select(line => line.TrimEnd('/'))))));
+    static string Play(params string[] lines) => Stage.Play(lines.Select(line => line.TrimEnd('/')).ToArray());
 
     static T Scene<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
 

@@ -62,9 +62,6 @@ public class HomeJobsTests
     /// <summary>The loading overlay is down: the order request that raised it has been answered.</summary>
     static bool Loaded() => !AsyncLoadingSingleton.GetInstance().canvas.enabled;
 
-    /// <summary>Plays the user's input lines through the player; returns what it printed.</summary>
-    static string Play(params string[] lines) => Output(() => Actions.Play(new StringReader(string.Join("\n", lines))));
-
     /// <summary>The active objects under the path and what they show (`show`).</summary>
     static string Screen(string path) => Play("show " + path.TrimEnd('/'));
 

@@ -26,24 +26,6 @@ public class LoginJobsTests
         Assert.True(Scenes.Load("Scene_Login"));
     }
 
-    /// <summary>Plays the user's input lines as the player reads them; returns what it printed. Every line must play.</summary>
-    static string Play(params string[] lines)
-    {
-        var errors = new StringWriter();
-        var stderr = Console.Error;
-        Console.SetError(errors);
-        string shown;
-        try
-        {
-            shown = Output(() => Actions.Play(new StringReader(string.Join("\n", lines))));
-        }
-        finally
-        {
-            Console.SetError(stderr);
-        }
-        Assert.DoesNotContain("Can't play", errors.ToString());
-        return shown;
-    }
 
     static string[] LogIn(string user, string password) =>
         new[] { "type " + Login + "_userField " + user, "type " + Login + "_passwordField " + password, "click " + Login + "loginButton" };

@@ -2,52 +2,30 @@ using System;
 using System.IO;
 using Assets.Scripts.Comm;
 using Assets.Scripts.Models;
-using Assets.Scripts.Views;
-using strange.extensions.context.impl;
-using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// What several job tests set up alike: the parts the Unity scenes and prefabs hold and the
-/// player's blank objects lack, and what the program wrote or sent.
+/// What several job tests share: the draw scene's start, and what the program writes to its output.
 /// </summary>
 public static class Stage
 {
-    /// <summary>The object at path under parent (made where missing), with a T on it.</summary>
-    public static T Child<T>(Component parent, string path) where T : Component => Child<T>(parent.gameObject, path);
-
-    public static T Child<T>(GameObject parent, string path) where T : Component
+    /// <summary>Plays the user's input lines as the player reads them; returns what it printed. Every line must play.</summary>
+    public static string Play(params string[] lines)
     {
-        var t = parent.transform;
-        foreach (var name in path.Split('/'))
+        var errors = new StringWriter();
+        var stderr = Console.Error;
+        Console.SetError(errors);
+        string shown;
+        try
         {
-            var next = t.Find(name);
-            if (next == null)
-            {
-                next = new GameObject(name).transform;
-                next.SetParent(t, false);
-            }
-            t = next;
+            shown = Output(() => Actions.Play(new StringReader(string.Join("\n", lines))));
         }
-        return t.GetComponent<T>() ?? t.gameObject.AddComponent<T>();
-    }
-
-    public static GameObject Child(Component parent, string path) => Child<Transform>(parent, path).gameObject;
-
-    /// <summary>
-    /// A behaviour of a scene on a new object under parent (the scene's context view), its inspector
-    /// fields filled before it wakes, so it joins the context and its mediator starts it.
-    /// </summary>
-    public static T Wake<T>(GameObject parent, Action<T> fill) where T : MonoBehaviour
-    {
-        var go = new GameObject(typeof(T).Name);
-        go.SetActive(false);
-        if (parent != null) go.transform.SetParent(parent.transform, false);
-        var behaviour = go.AddComponent<T>();
-        fill(behaviour);
-        go.SetActive(true);
-        return behaviour;
+        finally
+        {
+            Console.SetError(stderr);
+        }
+        Assert.DoesNotContain("Can't play", errors.ToString());
+        return shown;
     }
 
     /// <summary>What the program writes to standard output (Debug.Log, Application.OpenURL) while the action runs.</summary>

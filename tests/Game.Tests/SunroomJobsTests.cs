@@ -45,8 +45,7 @@ public class SunroomJobsTests
     }
 
     /// <summary>Plays the user's input lines (a step is a line or several) through the player; what it printed.</summary>
-    static string Play(params object[] steps) =>
-        Output(() => Actions.Play(new StringReader(string.Join("\n", steps.SelectMany(s => s as string[] ?? new[] { (string)s })))));
+    static string Play(params object[] steps) => Stage.Play(steps.SelectMany(s => s as string[] ?? new[] { (string)s }).ToArray());
 
     /// <summary>
     /// The frame tool's dialog: the controls that pick the shape (a shortcut button, or a group tab
@@ -405,7 +404,7 @@ public class SunroomJobsTests
         DrawDesign();
         string list = Play("click " + Series + "productSeriousBtn", "show " + Series + "selfGameObject/Panel/Group");
         Assert.Contains("Group/ProductSeriesItem(Clone) Text=\"S80\"", list);
-        Assert.DoesNotContain("selfGameObject", Play("click " + Series + "selfGameObject/Panel/Group/ProductSeriesItem(Clone)", "wait 2", "show " + Series));
+        Assert.DoesNotContain(Series + "selfGameObject", Play("click " + Series + "selfGameObject/Panel/Group/ProductSeriesItem(Clone)", "wait 2", "show"));
 
         Assert.Equal(0.08, VirtualSunHouseHelper.MullionWidthM, 6);
         Assert.Equal(0.1, VirtualSunHouseHelper.LeafWidthM, 6);
