@@ -34,16 +34,10 @@ namespace ServersStandIn
                     if (design == null) return new Reply(400, "\"design expected\"");
                     design["id"] = 0;
                     return Reply.Json(designs.Keep(design));
-                case "PUT CCDesignMobile/Putcc_design_mobile":
-                    var changed = Parse(r.Text);
-                    if (changed == null || designs.Find(id) == null) return new Reply(404, "\"Not Found\"");
-                    changed["id"] = id;
-                    return Reply.Json(designs.Keep(changed));
                 case "DELETE CCDesignMobile/Deletecc_design_mobile":
                     var deleted = designs.Find(id);
                     return deleted != null && designs.Delete(id) ? Reply.Json(deleted) : new Reply(404, "\"Not Found\"");
                 case "POST OrderFromForKS/PostPendingOrderbyKS":
-                case "POST OrderFromForKS/PostPendingOrderByScan":
                     return Order(server, r.Text);
                 case "GET OrderFromForKS/GetOrderStatus":
                 case "GET OrderFromForKS/GetOrderGroupImage":
