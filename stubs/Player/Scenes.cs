@@ -72,6 +72,9 @@ public static class Scenes
         // The sunroom's equal split offers 2 to 9 panes (the panel counts 2 + the picked option).
         { (typeof(SHGUIUniformGlassCreate), "uniformCountDropDown"), go => go.GetComponent<Dropdown>().options.AddRange(
             Enumerable.Range(2, 8).Select(n => new Dropdown.OptionData { text = n.ToString() })) },
+        // The draw scene's equal split offers the same counts.
+        { (typeof(GUIUniformGlassCreate), "uniformCountDropDown"), go => go.GetComponent<Dropdown>().options.AddRange(
+            Enumerable.Range(2, 8).Select(n => new Dropdown.OptionData { text = n.ToString() })) },
         // The sunroom's frame dialog tells its shortcut buttons and shape-group tabs by object name.
         { (typeof(UISHAnyFrameMgr), "FrameRectBtn"), go => go.name = "Rect" },
         { (typeof(UISHAnyFrameMgr), "FrameTrapOnRightUpBtn"), go => go.name = "TrapOnTopRight" },

@@ -117,6 +117,27 @@ public class DrawJobsTests
         Assert.NotNull(sash.AttachObject);
     }
 
+    /// <summary>
+    /// Issue 22: a casement leaf of a saved design reopens with its lock, and keeps it when the
+    /// frame's width is edited (both recalculate the leaf).
+    /// </summary>
+    [Fact]
+    public void ReopenedLeafKeepsItsLockThroughAFrameWidthEdit()
+    {
+        Open();
+        FactoryUser();
+        Play(Lines(Frame(), Use("Create_GlassLeaf", 0.75f, 0.6f), new[] { "click DrawBootstrap/CCTopMenuView/saveBtn" }));
+        Assert.True(World.Until(() => SceneManager.GetActiveScene().name == "Scene_FactoryMain", 600));
+
+        Stage.DrawScene();
+        World.Frames(10);
+        Assert.True(Only<GlassLeaf>().LockObj.activeSelf);
+
+        Play(Lines(Edit(0.02f, 0.6f), new[] { "type DrawBootstrap/CCUIFrameView/Group/Width/InputField 1800", "click DrawBootstrap/CCUIFrameView/SubmitObject" }));
+        Span(Only<GlassLeaf>(), In, 1.762f);
+        Assert.True(Only<GlassLeaf>().LockObj.activeSelf);
+    }
+
     /// <summary>Job 47: each frame type of the dialog builds its frame; the undo button takes it back.</summary>
     [Theory]
     [InlineData("Normal", nameof(Frame))]
@@ -237,19 +258,25 @@ public class DrawJobsTests
         Span(glasses[1], 0.494f, Out);
     }
 
-    /// <summary>Job 49: the equal-split glass tool (its dialog's defaults: across, two parts) cuts an opening into two glasses of the same width.</summary>
-    [Fact]
-    public void EqualSplitCutsTheOpeningIntoEqualGlasses()
+    /// <summary>
+    /// Job 49: the equal-split glass tool (its dialog across, the count picked, 2 by default) cuts an
+    /// opening into glasses of the same width: two parts at the middle, three at the thirds.
+    /// </summary>
+    [Theory]
+    [InlineData(2, new[] { 0.731f })]
+    [InlineData(3, new[] { 0.48733f, 0.97467f })]
+    public void EqualSplitCutsTheOpeningIntoEqualGlasses(int count, float[] bars)
     {
+        const string Dialog = "DrawBootstrap/CCOpeEleUniformGlassView/GUIUniformGlass/";
         Open();
-        Play(Lines(Frame(), new[] { "click DrawBootstrap/CCOpeEleUniformGlassView", "click DrawBootstrap/CCOpeEleUniformGlassView/GUIUniformGlass/OnButtonOk" },
+        Play(Lines(Frame(), new[] { "click DrawBootstrap/CCOpeEleUniformGlassView", "pick " + Dialog + "uniformCountDropDown " + (count - 2), "click " + Dialog + "OnButtonOk" },
             Click(0.75f, 0.6f), new[] { "wait 5" }));
 
-        Span(Only<Bar>(), 0.731f, 0.769f);
+        Assert.Equal(bars, VirtualCCHelper.ReleationMap.Values.OfType<Bar>().Select(b => (float)Math.Round(b.P1M.x, 5)).OrderBy(x => x));
         var glasses = VirtualCCHelper.ReleationMap.Values.OfType<Glass>().OrderBy(g => g.P1M.x).ToList();
-        Assert.Equal(2, glasses.Count);
-        Span(glasses[0], In, 0.731f);
-        Span(glasses[1], 0.769f, Out);
+        Assert.Equal(count, glasses.Count);
+        for (int i = 0; i < count; i++)
+            Span(glasses[i], i == 0 ? In : bars[i - 1] + 0.038f, i == count - 1 ? Out : bars[i]);
     }
 
     /// <summary>

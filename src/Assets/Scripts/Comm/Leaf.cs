@@ -1513,10 +1513,10 @@ public class Leaf : Assets.Scripts.Interface.CCBase
         }
 
         //门封口部分...20150205
-        if (doorTORMENEX != DoorTORMENEXEnum.tormenex_Null)
+        if (doorTORMENEX != DoorTORMENEXEnum.tormenex_Null && doorTORMENEX != DoorTORMENEXEnum.None)
         {
-            // Any strip mode other than tormenex_Null hides the lock and rebuilds the strips; tormenex_Null
-            // shows the lock again. Strip meshes are generated only when Object_TORMENEX is set.
+            // A strip mode (Swm, Zym, Hls) hides the lock and rebuilds the strips; no strip (None, or
+            // tormenex_Null) shows the lock again. Strip meshes are generated only when Object_TORMENEX is set.
             if (LockObj != null)
             {
                 LockObj.SetActive(false);
