@@ -119,6 +119,14 @@ public class HomeJobsTests
     /// <summary>Opens the first order's details.</summary>
     static void OpenDetails() => Play("click " + Row + "EnterDetails");
 
+    /// <summary>Adds a window in the kitchen to the first order: the draw scene opens over Home.</summary>
+    static void AddWindow()
+    {
+        OpenDetails();
+        Play("click " + Details + "Bottom/AddMap", "type " + Details + "Room/Panel/UnDefinedRoom Kitchen", "click " + Details + "Room/Panel/AddBtn");
+        Assert.True(World.Until(() => SceneManager.GetActiveScene().name == "Scene_Draw"));
+    }
+
     /// <summary>The order as the platform keeps it.</summary>
     static OrderItem Patched(int id) => JsonConvert.DeserializeObject<OrderItem>((string)Site.Kept("platform", "orders").Find(id)["detail"]);
 
@@ -239,9 +247,7 @@ public class HomeJobsTests
     public void AddingAWindowOpensTheDrawSceneOverTheOrderUntilItIsSaved()
     {
         Home(OnPlatform(Order(5)));
-        OpenDetails();
-        Play("click " + Details + "Bottom/AddMap", "type " + Details + "Room/Panel/UnDefinedRoom Kitchen", "click " + Details + "Room/Panel/AddBtn");
-        Assert.True(World.Until(() => SceneManager.GetActiveScene().name == "Scene_Draw"));
+        AddWindow();
         Assert.Equal((DrawLoadType.CreateOrder, 5, "Kitchen"), (VirtualCCHelper.SceneDraw_LoadType, VirtualCCHelper.CurrentSolutionID, VirtualCCHelper.FileRoomName));
         Assert.DoesNotContain(OrderView, Play("show"));
         // Saved in the draw scene, the window is the order's, and Home is back with it listed.
@@ -250,6 +256,23 @@ public class HomeJobsTests
         Assert.Null(SceneManager.GetSceneByName("Scene_Draw").name);
         Assert.Equal("Kitchen", Patched(5).MapsRoomList.Single().roomName);
         Assert.Equal("Text=\"位置:Kitchen\"", Shown(Window + "Bottom/Room"));
+    }
+
+    /// <summary>The factory's products reach the order format of a window drawn from an order
+    /// whichever of the factory's lists the servers answer first: here the designs, then the products.</summary>
+    [Fact]
+    public void AnOrdersNewWindowListsTheFactorysSeriesWhenTheProductsAnswerLast()
+    {
+        Home(() =>
+        {
+            OnPlatform(Order(5))();
+            Site.Put(new { ProductInfoList = new[] { new { Id = 1, ParentId = 0, Name = "Series" } } }, "cc", "cc.example", "p", "products.json");
+            // The products are refused, and asked again, until the designs are in.
+            Site.Fault(r => r.Url.AbsolutePath.Contains("/api/product/byagent/") && VirtualCCHelper.FactoryInfoList[0].RemoteMapsListData == null, 500);
+        });
+        AddWindow();
+        Play("click DrawBootstrap/CCDrawOrderFormatView/MenuOpenOrderFormatBtn", "click DrawBootstrap/CCDrawOrderFormatView/SelfObject/Center/Title_Products/Btn");
+        Assert.Contains("SelfObject/Content_Products/Serious/Group/Item-Series", Screen("DrawBootstrap/CCDrawOrderFormatView"));
     }
 
     /// <summary>

@@ -272,6 +272,7 @@ namespace Assets.Scripts.Server
                         {
                             VirtualCCHelper.SyncServerLoadingProductsValue = 100;
                             Debug.Log("产品数据：请求同步结束");
+                            VirtualCCHelper.UpdateFactoryData();
                         }
                     }
                     else
@@ -358,7 +359,8 @@ namespace Assets.Scripts.Server
                         if (this.currentIndex >= VirtualCCHelper.FactoryInfoList.Count)
                         {
                             Debug.Log("图库数据:请求同步结束");
-                            // The current factory's designs are the ones just synced.
+                            // The current factory's data are made current at the end of each of its
+                            // lists (products, designs, strips), whichever answers last.
                             VirtualCCHelper.UpdateFactoryData();
                             List<cc_design_mobile> downMapsList = new List<cc_design_mobile>();
                             VirtualCCHelper.FactoryInfoList.ForEach(element =>
@@ -632,6 +634,7 @@ namespace Assets.Scripts.Server
                         if (this.currentGTIndex >= VirtualCCHelper.FactoryInfoList.Count)
                         {
                             Debug.Log("隔条数据:请求同步结束");
+                            VirtualCCHelper.UpdateFactoryData();
                             List<cc_strip> downGtsList = new List<cc_strip>();
                             VirtualCCHelper.FactoryInfoList.ForEach(element =>
                             {
