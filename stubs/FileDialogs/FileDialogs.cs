@@ -1,9 +1,9 @@
 // Stands in for the comdlg32 file-dialog wrappers (OpenFileDlg/SaveFileDlg with
-// OpenFileDialog.GetOpenFileName/SaveFileDialog.GetSaveFileName): an OS dialog is the host's, so the
-// open dialog is cancelled, and the save dialog answers with the path a test puts in Answer
-// (cancelled while Answer is null).
+// OpenFileDialog.GetOpenFileName/SaveFileDialog.GetSaveFileName): an OS dialog is the host's, so
+// each answers once with the path the user gave the host (Host.FileAnswer), or is cancelled.
 using System.IO;
 using System.Runtime.InteropServices;
+using UnityStandIn;
 
 /// <summary>
 /// The OPENFILENAME fields the callers fill (the layout lets Marshal.SizeOf measure it).
@@ -31,21 +31,27 @@ public class SaveFileDlg : FileDlg { }
 
 public static class OpenFileDialog
 {
-    public static bool GetOpenFileName(OpenFileDlg ofd) => false;
+    public static bool GetOpenFileName(OpenFileDlg ofd)
+    {
+        string answer = Host.TakeFileAnswer();
+        if (answer == null)
+            return false;
+        ofd.file = answer;
+        return true;
+    }
 }
 
 public static class SaveFileDialog
 {
     /// <summary>
-    /// The file name the user gives; null cancels. Without an extension it gets defExt.
+    /// A file name without an extension gets defExt.
     /// </summary>
-    public static string Answer;
-
     public static bool GetSaveFileName(SaveFileDlg sfd)
     {
-        if (Answer == null)
+        string answer = Host.TakeFileAnswer();
+        if (answer == null)
             return false;
-        sfd.file = Path.HasExtension(Answer) || string.IsNullOrEmpty(sfd.defExt) ? Answer : Answer + "." + sfd.defExt;
+        sfd.file = Path.HasExtension(answer) || string.IsNullOrEmpty(sfd.defExt) ? answer : answer + "." + sfd.defExt;
         return true;
     }
 }

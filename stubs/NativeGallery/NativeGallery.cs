@@ -1,8 +1,10 @@
 // Stands in for NativeGallery (the device photo gallery): the gallery is a folder under
-// Application.persistentDataPath; picking an image answers with the newest file in it.
+// Application.persistentDataPath; picking an image answers with the file the user names to the host
+// (Host.FileAnswer, as to a file dialog), else with the newest file in the gallery.
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityStandIn;
 
 public static class NativeGallery
 {
@@ -13,13 +15,13 @@ public static class NativeGallery
     public static string GalleryFolder => Path.Combine(Application.persistentDataPath, "Gallery");
 
     /// <summary>
-    /// Calls back at once, with null when the gallery is empty (as when the user cancels).
+    /// Calls back at once, with null when no file is named and the gallery is empty (as when the user cancels).
     /// </summary>
     public static Permission GetImageFromGallery(MediaPickCallback callback, string title, string mime, int maxSize)
     {
         var folder = new DirectoryInfo(GalleryFolder);
         var newest = folder.Exists ? folder.EnumerateFiles("*", SearchOption.AllDirectories).OrderByDescending(f => f.LastWriteTimeUtc).FirstOrDefault() : null;
-        callback(newest?.FullName);
+        callback(Host.TakeFileAnswer() ?? newest?.FullName);
         return Permission.Granted;
     }
 

@@ -9,6 +9,8 @@
 //   mouse X Y [down|up]  the pointer at screen pixel X Y, the left button pressed or released there
 //   wait N               N frames (any other line is followed by one)
 //   show [PATH]          each active object under PATH (all without), its path and what it shows
+//   camera [FILE]        the image file held before the device's camera from then on (none without FILE)
+//   file [PATH]          the path the next file dialog (open or save) or gallery pick answers (cancels without)
 using System;
 using System.Globalization;
 using System.IO;
@@ -97,9 +99,27 @@ public static class Actions
             case "show":
                 Show(words.ElementAtOrDefault(1));
                 return 1;
+            case "camera":
+                string image = Rest(line);
+                Host.CameraPicture = image == null ? null : Picture(image);
+                return 1;
+            case "file":
+                string answer = Rest(line);
+                Host.FileAnswer = answer == null ? null : Path.GetFullPath(answer);
+                return 1;
             default:
                 throw new Unreadable("no such action");
         }
+    }
+
+    // The line after its action's word, which may hold spaces (a file's path); null when nothing follows.
+    static string Rest(string line) => line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries).ElementAtOrDefault(1)?.Trim();
+
+    static Texture2D Picture(string file)
+    {
+        var picture = new Texture2D(2, 2);
+        if (!File.Exists(file) || !picture.LoadImage(File.ReadAllBytes(file))) throw new Unreadable("no image " + file);
+        return picture;
     }
 
     static string Word(string[] words, int i) => i < words.Length ? words[i] : throw new Unreadable("too short");

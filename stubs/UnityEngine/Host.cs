@@ -48,8 +48,19 @@ namespace UnityStandIn
         public static void SetMouseButton(int button, bool pressed) => Input.Set(Input.mouse, button, pressed);
         public static void SetKey(KeyCode key, bool pressed) => Input.Set(Input.keys, (int)key, pressed);
 
-        // What the camera sees, a frame of the size the code asks for (the pixels of a code held up to it); blank when null.
-        public static Color32[] CameraFrame;
+        // The picture held before the camera (an image file the user names); the camera sees blank frames when null.
+        public static Texture2D CameraPicture;
+
+        // The path the user gives the next file dialog (open or save) or gallery pick; null cancels.
+        public static string FileAnswer;
+
+        // The file dialog's answer, which the user gives once.
+        public static string TakeFileAnswer()
+        {
+            string answer = FileAnswer;
+            FileAnswer = null;
+            return answer;
+        }
 
         // Screen size in pixels.
         public static int ScreenWidth = 1920, ScreenHeight = 1080;
@@ -130,7 +141,8 @@ namespace UnityStandIn
             MousePosition = default;
             Axes.Clear();
             Touches.Clear();
-            CameraFrame = null;
+            CameraPicture = null;
+            FileAnswer = null;
             QuitRequested = quitSent = false;
             Platform = RuntimePlatform.WindowsPlayer;
         }

@@ -42,7 +42,6 @@ public class DrawOutputJobsTests
         VirtualCCHelper.ServerURL = "cc.example";
         VirtualCCHelper.ServerPath = "winc";
         VirtualCCHelper.Solutions = new Solutions();
-        SaveFileDialog.Answer = null;
         PlayerPrefs.SetInt("ParaConfigLeafDefaultOpenWay", (int)LeafOpenWay.InwardLeft);
         DrawScene();
         World.Frames(2);
@@ -376,11 +375,11 @@ public class DrawOutputJobsTests
 
         Play(EnterRoom, "click DrawBootstrap/RoomGui/DoFX");
         Assert.True(World.Until(() => UnityEngine.Object.FindObjectOfType<QRPanel>() != null, 600));
-        SaveFileDialog.Answer = Path.Combine(World.Data, "link");
-        Play("click QRShowPanel(Clone)/btn_Save");
+        string link = Path.Combine(World.Data, "link");
+        Play("file " + link, "click QRShowPanel(Clone)/btn_Save");
 
         string name = VirtualCCHelper.JsonFileName;
-        Assert.Equal("http://3d.zenravan.example/?mode=mobile&source=http://files.example/CX/Maps/xge/" + name, QrText(SaveFileDialog.Answer + ".png"));
+        Assert.Equal("http://3d.zenravan.example/?mode=mobile&source=http://files.example/CX/Maps/xge/" + name, QrText(link + ".png"));
         foreach (var key in new[] { ".png", ".zip", ".fbx", ".animation" })
             Assert.True(File.Exists(Stored(name + key)), key);
         Assert.Equal(new[] { VirtualCCHelper.GetGuid(name) }, PlatformOrder().MapsList);
@@ -475,16 +474,16 @@ public class DrawOutputJobsTests
     }
 
     [Fact]
-    public void RoomPhotoFromTheGalleryBecomesTheBackdrop()
+    public void RoomPhotoTheUserPicksBecomesTheBackdrop()
     {
         OpenDrawing();
         var photo = UnityEngine.Object.FindObjectOfType<CCRoomPhotoView>();
-        Directory.CreateDirectory(NativeGallery.GalleryFolder);
-        File.WriteAllBytes(Path.Combine(NativeGallery.GalleryFolder, "room.png"), new Texture2D(40, 30).EncodeToPNG());
+        string room = Path.Combine(World.Data, "room.png");
+        File.WriteAllBytes(room, new Texture2D(40, 30).EncodeToPNG());
 
         Play(EnterRoom, "click DrawBootstrap/RoomGui/DoPhoto");
         Assert.True(photo.SelfObject.activeSelf);
-        Play("click DrawBootstrap/CCRoomPhotoView/SelfObject/Function/LocalPhoto");
+        Play("file " + room, "click DrawBootstrap/CCRoomPhotoView/SelfObject/Function/LocalPhoto");
 
         Assert.Equal((40, 30), (VirtualCCHelper.RoomRaw.texture.width, VirtualCCHelper.RoomRaw.texture.height));
         Assert.False(photo.SelfObject.activeSelf);

@@ -414,9 +414,15 @@ public class FactoryJobsTests
     static void Profile(string map) =>
         Site.Put(new { id = 1, code = "TP001", url = "http://op-api.example/cc-profiles?code=TP001", map_guid = map }, "platform", "cc-profiles", "1.json");
 
-    /// <summary>The code held up to the camera (its frame is 960 x 540).</summary>
-    static void Camera(string code) =>
-        Host.CameraFrame = new ZXing.BarcodeWriter { Format = ZXing.BarcodeFormat.QR_CODE, Options = { Width = 960, Height = 540, Margin = 4 } }.Write(code);
+    /// <summary>The input line holding a picture of the code (a PNG the user has) before the camera.</summary>
+    static string Camera(string code)
+    {
+        var picture = new Texture2D(300, 300);
+        picture.SetPixels32(new ZXing.BarcodeWriter { Format = ZXing.BarcodeFormat.QR_CODE, Options = { Width = 300, Height = 300, Margin = 4 } }.Write(code));
+        string file = Path.Combine(World.Data, "code.png");
+        File.WriteAllBytes(file, picture.EncodeToPNG());
+        return "camera " + file;
+    }
 
     /// <summary>The factory's template: one 1500 x 1200 frame of the default profiles, as the draw scene saves it.</summary>
     static void FactoryTemplate() => OnServer(7, Guid1, true, "100---{\"id\":0,\"_paramterObj\":" + JsonUtility.ToJson(
@@ -434,8 +440,7 @@ public class FactoryJobsTests
         Open();
         Assert.True(World.Until(() => VirtualCCHelper.IsCompleteSyncServerData));
 
-        Camera("GZN0000-0143=TP001");
-        Play("click " + Main + "onOpenCameraClicked");
+        Play(Camera("GZN0000-0143=TP001"), "click " + Main + "onOpenCameraClicked");
         // The scan finds the template, whose picture shows.
         Assert.True(World.Until(() => Scene<QRScaner>()?.infoRawIamge.texture != null));
         Play("click " + Main + "QRScaner/addBt");
@@ -463,8 +468,7 @@ public class FactoryJobsTests
         Open();
         Assert.True(World.Until(() => VirtualCCHelper.IsCompleteSyncServerData));
 
-        Camera("TP001");
-        Play("click " + Main + "onOpenCameraClicked");
+        Play(Camera("TP001"), "click " + Main + "onOpenCameraClicked");
         var scanner = Scene<QRScaner>();
         Assert.True(World.Until(() => scanner.info.text == info));
         if (!down) Assert.False(scanner.infoRawIamge.gameObject.activeSelf || scanner.addBt.interactable);
