@@ -42,6 +42,10 @@ public static class Scenes
         { "DrawAnyFrameBootstrap", new[] { typeof(InitPath), typeof(DrawAnyFrameBootstrap), typeof(CtrBtnMgr), typeof(SHParaWall) } },
     };
 
+    // Scenes whose code names no camera hold Unity's "Main Camera" at their root: the factory scene's
+    // signature pad draws through it.
+    static readonly string[] OwnMainCamera = { "Scene_FactoryMain" };
+
     // What the objects that inspector references give hold (by the referencing class and field), and
     // what a job needs of them that no code sets. A lookup on the placeholder adds a behaviour, filled.
     static readonly Dictionary<(Type, string), Action<GameObject>> Parts = new Dictionary<(Type, string), Action<GameObject>>
@@ -53,6 +57,8 @@ public static class Scenes
         // The frame menu is the frame tool, its command set in the inspector.
         { (typeof(DrawBootstrap), "MenuFrameObject"), go => go.GetComponent<CCOpeEleFrameView>().type = CommandType.Create_Frame },
         { (typeof(DrawAnyFrameBootstrap), "CameraTwo"), MainCamera },
+        // The signature pad's capture camera sees the pad (its strokes) as the main camera does.
+        { (typeof(WriteGUIMgr), "CaptureCamera"), FacingTheDrawing },
         // The home order list's scrollbar carries the tag its view finds it by.
         { (typeof(CCHomeOrderMgrView), "SelfGameObject"), go => go.transform.Find("Scrollbar").gameObject.tag = "ScrollbarControl" },
         // The sash panel's leaf count slider runs over the leaf counts (it skips those it has no layout for).
@@ -284,8 +290,14 @@ public static class Scenes
 
     static void MainCamera(GameObject go)
     {
-        go.GetComponent<Camera>().orthographic = true;
+        FacingTheDrawing(go);
         go.tag = "MainCamera";
+    }
+
+    // An orthographic camera 10 m in front of the drawing plane (z 0), facing it.
+    static void FacingTheDrawing(GameObject go)
+    {
+        go.GetComponent<Camera>().orthographic = true;
         go.transform.position = new Vector3(0, 0, -10);
     }
 
@@ -333,6 +345,7 @@ public static class Scenes
         wired.RemoveWhere(b => b == null);
         foreach (var prefab in Prefabs) prefab.Value((GameObject)Resources.Load(prefab.Key, typeof(GameObject)));
         int first = made.Count;
+        if (OwnMainCamera.Contains(name)) MainCamera(Host.Placeholder("Main Camera"));
         var roots = new List<MonoBehaviour>();
         foreach (var t in Roots[name])
             roots.Add(Create(t, typeof(View).IsAssignableFrom(t) ? roots.OfType<ContextView>().First().transform : null));

@@ -29,11 +29,12 @@ public class FactoryJobsTests
 
     /// <summary>
     /// A fresh start after a factory login: the statics a login leaves (the factory's CC server
-    /// cc.example/wincc, its domain and register, the platform token), none of an earlier run.
+    /// cc.example/wincc, its domain and register, the platform token), none of an earlier run;
+    /// on a restart, over the earlier run's data folder.
     /// </summary>
-    internal static void LoggedIn()
+    internal static void LoggedIn(bool restart = false)
     {
-        World.Reset();
+        World.Reset(restart);
         VirtualCCHelper.LocalDBFolderPath = null;
         VirtualCCHelper.ServerURL = "cc.example";
         VirtualCCHelper.ServerPath = "wincc";
@@ -301,6 +302,22 @@ public class FactoryJobsTests
         Open();
         Play(Operation(Tile(Designs, name), "onCopyButtonClicked"));
         Assert.True(DesignOnDisk(Folder(project), copyName));
+    }
+
+    /// <summary>A row's copy and the copy button's are still listed at the next start (issue 21 item 1).</summary>
+    [Fact]
+    public void CopiesAreStillListedAfterARestart()
+    {
+        LoggedIn();
+        Kept(Project("Villa", "Door"));
+        Open();
+        Play(Operation(Tile(Designs, "Door"), "onCopyButtonClicked"));
+        Play("click " + Main + "onProjectSelectButtonClicked");
+        Play("click " + Tile(Designs, "Door") + "/selectPanel", "click " + Main + "onCopyButtonClicked");
+
+        LoggedIn(restart: true);
+        Open();
+        Assert.Equal(new[] { "Door-2", "Door-1", "Door" }, Play("show " + Designs).Split('\n').Where(l => l.Contains("nameText")).Select(l => l.Split('"')[1]));
     }
 
     [Fact]
@@ -678,10 +695,13 @@ public class FactoryJobsTests
 
         Play("click " + path + "DoSignature");
         Assert.False(VirtualCCHelper.MainGUI.activeSelf);
-        Play("click WriteGUIMgr/DoSave");
+        Play("mouse 800 500 down", "mouse 900 560", "mouse 1000 520 up", "click WriteGUIMgr/DoSave");
         Assert.True(World.Until(() => contract.gameObject.activeSelf));
         Assert.True(VirtualCCHelper.MainGUI.activeSelf);
-        Assert.True(File.Exists(LocalDB + "ImageCache/F31E1EEF20F64733A18C538073E78396"));
+        // The stroke left ink in the saved signature (issue 20 item 1).
+        var signature = new Texture2D(2, 2);
+        Assert.True(signature.LoadImage(File.ReadAllBytes(LocalDB + "ImageCache/F31E1EEF20F64733A18C538073E78396")));
+        Assert.Contains(signature.GetPixels(0, 0, signature.width, signature.height), pixel => pixel.a > 0);
         Assert.True(contract.NameGameObject.activeSelf);
     }
 

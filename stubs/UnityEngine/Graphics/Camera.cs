@@ -1,5 +1,6 @@
 // Stands in for UnityEngine.Camera: the projection between world and screen (perspective or
-// orthographic, screen origin at the bottom left) and the main camera lookup. Render draws nothing.
+// orthographic, screen origin at the bottom left) and the main camera lookup. Render draws only
+// into a render texture, and only the line renderers.
 using System;
 using System.Linq;
 
@@ -24,8 +25,37 @@ namespace UnityEngine
         // Width over height of the target.
         public float aspect => pixelHeight > 0 ? (float)pixelWidth / pixelHeight : 1f;
 
-        // Draws the scene in Unity; nothing is drawn here.
-        public void Render() { }
+        // Draws the scene in Unity. Here it draws into the target texture the enabled line renderers
+        // in view (as a signature's strokes), each an opaque white line of its width (Unity's line
+        // colour where the material's is not kept), on a clear texture; nothing else is drawn.
+        public void Render()
+        {
+            if (targetTexture == null) return;
+            var pixels = targetTexture.pixels = new Color[pixelWidth * pixelHeight];
+            foreach (var line in FindObjectsOfType<LineRenderer>().Where(l => l.enabled))
+            {
+                var points = line.positions.Select(p => WorldToScreenPoint(line.useWorldSpace ? p : line.transform.TransformPoint(p))).ToArray();
+                for (int i = 1; i < points.Length; i++)
+                    if (points[i - 1].z > 0 && points[i].z > 0)
+                        Stroke(pixels, points[i - 1], points[i], line.widthMultiplier * pixelHeight / (4f * HalfExtent(points[i].z).y));
+            }
+        }
+
+        // The pixels within half a width of the segment, at least the ones it passes through.
+        void Stroke(Color[] pixels, Vector3 a, Vector3 b, float half)
+        {
+            half = Math.Max(half, 0.5f);
+            Vector2 ab = new Vector2(b.x - a.x, b.y - a.y);
+            float length2 = ab.x * ab.x + ab.y * ab.y;
+            for (int y = Math.Max(0, (int)(Math.Min(a.y, b.y) - half)); y < Math.Min(pixelHeight, Math.Max(a.y, b.y) + half); y++)
+                for (int x = Math.Max(0, (int)(Math.Min(a.x, b.x) - half)); x < Math.Min(pixelWidth, Math.Max(a.x, b.x) + half); x++)
+                {
+                    float px = x + 0.5f - a.x, py = y + 0.5f - a.y;
+                    float t = length2 > 0 ? Mathf.Clamp01((px * ab.x + py * ab.y) / length2) : 0f;
+                    float dx = px - t * ab.x, dy = py - t * ab.y;
+                    if (dx * dx + dy * dy <= half * half) pixels[y * pixelWidth + x] = Color.white;
+                }
+        }
 
         // Half the view's height and width at distance 1 (perspective) or in world units (orthographic).
         Vector2 HalfExtent(float distance)

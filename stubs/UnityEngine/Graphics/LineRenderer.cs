@@ -1,21 +1,32 @@
-// Stands in for UnityEngine.LineRenderer and AnimationCurve: the line's settings as plain data;
-// nothing is drawn, so its points are not kept (only their count).
+// Stands in for UnityEngine.LineRenderer and AnimationCurve: the line's settings and points as plain
+// data; a camera rendering into a render texture draws it (see Camera.Render).
+using System;
+
 namespace UnityEngine
 {
     public sealed class LineRenderer : Renderer
     {
-        public int positionCount { get; set; }
+        Vector3[] m_Positions = new Vector3[0];
+
+        public int positionCount { get => m_Positions.Length; set => Array.Resize(ref m_Positions, value); }
+
+        internal Vector3[] positions => m_Positions;
 
         public void SetVertexCount(int count) => positionCount = count;
 
-        public void SetPosition(int index, Vector3 position) { }
+        // An index out of range is left out (Unity logs it).
+        public void SetPosition(int index, Vector3 position)
+        {
+            if (index >= 0 && index < m_Positions.Length) m_Positions[index] = position;
+        }
 
-        public void SetPositions(Vector3[] positions) { }
+        // As many as positionCount holds.
+        public void SetPositions(Vector3[] positions) => Array.Copy(positions, m_Positions, Math.Min(positions.Length, m_Positions.Length));
 
         public bool loop { get; set; }
-        public bool useWorldSpace { get; set; }
+        public bool useWorldSpace { get; set; } = true;
         public int numCornerVertices { get; set; }
-        public float widthMultiplier { get; set; }
+        public float widthMultiplier { get; set; } = 1f;
         public AnimationCurve widthCurve { get; set; }
     }
 

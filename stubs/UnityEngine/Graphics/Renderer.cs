@@ -1,5 +1,6 @@
 // Stands in for UnityEngine.Renderer and MeshRenderer: the material and render settings of an
-// object; reading 'material' hands out this renderer's own copy, as Unity does. Nothing is drawn.
+// object; reading 'material' hands out this renderer's own copy, as Unity does. Only a line
+// renderer is drawn (see Camera.Render).
 using UnityEngine.Rendering;
 
 namespace UnityEngine
@@ -8,7 +9,7 @@ namespace UnityEngine
     {
         Material m_Material;
 
-        public bool enabled { get; set; }
+        public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
         public ShadowCastingMode shadowCastingMode { get; set; }
         public bool receiveShadows { get; set; }

@@ -1,5 +1,5 @@
 // Stands in for UnityEngine.Texture and RenderTexture: size and sampling settings; a render texture
-// holds nothing, since nothing is rendered.
+// holds what a camera last rendered into it (see Camera.Render).
 namespace UnityEngine
 {
     public enum TextureWrapMode { Repeat }
@@ -20,5 +20,8 @@ namespace UnityEngine
         }
 
         public static RenderTexture active { get; set; }
+
+        // Row 0 at the bottom; null until a camera renders into it.
+        internal Color[] pixels;
     }
 }

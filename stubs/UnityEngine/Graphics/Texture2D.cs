@@ -1,6 +1,7 @@
 // Stands in for UnityEngine.Texture2D: a pixel buffer (row 0 at the bottom, as in Unity) that
 // encodes to and decodes from PNG/JPG through StbImageWriteSharp and StbImageSharp. Reading
-// pixels back from the screen or a render texture gives blank pixels: nothing is rendered.
+// pixels back from a render texture gives what a camera rendered into it; from the screen, blank
+// pixels: nothing is drawn there.
 using System;
 using System.IO;
 using StbImageSharp;
@@ -88,9 +89,16 @@ namespace UnityEngine
         // Uploads to the GPU in Unity; here the pixels are already where they are read.
         public void Apply() { }
 
-        // Reads from the screen or the active render texture, where nothing has been drawn: the
-        // callers read into new textures, which are blank already.
-        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps = true) { }
+        // Reads from the active render texture; the screen holds nothing drawn, and the callers
+        // read it into new textures, which are blank already.
+        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps = true)
+        {
+            RenderTexture from = RenderTexture.active;
+            if (from?.pixels == null) return;
+            for (int y = 0; y < (int)source.height && (int)source.y + y < from.height; y++)
+                for (int x = 0; x < (int)source.width && (int)source.x + x < from.width; x++)
+                    SetPixel(destX + x, destY + y, from.pixels[((int)source.y + y) * from.width + (int)source.x + x]);
+        }
 
         public byte[] EncodeToPNG()
         {

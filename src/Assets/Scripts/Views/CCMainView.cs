@@ -710,6 +710,7 @@ namespace Assets.Scripts.Views
                     {
                         mapInfo.selected = false;
                     }
+                    VirtualCCHelper.ProjectCategoryInfoData.SyncProjectCategory();
                     this.ProjectDataLoad.Dispatch();
                 }
                 else
@@ -754,6 +755,7 @@ namespace Assets.Scripts.Views
                     {
                         mapInfo.selected = false;
                     }
+                    VirtualCCHelper.ProductCategoryInfoData.SyncProductCategory();
                     this.ProductDataLoad.Dispatch();
                 }
                 else
@@ -903,6 +905,7 @@ namespace Assets.Scripts.Views
                 item.dateTime = System.DateTime.Now.ToString("yyyy年MM月dd日 HH:mm:ss");
                 VirtualCCHelper.currentProjectCategory.productList.Add(item);
                 mapInfo.selected = false;
+                VirtualCCHelper.ProjectCategoryInfoData.SyncProjectCategory();
                 this.ProjectDataLoad.Dispatch();
             }
             else if (VirtualCCHelper.type == 2)
@@ -922,6 +925,7 @@ namespace Assets.Scripts.Views
                 item.dateTime = System.DateTime.Now.ToString("yyyy年MM月dd日 HH:mm:ss");
                 VirtualCCHelper.currentProductCategory.productList.Add(item);
                 mapInfo.selected = false;
+                VirtualCCHelper.ProductCategoryInfoData.SyncProductCategory();
                 this.ProductDataLoad.Dispatch();
             }
         }
