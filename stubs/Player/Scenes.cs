@@ -72,6 +72,11 @@ public static class Scenes
         // The sunroom's equal split offers 2 to 9 panes (the panel counts 2 + the picked option).
         { (typeof(SHGUIUniformGlassCreate), "uniformCountDropDown"), go => go.GetComponent<Dropdown>().options.AddRange(
             Enumerable.Range(2, 8).Select(n => new Dropdown.OptionData { text = n.ToString() })) },
+        // The sunroom leaf panel's angle slider runs over a leaf's opening angles, 0-90° (AnyFixedLeaf, AnyDoubleLeaf).
+        { (typeof(CCSHUIAnyLeafView), "AngleValueObject"), go => { var s = go.GetComponent<Slider>(); (s.minValue, s.maxValue, s.wholeNumbers) = (0, 90, true); } },
+        // The sunroom double leaf panel's join types are toggles named after them.
+        { (typeof(CCSHUIAnyDoubleLeafView), "FrameJoinTypeGroupObject"), go => { foreach (var name in new[] { "Straight45", "StraightH", "StraightV" })
+            go.transform.Find(name).GetComponent<Toggle>(); } },
         // The sunroom's frame dialog tells its shortcut buttons and shape-group tabs by object name.
         { (typeof(UISHAnyFrameMgr), "FrameRectBtn"), go => go.name = "Rect" },
         { (typeof(UISHAnyFrameMgr), "FrameTrapOnRightUpBtn"), go => go.name = "TrapOnTopRight" },

@@ -1,6 +1,6 @@
 // Stands in for ObjExporterScript (the Unity-wiki OBJ exporter): Wavefront OBJ text of a MeshFilter
 // in world space, turned right-handed (x mirrored); face indices run on across the meshes of one
-// export, from Start to End.
+// export, from Start to End; a MeshFilter with no mesh writes nothing.
 using System.Globalization;
 using System.Text;
 using UnityEngine;
@@ -22,6 +22,8 @@ public static class ObjExporterScript
     public static string MeshToString(MeshFilter mf, Transform t)
     {
         Mesh mesh = mf.sharedMesh;
+        if (mesh == null)
+            return "";
         Vector3[] vertices = mesh.vertices;
         Vector3[] normals = mesh.normals;
         Vector2[] uv = mesh.uv;

@@ -57,6 +57,7 @@ public static class Stage
         VirtualCCHelper.CurrentGameObject = null;
         VirtualCCHelper.CmdType = CommandType.None;
         VirtualCCHelper.GALSARENShowMode = ShowMode.None;
+        VirtualCCHelper.ExportMode = "fbx";
         Assert.True(Scenes.Load("Scene_Draw"));
     }
 }

@@ -32,6 +32,7 @@ public class SunroomJobsTests
         servers?.Invoke();
         SunHouseHelper.ExportPath = SunHouseHelper.ExportCCCmdPath = null;
         SunHouseHelper.ExportName = SunHouseHelper.DesignCCResult = "";
+        SunHouseHelper.ExportMode = "fbx";
         SunHouseHelper.OnCCSave = null;
         SunHouseHelper.ProductSerious = null;
         SunHouseHelper.IsAddToWindowsStorage = false;
@@ -214,6 +215,19 @@ public class SunroomJobsTests
         });
     }
 
+    /// <summary>Job 73 (issue 21 item 2): once a pane holds glass, the equal split still splits a
+    /// frame drawn after it.</summary>
+    [Fact]
+    public void EqualSplitSplitsASecondFrameAfterAPaneIsGlazed()
+    {
+        Open();
+        const string Split = Root + "CCOpeEleAnyUniformView/GUIUniformGlass/";
+        string[] split = { "click " + Root + "CCOpeEleAnyUniformView", "wait 16", "click " + Split + "SelfObject/Bottom/OK" };
+        Play(Rectangle(), split, Click(1.5, 1), "wait 5", Tool("Create_AnyGlass", 0.75, 1), Drag(4, 0, 7, 2), split, Click(5.5, 1), "wait 5");
+
+        Assert.Equal(5.5, Frames().Last().VBarList.Single().P1M.x, 3);
+    }
+
     class DoubleComparer : IEqualityComparer<double>
     {
         public bool Equals(double a, double b) => Math.Abs(a - b) < 1e-3;
@@ -289,6 +303,32 @@ public class SunroomJobsTests
         AssertPoints(new double[] { 0, 2, 2.5, 2, 2.5, 0 }, frame.PtOutGroup);
     }
 
+    /// <summary>Job 74 (issue 22 item 3): a leaf's panel (its bar selected, then the edit button)
+    /// opens it to 45°, and the saved design reopens it so.</summary>
+    [Fact]
+    public void LeafPanelOpensTheLeafToTheAngleSavedWithTheDesign()
+    {
+        Open();
+        DrawDesign();
+        Play(Click(2.25, 0.09), "click " + Root + "CCSHModificationMgrView", "pick " + Root + "CCSHUIAnyLeafView/AngleValueObject 45",
+            "click " + Root + "CCSHUIAnyLeafView/SubmitObject", "wait 20", Save, Reload);
+
+        Assert.Equal(45, ((AnyLeaf)Occupant(Frames().Single(), 2.25, 1)).Angle);
+    }
+
+    /// <summary>Job 74 (issue 22 item 4): a double leaf's panel changes its join type, and the saved
+    /// design reopens it so.</summary>
+    [Fact]
+    public void DoubleLeafPanelChangesTheJoinTypeSavedWithTheDesign()
+    {
+        Open();
+        Play(Rectangle(), Tool("Create_AnyDoubleGlassLeaf", 1.5, 1), Click(0.75, 0.09), "click " + Root + "CCSHModificationMgrView",
+            "click " + Root + "CCSHUIAnyDoubleLeafView/FrameJoinTypeGroupObject/StraightV", "click " + Root + "CCSHUIAnyDoubleLeafView/SubmitObject",
+            "wait 20", Save, Reload);
+
+        Assert.Equal(BarJoinType.StraightV, ((AnyDoubleLeaf)Occupant(Frames().Single(), 1.5, 1)).BarJoinType);
+    }
+
     /// <summary>Job 75: a frame's own side cannot be deleted; delete removes the selected mullion and
     /// the glass that rests on it and merges its openings; undo brings both back and redo deletes them
     /// again.</summary>
@@ -361,6 +401,18 @@ public class SunroomJobsTests
         Play(Reload);
         Assert.Equal(new[] { "AnyFrame", "MullionBar", "AnyGlass", "AnyGlassLeaf" }, Parts());
         Assert.Equal(1.5, Frames().Single().VBarList.Single().P1M.x, 6);
+    }
+
+    /// <summary>Job 76 (issue 20 item 5): with OBJ ticked, the save writes the model as an OBJ file,
+    /// past the objects that hold no mesh.</summary>
+    [Fact]
+    public void SaveWithObjTickedWritesTheModelAsObj()
+    {
+        Open();
+        DrawDesign();
+        Play("click SHParaWall/toggleOBJ", Save);
+
+        Assert.Contains("\nf ", File.ReadAllText(VirtualCCHelper.MapsFolderPath + SunHouseHelper.ExportName + ".obj"));
     }
 
     /// <summary>Job 76: the saved log replays edits and deletions too: the reopened design has the

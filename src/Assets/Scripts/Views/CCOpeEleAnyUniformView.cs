@@ -107,11 +107,10 @@ namespace Assets.Scripts.Views
                 if (Input.GetMouseButtonUp(0))
                 {
                     var ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-                    // Takes the first entry whose CheckIn contains the cursor. The loop breaks
-                    // there even if that entry is not a frame, so later entries are never tried.
+                    // Takes the first frame whose CheckIn contains the cursor.
                     foreach(var item in VirtualSunHouseHelper.GALSARENReleationMap)
                     {
-                        if (item.Value.CheckIn(Input.mousePosition))
+                        if (item.Value is FrameBase && item.Value.CheckIn(Input.mousePosition))
                         {
                             var frame = item.Value as FrameBase;
                             if (frame != null)
