@@ -81,6 +81,12 @@ public static class Scenes
         // The draw scene's equal split offers the same counts.
         { (typeof(GUIUniformGlassCreate), "uniformCountDropDown"), go => go.GetComponent<Dropdown>().options.AddRange(
             Enumerable.Range(2, 8).Select(n => new Dropdown.OptionData { text = n.ToString() })) },
+        // The sunroom leaf panels' angle sliders run over a leaf's opening angles, 0-90° (AnyFixedLeaf, AnyDoubleLeaf).
+        { (typeof(CCSHUIAnyLeafView), "AngleValueObject"), Angles },
+        { (typeof(CCSHUIAnyDoubleLeafView), "AngleValueObject"), Angles },
+        // The sunroom double leaf panel's join types are toggles named after them.
+        { (typeof(CCSHUIAnyDoubleLeafView), "FrameJoinTypeGroupObject"), go => { foreach (var name in new[] { "Straight45", "StraightH", "StraightV" })
+            go.transform.Find(name).GetComponent<Toggle>(); } },
         // The sunroom's frame dialog tells its shortcut buttons and shape-group tabs by object name.
         { (typeof(UISHAnyFrameMgr), "FrameRectBtn"), go => go.name = "Rect" },
         { (typeof(UISHAnyFrameMgr), "FrameTrapOnRightUpBtn"), go => go.name = "TrapOnTopRight" },
@@ -271,6 +277,12 @@ public static class Scenes
         mesh.triangles = new[] { 0, 1, 2, 0, 2, 3 };
         go.AddComponent<MeshFilter>().mesh = mesh;
         go.AddComponent<MeshCollider>();
+    }
+
+    static void Angles(GameObject go)
+    {
+        var s = go.GetComponent<Slider>();
+        (s.minValue, s.maxValue, s.wholeNumbers) = (0, 90, true);
     }
 
     // A tool button: named after its command, which is its view's inspector type.
