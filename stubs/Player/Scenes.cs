@@ -53,6 +53,8 @@ public static class Scenes
         // The frame menu is the frame tool, its command set in the inspector.
         { (typeof(DrawBootstrap), "MenuFrameObject"), go => go.GetComponent<CCOpeEleFrameView>().type = CommandType.Create_Frame },
         { (typeof(DrawAnyFrameBootstrap), "CameraTwo"), MainCamera },
+        // The sunroom's corner join panel, which the edit panels' manager opens (its view wakes after the manager).
+        { (typeof(DrawAnyFrameBootstrap), "ModiPosPointObject"), go => go.GetComponent<CCUIAnyPosPointView>() },
         // The home order list's scrollbar carries the tag its view finds it by.
         { (typeof(CCHomeOrderMgrView), "SelfGameObject"), go => go.transform.Find("Scrollbar").gameObject.tag = "ScrollbarControl" },
         // The sash panel's leaf count slider runs over the leaf counts (it skips those it has no layout for).
@@ -69,6 +71,9 @@ public static class Scenes
         { (typeof(CCMainView), "orderUIGameObject"), go => go.GetComponent<CCOrderDetailView>() },
         { (typeof(CCSettingView), "ParaSettingPanel"), go => { Part<ParaWall>(go); Part<ParaLock>(go); Part<ParaGenTex>(go);
             Part<ParaSkyBox>(go); Part<ParaLoadDXF>(go); Part<ParaLeafOpen>(go); } },
+        // The sunroom's span panel picks the side of the span that moves; a corner's row its join type.
+        { (typeof(CCSHUIBarAncillaryView), "PosGroupObject"), go => Choice(go, "BarUp BarDown BarLeft BarRight") },
+        { (typeof(UIPosPointItemData), "BarJoinTypeGroupObject"), go => Choice(go, "Straight45 StraightH StraightV") },
         // The sunroom's equal split offers 2 to 9 panes (the panel counts 2 + the picked option).
         { (typeof(SHGUIUniformGlassCreate), "uniformCountDropDown"), go => go.GetComponent<Dropdown>().options.AddRange(
             Enumerable.Range(2, 8).Select(n => new Dropdown.OptionData { text = n.ToString() })) },
@@ -241,9 +246,17 @@ public static class Scenes
         // A sliding leaf's first child is its opening arrow.
         { "Prefab/GlassSashLeaf", go => go.transform.Find("Arrow") },
         { "Prefab/ScreenSashLeaf", go => go.transform.Find("Arrow") },
-        // A sunroom frame's size labels: a click on their value (CValue) edits it, by the collider there.
-        { "Prefab/AnyFrame/InfoLabel/AnyFrameHInfo", go => ClickArea(go.transform.Find("CValue"), "FrameValue") },
-        { "Prefab/AnyFrame/InfoLabel/AnyFrameVInfo", go => ClickArea(go.transform.Find("CValue"), "FrameValue") },
+        // A sunroom frame's size labels: a click on their value (CValue) edits it, by the collider there;
+        // a mullion's span labels edit the span (BarValue), an arc's label its bar (ArcBarValue). The
+        // rows of labels along a side lie 0.06 m apart, so a value's collider is that deep.
+        { "Prefab/AnyFrame/InfoLabel/AnyFrameHInfo", go => ClickArea(go.transform.Find("CValue"), "FrameValue", 0.15f, 0.03f) },
+        { "Prefab/AnyFrame/InfoLabel/AnyFrameVInfo", go => ClickArea(go.transform.Find("CValue"), "FrameValue", 0.03f, 0.15f) },
+        { "Prefab/AnyFrame/InfoLabel/AnyHInfo", go => ClickArea(go.transform.Find("CValue"), "BarValue", 0.15f, 0.03f) },
+        { "Prefab/AnyFrame/InfoLabel/AnyVInfo", go => ClickArea(go.transform.Find("CValue"), "BarValue", 0.03f, 0.15f) },
+        { "Prefab/AnyFrame/InfoLabel/AnyArcInfo", go => ClickArea(go.transform.Find("CValue"), "ArcBarValue") },
+        // A frame's corner point holds its renderer, its PosPointData and a 0.1 m square collider in front
+        // of the bars, and nothing else: a click there selects the point itself.
+        { "Prefab/AnyFrame/PosPoint", go => { if (Host.Complete(go)) { go.AddComponent<MeshRenderer>(); go.AddComponent<PosPointData>(); Collider(go, 0.05f, 0.05f, -0.1f); } } },
         // A frame's dimension label shows its value (CValue), clicked on a collider named after the label.
         { "Prefab/FrameHDownInfo", go => ClickArea(go.transform.Find("CValue"), "FrameHDownValue") },
         { "Prefab/FrameVRightInfo", go => ClickArea(go.transform.Find("CValue"), "FrameVRightValue") },
@@ -251,17 +264,29 @@ public static class Scenes
         { "Prefab/FrameVLeftInfo", go => ClickArea(go.transform.Find("CValue"), "FrameVLeftValue") },
     };
 
-    // A child holding a 0.3 x 0.15 m collider facing the camera, and nothing else: not a placeholder, so
-    // the click's look-up of a SelfManager on it finds none.
-    static void ClickArea(Transform parent, string name)
+    // A child holding a collider facing the camera (0.3 x 0.15 m unless given half its width and height),
+    // and nothing else: not a placeholder, so the click's look-up of a SelfManager on it finds none.
+    static void ClickArea(Transform parent, string name, float w = 0.15f, float h = 0.075f)
     {
         if (parent.Cast<Transform>().Any(child => child.name == name)) return;
         var go = new GameObject(name);
         go.transform.SetParent(parent, false);
-        var mesh = new Mesh { vertices = new[] { new Vector3(-0.15f, -0.075f), new Vector3(-0.15f, 0.075f), new Vector3(0.15f, 0.075f), new Vector3(0.15f, -0.075f) } };
+        Collider(go, w, h, 0);
+    }
+
+    // A mesh collider facing the camera: a rectangle of half width w and half height h, at z from the object.
+    static void Collider(GameObject go, float w, float h, float z)
+    {
+        var mesh = new Mesh { vertices = new[] { new Vector3(-w, -h, z), new Vector3(-w, h, z), new Vector3(w, h, z), new Vector3(w, -h, z) } };
         mesh.triangles = new[] { 0, 1, 2, 0, 2, 3 };
         go.AddComponent<MeshFilter>().mesh = mesh;
         go.AddComponent<MeshCollider>();
+    }
+
+    // Toggles named so under the object, one of them on at a time.
+    static void Choice(GameObject go, string toggles)
+    {
+        foreach (var name in toggles.Split(' ')) go.transform.Find(name).GetComponent<Toggle>().group = go.GetComponent<ToggleGroup>();
     }
 
     // A tool button: named after its command, which is its view's inspector type.

@@ -28,6 +28,15 @@ namespace UnityStandIn
         // A new root object standing in for a missing asset (see GameObject): a placeholder.
         public static GameObject Placeholder(string name) => new GameObject(name) { placeholder = true };
 
+        // Turns a placeholder into an object that holds only what it is given (the scene table gives it
+        // what its asset holds), so a lookup of what it lacks finds nothing; whether it was a placeholder.
+        public static bool Complete(GameObject go)
+        {
+            bool was = go.placeholder;
+            go.placeholder = false;
+            return was;
+        }
+
         // Whether the object is in a loaded scene (a prefab is in none).
         public static bool InScene(GameObject go) => go.transform.rootTransform.gameObject.sceneData != null;
 

@@ -289,6 +289,49 @@ public class SunroomJobsTests
         AssertPoints(new double[] { 0, 2, 2.5, 2, 2.5, 0 }, frame.PtOutGroup);
     }
 
+    /// <summary>Job 74 (issue 22 item 1): a double click on a frame's corner opens the corner join
+    /// panel, one row per corner; the join type picked in a row and submitted is the corner's, and the
+    /// panel opened again shows it.</summary>
+    [Fact]
+    public void CornerPanelKeepsTheJoinTypePickedForADoubleClickedCorner()
+    {
+        Open();
+        const string Panel = Root + "ModiPosPointObject", Row = Panel + "/ItemGroup/Item-2/BarJoinTypeGroupObject/";
+        string panel = Play(Rectangle(), Click(3, 2), Click(3, 2), "wait 2", "show " + Panel);
+        Assert.Contains(Row + "Straight45 Toggle=on", panel);
+        Play("click " + Row + "StraightV", "click " + Panel + "/SubmitObject", "wait 20");
+
+        Assert.Equal(new[] { AnyBarJoinType.Straight45, AnyBarJoinType.Straight45, AnyBarJoinType.StraightV, AnyBarJoinType.Straight45 },
+            Frames().Single().PosPointList.Select(point => point.AnyBarJoinType));
+        Assert.Contains(Row + "StraightV Toggle=on", Play(Click(3, 2), Click(3, 2), "wait 2", "show " + Panel));
+    }
+
+    /// <summary>Job 74 (issue 22 item 2): a click on the span between two mullions opens the span
+    /// panel; the span typed with the left side picked moves the left mullion: the span's label
+    /// shows it and the leaf beside it is quoted larger.</summary>
+    [Fact]
+    public void SpanPanelMovesTheMullionOnThePickedSide()
+    {
+        Open();
+        const string Panel = Root + "CCSHUIBarAncillaryView/";
+        Play(Rectangle(), Tool("Create_AnyVBar", 1, 1, 2, 1), Tool("Create_AnyGlassLeaf", 0.5, 1));
+        var frame = Frames().Single();
+        var leaf = (AnyGlassLeaf)Occupant(frame, 0.5, 1);
+        Func<AnyInfoLabel> span = () => frame.VBarInfoLabelList.Single(label => label.AttachMinBar is MullionBar && label.AttachMaxBar is MullionBar);
+        double area = leaf.Area, shift = span().ValueM - 0.8;
+        var value = span().AttachObject.transform.Find("CValue").position;
+
+        Play(Click(value.x, value.y), "wait 16", "click " + Panel + "PosGroupObject/BarLeft", "type " + Panel + "BarValueObject 800",
+            "click " + Panel + "SubmitObject", "wait 20");
+
+        Assert.Equal(new[] { 1 + shift, 2 }, frame.VBarList.Select(bar => bar.P1M.x).OrderBy(x => x), new DoubleComparer());
+        Assert.Equal(800, span().ValueMM, 0);
+        Assert.Equal(1.5 + shift / 2, span().AttachObject.transform.Find("CValue").position.x, 3);
+        Play(Save);
+        var quotation = JObject.Parse(File.ReadAllText(VirtualCCHelper.MapsFolderPath + SunHouseHelper.ExportName + ".quatationdata"))["Datas"];
+        Assert.Equal(area + shift * 1.9, (double)quotation.Single(item => (string)item["Guid"] == leaf.Guid.ToString())["PriceCount"], 3);
+    }
+
     /// <summary>Job 75: a frame's own side cannot be deleted; delete removes the selected mullion and
     /// the glass that rests on it and merges its openings; undo brings both back and redo deletes them
     /// again.</summary>
