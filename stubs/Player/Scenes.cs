@@ -80,12 +80,9 @@ public static class Scenes
         // The sunroom's span panel picks the side of the span that moves; a corner's row its join type.
         { (typeof(CCSHUIBarAncillaryView), "PosGroupObject"), go => Choice(go, "BarUp BarDown BarLeft BarRight") },
         { (typeof(UIPosPointItemData), "BarJoinTypeGroupObject"), go => Choice(go, "Straight45 StraightH StraightV") },
-        // The sunroom's equal split offers 2 to 9 panes (the panel counts 2 + the picked option).
-        { (typeof(SHGUIUniformGlassCreate), "uniformCountDropDown"), go => go.GetComponent<Dropdown>().options.AddRange(
-            Enumerable.Range(2, 8).Select(n => new Dropdown.OptionData { text = n.ToString() })) },
-        // The draw scene's equal split offers the same counts.
-        { (typeof(GUIUniformGlassCreate), "uniformCountDropDown"), go => go.GetComponent<Dropdown>().options.AddRange(
-            Enumerable.Range(2, 8).Select(n => new Dropdown.OptionData { text = n.ToString() })) },
+        // The sunroom's and the draw scene's equal split offer 2 to 9 panes (the panel counts 2 + the picked option).
+        { (typeof(SHGUIUniformGlassCreate), "uniformCountDropDown"), Counts },
+        { (typeof(GUIUniformGlassCreate), "uniformCountDropDown"), Counts },
         // The sunroom leaf panels' angle sliders run over a leaf's opening angles, 0-90° (AnyFixedLeaf, AnyDoubleLeaf).
         { (typeof(CCSHUIAnyLeafView), "AngleValueObject"), Angles },
         { (typeof(CCSHUIAnyDoubleLeafView), "AngleValueObject"), Angles },
@@ -296,6 +293,9 @@ public static class Scenes
         go.AddComponent<MeshFilter>().mesh = mesh;
         go.AddComponent<MeshCollider>();
     }
+
+    static void Counts(GameObject go) =>
+        go.GetComponent<Dropdown>().options.AddRange(Enumerable.Range(2, 8).Select(n => new Dropdown.OptionData { text = n.ToString() }));
 
     // A leaf's opening angles in whole degrees.
     static void Angles(GameObject go)

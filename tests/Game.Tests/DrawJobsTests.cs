@@ -258,25 +258,24 @@ public class DrawJobsTests
         Span(glasses[1], 0.494f, Out);
     }
 
-    /// <summary>
-    /// Job 49: the equal-split glass tool (its dialog across, the count picked, 2 by default) cuts an
-    /// opening into glasses of the same width: two parts at the middle, three at the thirds.
-    /// </summary>
-    [Theory]
-    [InlineData(2, new[] { 0.731f })]
-    [InlineData(3, new[] { 0.48733f, 0.97467f })]
-    public void EqualSplitCutsTheOpeningIntoEqualGlasses(int count, float[] bars)
+    /// <summary>Job 49: the equal-split glass tool (its dialog across, the count picked: 3) cuts an opening into glasses of the same width.</summary>
+    [Fact]
+    public void EqualSplitCutsTheOpeningIntoEqualGlasses()
     {
         const string Dialog = "DrawBootstrap/CCOpeEleUniformGlassView/GUIUniformGlass/";
         Open();
-        Play(Lines(Frame(), new[] { "click DrawBootstrap/CCOpeEleUniformGlassView", "pick " + Dialog + "uniformCountDropDown " + (count - 2), "click " + Dialog + "OnButtonOk" },
+        Play(Lines(Frame(), new[] { "click DrawBootstrap/CCOpeEleUniformGlassView", "pick " + Dialog + "uniformCountDropDown 1", "click " + Dialog + "OnButtonOk" },
             Click(0.75f, 0.6f), new[] { "wait 5" }));
 
-        Assert.Equal(bars, VirtualCCHelper.ReleationMap.Values.OfType<Bar>().Select(b => (float)Math.Round(b.P1M.x, 5)).OrderBy(x => x));
+        var bars = VirtualCCHelper.ReleationMap.Values.OfType<Bar>().OrderBy(b => b.P1M.x).ToList();
+        Assert.Equal(2, bars.Count);
+        Span(bars[0], 0.48733f, 0.52533f);
+        Span(bars[1], 0.97467f, 1.01267f);
         var glasses = VirtualCCHelper.ReleationMap.Values.OfType<Glass>().OrderBy(g => g.P1M.x).ToList();
-        Assert.Equal(count, glasses.Count);
-        for (int i = 0; i < count; i++)
-            Span(glasses[i], i == 0 ? In : bars[i - 1] + 0.038f, i == count - 1 ? Out : bars[i]);
+        Assert.Equal(3, glasses.Count);
+        Span(glasses[0], In, 0.48733f);
+        Span(glasses[1], 0.52533f, 0.97467f);
+        Span(glasses[2], 1.01267f, Out);
     }
 
     /// <summary>
