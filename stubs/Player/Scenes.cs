@@ -50,8 +50,9 @@ public static class Scenes
     // what a job needs of them that no code sets. A lookup on the placeholder adds a behaviour, filled.
     static readonly Dictionary<(Type, string), Action<GameObject>> Parts = new Dictionary<(Type, string), Action<GameObject>>
     {
-        // The drawing root is the centre view's object (saving and sharing look the view up there).
-        { (typeof(DrawBootstrap), "RootGroupObject"), go => go.GetComponent<CCCenterView>() },
+        // The drawing root is the centre view's object (saving and sharing look the view up there); the
+        // view's render button sits with the UI beside it, as reopening a design clears the root's children.
+        { (typeof(DrawBootstrap), "RootGroupObject"), go => go.GetComponent<CCCenterView>().transform.Find("DoRender").SetParent(go.transform.parent, false) },
         // The 2D cameras are the orthographic main cameras facing the drawing plane; the draw scene's zooms and pans.
         { (typeof(DrawBootstrap), "Camera2DObject"), go => { MainCamera(go); go.GetComponent<CamZoomAndMove2D>(); } },
         // The frame menu is the frame tool, its command set in the inspector.

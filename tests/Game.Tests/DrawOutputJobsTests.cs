@@ -355,7 +355,7 @@ public class DrawOutputJobsTests
         var capture = UnityEngine.Object.FindObjectOfType<CCCaptureCameraView>();
 
         // The drawing's render button, then the capture's send button once it shows.
-        Play("click DrawBootstrap/RootGroupObject/DoRender", "wait 3");
+        Play("click DrawBootstrap/DoRender", "wait 3");
         Assert.True(capture.SendBtnObject.activeSelf);
         string output = Play("click DrawBootstrap/CCCaptureCameraView/SendBtnObject");
 

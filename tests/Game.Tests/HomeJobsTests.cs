@@ -316,6 +316,25 @@ public class HomeJobsTests
         Assert.Null(SceneManager.GetSceneByName("Scene_Draw").name);
     }
 
+    /// <summary>Issue 25: a window saved from an order and reopened keeps the render button, whose
+    /// capture sends the reopened window.</summary>
+    [Fact]
+    public void AReopenedWindowIsSentToTheRenderAppWithItsSize()
+    {
+        Home(OnPlatform(Order(5)));
+        AddWindow();
+        Play(DrawJobsTests.Frame().Concat(DrawJobsTests.Use("Create_GlassLeaf", 0.75f, 0.6f)).Append("click DrawBootstrap/CCTopMenuView/saveBtn").ToArray());
+        Assert.True(World.Until(() => SceneManager.GetActiveScene().name == "Scene_Home" && Screen(Details).Contains(Window + "Center/EnterModify"), 600));
+        Play("click " + Window + "Center/EnterModify");
+        Assert.True(World.Until(() => SceneManager.GetActiveScene().name == "Scene_Draw"));
+
+        string output = Play("wait 10", "click DrawBootstrap/DoRender", "wait 3", "click DrawBootstrap/CCCaptureCameraView/SendBtnObject");
+        string url = output.Split('\n').Single(l => l.StartsWith("Application.OpenURL: cc://")).Substring(26).Trim();
+        var data = JsonUtility.FromJson<JsonKShowData>(Uri.UnescapeDataString(url));
+        var render = JsonUtility.FromJson<JsonKShowRenderData>(data.jsonData);
+        Assert.Equal((1.5f, 1.2f), ((float)Math.Round(render.width, 3), (float)Math.Round(render.height, 3)));
+    }
+
     [Fact]
     public void RemovingAWindowUpdatesTheOrderWithoutIt()
     {
