@@ -446,6 +446,21 @@ public class SunroomJobsTests
         Assert.Equal(1.5, Frames().Single().VBarList.Single().P1M.x, 6);
     }
 
+    /// <summary>Job 76: a design whose first frame is an arch (a semi-oval, its outline two points)
+    /// saves, and the reloaded scene reopens it with its arc split.</summary>
+    [Fact]
+    public void ArchedDesignSavesAndReopens()
+    {
+        Open();
+        Play(Frame("FrameArc FrameContainers/UIFrameItem(Clone)#2", "L", "3000", "H", "1500"),
+            "click " + Root + "CCOpeEleArcUniformView", "wait 16", "pick " + Root + "GUIArcUniform/DoSetType 2",
+            "click " + Root + "GUIArcUniform/OnButtonOk", Click(1.5, 0.5), Save);
+        Assert.Equal("success", SunHouseHelper.DesignCCResult);
+
+        Play(Reload);
+        Assert.Equal(6, Assert.IsType<AnyArc>(Occupant(Frames().Single(), 1.5, 0.5)).PartCount);
+    }
+
     /// <summary>Job 76 (issue 20 item 5): with OBJ ticked, the save writes the model as an OBJ file,
     /// past the objects that hold no mesh.</summary>
     [Fact]

@@ -49,6 +49,8 @@ namespace Assets.Scripts.Comm
             List<GraphTraverse<Vector3>.Triangle> result = new List<GraphTraverse<Vector3>.Triangle>();
             _polygonList.ForEach(outline =>
             {
+                // An outline of fewer than three points (an arc frame's two ends) covers nothing.
+                if (outline.Count < 3) return;
                 Dictionary<Poly2Tri.TriangulationPoint, Vector3> dataMap = new Dictionary<Poly2Tri.TriangulationPoint, Vector3>();
                 Poly2Tri.Polygon polygon = new Poly2Tri.Polygon(ToPolygonPoints(outline, dataMap));
                 List<Vector2d> outline2d = outline.Select(item => new Vector2d(item.x, item.y)).ToList();
