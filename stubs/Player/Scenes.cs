@@ -258,6 +258,9 @@ public static class Scenes
         // A sliding leaf's first child is its opening arrow.
         { "Prefab/GlassSashLeaf", go => go.transform.Find("Arrow") },
         { "Prefab/ScreenSashLeaf", go => go.transform.Find("Arrow") },
+        // A double leaf holds its two leaves, told apart by name.
+        { "Prefab/DoubleGlassLeaf", go => { go.transform.Find("LeftGlassLeaf"); go.transform.Find("RightGlassLeaf"); } },
+        { "Prefab/DoubleScreenLeaf", go => { go.transform.Find("LeftScreenLeaf"); go.transform.Find("RightScreenLeaf"); } },
         // A sunroom frame's size labels: a click on their value (CValue) edits it, by the collider there;
         // a mullion's span labels edit the span (BarValue), an arc's label its bar (ArcBarValue). The
         // rows of labels along a side lie 0.06 m apart, so a value's collider is that deep.

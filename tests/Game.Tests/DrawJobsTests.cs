@@ -336,6 +336,17 @@ public class DrawJobsTests
         Span(second, 1.555f, 2.555f);
     }
 
+    /// <summary>Job 53: a double leaf is drawn as its two leaves, so a double click on one opens the double leaf panel.</summary>
+    [Fact]
+    public void DoubleClickOnADoubleLeafOpensItsPanel()
+    {
+        Open();
+        Play(Lines(Frame(), Use("Create_DoubleGlassLeaf", 0.5f, 0.4f), Edit(0.07f, 0.6f)));
+
+        Assert.NotNull(Only<DoubleGlassLeaf>()._rightLeaf.AttachObject);
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<CCUIDoubleLeafView>());
+    }
+
     /// <summary>Job 54: the delete button takes the selected mullion with the sash resting on it; undo brings both back.</summary>
     [Fact]
     public void DeleteTakesTheSelectedMullionWithWhatRestsOnItAndUndoRestoresThem()
