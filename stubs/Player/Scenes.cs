@@ -440,6 +440,8 @@ public static class Scenes
         if (Panels.ContainsValue(b.GetType()))
             foreach (var f in b.GetType().GetFields().Where(f => f.FieldType == typeof(GameObject) && (f.Name == "SelfObject" || f.Name.EndsWith("InputObject"))))
                 f.SetValue(b, f.Name == "SelfObject" ? b.gameObject : b.transform.Find("Group/" + f.Name.Replace("InputObject", "")).gameObject);
+        // The security frame panel names its own object SelfGameObject.
+        if (b is CCUISecurityFrameView security) security.SelfGameObject = security.transform;
         for (var t = b.GetType(); t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
         {
             foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))

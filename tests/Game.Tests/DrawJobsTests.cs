@@ -347,6 +347,21 @@ public class DrawJobsTests
         Assert.NotNull(UnityEngine.Object.FindObjectOfType<CCUIDoubleLeafView>());
     }
 
+    /// <summary>Job 53: the security frame's panel closes on OK and opens again for the next edit.</summary>
+    [Fact]
+    public void SecurityFramePanelOpensAgainAfterAnEdit()
+    {
+        const string Panel = "DrawBootstrap/CCUISecurityFrameView/";
+        Open();
+        Play(Lines(Frame(), Use("CCOpeEleSecurityFrameView", 0.5f, 0.4f)));
+        Play(Edit(0.07f, 0.6f));
+        Play("type " + Panel + "Center/CountInputField 3", "click " + Panel + "Bottom/OK");
+        Play(Edit(0.07f, 0.6f));
+        Play("type " + Panel + "Center/CountInputField 4", "click " + Panel + "Bottom/OK");
+
+        Assert.Equal(4, Only<SecurityFrame>().SecurityFrameCount);
+    }
+
     /// <summary>Job 54: the delete button takes the selected mullion with the sash resting on it; undo brings both back.</summary>
     [Fact]
     public void DeleteTakesTheSelectedMullionWithWhatRestsOnItAndUndoRestoresThem()
