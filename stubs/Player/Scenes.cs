@@ -78,8 +78,9 @@ public static class Scenes
         { (typeof(CCMainView), "orderUIGameObject"), go => go.GetComponent<CCOrderDetailView>() },
         { (typeof(CCSettingView), "ParaSettingPanel"), go => { Part<ParaWall>(go); Part<ParaLock>(go); Part<ParaGenTex>(go);
             Part<ParaSkyBox>(go); Part<ParaLoadDXF>(go); Part<ParaLeafOpen>(go); } },
-        // The sunroom's span panel picks the side of the span that moves; a corner's row its join type.
+        // The span panels (sunroom, draw scene) pick the side of the span that moves; a corner's row its join type.
         { (typeof(CCSHUIBarAncillaryView), "PosGroupObject"), go => Choice(go, "BarUp BarDown BarLeft BarRight") },
+        { (typeof(CCUIBarAncillaryView), "PosGroupObject"), go => Choice(go, "BarUp BarDown BarLeft BarRight") },
         { (typeof(UIPosPointItemData), "BarJoinTypeGroupObject"), go => Choice(go, "Straight45 StraightH StraightV") },
         // The sunroom's and the draw scene's equal split offer 2 to 9 panes (the panel counts 2 + the picked option).
         { (typeof(SHGUIUniformGlassCreate), "uniformCountDropDown"), Counts },
@@ -277,6 +278,9 @@ public static class Scenes
         { "Prefab/FrameVRightInfo", go => ClickArea(go.transform.Find("CValue"), "FrameVRightValue") },
         { "Prefab/FrameHUpInfo", go => ClickArea(go.transform.Find("CValue"), "FrameHUpValue") },
         { "Prefab/FrameVLeftInfo", go => ClickArea(go.transform.Find("CValue"), "FrameVLeftValue") },
+        // A mullion's and a transom's span labels (along the top, down the left side).
+        { "Prefab/HUpInfo", go => ClickArea(go.transform.Find("CValue"), "HUpValue") },
+        { "Prefab/VLeftInfo", go => ClickArea(go.transform.Find("CValue"), "VLeftValue") },
     };
 
     // A child holding a collider facing the camera (0.3 x 0.15 m unless given half its width and height),

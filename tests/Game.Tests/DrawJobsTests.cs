@@ -336,6 +336,19 @@ public class DrawJobsTests
         Span(second, 1.555f, 2.555f);
     }
 
+    /// <summary>Job 53: a click on a mullion's span label opens its size panel; 500 there moves the mullion to 500 mm from the frame's left side.</summary>
+    [Fact]
+    public void MullionSpanLabelOpensItsSizePanel()
+    {
+        Open();
+        Play(Lines(Frame(), Use("Create_VBar", 0.5f, 0.6f)));
+        var label = ((Frame)VirtualCCHelper.ReleationMap[0]).VBarInfoList[0].CenterPos;
+        Play(Click(label.x, label.y));
+        Play("type DrawBootstrap/CCUIBarAncillaryView/BarValueObject 500", "click DrawBootstrap/CCUIBarAncillaryView/SubmitObject");
+
+        Span(Only<Bar>(), 0.481f, 0.519f);
+    }
+
     /// <summary>Job 53: a double leaf is drawn as its two leaves, so a double click on one opens the double leaf panel.</summary>
     [Fact]
     public void DoubleClickOnADoubleLeafOpensItsPanel()
