@@ -78,8 +78,9 @@ public static class Scenes
         { (typeof(CCMainView), "orderUIGameObject"), go => go.GetComponent<CCOrderDetailView>() },
         { (typeof(CCSettingView), "ParaSettingPanel"), go => { Part<ParaWall>(go); Part<ParaLock>(go); Part<ParaGenTex>(go);
             Part<ParaSkyBox>(go); Part<ParaLoadDXF>(go); Part<ParaLeafOpen>(go); } },
-        // The sunroom's span panel picks the side of the span that moves; a corner's row its join type.
+        // The span panels (sunroom, draw scene) pick the side of the span that moves; a corner's row its join type.
         { (typeof(CCSHUIBarAncillaryView), "PosGroupObject"), go => Choice(go, "BarUp BarDown BarLeft BarRight") },
+        { (typeof(CCUIBarAncillaryView), "PosGroupObject"), go => Choice(go, "BarUp BarDown BarLeft BarRight") },
         { (typeof(UIPosPointItemData), "BarJoinTypeGroupObject"), go => Choice(go, "Straight45 StraightH StraightV") },
         // The sunroom's and the draw scene's equal split offer 2 to 9 panes (the panel counts 2 + the picked option).
         { (typeof(SHGUIUniformGlassCreate), "uniformCountDropDown"), Counts },
@@ -258,6 +259,9 @@ public static class Scenes
         // A sliding leaf's first child is its opening arrow.
         { "Prefab/GlassSashLeaf", go => go.transform.Find("Arrow") },
         { "Prefab/ScreenSashLeaf", go => go.transform.Find("Arrow") },
+        // A double leaf holds its two leaves, told apart by name.
+        { "Prefab/DoubleGlassLeaf", go => { go.transform.Find("LeftGlassLeaf"); go.transform.Find("RightGlassLeaf"); } },
+        { "Prefab/DoubleScreenLeaf", go => { go.transform.Find("LeftScreenLeaf"); go.transform.Find("RightScreenLeaf"); } },
         // A sunroom frame's size labels: a click on their value (CValue) edits it, by the collider there;
         // a mullion's span labels edit the span (BarValue), an arc's label its bar (ArcBarValue). The
         // rows of labels along a side lie 0.06 m apart, so a value's collider is that deep.
@@ -274,6 +278,9 @@ public static class Scenes
         { "Prefab/FrameVRightInfo", go => ClickArea(go.transform.Find("CValue"), "FrameVRightValue") },
         { "Prefab/FrameHUpInfo", go => ClickArea(go.transform.Find("CValue"), "FrameHUpValue") },
         { "Prefab/FrameVLeftInfo", go => ClickArea(go.transform.Find("CValue"), "FrameVLeftValue") },
+        // A mullion's and a transom's span labels (along the top, down the left side).
+        { "Prefab/HUpInfo", go => ClickArea(go.transform.Find("CValue"), "HUpValue") },
+        { "Prefab/VLeftInfo", go => ClickArea(go.transform.Find("CValue"), "VLeftValue") },
     };
 
     // A child holding a collider facing the camera (0.3 x 0.15 m unless given half its width and height),
@@ -437,6 +444,8 @@ public static class Scenes
         if (Panels.ContainsValue(b.GetType()))
             foreach (var f in b.GetType().GetFields().Where(f => f.FieldType == typeof(GameObject) && (f.Name == "SelfObject" || f.Name.EndsWith("InputObject"))))
                 f.SetValue(b, f.Name == "SelfObject" ? b.gameObject : b.transform.Find("Group/" + f.Name.Replace("InputObject", "")).gameObject);
+        // The security frame panel names its own object SelfGameObject.
+        if (b is CCUISecurityFrameView security) security.SelfGameObject = security.transform;
         for (var t = b.GetType(); t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
         {
             foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
