@@ -132,9 +132,11 @@ public static class Scenes
         { typeof(CCHomeUIMgrView), b => ((CCHomeUIMgrView)b).MapDB = made.OfType<CCHomeMapsView>().Last(v => v != null).gameObject },
         // The main screen's settings, resend-list and main-order-list buttons show those screens (the inspector
         // calls SetActive on them); its tabs hold the projects' and the products' panels, whose tiles act through it.
+        // The projects' list asks through the main screen's confirm dialog (the products' has its own, in its tab).
         { typeof(CCMainView), b => { var v = (CCMainView)b; Opens<CCSettingView>(v, "settingButton"); Opens<CCOrderListView>(v, "orderListButton");
             Opens<CCMainOrderListView>(v, "mainOrderListButton"); Under<CCProjectsMgrView>(v.projectGameObject); Under<CCProjectDBView>(v.projectGameObject);
-            Under<CCMapsMgrView>(v.mapGameObject); } },
+            Under<CCMapsMgrView>(v.mapGameObject);
+            made.OfType<CCProjectsMgrView>().Last(t => t != null).confirmView = v.confirmViewGameObject.GetComponent<CCMainConfirmView>(); } },
         // The rows' operation panels and buttons start hidden; the more or operation button shows them.
         { typeof(CCProjectItemView), b => ((CCProjectItemView)b).operationPanel.SetActive(false) },
         { typeof(CCProductItemView), b => ((CCProductItemView)b).operationPanel.SetActive(false) },

@@ -291,6 +291,24 @@ public class FactoryJobsTests
         Assert.Contains("\"Window\"", ProjectsJson);
     }
 
+    /// <summary>The projects' list asks through the main screen's confirm dialog, not the hidden products tab's.</summary>
+    [Fact]
+    public void DeletingAProjectAsksThenRemovesItsFolderAndRow()
+    {
+        LoggedIn();
+        var villa = Project("Villa", "Door");
+        var shop = Project("Shop", "Door");
+        Kept(villa, shop);
+        Open();
+
+        string shown = Play("click " + Projects + "TargetGroup/Item-2/onOperationButtonClicked", "click " + Projects + "TargetGroup/Item-2/deleteButtonGameObject",
+            "click " + Confirm, "show " + Projects + "TargetGroup");
+        Assert.False(Directory.Exists(Folder(shop)));
+        Assert.True(Directory.Exists(Folder(villa)));
+        Assert.Equal(new[] { "Item-1" }, Rows(shown, Projects + "TargetGroup/"));
+        Assert.DoesNotContain("\"Shop\"", ProjectsJson);
+    }
+
     [Theory]
     [InlineData("Door-7", "Door-8")]
     [InlineData("Door-a", "Door-a-1")]
