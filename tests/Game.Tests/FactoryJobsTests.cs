@@ -798,6 +798,17 @@ public class FactoryJobsTests
         Assert.Equal(new[] { "2扇" }, LeafCounts(Play("click " + Settings + "shaShanButtonGameObject", "show " + Settings)));
     }
 
+    /// <summary>The back button closes the settings screen, which opens again on its leaf counts.</summary>
+    [Fact]
+    public void SettingsBackButtonClosesTheScreen()
+    {
+        LoggedIn();
+        Open();
+
+        Assert.DoesNotContain(Settings, Play("click " + Main + "settingButton", "click " + Settings + "onBackButtonClicked", "show CCMainRoot"));
+        Assert.Equal(new[] { "2扇", "3扇", "4扇" }, LeafCounts(Play("click " + Main + "settingButton", "show " + Settings)));
+    }
+
     [Fact]
     public void ClearingProjectsAndOrdersDeletesTheirFilesAndLists()
     {
