@@ -133,9 +133,11 @@ public static class Scenes
         { typeof(CCHomeUIMgrView), b => ((CCHomeUIMgrView)b).MapDB = made.OfType<CCHomeMapsView>().Last(v => v != null).gameObject },
         // The main screen's settings, resend-list and main-order-list buttons show those screens (the inspector
         // calls SetActive on them); its tabs hold the projects' and the products' panels, whose tiles act through it.
+        // The projects' list asks through the main screen's confirm dialog (the products' has its own, in its tab).
         { typeof(CCMainView), b => { var v = (CCMainView)b; Opens<CCSettingView>(v, "settingButton"); Opens<CCOrderListView>(v, "orderListButton");
             Opens<CCMainOrderListView>(v, "mainOrderListButton"); Under<CCProjectsMgrView>(v.projectGameObject); Under<CCProjectDBView>(v.projectGameObject);
-            Under<CCMapsMgrView>(v.mapGameObject); } },
+            Under<CCMapsMgrView>(v.mapGameObject);
+            made.OfType<CCProjectsMgrView>().Last(t => t != null).confirmView = v.confirmViewGameObject.GetComponent<CCMainConfirmView>(); } },
         // The rows' operation panels and buttons start hidden; the more or operation button shows them.
         { typeof(CCProjectItemView), b => ((CCProjectItemView)b).operationPanel.SetActive(false) },
         { typeof(CCProductItemView), b => ((CCProductItemView)b).operationPanel.SetActive(false) },
@@ -240,6 +242,7 @@ public static class Scenes
         { (typeof(CCOrderListView), "orderListViewGameObject"), Own<CCOrderListView> },
         { (typeof(CCOrderPriceView), "orderListViewGameObject"), Own<CCOrderListView> },
         { (typeof(CCMainOrderListView), "mainOrderObject"), Own<CCMainOrderListView> },
+        { (typeof(CCSettingView), "settingViewGameObject"), Own<CCSettingView> },
         { (typeof(CCMainView), "moveToViewGameObject"), Own<CCMainMoveToView> },
         // The factory scene's one sync overlay: the root shows it while a sync is due, the sync's view runs its bar and hides it
         // (SyncServerData, an older overlay script, is left out: it resets the shared progress when it ends, which stops that bar).

@@ -291,6 +291,24 @@ public class FactoryJobsTests
         Assert.Contains("\"Window\"", ProjectsJson);
     }
 
+    /// <summary>The projects' list asks through the main screen's confirm dialog, not the hidden products tab's.</summary>
+    [Fact]
+    public void DeletingAProjectAsksThenRemovesItsFolderAndRow()
+    {
+        LoggedIn();
+        var villa = Project("Villa", "Door");
+        var shop = Project("Shop", "Door");
+        Kept(villa, shop);
+        Open();
+
+        string shown = Play("click " + Projects + "TargetGroup/Item-2/onOperationButtonClicked", "click " + Projects + "TargetGroup/Item-2/deleteButtonGameObject",
+            "click " + Confirm, "show " + Projects + "TargetGroup");
+        Assert.False(Directory.Exists(Folder(shop)));
+        Assert.True(Directory.Exists(Folder(villa)));
+        Assert.Equal(new[] { "Item-1" }, Rows(shown, Projects + "TargetGroup/"));
+        Assert.DoesNotContain("\"Shop\"", ProjectsJson);
+    }
+
     [Theory]
     [InlineData("Door-7", "Door-8")]
     [InlineData("Door-a", "Door-a-1")]
@@ -778,6 +796,17 @@ public class FactoryJobsTests
 
         Assert.Equal(new[] { "2扇", "3扇", "4扇" }, LeafCounts(Play("click " + Main + "settingButton", "click " + Settings + "boShanButtonGameObject", "show " + Settings)));
         Assert.Equal(new[] { "2扇" }, LeafCounts(Play("click " + Settings + "shaShanButtonGameObject", "show " + Settings)));
+    }
+
+    /// <summary>The back button closes the settings screen, which opens again on its leaf counts.</summary>
+    [Fact]
+    public void SettingsBackButtonClosesTheScreen()
+    {
+        LoggedIn();
+        Open();
+
+        Assert.DoesNotContain(Settings, Play("click " + Main + "settingButton", "click " + Settings + "onBackButtonClicked", "show CCMainRoot"));
+        Assert.Equal(new[] { "2扇", "3扇", "4扇" }, LeafCounts(Play("click " + Main + "settingButton", "show " + Settings)));
     }
 
     [Fact]
