@@ -243,6 +243,9 @@ public static class Scenes
         // The factory scene's one sync overlay: the root shows it while a sync is due, the sync's view runs its bar and hides it
         // (SyncServerData, an older overlay script, is left out: it resets the shared progress when it ends, which stops that bar).
         { (typeof(CCLocalDataView), "targetSyncServer"), () => made.OfType<CCMainRoot>().LastOrDefault(r => r != null)?.targetSyncServer },
+        // The home settings screen is its view's object: the functions panel's settings button shows it, its return button hides it.
+        { (typeof(CCHomeFunctionsView), "Setting"), Own<CCHomeSettingView> },
+        { (typeof(CCHomeSettingView), "SelfGameObject"), Own<CCHomeSettingView> },
     };
 
     // The object of the scene's T.

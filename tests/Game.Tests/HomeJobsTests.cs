@@ -512,6 +512,19 @@ public class HomeJobsTests
         Assert.True(World.Until(() => SceneManager.GetActiveScene().name == "Scene_Login"));
     }
 
+    /// <summary>The settings screen opens from the functions panel, closes with its return button,
+    /// and opens again.</summary>
+    [Fact]
+    public void TheSettingsScreenOpensAgainAfterItsReturn()
+    {
+        Home();
+        const string Setting = "HomeBootstrap/CCHomeSettingView/delCacheBtn";
+        Assert.DoesNotContain(Setting, Play("show HomeBootstrap"));
+        Assert.Contains(Setting, Play("click HomeBootstrap/CCHomeFunctionsView/settingBtn", "show HomeBootstrap"));
+        Assert.DoesNotContain(Setting, Play("click HomeBootstrap/CCHomeSettingView/returnBtn", "show HomeBootstrap"));
+        Assert.Contains(Setting, Play("click HomeBootstrap/CCHomeFunctionsView/settingBtn", "show HomeBootstrap"));
+    }
+
     // ---- rules and error paths ----
 
     /// <summary>Home loaded again from the draw scene (HOME_CREATION) redraws the orders it holds at
