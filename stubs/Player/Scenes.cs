@@ -113,8 +113,10 @@ public static class Scenes
         { typeof(CCModificationMgrView), b => { foreach (var panel in Panels) panel.Key.SetValue(b, made.Last(m => m != null && m.GetType() == panel.Value).gameObject); } },
         // The sunroom's reset button asks through the scene's reset dialog.
         { typeof(CtrBtnMgr), b => { if (made.OfType<DrawAnyFrameBootstrap>().LastOrDefault() is DrawAnyFrameBootstrap d) ((CtrBtnMgr)b).ResetConfirmObject = d.ResetConfirmObject; } },
-        // The role panel opens only for an account that is both dealer and factory (Scene_Login.LoginToCC).
-        { typeof(Scene_Login), b => b.transform.Find("Canvas/Panel_SelectRole").gameObject.SetActive(false) },
+        // The role panel opens only for an account that is both dealer and factory (Scene_Login.LoginToCC); the
+        // register panel opens from its button, the cache and server notices show for a moment after a triple click.
+        { typeof(Scene_Login), b => { var s = (Scene_Login)b; b.transform.Find("Canvas/Panel_SelectRole").gameObject.SetActive(false);
+            s.registerPanel.SetActive(false); s.delInfo.SetActive(false); s.enviromentInfo.SetActive(false); } },
         // The update dialog is the version checker's update view: the view and its dialog on that object, the
         // checker's background and download panel its own.
         { typeof(CCVersionChecker), b =>

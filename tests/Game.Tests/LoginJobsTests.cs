@@ -108,6 +108,18 @@ public class LoginJobsTests
         Assert.False(Scene_Login.isTourist);
     }
 
+    /// <summary>The login screen opens with the register panel closed and no notice shown; its button opens the panel.</summary>
+    [Fact]
+    public void TheLoginScreenOpensWithTheRegisterPanelClosedAndNoNotice()
+    {
+        StartLogin();
+        string shown = Play("show Scene_Login");
+        Assert.DoesNotContain(Login + "registerPanel", shown);
+        Assert.DoesNotContain(Login + "delInfo", shown);
+        Assert.DoesNotContain(Login + "enviromentInfo", shown);
+        Assert.Contains(Register + "phone_num/numInput", Play("click " + Login + "openRegisterBtn", "show Scene_Login"));
+    }
+
     /// <summary>Registering with the code the SMS brought keeps the account (a login then finds it,
     /// and is refused as unpaid), and closes the panel.</summary>
     [Fact]
