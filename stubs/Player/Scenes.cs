@@ -248,6 +248,8 @@ public static class Scenes
         // The home settings screen is its view's object: the functions panel's settings button shows it, its return button hides it.
         { (typeof(CCHomeFunctionsView), "Setting"), Own<CCHomeSettingView> },
         { (typeof(CCHomeSettingView), "SelfGameObject"), Own<CCHomeSettingView> },
+        // The home map library is its view's object too: the functions panel shows it, its return button hides it.
+        { (typeof(CCHomeMapsView), "selfGameObject"), Own<CCHomeMapsView> },
     };
 
     // The object of the scene's T.

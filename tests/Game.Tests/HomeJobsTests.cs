@@ -420,11 +420,21 @@ public class HomeJobsTests
     public void TheMapLibraryListsTheDealersDirectoriesAndMaps()
     {
         OpenLibrary();
-        Assert.Equal("Text=\"Factory\"", Shown(Library + "selfGameObject/Center/FactoryLabel"));
+        Assert.Equal("Text=\"Factory\"", Shown(Library + "Center/FactoryLabel"));
         Assert.Equal(new[] { "全部", "厂家图库", "Doors" }, Listed("mapsTypeGroup"));
         Assert.Equal(2, Listed("mapItemGroup").Length);
         Play("click " + Library + "mapsTypeGroup/Doors");
         Assert.Single(Listed("mapItemGroup"));
+    }
+
+    /// <summary>The library's return button closes it; the functions panel opens it again.</summary>
+    [Fact]
+    public void TheMapLibraryClosesWithItsReturnButtonAndOpensAgain()
+    {
+        OpenLibrary();
+        Assert.DoesNotContain(Library + "mapsTypeGroup", Play("click " + Library + "returnBtn", "show HomeBootstrap"));
+        Play("click HomeBootstrap/CCHomeFunctionsView/mapDBBtn");
+        Assert.Equal(2, Listed("mapItemGroup").Length);
     }
 
     [Fact]
