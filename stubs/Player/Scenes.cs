@@ -129,6 +129,8 @@ public static class Scenes
         { typeof(CCAnyFrameDragView), b => b.GetComponent<DragRecognizer>() },
         // The home order view's new-order form is the panel under its own object.
         { typeof(CCHomeOrderMgrView), b => ((CCHomeOrderMgrView)b).addSolutionPanel = ((CCHomeOrderMgrView)b).SelfGameObject.transform.Find("AddSolutionPanel").gameObject },
+        // The home bottom bar's tabs are one toggle group: one tab on at a time.
+        { typeof(CCHomeBottomFunView), b => Choice(b.transform.Find("ToggleGroup").gameObject, "Btn_ChatList Btn_AddressList Btn_CC Btn_SampleList Btn_Config") },
         // The map library that the home functions panel and UI manager open is the scene's library view.
         { typeof(CCHomeFunctionsView), b => ((CCHomeFunctionsView)b).MapDB = made.OfType<CCHomeMapsView>().Last(v => v != null).gameObject },
         { typeof(CCHomeUIMgrView), b => ((CCHomeUIMgrView)b).MapDB = made.OfType<CCHomeMapsView>().Last(v => v != null).gameObject },

@@ -492,6 +492,16 @@ public class HomeJobsTests
     }
 
     [Fact]
+    public void OneBottomTabIsOnAtATime()
+    {
+        Home();
+        const string Tabs = "HomeBootstrap/CCHomeBottomFunView/ToggleGroup/";
+        Play("click " + Tabs + "Btn_ChatList", "click " + Tabs + "Btn_Config");
+        Assert.Equal(("Toggle=off", "Toggle=on"), (Shown(Tabs + "Btn_ChatList"), Shown(Tabs + "Btn_Config")));
+        Assert.Equal("http://op-mobile.example/mine", UnityEngine.Object.FindObjectOfType<UniWebView>().Url);
+    }
+
+    [Fact]
     public void ThePartnerButtonsOpenThePartnerSites()
     {
         Home();
