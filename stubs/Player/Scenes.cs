@@ -114,8 +114,10 @@ public static class Scenes
         { typeof(CCModificationMgrView), b => { foreach (var panel in Panels) panel.Key.SetValue(b, made.Last(m => m != null && m.GetType() == panel.Value).gameObject); } },
         // The sunroom's reset button asks through the scene's reset dialog.
         { typeof(CtrBtnMgr), b => { if (made.OfType<DrawAnyFrameBootstrap>().LastOrDefault() is DrawAnyFrameBootstrap d) ((CtrBtnMgr)b).ResetConfirmObject = d.ResetConfirmObject; } },
-        // The role panel opens only for an account that is both dealer and factory (Scene_Login.LoginToCC).
-        { typeof(Scene_Login), b => b.transform.Find("Canvas/Panel_SelectRole").gameObject.SetActive(false) },
+        // The role panel opens only for an account that is both dealer and factory (Scene_Login.LoginToCC); the
+        // register panel opens from its button, the cache and server notices show for a moment after a triple click.
+        { typeof(Scene_Login), b => { var s = (Scene_Login)b; b.transform.Find("Canvas/Panel_SelectRole").gameObject.SetActive(false);
+            s.registerPanel.SetActive(false); s.delInfo.SetActive(false); s.enviromentInfo.SetActive(false); } },
         // The update dialog is the version checker's update view: the view and its dialog on that object, the
         // checker's background and download panel its own.
         { typeof(CCVersionChecker), b =>
@@ -128,6 +130,8 @@ public static class Scenes
         { typeof(CCAnyFrameDragView), b => b.GetComponent<DragRecognizer>() },
         // The home order view's new-order form is the panel under its own object.
         { typeof(CCHomeOrderMgrView), b => ((CCHomeOrderMgrView)b).addSolutionPanel = ((CCHomeOrderMgrView)b).SelfGameObject.transform.Find("AddSolutionPanel").gameObject },
+        // The home bottom bar's tabs are one toggle group: one tab on at a time.
+        { typeof(CCHomeBottomFunView), b => Choice(b.transform.Find("ToggleGroup").gameObject, "Btn_ChatList Btn_AddressList Btn_CC Btn_SampleList Btn_Config") },
         // The map library that the home functions panel and UI manager open is the scene's library view.
         { typeof(CCHomeFunctionsView), b => ((CCHomeFunctionsView)b).MapDB = made.OfType<CCHomeMapsView>().Last(v => v != null).gameObject },
         { typeof(CCHomeUIMgrView), b => ((CCHomeUIMgrView)b).MapDB = made.OfType<CCHomeMapsView>().Last(v => v != null).gameObject },
@@ -247,6 +251,11 @@ public static class Scenes
         // The factory scene's one sync overlay: the root shows it while a sync is due, the sync's view runs its bar and hides it
         // (SyncServerData, an older overlay script, is left out: it resets the shared progress when it ends, which stops that bar).
         { (typeof(CCLocalDataView), "targetSyncServer"), () => made.OfType<CCMainRoot>().LastOrDefault(r => r != null)?.targetSyncServer },
+        // The home settings screen is its view's object: the functions panel's settings button shows it, its return button hides it.
+        { (typeof(CCHomeFunctionsView), "Setting"), Own<CCHomeSettingView> },
+        { (typeof(CCHomeSettingView), "SelfGameObject"), Own<CCHomeSettingView> },
+        // The home map library is its view's object too: the functions panel shows it, its return button hides it.
+        { (typeof(CCHomeMapsView), "selfGameObject"), Own<CCHomeMapsView> },
     };
 
     // The object of the scene's T.

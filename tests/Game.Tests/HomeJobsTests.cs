@@ -420,11 +420,21 @@ public class HomeJobsTests
     public void TheMapLibraryListsTheDealersDirectoriesAndMaps()
     {
         OpenLibrary();
-        Assert.Equal("Text=\"Factory\"", Shown(Library + "selfGameObject/Center/FactoryLabel"));
+        Assert.Equal("Text=\"Factory\"", Shown(Library + "Center/FactoryLabel"));
         Assert.Equal(new[] { "全部", "厂家图库", "Doors" }, Listed("mapsTypeGroup"));
         Assert.Equal(2, Listed("mapItemGroup").Length);
         Play("click " + Library + "mapsTypeGroup/Doors");
         Assert.Single(Listed("mapItemGroup"));
+    }
+
+    /// <summary>The library's return button closes it; the functions panel opens it again.</summary>
+    [Fact]
+    public void TheMapLibraryClosesWithItsReturnButtonAndOpensAgain()
+    {
+        OpenLibrary();
+        Assert.DoesNotContain(Library + "mapsTypeGroup", Play("click " + Library + "returnBtn", "show HomeBootstrap"));
+        Play("click HomeBootstrap/CCHomeFunctionsView/mapDBBtn");
+        Assert.Equal(2, Listed("mapItemGroup").Length);
     }
 
     [Fact]
@@ -482,6 +492,16 @@ public class HomeJobsTests
     }
 
     [Fact]
+    public void OneBottomTabIsOnAtATime()
+    {
+        Home();
+        const string Tabs = "HomeBootstrap/CCHomeBottomFunView/ToggleGroup/";
+        Play("click " + Tabs + "Btn_ChatList", "click " + Tabs + "Btn_Config");
+        Assert.Equal(("Toggle=off", "Toggle=on"), (Shown(Tabs + "Btn_ChatList"), Shown(Tabs + "Btn_Config")));
+        Assert.Equal("http://op-mobile.example/mine", UnityEngine.Object.FindObjectOfType<UniWebView>().Url);
+    }
+
+    [Fact]
     public void ThePartnerButtonsOpenThePartnerSites()
     {
         Home();
@@ -510,6 +530,19 @@ public class HomeJobsTests
         Assert.Null(VirtualCCHelper.Solutions);
         Assert.False(File.Exists(map));
         Assert.True(World.Until(() => SceneManager.GetActiveScene().name == "Scene_Login"));
+    }
+
+    /// <summary>The settings screen opens from the functions panel, closes with its return button,
+    /// and opens again.</summary>
+    [Fact]
+    public void TheSettingsScreenOpensAgainAfterItsReturn()
+    {
+        Home();
+        const string Setting = "HomeBootstrap/CCHomeSettingView/delCacheBtn";
+        Assert.DoesNotContain(Setting, Play("show HomeBootstrap"));
+        Assert.Contains(Setting, Play("click HomeBootstrap/CCHomeFunctionsView/settingBtn", "show HomeBootstrap"));
+        Assert.DoesNotContain(Setting, Play("click HomeBootstrap/CCHomeSettingView/returnBtn", "show HomeBootstrap"));
+        Assert.Contains(Setting, Play("click HomeBootstrap/CCHomeFunctionsView/settingBtn", "show HomeBootstrap"));
     }
 
     // ---- rules and error paths ----
