@@ -247,6 +247,8 @@ public static class Scenes
         { (typeof(CCOrderPriceView), "orderListViewGameObject"), Own<CCOrderListView> },
         { (typeof(CCMainOrderListView), "mainOrderObject"), Own<CCMainOrderListView> },
         { (typeof(CCSettingView), "settingViewGameObject"), Own<CCSettingView> },
+        // The draw scene's security frame panel hides and shows itself.
+        { (typeof(CCUISecurityFrameView), "SelfGameObject"), Own<CCUISecurityFrameView> },
         { (typeof(CCMainView), "moveToViewGameObject"), Own<CCMainMoveToView> },
         // The factory scene's one sync overlay: the root shows it while a sync is due, the sync's view runs its bar and hides it
         // (SyncServerData, an older overlay script, is left out: it resets the shared progress when it ends, which stops that bar).
@@ -456,8 +458,6 @@ public static class Scenes
         if (Panels.ContainsValue(b.GetType()))
             foreach (var f in b.GetType().GetFields().Where(f => f.FieldType == typeof(GameObject) && (f.Name == "SelfObject" || f.Name.EndsWith("InputObject"))))
                 f.SetValue(b, f.Name == "SelfObject" ? b.gameObject : b.transform.Find("Group/" + f.Name.Replace("InputObject", "")).gameObject);
-        // The security frame panel names its own object SelfGameObject.
-        if (b is CCUISecurityFrameView security) security.SelfGameObject = security.transform;
         for (var t = b.GetType(); t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
         {
             foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
