@@ -247,9 +247,9 @@ public static class Scenes
         { (typeof(CCOrderPriceView), "orderListViewGameObject"), Own<CCOrderListView> },
         { (typeof(CCMainOrderListView), "mainOrderObject"), Own<CCMainOrderListView> },
         { (typeof(CCSettingView), "settingViewGameObject"), Own<CCSettingView> },
+        { (typeof(CCMainView), "moveToViewGameObject"), Own<CCMainMoveToView> },
         // The draw scene's security frame panel hides and shows itself.
         { (typeof(CCUISecurityFrameView), "SelfGameObject"), Own<CCUISecurityFrameView> },
-        { (typeof(CCMainView), "moveToViewGameObject"), Own<CCMainMoveToView> },
         // The factory scene's one sync overlay: the root shows it while a sync is due, the sync's view runs its bar and hides it
         // (SyncServerData, an older overlay script, is left out: it resets the shared progress when it ends, which stops that bar).
         { (typeof(CCLocalDataView), "targetSyncServer"), () => made.OfType<CCMainRoot>().LastOrDefault(r => r != null)?.targetSyncServer },
