@@ -22,7 +22,7 @@ public class ARC : ENTITIES
     public string ARC_Radius = "0";
     public string ARC_Start_angle = "0";
     public string ARC_End_angle = "0";
-    private float lin = 0.0175f;
+    private float lin = Mathf.Deg2Rad;
 
     // Use this for initialization
     void Start()
@@ -57,7 +57,7 @@ public class ARC : ENTITIES
         Line.SetVertexCount(Mathf.Abs(lan));
         for (int i = 0; i < Mathf.Abs(lan); i++)
         {
-            // Point i lies on angle (i + Start_A) * 0.0175 about the vertex, shifted by the
+            // Point i lies on angle (i + Start_A) degrees, in radians, about the vertex, shifted by the
             // transform; z is always 0.
             float x = float.Parse(ARC_Vertex_x) + float.Parse(ARC_Radius) * Mathf.Cos(lin * (i + Start_A));
             float y = float.Parse(ARC_Vertex_Y) + float.Parse(ARC_Radius) * Mathf.Sin(lin * (i + Start_A));
