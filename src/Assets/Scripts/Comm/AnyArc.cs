@@ -157,6 +157,11 @@ namespace Assets.Scripts.Comm
             // CalGlass.
             if (!isSecondArc)
             {
+                // The bars are built anew; each takes over the scene object of the bar it
+                // replaces, so the drawn bars follow the recalculation.
+                List<AnyMullionBar> oldBars = new List<AnyMullionBar>(this.AnyMullionBarList);
+                this.AnyMullionBarList.Clear();
+
                 // startPt is the midpoint of MinBar's top edge. Example: MinBar from (0,1) to
                 // (2,1), width 0.06, gives (1,1.03).
                 Vector2d rectCenter = 0.5 * (this.minBar.P1M + this.minBar.P2M);
@@ -397,6 +402,11 @@ namespace Assets.Scripts.Comm
 
 
 
+                }
+
+                for (int i = 0; i < oldBars.Count && i < this.AnyMullionBarList.Count; i++)
+                {
+                    this.AnyMullionBarList[i].AttachObject = oldBars[i].AttachObject;
                 }
             }
             else
