@@ -57,6 +57,7 @@ namespace Assets.Scripts.Comm
 
         private double zPos = 0;
         private double halfZLength = 0.04f;
+        private Mesh builtMesh;
 
         /// <summary>
         /// 把手中心坐标的Z坐标值
@@ -95,6 +96,10 @@ namespace Assets.Scripts.Comm
 
             vertices = new Vector3d[4];
             normals = new Vector3d[4];
+            for (int i = 0; i < normals.Length; i++)
+            {
+                normals[i] = new Vector3d(0d, 0d, -1d);
+            }
             triangles = new int[]{0,1, 2, 3, 0,2};
 
             // Each corner is mapped to a full 0..1 texture corner, so the image stretches over the
@@ -148,7 +153,10 @@ namespace Assets.Scripts.Comm
                 MeshFilter attachOutline=AttachObject.GetComponent<MeshFilter>();
                 // A new mesh is built on every call and assigned to both the filter and the
                 // collider, so clicks hit the current shape.
+                if (builtMesh != null)
+                    UnityEngine.Object.Destroy(builtMesh);
                 Mesh mesh = new Mesh();
+                builtMesh = mesh;
                 mesh.vertices = CCMathHelper.TransVectorDToVectorArray(vertices);
                 mesh.triangles = triangles;
                 mesh.uv = CCMathHelper.TransVectorDToVectorArray(uvs);
