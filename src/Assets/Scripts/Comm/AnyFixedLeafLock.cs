@@ -19,6 +19,8 @@ namespace Assets.Scripts.Comm
 
         double zPos = 0;
 
+        private Mesh lockMesh;
+
         /// <summary>
         /// How far the marker is pulled back along z in 3D mode, on top of LineBarOffset.
         /// </summary>
@@ -81,6 +83,10 @@ namespace Assets.Scripts.Comm
             vertices = new Vector3d[4];
 
             normals = new Vector3d[4];
+            for (int i = 0; i < normals.Length; i++)
+            {
+                normals[i] = new Vector3d(0d, 0d, -1d);
+            }
 
             // Two triangles, 0-1-2 and 3-0-2, cover the quad through the shared diagonal 0-2.
             triangles = new int[] { 0, 1, 2, 3, 0, 2 };
@@ -140,7 +146,12 @@ namespace Assets.Scripts.Comm
 
                 // A fresh mesh is built on each call and shared with the collider, so picking
                 // matches the drawn marker.
+                if (lockMesh != null)
+                {
+                    UnityEngine.Object.Destroy(lockMesh);
+                }
                 mesh0 = new Mesh();
+                lockMesh = mesh0;
 
                 mesh0.vertices = CCMathHelper.TransVectorDToVectorArray(vertices);
                 mesh0.triangles = triangles;
