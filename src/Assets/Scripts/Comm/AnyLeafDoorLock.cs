@@ -113,6 +113,10 @@ namespace Assets.Scripts.Comm
 
             vertices = new Vector3d[4];
             normals = new Vector3d[4];
+            for (int i = 0; i < normals.Length; i++)
+            {
+                normals[i] = new Vector3d(0d, 0d, -1d);
+            }
             // Two triangles that share the 0–2 diagonal cover the quad.
             triangles = new int[] { 0, 1, 2, 3, 0, 2 };
             uvs = new Vector2d[]{
@@ -240,6 +244,7 @@ namespace Assets.Scripts.Comm
                 m.triangles = triangles;
                 m.uv = CCMathHelper.TransVectorDToVectorArray(uvs);
                 m.normals = CCMathHelper.TransVectorDToVectorArray(normals);
+                UnityEngine.Object.Destroy(MF.mesh);
                 MF.mesh = m;
 
 
