@@ -18,6 +18,7 @@ namespace Assets.Scripts.Comm
         private int hingeIndex;
         private double zPos;
         private double halfZLength = 0.04;
+        private Mesh builtMesh;
 
         /// <summary>
         /// Guid and frame are stored before Cal runs, because Cal looks the hole up through them.
@@ -88,6 +89,10 @@ namespace Assets.Scripts.Comm
 
             vertices = new Vector3d[4];
             normals = new Vector3d[4];
+            for (int i = 0; i < normals.Length; i++)
+            {
+                normals[i] = new Vector3d(0d, 0d, -1d);
+            }
             // Two triangles sharing the 0-2 diagonal make one quad.
             triangles = new int[] {
                 0,1,2,3,0,2
@@ -210,7 +215,12 @@ namespace Assets.Scripts.Comm
                 MeshFilter mh = AttachObject.GetComponent<MeshFilter>();
                 // A new mesh is built on each call. The collider gets the same mesh, so picking
                 // matches what is drawn.
+                if (builtMesh != null)
+                {
+                    UnityEngine.Object.Destroy(builtMesh);
+                }
                 Mesh tmpMesh = new Mesh();
+                builtMesh = tmpMesh;
                 tmpMesh.vertices = CCMathHelper.TransVectorDToVectorArray(vertices);
                 tmpMesh.triangles = triangles;
                 tmpMesh.uv = CCMathHelper.TransVectorDToVectorArray(uvs);
