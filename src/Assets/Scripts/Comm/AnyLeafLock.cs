@@ -74,6 +74,10 @@ namespace Assets.Scripts.Comm
 
             vertices = new Vector3d[4];
             normals = new Vector3d[4];
+            for (int i = 0; i < normals.Length; i++)
+            {
+                normals[i] = new Vector3d(0d, 0d, -1d);
+            }
             triangles = new int[] {
                 0,1,2,3,0,2
             };
@@ -195,6 +199,7 @@ namespace Assets.Scripts.Comm
             if (AttachObject != null)
             {
                 MeshFilter mh = AttachObject.GetComponent<MeshFilter>();
+                Mesh oldMesh = mh.sharedMesh;
                 // The collider shares this new mesh, so picking matches what is drawn.
                 Mesh tmpMesh = new Mesh();
                 tmpMesh.vertices = CCMathHelper.TransVectorDToVectorArray(vertices);
@@ -202,6 +207,10 @@ namespace Assets.Scripts.Comm
                 tmpMesh.uv = CCMathHelper.TransVectorDToVectorArray(uvs);
                 tmpMesh.normals = CCMathHelper.TransVectorDToVectorArray(normals);
                 mh.mesh = tmpMesh;
+                if (oldMesh != null && oldMesh != tmpMesh)
+                {
+                    UnityEngine.Object.Destroy(oldMesh);
+                }
                 MeshCollider mc = AttachObject.GetComponent<MeshCollider>();
                 if (mc != null)
                 {
