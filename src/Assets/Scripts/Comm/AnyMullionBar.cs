@@ -200,12 +200,12 @@ namespace Assets.Scripts.Comm
             Line tempLine = new Line(tempPt1, tempPt2);
             // u is 1 on the pt0/pt3 side and 0 on the pt1/pt2 side. v is the distance from pt1
             // along the pt1–pt2 line, so the texture tiles by length instead of stretching. In the
-            // example above, v is 0 at pt1 and 2 at pt2. Distance is never negative, so a corner
-            // projecting before pt1 still gets a positive v.
-            uvs = new Vector2d[]{new Vector2d(1, Vector2d.Distance((Vector2d)vertices[1], new Vector2d(tempLine.GetProjectction(tempPt0).X, tempLine.GetProjectction(tempPt0).Y))),
+            // example above, v is 0 at pt1 and 2 at pt2. A corner projecting before pt1 gets a
+            // negative v.
+            uvs = new Vector2d[]{new Vector2d(1, SignedAlong(vertices[1], vertices[2], tempPt0)),
                 new Vector2d(0, 0),
                 new Vector2d(0, Vector2d.Distance((Vector2d)vertices[1], (Vector2d)vertices[2])),
-                new Vector2d(1, Vector2d.Distance((Vector2d)vertices[1], new Vector2d(tempLine.GetProjectction(tempPt3).X, tempLine.GetProjectction(tempPt3).Y)))};
+                new Vector2d(1, SignedAlong(vertices[1], vertices[2], tempPt3))};
 
             #region 处理3D
             //梃的3D被自身绘制
@@ -266,8 +266,8 @@ namespace Assets.Scripts.Comm
                 {
                     normals[n] = Vector3d.zero;
                 }
-                // Normals are fixed world axes, set per face in the same order: back, forward,
-                // left, right, up, down.
+                // Cap normals are fixed world axes, back and forward; side normals point outward
+                // from each edge, in the same face order as the vertices.
                 normals[0] = (Vector3d)Vector3.back;
                 normals[1] = (Vector3d)Vector3.back;
                 normals[2] = (Vector3d)Vector3.back;
@@ -276,30 +276,50 @@ namespace Assets.Scripts.Comm
                 normals[5] = (Vector3d)Vector3.forward;
                 normals[6] = (Vector3d)Vector3.forward;
                 normals[7] = (Vector3d)Vector3.forward;
-                normals[8] = (Vector3d)Vector3.left;
-                normals[9] = (Vector3d)Vector3.left;
-                normals[10] = (Vector3d)Vector3.left;
-                normals[11] = (Vector3d)Vector3.left;
-                normals[12] = (Vector3d)Vector3.right;
-                normals[13] = (Vector3d)Vector3.right;
-                normals[14] = (Vector3d)Vector3.right;
-                normals[15] = (Vector3d)Vector3.right;
-                normals[16] = (Vector3d)Vector3.up;
-                normals[17] = (Vector3d)Vector3.up;
-                normals[18] = (Vector3d)Vector3.up;
-                normals[19] = (Vector3d)Vector3.up;
-                normals[20] = (Vector3d)Vector3.down;
-                normals[21] = (Vector3d)Vector3.down;
-                normals[22] = (Vector3d)Vector3.down;
-                normals[23] = (Vector3d)Vector3.down;
+                normals[8] = SideNormal(vertices[0], vertices[1]);
+                normals[9] = normals[8];
+                normals[10] = normals[8];
+                normals[11] = normals[8];
+                normals[12] = SideNormal(vertices[2], vertices[3]);
+                normals[13] = normals[12];
+                normals[14] = normals[12];
+                normals[15] = normals[12];
+                normals[16] = SideNormal(vertices[1], vertices[2]);
+                normals[17] = normals[16];
+                normals[18] = normals[16];
+                normals[19] = normals[16];
+                normals[20] = SideNormal(vertices[3], vertices[0]);
+                normals[21] = normals[20];
+                normals[22] = normals[20];
+                normals[23] = normals[20];
 
                 //UV
-                uvs[0] = uvs[4] = uvs[8] = uvs[12] = uvs[16] = uvs[20] = new Vector2d(1, Vector2d.Distance((Vector2d)vertices[1], new Vector2d(tempLine.GetProjectction(tempPt0).X, tempLine.GetProjectction(tempPt0).Y)));
+                uvs[0] = uvs[4] = uvs[8] = uvs[12] = uvs[16] = uvs[20] = new Vector2d(1, SignedAlong(vertices[1], vertices[2], tempPt0));
                 uvs[1] = uvs[5] = uvs[9] = uvs[13] = uvs[17] = uvs[21] = new Vector2d(0, 0);
                 uvs[2] = uvs[6] = uvs[10] = uvs[14] = uvs[18] = uvs[22] = new Vector2d(0, Vector2d.Distance((Vector2d)vertices[1], (Vector2d)vertices[2]));
-                uvs[3] = uvs[7] = uvs[11] = uvs[15] = uvs[19] = uvs[23] = new Vector2d(1, Vector2d.Distance((Vector2d)vertices[1], new Vector2d(tempLine.GetProjectction(tempPt3).X, tempLine.GetProjectction(tempPt3).Y)));
+                uvs[3] = uvs[7] = uvs[11] = uvs[15] = uvs[19] = uvs[23] = new Vector2d(1, SignedAlong(vertices[1], vertices[2], tempPt3));
             }
             #endregion
+        }
+
+        private static double SignedAlong(Vector3d from, Vector3d to, UnitPoint pt)
+        {
+            double dx = to.x - from.x;
+            double dy = to.y - from.y;
+            return ((pt.X - from.x) * dx + (pt.Y - from.y) * dy) / System.Math.Sqrt(dx * dx + dy * dy);
+        }
+
+        private static Vector3d SideNormal(Vector3d a, Vector3d b)
+        {
+            double nx = b.y - a.y;
+            double ny = a.x - b.x;
+            if (nx * (a.x + b.x) + ny * (a.y + b.y) < 0)
+            {
+                nx = -nx;
+                ny = -ny;
+            }
+            double len = System.Math.Sqrt(nx * nx + ny * ny);
+            return new Vector3d(nx / len, ny / len, 0);
         }
 
     }
