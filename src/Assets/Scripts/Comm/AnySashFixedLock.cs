@@ -101,6 +101,10 @@ namespace Assets.Scripts.Comm
             // and (3,0,2).
             vertices = new Vector3d[4];
             normals = new Vector3d[4];
+            for (int i = 0; i < normals.Length; i++)
+            {
+                normals[i] = new Vector3d(0d, 0d, -1d);
+            }
             //顶点索引
             triangles = new int[]
             {
@@ -184,6 +188,10 @@ namespace Assets.Scripts.Comm
                 mesh.triangles = triangles;
                 mesh.uv = CCMathHelper.TransVectorDToVectorArray(uvs);
                 mesh.normals = CCMathHelper.TransVectorDToVectorArray(normals);
+                if (meshFilter.sharedMesh != null)
+                {
+                    Object.Destroy(meshFilter.sharedMesh);
+                }
                 meshFilter.mesh = mesh;
 
                 MeshCollider mc = AttachObject.GetComponent<MeshCollider>();
