@@ -74,6 +74,9 @@ namespace Assets.Scripts.Comm
         /// <param name="bFastQuick">快速优化货物标记</param>
         public AnyWall(List<BarBase> _barGroup, List<Vector2d> _ptGroup, List<List<Vector2d>> _ptPathGroup, FrameBase _frm,bool bFastQuick)
         {
+            typeName = this.GetType().Name;
+            // Tags this mesh as a wall.
+            this.DrawQuationType = QuationType.Wall;
             this.barList = _barGroup;
             this.ptList = _ptGroup;
             this.ptPathListGroup = _ptPathGroup;
