@@ -21,6 +21,14 @@ namespace UnityEngine
 
         public int[] GetTriangles(int submesh) => triangles;
 
+        public void Clear()
+        {
+            m_Vertices = new Vector3[0];
+            m_Normals = new Vector3[0];
+            m_UV = new Vector2[0];
+            m_Triangles = new int[0];
+        }
+
         static T[] Copy<T>(T[] value) => value == null ? new T[0] : (T[])value.Clone();
 
         // The copy MeshFilter.mesh hands out in place of a shared mesh (the arrays are never

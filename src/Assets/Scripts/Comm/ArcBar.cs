@@ -1224,7 +1224,7 @@ namespace Assets.Scripts.Comm
 
             count = 0;
             LineVertices[count++] = _vertices[0];
-            for (int i = 0, j = 0; i < segments; i++, j += 4)
+            for (int i = 0, j = 0; i < segments; i++, j += 24)
             {
                 LineVertices[count++] = _vertices[j + 1];	//外侧逐次外侧点
                 if (i == segments - 1)
@@ -1234,7 +1234,7 @@ namespace Assets.Scripts.Comm
                 }
             }
 
-            for (int i = segments - 1, j = _vertices.Length - 4; i >= 0; i--, j -= 4)
+            for (int i = segments - 1, j = _vertices.Length - 24; i >= 0; i--, j -= 24)
             {
                 LineVertices[count++] = _vertices[j];	//内侧逐点
             }
@@ -1418,7 +1418,7 @@ namespace Assets.Scripts.Comm
 
             count = 0;
             LineVertices[count++] = _vertices[0];
-            for (int i = 0, j = 0; i < segments; i++, j += 4)
+            for (int i = 0, j = 0; i < segments; i++, j += 24)
             {
                 LineVertices[count++] = _vertices[j + 1];	//外侧逐次外侧点
                 if (i == segments - 1)
@@ -1428,7 +1428,7 @@ namespace Assets.Scripts.Comm
                 }
             }
 
-            for (int i = segments - 1, j = _vertices.Length - 4; i >= 0; i--, j -= 4)
+            for (int i = segments - 1, j = _vertices.Length - 24; i >= 0; i--, j -= 24)
             {
                 LineVertices[count++] = _vertices[j];	//内侧逐点
             }
@@ -1607,7 +1607,7 @@ namespace Assets.Scripts.Comm
 
                 count = 0;
                 LineVertices[count++] = _vertices[0];
-                for (int i = 0, j = 0; i < segments; i++, j += 4)
+                for (int i = 0, j = 0; i < segments; i++, j += 24)
                 {
                     LineVertices[count++] = _vertices[j + 1];	//外侧逐次外侧点
                     if (i == segments - 1)
@@ -1618,7 +1618,7 @@ namespace Assets.Scripts.Comm
                 }
 
 
-                for (int i = segments - 1, j = _vertices.Length - 4; i >= 0; i--, j -= 4)
+                for (int i = segments - 1, j = _vertices.Length - 24; i >= 0; i--, j -= 24)
                 {
                     LineVertices[count++] = _vertices[j];	//内侧逐点
                 }
@@ -1775,7 +1775,7 @@ namespace Assets.Scripts.Comm
 
                 count = 0;
                 LineVertices[count++] = _vertices[0];
-                for (int i = 0, j = 0; i < segments; i++, j += 4)
+                for (int i = 0, j = 0; i < segments; i++, j += 24)
                 {
                     LineVertices[count++] = _vertices[j + 1];	//外侧逐次外侧点
                     if (i == segments - 1)
@@ -1785,7 +1785,7 @@ namespace Assets.Scripts.Comm
                     }
                 }
 
-                for (int i = segments - 1, j = _vertices.Length - 4; i >= 0; i--, j -= 4)
+                for (int i = segments - 1, j = _vertices.Length - 24; i >= 0; i--, j -= 24)
                 {
                     LineVertices[count++] = _vertices[j];	//内侧逐点
                 }
@@ -1971,9 +1971,10 @@ namespace Assets.Scripts.Comm
             }
             MeshFilter mf = AttachObject.GetComponent<MeshFilter>();
             // Vertices are assigned before triangles because Unity checks triangle indices against
-            // the current vertex count. Normals and uv must match that count too. A fresh Mesh is
-            // built on every call.
-            Mesh mesh = new Mesh();
+            // the current vertex count. Normals and uv must match that count too. The filter's
+            // mesh is cleared and refilled on every call.
+            Mesh mesh = mf.mesh;
+            mesh.Clear();
             mesh.vertices = _vertices;
             mesh.triangles = _triangles;
             mesh.normals = _normals;
