@@ -3190,6 +3190,8 @@ namespace Assets.Scripts.Comm
                     Vector2 cp = CenterPtM;
                     _vertices[1] = new Vector3((P1M - cp).x, (P1M - cp).y, _vertices[1].z);
                     _vertices[3] = new Vector3((P2M - cp).x, (P2M - cp).y, _vertices[3].z);
+                    _vertices[7] = new Vector3((P1M - cp).x, (P1M - cp).y, _vertices[7].z);
+                    _vertices[5] = new Vector3((P2M - cp).x, (P2M - cp).y, _vertices[5].z);
                     //角度转弧度
                     var radians = VirtualCCHelper.ConvertDegreesToRadians(_topslope);
 
@@ -4188,7 +4190,8 @@ namespace Assets.Scripts.Comm
             var meshFilter = AttachObject.GetComponent<MeshFilter>();
             // Vertices are assigned before triangles because Unity checks triangle indices against
             // the current vertex count. uv and normals must have that same count.
-            Mesh mesh = new Mesh();
+            Mesh mesh = meshFilter.mesh;
+            mesh.Clear();
             mesh.vertices = (_vertices);
             mesh.triangles = (_triangles);
             mesh.uv = (_uvs);
