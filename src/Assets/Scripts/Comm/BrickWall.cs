@@ -18,6 +18,7 @@ namespace Assets.Scripts.Comm
         private Vector2[] _uvs;
         private float zPos = 0;
         private float zLength = .1f;
+        private Mesh _mesh;
 
         public BrickWall(Vector2 _p1, Vector2 _p2)
         {
@@ -291,7 +292,12 @@ namespace Assets.Scripts.Comm
                 return;
             }
             MeshFilter mf = AttachObject.GetComponent<MeshFilter>();
+            if (_mesh != null && mf.sharedMesh == _mesh)
+            {
+                UnityEngine.Object.Destroy(_mesh);
+            }
             Mesh mesh = new Mesh();
+            _mesh = mesh;
             mesh.vertices = _vertices;
             mesh.triangles = _triangles;
             mesh.uv = _uvs;
