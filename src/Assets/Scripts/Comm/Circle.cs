@@ -87,7 +87,9 @@ namespace Assets.Scripts.Comm
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            // Equality is tolerance-based, so no field-derived hash can agree with it for every
+            // pair of equal circles; a constant keeps hashed collections consistent.
+            return 0;
         }
     }
 }
