@@ -302,6 +302,12 @@ namespace Assets.Scripts.Comm
             this._normals[6] = Vector3.forward;
             this._normals[7] = Vector3.forward;
 
+            // Side faces point outward: left, right, top and bottom.
+            for (int i = 8; i < 12; i++) this._normals[i] = Vector3.left;
+            for (int i = 12; i < 16; i++) this._normals[i] = Vector3.right;
+            for (int i = 16; i < 20; i++) this._normals[i] = Vector3.up;
+            for (int i = 20; i < 24; i++) this._normals[i] = Vector3.down;
+
             //将uv填充到8个角度端点即可
             this._uvs[0] = new Vector2(0f, 0f);
             this._uvs[1] = new Vector2(0f, _h);
@@ -345,7 +351,8 @@ namespace Assets.Scripts.Comm
             MeshFilter meshFilter = this.AttachObject.GetComponent<MeshFilter>();
 
             //为模型赋值
-            Mesh mesh = new Mesh();
+            Mesh mesh = meshFilter.mesh;
+            mesh.Clear();
             mesh.vertices = _vertices;
             mesh.triangles = _triangles;
             mesh.uv = _uvs;
