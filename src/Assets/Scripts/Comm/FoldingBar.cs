@@ -795,10 +795,11 @@ namespace Assets.Scripts.Comm
 
 
             MeshFilter filter = AttachObject.GetComponent<MeshFilter>();
-            // A fresh Mesh is created on every call. Vertices are assigned before triangles
-            // because Unity checks triangle indices against the current vertex count, and uv and
-            // normals must match that count.
-            Mesh mesh = new Mesh();
+            // The filter's own Mesh instance is cleared and refilled on every call. Vertices are
+            // assigned before triangles because Unity checks triangle indices against the current
+            // vertex count, and uv and normals must match that count.
+            Mesh mesh = filter.mesh;
+            mesh.Clear();
             mesh.vertices = _vertices;
             mesh.triangles = _triangles;
             mesh.uv = _uvs;
