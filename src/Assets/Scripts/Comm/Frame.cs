@@ -1756,6 +1756,11 @@ namespace Assets.Scripts.Comm
 			{
 				downObj.UpList.Add(LeafInLeaf);
 			}
+			if (LeafInLeaf != null)
+			{
+				LeafInLeaf.OwnFrame = this;
+				LeafInLeaf.OwnElement = LeafInLeaf;
+			}
 
 			List<CCBase> ccbaseList = new List<CCBase>();
 			if (leftObj != null)
