@@ -705,6 +705,7 @@ namespace Assets.Scripts.Comm
             //内弓玻璃重新精算
             arcGlass.UpdateSize(glassList);
             arcGlass.ReCal();
+            InFrameVariableBarList.Clear();
 #region 内外弓第二根弓窗
             if (SecondArc)
             {
