@@ -954,15 +954,15 @@ namespace Assets.Scripts.Comm
         private void ReCalHeight()
         {
             // Recuts the tops of the vertical bars and panes that reach the slope, so they follow
-            // the new top line. A part counts as reaching it when its top is at or above the lower
-            // old top corner, P1MPre.y + MinHeightPre.
+            // the new top line. A part counts as reaching it when its top plus one frame bar width
+            // is at or above the lower old top corner, P1MPre.y + MinHeightPre.
             float barWidth = _frameWidthM;
             float halfBarWidth = 0.5f * barWidth;
 
             float offset = WallHeightOffset.y;
             VBarList.ForEach(b =>
             {
-                if (b.P2M.y >= MinHeightPre + P1MPre.y)
+                if (b.P2M.y + barWidth >= MinHeightPre + P1MPre.y)
                 {
                     Vector2 vResidue =
                     new Vector2(P1M.x + bewWidthM, P1M.y + rightHeightM) -
@@ -973,11 +973,11 @@ namespace Assets.Scripts.Comm
 
                     // 上下两斜线的方向和位置
                     float tempAng1 = VirtualCCHelper.ConvertDegreesToRadians(ang);
-                    // The inner slope line passes through a point at the left-height level,
-                    // shifted right by barWidth / sin(ang). It runs one unit along ang from there.
+                    // The inner slope line passes through a point on the left edge, barWidth /
+                    // cos(ang) below the left-height level. It runs one unit along ang from there.
                     Vector2 tempPt1 = new Vector2(
-                        (float)(P1M.x + barWidth / Math.Sin(tempAng1)),
-                        (float)(P1M.y + leftHeightM)
+                        (float)(P1M.x),
+                        (float)(P1M.y + leftHeightM - barWidth / Math.Cos(tempAng1))
                     );
                     Vector2 tempPt2 = new Vector2(
                         (float)(tempPt1.x + Math.Cos(tempAng1)),
@@ -1009,8 +1009,8 @@ namespace Assets.Scripts.Comm
                     // 上下两斜线的方向和位置
                     float tempAng1 = VirtualCCHelper.ConvertDegreesToRadians(ang);
                     Vector2 tempPt1 = new Vector2(
-                        (float)(P1M.x + barWidth / Math.Sin(tempAng1)),
-                        (float)(P1M.y + leftHeightM)
+                        (float)(P1M.x),
+                        (float)(P1M.y + leftHeightM - barWidth / Math.Cos(tempAng1))
                     );
                     Vector2 tempPt2 = new Vector2(
                         (float)(tempPt1.x + Math.Cos(tempAng1)),
