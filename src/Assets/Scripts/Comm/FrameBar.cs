@@ -301,13 +301,10 @@ namespace Assets.Scripts.Comm
             {
                 List<Vector2d> arcInSidePt = new List<Vector2d>();
                 arcInSidePt = GetArcBarInPt();
-                // For positive height the inner arc is built from start to end. Reversing it here
+                // The inner arc is built from start to end. Reversing it here
                 // makes the outer points followed by the inner points walk once around the bar,
                 // matching the straight case, which lists the inner end before the inner start.
-                if (this.heightM > 0)
-                {
-                    arcInSidePt.Reverse();
-                }
+                arcInSidePt.Reverse();
 
                 inSidPt.AddRange(arcInSidePt);
                 
@@ -460,8 +457,8 @@ namespace Assets.Scripts.Comm
             }
             else
             {
-                // For zero or negative height the circle is set up again, and 32 points are
-                // produced starting at sAngle. This does not include a final end point.
+                // For zero or negative height the circle is set up again, and 33 points are
+                // produced starting at sAngle. This includes the final end point.
                 outRadiusM = heightM + barWidthM;
                 inRadiusM = heightM;
                 Vector2d p2 = VirtualSunHouseHelper.GetLineUpPt(rectOutStartWorld, rectOutEndWorld, middlePt, outRadiusM);
@@ -475,7 +472,7 @@ namespace Assets.Scripts.Comm
                 float eAngle = VirtualSunHouseHelper.CalAngle(VirtualSunHouseHelper.AngleBetween(v2UpUnit, v2));
                 float angle = Math.Abs(sAngle - eAngle);
                 float eaAngle = angle / LineSectionNum;
-                for (int i = 0; i < LineSectionNum; i++)
+                for (int i = 0; i <= LineSectionNum; i++)
                 {
                     double radius = VirtualSunHouseHelper.ConvertDegreesToRadians(sAngle + i * eaAngle);
                     Vector2d out1 = new Vector2d(inRadiusM * Math.Cos(radius), inRadiusM * Math.Sin(radius));
@@ -560,7 +557,7 @@ namespace Assets.Scripts.Comm
                 float endAngle2 = VirtualSunHouseHelper.CalAngle(VirtualSunHouseHelper.AngleBetween(v2UpUnit, v4));
                 float all_angle2 = Math.Abs(startAngle2 - endAngle2);
                 float eachAngle2 = all_angle2 / LineSectionNum;
-                for (int i = 0; i < LineSectionNum; i++)
+                for (int i = 0; i <= LineSectionNum; i++)
                 {
                     double in_rad = VirtualSunHouseHelper.ConvertDegreesToRadians(startAngle2 + i * eachAngle2);
                     Vector2d in1 = new Vector2d(outRadius * Math.Cos(in_rad), outRadius * Math.Sin(in_rad));
@@ -793,10 +790,10 @@ namespace Assets.Scripts.Comm
                     Vector2d p1 = rectOutStartWorld - arcCenterPtWorld;
                     // v is the radius times the angle in radians, which is an arc length in
                     // metres. u is 1 on inner vertices and 0 on outer ones.
-                    float x1 = (float)(inRadiusM * VirtualSunHouseHelper.ConvertDegreesToRadians(VirtualSunHouseHelper.AngleBetween(new Vector2d(outLapPtWorld[i].x, outLapPtWorld[i].y) - arcCenterPtWorld, p1)));
-                    float x2 = (float)(outRadiusM * VirtualSunHouseHelper.ConvertDegreesToRadians(VirtualSunHouseHelper.AngleBetween(new Vector2d(outLapPtWorld[i + 1].x, outLapPtWorld[i + 1].y) - arcCenterPtWorld, p1)));
-                    float x3 = (float)(outRadiusM * VirtualSunHouseHelper.ConvertDegreesToRadians(VirtualSunHouseHelper.AngleBetween(new Vector2d(outLapPtWorld[i + 2].x, outLapPtWorld[i + 2].y) - arcCenterPtWorld, p1)));
-                    float x4 = (float)(inRadiusM * VirtualSunHouseHelper.ConvertDegreesToRadians(VirtualSunHouseHelper.AngleBetween(new Vector2d(outLapPtWorld[i + 3].x, outLapPtWorld[i + 3].y) - arcCenterPtWorld, p1)));
+                    float x1 = (float)(inRadiusM * VirtualSunHouseHelper.ConvertDegreesToRadians(VirtualSunHouseHelper.AngleBetween(in1, p1)));
+                    float x2 = (float)(outRadiusM * VirtualSunHouseHelper.ConvertDegreesToRadians(VirtualSunHouseHelper.AngleBetween(out1, p1)));
+                    float x3 = (float)(outRadiusM * VirtualSunHouseHelper.ConvertDegreesToRadians(VirtualSunHouseHelper.AngleBetween(out2, p1)));
+                    float x4 = (float)(inRadiusM * VirtualSunHouseHelper.ConvertDegreesToRadians(VirtualSunHouseHelper.AngleBetween(in2, p1)));
                     outLapPtUV[i] = new Vector2(1, x1);
                     outLapPtUV[i + 1] = new Vector2(0, x2);
                     outLapPtUV[i + 2] = new Vector2(0, x3);
@@ -870,10 +867,10 @@ namespace Assets.Scripts.Comm
                     outLapPtWorld[i + 3] = in2 + arcCenterPtWorld - centerPt;
 
                     Vector2d p1 = rectOutStartWorld - arcCenterPtWorld;
-                    float x1 = (float)(inRadiusM * VirtualSunHouseHelper.ConvertDegreesToRadians(VirtualSunHouseHelper.AngleBetween(new Vector2d(outLapPtWorld[i].x, outLapPtWorld[i].y) - arcCenterPtWorld, p1)));
-                    float x2 = (float)(outRadiusM * VirtualSunHouseHelper.ConvertDegreesToRadians(VirtualSunHouseHelper.AngleBetween(new Vector2d(outLapPtWorld[i + 1].x, outLapPtWorld[i + 1].y) - arcCenterPtWorld, p1)));
-                    float x3 = (float)(outRadiusM * VirtualSunHouseHelper.ConvertDegreesToRadians(VirtualSunHouseHelper.AngleBetween(new Vector2d(outLapPtWorld[i + 2].x, outLapPtWorld[i + 2].y) - arcCenterPtWorld, p1)));
-                    float x4 = (float)(inRadiusM * VirtualSunHouseHelper.ConvertDegreesToRadians(VirtualSunHouseHelper.AngleBetween(new Vector2d(outLapPtWorld[i + 3].x, outLapPtWorld[i + 3].y) - arcCenterPtWorld, p1)));
+                    float x1 = (float)(inRadiusM * VirtualSunHouseHelper.ConvertDegreesToRadians(VirtualSunHouseHelper.AngleBetween(in1, p1)));
+                    float x2 = (float)(outRadiusM * VirtualSunHouseHelper.ConvertDegreesToRadians(VirtualSunHouseHelper.AngleBetween(out1, p1)));
+                    float x3 = (float)(outRadiusM * VirtualSunHouseHelper.ConvertDegreesToRadians(VirtualSunHouseHelper.AngleBetween(out2, p1)));
+                    float x4 = (float)(inRadiusM * VirtualSunHouseHelper.ConvertDegreesToRadians(VirtualSunHouseHelper.AngleBetween(in2, p1)));
                     outLapPtUV[i] = new Vector2(1, x1);
                     outLapPtUV[i + 1] = new Vector2(0, x2);
                     outLapPtUV[i + 2] = new Vector2(0, x3);
