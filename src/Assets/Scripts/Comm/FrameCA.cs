@@ -96,7 +96,7 @@ namespace Assets.Scripts.Comm
             float leftTopslope, rightTopslope;
             GetTopslope(out leftTopslope, out rightTopslope);
 
-            if (defaultBarCutType == BarCutType.Cut45)
+            if (defaultBarCutType == BarCutType.Cut45 || defaultBarCutType == BarCutType.Cut90)
             {
                 // Side bars run from the frame bottom to the rectangle top, and their top ends
                 // take the slopes from GetTopslope so they meet the curved head.
@@ -1134,13 +1134,13 @@ namespace Assets.Scripts.Comm
                 {
                     if (x.P2M.x < worldPos.x)
                     {
-                        x1Max = x.P2M.x > x1Max ? x.P2M.x : x1Max;
                         _attachLeftBar = x.P2M.x > x1Max ? x : _attachLeftBar;
+                        x1Max = x.P2M.x > x1Max ? x.P2M.x : x1Max;
                     }
                     if (x.P2M.x > worldPos.x)
                     {
-                        x2Min = x.P1M.x < x2Min ? x.P1M.x : x2Min;
                         _attachRightBar = x.P1M.x < x2Min ? x : _attachRightBar;
+                        x2Min = x.P1M.x < x2Min ? x.P1M.x : x2Min;
                     }
                 });
                 _barP1.x = x1Max;
