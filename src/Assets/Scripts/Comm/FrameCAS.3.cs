@@ -305,7 +305,7 @@ namespace Assets.Scripts.Comm
                         }
                         else if (inRadius <= _mullionWidthM + VirtualCCHelper.FloatEpsilon)
                         {
-                            var dif = (pt.x - P2M.x * 0.5f) * 0.5f;
+                            var dif = (pt.x - (P1M.x + P2M.x) * 0.5f) * 0.5f;
                             listArray.Add(new Vector2(pt.x + dif,
                                 PN.y -_mullionWidthM));
                         }
