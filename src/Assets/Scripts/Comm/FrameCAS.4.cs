@@ -352,7 +352,7 @@ namespace Assets.Scripts.Comm
             Vector3 rp3Screen = Camera.main.WorldToScreenPoint(P1M3 + new Vector3(WidthM - arcInSFrameDis + HalfMullionWidthM, HeightM + inArcOutYOffset - HalfMullionWidthM, 0));
             Vector3 rp4Screen = rp3Screen;
             Vector3 rp5Screen = Camera.main.WorldToScreenPoint(P1M3 + new Vector3(WidthM - _frameWidthM - HalfMullionWidthM, HeightM + inArcOutYOffset - HalfMullionWidthM, 0));
-            Vector3 rp6Screen = Camera.main.WorldToScreenPoint(P1M3 + new Vector3(WidthM - _frameWidthM - HalfMullionWidthM, HeightM - HalfMullionWidthM, 0));
+            Vector3 rp6Screen = Camera.main.WorldToScreenPoint(P1M3 + new Vector3(WidthM - _frameWidthM - HalfMullionWidthM, HeightM - _frameWidthM - HalfMullionWidthM, 0));
             //矩形窗台上
             if (inArcOutYOffset > 0)
             {
