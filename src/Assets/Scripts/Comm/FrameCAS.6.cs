@@ -264,11 +264,11 @@ namespace Assets.Scripts.Comm
                 {
                     if (Math.Abs(_.P1M.x - leftX) < VirtualCCHelper.FloatEpsilon)
                     {
-                        _ = (Bar)leftBar;
+                        leftBar = _;
                     }
                     else if (Math.Abs(_.P1M.x - rightX) < VirtualCCHelper.FloatEpsilon)
                     {
-                        _ = (Bar)rightBar;
+                        rightBar = _;
                     }
                 });
                 // Vertical lines at the two boundaries, long enough to cross the arch, give the
@@ -715,6 +715,11 @@ namespace Assets.Scripts.Comm
             if (bottomLine != bottomBar)
             {
                 bottomLine.UpList.Add(glass);
+            }
+            if (glass != null)
+            {
+                glass.OwnFrame = this;
+                glass.OwnElement = glass;
             }
             List<CCBase> leftAndRightList = new List<CCBase>();
             if (leftBar != null)
