@@ -626,8 +626,8 @@ namespace Assets.Scripts.Comm
         /// <returns></returns>
         public CCBaseStruct AddLeafInLeafRight(Vector3 mousePosition)
         {
-            // Adds a leaf-in-leaf to the right section. It is stored in CCBaseList, and OwnFrame
-            // and OwnElement are not set here.
+            // Adds a leaf-in-leaf to the right section. It is stored in CCBaseListCASRight, and
+            // OwnFrame and OwnElement are set like the other right-side elements.
             Vector2 Start = Vector2.zero;
             Vector2 End = Vector2.zero;
             Bar L_Bar = null;
@@ -638,7 +638,7 @@ namespace Assets.Scripts.Comm
             Start = VirtualCCHelper.RoundM(Start);
             End = VirtualCCHelper.RoundM(End);
             var glass = new LeafInLeaf(Start, End, _leafWidthM);
-            CCBaseList.Add(glass);
+            CCBaseListCASRight.Add(glass);
             if (L_Bar != inRightBar)
             {
                 L_Bar.RightList.Add(glass);
@@ -654,6 +654,11 @@ namespace Assets.Scripts.Comm
             if (B_Bar != bottomBar)
             {
                 B_Bar.UpList.Add(glass);
+            }
+            if (glass != null)
+            {
+                glass.OwnFrame = this;
+                glass.OwnElement = glass;
             }
 
             List<CCBase> cCBaseStruct = new List<CCBase>();
