@@ -305,13 +305,13 @@ namespace Assets.Scripts.Comm
             {
                 if (b.TypeName == "Glass")
                 {
-                    if (b.P2M.y - this.frame.P1MPre.y - this.frame.leftTopMinYPre >= -VirtualCCHelper.FloatEpsilon)
+                    if (b.P2M.y - this.frame.P1MPre.y - this.frame.rightTopMinYPre >= -VirtualCCHelper.FloatEpsilon)
                     {
                         Vector2 slopeDir = new Vector2(this.frame.P1M.x + this.frame.WidthM - this.frame._frameWidthM, this.frame.P1M.y + this.frame.HeightM + this.frame.outRightOffset) - new Vector2(this.frame.P1M.x + this.frame.WidthM - this.frame.arcInSFrameDis, this.frame.P1M.y + this.frame.HeightM + this.frame.inArcOutYOffset);
                         Vector2 xAxis = new Vector2(1f, 0f);
                         float angle = VirtualCCHelper.AngleBetween(xAxis, slopeDir);
                         float radians = VirtualCCHelper.ConvertDegreesToRadians(angle);
-                        Vector2 slopeStart = new Vector2((float)(this.frame.P1M.x + this.frame.WidthM - this.frame._frameWidthM + this.frame._mullionWidthM / Math.Sin((double)radians)), this.frame.P1M.y + this.frame.HeightM + this.frame.outLeftOffset);
+                        Vector2 slopeStart = new Vector2((float)(this.frame.P1M.x + this.frame.WidthM - this.frame._frameWidthM + this.frame._mullionWidthM / Math.Sin((double)radians)), this.frame.P1M.y + this.frame.HeightM + this.frame.outRightOffset);
                         Vector2 slopeEnd = new Vector2((float)(slopeStart.x + Math.Cos((double)radians)), (float)(slopeStart.y + Math.Sin((double)radians)));
                         Vector2 edgeLineTop = new Vector2(b.P2M.x, 1f);
                         Vector2 edgeLineBottom = new Vector2(b.P2M.x, 0f);
