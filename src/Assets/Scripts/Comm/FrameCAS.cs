@@ -304,7 +304,7 @@ namespace Assets.Scripts.Comm
             // outRightTopslope.
             GetTopslope();
 
-            if (cutType == BarCutType.Cut45)
+            if (cutType == BarCutType.Cut45 || cutType == BarCutType.Cut90)
             {
                 leftBar = new Bar(BarPosition.Left, cutType,
                     P1M, new Vector2(P1M.x + fwM, P1M.y + HeightM),
@@ -352,7 +352,7 @@ namespace Assets.Scripts.Comm
             arcInBar = new ArcBar(BarPosition.Top, ArcBarType.Vertical,
                     new Vector2(P1M.x + arcInSFrameDis, P1M.y + HeightM + inArcOutYOffset),
                     new Vector2(P1M.x + WidthM - arcInSFrameDis, P1M.y + HeightM + inArcOutYOffset),
-                    _mullionWidthM, _arcHeightM + HeightM - arcInSDisM - (P1M.y + HeightM + inArcOutYOffset));
+                    _mullionWidthM, P1M.y + _arcHeightM + HeightM - arcInSDisM - (P1M.y + HeightM + inArcOutYOffset));
 
             // The inner posts run from the top of the bottom bar (P1M.y plus the frame width) up
             // to the arch ends.
@@ -498,8 +498,8 @@ namespace Assets.Scripts.Comm
                     var tempInPt = new Vector2((float)(arcInR * Math.Cos(x_kp3)), (float)(arcInR * Math.Sin(x_kp3))) + arcOutC;
 
                     AnyBarStruct tempBarStruct = GetAnyBarPt(arcOutC, arcOutR, arcInR, tempOutPt, tempInPt);
-                    rPoint = tempBarStruct.inLeftPt;
-                    rPoint2 = tempBarStruct.outLeftPt;
+                    rPoint = tempBarStruct.inRightPt;
+                    rPoint2 = tempBarStruct.inLeftPt;
                 }
                 else if (i == 1) //最右边
                 {
@@ -508,7 +508,7 @@ namespace Assets.Scripts.Comm
                     var x_np4 = VirtualCCHelper.ConvertDegreesToRadians(o_sd4 + i * Tunit);
                     var tempInPt = new Vector2((float)(arcInR * Math.Cos(x_np4)), (float)(arcInR * Math.Sin(x_np4))) + arcOutC;
                     AnyBarStruct tempBarStruct = GetAnyBarPt(arcOutC, arcOutR, arcInR, tempOutPt, tempInPt);
-                    lPoint = tempBarStruct.inRightPt; lPoint2 = tempBarStruct.outRightPt;
+                    lPoint = tempBarStruct.outRightPt; lPoint2 = tempBarStruct.outLeftPt;
                     rPoint = m; rPoint2 = d;
                 }
                 else //中间的
@@ -518,15 +518,15 @@ namespace Assets.Scripts.Comm
                     var x_np5 = VirtualCCHelper.ConvertDegreesToRadians(o_sd4 + i * Tunit);
                     var tempInPt = new Vector2((float)(arcInR * Math.Cos(x_np5)), (float)(arcInR * Math.Sin(x_np5))) + arcOutC;
                     AnyBarStruct tempBarStruct = GetAnyBarPt(arcOutC, arcOutR, arcInR, tempOutPt1, tempInPt);
-                    lPoint = tempBarStruct.inRightPt; lPoint2 = tempBarStruct.outRightPt;
+                    lPoint = tempBarStruct.outRightPt; lPoint2 = tempBarStruct.outLeftPt;
 
                     var x_sp = VirtualCCHelper.ConvertDegreesToRadians(o_sd2 + (i - 1) * unit);
                     var tempOutPt = new Vector2((float)(arcOutR * Math.Cos(x_sp)), (float)(arcOutR * Math.Sin(x_sp))) + arcOutC;
                     var x_bp = VirtualCCHelper.ConvertDegreesToRadians(o_sd4 + (i - 1) * Tunit);
                     var tempInPtB = new Vector2((float)(arcInR * Math.Cos(x_bp)), (float)(arcInR * Math.Sin(x_bp))) + arcOutC;
                     AnyBarStruct tempBarStructB = GetAnyBarPt(arcOutC, arcOutR, arcInR, tempOutPt, tempInPtB);
-                    rPoint = tempBarStructB.inLeftPt;
-                    rPoint2 = tempBarStructB.outLeftPt;
+                    rPoint = tempBarStructB.inRightPt;
+                    rPoint2 = tempBarStructB.inLeftPt;
                 }
                 // Each pane is approximated by 10 quads along the curve. Only the angle of each
                 // edge point is kept, and the points are placed again on arcOutR and arcInR.
