@@ -645,8 +645,8 @@ namespace Assets.Scripts.Comm
         {
             //转到屏幕坐标
             Vector3 bottomLeftPt = P1M3 + 1.5f * new Vector3(_frameWidthM, _frameWidthM, 0);
-            // Same inset world-space bounds as AddBar. Only a point strictly inside the rectangle
-            // gives false.
+            // Same inset world-space bounds as AddBar. Only a point above the rectangle, within
+            // its x range, gives true.
             Vector3 topRightPt = P2M3 - 1.5f * new Vector3(_frameWidthM, _frameWidthM, 0);
             if (touchPt.x > bottomLeftPt.x && touchPt.x < topRightPt.x)
             {
@@ -660,8 +660,8 @@ namespace Assets.Scripts.Comm
                     return true;
                 }
             }
-            // Points beside or below the inset rectangle also count as in the arc.
-            return true;
+            // Points beside or below the inset rectangle are not in the arc.
+            return false;
         }
 
         /// <summary>
