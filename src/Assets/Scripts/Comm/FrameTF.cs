@@ -738,7 +738,7 @@ namespace Assets.Scripts.Comm
                     pts21.Add(hwPt4);
                     pts21.Add(p1upUp);
 
-                    var divideGlass21 = new Glass(p1upDown, hwPt2, pts21);
+                    var divideGlass21 = new Glass(otherPt2, hwPt4, pts21);
 
                     divideGlassList.Add(divideGlass21);
 
@@ -748,7 +748,7 @@ namespace Assets.Scripts.Comm
                     pts22.Add(hw1P2);
                     pts22.Add(hwPt3);
 
-                    var divideGlass22 = new Glass(hwPt1, hw1P1, pts22);
+                    var divideGlass22 = new Glass(mullion21Pt1, hw1P2, pts22);
 
                     divideGlassList.Add(divideGlass22);
 
