@@ -213,13 +213,8 @@ namespace Assets.Scripts.Comm
             float barWidth2 = 0.5f * WidthM;
             float _frameHeightM2 = 0.5f * HeightM;
 
-            // With a gable height of zero, within FloatEpsilon, nothing below runs: bars, labels,
-            // wall and mullions keep their old geometry. The slope constructions further down
-            // divide by the sine of the slope angle, which would be zero here.
-            if (Math.Abs(_triagnelHeightM) <= VirtualCCHelper.FloatEpsilon)
-            {
-                return;
-            }
+            // With a gable height of zero, within FloatEpsilon, ReCalHeight skips the slope
+            // constructions, which divide by the sine of the slope angle, which would be zero here.
 
             // 计算内侧线条的倾斜角度
             var triangleHeightVect = new Vector2(P1M.x + barWidth2, P1M.y + HeightM + TriagnelHeightM) - new Vector2(P1M.x, P1M.y + HeightM);
@@ -387,10 +382,10 @@ namespace Assets.Scripts.Comm
                            x.VertexArray.ForEach(pt =>
                            {
                                // Only vertices in the old right column, at the item's P2M.x, move
-                               // to the new inner right edge. Sloped top points keep their y.
+                               // to the new inner right edge minus RightXOffsetM. Sloped top points keep their y.
                                if (Math.Abs(pt.x - maxX) <= VirtualCCHelper.FloatEpsilon)
                                {
-                                   listArray.Add(new Vector2(P1M.x + WidthM - _frameWidthM, pt.y));
+                                   listArray.Add(new Vector2(P1M.x + WidthM - _frameWidthM - RightXOffsetM, pt.y));
                                }
                                else
                                {
@@ -398,11 +393,11 @@ namespace Assets.Scripts.Comm
                                }
                            });
                            x.UpdateSize(listArray);
-                           x.UpdateSize(x.P1M, new Vector2(P1M.x + WidthM - _frameWidthM, x.P2M.y));
+                           x.UpdateSize(x.P1M, new Vector2(P1M.x + WidthM - _frameWidthM - RightXOffsetM, x.P2M.y));
                        }
                        else
                        {
-                           x.UpdateSize(x.P1M, new Vector2(P1M.x + WidthM - _frameWidthM, x.P2M.y));
+                           x.UpdateSize(x.P1M, new Vector2(P1M.x + WidthM - _frameWidthM - RightXOffsetM, x.P2M.y));
                        }
                    }
                    else
@@ -444,7 +439,7 @@ namespace Assets.Scripts.Comm
                 // Only vertical mullions whose top reached the old rectangle top run into the
                 // gable. Their top is moved onto the new inner slope and they take the slope
                 // angle. Mullions stopped lower by a horizontal mullion keep their ends.
-                if (x.P2M.y >= HeightMPre + P1MPre.y)
+                if (x.P2M.y >= HeightMPre + P1MPre.y && Math.Abs(_triagnelHeightM) > VirtualCCHelper.FloatEpsilon)
                 {
                     // A mullion whose top x is at or left of the apex column follows the left
                     // slope; any other follows the right slope.
@@ -494,7 +489,7 @@ namespace Assets.Scripts.Comm
             {
                 // Items whose top comes within one frame width of the old rectangle top count as
                 // reaching into the gable and are clipped to the slopes again.
-                if (x.P2M.y + _frameWidthM >= P1MPre.y + HeightMPre)
+                if (x.P2M.y + _frameWidthM >= P1MPre.y + HeightMPre && Math.Abs(_triagnelHeightM) > VirtualCCHelper.FloatEpsilon)
                 {
                     // Wholly left of the apex: both top corners lie on the inner left slope.
                     // Vertices go bottom-left, top-left, bottom-right, top-right, the order
@@ -589,6 +584,7 @@ namespace Assets.Scripts.Comm
                             Vector2 _rpa = new Vector2(x.P2M.x, 1);
                             Vector2 _rpb = new Vector2(x.P2M.x, 0);
                             Vector2 _rp = VirtualCCHelper.GetIntersection(_rp3, _rp4, _rpa, _rpb);
+                            float _rightSlopeAngle = _rightBarAngle;
                             // From here the variables are reused for the left slope. _lp ends up
                             // on the left slope, while _rp and _cp stay on the right slope.
                             _rightBarVect = new Vector2(P1M.x + WidthM * 0.5f, P1M.y + HeightM + _triagnelHeightM) - new Vector2(P1M.x, P1M.y + HeightM);
@@ -620,15 +616,15 @@ namespace Assets.Scripts.Comm
                                     listArray.Add(new Vector2(x.P2M.x, x.P1M.y));
                                     listArray.Add(_rp);
                                     x.UpdateSize(listArray);
-                                    x.UpdateSize(x.P1M, _rp, _rightBarAngle);
+                                    x.UpdateSize(x.P1M, _rp, _rightSlopeAngle);
                                 }
                                 else
                                 {
-                                    x.UpdateSize(x.P1M, _rp, _rightBarAngle);
+                                    x.UpdateSize(x.P1M, _rp, _rightSlopeAngle);
                                 }
                             }
                             else
-                                x.UpdateSize(x.P1M, _rp, _rightBarAngle);
+                                x.UpdateSize(x.P1M, _rp, _rightSlopeAngle);
                         }
                     }
                 }
