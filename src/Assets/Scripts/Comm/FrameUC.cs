@@ -1518,7 +1518,7 @@ namespace Assets.Scripts.Comm
                 {
                     b.UpdateBar(new Vector2(b.P1M.x, P1M.y + _frameWidthM), b.P2M);
                 }
-                if (b.P2M.y - yOffsetOld + _frameWidthM - P2MPre.y <= VirtualCCHelper.FloatEpsilon)
+                if (Math.Abs(b.P2M.y - yOffsetOld + _frameWidthM - P2MPre.y) <= VirtualCCHelper.FloatEpsilon)
                 {
                     b.UpdateBar(b.P1M, new Vector2(b.P2M.x, P1M.y + HeightM - _frameWidthM));
                 }
@@ -1530,7 +1530,7 @@ namespace Assets.Scripts.Comm
                 {
                     b.UpdateSize(new Vector2(b.P1M.x, P1M.y + _frameWidthM), b.P2M);
                 }
-                if (b.P2M.y - yOffsetOld + _frameWidthM -P2MPre.y <= VirtualCCHelper.FloatEpsilon)
+                if (Math.Abs(b.P2M.y - yOffsetOld + _frameWidthM -P2MPre.y) <= VirtualCCHelper.FloatEpsilon)
                 {
                     b.UpdateSize(b.P1M, new Vector2(b.P2M.x, P1M.y + HeightM - _frameWidthM));
                 }
@@ -1998,16 +1998,16 @@ namespace Assets.Scripts.Comm
                         Vector2 p2 = new Vector2(unfilledCornerPoint.x - _frameWidthM ,unfilledCornerPoint.y + _unfilledCorner.HeightM + _frameWidthM);
                         Vector2 p3 = new Vector2(unfilledCornerPoint.x - _unfilledCorner.WidthM - _frameWidthM, unfilledCornerPoint.y + _frameWidthM);
                         
-                        pScreenPtList.Add(p2);
-                        pScreenPtList.Add(p1);
-                        pScreenPtList.Add(p3);
+                        pScreenPtList.Add(p2 + offset);
+                        pScreenPtList.Add(p1 + offset);
+                        pScreenPtList.Add(p3 + offset);
                     }
                     else if (_unfilledCorner.unfilledCornerType == UnfilledCornerType.BevelEdge)
                     {
                         Vector2 p1 = unfilledCornerPoint + _unfilledCorner.LeftPtOffsetM;
                         Vector2 p2 = unfilledCornerPoint + _unfilledCorner.RightPtOffsetM;
-                        pScreenPtList.Add(p1);
-                        pScreenPtList.Add(p2);
+                        pScreenPtList.Add(p1 + offset);
+                        pScreenPtList.Add(p2 + offset);
                     }
                     else if (_unfilledCorner.unfilledCornerType == UnfilledCornerType.OutArc)
                     {
@@ -2025,16 +2025,16 @@ namespace Assets.Scripts.Comm
                         Vector2 p2 = new Vector2(unfilledCornerPoint.x - _frameWidthM, unfilledCornerPoint.y - _unfilledCorner.HeightM - _frameWidthM);
                         Vector2 p3 = new Vector2(unfilledCornerPoint.x - _unfilledCorner.WidthM - _frameWidthM, unfilledCornerPoint.y - _frameWidthM);
                         
-                        pScreenPtList.Add(p3);
-                        pScreenPtList.Add(p1);
-                        pScreenPtList.Add(p2);
+                        pScreenPtList.Add(p3 + offset);
+                        pScreenPtList.Add(p1 + offset);
+                        pScreenPtList.Add(p2 + offset);
                     }
                     else if (_unfilledCorner.unfilledCornerType == UnfilledCornerType.BevelEdge)
                     {
                         Vector2 p1 = unfilledCornerPoint + _unfilledCorner.LeftPtOffsetM;
                         Vector2 p2 = unfilledCornerPoint + _unfilledCorner.RightPtOffsetM;
-                        pScreenPtList.Add(p1);
-                        pScreenPtList.Add(p2);
+                        pScreenPtList.Add(p1 + offset);
+                        pScreenPtList.Add(p2 + offset);
                     }
                     else if (_unfilledCorner.unfilledCornerType == UnfilledCornerType.OutArc)
                     {
@@ -2651,7 +2651,7 @@ namespace Assets.Scripts.Comm
                             }
                             else if (mousePosition.x > p2.x - 0.5f * _mullionWidthM)
                             {
-                                return new AnyBarPtGroup(true, new Vector2(p2.x, p3.y), new Vector2(p2.x - 0.5f * _mullionWidthM, p2.y), new Vector2(p2.x - _mullionWidthM, p2.y), _unfilledCorner.rectangleHBar);
+                                return new AnyBarPtGroup(true, new Vector2(p2.x, p2.y), new Vector2(p2.x - 0.5f * _mullionWidthM, p2.y), new Vector2(p2.x - _mullionWidthM, p2.y), _unfilledCorner.rectangleHBar);
                             }
                             else
                             {
