@@ -49,6 +49,7 @@ namespace Assets.Scripts.Comm
         /// </summary>
         protected Vector2d centerPt;
         private QuationType drawQuationType;
+        private Mesh builtMesh;
         #endregion
         #region 属性
 
@@ -225,7 +226,12 @@ namespace Assets.Scripts.Comm
                     // A new Mesh is built on each call rather than editing the old one. The arrays
                     // may change length between calls, for example between the 2D and 3D layouts
                     // of a bar.
+                    if (builtMesh != null)
+                    {
+                        UnityEngine.Object.Destroy(builtMesh);
+                    }
                     Mesh newMesh = new Mesh();
+                    builtMesh = newMesh;
                     // Vertices are assigned before triangles. Unity checks triangle indices
                     // against the current vertex count, and uv and normals must match that count
                     // too.
