@@ -195,10 +195,10 @@ namespace Assets.Scripts.Comm
             _vertices[1] = new Vector3(-dl, dh);
             _vertices[2] = new Vector3(dl, -dh);
             _vertices[3] = new Vector3(dl, dh);
-            _normals[0] = new Vector3(1, -1, 0);
-            _normals[1] = new Vector3(-1, -1, 0);
-            _normals[2] = new Vector3(-1, 1, 0);
-            _normals[3] = new Vector3(1, 1, 0);
+            _normals[0] = Vector3.back;
+            _normals[1] = Vector3.back;
+            _normals[2] = Vector3.back;
+            _normals[3] = Vector3.back;
  
         }
         //3d视图模式下
