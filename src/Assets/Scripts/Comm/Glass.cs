@@ -408,7 +408,7 @@ namespace Assets.Scripts.Comm
             }
             if (baseHole.AttachPt == 2)
             {
-                offset = new Vector2(P1M.x - baseHole.OffsetM.x, P1M.y + baseHole.OffsetM.y);
+                offset = new Vector2(P2M.x - baseHole.OffsetM.x, P1M.y + baseHole.OffsetM.y);
             }
             if (baseHole.AttachPt == 3)
             {
@@ -479,7 +479,7 @@ namespace Assets.Scripts.Comm
                 Vector2[] uvs = new Vector2[vertaxNum];
                 for (int i = 0; i < vertaxNum; i++)
                 {
-                    uvs[i] = new Vector2(vertices[i].x / radius / 2 + 0.5f, vertices[i].z / radius / 2 + 0.5f);
+                    uvs[i] = new Vector2(vertices[i].x / radius / 2 + 0.5f, vertices[i].y / radius / 2 + 0.5f);
                 }
 
                 mesh.vertices = vertices;
@@ -1651,7 +1651,7 @@ namespace Assets.Scripts.Comm
             #region 构造钢化数据
             // Index 0 and 2 are the bottom-left and top-right corners only when neither of the
             // first two corners was cut.
-            if (Math.Abs(_topslope) <= VirtualCCHelper.FloatEpsilon)
+            if (count == 5 && Math.Abs(_topslope) <= VirtualCCHelper.FloatEpsilon)
             {
                 //构造钢化数据
 
@@ -1777,6 +1777,10 @@ namespace Assets.Scripts.Comm
             selfGlass.triangles = _triangles;
             selfGlass.uv = _uvs;
             selfGlass.normals = _normals;
+            if (ParentMeshFilter.sharedMesh != null)
+            {
+                UnityEngine.Object.Destroy(ParentMeshFilter.sharedMesh);
+            }
             ParentMeshFilter.mesh = selfGlass;
 
             // _vertices4 is replaced here by screen-space points computed from the centered
@@ -1805,6 +1809,10 @@ namespace Assets.Scripts.Comm
                         // it relative to the glass object, which becomes its parent.
                         Vector2 holePosition = GetHolePosM(x);
                         MeshFilter holeMesh = circleHoleChild.GetComponent<MeshFilter>();
+                        if (holeMesh.sharedMesh != null)
+                        {
+                            UnityEngine.Object.Destroy(holeMesh.sharedMesh);
+                        }
                         holeMesh.mesh = GetHoleMesh(x);
                         circleHoleChild.transform.SetParent(AttachObject.transform);
                         // -0.003 equals HoleZValue. It keeps the hole off the glass plane.
@@ -1823,6 +1831,10 @@ namespace Assets.Scripts.Comm
                     {
                         Vector2 holePosition = GetHolePosM(x);
                         MeshFilter holeMesh = rectHoleChild.GetComponent<MeshFilter>();
+                        if (holeMesh.sharedMesh != null)
+                        {
+                            UnityEngine.Object.Destroy(holeMesh.sharedMesh);
+                        }
                         holeMesh.mesh = GetHoleMesh(x);
                         rectHoleChild.transform.SetParent(AttachObject.transform);
                         rectHoleChild.transform.localPosition = new Vector3((holePosition - CenterPtM).x,
@@ -1843,6 +1855,10 @@ namespace Assets.Scripts.Comm
                     selfLine.triangles = LinePress.Triangles;
                     selfLine.uv = LinePress.UVS;
                     selfLine.normals = LinePress.Normals;
+                    if (ParentMeshFilter_PressLine.sharedMesh != null)
+                    {
+                        UnityEngine.Object.Destroy(ParentMeshFilter_PressLine.sharedMesh);
+                    }
                     ParentMeshFilter_PressLine.mesh = selfLine;
 
                     // -0.003 equals LinePressZValue.
@@ -1871,6 +1887,10 @@ namespace Assets.Scripts.Comm
                     selfLine.triangles = Gt_Normal.Triangles;
                     selfLine.uv = Gt_Normal.UVS;
                     selfLine.normals = Gt_Normal.Normals;
+                    if (ParentMeshFilter_GT_Normal.sharedMesh != null)
+                    {
+                        UnityEngine.Object.Destroy(ParentMeshFilter_GT_Normal.sharedMesh);
+                    }
                     ParentMeshFilter_GT_Normal.mesh = selfLine;
 
                     gt_Normal.AttachObject.transform.localPosition = new Vector3(0, 0, GT_NormalZValue);
@@ -1889,6 +1909,10 @@ namespace Assets.Scripts.Comm
                     selfLine.triangles = gt_CC.Triangles;
                     selfLine.uv = gt_CC.UVS;
                     selfLine.normals = gt_CC.Normals;
+                    if (ParentMeshFilter_GT_CC.sharedMesh != null)
+                    {
+                        UnityEngine.Object.Destroy(ParentMeshFilter_GT_CC.sharedMesh);
+                    }
                     ParentMeshFilter_GT_CC.mesh = selfLine;
 
                     gt_CC.AttachObject.transform.localPosition = new Vector3(0, 0, GT_CCZValue);
