@@ -121,12 +121,12 @@ namespace Assets.Scripts.Comm
                 // Same layout as HorizentalDown, but the tier line sits above P2 by the same
                 // offset.
                 var localPosY = P2M3.y + (VirtualCCHelper.InfoLabelBase + (int) _infoType * VirtualCCHelper.InfoLabelWidth);
-                LLineArray[0] = P1M3 + new Vector3(VirtualCCHelper.InfoLabelLineWidth * 0.5f, 0, zPos);
+                LLineArray[0] = new Vector3(P1M3.x + VirtualCCHelper.InfoLabelLineWidth * 0.5f, P2M3.y, zPos);
                 LLineArray[1] = new Vector3(P1M3.x + VirtualCCHelper.InfoLabelLineWidth * 0.5f, localPosY, zPos);
                 LLineArray[2] = new Vector3((P1M.x + P2M.x) * 0.5f - VirtualCCHelper.InfoLabelTextWidth * 0.5f, localPosY, zPos);
                 RLineArray[0] = new Vector3((P1M.x + P2M.x) * 0.5f + VirtualCCHelper.InfoLabelTextWidth * 0.5f, localPosY, zPos);
                 RLineArray[1] = new Vector3(P2M.x - VirtualCCHelper.InfoLabelLineWidth * 0.5f, localPosY, zPos);
-                RLineArray[2] = new Vector3(P2M.x - VirtualCCHelper.InfoLabelLineWidth * 0.5f, P1M.y, zPos);
+                RLineArray[2] = new Vector3(P2M.x - VirtualCCHelper.InfoLabelLineWidth * 0.5f, P2M.y, zPos);
                 CenterPos = new Vector3((P1M.x + P2M.x) * 0.5f, localPosY, zPos);
             }
             else if (_infoDir == InfoLabelDirection.VerticalRight)
@@ -157,13 +157,13 @@ namespace Assets.Scripts.Comm
                 // in VerticalRight.
                 var localPosX = P1M3.x - (VirtualCCHelper.InfoLabelBase + (int) _infoType * VirtualCCHelper.InfoLabelWidth);
 
-                BLineArray[0] = new Vector3(P2M3.x, P1M3.y + VirtualCCHelper.InfoLabelLineWidth * 0.5f, zPos);
+                BLineArray[0] = new Vector3(P1M3.x, P1M3.y + VirtualCCHelper.InfoLabelLineWidth * 0.5f, zPos);
                 BLineArray[1] = new Vector3(localPosX, P1M3.y + VirtualCCHelper.InfoLabelLineWidth * 0.5f, zPos);
                 BLineArray[2] = new Vector3(localPosX, (P1M.y + P2M.y) * 0.5f - VirtualCCHelper.InfoLabelTextWidth * 0.5f, zPos);
 
                 TLineArray[0] = new Vector3(localPosX, (P1M.y + P2M.y) * 0.5f + VirtualCCHelper.InfoLabelTextWidth * 0.5f, zPos);
                 TLineArray[1] = new Vector3(localPosX, P2M3.y - VirtualCCHelper.InfoLabelLineWidth * 0.5f, zPos);
-                TLineArray[2] = new Vector3(P2M3.x, P2M3.y - VirtualCCHelper.InfoLabelLineWidth * 0.5f, zPos);
+                TLineArray[2] = new Vector3(P1M3.x, P2M3.y - VirtualCCHelper.InfoLabelLineWidth * 0.5f, zPos);
                 CenterPos = new Vector3(localPosX, (P1M.y + P2M.y) * 0.5f, zPos);
             }
             else
