@@ -28,6 +28,7 @@ namespace Assets.Scripts.Comm
         protected int[] _triangles;
         protected Vector2[] _uvs;
         protected Vector3[] _normals;
+        private Mesh _builtMesh;
 
         /// <summary>
         /// Full bar width in metres; vertices sit at plus and minus half of it across the bar's
@@ -578,6 +579,11 @@ namespace Assets.Scripts.Comm
             meshTwo.triangles = _triangles;
             meshTwo.uv = _uvs;
             meshTwo.normals = _normals;
+            if (_builtMesh != null)
+            {
+                UnityEngine.Object.Destroy(_builtMesh);
+            }
+            _builtMesh = meshTwo;
             meshFilter.mesh = meshTwo;
             //构造自身的selfmanager
 
