@@ -1,6 +1,7 @@
 using Assets.Scripts.Comm;
 using Assets.Scripts.Models;
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace Assets.Scripts.Comm
@@ -102,6 +103,11 @@ public class Leaf : Assets.Scripts.Interface.CCBase
 
     //...0222
     Mesh tormenexMesh_Hls;
+
+    /// <summary>
+    /// Meshes this leaf created and put on a MeshFilter; released when replaced.
+    /// </summary>
+    private HashSet<Mesh> _ownedMeshes = new HashSet<Mesh>();
 
     /// <summary>
     /// Join type used by CalFrame and ReCal unless a constructor or BarJoinType sets another.
@@ -1273,7 +1279,7 @@ public class Leaf : Assets.Scripts.Interface.CCBase
         }
 
         //更新
-        this.AttachObject.GetComponent<MeshFilter>().mesh = this.GetLeafMesh();
+        SetOwnedMesh(this.AttachObject.GetComponent<MeshFilter>(), this.GetLeafMesh());
         // _vertices4 now holds Camera.main screen positions of the local vertices, while
         // Vertices4World keeps the local copies made in CalVertices. Needs a camera tagged
         // MainCamera.
@@ -1307,7 +1313,7 @@ public class Leaf : Assets.Scripts.Interface.CCBase
                 Mesh msh = new Mesh();
                 msh.vertices = OpenWayFrameVertices;
                 msh.triangles = OpenWayTriangles;
-                mf.mesh = msh;
+                SetOwnedMesh(mf, msh);
                 SelfManager linkselfmanager = link.GetComponent<SelfManager>();
                 linkselfmanager.Vertices4World = OpenWayVertices4World;
                 linkselfmanager.Vertices4 = OpenWayVertices4;
@@ -1462,7 +1468,7 @@ public class Leaf : Assets.Scripts.Interface.CCBase
                 msh.triangles = this.LinePress.Triangles;
                 msh.uv = this.LinePress.UVS;
                 msh.normals = this.LinePress.Normals;
-                mf.mesh = msh;
+                SetOwnedMesh(mf, msh);
 
                 // The -0.001 z moves the press line just toward the camera side of the leaf plane,
                 // so it draws over the leaf quad instead of fighting with it.
@@ -1534,7 +1540,7 @@ public class Leaf : Assets.Scripts.Interface.CCBase
                     if (tormenex_Zym_Child.name.ToLower().Contains("zym"))
                     {
                         Mesh tormenex_Zym_Mesh = GenTORMENEXMesh_Zym();
-                        tormenex_Zym_Child.CheckComponent<MeshFilter>().mesh = tormenex_Zym_Mesh;
+                        SetOwnedMesh(tormenex_Zym_Child.CheckComponent<MeshFilter>(), tormenex_Zym_Mesh);
                         // Only the Zym strip updates a SelfManager. One must exist on that child
                         // or below it, or the assignments that follow fail.
                         sm = tormenex_Zym_Child.GetComponentInChildren<SelfManager>();
@@ -1546,17 +1552,17 @@ public class Leaf : Assets.Scripts.Interface.CCBase
                     else if (tormenex_Zym_Child.name.ToLower().Contains("ls") && !tormenex_Zym_Child.name.ToLower().Contains("hls"))
                     {
                         Mesh tormenex_Zym_ls = GenTORMENEXMesh_ZymLS();
-                        tormenex_Zym_Child.CheckComponent<MeshFilter>().mesh = tormenex_Zym_ls;
+                        SetOwnedMesh(tormenex_Zym_Child.CheckComponent<MeshFilter>(), tormenex_Zym_ls);
                     }
                     else if (tormenex_Zym_Child.name.ToLower().Contains("swm"))
                     {
                         Mesh tormenex_Zym_Swm = GenTORMENEXMesh_SWM();
-                        tormenex_Zym_Child.CheckComponent<MeshFilter>().mesh = tormenex_Zym_Swm;
+                        SetOwnedMesh(tormenex_Zym_Child.CheckComponent<MeshFilter>(), tormenex_Zym_Swm);
                     }
                     else if (tormenex_Zym_Child.name.ToLower().Contains("hls"))
                     {
                         Mesh tormenex_Zym_Hls = GenTORMENEXMesh_HLS();
-                        tormenex_Zym_Child.CheckComponent<MeshFilter>().mesh = tormenex_Zym_Hls;
+                        SetOwnedMesh(tormenex_Zym_Child.CheckComponent<MeshFilter>(), tormenex_Zym_Hls);
                     }
 
                 }
@@ -1572,6 +1578,15 @@ public class Leaf : Assets.Scripts.Interface.CCBase
 
         //指定门开启方式模型的旋转角度
         VirtualCCHelper.SetLeafRotation(this.AttachObject, this.LeafOpenWay, this.Angle);
+    }
+
+    private void SetOwnedMesh(MeshFilter mf, Mesh msh)
+    {
+        Mesh old = mf.sharedMesh;
+        mf.mesh = msh;
+        if (old != null && old != msh && _ownedMeshes.Remove(old))
+            UnityEngine.Object.Destroy(old);
+        _ownedMeshes.Add(msh);
     }
 
     private void SetActive(GameObject target, bool value)
