@@ -45,6 +45,10 @@ namespace Assets.Scripts.Comm
         /// </summary>
         double zPos;
         double halfZLength = 0.035;
+        /// <summary>
+        /// Mesh most recently built by ReCal, released when the next one replaces it.
+        /// </summary>
+        private Mesh lastShowMesh;
         #endregion
         /// <summary>
         /// Only stores the inputs and works out the neighbour indices; no geometry exists until Cal
@@ -170,6 +174,11 @@ namespace Assets.Scripts.Comm
                 showMesh.uv = CCMathHelper.TransVectorDToVectorArray(uvs);
                 showMesh.normals = CCMathHelper.TransVectorDToVectorArray(normals);
                 mf.mesh = showMesh;
+                if (lastShowMesh != null && lastShowMesh != showMesh)
+                {
+                    UnityEngine.Object.Destroy(lastShowMesh);
+                }
+                lastShowMesh = showMesh;
                 MeshCollider meshCollider = AttachObject.GetComponent<MeshCollider>();
                 if (meshCollider != null)
                 {
@@ -393,8 +402,8 @@ namespace Assets.Scripts.Comm
             // texture lengths.
             UnitPoint upStart = new UnitPoint(vertices[0].x, vertices[0].y);
             UnitPoint upEnd = new UnitPoint(vertices[1].x, vertices[1].y);
-            UnitPoint upInStart = new UnitPoint(vertices[2].x, vertices[2].y);
-            UnitPoint upInEnd = new UnitPoint(vertices[3].x, vertices[3].y);
+            UnitPoint upInStart = new UnitPoint(vertices[3].x, vertices[3].y);
+            UnitPoint upInEnd = new UnitPoint(vertices[2].x, vertices[2].y);
             Line upLineL = new Line(upStart, upEnd);
             // u is 0 on the outer edge and 1 on the inner edge; v is the distance from vertex 0
             // along the outer edge. For example, an outer edge of length 2 gives v = 2 at vertex
