@@ -309,8 +309,12 @@ namespace Assets.Scripts.Comm
                         Vector2 axis3 = currentPt - circleCenter;
                         float sAngle = VirtualSunHouseHelper.CalAngle(VirtualSunHouseHelper.AngleBetween(axis1, axis2));
                         float eAngle = VirtualSunHouseHelper.CalAngle(VirtualSunHouseHelper.AngleBetween(axis1, axis3));
-                        // Increasing sweep without wrapping: e.g. 30° to 90° gives step 3° and
+                        // Increasing sweep, adding 360 to eAngle when it is below sAngle: e.g. 30° to 90° gives step 3° and
                         // samples 30°, 33°, … 87°.
+                        if (eAngle < sAngle)
+                        {
+                            eAngle += 360f;
+                        }
                         float sub = Math.Abs(sAngle - eAngle);
                         float step = sub / divPointCount;
                         for (int subi = 0; subi < divPointCount; subi++)
