@@ -858,6 +858,9 @@ namespace Assets.Scripts.Comm
                 foreach (Transform childTransform in this.AttachObject.transform) {
                     if (childTransform.gameObject.name == "Arrow") {
                         MeshFilter attachArrowMeshFilter = childTransform.gameObject.GetComponent<MeshFilter>();
+                        if (attachArrowMeshFilter.sharedMesh != null) {
+                            UnityEngine.Object.Destroy(attachArrowMeshFilter.sharedMesh);
+                        }
                         attachArrowMeshFilter.mesh = this.GetArrowMesh();
                         childTransform.transform.position = new Vector3(0, 0, this.PathWay) + new Vector3(0, 0, -0.001f);
                     }
@@ -876,6 +879,9 @@ namespace Assets.Scripts.Comm
                 uv = _uvs,
                 normals = _normals
             };
+            if (attachObjectMeshFilter.sharedMesh != null) {
+                UnityEngine.Object.Destroy(attachObjectMeshFilter.sharedMesh);
+            }
             attachObjectMeshFilter.mesh = mesh;
             for (int i = 0; i < _vertices.Length; i++) { // 转发屏幕坐标
                 // This needs a camera tagged MainCamera. Afterwards _vertices4 holds screen
@@ -884,9 +890,12 @@ namespace Assets.Scripts.Comm
             }
 
             // 计算压线
-            if (this.sashType == SashType.ScreenSash) {
+            if (this.sashType == SashType.ScreenSash && this.linePress != null) {
                 if (this.linePress.AttachObject != null) {
                     MeshFilter linePressMeshFilter = this.linePress.AttachObject.GetComponent<MeshFilter>();
+                    if (linePressMeshFilter.sharedMesh != null) {
+                        UnityEngine.Object.Destroy(linePressMeshFilter.sharedMesh);
+                    }
                     Mesh linePressMesh = new Mesh
                     {
                         vertices = this.LinePress.Vertices,
