@@ -39,6 +39,7 @@ namespace Assets.Scripts.Comm
         /// and the constructor always overwrites this default.
         /// </summary>
         double halfZLength = 0.035;
+        Mesh builtMesh;
         
         /// <summary>
         /// Keeps references to the caller's point lists rather than copies, so later edits to those
@@ -187,7 +188,10 @@ namespace Assets.Scripts.Comm
                 MeshFilter mf = AttachObject.GetComponent<MeshFilter>();
                 // A fresh mesh is made on every call, so the vertex count can change between the
                 // 4, 24, 128 or 768 produced by the different builders and modes.
+                if (builtMesh != null)
+                    UnityEngine.Object.Destroy(builtMesh);
                 Mesh m = new Mesh();
+                builtMesh = m;
 
                 // The double-precision arrays are converted to Unity's float types here.
                 m.vertices = CCMathHelper.TransVectorDToVectorArray(vertices);
@@ -380,6 +384,7 @@ namespace Assets.Scripts.Comm
             vertices = new Vector3d[4];
             outLineVertices = new Vector3d[4];
             normals = new Vector3d[4];
+            normals[0] = normals[1] = normals[2] = normals[3] = Vector3.back;
             // Two triangles, 0-1-2 and 3-0-2, cover the quad outer start, outer end, inner end,
             // inner start.
             triangles = new int[] { 0, 1, 2, 3, 0, 2 };
@@ -590,13 +595,13 @@ namespace Assets.Scripts.Comm
 
                 Vector2 vertex = (Vector2)(ptStart - arcCenterPtWorld);
 
-                // v is the radius times the angle, in radians, between the stored vertex less the
+                // v is the radius times the angle, in radians, between the vertex's offset from the
                 // arc centre and the start point's direction. u is 1 on the inner edge and 0 on
                 // the outer.
-                float v = (float)(inRadius * VirtualSunHouseHelper.ConvertDegreesToRadians(VirtualSunHouseHelper.AngleBetween((Vector2)(new Vector2d(tmpVertices[tmpCount].x, tmpVertices[tmpCount].y) - arcCenterPtWorld), vertex)));
-                float v1b = (float)(outRadiusM * VirtualSunHouseHelper.ConvertDegreesToRadians(VirtualSunHouseHelper.AngleBetween((Vector2)(new Vector2d(tmpVertices[tmpCount + 1].x, tmpVertices[tmpCount + 1].y) - arcCenterPtWorld), vertex)));
-                float v2b = (float)(outRadiusM * VirtualSunHouseHelper.ConvertDegreesToRadians(VirtualSunHouseHelper.AngleBetween((Vector2)(new Vector2d(tmpVertices[tmpCount + 2].x, tmpVertices[tmpCount + 2].y) - arcCenterPtWorld), vertex)));
-                float v3 = (float)(inRadius * VirtualSunHouseHelper.ConvertDegreesToRadians(VirtualSunHouseHelper.AngleBetween((Vector2)(new Vector2d(tmpVertices[tmpCount + 3].x, tmpVertices[tmpCount + 3].y) - arcCenterPtWorld), vertex)));
+                float v = (float)(inRadius * VirtualSunHouseHelper.ConvertDegreesToRadians(VirtualSunHouseHelper.AngleBetween((Vector2)p1, vertex)));
+                float v1b = (float)(outRadiusM * VirtualSunHouseHelper.ConvertDegreesToRadians(VirtualSunHouseHelper.AngleBetween((Vector2)p2, vertex)));
+                float v2b = (float)(outRadiusM * VirtualSunHouseHelper.ConvertDegreesToRadians(VirtualSunHouseHelper.AngleBetween((Vector2)p4, vertex)));
+                float v3 = (float)(inRadius * VirtualSunHouseHelper.ConvertDegreesToRadians(VirtualSunHouseHelper.AngleBetween((Vector2)p3, vertex)));
                 tmpUVS[tmpCount] = (Vector2d)new Vector2(1, v);
                 tmpUVS[tmpCount + 1] = (Vector2d)new Vector2(0, v1b);
                 tmpUVS[tmpCount + 2] = (Vector2d)new Vector2(0, v2b);
@@ -646,10 +651,10 @@ namespace Assets.Scripts.Comm
                 triangles = new int[trianglesNum];
                 uvs = new Vector2d[tmpNum];
 
-                // Unlike the straight case, the depth here includes zPos itself: front face at
-                // zPos - halfZLength, back face at zPos + halfZLength.
-                Vector3d vec3_1 = new Vector3d(0, 0, zPos - halfZLength);
-                Vector3d vec3_2 = new Vector3d(0, 0, zPos + halfZLength);
+                // As in the straight case, the front face sits at -halfZLength and the back face
+                // at +halfZLength.
+                Vector3d vec3_1 = new Vector3d(0, 0, -halfZLength);
+                Vector3d vec3_2 = new Vector3d(0, 0, halfZLength);
                 int index = 0;
                 int count = 0;
                 while (index < tmpVertices.Length)
