@@ -71,10 +71,10 @@ namespace Assets.Scripts.Comm
             WidthM = _widthM;
             HeightM = _heightM;
 
-            // Upper bound for the bevel depth is the width minus half the diagonal, e.g. width 1,
-            // height 1 gives 1 - 0.5*√2 ≈ 0.293 m.
-            double maxArcHeightM = _widthM - 0.5 * Math.Sqrt(_widthM * _widthM
-                + _heightM * _heightM);
+            // Upper bound for the bevel depth is the width minus half the diagonal, never below zero,
+            // e.g. width 1, height 1 gives 1 - 0.5*√2 ≈ 0.293 m.
+            double maxArcHeightM = Math.Max(0.0, _widthM - 0.5 * Math.Sqrt(_widthM * _widthM
+                + _heightM * _heightM));
 
             // The cap is applied only here; the ArcHeightM and ArcHeightMM setters store any value
             // unchanged.
