@@ -13,6 +13,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
 using System.Text; //Encoding类在这个命名空间里
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -1551,8 +1552,8 @@ namespace Assets.Scripts.Comm
             {
                 // Vertices are written in the mesh's local space with each axis multiplied by
                 // scale; no rotation or position of the object is applied. string.Format formats
-                // the numbers with the current culture's settings.
-                sb.Append(string.Format("v {0} {1} {2}\n", v.x * scale.x, v.y * scale.y, v.z * scale.z));
+                // the numbers with the invariant culture's settings.
+                sb.Append(string.Format(CultureInfo.InvariantCulture, "v {0} {1} {2}\n", v.x * scale.x, v.y * scale.y, v.z * scale.z));
             }
             sb.Append("\n");
 
@@ -1586,11 +1587,11 @@ namespace Assets.Scripts.Comm
                 Vector2 resultUV = Vector2.Scale(mesh.uv[i], textureScale) + textureOffset;
                 if (mapUV.ContainsKey(i))
                 {
-                    sb.Append(string.Format("vt {0} {1}\n", mesh.uv[i].x, mesh.uv[i].y));
+                    sb.Append(string.Format(CultureInfo.InvariantCulture, "vt {0} {1}\n", mesh.uv[i].x, mesh.uv[i].y));
                 }
                 else
                 {
-                    sb.Append(string.Format("vt {0} {1}\n", resultUV.x, resultUV.y));
+                    sb.Append(string.Format(CultureInfo.InvariantCulture, "vt {0} {1}\n", resultUV.x, resultUV.y));
                 }
             }
 
@@ -1797,9 +1798,9 @@ namespace Assets.Scripts.Comm
                     }
                     else if (!double_equals(a, x) && !double_equals(b, y))
                     {
-                        // General inner contact: move ra from A's centre along the direction from
-                        // B to A.
-                        list.Add(new Point(a + (a - x) * ra / d, b + (b - y) * ra / d));
+                        // General inner contact: move ra from A's centre toward B when A is larger,
+                        // otherwise along the direction from B to A.
+                        list.Add(ra > rb ? new Point(a + (x - a) * ra / d, b + (y - b) * ra / d) : new Point(a + (a - x) * ra / d, b + (b - y) * ra / d));
                     }
                 }
             }
