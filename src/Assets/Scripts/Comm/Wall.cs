@@ -169,7 +169,7 @@ namespace Assets.Scripts.Comm
             _vertices = new Vector3[4];
             _vertices4 = new Vector3[4];
             _vertices4World = new Vector3[4];
-            _normals = new Vector3[4];
+            _normals = new Vector3[] { Vector3.back, Vector3.back, Vector3.back, Vector3.back };
 
             // Vertex order is bottom-left, top-left, bottom-right, top-right. Triangles 0-1-2 and
             // 3-2-1 split the quad along its 1-2 diagonal.
@@ -303,6 +303,14 @@ namespace Assets.Scripts.Comm
             _uvs[6] = new Vector2(P2M.x + rightEtx, P1M.y - downEtx);
 
             _uvs[7] = new Vector2(P2M.x + rightEtx, P2M.y + upEtx);
+
+            for (int i = 8; i < 24; i++)
+            {
+                _normals[i] = i < 12 ? Vector3.left : i < 16 ? Vector3.right : i < 20 ? Vector3.up : Vector3.down;
+                _uvs[i] = i < 16
+                    ? new Vector2(_vertices[i].z, _vertices[i].y + PosOffset2M.y)
+                    : new Vector2(_vertices[i].x + PosOffset2M.x, _vertices[i].z);
+            }
         }
 
         public void UpdateFlyScreen(Vector2 _p1, Vector2 _p2)
@@ -327,11 +335,12 @@ namespace Assets.Scripts.Comm
             //不跟关联系统联动的单独物体
             if (AttachObject == null) return;
 
-            // The attached object must have a MeshFilter. A new Mesh replaces the old one on every
-            // call.
+            // The attached object must have a MeshFilter. Its own mesh instance is cleared and
+            // refilled on every call.
             MeshFilter mf = AttachObject.GetComponent<MeshFilter>();
 
-            Mesh me = new Mesh();
+            Mesh me = mf.mesh;
+            me.Clear();
             me.vertices = _vertices;
             me.triangles = _triangles;
             me.uv = _uvs;
