@@ -29,6 +29,11 @@ namespace strange.extensions.command.impl
         public void Retain()
         {
         }
+
+        /// <summary>Ends a retained command; with no pool there is nothing to give back.</summary>
+        public void Release()
+        {
+        }
     }
 
     public class CommandBinding

@@ -36,6 +36,7 @@ namespace Assets.Scripts.Controllers
             // payload.
             ccServer.AddSolution(solutionData, value => {
                 ms_Home_LoadSolution.Dispatch();
+                Release();
             });
         }
     }
