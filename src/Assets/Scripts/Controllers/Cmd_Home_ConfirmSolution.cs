@@ -28,12 +28,13 @@ namespace Assets.Scripts.Controllers
         public override void Execute()
         {
             Debug.Log("Cmd_Home_ConfirmSolution");
-            // Retain keeps the command alive after Execute returns.
+            // Retain keeps the command alive until Release is called.
             Retain();
             // ConfirmSolution gets no callback here, so the response signal is dispatched as soon
             // as the call returns; nothing here waits for a server reply.
             ccServer.ConfirmSolution(solutionId);
             ms_Home_LoadSolution.Dispatch();
+            Release();
         }
     }
 }
