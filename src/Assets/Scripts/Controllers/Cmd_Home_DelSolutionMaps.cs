@@ -31,8 +31,9 @@ namespace Assets.Scripts.Controllers
         {
             Debug.Log("Cmd_Home_DelSolutionMaps");
             Retain();
-            // Retain keeps the command alive after Execute; no signal is dispatched here.
+            // Retain keeps the command alive until the request is issued; no signal is dispatched here.
             ccServer.DelSolutionMaps(solutionId, mapList);
+            Release();
         }
     }
 }
