@@ -36,9 +36,13 @@ namespace Assets.Scripts.Controllers
         {
             Debug.Log("Cmd_Home_DelSolutions");
             Retain();
-            // The caller's action is passed to the server unchanged and is this command's only
-            // completion hook; no signal is dispatched here.
-            ccServer.DelSolutions(solutionIdList, action);
+            // The caller's action is run from the server's completion callback, which also
+            // releases this command; no signal is dispatched here.
+            ccServer.DelSolutions(solutionIdList, () =>
+            {
+                action();
+                Release();
+            });
         }
     }
 }
