@@ -33,6 +33,7 @@ namespace Assets.Scripts.Controllers
             // fast-load signal instead.
             ccServer.RequestSolutionData(value => {
                 ms_Home_FastLoadSolution.Dispatch();
+                Release();
             }, 1);
         }
     }
