@@ -28,9 +28,10 @@ namespace Assets.Scripts.Controllers
         {
             Debug.Log("Cmd_Home_RemoteData");
             Retain();
-            // Requested without a callback, and no signal is dispatched here; Retain keeps the
-            // command alive after Execute.
+            // Requested without a callback, and no signal is dispatched here; nothing waits on
+            // the reply, so the command is released once the request is sent.
             ccServer.RequestFactoryData();
+            Release();
         }
     }
 }
