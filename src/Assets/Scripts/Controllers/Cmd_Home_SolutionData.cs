@@ -35,6 +35,7 @@ namespace Assets.Scripts.Controllers
             // response signal carries no payload.
             ccServer.RequestSolutionData(value => {
                 ms_Home_LoadSolution.Dispatch();
+                Release();
             }, index);
         }
     }
