@@ -38,10 +38,12 @@ namespace Assets.Scripts.Models
             {
                 string jsonStr = JsonConvert.SerializeObject(VirtualCCHelper.Solutions);
                 var path = VirtualCCHelper.ConfigFolderPath + VirtualCCHelper.LocalSolutionName;
-                FileStream fileStream = new FileStream(path, FileMode.Create);
-                var bytes = System.Text.Encoding.UTF8.GetBytes(jsonStr);
-                fileStream.Write(bytes, 0, bytes.Length);
-                fileStream?.Close();
+                using (FileStream fileStream = new FileStream(path, FileMode.Create))
+                {
+                    var bytes = System.Text.Encoding.UTF8.GetBytes(jsonStr);
+                    fileStream.Write(bytes, 0, bytes.Length);
+                    fileStream?.Close();
+                }
             }
         }
     }
