@@ -420,6 +420,8 @@ namespace Assets.Scripts.Models
             {
                 file.Delete();
             }
+            new System.IO.FileInfo(MapsFolder + guidStr + $".fbx").Delete();
+            new System.IO.FileInfo(MapsFolder + guidStr + $".animation").Delete();
         }
 
         /// <summary>
@@ -575,7 +577,7 @@ namespace Assets.Scripts.Models
                 Debug.LogError("当前MapsDataDB里面不存在Guid");
                 return;
             }
-            this.mapDataList.Remove(mapData);
+            this.mapDataList.RemoveAll(item => { return item.Guid == mapData.Guid; });
         }
 
 
