@@ -76,8 +76,8 @@ namespace Assets.Scripts.Server
             Debug.Log("start orderItem.SolutionId =" + localOrder.SolutionId);
 
             AsyncLoadingSingleton.GetInstance().ShowLoading("加载中...");
-            // Errors are raised as exceptions so they all end in the catch below, which hides the
-            // loading overlay, reports the message and returns false.
+            // Errors are raised as exceptions so they end in a catch that hides the loading
+            // overlay, reports the message and returns false.
             VirtualCCHelper.Request_Order_Add(localOrder.SeriousObject(), new OnRequestFinishedDelegate((req, res) => 
             {
                 try
@@ -101,25 +101,35 @@ namespace Assets.Scripts.Server
                     // the stored detail carries the server-assigned SolutionId.
                     VirtualCCHelper.Request_Order_Update(order_Add.data.id, localOrder.SeriousObject(), new OnRequestFinishedDelegate((upreq, upres) =>
                     {
-                        if (!upres.IsSuccess)
+                        try
                         {
-                            throw new Exception("更新订单 失败");
-                        }
-                        Order_Add order_Add2 = JsonConvert.DeserializeObject<Order_Add>(Encoding.UTF8.GetString(upres.Data));
-                        if (order_Add2 == null)
-                        {
-                            throw new Exception("更新订单 失败（数据为空）");
-                        }
-                        if (order_Add2.code != 0)
-                        {
-                            throw new Exception(order_Add2.message);
-                        }
+                            if (!upres.IsSuccess)
+                            {
+                                throw new Exception("更新订单 失败");
+                            }
+                            Order_Add order_Add2 = JsonConvert.DeserializeObject<Order_Add>(Encoding.UTF8.GetString(upres.Data));
+                            if (order_Add2 == null)
+                            {
+                                throw new Exception("更新订单 失败（数据为空）");
+                            }
+                            if (order_Add2.code != 0)
+                            {
+                                throw new Exception(order_Add2.message);
+                            }
                         
-                        // The order is inserted at the front only after both add and update
-                        // succeed, so a failed round trip leaves the local list unchanged.
-                        VirtualCCHelper.Solutions.OrderItems.Insert(0, localOrder);
-                        AsyncLoadingSingleton.GetInstance().HideLoading();
-                        result(true);
+                            // The order is inserted at the front only after both add and update
+                            // succeed, so a failed round trip leaves the local list unchanged.
+                            VirtualCCHelper.Solutions.OrderItems.Insert(0, localOrder);
+                            AsyncLoadingSingleton.GetInstance().HideLoading();
+                            result(true);
+                        }
+                        catch (System.Exception ex)
+                        {
+                            UnityEngine.Debug.LogError("Exception:" + ex);
+                            AsyncLoadingSingleton.GetInstance().HideLoading();
+                            ms_Home_Info.Dispatch(ex.Message);
+                            result(false);
+                        }
                     })).Send();
                 }
                 catch (System.Exception e)
@@ -279,8 +289,8 @@ namespace Assets.Scripts.Server
                     {
                         /*远端数据请求错误*/
                         string log = "服务端(cc) 请求同步厂家产品系列无响应 空间=" + item.RegisterAgencyData.company + "  Request=" + reqFromCCDB.Uri;
-                        // Only responses that are not successful use up the retry budget. An
-                        // exception below re-sends the request without counting it.
+                        // Responses that are not successful and exceptions below both use up the
+                        // retry budget.
                         this.requestProductsTime++;
                         if (this.requestProductsTime >= this.maxrequestProductsTime)
                         {
@@ -295,7 +305,11 @@ namespace Assets.Scripts.Server
                 catch (Exception exp)
                 {
                     Debug.Log("Exception:" + exp);
-                    Call_Products(item);
+                    this.requestProductsTime++;
+                    if (this.requestProductsTime < this.maxrequestProductsTime)
+                    {
+                        Call_Products(item);
+                    }
                 }
             })).Send();
         }
@@ -391,7 +405,11 @@ namespace Assets.Scripts.Server
                 catch (Exception exp)
                 {
                     UnityEngine.Debug.LogError("Exception:" + exp);
-                    Call_Maps(item);
+                    this.requestMapsTime++;
+                    if (this.requestMapsTime < this.maxrequestMapsTime)
+                    {
+                        Call_Maps(item);
+                    }
                 }
             })).Send();
         }
@@ -574,6 +592,7 @@ namespace Assets.Scripts.Server
             {
                 VirtualCCHelper.TextureDicDB.Add(i, www.texture);
             }
+            www.Dispose();
         }
         #endregion
 
@@ -589,6 +608,7 @@ namespace Assets.Scripts.Server
         {
             Debug.Log("隔条数据：请求同步");
             VirtualCCHelper.SyncServerLoadingGTsValue = 0;
+            this.currentGTIndex = 0;
             this.requestGTsTime = 0;
             if (VirtualCCHelper.FactoryInfoList.Count == 0)
             {
@@ -664,7 +684,11 @@ namespace Assets.Scripts.Server
                 catch (Exception exp)
                 {
                     Debug.Log("Exception:" + exp);
-                    Call_GT(item);
+                    this.requestGTsTime++;
+                    if (this.requestGTsTime < this.maxrequestGTsTime)
+                    {
+                        Call_GT(item);
+                    }
                 }
             })).Send();
         }
@@ -799,7 +823,11 @@ namespace Assets.Scripts.Server
                 catch (Exception exp)
                 {
                     Debug.Log("Exception:" + exp);
-                    Call_ColorProfile(item);
+                    this.requestColorProfilesTime++;
+                    if (this.requestColorProfilesTime < this.maxrequestColorProfilesTime)
+                    {
+                        Call_ColorProfile(item);
+                    }
                 }
             })).Send();
         }
@@ -935,7 +963,7 @@ namespace Assets.Scripts.Server
             solutions.OrderItems.Reverse();
             // Pages hold six orders: page n covers items (n-1)*6 up to (n-1)*6+6, capped at Count.
             // With 8 orders, page 2 covers items 6 and 7 only.
-            for (int queueIndex = (index - 1) * 6; queueIndex < ((index - 1) * 6 + 6 > solutions.OrderItems.Count ? solutions.OrderItems.Count : (index - 1) * 6 + 6); queueIndex++)
+            for (int queueIndex = Math.Max(0, (index - 1) * 6); queueIndex < ((index - 1) * 6 + 6 > solutions.OrderItems.Count ? solutions.OrderItems.Count : (index - 1) * 6 + 6); queueIndex++)
             {
                 int i = queueIndex;
                 solutions.OrderItems[i].MapsList.ForEach(mapItem =>
