@@ -144,6 +144,7 @@ namespace Assets.Scripts.SunHouse.House.SweepModel
                  this.positions[i] = new Vector2((this.positions[i].x - center.x) * Mathf.Cos(angle) - (this.positions[i].y - center.y) * Mathf.Sin(angle) + center.x,
                     (this.positions[i].x - center.x) * Mathf.Sin(angle) + (this.positions[i].y - center.y) * Mathf.Cos(angle) + center.y);
             }
+            CalculateCenter();
         }
 
         public Polygon ToPolygon()
@@ -229,7 +230,7 @@ namespace Assets.Scripts.SunHouse.House.SweepModel
 
         public Profile DeepCopy()
         {
-           return new Profile(this.positions, this.pivot);
+           return new Profile((Vector2[])this.positions.Clone(), this.pivot);
         }
     }
 }
