@@ -29,6 +29,7 @@ namespace Assets.Scripts.Views
 
         private MeshRenderer mRenderer;
         private MeshFilter mFilter;
+        private Mesh previewMesh;
 
         public  Vector2 deltaMove;
         public  Vector2 totalMove;
@@ -143,7 +144,7 @@ namespace Assets.Scripts.Views
             }
             
             if (Input.GetKeyDown(KeyCode.F3)) {
-                LoadDownToUpLeft();
+                LoadDownToUpRight();
             }
             
             if (Input.GetKeyDown(KeyCode.F4)) {
@@ -246,6 +247,10 @@ namespace Assets.Scripts.Views
             if (mFilter == null) {
                 mFilter = gameObject.CheckComponent<MeshFilter>();
             }
+            if (previewMesh != null) {
+                Destroy(previewMesh);
+            }
+            previewMesh = mesh;
             mFilter.mesh = mesh;
         }
 
