@@ -169,7 +169,8 @@ namespace Assets.Scripts.Views
 
                 Vector3 v3 = RaycastCamera.WorldToScreenPoint(base.transform.position);
                 Vector3 old = VirtualCCHelper.VAncillaryLineObject.transform.position;
-                old = new Vector3(-10f, old.y, old.z);
+                // The guide line is positioned with screen-space values, as CCBarView places it.
+                old = new Vector3(v3.x, old.y, old.z);
                 VirtualCCHelper.VAncillaryLineObject.transform.position = old;
             }
         }
