@@ -326,16 +326,9 @@ namespace Assets.Scripts.Views
                 }
             }
             string strJsonResult = json_Window.SerializeJson();
-            // Mobile goes through the save dialog. Other platforms write to the temp folder under
-            // a new GUID name, so repeated exports never share a file.
-            if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
-            {
-                return SaveData(strJsonResult);
-            }
-            else
-            {
-                return SaveData(strJsonResult, VirtualCCHelper.TempFolderName + VirtualCCHelper.GetGuidString(Guid.NewGuid()) + ".json");
-            }
+            // Every platform writes to the temp folder under a new GUID name, so repeated exports
+            // never share a file; mobile has no save dialog.
+            return SaveData(strJsonResult, VirtualCCHelper.TempFolderName + VirtualCCHelper.GetGuidString(Guid.NewGuid()) + ".json");
         }
 
         /// <summary>
