@@ -655,6 +655,7 @@ namespace Assets.Scripts.Views
             {
                 byte[] byteLarges = mTexture.EncodeToPNG();
                 System.IO.File.WriteAllBytes(largefullPath, byteLarges);
+                currentAmout = 50f;
                 SetUI();
                 mTexture = null;
                 byteLarges = null;
@@ -663,6 +664,7 @@ namespace Assets.Scripts.Views
                 // The single image always uses the key folderName/cc.png.
                 string key = string.Format("{0}/{1}", _folderName, "cc.png");
                 StartCoroutine(this.UpLoadFile(largefullPath, key, ossPath));
+                currentAmout = 100f;
                 SetUI();
                 if (System.IO.File.Exists(largefullPath))
                 {
