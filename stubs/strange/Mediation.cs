@@ -1,5 +1,6 @@
 // Stands in for StrangeIoC's mediation (strange.extensions.mediation): a waking View registers with its
-// context, which injects it and adds its bound Mediator (injected with the view, then OnRegister).
+// context, which injects it and adds its bound Mediator (injected with the view, then OnRegister);
+// a destroyed view removes its mediators (OnRemove).
 using System;
 using System.Collections.Generic;
 using strange.extensions.context.impl;
@@ -40,11 +41,26 @@ namespace strange.extensions.mediation.impl
                 throw new InvalidOperationException("A view was added with no context: " + name);
             }
         }
+
+        protected virtual void OnDestroy()
+        {
+            if (registeredWithContext)
+            {
+                foreach (Mediator mediator in gameObject.GetComponents<Mediator>())
+                {
+                    mediator.OnRemove();
+                }
+            }
+        }
     }
 
     public class Mediator : MonoBehaviour
     {
         public virtual void OnRegister()
+        {
+        }
+
+        public virtual void OnRemove()
         {
         }
     }

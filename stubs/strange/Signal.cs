@@ -1,5 +1,5 @@
 // Stands in for StrangeIoC's signals (strange.extensions.signal.impl): typed events whose Dispatch calls
-// the listeners, each added once, in the order added, and then the commands bound to the signal.
+// the listeners, each added once, in the order added (until removed), and then the commands bound to the signal.
 using System;
 
 namespace strange.extensions.signal.impl
@@ -40,6 +40,11 @@ namespace strange.extensions.signal.impl
             listener = AddUnique(listener, callback);
         }
 
+        public void RemoveListener(Action callback)
+        {
+            listener = (Action)Delegate.Remove(listener, callback);
+        }
+
         public void Dispatch()
         {
             listener?.Invoke();
@@ -60,6 +65,11 @@ namespace strange.extensions.signal.impl
             listener = AddUnique(listener, callback);
         }
 
+        public void RemoveListener(Action<T> callback)
+        {
+            listener = (Action<T>)Delegate.Remove(listener, callback);
+        }
+
         public void Dispatch(T type1)
         {
             listener?.Invoke(type1);
@@ -78,6 +88,11 @@ namespace strange.extensions.signal.impl
         public void AddListener(Action<T, U> callback)
         {
             listener = AddUnique(listener, callback);
+        }
+
+        public void RemoveListener(Action<T, U> callback)
+        {
+            listener = (Action<T, U>)Delegate.Remove(listener, callback);
         }
 
         public void Dispatch(T type1, U type2)

@@ -47,6 +47,12 @@ namespace Assets.Scripts.Views
             ms_CommandCtr.AddListener(DoCommandCtr);
             ms_UpdateBar.AddListener(DoUpdateBar);
         }
+
+        public override void OnRemove()
+        {
+            ms_CommandCtr.RemoveListener(DoCommandCtr);
+            ms_UpdateBar.RemoveListener(DoUpdateBar);
+        }
         private void DoCmd(CmdType _cmd)
         {
             // Only RenderSolraTro does anything; Save, Reload and any other value are ignored here.
