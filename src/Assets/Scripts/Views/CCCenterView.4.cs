@@ -817,10 +817,16 @@ private void SaveCCData(string _path, string _fileName)
             string filePtah = _path + _fileName + "CCData";
             // FileMode.Create empties an existing file of that name before writing.
             FileStream fs = new FileStream(filePtah, FileMode.Create);
-            fs.Write(data, 0, data.Length);
-            if (fs != null)
+            try
             {
-                fs.Close();
+                fs.Write(data, 0, data.Length);
+            }
+            finally
+            {
+                if (fs != null)
+                {
+                    fs.Close();
+                }
             }
             #endregion 保存
         }
