@@ -101,10 +101,10 @@ namespace Assets.Scripts.Views
                     if (frame.P1M.y + frame.MaxHeight > maxY)
                         maxY = frame.P1M.y + frame.MaxHeight;
                     drawPictureParameter.holeList.Add(new Vector3(minX, minY));
-                    // The two top corners take the frame's left and right heights as their y
-                    // values, so the top edge can slope.
-                    drawPictureParameter.holeList.Add(new Vector3(minX, frame.LeftHeightM));
-                    drawPictureParameter.holeList.Add(new Vector3(maxX, frame.RightHeightM));
+                    // The two top corners sit at the frame's left and right heights above P1M.y,
+                    // so the top edge can slope.
+                    drawPictureParameter.holeList.Add(new Vector3(minX, frame.P1M.y + frame.LeftHeightM));
+                    drawPictureParameter.holeList.Add(new Vector3(maxX, frame.P1M.y + frame.RightHeightM));
                     drawPictureParameter.holeList.Add(new Vector3(maxX, minY));
                 }
 
@@ -123,11 +123,11 @@ namespace Assets.Scripts.Views
                     if (frame.P1M.y + frame.HeightM + frame.TriagnelHeightM > maxY)
                         maxY = frame.P1M.y + frame.HeightM + frame.TriagnelHeightM;
                     drawPictureParameter.holeList.Add(new Vector3(minX, minY));
-                    drawPictureParameter.holeList.Add(new Vector3(minX, frame.HeightM));
-                    // Apex at mid-width. Example: minX 0, maxX 2, HeightM 1, TriagnelHeightM 0.5
-                    // gives (1, 1.5).
-                    drawPictureParameter.holeList.Add(new Vector3(0.5f * (minX + maxX), frame.HeightM + frame.TriagnelHeightM));
-                    drawPictureParameter.holeList.Add(new Vector3(maxX, frame.HeightM));
+                    drawPictureParameter.holeList.Add(new Vector3(minX, frame.P1M.y + frame.HeightM));
+                    // Apex at mid-width. Example: P1M.y 0, minX 0, maxX 2, HeightM 1,
+                    // TriagnelHeightM 0.5 gives (1, 1.5).
+                    drawPictureParameter.holeList.Add(new Vector3(0.5f * (minX + maxX), frame.P1M.y + frame.HeightM + frame.TriagnelHeightM));
+                    drawPictureParameter.holeList.Add(new Vector3(maxX, frame.P1M.y + frame.HeightM));
                     drawPictureParameter.holeList.Add(new Vector3(maxX, minY));
                 }
 
@@ -211,13 +211,15 @@ namespace Assets.Scripts.Views
                     if (frame.P1M.y + frame.HeightM > maxY)
                         maxY = frame.P1M.y + frame.HeightM;
                     // FrameA computes the arc centre from the base line at P1M.y and the peak at
-                    // the top, but generates the arc points between the top corners. It then
-                    // assigns the returned list as holeList instead of appending to it, so points
-                    // from frames visited earlier are dropped. Frames visited later add to this
-                    // same list.
-                    var center = VirtualSunHouseHelper.GetArcCenterPt(new Vector2(minX, frame.P1M.y), new Vector2(maxX, frame.P1M.y), new Vector2(0.5f*(minX+maxX),frame.P1M.y+frame.HeightM));
-                    var ptList = VirtualCCHelper.GenArcPtList(new Vector2(minX, frame.P1M.y + frame.HeightM), new Vector2(maxX, frame.P1M.y + frame.HeightM), center);
-                    drawPictureParameter.holeList = ptList;
+                    // the top, and generates the arc points from the left base corner over the
+                    // peak to the right base corner, in two halves, as each half spans less than
+                    // a half circle. It then appends the points to holeList, after points from
+                    // frames visited earlier. Frames visited later add to this same list.
+                    var peak = new Vector2(0.5f * (minX + maxX), frame.P1M.y + frame.HeightM);
+                    var center = VirtualSunHouseHelper.GetArcCenterPt(new Vector2(minX, frame.P1M.y), new Vector2(maxX, frame.P1M.y), peak);
+                    var ptList = VirtualCCHelper.GenArcPtList(new Vector2(minX, frame.P1M.y), peak, center);
+                    ptList.AddRange(VirtualCCHelper.GenArcPtList(peak, new Vector2(maxX, frame.P1M.y), center).Skip(1));
+                    ptList.ForEach(pt => drawPictureParameter.holeList.Add(pt));
                 }
 
                 if (item.Value.TypeName =="FrameUC")
