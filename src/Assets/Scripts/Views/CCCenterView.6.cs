@@ -91,6 +91,14 @@ namespace Assets.Scripts.Views
             {
                 Debug.LogError(e.ToString());
             }
+            finally
+            {
+                GameObject.Destroy(mSmallTexture);
+                if (mTexture != null)
+                {
+                    GameObject.Destroy(mTexture);
+                }
+            }
         }
 
         /// <summary>
@@ -417,7 +425,7 @@ namespace Assets.Scripts.Views
                             (HTTPRequest reqCC, HTTPResponse resCC) =>
                             {
                                 // On failure, neither the scene save nor the render request runs.
-                                if (!resCC.IsSuccess)
+                                if (resCC == null || !resCC.IsSuccess)
                                 {
                                     InfoSignal.Dispatch("网络异常：保存到CC服务端出错");
                                     return;
@@ -532,9 +540,9 @@ namespace Assets.Scripts.Views
                 {
                     // Every failure below returns before the CC save. Only the HTTP failure shows
                     // a message, and the others are only logged.
-                    if (!resPHP.IsSuccess)
+                    if (resPHP == null || !resPHP.IsSuccess)
                     {
-                        Debug.Log("PHP保存报错 "+ resPHP.DataAsText);
+                        Debug.Log("PHP保存报错 "+ (resPHP == null ? "null" : resPHP.DataAsText));
                         InfoSignal.Dispatch("网络异常：保存PHP后台失败");
                         return;
                     }
@@ -580,7 +588,7 @@ namespace Assets.Scripts.Views
                     VirtualCCHelper.Request_AddCCDesignMobile(designData,
                         (HTTPRequest reqCC, HTTPResponse resCC) =>
                         {
-                            if (!resCC.IsSuccess)
+                            if (resCC == null || !resCC.IsSuccess)
                             {
                                 InfoSignal.Dispatch("网络异常：保存到CC服务端出错");
                                 return;
