@@ -14,25 +14,29 @@ namespace Assets.Scripts.Views
         private bool CheckAPKInstall(string pkgName)
         {
             // 查找包名
-            AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");//获得类  
+            using (AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))//获得类  
             // currentActivity is the Android activity hosting the Unity player. The package
             // manager is reached through it.
-            AndroidJavaObject currentActivity = up.GetStatic<AndroidJavaObject>("currentActivity");//获取当前Activity  
-            AndroidJavaObject packageManagerJavaObject = currentActivity.Call<AndroidJavaObject>("getPackageManager");
+            using (AndroidJavaObject currentActivity = up.GetStatic<AndroidJavaObject>("currentActivity"))//获取当前Activity  
+            using (AndroidJavaObject packageManagerJavaObject = currentActivity.Call<AndroidJavaObject>("getPackageManager"))
 
             //获取安装包  
-            AndroidJavaObject packageInfoList = packageManagerJavaObject.Call<AndroidJavaObject>("getInstalledPackages", 0);
-            int number = packageInfoList.Call<int>("size");
-            for (int i = 0; i < number; i++)
+            using (AndroidJavaObject packageInfoList = packageManagerJavaObject.Call<AndroidJavaObject>("getInstalledPackages", 0))
             {
-                AndroidJavaObject packageInfo = packageInfoList.Call<AndroidJavaObject>("get", i);
-                string package_name = packageInfo.Get<string>("packageName");
-                // CompareTo uses a culture-sensitive comparison, not an ordinal one. Equality here
-                // means a result of 0.
-                if (package_name.CompareTo(pkgName) == 0)
-                    return true;
+                int number = packageInfoList.Call<int>("size");
+                for (int i = 0; i < number; i++)
+                {
+                    using (AndroidJavaObject packageInfo = packageInfoList.Call<AndroidJavaObject>("get", i))
+                    {
+                        string package_name = packageInfo.Get<string>("packageName");
+                        // CompareTo uses a culture-sensitive comparison, not an ordinal one. Equality here
+                        // means a result of 0.
+                        if (package_name.CompareTo(pkgName) == 0)
+                            return true;
+                    }
+                }
+                return false;
             }
-            return false;
         }
 
         /// <summary>
