@@ -194,7 +194,7 @@ namespace Assets.Scripts.Views
             || _paramterObj.type == CommandType.Update_FrameCAS || _paramterObj.type == CommandType.Update_GlassLeafInLeaf
             || _paramterObj.type == CommandType.Update_JoinBar || _paramterObj.type == CommandType.Update_CornerBarGroup
             || _paramterObj.type == CommandType.Update_FrameA || _paramterObj.type == CommandType.Update_FrameUC 
-            || _paramterObj.type == CommandType.Update_Glass || _paramterObj.type == CommandType.Update_FrameTF
+            || _paramterObj.type == CommandType.Update_HBar || _paramterObj.type == CommandType.Update_VBar || _paramterObj.type == CommandType.Update_FrameTF
             || _paramterObj.type == CommandType.Update_Offset || _paramterObj.type == CommandType.Update_Wall 
             || _paramterObj.type == CommandType.Update_SecurityFrame)
             {
@@ -389,6 +389,7 @@ namespace Assets.Scripts.Views
             // Width change since the previous state. For example, P1M.x 0 to P2M.x 1200,
             // previously 0 to 1000, gives an XOffset of 200.
             float XOffset = _currentFrame.P2M.x - _currentFrame.P1M.x - (_currentFrame.P2MPre.x - _currentFrame.P1MPre.x);
+            float YOffset = _currentFrame.P2M.y - _currentFrame.P2MPre.y;
 
             #region "处理X方向的偏移量"
             // Width changes within FloatEpsilon count as no change. This keeps float noise from
@@ -435,13 +436,11 @@ namespace Assets.Scripts.Views
             #endregion
 
             /*重新计算Y偏移量*/
-            float YOffset = _currentFrame.P2M.y - _currentFrame.P2MPre.y;
 
 
 
-            // The Y step must stay after the X step, because it reads P2MPre. In the left-growing
-            // branch, P2MPre has just been set to the current P2M, so there the comparison is
-            // against the current y. Elsewhere, a rise of P2M.y from 1200 to 1500 moves
+            // YOffset is taken before the X step, because the left-growing branch overwrites
+            // P2MPre. For example, a rise of P2M.y from 1200 to 1500 moves
             // attachments above by 300.
             if (Math.Abs(YOffset) > VirtualCCHelper.FloatEpsilon)
             {
