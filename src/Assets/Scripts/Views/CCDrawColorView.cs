@@ -29,6 +29,8 @@ namespace Assets.Scripts.Views
 
 		private RectTransform rectTransform;
 		private float oriY;
+		// Cached card files that already have an item, so reopening the personal tab adds none twice.
+		private HashSet<string> shownCardPaths = new HashSet<string>();
 		public GameObject groups;
 
 		public Button hiddenBtn;
@@ -114,10 +116,7 @@ namespace Assets.Scripts.Views
 			BackGroundItemPrefab = Resources.Load("Prefab/UI/BackGroundItem", typeof(GameObject)) as GameObject;
 			colorPrefab = Resources.Load("Prefab/UI/ColorSetItem", typeof(GameObject)) as GameObject;
 			SuoJuHeYeItemPrefab = Resources.Load("Prefab/UI/SuoJuHeYeItem", typeof(GameObject)) as GameObject;
-			if (VirtualCCHelper.PHPAccessToken != null)
-			{
-				rectTransform = SelfObject.GetComponent<RectTransform>();
-			}
+			rectTransform = SelfObject.GetComponent<RectTransform>();
 			hiddenBtn.OnClickAsObservable().Subscribe(_ => { IsOpenState = false; });
 			officalButton.GetComponentInChildren<Text>().color = new Color(1, 0.27058825f, 0, 1);
 			officalButton.OnClickAsObservable().Subscribe(_ =>
@@ -291,6 +290,7 @@ namespace Assets.Scripts.Views
 					if (colorInfoData == null)
 					{
 						Debug.Log("当前账户没有自定义色卡数据");
+						return;
 					}
 
 					if (colorInfoData.code != 0)
@@ -319,7 +319,7 @@ namespace Assets.Scripts.Views
 			for (int i = 0; i < colorInfoData.data.data.Count; i++)
 			{
 				int index = i;
-				string savePath = path + colorInfoData.data.data[index].name + ".png";
+				string savePath = path + Path.GetFileName(colorInfoData.data.data[index].name) + ".png";
 				string loadUrl = "";
 				if (goName.Contains("Room"))
 				{
@@ -342,18 +342,21 @@ namespace Assets.Scripts.Views
 						{
 							bytes = VirtualCCHelper.LoadImageByPath(colorInfoData.data.data[index].file_url + "?x-oss-process=image/resize,m_lfit,h_350,w_100").texture.EncodeToPNG();
 						}
-						File.WriteAllBytes(path + colorInfoData.data.data[index].name + ".png", bytes);
-						var personalProfileColorCardItem = GameObject.Instantiate<GameObject>(itemPrefab);
-						personalProfileColorCardItem.transform.SetParent(parent.transform);
-						personalProfileColorCardItem.transform.localScale = Vector3.one;
-						personalProfileColorCardItem.GetComponentInChildren<Text>().text = colorInfoData.data.data[index].name;
-						AsyncLoadImageSingleton.Instance.LoadRawImage(personalProfileColorCardItem.GetComponentInChildren<RawImage>(), path + colorInfoData.data.data[index].name + ".png");
-						string url = colorInfoData.data.data[index].file_url;
-						personalProfileColorCardItem.GetComponent<Button>().onClick.AddListener(() =>
-						{
-							addClick(personalProfileColorCardItem, url, colorInfoData.data.data[index].width, colorInfoData.data.data[index].height);
-						});
+						File.WriteAllBytes(savePath, bytes);
 					}
+				}
+				if (VirtualCCHelper.JudgeFileExist_Local(savePath) && shownCardPaths.Add(savePath))
+				{
+					var personalProfileColorCardItem = GameObject.Instantiate<GameObject>(itemPrefab);
+					personalProfileColorCardItem.transform.SetParent(parent.transform);
+					personalProfileColorCardItem.transform.localScale = Vector3.one;
+					personalProfileColorCardItem.GetComponentInChildren<Text>().text = colorInfoData.data.data[index].name;
+					AsyncLoadImageSingleton.Instance.LoadRawImage(personalProfileColorCardItem.GetComponentInChildren<RawImage>(), savePath);
+					string url = colorInfoData.data.data[index].file_url;
+					personalProfileColorCardItem.GetComponent<Button>().onClick.AddListener(() =>
+					{
+						addClick(personalProfileColorCardItem, url, colorInfoData.data.data[index].width, colorInfoData.data.data[index].height);
+					});
 				}
 			}
 		}
