@@ -66,7 +66,11 @@ namespace Assets.Scripts.Views
             this.SubButton.OnClickAsObservable().Subscribe(_ =>
             {
 
-                int currentCount = int.Parse(CountInputField.text);
+                int currentCount;
+                if (!int.TryParse(CountInputField.text, out currentCount))
+                {
+                    currentCount = 1;
+                }
                 currentCount--;
                 // The field and onCountChanged only receive values of 1 or more. At 1, a press
                 // leaves both unchanged.
@@ -80,18 +84,24 @@ namespace Assets.Scripts.Views
                     }
 
                 }
-                if (targetProductInfoKS != null && targetProductInfoKS.OrderFormats != null)
+                if (currentCount >= 1 && targetProductInfoKS != null && targetProductInfoKS.OrderFormats != null)
                 {
-                    targetProductInfoKS.OrderFormats.Find(item => (item.label == "樘数")).value = currentCount.ToString();
+                    order_format orderCount = targetProductInfoKS.OrderFormats.Find(item => (item.label == "樘数"));
+                    if (orderCount != null)
+                        orderCount.value = currentCount.ToString();
                 }
                 // Disabled once the count reaches 1, so minus cannot be pressed at the floor.
-                SubButton.interactable = (currentCount == 1 ? false : true);
+                SubButton.interactable = (currentCount <= 1 ? false : true);
           
             });
 
             this.AddButton.OnClickAsObservable().Subscribe(_ =>
             {
-                int currentCount = int.Parse(CountInputField.text);
+                int currentCount;
+                if (!int.TryParse(CountInputField.text, out currentCount))
+                {
+                    currentCount = 1;
+                }
                 currentCount++;
                 // There is no upper bound on the count.
                 CountInputField.text = currentCount.ToString();
@@ -99,7 +109,9 @@ namespace Assets.Scripts.Views
 
                 if (targetProductInfoKS != null && targetProductInfoKS.OrderFormats != null)
                 {
-                    targetProductInfoKS.OrderFormats.Find(item => (item.label == "樘数")).value = currentCount.ToString();
+                    order_format orderCount = targetProductInfoKS.OrderFormats.Find(item => (item.label == "樘数"));
+                    if (orderCount != null)
+                        orderCount.value = currentCount.ToString();
                 }
 
                 //数量发生改变
@@ -182,6 +194,7 @@ namespace Assets.Scripts.Views
             order_format orderCount = TargetProductInfoKS.OrderFormats.Find(item => item.label.Contains("樘数"));
             if(orderCount!=null)
                 orderCount.value = countDefaultValue.ToString();
+            CountInputField.text = countDefaultValue.ToString();
 
             productLabel.text = targetProductInfoKS.Name;
             // Rows are rebuilt before listeners are told, so listeners see a panel that matches
@@ -204,7 +217,7 @@ namespace Assets.Scripts.Views
             //刷新画图界面
             AsyncLoadImageSingleton.Instance.LoadRawImage(rawImage, VirtualCCHelper.ccCenterView.GetCapture(), 950, 480);
             CountInputField.text = countDefaultValue.ToString();
-            order_format orderCount = TargetProductInfoKS.OrderFormats.Find(item => item.label.Contains("樘数"));
+            order_format orderCount = TargetProductInfoKS == null ? null : TargetProductInfoKS.OrderFormats.Find(item => item.label.Contains("樘数"));
             if (orderCount != null)
                 orderCount.value = countDefaultValue.ToString();
 
