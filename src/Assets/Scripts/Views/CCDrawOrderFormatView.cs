@@ -231,7 +231,10 @@ namespace Assets.Scripts.Views
             {
 
                 // Empty text counts as 1.
-                count = int.Parse(value == string.Empty ? "1" : value);
+                int parsedCount;
+                if (!int.TryParse(value == string.Empty ? "1" : value, out parsedCount))
+                    return;
+                count = parsedCount;
                 UpdateCountInfo();
 
             });
