@@ -41,8 +41,8 @@ namespace Assets.Scripts.Views
                 .OnValueChangedAsObservable().Subscribe(value =>
                     {
                         // All five UnSelect overlays are shown first, and then only the tab turned
-                        // on hides its own. The handler runs for both on and off, and whether it
-                        // dispatches depends on index alone.
+                        // on hides its own. The handler runs for both on and off, but only the tab
+                        // turned on dispatches, and only when index differs.
                         gameObject.transform.Find("ToggleGroup/Btn_ChatList/UnSelect").gameObject.SetActive(true);
                         gameObject.transform.Find("ToggleGroup/Btn_AddressList/UnSelect").gameObject.SetActive(true);
                         gameObject.transform.Find("ToggleGroup/Btn_CC/UnSelect").gameObject.SetActive(true);
@@ -53,7 +53,7 @@ namespace Assets.Scripts.Views
                             gameObject.transform.Find("ToggleGroup/Btn_ChatList/UnSelect").gameObject.SetActive(false);
                         }
                         // Re-selecting the tab that last dispatched does not reload its page.
-                        if (index == 0)
+                        if (!value || index == 0)
                         {
                             return;
                         }
@@ -73,7 +73,7 @@ namespace Assets.Scripts.Views
                         {
                             gameObject.transform.Find("ToggleGroup/Btn_AddressList/UnSelect").gameObject.SetActive(false);
                         }
-                        if (index == 1)
+                        if (!value || index == 1)
                         {
                             return;
                         }
@@ -94,7 +94,7 @@ namespace Assets.Scripts.Views
                         {
                             gameObject.transform.Find("ToggleGroup/Btn_CC/UnSelect").gameObject.SetActive(false);
                         }
-                        if (index == 2)
+                        if (!value || index == 2)
                         {
                             return;
                         }
@@ -115,7 +115,7 @@ namespace Assets.Scripts.Views
                         {
                             gameObject.transform.Find("ToggleGroup/Btn_SampleList/UnSelect").gameObject.SetActive(false);
                         }
-                        if (index == 3)
+                        if (!value || index == 3)
                         {
                             return;
                         }
@@ -134,7 +134,7 @@ namespace Assets.Scripts.Views
                     {
                         gameObject.transform.Find("ToggleGroup/Btn_Config/UnSelect").gameObject.SetActive(false);
                     }
-                    if (index == 4)
+                    if (!value || index == 4)
                     {
                         return;
                     }
