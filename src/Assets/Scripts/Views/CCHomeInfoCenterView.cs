@@ -16,7 +16,7 @@ namespace Assets.Scripts.Views
         {
             gameObject.SetActive(false);
             // The first Button found among the children is taken as the close button.
-            var close = GetComponentInChildren<Button>();
+            var close = GetComponentInChildren<Button>(true);
             close.onClick.AddListener(DoClose);
         }
 
