@@ -332,7 +332,7 @@ namespace Assets.Scripts.Views
 
             var temp = VirtualCCHelper.FactoryInfoList.Find((item) =>
             {
-                return !String.IsNullOrEmpty(item.RegisterAgencyData.domain_id);
+                return item.RegisterAgencyData != null && !String.IsNullOrEmpty(item.RegisterAgencyData.domain_id);
             });
 
             // If no dealer has a domain_id, the previous dealer and its label stay in place.
@@ -560,8 +560,8 @@ namespace Assets.Scripts.Views
                                */
                                CurrentMapsType = "全部";
 
-                               // Matches on catelog_name alone, regardless of user_id.
-                               List<string> tempMapList = VirtualCCHelper.CurrentMapData.Where((mapData) => mapData.catelog_name == typeNameItem).Select((mapItem) => mapItem.design_name).ToList();
+                               // Matches the current agency's drawings whose catelog_name equals the directory.
+                               List<string> tempMapList = VirtualCCHelper.CurrentMapData.Where((mapData) => mapData.user_id == VirtualCCHelper.CurrentAgencyId && mapData.catelog_name == typeNameItem).Select((mapItem) => mapItem.design_name).ToList();
                                if (tempMapList == null)
                                {
                                    return;
@@ -572,9 +572,9 @@ namespace Assets.Scripts.Views
                                {
                                    cc_design_mobile targetMapData = VirtualCCHelper.CurrentMapData.Find((mapData) =>
                                    {
-                                       // Returns the first record with this design_name. Records
-                                       // sharing a name resolve to the same one.
-                                       return mapData.design_name == item;
+                                       // Returns the first record with this design_name inside the
+                                       // current agency's directory being deleted.
+                                       return mapData.design_name == item && mapData.catelog_name == typeNameItem && mapData.user_id == VirtualCCHelper.CurrentAgencyId;
                                    });
                                    if (targetMapData == null)
                                    {
