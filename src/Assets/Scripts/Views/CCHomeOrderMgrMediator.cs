@@ -80,16 +80,25 @@ namespace Assets.Scripts.Views
 
             // These response signals carry no payload, so the view redraws from data it reaches on
             // its own.
-            ms_Home_LoadSolution.AddListener(() =>
-            {
+            ms_Home_LoadSolution.AddListener(OnLoadSolution);
 
-                ccHomeOrderCarView.DoLoadSolutionUI();
-            });
+            ms_Home_FastLoadSolution.AddListener(OnFastLoadSolution);
+        }
 
-            ms_Home_FastLoadSolution.AddListener(() =>
-            {
-                ccHomeOrderCarView.DoFastLoadSolutionUI();
-            });
+        public override void OnRemove()
+        {
+            ms_Home_LoadSolution.RemoveListener(OnLoadSolution);
+            ms_Home_FastLoadSolution.RemoveListener(OnFastLoadSolution);
+        }
+
+        private void OnLoadSolution()
+        {
+            ccHomeOrderCarView.DoLoadSolutionUI();
+        }
+
+        private void OnFastLoadSolution()
+        {
+            ccHomeOrderCarView.DoFastLoadSolutionUI();
         }
     }
 }
