@@ -105,6 +105,7 @@ namespace Assets.Scripts.Views
             // Only maps of the current category are scanned, but a map hidden by the filter still
             // counts if its selected flag is set.
             List<GALSARENMapInfo> mapInfos = new List<GALSARENMapInfo>();
+            if (currentProductCategory == null) return;
             foreach (GALSARENMapInfo mapInfo in currentProductCategory.productList)
             {
                 if (mapInfo.selected)
