@@ -62,6 +62,8 @@ namespace Assets.Scripts.Views
         public void showDialog(List<GALSARENMapInfo> theMapInfos)
         {
             this.mapInfos = theMapInfos;
+            preProjectCategoryInfo = null;
+            preProductCategoryInfo = null;
             dialogBgGameObject.SetActive(true);
             moveToDialogGameObject.SetActive(true);
 
