@@ -119,6 +119,8 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) => Host.invokes.Add((this, methodName, Time.time + time));
 
+        public void CancelInvoke(string methodName) => Host.invokes.RemoveAll(i => ReferenceEquals(i.owner, this) && i.method == methodName);
+
         public static void print(object message) => Debug.Log(message);
     }
 

@@ -28,6 +28,7 @@ namespace Assets.Scripts.Views
             noticeDialogGameObject.SetActive(true);
             titleTextGameObject.GetComponent<Text>().text = title;
             contentTextGameObject.GetComponent<Text>().text = content;
+            CancelInvoke("hideDialog");
             Invoke("hideDialog", showTime);
         }
 
