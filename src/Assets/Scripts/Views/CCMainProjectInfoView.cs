@@ -33,6 +33,7 @@ namespace Assets.Scripts.Views
         private GALSARENProjectCategoryInfo _projectCategoryInfo;
         private bool _isEdit;
 		private string oldProjectName;
+		private Coroutine closeMessageCoroutine;
 
 		public event okButtonEventHandler onOkButton;
 		public event cancelButtonEventHandler onCancelButton;
@@ -144,9 +145,10 @@ namespace Assets.Scripts.Views
 				}
             } else {
 				if (messageTextGameObject) { messageTextGameObject.SetActive(true); }
-                // Each failed click starts its own 2 second timer, so an earlier timer can hide a
-                // message shown by a later click.
-                StartCoroutine(CloseMessage());
+                // Each failed click restarts the 2 second timer, so the message stays for the full
+                // time after the latest click.
+                if (closeMessageCoroutine != null) { StopCoroutine(closeMessageCoroutine); }
+                closeMessageCoroutine = StartCoroutine(CloseMessage());
             }
 		}
 
