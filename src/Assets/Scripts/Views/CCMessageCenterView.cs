@@ -63,6 +63,11 @@ namespace Assets.Scripts.Views
         /// 状态值
         /// </summary>
         private bool openFlga;
+
+        /// <summary>
+        /// 清除标题的计时
+        /// </summary>
+        private Coroutine _closeTextCoroutine;
         
 
         /// <summary>
@@ -129,9 +134,13 @@ namespace Assets.Scripts.Views
             obj.transform.localScale = Vector3.one;
             obj.GetComponentInChildren<Text>().text = msg;
 
-            // Each message starts its own 5-second timer. A message at 0s and another at 4s means
-            // the title is cleared at 5s, one second after the second message.
-            StartCoroutine(CloseTextMessage());
+            // Each message restarts the 5-second timer, so the title is cleared 5s after the
+            // latest message.
+            if (_closeTextCoroutine != null)
+            {
+                StopCoroutine(_closeTextCoroutine);
+            }
+            _closeTextCoroutine = StartCoroutine(CloseTextMessage());
         }
 
 
