@@ -318,9 +318,9 @@ namespace Assets.Scripts.Views
 			} else if (frameSize.FrmJoinType == FrameJoinType.WithFrameCorner) {
 				if (frameSize.FrmJoinPos == FrameJoinPos.Right) {
 					paramterObj.CurrentData.rightXOffsetMM = _Frame.RightXOffsetMM;
-					paramterObj.CurrentData.leftXOffsetMM = VirtualCCHelper.AroundCornerHeadWidthMM - _Frame.FrameWidthMM;
+					paramterObj.CurrentData.leftXOffsetMM = VirtualCCHelper.AroundCornerSideWidthMM - _Frame.FrameWidthMM;
 				} else if (frameSize.FrmJoinPos == FrameJoinPos.Left) {
-					paramterObj.CurrentData.rightXOffsetMM = VirtualCCHelper.AroundCornerHeadWidthMM - _Frame.FrameWidthMM;
+					paramterObj.CurrentData.rightXOffsetMM = VirtualCCHelper.AroundCornerSideWidthMM - _Frame.FrameWidthMM;
 					paramterObj.CurrentData.leftXOffsetMM = _Frame.LeftXOffsetMM;
 				}
 			}
