@@ -98,6 +98,10 @@ namespace Assets.Scripts.Views
                 _projectItemViewController.onResendButton += delegate(GALSARENOrderInfo orderInfo)
                 {
                     string orderFilePath = VirtualCCHelper.OrderFolderPath + orderInfo.OrderName;
+                    if (!File.Exists(orderFilePath))
+                    {
+                        return;
+                    }
                     string str = LoadFile(orderFilePath);
                     byte[] appsPostByte= System.Text.Encoding.UTF8.GetBytes(str);
 
