@@ -204,16 +204,18 @@ namespace Assets.Scripts.Views
                 i2 ++;              
             }
 
-            TotalPriceGameObject.GetComponent<UnityEngine.UI.Text>().text = string.Format("总价：<color=#FA7D54FF>{0:N2}</color>元", totalPrice);
-
             InputField priceInputField = TotalPriceInputFieldGameObject.GetComponent<InputField>();
             string priceStr = priceInputField.text;
             float num = 0;
             // An empty field counts as 0; otherwise the field text is parsed.
             if (priceStr.Length > 0)
             {
-                num = float.Parse(priceInputField.text);
+                if (!float.TryParse(priceInputField.text, out num))
+                {
+                    num = 0;
+                }
             }
+            TotalPriceGameObject.GetComponent<UnityEngine.UI.Text>().text = string.Format("总价：<color=#FA7D54FF>{0:N2}</color>元", totalPrice + num);
             PriceInfoGameObject.GetComponent<UnityEngine.UI.Text>().text = string.Format("总额：{0:N2}元 优惠：{1:N2}元", totalPrice, num);
         }
             
