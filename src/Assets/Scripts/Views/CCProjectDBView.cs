@@ -228,6 +228,18 @@ namespace Assets.Scripts.Views
             int d_count = 1;
             float total_w_M = 0;
             float total_h_M = 0;
+            foreach (order_format format in _productInfoKS.OrderFormats)
+            {
+                float sizeMM;
+                if (format.label.CompareTo("总高") == 0 && float.TryParse(format.value, out sizeMM))
+                {
+                    total_h_M = sizeMM * 0.001f;
+                }
+                else if (format.label.CompareTo("总宽") == 0 && float.TryParse(format.value, out sizeMM))
+                {
+                    total_w_M = sizeMM * 0.001f;
+                }
+            }
             int showtranct = 0;
             float totalPrice = 0;
             foreach (script_money_enduser script in _productInfoKS.ScriptMoneyEndusers)
@@ -254,8 +266,9 @@ namespace Assets.Scripts.Views
                     // nothing.
                     r = new Expression(formula).Evaluate();
                 }
-                catch (System.Exception)
+                catch (System.Exception e)
                 {
+                    Debug.LogError("Formula:" + formula + "     " + e);
                 }
 
                 totalPrice += float.Parse(r.ToString());
