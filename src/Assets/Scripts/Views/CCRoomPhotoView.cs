@@ -128,6 +128,7 @@ namespace Assets.Scripts.Views
             takePhotoReturnObj.GetComponent<Button>().OnClickAsObservable().Subscribe(_ =>
             {
                 VirtualCCHelper.RoomRaw.texture = oriTexture;
+                StopWebCamera();
                 takePhotoOkObj.SetActive(false);
                 takePhotoCancelObj.SetActive(false);
                 takePhotoObj.SetActive(false);
@@ -203,6 +204,7 @@ namespace Assets.Scripts.Views
             image.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0, true);
             image.Apply();
             VirtualCCHelper.RoomRaw.texture = image;
+            StopWebCamera();
 
             takePhotoObj.SetActive(false);
             SelfObject.SetActive(false);
@@ -239,6 +241,11 @@ namespace Assets.Scripts.Views
             if (m_webCameraTexture == null)
             {
                 WebCamDevice[] devices = WebCamTexture.devices;
+                if (devices.Length == 0)
+                {
+                    takePhotoObj.SetActive(false);
+                    return;
+                }
                 string devicename = devices[0].name;
                 // Asks for a screen-sized feed at 30 fps. The device may deliver a different size,
                 // which Update reads back.
