@@ -29,6 +29,11 @@ namespace Assets.Scripts.Views
             ms_CommandCtr.AddListener(DoCommandCtr);
             ms_UpdateBar.AddListener(DoUpdateBar);
         }
+        public override void OnRemove()
+        {
+            ms_CommandCtr.RemoveListener(DoCommandCtr);
+            ms_UpdateBar.RemoveListener(DoUpdateBar);
+        }
         void DoUpdateBar()
         {
             ccCenterView.UpdateLabelInfo();
