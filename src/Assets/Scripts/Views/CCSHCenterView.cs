@@ -72,6 +72,7 @@ namespace Assets.Scripts.Views
         private UnityEngine.Object _archUpInfoLabelPrefab;
         //结勤为拱门上部扇时的画图框
         private UnityEngine.Object _lqwPrefab;
+        private GameObject _lqwObj;
         /// <summary>
         /// The 'LoadMain' object found in Init. Jump searches for it again if it is still null, and
         /// falls back to a plain scene load when it is absent.
@@ -644,7 +645,7 @@ namespace Assets.Scripts.Views
             // No extension is added; LoadSunHouse reads from this exact path.
             string _savePath = SunHouseHelper.ExportCCCmdPath + SunHouseHelper.ExportName;
             Debug.Log("SunHouse Save Cmd Path:" + _savePath);
-            string _dataStr = null;
+            string _dataStr = string.Empty;
             // Each command becomes 'Type---payload', and lines are joined with a newline with none
             // at the end. The loaders split on newline and then on '---' and require exactly two
             // parts, so a payload must contain neither sequence.
@@ -1074,6 +1075,7 @@ namespace Assets.Scripts.Views
             // objects.
             undoList.Clear();
             redoList.Clear();
+            current = 0;
             // Destroy takes effect at the end of the frame, so the old children still exist while
             // the commands below are replayed.
             for (int i = this.transform.childCount - 1; i >= 0; i--)
@@ -1311,7 +1313,12 @@ namespace Assets.Scripts.Views
             mesh.triangles = indices;
             mesh.uv = uvs.TransVectorDToVectorArray();
             mesh.normals = normals.TransVectorDToVectorArray();
+            if (_lqwObj != null)
+            {
+                Destroy(_lqwObj);
+            }
             GameObject lqwObj = UnityEngine.Object.Instantiate(_lqwPrefab) as GameObject;
+            _lqwObj = lqwObj;
             // The name is 'LQW' followed by the hash of a new GUID, which can be negative.
             lqwObj.name = "LQW" + Guid.NewGuid().GetHashCode().ToString();
             // Parented under this view, which Awake registered as RootGroup.
