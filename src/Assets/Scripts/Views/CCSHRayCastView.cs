@@ -69,11 +69,16 @@ namespace Assets.Scripts.Views
                     t2 = Time.realtimeSinceStartup;   //获取从开始到现在的时间
                     if (t2 - t1 < 0.25f)//判断双击操作是否小于0.25秒，如果是则为双击操作
                     {
-                        // The comparison uses the stored selection, which after a click on an
-                        // AnyBarSelfMgr part holds its OwnGameObject rather than the hit object. A
+                        // The hit object is resolved to its AnyBarSelfMgr OwnGameObject, as the
+                        // stored selection is, before the comparison. A
                         // fast second click on any other object is treated as a new single click
                         // below.
                         var tempgameObj = hit.transform.gameObject;
+                        var tempBarMgr = tempgameObj.GetComponent<AnyBarSelfMgr>();
+                        if (tempBarMgr != null)
+                        {
+                            tempgameObj = tempBarMgr.OwnGameObject;
+                        }
                         if (VirtualSunHouseHelper.CurrentGameObject == tempgameObj)
                         {
                             DoubleSignal.Dispatch();
