@@ -57,6 +57,11 @@ namespace Assets.Scripts.Views
         /// </summary>
         DoubleLeafUIParameter doubleLeafParameter;
 
+        /// <summary>
+        /// True from a submit or cancel until the slide-out completes; further clicks are ignored.
+        /// </summary>
+        bool _closing;
+
         private void Awake()
         {
             // Publishes the panel's GameObject through the helper as soon as it is created, which
@@ -258,10 +263,11 @@ namespace Assets.Scripts.Views
         {
             // While the panel is hidden the call does nothing, so callers can invoke it without
             // checking whether this panel is open.
-            if (!gameObject.activeInHierarchy)
+            if (!gameObject.activeInHierarchy || _closing)
             {
                 return;
             }
+            _closing = true;
 
             UIAnyDoubleLeafParameter parameter = new UIAnyDoubleLeafParameter();
             parameter.cmdType = type;
@@ -290,16 +296,18 @@ namespace Assets.Scripts.Views
             // when the tween completes.
             GetComponent<RectTransform>().DOMoveX(targetX, 0.5f).OnComplete(() =>
             {
+                _closing = false;
                 backGround.SetActive(false);
                 gameObject.SetActive(false);
             });
         }
         public void OnCancelButtonClick()
         {
-            if (!gameObject.activeInHierarchy)
+            if (!gameObject.activeInHierarchy || _closing)
             {
                 return;
             }
+            _closing = true;
 
             //恢复以前值
             _doubleLeaf.Angle = doubleLeafParameter._angle;
@@ -318,6 +326,7 @@ namespace Assets.Scripts.Views
 
             GetComponent<RectTransform>().DOMoveX(targetX, 0.5f).OnComplete(() =>
             {
+                _closing = false;
                 backGround.SetActive(false);
                 gameObject.SetActive(false);
             });

@@ -58,6 +58,11 @@ namespace Assets.Scripts.Views
         AnyLeaf _leaf;
 
         /// <summary>
+        /// True from a submit or cancel until the slide-out completes; further clicks are ignored.
+        /// </summary>
+        bool _closing;
+
+        /// <summary>
         /// Derived from _leaf.LeafOpenWay by InitOpenMethodValue: In for the six inward ways, Out
         /// for the six outward ways, Fixed otherwise. It is current only after RefreshOpenWay has
         /// run.
@@ -243,11 +248,13 @@ namespace Assets.Scripts.Views
 
         public void OnSubmitButtonClick()
         {
-            // While the panel is hidden, calls from the shared return signal do nothing.
-            if (!gameObject.activeInHierarchy)
+            // While the panel is hidden or sliding out, calls from the shared return signal do
+            // nothing.
+            if (!gameObject.activeInHierarchy || _closing)
             {
                 return;
             }
+            _closing = true;
 
             UIAnyLeafParameter parameter = new UIAnyLeafParameter();
             parameter.cmdType = type;
@@ -287,16 +294,18 @@ namespace Assets.Scripts.Views
             // tween completes.
             GetComponent<RectTransform>().DOMoveX(targetX, 0.5f).OnComplete(() =>
             {
+                _closing = false;
                 backGround.SetActive(false);
                 gameObject.SetActive(false);
             });
         }
         public void OnCancelButtonClick()
         {
-            if (!gameObject.activeInHierarchy)
+            if (!gameObject.activeInHierarchy || _closing)
             {
                 return;
             }
+            _closing = true;
 
             //恢复以前值
             _leaf.Angle = leafParameter._angle;
@@ -313,6 +322,7 @@ namespace Assets.Scripts.Views
 
             GetComponent<RectTransform>().DOMoveX(targetX, 0.5f).OnComplete(() =>
             {
+                _closing = false;
                 backGround.SetActive(false);
                 gameObject.SetActive(false);
             });
