@@ -156,9 +156,10 @@ namespace Assets.Scripts.Views
                 {
                     //内开
                     _leaf.LeafOpenWay = LeafOpenWay.InwardLeft;
-                    // Only RefreshOpenWay runs here: it re-derives the method and swaps the
-                    // visible group, but it does not rewrite the slider or the angle text and
-                    // applies no rotation.
+                    // The leaf is turned to the new way, then only RefreshOpenWay runs: it
+                    // re-derives the method and swaps the visible group, but it does not rewrite
+                    // the slider or the angle text.
+                    VirtualSunHouseHelper.SetLeafRotation(_leaf.AttachObject, _leaf.LeafOpenWay, _leaf.Angle);
                     RefreshOpenWay();
                 }
             }
@@ -168,6 +169,7 @@ namespace Assets.Scripts.Views
                 {
                     //外开
                     _leaf.LeafOpenWay = LeafOpenWay.OutwardLeft;
+                    VirtualSunHouseHelper.SetLeafRotation(_leaf.AttachObject, _leaf.LeafOpenWay, _leaf.Angle);
                     RefreshOpenWay();
                 }
             }
@@ -205,6 +207,7 @@ namespace Assets.Scripts.Views
 
             // Refresh rewrites the slider and re-derives the method, the visible group and the
             // highlight from the new way.
+            VirtualSunHouseHelper.SetLeafRotation(_leaf.AttachObject, _leaf.LeafOpenWay, _leaf.Angle);
             Refresh();
         }
 
@@ -239,6 +242,7 @@ namespace Assets.Scripts.Views
                     break;
             }
 
+            VirtualSunHouseHelper.SetLeafRotation(_leaf.AttachObject, _leaf.LeafOpenWay, _leaf.Angle);
             Refresh();
         }
 
@@ -405,6 +409,7 @@ namespace Assets.Scripts.Views
             {
                 InGroup.SetActive(true);
                 OutGroup.SetActive(false);
+                _angleValue.interactable = true;
 
                 InBtnImage.color = selectColor;
             }
@@ -412,6 +417,7 @@ namespace Assets.Scripts.Views
             {
                 InGroup.SetActive(false);
                 OutGroup.SetActive(true);
+                _angleValue.interactable = true;
 
                 OutBtnImage.color = selectColor;
             }
