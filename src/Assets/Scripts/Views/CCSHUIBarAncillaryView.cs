@@ -32,6 +32,7 @@ namespace Assets.Scripts.Views
         private FrameBase frame;
         private InputField _barValueInput;
         private float barValuePre;
+        private bool _submitClosing;
         private GameObject backGround;
 
         private RefBarPos oriRefBarPos;
@@ -84,9 +85,9 @@ namespace Assets.Scripts.Views
 
         public void OnSubmitButtonClick()
         {
-            // The Return signal can fire while the panel is hidden, so this guard turns that into
-            // a no-op.
-            if (!gameObject.activeInHierarchy)
+            // The Return signal can fire while the panel is hidden or already sliding out after a
+            // submit, so this guard turns that into a no-op.
+            if (!gameObject.activeInHierarchy || _submitClosing)
             {
                 return;
             }
@@ -155,9 +156,11 @@ namespace Assets.Scripts.Views
             // The signal goes out first. The 0.5 s slide-out then hides the background and the
             // panel only when it completes.
             ClickSignal.Dispatch(param);
+            _submitClosing = true;
 
             GetComponent<RectTransform>().DOMoveX(Screen.width + GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10, 0.5f).OnComplete(delegate ()
             {
+                _submitClosing = false;
                 backGround.SetActive(false);
                 this.gameObject.SetActive(false);
             });

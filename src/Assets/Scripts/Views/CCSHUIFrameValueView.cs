@@ -43,6 +43,8 @@ namespace Assets.Scripts.Views
         public Text InfoText;
 
         UnityEngine.GameObject backGround;
+        // True from a submit or cancel until the slide-out completes; further clicks are ignored.
+        bool _closing;
         SHCommandType type = SHCommandType.Update_AnyFrameValue;
         public strange.extensions.signal.impl.Signal<UIAnyFrameParameter> ClickSignal = new strange.extensions.signal.impl.Signal<UIAnyFrameParameter>();
         public CCSHUIFrameValueView()
@@ -79,11 +81,13 @@ namespace Assets.Scripts.Views
 
         public void OnSubmitButtonClick()
         {
-            // Ignores the click while the panel or one of its parents is inactive.
-            if (!this.gameObject.activeInHierarchy)
+            // Ignores the click while the panel or one of its parents is inactive, or while it
+            // slides out.
+            if (!this.gameObject.activeInHierarchy || _closing)
             {
                 return;
             }
+            _closing = true;
             AnyFrameParameter preData = anyInfoLabel.OwnFrame.AnyFrameParameter;
             // Both copies are built by a constructor that takes an instance of the same runtime
             // type. paraTemp keeps the values from before the edit and currentData receives the
@@ -109,6 +113,7 @@ namespace Assets.Scripts.Views
             // the panel are hidden only once the slide ends.
             var rect = GetComponent<RectTransform>().DOMoveX(Screen.width + GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10, 0.5f).OnComplete(() =>
             {
+                _closing = false;
                 backGround.SetActive(false);
                 this.gameObject.SetActive(false);
             });
@@ -116,13 +121,15 @@ namespace Assets.Scripts.Views
 
         public void OnCancelButtonClick()
         {
-            if (!this.gameObject.activeInHierarchy)
+            if (!this.gameObject.activeInHierarchy || _closing)
             {
                 return;
             }
+            _closing = true;
             // Cancel dispatches nothing; it only slides the panel out the same way.
             var rect = GetComponent<RectTransform>().DOMoveX(Screen.width + GetComponent<RectTransform>().sizeDelta.x * 0.5f + 10, 0.5f).OnComplete(() =>
             {
+                _closing = false;
                 backGround.SetActive(false);
                 this.gameObject.SetActive(false);
             });
