@@ -100,6 +100,8 @@ namespace Assets.Scripts.Views
                 dictList = VirtualCCHelper.SettingDB.shaShanDict;
             }
 
+            InitProduce2();
+
             // One button per key, in dictionary enumeration order, so only counts that have a key
             // get a button. Every key must parse as an int, or int.Parse throws FormatException.
             foreach (KeyValuePair<string, List<GALSARENOpenWayItem>> kvp in dictList)
@@ -149,7 +151,7 @@ namespace Assets.Scripts.Views
 
 
                 // If no key equals the stored count, nothing is highlighted and the opening-way
-                // list is left as it was.
+                // list shows the images for the stored count of this sash type.
                 if (sashType == SashType.GlassSash)
                 {
                     if (int.Parse(dirName) == boShanCount)
