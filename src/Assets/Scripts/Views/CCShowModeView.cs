@@ -258,7 +258,8 @@ namespace Assets.Scripts.Views
                 if(x != null)
                 {
                     Transform sideCornerTran = x.AttachObject.transform.Find("SideCorner");
-                    sideCornerTran.transform.localRotation = Quaternion.Euler(0, -x.CornerAngle, 0);
+                    if (sideCornerTran != null)
+                        sideCornerTran.transform.localRotation = Quaternion.Euler(0, -x.CornerAngle, 0);
                 }
                 x.FrameList.ForEach(frame =>
                 {
