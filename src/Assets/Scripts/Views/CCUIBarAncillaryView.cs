@@ -50,9 +50,10 @@ namespace Assets.Scripts.Views
             EventTriggerListener.Get(BarValueObject).OnMouseClick.AddListener(VirtualCCHelper.DoMouseClick);
             BarValueObject.GetComponent<InputField>().OnValueChangedAsObservable()
                           .Subscribe(value => {
-                              // Empty text counts as 0. Any other text that float.Parse rejects,
-                              // such as a lone "-", throws inside this subscription.
-                              barValue = float.Parse(value == string.Empty ? "0" : value);
+                              // Empty text counts as 0, and so does any other text that does not
+                              // parse as a number, such as a lone "-".
+                              float parsed;
+                              barValue = float.TryParse(value, out parsed) ? parsed : 0;
                           });
 
             _barValueInput = BarValueObject.GetComponent<InputField>();
