@@ -40,6 +40,12 @@ namespace Assets.Scripts.Views
             ms_BackgroundClicked.AddListener(DoClickBackground);
             ms_Return.AddListener(DoReturn);
         }
+
+        public override void OnRemove()
+        {
+            ms_BackgroundClicked.RemoveListener(DoClickBackground);
+            ms_Return.RemoveListener(DoReturn);
+        }
         #endregion
 
 
