@@ -78,7 +78,8 @@ namespace Assets.Scripts.Views
             // methods, so an unedited field submits an offset of 0. Empty text counts as 0 mm.
             _barValueInput.OnValueChangedAsObservable().Subscribe(value =>
             {
-                barValue = float.Parse(value == string.Empty ? "0" : value);
+                float parsed;
+                barValue = float.TryParse(value == string.Empty ? "0" : value, out parsed) ? parsed : 0;
             });
             _submitButton = SubmitObject.GetComponent<Button>();
             if (_submitButton != null)
@@ -1018,7 +1019,7 @@ namespace Assets.Scripts.Views
             {
                 // Same top-edge test as in SetBar, so the bar is searched for in the list it was
                 // filed into.
-                if (Math.Abs(_frm.P2M.y - _bar.P2M.y - _frm.FrameWidthM) <= VirtualCCHelper.FloatEpsilon
+                if (_frm != null && Math.Abs(_frm.P2M.y - _bar.P2M.y - _frm.FrameWidthM) <= VirtualCCHelper.FloatEpsilon
                     && Math.Abs(_frm.P1M.y - _bar.P1M.y + _frm.FrameWidthM) > VirtualCCHelper.FloatEpsilon)
                 {
                     for (int i = 0; i < VUpList.Count; i++)
@@ -1113,7 +1114,7 @@ namespace Assets.Scripts.Views
             }
             else if (_bar.IsHorizontal())
             {
-                if (Math.Abs(_frm.P1M.x - _bar.P1M.x + _frm.FrameWidthM) <= VirtualCCHelper.FloatEpsilon
+                if (_frm != null && Math.Abs(_frm.P1M.x - _bar.P1M.x + _frm.FrameWidthM) <= VirtualCCHelper.FloatEpsilon
                     && Math.Abs(_frm.P2M.x - _bar.P2M.x - _frm.FrameWidthM) > VirtualCCHelper.FloatEpsilon)
                 {
                     for (int i = 0; i < HLeftList.Count; i++)
