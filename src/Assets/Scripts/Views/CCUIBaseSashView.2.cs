@@ -6,7 +6,7 @@
  * then by P1M.x, so every index in a chain means a sort position. Each step slides a leaf's
  * AttachObject along local x for one second, out to EndP1M.x or back to P1M.x. The next step
  * starts only from the previous tween's OnComplete, and the last callback of every chain sets
- * PlayBtn.interactable back to true.
+ * PlayBtn.interactable back to true. A layout that no branch animates sets it back at once.
  */
 using DG.Tweening;
 using Assets.Scripts.Db.Bean;
@@ -892,8 +892,8 @@ namespace Assets.Scripts.Views {
                     }
                 }
                 else if (_baseSash.Count == 4) {
-                    // The Count 4 group moves leaves in pairs rather than one at a time, and it
-                    // has no fallback else.
+                    // The Count 4 group moves leaves in pairs rather than one at a time, and its
+                    // fallback else only enables PlayBtn again.
                     if (_baseSash._pathWayType == "00-11-21-30") {
                         // Same PathWay-then-P1M.x sort as the Count 3 cases, so the pairs below
                         // are pairs of sort positions.
@@ -1187,6 +1187,12 @@ namespace Assets.Scripts.Views {
                             });
                         });
                     }
+                    else {
+                        PlayBtn.interactable = true;
+                    }
+                }
+                else {
+                    PlayBtn.interactable = true;
                 }
             }
             else if (_baseSash.sashType == SashType.ScreenSash) {
@@ -1222,6 +1228,9 @@ namespace Assets.Scripts.Views {
                             });
                         });
                     });
+                }
+                else {
+                    PlayBtn.interactable = true;
                 }
             }
         }
