@@ -320,10 +320,10 @@ internal partial class DesignCanvas : MonoBehaviour
                     if (LeafObject.transform.GetChild(i).gameObject.name == "OpenWay")
                     {
                         GameObject openWayObj = LeafObject.transform.GetChild(i).gameObject;
-                        // The new x is the old z value, and z comes from GetZValue for the child's
-                        // name, which is always "OpenWay" here.
+                        // x and y are kept, and z comes from GetZValue for the child's name,
+                        // which is always "OpenWay" here.
                         openWayObj.transform.localPosition =
-                            new Vector3(openWayObj.transform.localPosition.z, openWayObj.transform.localPosition.y, VirtualCCHelper.GetZValue(openWayObj.name));
+                            new Vector3(openWayObj.transform.localPosition.x, openWayObj.transform.localPosition.y, VirtualCCHelper.GetZValue(openWayObj.name));
 
                         MeshFilter meshFilter_OpenWay = openWayObj.GetComponent<MeshFilter>();
                         Mesh mesh_OpenWay = new Mesh();
@@ -643,7 +643,7 @@ internal partial class DesignCanvas : MonoBehaviour
                     {
                         GameObject openWayObj = LeafObject.transform.GetChild(i).gameObject;
                         openWayObj.transform.localPosition =
-                            new Vector3(openWayObj.transform.localPosition.z, openWayObj.transform.localPosition.y, VirtualCCHelper.GetZValue(openWayObj.name));
+                            new Vector3(openWayObj.transform.localPosition.x, openWayObj.transform.localPosition.y, VirtualCCHelper.GetZValue(openWayObj.name));
 
                         MeshFilter meshFilter_OpenWay = openWayObj.GetComponent<MeshFilter>();
                         Mesh mesh_OpenWay = new Mesh();

@@ -5,7 +5,7 @@
  * element of _sashElementList, with its panel mesh, frame bars, SelfManager vertex data and an
  * arrow or OpenWay overlay. Each leaf and bar stores its new GameObject in AttachObject, and the
  * two tween methods later move or rotate exactly those objects. PlayBtn is re-enabled only at the
- * end of a tween chain or after a slider change. Frame joins are changed separately, through ReCal
+ * end of a tween chain, when no leaf is left to move, or after a slider change. Frame joins are changed separately, through ReCal
  * and Refresh.
  */
 using strange.extensions.signal.impl;
@@ -82,13 +82,17 @@ namespace Assets.Scripts.Views
         void DoSpecialSashTweenMove()
         {
             // Only SashLeaf elements with an opening way other than None are animated. If none are
-            // left after filtering, the method returns at once.
+            // left after filtering, the method enables PlayBtn again and returns at once.
             List<SashElement> sashEleList = _baseSash._sashElementList.Where(x => x._sashLeaf.TypeName == "SashLeaf").ToList();
             sashEleList = sashEleList.Where(x => ((SashLeaf)x._sashLeaf).LeafOpenWay != LeafOpenWay.None).ToList();
             // The first ScreenLeaf in the element list is the one rotated between the slide-out
             // and the slide-back of the first moving leaf.
-            var screenLeaf = _baseSash._sashElementList.Where(x => x._sashLeaf.TypeName == "ScreenLeaf").FirstOrDefault()._sashLeaf as ScreenLeaf;
-            if (sashEleList.Count == 0) return;
+            var screenLeaf = _baseSash._sashElementList.Where(x => x._sashLeaf.TypeName == "ScreenLeaf").Select(x => x._sashLeaf as ScreenLeaf).FirstOrDefault();
+            if (sashEleList.Count == 0)
+            {
+                PlayBtn.interactable = true;
+                return;
+            }
 
             // The sequence is: slide the first moving leaf to EndP1M.x, swing the screen open to
             // 60 and back to 0, then slide the leaf back. Each step takes 1 second, 4 seconds in
@@ -99,6 +103,7 @@ namespace Assets.Scripts.Views
                 // int makes the screen turn in whole-degree steps, for example 37.8 becomes 37.
                 DOVirtual.Float(0, 60, 1f, (x) =>
                 {
+                    if (screenLeaf == null) return;
                     screenLeaf.Angle = (int)x;
                     // Angle is stored on the leaf before the rotation is applied, so the model
                     // always holds the angle shown on screen.
@@ -109,6 +114,7 @@ namespace Assets.Scripts.Views
                     // ends at Angle 0.
                     DOVirtual.Float(60, 0, 1f, (x) =>
                     {
+                        if (screenLeaf == null) return;
                         screenLeaf.Angle = (int)x;
                         VirtualCCHelper.SetLeafRotation(screenLeaf.AttachObject, screenLeaf.LeafOpenWay, screenLeaf.Angle);
                     }).OnComplete(() =>
@@ -519,10 +525,9 @@ namespace Assets.Scripts.Views
                             if (targetObject.transform.GetChild(i1).gameObject.name == "OpenWay")
                             {
                                 GameObject obj = targetObject.transform.GetChild(i1).gameObject;
-                                // The new x is taken from the child's current local z, y is kept,
-                                // and z comes from VirtualCCHelper.GetZValue for the name
-                                // "OpenWay".
-                                obj.transform.localPosition = new Vector3(obj.transform.localPosition.z, obj.transform.localPosition.y, VirtualCCHelper.GetZValue(obj.name));
+                                // The child's current local x and y are kept, and z comes from
+                                // VirtualCCHelper.GetZValue for the name "OpenWay".
+                                obj.transform.localPosition = new Vector3(obj.transform.localPosition.x, obj.transform.localPosition.y, VirtualCCHelper.GetZValue(obj.name));
 
                                 MeshFilter openWayMeshFilter = obj.GetComponent<MeshFilter>();
                                 Mesh openWayMesh = new Mesh();
