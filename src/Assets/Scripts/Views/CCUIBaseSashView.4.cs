@@ -144,7 +144,7 @@ namespace Assets.Scripts.Views
             if (_baseSash._pathWayType == "00-11-201"
                   || _baseSash._pathWayType == "01-10-200")
             {
-                ScreenLeaf leaf = _baseSash._sashElementList.Where(x => x._sashLeaf.TypeName == "ScreenLeaf").FirstOrDefault()._sashLeaf as ScreenLeaf;
+                ScreenLeaf leaf = _baseSash._sashElementList.Where(x => x._sashLeaf.TypeName == "ScreenLeaf").FirstOrDefault()?._sashLeaf as ScreenLeaf;
 
                 if(leaf!=null)
                 {
