@@ -300,7 +300,7 @@ namespace Assets.Scripts.Views
             if (name == "00-11-201" || name == "01-10-200")
             {
                 SetLeafUIActive(true);
-                _leaf = _baseSash._sashElementList.Where(x => x._sashLeaf.TypeName == "ScreenLeaf").FirstOrDefault()._sashLeaf as ScreenLeaf;
+                _leaf = _baseSash._sashElementList.Where(x => x._sashLeaf.TypeName == "ScreenLeaf").FirstOrDefault()?._sashLeaf as ScreenLeaf;
                 return;
             }
             SetLeafUIActive(false);
