@@ -43,6 +43,7 @@ namespace Assets.Scripts.Views
         private Button _cancelButtom;
         public GameObject BackGround;
         private CornerBarGroup cornerBarGroup;
+        private bool _inputClickListenersAttached;
 
 		//UI-事件逻辑
         CommandType type= CommandType.Update_CornerBarGroup;
@@ -89,26 +90,30 @@ namespace Assets.Scripts.Views
             }
 
             // Attaches the helper's mouse-click handler to each input field.
-            EventTriggerListener.Get(SelfObject.transform.Find("Group/CornerAngle/InputField").gameObject)
-              .OnMouseClick.AddListener(VirtualCCHelper.DoMouseClick);
+            if (!_inputClickListenersAttached)
+            {
+                _inputClickListenersAttached = true;
+                EventTriggerListener.Get(SelfObject.transform.Find("Group/CornerAngle/InputField").gameObject)
+                  .OnMouseClick.AddListener(VirtualCCHelper.DoMouseClick);
 
-            EventTriggerListener.Get(SelfObject.transform.Find("Group/Length/InputField").gameObject)
-                .OnMouseClick.AddListener(VirtualCCHelper.DoMouseClick);
+                EventTriggerListener.Get(SelfObject.transform.Find("Group/Length/InputField").gameObject)
+                    .OnMouseClick.AddListener(VirtualCCHelper.DoMouseClick);
 
-            EventTriggerListener.Get(SelfObject.transform.Find("Group/WallHeight/InputField").gameObject)
-                .OnMouseClick.AddListener(VirtualCCHelper.DoMouseClick);
+                EventTriggerListener.Get(SelfObject.transform.Find("Group/WallHeight/InputField").gameObject)
+                    .OnMouseClick.AddListener(VirtualCCHelper.DoMouseClick);
+            }
 
             // UniRx's OnValueChangedAsObservable emits the field's current text when subscribed,
             // so angle, lengthMM and wallHeightMM are set here before the result is built. Empty
             // text counts as 0; other text must parse as a float.
             SelfObject.transform.Find("Group/CornerAngle/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable()
-               .Subscribe(value => { angle= float.Parse(value==string.Empty?"0":value); });
+               .Subscribe(value => { angle= float.Parse(value==string.Empty?"0":value); }).Dispose();
 
             SelfObject.transform.Find("Group/Length/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable()
-                .Subscribe(value => { lengthMM = float.Parse(value == string.Empty ? "0" : value); });
+                .Subscribe(value => { lengthMM = float.Parse(value == string.Empty ? "0" : value); }).Dispose();
 
             SelfObject.transform.Find("Group/WallHeight/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable()
-                .Subscribe(value => { wallHeightMM = float.Parse(value == string.Empty ? "0" : value); });
+                .Subscribe(value => { wallHeightMM = float.Parse(value == string.Empty ? "0" : value); }).Dispose();
 
             UICornerBarGroupParameter result = new UICornerBarGroupParameter();
             result.type = type;
