@@ -31,6 +31,15 @@ namespace Assets.Scripts.Views
         }
 
         /// <summary>
+        /// Detaches from the shared signals when the view goes away.
+        /// </summary>
+        public override void OnRemove()
+        {
+            ms_BackgroundClicked.RemoveListener(DoClickBackground);
+            ms_Return.RemoveListener(DoReturn);
+        }
+
+        /// <summary>
         /// A return signal confirms the panel through the view's submit handler.
         /// </summary>
         private void DoReturn()
