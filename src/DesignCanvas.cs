@@ -395,10 +395,10 @@ partial class DesignCanvas : MonoBehaviour
                       {
                           GameObject way = obj.transform.GetChild(k).gameObject;
 
-                          // The old z becomes x and y is kept. The depth comes from
+                          // x and y are kept. The depth comes from
                           // VirtualCCHelper.GetZValue keyed by the child's name, which at this
                           // point is always "OpenWay".
-                          way.transform.localPosition = new Vector3(way.transform.localPosition.z, way.transform.localPosition.y, VirtualCCHelper.GetZValue(way.name));
+                          way.transform.localPosition = new Vector3(way.transform.localPosition.x, way.transform.localPosition.y, VirtualCCHelper.GetZValue(way.name));
                           MeshFilter mw1 = way.GetComponent<MeshFilter>();
                           Mesh mesh2 = new Mesh();
                           mesh2.vertices = leaf.OpenWayFrameVertices;

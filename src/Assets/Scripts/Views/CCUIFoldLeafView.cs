@@ -230,7 +230,7 @@ namespace Assets.Scripts.Views
                         if (singleLeafObject.transform.GetChild(j).gameObject.name == "OpenWay")
                         {
                             var wayObject = singleLeafObject.transform.GetChild(j).gameObject;
-                            wayObject.transform.localPosition = new Vector3(wayObject.transform.localPosition.z, wayObject.transform.localPosition.y, VirtualCCHelper.GetZValue(wayObject.name));
+                            wayObject.transform.localPosition = new Vector3(wayObject.transform.localPosition.x, wayObject.transform.localPosition.y, VirtualCCHelper.GetZValue(wayObject.name));
                             var meshFilterTmp = wayObject.GetComponent<MeshFilter>();
                             Mesh meshXX = new Mesh {
                                 vertices = singleLeaf.OpenWayFrameVertices, 
