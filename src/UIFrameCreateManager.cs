@@ -63,11 +63,11 @@ public class UIFrameCreateManager : MonoBehaviour
             EventTriggerListener.Get(SelfGameObject.Find("ParameterGroup/Normal/HeightInputField").gameObject).OnMouseClick.AddListener(VirtualCCHelper.DoMouseClick);
             EventTriggerListener.Get(SelfGameObject.Find("ParameterGroup/CornerGroup/CornerAngle").gameObject).OnMouseClick.AddListener(VirtualCCHelper.DoMouseClick);
 
-            // Empty text counts as 0. Any other text must parse as a float under the current
-            // culture.
-            SelfGameObject.Find("ParameterGroup/Normal/WidthInputField").GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value => { _widthMM = float.Parse(value == string.Empty ? "0" : value); });
-            SelfGameObject.Find("ParameterGroup/Normal/HeightInputField").GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value => { _heightMM = float.Parse(value == string.Empty ? "0" : value); });
-            SelfGameObject.Find("ParameterGroup/CornerGroup/CornerAngle").GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value => { _cornerAngle = float.Parse(value == string.Empty ? "0" : value); });
+            // Empty text counts as 0. Other text that does not parse as a float under the current
+            // culture keeps the last value.
+            SelfGameObject.Find("ParameterGroup/Normal/WidthInputField").GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value => { float parsed; if (float.TryParse(value == string.Empty ? "0" : value, out parsed)) _widthMM = parsed; });
+            SelfGameObject.Find("ParameterGroup/Normal/HeightInputField").GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value => { float parsed; if (float.TryParse(value == string.Empty ? "0" : value, out parsed)) _heightMM = parsed; });
+            SelfGameObject.Find("ParameterGroup/CornerGroup/CornerAngle").GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value => { float parsed; if (float.TryParse(value == string.Empty ? "0" : value, out parsed)) _cornerAngle = parsed; });
 
             button_Normal = SelfGameObject.Find("FrameGroup/FrameTypes/Group/Normal").GetComponent<Button>();
             button_UnfilledCorner = SelfGameObject.Find("FrameGroup/FrameTypes/Group/UnfilledCorner").GetComponent<Button>();

@@ -57,8 +57,8 @@ public class UIFrameCreateManager_Normal : MonoBehaviour
 
             // An emptied field counts as 0 mm, so clearing the text before typing does not pass ""
             // to float.Parse.
-            SelfGameObject.Find("Normal/WidthInputField").GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value => _widthMM = float.Parse(value == string.Empty ? "0" : value));
-            SelfGameObject.Find("Normal/HeightInputField").GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value => _heightMM = float.Parse(value == string.Empty ? "0" : value));
+            SelfGameObject.Find("Normal/WidthInputField").GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value => { float parsed; if (float.TryParse(value == string.Empty ? "0" : value, out parsed)) _widthMM = parsed; });
+            SelfGameObject.Find("Normal/HeightInputField").GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value => { float parsed; if (float.TryParse(value == string.Empty ? "0" : value, out parsed)) _heightMM = parsed; });
             SelfGameObject.Find("ButtonGroup/OK").GetComponent<Button>().OnClickAsObservable().Subscribe(_ => OnButtonOk());
             SelfGameObject.Find("ButtonGroup/Cancel").GetComponent<Button>().OnClickAsObservable().Subscribe(_ => OnButtonCancel());
 

@@ -67,17 +67,17 @@ namespace Assets.Scripts.Views
             EventTriggerListener.Get(SelfObject.transform.Find("Group/SecWidth/InputField").gameObject).OnMouseClick.AddListener(VirtualCCHelper.DoMouseClick);
             EventTriggerListener.Get(SelfObject.transform.Find("Group/SecHeight/InputField").gameObject).OnMouseClick.AddListener(VirtualCCHelper.DoMouseClick);
             SelfObject.transform.Find("Group/Height/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value => {
-                // An empty field parses as 0 rather than going to float.Parse as an empty string.
-                heightMM = float.Parse(value == string.Empty ? "0" : value);
+                // An empty field parses as 0 rather than being parsed as an empty string.
+                float parsed; if (float.TryParse(value == string.Empty ? "0" : value, out parsed)) heightMM = parsed;
             });
             SelfObject.transform.Find("Group/Width/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value => {
-                widthMM = float.Parse(value == string.Empty ? "0" : value);
+                float parsed; if (float.TryParse(value == string.Empty ? "0" : value, out parsed)) widthMM = parsed;
             });
             SelfObject.transform.Find("Group/SecHeight/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value => {
-                secHeightMM = float.Parse(value == string.Empty ? "0" : value);
+                float parsed; if (float.TryParse(value == string.Empty ? "0" : value, out parsed)) secHeightMM = parsed;
             });
             SelfObject.transform.Find("Group/SecWidth/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value => {
-                secWidthMM = float.Parse(value == string.Empty ? "0" : value);
+                float parsed; if (float.TryParse(value == string.Empty ? "0" : value, out parsed)) secWidthMM = parsed;
             });
 
             _widthInput = WidthInputObject.GetComponentInChildren<InputField>();
