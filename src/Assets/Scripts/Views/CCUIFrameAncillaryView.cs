@@ -54,15 +54,15 @@ namespace Assets.Scripts.Views
             this.SelfObject.transform.Find("Group/Width/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(
                 (p) =>
                 {
-                    // Empty text counts as 0. Text that float.Parse cannot read throws inside this
-                    // handler.
-                    this.widthMM=float.Parse(p==string.Empty?"0":p);
+                    // Empty text counts as 0. Text that cannot be read as a number keeps the last
+                    // value.
+                    float parsed; if (float.TryParse(p==string.Empty?"0":p, out parsed)) this.widthMM=parsed;
                 }
                 );
             this.SelfObject.transform.Find("Group/Height/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(
                 (p) =>
                 {
-                    this.heightMM=float.Parse(p==string.Empty?"0":p);
+                    float parsed; if (float.TryParse(p==string.Empty?"0":p, out parsed)) this.heightMM=parsed;
                 }
                 );
 
