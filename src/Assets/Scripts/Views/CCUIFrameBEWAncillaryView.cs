@@ -54,14 +54,26 @@ namespace Assets.Scripts.Views
 
             SelfObject.transform.Find("Group/LeftHeight/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value => {
                 // An empty field parses as 0.
-                leftHeightMM = float.Parse(value == string.Empty ? "0" : value);
+                float parsed;
+                if (float.TryParse(value == string.Empty ? "0" : value, out parsed))
+                {
+                    leftHeightMM = parsed;
+                }
             });
 
             SelfObject.transform.Find("Group/RightHeight/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value => {
-                rightHeightMM = float.Parse(value == string.Empty ? "0" : value);
+                float parsed;
+                if (float.TryParse(value == string.Empty ? "0" : value, out parsed))
+                {
+                    rightHeightMM = parsed;
+                }
             });
             SelfObject.transform.Find("Group/Width/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value => {
-                widthMM = float.Parse(value == string.Empty ? "0" : value);
+                float parsed;
+                if (float.TryParse(value == string.Empty ? "0" : value, out parsed))
+                {
+                    widthMM = parsed;
+                }
             });
 
 
