@@ -64,22 +64,22 @@ namespace Assets.Scripts.Views
             // zero.
             SelfObject.transform.Find("Group/WallHeight/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value =>
             {
-                wallHeightMM = float.Parse(value == string.Empty ? "0" : value);
+                float.TryParse(value, out wallHeightMM);
             });
 
             SelfObject.transform.Find("Group/LeftHeight/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value =>
             {
-                leftHeightMM = float.Parse(value == string.Empty ? "0" : value);
+                float.TryParse(value, out leftHeightMM);
             });
 
             SelfObject.transform.Find("Group/RightHeight/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value =>
             {
-                rightHeightMM = float.Parse(value == string.Empty ? "0" : value);
+                float.TryParse(value, out rightHeightMM);
             });
 
             SelfObject.transform.Find("Group/Width/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value =>
             {
-                widthMM = float.Parse(value == string.Empty ? "0" : value);
+                float.TryParse(value, out widthMM);
             });
 
             _widthInput = WidthInputObject.GetComponentInChildren<InputField>();
