@@ -43,17 +43,20 @@ namespace Assets.Scripts.Views
             EventTriggerListener.Get(SelfObject.transform.Find("Group/ArcHeight/InputField").gameObject).OnMouseClick.AddListener(VirtualCCHelper.DoMouseClick);
             SelfObject.transform.Find("Group/Height/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value =>
             {
-                heightMM = float.Parse(value == string.Empty ? "0" : value);
+                float parsed;
+                if (float.TryParse(value == string.Empty ? "0" : value, out parsed)) heightMM = parsed;
             });
 
             SelfObject.transform.Find("Group/ArcHeight/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value =>
             {
-                arcHeightMM = float.Parse(value == string.Empty ? "0" : value);
+                float parsed;
+                if (float.TryParse(value == string.Empty ? "0" : value, out parsed)) arcHeightMM = parsed;
             });
 
             SelfObject.transform.Find("Group/Width/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value =>
             {
-                widthMM = float.Parse(value == string.Empty ? "0" : value);
+                float parsed;
+                if (float.TryParse(value == string.Empty ? "0" : value, out parsed)) widthMM = parsed;
             });
 
             _widthInput = WidthInputObject.GetComponentInChildren<InputField>();
