@@ -156,9 +156,9 @@ namespace Assets.Scripts.Views
                 .OnValueChangedAsObservable()
                 .Subscribe(value =>
                 {
-                    // Only the empty string is mapped to 0, so clearing a box gives 0. Any other
-                    // text goes to Parse unchanged.
-                    arcSFrameDisMM = float.Parse(value == string.Empty ? "0" : value);
+                    // Only the empty string is mapped to 0, so clearing a box gives 0. Other text
+                    // that does not parse keeps the last value.
+                    float parsed; if (float.TryParse(value == string.Empty ? "0" : value, out parsed)) arcSFrameDisMM = parsed;
                 });
 
 
@@ -166,7 +166,7 @@ namespace Assets.Scripts.Views
                 .OnValueChangedAsObservable()
                 .Subscribe(value =>
                 {
-                    arcSDisMM = float.Parse(value == string.Empty ? "0" : value);
+                    float parsed; if (float.TryParse(value == string.Empty ? "0" : value, out parsed)) arcSDisMM = parsed;
                 });
 
             SelfObject.transform.Find("Group/ArcSCount/InputField").gameObject.GetComponent<InputField>()
@@ -174,28 +174,28 @@ namespace Assets.Scripts.Views
                 .Subscribe(value =>
                 {
                     // The count is parsed as int, so decimal text is not accepted here.
-                    arcSCount = int.Parse(value == string.Empty ? "0" : value);
+                    int parsed; if (int.TryParse(value == string.Empty ? "0" : value, out parsed)) arcSCount = parsed;
                 });
 
             SelfObject.transform.Find("Group/WallHeight/InputField").gameObject.GetComponent<InputField>()
                 .OnValueChangedAsObservable()
                 .Subscribe(value =>
                 {
-                    wallHeightMM = float.Parse(value == string.Empty ? "0" : value);
+                    float parsed; if (float.TryParse(value == string.Empty ? "0" : value, out parsed)) wallHeightMM = parsed;
                 });
 
             SelfObject.transform.Find("Group/Height/InputField").gameObject.GetComponent<InputField>()
                 .OnValueChangedAsObservable()
                 .Subscribe(value =>
                 {
-                    heightMM = float.Parse(value == string.Empty ? "0" : value);
+                    float parsed; if (float.TryParse(value == string.Empty ? "0" : value, out parsed)) heightMM = parsed;
                 });
 
             SelfObject.transform.Find("Group/ArcHeight/InputField").gameObject.GetComponent<InputField>()
                 .OnValueChangedAsObservable()
                 .Subscribe(value =>
                 {
-                    arcHeightMM = float.Parse(value == string.Empty ? "0" : value);
+                    float parsed; if (float.TryParse(value == string.Empty ? "0" : value, out parsed)) arcHeightMM = parsed;
                 });
 
 
@@ -203,7 +203,7 @@ namespace Assets.Scripts.Views
                 .OnValueChangedAsObservable()
                 .Subscribe(value =>
                 {
-                    widthMM = float.Parse(value == string.Empty ? "0" : value);
+                    float parsed; if (float.TryParse(value == string.Empty ? "0" : value, out parsed)) widthMM = parsed;
                 });
 
             _widthInput = WidthInputObject.GetComponentInChildren<InputField>();

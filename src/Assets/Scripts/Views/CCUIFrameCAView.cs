@@ -84,13 +84,13 @@ namespace Assets.Scripts.Views
             // An emptied field is read as 0 so that clearing it does not hand an empty string to
             // float.Parse. Every other edit is parsed on each change.
             SelfObject.transform.Find("Group/WallHeight/InputField").gameObject.GetComponent<InputField>()
-                .OnValueChangedAsObservable().Subscribe((value) => { wallHeightMM = float.Parse(value == string.Empty ? "0" : value); });
+                .OnValueChangedAsObservable().Subscribe((value) => { float parsed; if (float.TryParse(value == string.Empty ? "0" : value, out parsed)) wallHeightMM = parsed; });
             SelfObject.transform.Find("Group/Height/InputField").gameObject.GetComponent<InputField>()
-                .OnValueChangedAsObservable().Subscribe((value) => { heightMM = float.Parse(value == string.Empty ? "0" : value); });
+                .OnValueChangedAsObservable().Subscribe((value) => { float parsed; if (float.TryParse(value == string.Empty ? "0" : value, out parsed)) heightMM = parsed; });
             SelfObject.transform.Find("Group/ArcHeight/InputField").gameObject.GetComponent<InputField>()
-                .OnValueChangedAsObservable().Subscribe((value) => { arcHeightMM = float.Parse(value == string.Empty ? "0" : value); });
+                .OnValueChangedAsObservable().Subscribe((value) => { float parsed; if (float.TryParse(value == string.Empty ? "0" : value, out parsed)) arcHeightMM = parsed; });
             SelfObject.transform.Find("Group/Width/InputField").gameObject.GetComponent<InputField>()
-                .OnValueChangedAsObservable().Subscribe((value) => { widthMM = float.Parse(value == string.Empty ? "0" : value); });
+                .OnValueChangedAsObservable().Subscribe((value) => { float parsed; if (float.TryParse(value == string.Empty ? "0" : value, out parsed)) widthMM = parsed; });
 
 
             // The arch-height field is not looked up here; it is assigned in the inspector.
