@@ -62,18 +62,21 @@ namespace Assets.Scripts.Views
                 .AddListener(VirtualCCHelper.DoMouseClick);
             EventTriggerListener.Get(SelfObject.transform.Find("Group/Width1/InputField").gameObject).OnMouseClick
                 .AddListener(VirtualCCHelper.DoMouseClick);
-            // Empty text maps to 0 because float.Parse rejects an empty string.
+            // Empty text maps to 0. Text that does not parse as a number keeps the previous value.
             SelfObject.transform.Find("Group/Height/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value =>
                 {
-                    heightMM = float.Parse(value == string.Empty ? "0" : value);
+                    float parsed;
+                    if (float.TryParse(value == string.Empty ? "0" : value, out parsed)) heightMM = parsed;
                 });
             SelfObject.transform.Find("Group/Width/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value =>
                 {
-                    widthMM = float.Parse(value == string.Empty ? "0" : value);
+                    float parsed;
+                    if (float.TryParse(value == string.Empty ? "0" : value, out parsed)) widthMM = parsed;
                 });
             SelfObject.transform.Find("Group/Width1/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value =>
                 {
-                    width1MM = float.Parse(value == string.Empty ? "0" : value);
+                    float parsed;
+                    if (float.TryParse(value == string.Empty ? "0" : value, out parsed)) width1MM = parsed;
                 });
             DivideZero.onValueChanged.AddListener(OnDivideZero);
             DivideTwo.onValueChanged.AddListener(OnDivideTwo);
