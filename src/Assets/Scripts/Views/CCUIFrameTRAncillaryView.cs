@@ -56,18 +56,21 @@ namespace Assets.Scripts.Views
                 .AddListener(VirtualCCHelper.DoMouseClick);
             EventTriggerListener.Get(SelfObject.transform.Find("Group/TRHeight/InputField").gameObject).OnMouseClick
                 .AddListener(VirtualCCHelper.DoMouseClick);
-            // Empty text maps to 0 because float.Parse rejects an empty string.
+            // Empty text maps to 0; text that does not parse keeps the last parsed value.
             SelfObject.transform.Find("Group/Height/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value =>
                 {
-                    heightMM = float.Parse(value == string.Empty ? "0" : value);
+                    float parsed;
+                    if (float.TryParse(value == string.Empty ? "0" : value, out parsed)) heightMM = parsed;
                 });
             SelfObject.transform.Find("Group/TRHeight/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value =>
                 {
-                    trHeightMM = float.Parse(value == string.Empty ? "0" : value);
+                    float parsed;
+                    if (float.TryParse(value == string.Empty ? "0" : value, out parsed)) trHeightMM = parsed;
                 });
             SelfObject.transform.Find("Group/Width/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value =>
                 {
-                    widthMM = float.Parse(value == string.Empty ? "0" : value);
+                    float parsed;
+                    if (float.TryParse(value == string.Empty ? "0" : value, out parsed)) widthMM = parsed;
                 });
             _widthInput = WidthInputObject.GetComponentInChildren<InputField>();
             _heightInput = HeightInputObject.GetComponentInChildren<InputField>();
