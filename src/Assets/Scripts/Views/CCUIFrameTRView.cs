@@ -54,11 +54,11 @@ namespace Assets.Scripts.Views
             UGuiExtention.EventTriggerListener.Get(SelfObject.transform.Find("Group/WallHeight/InputField").gameObject).OnMouseClick.AddListener(VirtualCCHelper.DoMouseClick);
 
             // Empty text counts as 0, so clearing a box submits 0. Any other text that is not a
-            // number makes float.Parse throw inside the subscription.
-            SelfObject.transform.Find("Group/WallHeight/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value => wallHeightMM = float.Parse(value == string.Empty ? "0" : value));
-            SelfObject.transform.Find("Group/Height/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value => heightMM = float.Parse(value == string.Empty ? "0" : value));
-            SelfObject.transform.Find("Group/TRHeight/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value => trHeightMM = float.Parse(value == string.Empty ? "0" : value));
-            SelfObject.transform.Find("Group/Width/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value => widthMM = float.Parse(value == string.Empty ? "0" : value));
+            // number keeps the last value that was read.
+            SelfObject.transform.Find("Group/WallHeight/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value => { float v; if (float.TryParse(value == string.Empty ? "0" : value, out v)) wallHeightMM = v; });
+            SelfObject.transform.Find("Group/Height/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value => { float v; if (float.TryParse(value == string.Empty ? "0" : value, out v)) heightMM = v; });
+            SelfObject.transform.Find("Group/TRHeight/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value => { float v; if (float.TryParse(value == string.Empty ? "0" : value, out v)) trHeightMM = v; });
+            SelfObject.transform.Find("Group/Width/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value => { float v; if (float.TryParse(value == string.Empty ? "0" : value, out v)) widthMM = v; });
 
             //注册确定按钮
             _submitButton = SubmitObject.GetComponent<Button>();
