@@ -31,6 +31,12 @@ public class CCUIFrameUCMediator : strange.extensions.mediation.impl.Mediator
             ms_Return.AddListener(DoReturn);
         }
 
+        public override void OnRemove()
+        {
+            ms_BackgroundClicked.RemoveListener(DoClickBackground);
+            ms_Return.RemoveListener(DoReturn);
+        }
+
         private void DoReturn()
         {
             ccUIFrameUCView.OnSubmitButtonClick();
