@@ -66,17 +66,17 @@ namespace Assets.Scripts.Views
             EventTriggerListener.Get(SelfObject.transform.Find("CornerGroup/Panel/Height/InputField").gameObject).OnMouseClick.AddListener(VirtualCCHelper.DoMouseClick);
 
 
-            // Only empty text is mapped to 0. Any other text goes straight to float.Parse. Refresh
+            // Empty text is mapped to 0; other text that does not parse keeps the last value. Refresh
             // sets these inputs' text, and a changed text raises onValueChanged, which keeps the
             // mm fields in step.
             SelfObject.transform.Find("Group/WallHeight/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value => {
-                wallHeightMM = float.Parse(value == string.Empty ? "0" : value);
+                float parsed; if (float.TryParse(value == string.Empty ? "0" : value, out parsed)) wallHeightMM = parsed;
             });
             SelfObject.transform.Find("Group/Height/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value => {
-                heightMM = float.Parse(value == string.Empty ? "0" : value);
+                float parsed; if (float.TryParse(value == string.Empty ? "0" : value, out parsed)) heightMM = parsed;
             });
             SelfObject.transform.Find("Group/Width/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value => {
-                widthMM = float.Parse(value == string.Empty ? "0" : value);
+                float parsed; if (float.TryParse(value == string.Empty ? "0" : value, out parsed)) widthMM = parsed;
             });
 
 
@@ -125,8 +125,8 @@ namespace Assets.Scripts.Views
             {
                 // The panel edits millimetres, but the corner data is stored in metres. For
                 // example, 150 typed becomes 0.15.
-                float width = float.Parse(UCWidthInput.text) * 0.001f;
-                float height = float.Parse(UCHeightInput.text) * 0.001f;
+                float width = float.Parse(UCWidthInput.text == string.Empty ? "0" : UCWidthInput.text) * 0.001f;
+                float height = float.Parse(UCHeightInput.text == string.Empty ? "0" : UCHeightInput.text) * 0.001f;
                 UnfilledCornerType type = UnfilledCornerType.Null;
                 // The toggle names here must match those in UpdateCurrentUCType. Any unknown name
                 // falls back to Null.
