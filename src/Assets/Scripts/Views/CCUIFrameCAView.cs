@@ -242,6 +242,15 @@ namespace Assets.Scripts.Views
 
 
             UpdateHVBarInfoPos();
+            // Select the join toggle whose name matches the frame's join type.
+            string joinName = _frame.FrameBarJoinType.ToString();
+            foreach (var t in JoinTypeGroupObject.GetComponentsInChildren<Toggle>(true))
+            {
+                if (t.name == joinName)
+                {
+                    t.isOn = true;
+                }
+            }
         }
 
         /// <summary>

@@ -232,6 +232,15 @@ namespace Assets.Scripts.Views
             _heightInput.text = VirtualCCHelper.RoundMM(_frame.HeightMM).ToString(VirtualCCHelper.MMAccuracy);
             _wallHeightInput.text = _frame.WallHeightMM.ToString();
             UpdateHVBarInfoPos();
+            // Select the join toggle whose name matches the frame's join type.
+            string joinName = _frame.FrameBarJoinType.ToString();
+            foreach (var t in JoinTypeGroupObject.GetComponentsInChildren<Toggle>(true))
+            {
+                if (t.name == joinName)
+                {
+                    t.isOn = true;
+                }
+            }
         }
 
         private void UpdateHVBarInfoPos()
