@@ -94,11 +94,17 @@ namespace Assets.Scripts.Views
 			HGTInputField.OnValueChangedAsObservable ()
 				.Subscribe (value => {
 					// An empty field counts as 0, so clearing the box resets the count.
-					HGTCount = int.Parse (value == string.Empty ? "0" : value);
+					int parsed;
+					if (int.TryParse (value == string.Empty ? "0" : value, out parsed)) {
+						HGTCount = parsed;
+					}
 				});
 			VGTInputField.OnValueChangedAsObservable ()
 				.Subscribe (value => {
-					VGTCount = int.Parse (value == string.Empty ? "0" : value);
+					int parsed;
+					if (int.TryParse (value == string.Empty ? "0" : value, out parsed)) {
+						VGTCount = parsed;
+					}
 				});
 
 			RectToggle.onValueChanged.AddListener (OnValChangedRect);
