@@ -35,6 +35,12 @@ namespace Assets.Scripts.Views
 			ms_Return.AddListener (DoReturn);
 		}
 
+		public override void OnRemove ()
+		{
+			ms_BackgroundClicked.RemoveListener (DoClickBackground);
+			ms_Return.RemoveListener (DoReturn);
+		}
+
 		void DoReturn ()
 		{
 			ccUIJoinBarView.OnSubmitButtonClick ();
