@@ -53,12 +53,18 @@ namespace Assets.Scripts.Views
 				.OnValueChangedAsObservable ()
 				.Subscribe (value => {
 					// Empty input counts as 0. Values are millimetres.
-					heightMM = float.Parse (value == string.Empty ? "0" : value);
+					float parsed;
+					if (float.TryParse (value == string.Empty ? "0" : value, out parsed)) {
+						heightMM = parsed;
+					}
 				});
 			SelfObject.transform.Find ("Group/WallHeight/InputField").gameObject.GetComponent<InputField>()
 				.OnValueChangedAsObservable ()
 				.Subscribe (value => {
-					wallHeightMM = float.Parse (value == string.Empty ? "0" : value);
+					float parsed;
+					if (float.TryParse (value == string.Empty ? "0" : value, out parsed)) {
+						wallHeightMM = parsed;
+					}
 				});
 			_heightInput = HeightInputObject.GetComponentInChildren<InputField> ();
 			_wallHeightInput = WallHeightInputObject.GetComponentInChildren<InputField> ();
