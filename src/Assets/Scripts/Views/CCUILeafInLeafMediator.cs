@@ -36,6 +36,12 @@ namespace Assets.Scripts.Views
 
 		}
 
+		public override void OnRemove ()
+		{
+			ms_BackgroundClicked.RemoveListener (DoClickBackground);
+			ms_Return.RemoveListener (DoReturn);
+		}
+
 		void DoReturn ()
 		{
 			ccUILeafView.OnSubmitButtonClick ();
