@@ -34,6 +34,12 @@ namespace Assets.Scripts.Views
             ms_Return.AddListener(DoReturn);
         }
 
+        public override void OnRemove()
+        {
+            ms_BackgroundClicked.RemoveListener(DoClickBackground);
+            ms_Return.RemoveListener(DoReturn);
+        }
+
         private void DoReturn()
         {
             ccUILeafView.OnSubmitButtonClick();
