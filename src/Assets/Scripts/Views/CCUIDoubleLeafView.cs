@@ -420,10 +420,17 @@ namespace Assets.Scripts.Views
         }
 
         /// <summary>
-        /// None switches no toggle on and leaves any earlier selection as it is.
+        /// None switches every door toggle off; otherwise only the matching toggle is switched on.
         /// </summary>
         private void SetTORMENEXType()
         {
+            if (_doubleLeaf.DoorTORMENEX == DoorTORMENEXEnum.None)
+            {
+                foreach (Toggle item in SelfObject.transform.Find("Group/DoorTORMENEX/Group").GetComponentsInChildren<Toggle>())
+                {
+                    item.isOn = false;
+                }
+            }
             if (_doubleLeaf.DoorTORMENEX == DoorTORMENEXEnum.Zym)
             {
                 // Switching this on also runs the toggle subscription, which shows the field and

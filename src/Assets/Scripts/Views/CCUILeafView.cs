@@ -843,8 +843,15 @@ namespace Assets.Scripts.Views
         /// </summary>
         private void SetTORMENEXType()
         {
-            // Only switches a toggle on. For None nothing is selected and the previous toggle
-            // stays as it was.
+            // For None every door toggle is switched off. Otherwise only the matching toggle is
+            // switched on.
+            if (_leaf.DoorTORMENEX == DoorTORMENEXEnum.None)
+            {
+                foreach (Toggle item in SelfObject.transform.Find("Group/DoorTORMENEX/Group").GetComponentsInChildren<Toggle>())
+                {
+                    item.isOn = false;
+                }
+            }
             if (_leaf.DoorTORMENEX == DoorTORMENEXEnum.Zym)
             {
                 SelfObject.transform.Find("Group/DoorTORMENEX/Group/Door_Zym").GetComponent<Toggle>().isOn = true;
