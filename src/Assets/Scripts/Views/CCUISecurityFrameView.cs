@@ -42,7 +42,7 @@ namespace Assets.Scripts.Views
 
             UGuiExtention.EventTriggerListener.Get(SelfGameObject.Find("Center/CountInputField").gameObject).OnMouseClick.AddListener(VirtualCCHelper.DoMouseClick);
             // Updates on every edit, with empty text read as 0.
-            SelfGameObject.Find("Center/CountInputField").GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value => { currentCount = int.Parse((value == string.Empty) ? "0" : value); });
+            SelfGameObject.Find("Center/CountInputField").GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value => { int parsed; if (int.TryParse((value == string.Empty) ? "0" : value, out parsed)) { currentCount = parsed; } });
             SelfGameObject.Find("Bottom/OK").GetComponent<Button>().OnClickAsObservable().Subscribe(_ => { OnSubmitButtonClick(); });
             SelfGameObject.Find("Bottom/Cancel").GetComponent<Button>().OnClickAsObservable().Subscribe(_ => { OnCancelButtonClick(); });
         }
