@@ -63,7 +63,7 @@ namespace Assets.Scripts.Views
         void OnRequestFinished(HTTPRequest request, HTTPResponse response)
         {
             // A failed request shows nothing.
-            if (response.IsSuccess)
+            if (response != null && response.IsSuccess)
             {
                 try
                 {
