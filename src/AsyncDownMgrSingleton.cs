@@ -153,11 +153,18 @@ public class AsyncDownMgrSingleton : MonoBehaviour
                     string localFolder = package.LocalFolder;
                     string path = this.RootPath + localFolder + fileName;
                     byte[] bytes = www.bytes;
-                    using (FileStream fileStream = File.Create(path))
+                    try
                     {
-                        fileStream.Write(bytes, 0, bytes.Length);
-                        fileStream.Close();
-                        package.Downloaded(package.URL, path);
+                        using (FileStream fileStream = File.Create(path))
+                        {
+                            fileStream.Write(bytes, 0, bytes.Length);
+                            fileStream.Close();
+                            package.Downloaded(package.URL, path);
+                        }
+                    }
+                    catch (Exception e)
+                    {
+                        Debug.LogException(e);
                     }
                 }
             }
