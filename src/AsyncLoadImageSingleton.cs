@@ -240,7 +240,7 @@ public class AsyncLoadImageSingleton : MonoBehaviour
         WWW www = new WWW(remoteUrl);
         yield return www;
 
-        if (www.isDone)
+        if (www.isDone && string.IsNullOrEmpty(www.error))
         {
             Debug.Log("下载完成" + remoteUrl);
             byte[] pngData = www.bytes;
@@ -261,7 +261,7 @@ public class AsyncLoadImageSingleton : MonoBehaviour
 
     public IEnumerator LoadPic(string localPath, RawImage rawImage)
     {
-        WWW myTempTex = new WWW(localPath);
+        WWW myTempTex = new WWW(localPath.Contains("://") ? localPath : "file://" + localPath);
         yield return myTempTex;
 
         if (null != myTempTex && string.IsNullOrEmpty(myTempTex.error))
