@@ -10,6 +10,7 @@ public class AsyncLoadingSingleton : MonoBehaviour
     private static AsyncLoadingSingleton _instance;
     public Canvas canvas;
     public Text text;
+    private IDisposable _hideTimer;
    
 
     public static AsyncLoadingSingleton GetInstance()
@@ -48,9 +49,10 @@ public class AsyncLoadingSingleton : MonoBehaviour
         text.text = value;
         canvas.enabled = true;
         
-        // Hides the overlay after 10 seconds even if HideLoading is never called. Each call starts
-        // its own independent timer.
-        Observable.Timer( TimeSpan.FromSeconds( 10 ) ).Subscribe(
+        // Hides the overlay after 10 seconds even if HideLoading is never called. Each call replaces
+        // the timer started by the previous call.
+        if ( _hideTimer != null ) _hideTimer.Dispose();
+        _hideTimer = Observable.Timer( TimeSpan.FromSeconds( 10 ) ).Subscribe(
             render => {
                 canvas.enabled = false;
                 
