@@ -93,6 +93,7 @@ public class AsyncQrCodeSingleton : MonoBehaviour
         imageTexture.SetPixels32(color32);
         imageTexture.Apply();
         byte[] bytes = imageTexture.EncodeToPNG();
+        Destroy(imageTexture);
         // The file is named after the text's hash code. Equal texts in one run map to the same
         // file, and each call overwrites it.
         string path = Path + textForEncoding.GetHashCode() + ".png";
@@ -118,6 +119,7 @@ public class AsyncQrCodeSingleton : MonoBehaviour
             byte[] bytes = encoded.EncodeToPNG();
             File.WriteAllBytes(Path + item + ".png", bytes);
         });
+        Destroy(encoded);
     }
 
     public void LoadImageQR(Image spriteImage, string textForEncoding)
