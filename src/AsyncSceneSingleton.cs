@@ -57,6 +57,7 @@ public class AsyncSceneSingleton : MonoBehaviour
     {
         // Neighbouring scenes follow the Build Settings order. From the first scene this gives -1.
         int pre = SceneManager.GetActiveScene().buildIndex - 1;
+        if (pre < 0) return;
         LoaderScene(pre);
     }
 
