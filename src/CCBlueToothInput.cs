@@ -45,11 +45,14 @@ public class CCBlueToothInput : MonoBehaviour
 
     public void onShowBlueToothButtonClicked()
     {
-        using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        if (Application.platform == RuntimePlatform.Android)
         {
-            using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+            using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
-                jo.Call("openLiangChiBao");
+                using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+                {
+                    jo.Call("openLiangChiBao");
+                }
             }
         }
 
@@ -61,12 +64,20 @@ public class CCBlueToothInput : MonoBehaviour
 
     public void onStartMeasureButtonClicked()
     {
-        using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        if (Application.platform == RuntimePlatform.Android)
         {
-            using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+            using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
-                jo.Call("startMeasure");
+                using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+                {
+                    jo.Call("startMeasure");
+                }
             }
+        }
+
+        if (Application.platform == RuntimePlatform.IPhonePlayer)
+        {
+            startMeasure(gameObject.name);
         }
     }
 
@@ -105,7 +116,7 @@ public class CCBlueToothInput : MonoBehaviour
             {
                 result = result.Trim();
                 result = result.Substring(0, result.Length - 1);
-                System.Double value = double.Parse(result);
+                System.Double value = double.Parse(result, System.Globalization.CultureInfo.InvariantCulture);
                 inputField.text = (value * 1000).ToString();
                 break;
             }
