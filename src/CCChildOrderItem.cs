@@ -59,11 +59,13 @@ public class CCChildOrderItem : MonoBehaviour
     {
         path = "file://" + VirtualCCHelper.LocalDBFolderPath + path + "L.png";
         Debug.Log("Path:" + path);
-        WWW www = new WWW(path);
-        yield return www; 
-        if (www != null && string.IsNullOrEmpty(www.error))
+        using (WWW www = new WWW(path))
         {
-            spriteImage.texture = www.texture;
+            yield return www; 
+            if (www != null && string.IsNullOrEmpty(www.error))
+            {
+                spriteImage.texture = www.texture;
+            }
         }
     }
 }
