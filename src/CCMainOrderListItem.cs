@@ -108,7 +108,7 @@ public class CCMainOrderListItem : MonoBehaviour
 
     private void OnCheckResult(BestHTTP.HTTPRequest request, BestHTTP.HTTPResponse response)
     {
-        if (response.IsSuccess)
+        if (response != null && response.IsSuccess)
         {
             try
             {
@@ -137,7 +137,7 @@ public class CCMainOrderListItem : MonoBehaviour
 
     private void OnRequestConfirFinished(BestHTTP.HTTPRequest request, BestHTTP.HTTPResponse response)
     {
-        if (response.IsSuccess)
+        if (response != null && response.IsSuccess)
         {
             try
             {
@@ -177,7 +177,7 @@ public class CCMainOrderListItem : MonoBehaviour
 
     private void OnRequestStatusFinished(BestHTTP.HTTPRequest request, BestHTTP.HTTPResponse response)
     {
-        if (response.IsSuccess)
+        if (response != null && response.IsSuccess)
         {
             try
             {
