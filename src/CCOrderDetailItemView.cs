@@ -287,7 +287,11 @@ public class CCOrderDetailItemView : MonoBehaviour
     public void onAddButtonClicked()
     {
         InputField countField = CountInputFieldGameObject.GetComponent<InputField>();
-        int count = int.Parse(countField.text);
+        int count;
+        if (!int.TryParse(countField.text, out count))
+        {
+            count = 1;
+        }
         count++;
         countField.text = count.ToString();
         subButtonGameObject.GetComponent<Button>().interactable = true;
@@ -305,7 +309,11 @@ public class CCOrderDetailItemView : MonoBehaviour
     public void onSubButtonClicked()
     {
         InputField countField = CountInputFieldGameObject.GetComponent<InputField>();
-        int count = int.Parse(countField.text);
+        int count;
+        if (!int.TryParse(countField.text, out count))
+        {
+            count = 1;
+        }
         count--;
         if (count >= 1)
         {
@@ -387,7 +395,7 @@ public class CCOrderDetailItemView : MonoBehaviour
                     Assets.Scripts.Comm.FrameUC frameUC = JsonUtility.FromJson<FrameUC>(first.jsonData);
                     productID = frameUC.ProductID;
                 }
-                if (productID >= 0)
+                if (productID >= 0 && VirtualCCHelper.CurrentProductData != null)
                 {
                     // Finds the product, then its parent's ParentId, giving the three ids that
                     // match the three dropdown levels.
@@ -396,12 +404,22 @@ public class CCOrderDetailItemView : MonoBehaviour
                     {
                         int productID_Parent = productInfoKS.ParentId;
                         int productID_Parent_Parent = VirtualCCHelper.CurrentProductData.ProductInfoList.Find(delegate (ProductInfoKS x) { return x.Id == productID_Parent; }).ParentId;
-                        int Key_Top = this.TopDropDownDic.First(x => x.Value.Id == productID_Parent_Parent).Key;
-                        DoDropDownTop(Key_Top);
-                        int Key_Second = this.SecondDropDownDic.First(x => x.Value.Id == productID_Parent).Key;
-                        DoDropDownSecond(Key_Second);
-                        int Key_Third = this.ThirdDropDownDic.First(x => x.Value.Id == productID).Key;
-                        DoDropDownThird(Key_Third);
+                        if (productID_Parent_Parent == 0)
+                        {
+                            int Key_Top = this.TopDropDownDic.First(x => x.Value.Id == productID_Parent).Key;
+                            DoDropDownTop(Key_Top);
+                            int Key_Second = this.SecondDropDownDic.First(x => x.Value.Id == productID).Key;
+                            DoDropDownSecond(Key_Second);
+                        }
+                        else
+                        {
+                            int Key_Top = this.TopDropDownDic.First(x => x.Value.Id == productID_Parent_Parent).Key;
+                            DoDropDownTop(Key_Top);
+                            int Key_Second = this.SecondDropDownDic.First(x => x.Value.Id == productID_Parent).Key;
+                            DoDropDownSecond(Key_Second);
+                            int Key_Third = this.ThirdDropDownDic.First(x => x.Value.Id == productID).Key;
+                            DoDropDownThird(Key_Third);
+                        }
                     }
                 }
             }
@@ -517,6 +535,7 @@ public class CCOrderDetailItemView : MonoBehaviour
             drawPictureParameter = Newtonsoft.Json.JsonConvert.DeserializeObject<DrawPictureParameter>(str12);
         }
 
+        hasTangShu = false;
         foreach (var item in _productInfoKS.OrderFormats)
         {
             // That label is only recorded in hasTangShu and gets no row; id is not advanced, so
