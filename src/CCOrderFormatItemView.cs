@@ -56,6 +56,7 @@ public class CCOrderFormatItemView : MonoBehaviour
         if (strings.Length > 0 && _orderFormat.combox_list.Length > 0)
         {
             dropdownValue.options.Clear();
+            dropDownDic.Clear();
             ValueInputFieldGameObject.SetActive(false);
             DropDownObjectValue.SetActive(true);
             int key = 0;
