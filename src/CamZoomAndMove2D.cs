@@ -16,7 +16,9 @@ public class CamZoomAndMove2D : MonoBehaviour {
             this.transform.position = new Vector3(transform.position.x - Input.GetAxis("Mouse X") * 10,transform.position.y - Input.GetAxis("Mouse Y") * 10, -100);
         }
         // Scrolling up lowers orthographicSize, which zooms in.
-        Camera.main.orthographicSize -= Input.GetAxis("Mouse ScrollWheel") * 10;
+        float size = Camera.main.orthographicSize - Input.GetAxis("Mouse ScrollWheel") * 10;
+        if (size > 0)
+            Camera.main.orthographicSize = size;
     }
 
 	// Update is called once per frame
