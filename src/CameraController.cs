@@ -110,6 +110,8 @@ public class CameraController : MonoBehaviour
 
         System.IO.File.WriteAllBytes(Application.dataPath + "/Resources/" + strTempTime + ".jpg", byt);
 
+        Destroy(t);
+
         print("22222" + strTempTime);
 
 
