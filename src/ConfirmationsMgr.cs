@@ -102,7 +102,7 @@ public class ConfirmationsMgr : MonoBehaviour
             currentStep = pathList.Count - 1;
         }
 
-        addConfirmation(pathList[currentStep]);
+        addConfirmation(GetCurrentPath());
     }
 
     /// <summary>
@@ -117,7 +117,7 @@ public class ConfirmationsMgr : MonoBehaviour
             currentStep = 0;
         }
 
-        addConfirmation(pathList[currentStep]);
+        addConfirmation(GetCurrentPath());
     }
 
     private void addConfirmation(string path)
