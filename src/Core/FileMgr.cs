@@ -17,8 +17,10 @@ namespace Core
                 var checkRequest = (HttpWebRequest)WebRequest.CreateDefault(new Uri(url));
                 checkRequest.Method = "HEAD";
                 checkRequest.Timeout = 1000;
-                HttpWebResponse response = (HttpWebResponse)checkRequest.GetResponse();
-                return response.StatusCode == HttpStatusCode.OK;
+                using (HttpWebResponse response = (HttpWebResponse)checkRequest.GetResponse())
+                {
+                    return response.StatusCode == HttpStatusCode.OK;
+                }
             }
             catch
             {
@@ -74,6 +76,7 @@ namespace Core
 
             var checkRequest = new HTTPRequest(new Uri(url), (req, res) =>
             {
+                bool delivered = false;
                 try
                 {
                     if (res.IsSuccess)
@@ -85,6 +88,7 @@ namespace Core
                             GenFile_Local(TempPath + Path.GetFileName(url), res.DataAsText);
                         }
                         
+                        delivered = true;
                         recall(true, res.DataAsText);
                         return;
                     }
@@ -94,7 +98,8 @@ namespace Core
                 catch (Exception ex)
                 {
                     Debug.Log("Exception:" + ex);
-                    LoadFile_Url(url, recall, count,isSave);
+                    if (!delivered)
+                        LoadFile_Url(url, recall, count,isSave);
                 }
             });
 
