@@ -12,6 +12,7 @@ public class CtrBtnMgr : MonoBehaviour
     public GameObject ResetConfirmObject;
 
     private ResetConfirmManager resetConfirmManager;
+    private bool resetHandlerAttached;
     // Use this for initialization
     void Awake ()
     {
@@ -41,10 +42,11 @@ public class CtrBtnMgr : MonoBehaviour
         {
             resetConfirmManager = ResetConfirmObject.GetComponent<ResetConfirmManager>();
         }
-        if (resetConfirmManager != null)
+        if (resetConfirmManager != null && !resetHandlerAttached)
         {
-            // Each DoReload call adds another handler without removing earlier ones, so pressing
-            // reset three times before answering attaches three handlers.
+            resetHandlerAttached = true;
+            // The handler is attached only once, so pressing reset several times before
+            // answering still leaves a single handler.
             resetConfirmManager.OnResetConfirm += (bool value) =>
             {
                 if (value)
