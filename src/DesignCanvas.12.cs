@@ -459,6 +459,9 @@ partial class DesignCanvas : MonoBehaviour
             if (cc_gt == null)
             {
                 Debug.LogError("获取cc 隔条 对象错误 index:" + glass.CurrentCCGTIndex);
+                Destroy(gt_cc_mat);
+                Destroy(glassGT_CCObject_Mesh);
+                Destroy(glassGT_CCObject);
                 return;
             }
 
