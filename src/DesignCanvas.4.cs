@@ -289,7 +289,7 @@ partial class DesignCanvas : MonoBehaviour
                     if (screenLeaf.transform.GetChild(i).gameObject.name == "OpenWay")
                     {
                         GameObject subObj = screenLeaf.transform.GetChild(i).gameObject;
-                        subObj.transform.localPosition = new Vector3(subObj.transform.localPosition.z, subObj.transform.localPosition.y, VirtualCCHelper.GetZValue(subObj.name));
+                        subObj.transform.localPosition = new Vector3(subObj.transform.localPosition.x, subObj.transform.localPosition.y, VirtualCCHelper.GetZValue(subObj.name));
                         MeshFilter meshFilterItem = subObj.GetComponent<MeshFilter>();
                         Mesh meshItem = new Mesh();
                         meshItem.vertices = leaf.OpenWayFrameVertices;
@@ -338,7 +338,7 @@ partial class DesignCanvas : MonoBehaviour
 
         /// <summary>
         /// Same steps as the screen sash, but with two bar sets, outer (_frame) and inner
-        /// (_childFrame), and no lock, hinges or bead. It is parented to the frame only after it is
+        /// (_childFrame), and no lock, hinges or bead. It is parented to the frame before it is
         /// positioned.
         /// </summary>
         private void AddLeafInLeaf(LeafParameter parameter, int _id)
@@ -468,8 +468,9 @@ partial class DesignCanvas : MonoBehaviour
                         x.AttachObject = bar;
                     });
                 }
-                // At this point the sash has no parent, so PosOffset3M is taken as a world
-                // position here.
+                // The sash is parented to the frame object first, so PosOffset3M is taken
+                // relative to it.
+                leafInLeaf.transform.SetParent(currentFrame.AttachObject.transform);
                 leafInLeaf.transform.localPosition = leaf.PosOffset3M;
                 frameObject.transform.position = leaf.P1M3;
                 SelfManager manager2 = leafInLeaf.GetComponent<SelfManager>();
@@ -482,7 +483,7 @@ partial class DesignCanvas : MonoBehaviour
                     if (leafInLeaf.transform.GetChild(i).gameObject.name == "OpenWay")
                     {
                         GameObject subObj = leafInLeaf.transform.GetChild(i).gameObject;
-                        subObj.transform.localPosition = new Vector3(subObj.transform.localPosition.z, subObj.transform.localPosition.y, VirtualCCHelper.GetZValue(subObj.name));
+                        subObj.transform.localPosition = new Vector3(subObj.transform.localPosition.x, subObj.transform.localPosition.y, VirtualCCHelper.GetZValue(subObj.name));
                         MeshFilter meshFilterItem = subObj.GetComponent<MeshFilter>();
                         Mesh meshItem = new Mesh();
                         meshItem.vertices = leaf.OpenWayFrameVertices;
@@ -495,8 +496,8 @@ partial class DesignCanvas : MonoBehaviour
                         managerFrame.FullLine = (int)leaf.LeafOpenWay < 6 ? 0 : 1;
                     }
                 }
-                // SetParent keeps the world position, so the placement set above carries over
-                // under the frame object.
+                // The sash is already under the frame object, so this keeps the placement set
+                // above.
                 leafInLeaf.transform.SetParent(currentFrame.AttachObject.transform);
                 leaf.AttachObject = leafInLeaf;
                 VirtualCCHelper.SetLeafRotation(leafInLeaf, leaf.LeafOpenWay, leaf.Angle);
@@ -521,6 +522,5 @@ partial class DesignCanvas : MonoBehaviour
                 });
                 UpdateStactReleation(_id, leafInLeaf, leaf);
             }
-            UpdateStactReleation(_id, leafInLeaf, leaf);
     }
 }
