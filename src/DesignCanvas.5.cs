@@ -138,6 +138,7 @@ internal partial class DesignCanvas : MonoBehaviour
       //自身坐标时，需要使用这步操作清除位置
       Vector3 pos = LeafFrameObject.transform.localPosition;
       pos.Set(LeafFrameObject.transform.localPosition.x, LeafFrameObject.transform.localPosition.y, 0);
+      LeafFrameObject.transform.localPosition = pos;
 
       // The lock goes on the bar opposite the hinge side: right bar for left-opening sashes, left
       // bar for right-opening ones, bottom bar for OutwardUp, top bar for InwardDown. Up and down
@@ -334,7 +335,7 @@ internal partial class DesignCanvas : MonoBehaviour
         {
           GameObject OpenWayframeObject = glassLeafObject.transform.GetChild(i).gameObject;
           // The marker's depth comes from VirtualCCHelper.GetZValue, keyed by the object name.
-          OpenWayframeObject.transform.localPosition = new Vector3(OpenWayframeObject.transform.localPosition.z, OpenWayframeObject.transform.localPosition.y, VirtualCCHelper.GetZValue(OpenWayframeObject.name));
+          OpenWayframeObject.transform.localPosition = new Vector3(OpenWayframeObject.transform.localPosition.x, OpenWayframeObject.transform.localPosition.y, VirtualCCHelper.GetZValue(OpenWayframeObject.name));
           var openWayMf = OpenWayframeObject.GetComponent<MeshFilter>();
           Mesh openWayMesh = new Mesh();
           openWayMesh.vertices = glassLeaf.OpenWayFrameVertices;
