@@ -504,7 +504,7 @@ partial class DesignCanvas
             selfManager.ptNumber = x.Vertices4World.Length;
             #endregion
 
-            selfManager.OwnGameObject = obj;
+            selfManager.OwnGameObject = tFrame;
             obj.transform.SetParent(tFrame.transform);
             x.AttachObject = obj;
         }
