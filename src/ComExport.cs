@@ -129,6 +129,8 @@ public class ComExport : MonoBehaviour {
  	    // written.
  	    t.position = Vector3.zero;
 		
+		try
+		{
 		// Without submeshes the file has one group named after the root. With them, each transform
 		// opens its own group.
 		if (!makeSubmeshes)
@@ -138,10 +140,13 @@ public class ComExport : MonoBehaviour {
 		meshString.Append(processTransform(t, makeSubmeshes));
 		
 		WriteToFile(meshString.ToString(), fileName);
-		
+		}
+		finally
+		{
 		t.position = originalPosition;
 		
 		ObjExporterScript.End();
+		}
 		Debug.Log("Exported Mesh: " + fileName);
         return fileName;
 	}
