@@ -34,7 +34,7 @@ public class GUISecurityFrameCreate : MonoBehaviour
         VImage.color = unSelected;
 
         UGuiExtention.EventTriggerListener.Get(SelfGameObject.Find("Center/CountInputField").gameObject).OnMouseClick.AddListener(VirtualCCHelper.DoMouseClick);
-        SelfGameObject.Find("Center/CountInputField").GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value => { count = int.Parse((value == string.Empty) ? "0" : value); });
+        SelfGameObject.Find("Center/CountInputField").GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value => { int parsed; count = int.TryParse(value, out parsed) ? parsed : 0; });
     }
 
     /// <summary>
