@@ -292,6 +292,20 @@ public class DrawOutputJobsTests
         Assert.True(VirtualCCHelper.RootGroupObject.activeSelf);
     }
 
+    /// <summary>The 3D view outlines an arched head along its outer edge, then back along its inner edge.</summary>
+    [Fact]
+    public void ThreeDViewOutlinesTheArchedHeadAlongItsEdges()
+    {
+        OpenDrawing(false);
+        Play(DrawJobsTests.Frame("ConjoinedArc"));
+        Play("click DrawBootstrap/CCShowModeView/threeBtn");
+        var arc = ((Frame)VirtualCCHelper.ReleationMap[0]).FrameBarList.OfType<ArcBar>().Single();
+
+        int segments = (arc.LineVertices.Length - 3) / 2;
+        Assert.All(arc.LineVertices.Skip(1).Take(segments + 1), v => Assert.Equal(arc.OutRadius, Vector2.Distance(v, arc.ArcCenterPt), 0.001));
+        Assert.All(arc.LineVertices.Skip(segments + 2), v => Assert.Equal(arc.InRadius, Vector2.Distance(v, arc.ArcCenterPt), 0.001));
+    }
+
     [Fact]
     public void CadExportWritesTheWindowOutlineAndDrawsIt()
     {
