@@ -461,6 +461,20 @@ public class SunroomJobsTests
         Assert.Equal(6, Assert.IsType<AnyArc>(Occupant(Frames().Single(), 1.5, 0.5)).PartCount);
     }
 
+    /// <summary>Job 78: the 3D button builds an arch's dividing bars as boxes; the arch keeps its two bars.</summary>
+    [Fact]
+    public void ThreeDModeBuildsTheArchDividingBarsAsBoxes()
+    {
+        Open();
+        Play(Frame("FrameArc FrameContainers/UIFrameItem(Clone)#2", "L", "3000", "H", "1500"),
+            "click " + Root + "CCOpeEleArcUniformView", "wait 16", "pick " + Root + "GUIArcUniform/DoSetType 0",
+            "click " + Root + "GUIArcUniform/OnButtonOk", Click(1.5, 0.5), "click " + Root + "CCSHShowModeView/ThreeObject");
+        var arc = Assert.IsType<AnyArc>(Occupant(Frames().Single(), 1.5, 0.5));
+
+        Assert.Equal(2, arc.AnyMullionBarList.Count);
+        Assert.All(arc.AnyMullionBarList, bar => Assert.Equal(24, bar.AttachObject.GetComponent<MeshFilter>().sharedMesh.vertices.Length));
+    }
+
     /// <summary>Job 76 (issue 20 item 5): with OBJ ticked, the save writes the model as an OBJ file,
     /// past the objects that hold no mesh.</summary>
     [Fact]
