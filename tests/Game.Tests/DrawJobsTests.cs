@@ -421,4 +421,24 @@ public class DrawJobsTests
         Play(Edit(0.5f, 0.4f));
         Assert.True(UnityEngine.Object.FindObjectOfType<CCUIWallView>().UpNoToggle.isOn);
     }
+
+    /// <summary>
+    /// Job 53: a triangle-roof frame whose gable is edited down to 0 mm still takes the width typed
+    /// with it: its right side and the glass beside it move out to 1800 mm.
+    /// </summary>
+    [Fact]
+    public void TriangleRoofFrameWithoutAGableStillTakesANewWidth()
+    {
+        const string Panel = "DrawBootstrap/CCUIFrameTRView/";
+        Open();
+        Play(Lines(Frame("TriangleRoof"), Use("Create_Glass", 0.75f, 0.6f)));
+        var frame = Assert.IsType<FrameTR>(VirtualCCHelper.ReleationMap[0]);
+
+        Play(Lines(Edit(0.02f, 0.6f), new[] { "type " + Panel + "Group/Width/InputField 1800", "type " + Panel + "Group/Height/InputField 1200",
+            "type " + Panel + "Group/TRHeight/InputField 0", "type " + Panel + "Group/WallHeight/InputField 0", "click " + Panel + "SubmitObject" }));
+        Assert.Equal(0f, frame.TriagnelHeightM);
+        Span(frame.rightBar, 1.762f, 1.8f);
+        Span(frame.topBar, 0f, 1.8f);
+        Span(Only<Glass>(), In, 1.762f);
+    }
 }
