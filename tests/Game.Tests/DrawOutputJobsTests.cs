@@ -328,6 +328,19 @@ public class DrawOutputJobsTests
         Assert.Equal(0, cad.transform.childCount);
     }
 
+    /// <summary>A phone has no save dialog: its CAD export goes to the temp folder too and is drawn.</summary>
+    [Fact]
+    public void CadExportOnAPhoneWritesToTheTempFolderAndDrawsIt()
+    {
+        OpenDrawing();
+        UnityStandIn.Host.Platform = RuntimePlatform.Android;
+        var cad = WindowGameObjectSingleton.GetInstance();
+
+        Play("click DrawBootstrap/CCShowModeView/cadBtn");
+        Assert.True(World.Until(() => cad.transform.childCount > 0));
+        Assert.Single(Directory.GetFiles(VirtualCCHelper.TempFolderName, "*.json"));
+    }
+
     [Fact]
     public void AnimationSwingsTheLeafOpenAndShut()
     {
