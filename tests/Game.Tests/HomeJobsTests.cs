@@ -572,6 +572,18 @@ public class HomeJobsTests
         Assert.Single(Site.Kept("platform", "orders").All);
     }
 
+    /// <summary>The platform adds the new order but refuses its update: that is reported too, the
+    /// order is not listed and the loading overlay goes.</summary>
+    [Fact]
+    public void AnOrderWhoseUpdateIsRefusedIsReportedAndNotAdded()
+    {
+        Home(OnPlatform(Order(1)));
+        Site.Fault(r => r.Method == "PATCH" && r.Url.ToString().StartsWith(Orders + "/"), 200, JsonConvert.SerializeObject(new { code = 1, message = "refused" }));
+        Play("click " + Self + "Top/SolutionAdd", "type " + Form + "Address/Input Road 3", "click " + Form + "Top/Save");
+        Assert.True(World.Until(() => Info() == "refused" && Loaded()));
+        Assert.Single(VirtualCCHelper.Solutions.OrderItems);
+    }
+
     [Fact]
     public void AnOrderIntakeThatKeepsFailingIsTriedFiveTimesThenReported()
     {
