@@ -136,6 +136,26 @@ public class DrawOutputJobsTests
         Assert.StartsWith("100---", File.ReadAllText(maps));
     }
 
+    /// <summary>
+    /// A saved 1500 x 1200 arched frame's outline (WHData) runs along its arch, from one base corner
+    /// over the 1.2 m peak to the other, never below the base.
+    /// </summary>
+    [Fact]
+    public void FactorySaveWritesTheArchedFramesOutline()
+    {
+        OpenDrawing(false);
+        DrawJobsTests.FactoryUser();
+
+        Play(DrawJobsTests.Frame("ArcFrame").Append(Save).ToArray());
+        Assert.True(World.Until(() => SceneManager.GetActiveScene().name == "Scene_FactoryMain", 600));
+
+        var outline = Newtonsoft.Json.JsonConvert.DeserializeObject<DrawPictureParameter>(File.ReadAllText(VirtualCCHelper.MapsFolderPath + VirtualCCHelper.JsonFileName + "WHData")).holeList;
+        Assert.Equal((0f, 0f), ((float)Math.Round(outline.First().x, 3), (float)Math.Round(outline.First().y, 3)));
+        Assert.Equal((1.5f, 0f), ((float)Math.Round(outline.Last().x, 3), (float)Math.Round(outline.Last().y, 3)));
+        Assert.Equal(1.2f, outline.Max(p => p.y), 3);
+        Assert.All(outline, p => Assert.True(p.y > -0.001f && Math.Abs(p.z) < 0.001f));
+    }
+
     /// <summary>The text of the QR code in the PNG file (a pure code: a few codes are not found otherwise).</summary>
     static string QrText(string path)
     {
