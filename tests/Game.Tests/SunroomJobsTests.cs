@@ -316,6 +316,18 @@ public class SunroomJobsTests
         Assert.Equal(45, ((AnyLeaf)Occupant(Frames().Single(), 2.25, 1)).Angle);
     }
 
+    /// <summary>Job 74: a double click on a leaf's bar opens the leaf's panel, as its edit button does.</summary>
+    [Fact]
+    public void DoubleClickOnALeafsBarOpensItsPanel()
+    {
+        Open();
+        DrawDesign();
+        Assert.False(VirtualSunHouseHelper.ModiLeafObject.activeSelf);
+
+        Play(Click(2.25, 0.09), Click(2.25, 0.09), "wait 2");
+        Assert.True(VirtualSunHouseHelper.ModiLeafObject.activeSelf);
+    }
+
     /// <summary>Job 74 (issue 22 item 4): a double leaf's panel changes its join type, and the saved
     /// design reopens it so.</summary>
     [Fact]
