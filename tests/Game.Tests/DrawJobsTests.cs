@@ -349,6 +349,20 @@ public class DrawJobsTests
         Span(Only<Bar>(), 0.481f, 0.519f);
     }
 
+    /// <summary>Job 53: a lone "-" typed in the span label's size panel on the way to 500 leaves the panel following its field.</summary>
+    [Fact]
+    public void MullionSpanPanelFollowsItsFieldAfterALoneMinus()
+    {
+        const string Field = "DrawBootstrap/CCUIBarAncillaryView/BarValueObject";
+        Open();
+        Play(Lines(Frame(), Use("Create_VBar", 0.5f, 0.6f)));
+        var label = ((Frame)VirtualCCHelper.ReleationMap[0]).VBarInfoList[0].CenterPos;
+        Play(Click(label.x, label.y));
+        Play("type " + Field + " -", "type " + Field + " 500", "click DrawBootstrap/CCUIBarAncillaryView/SubmitObject");
+
+        Span(Only<Bar>(), 0.481f, 0.519f);
+    }
+
     /// <summary>Job 53: a double leaf is drawn as its two leaves, so a double click on one opens the double leaf panel.</summary>
     [Fact]
     public void DoubleClickOnADoubleLeafOpensItsPanel()
