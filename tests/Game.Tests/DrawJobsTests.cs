@@ -258,6 +258,19 @@ public class DrawJobsTests
         Span(glasses[1], 0.494f, Out);
     }
 
+    /// <summary>Job 48: a lone "-" typed in the mullion's panel on the way to a new distance leaves the panel following its field.</summary>
+    [Fact]
+    public void MullionPanelFollowsItsFieldAfterALoneMinus()
+    {
+        const string Panel = "DrawBootstrap/CCUIBarView/";
+        Open();
+        Play(Lines(Frame(), Use("Create_VBar", 0.5f, 0.6f), Edit(0.375f, 0.6f)));
+        float shown = float.Parse(UnityEngine.Object.FindObjectOfType<CCUIBarView>().BarValueObject.GetComponent<InputField>().text, CultureInfo.InvariantCulture);
+        Play("type " + Panel + "BarValueObject -", "type " + Panel + "BarValueObject " + (shown + 100), "click " + Panel + "SubmitObject");
+
+        Span(Only<Bar>(), 0.456f, 0.494f);
+    }
+
     /// <summary>Job 49: the equal-split glass tool (its dialog across, the count picked: 3) cuts an opening into glasses of the same width.</summary>
     [Fact]
     public void EqualSplitCutsTheOpeningIntoEqualGlasses()
