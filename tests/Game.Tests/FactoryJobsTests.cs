@@ -590,6 +590,24 @@ public class FactoryJobsTests
         Assert.Contains("{\"key\":\"" + design.guid + "\",\"value\":\"" + (string)kept["CcOrderDataList"][0]["custorderGuid"] + "\"}", Read(Config(VirtualCCHelper.LocalMainOrderInfoFileName)));
     }
 
+    /// <summary>A product listed straight under a top entry (Windows > S1, product 6) is the design's choice too.</summary>
+    [Fact]
+    public void OrderFormPicksAProductListedUnderATopEntry()
+    {
+        LoggedIn();
+        var project = Project("Villa", "Door");
+        Kept(project);
+        Drawn(project, "Door", 6, 2000, 1500);
+        Site.Put(Catalogue.Substring(0, Catalogue.Length - 2) + ",{\"Id\":6,\"ParentId\":-1,\"Name\":\"S1\",\"OrderFormats\":[]}]}", "cc", "cc.example", "wincc", "products.json");
+        Open();
+        Assert.True(World.Until(() => VirtualCCHelper.CurrentProductData?.ProductInfoList.Count == 4));
+
+        Play("click " + Main + "sendOrderBtn", "click " + Form + "onOkButtonClicked");
+        Assert.True(World.Until(() => Site.Kept("cc", "cc.example", "wincc", "orders").All.Count() == 1));
+        var design = Site.Kept("cc", "cc.example", "wincc", "orders").All.Single().ToObject<CustomerOrderMapper>().CcOrderDataList.Single();
+        Assert.Equal(("Door", "S1", 1), (design.name, design.productName, design.count));
+    }
+
     [Fact]
     public void SendOrderWithEveryMapSentShowsANoticeInsteadOfTheForm()
     {
