@@ -90,11 +90,6 @@ namespace strange.extensions.signal.impl
             listener = AddUnique(listener, callback);
         }
 
-        public void RemoveListener(Action<T, U> callback)
-        {
-            listener = (Action<T, U>)Delegate.Remove(listener, callback);
-        }
-
         public void Dispatch(T type1, U type2)
         {
             listener?.Invoke(type1, type2);
