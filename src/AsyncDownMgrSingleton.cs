@@ -106,9 +106,9 @@ public class AsyncDownMgrSingleton : MonoBehaviour
                     mAsyncDownHttpPackage.Downloaded(mAsyncDownHttpPackage.URL, filePath);
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
-
+                Debug.LogException(e);
             }
         }
     }

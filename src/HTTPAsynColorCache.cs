@@ -142,9 +142,9 @@ public class HttpAsynColorCache : MonoBehaviour
                         package.Downloaded(package.url, DBPath + package.url.GetHashCode());
                     }
                 }
-                catch
+                catch (Exception e)
                 {
-
+                    Debug.LogException(e);
                 }
             }
         }
@@ -177,10 +177,17 @@ public class HttpAsynColorCache : MonoBehaviour
                 {
                     // The response is decoded as a texture and saved as PNG, so the cache holds
                     // PNG bytes whatever format the server sent.
-                    var myTexture2D = www.texture;
-                    byte[] bytes = myTexture2D.EncodeToPNG();
-                    File.WriteAllBytes(DBPath + package.url.GetHashCode(), bytes);
-                    package.Downloaded(package.url, DBPath + package.url.GetHashCode());
+                    try
+                    {
+                        var myTexture2D = www.texture;
+                        byte[] bytes = myTexture2D.EncodeToPNG();
+                        File.WriteAllBytes(DBPath + package.url.GetHashCode(), bytes);
+                        package.Downloaded(package.url, DBPath + package.url.GetHashCode());
+                    }
+                    catch (Exception e)
+                    {
+                        Debug.LogException(e);
+                    }
                 }
             }
 
