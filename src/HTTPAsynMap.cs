@@ -149,11 +149,18 @@ public class HttpAsynMap : MonoBehaviour
 
                     // File.Create overwrites any existing file. The callback runs only after the
                     // stream is closed, so the file is complete when it is reported.
-                    using (FileStream fs = File.Create(DBPath + GetFileName(package.url)))
+                    try
                     {
-                        fs.Write(bte, 0, bte.Length);
-                        fs.Close();
-                        package.Downloaded(package.url, DBPath + GetFileName(package.url));
+                        using (FileStream fs = File.Create(DBPath + GetFileName(package.url)))
+                        {
+                            fs.Write(bte, 0, bte.Length);
+                            fs.Close();
+                            package.Downloaded(package.url, DBPath + GetFileName(package.url));
+                        }
+                    }
+                    catch (Exception e)
+                    {
+                        Debug.LogError(this.name + ".AsynLoadingData() 保存失败url:" + package.url + " " + e.Message);
                     }
                 }
             }
