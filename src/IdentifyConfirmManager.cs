@@ -17,6 +17,8 @@ public class IdentifyConfirmManager : MonoBehaviour
 
     public event Action<bool> OnIdentifyConfirm;
 
+    private bool answered;
+
     private void Awake()
     {
         try
@@ -50,6 +52,11 @@ public class IdentifyConfirmManager : MonoBehaviour
 
     private void OnButtonCancel()
     {
+        if (this.answered)
+        {
+            return;
+        }
+        this.answered = true;
         if (this.OnIdentifyConfirm != null)
         {
             this.OnIdentifyConfirm(false);
@@ -76,6 +83,11 @@ public class IdentifyConfirmManager : MonoBehaviour
 
     private void OnButtonOk()
     {
+        if (this.answered)
+        {
+            return;
+        }
+        this.answered = true;
         if (this.OnIdentifyConfirm != null)
         {
             this.OnIdentifyConfirm(true);
