@@ -157,6 +157,7 @@ public class AsyncLoadImageSingleton : MonoBehaviour
                 spriteImage.sprite = sprite;
             }
         }
+        www.Dispose();
     }
 
     /// <summary>异步加载RawSprite图片</summary>
@@ -175,6 +176,7 @@ public class AsyncLoadImageSingleton : MonoBehaviour
                 spriteImage.texture = www.texture;
             }
         }
+        www.Dispose();
     }
 
     /// <summary>异步加载RawSprite图片</summary>
@@ -190,24 +192,26 @@ public class AsyncLoadImageSingleton : MonoBehaviour
         {
             if (null != spriteImage)
             {
+                Texture2D tex = www.texture;
                 float maxScale = maxWidth / maxHeight;
                 // Same fitting rule as the Texture2D overload, applied once the file has loaded.
-                float textureScale = www.texture.width / (float)www.texture.height;
+                float textureScale = tex.width / (float)tex.height;
 
                 RectTransform rt = spriteImage.gameObject.GetComponent<RectTransform>();
 
                 if (textureScale > maxScale)//以长款作为缩放依据
                 {
-                    rt.sizeDelta = new Vector2(maxWidth, www.texture.height * maxWidth / www.texture.width);
+                    rt.sizeDelta = new Vector2(maxWidth, tex.height * maxWidth / tex.width);
                 }
                 else
                 {
-                    rt.sizeDelta = new Vector2(www.texture.width * maxHeight / www.texture.height, maxHeight);
+                    rt.sizeDelta = new Vector2(tex.width * maxHeight / tex.height, maxHeight);
                 }
 
-                spriteImage.texture = www.texture;
+                spriteImage.texture = tex;
             }
         }
+        www.Dispose();
     }
 
     /// <summary>异步加载贴图</summary>
@@ -224,6 +228,7 @@ public class AsyncLoadImageSingleton : MonoBehaviour
             // Every renderer that shares this Material shows the new texture.
             mat.mainTexture = www.texture;
         }
+        www.Dispose();
     }
 
     /// <summary>异步加载图片到本地</summary>
@@ -268,5 +273,6 @@ public class AsyncLoadImageSingleton : MonoBehaviour
         {
             rawImage.texture = myTempTex.texture;
         }
+        myTempTex.Dispose();
     }
 }

@@ -169,6 +169,7 @@ public class AsyncQrCodeSingleton : MonoBehaviour
                 spriteImage.texture = www.texture;
             }
         }
+        www.Dispose();
     }
 
     private IEnumerator LoadRawSprite(RawImage spriteImage, string path, float maxWidth, float maxHeight)

@@ -161,6 +161,7 @@ public class ImageSingleton : MonoBehaviour {
 
             }
         }
+        www.Dispose();
     }
     IEnumerator LoadRawSprite(RawImage spriteImage, string path)
     {
@@ -176,6 +177,7 @@ public class ImageSingleton : MonoBehaviour {
 
 
         }
+        www.Dispose();
 
     }
 
@@ -186,22 +188,24 @@ public class ImageSingleton : MonoBehaviour {
         // The image is checked after the yield because it may be destroyed while loading.
         if (www != null && string.IsNullOrEmpty(www.error) && spriteImage != null)
         {
+            Texture2D tex = www.texture;
             float layoutRate = maxWidth / maxHeight;
-            float imageRate = (float)www.texture.width / (float)www.texture.height;
+            float imageRate = (float)tex.width / (float)tex.height;
 
             RectTransform rect = spriteImage.gameObject.GetComponent<RectTransform>();
             if (imageRate > layoutRate)
             {
                 // Same fit as the Texture2D overload, but using the loaded texture's size.
-                rect.sizeDelta = new Vector2(maxWidth, (www.texture.height * maxWidth) / www.texture.width);
+                rect.sizeDelta = new Vector2(maxWidth, (tex.height * maxWidth) / tex.width);
             }
             else
             {
-                rect.sizeDelta = new Vector2((www.texture.width * maxHeight) / www.texture.height, maxHeight);
+                rect.sizeDelta = new Vector2((tex.width * maxHeight) / tex.height, maxHeight);
             }
 
-            spriteImage.texture = www.texture;
+            spriteImage.texture = tex;
         }
+        www.Dispose();
         
 
     }
@@ -215,6 +219,7 @@ public class ImageSingleton : MonoBehaviour {
         {
             mat.mainTexture = www.texture;
         }
+        www.Dispose();
     }
     #endregion
     #region 同步加载
