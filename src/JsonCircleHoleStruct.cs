@@ -17,7 +17,7 @@ public struct JsonCircleHoleStruct
 
     public JsonCircleHoleStruct(int pos, Vector2 offsetMM, float radiusMM)
     {
-        this.pos = 2;
+        this.pos = pos;
         this.offsetMM = offsetMM;
         this.radiusMM = radiusMM;
     }
