@@ -20,7 +20,7 @@ public struct JsonRectHoleStruct
 
     public JsonRectHoleStruct(int pos, Vector2 offsetMM, float widthMM, float heightMM)
     {
-        this.pos = 2;
+        this.pos = pos;
         this.offsetMM = offsetMM;
         this.widthMM = widthMM;
         this.heightMM = heightMM;

@@ -83,7 +83,7 @@ public class DrawJobsTests
     internal static string[] Use(string tool, float x, float y) => new[] { "click DrawBootstrap/" + tool }.Concat(Click(x, y)).ToArray();
 
     /// <summary>No tool (the modification panel's button), then a double click on the element there, which opens its edit panel.</summary>
-    static string[] Edit(float x, float y) => new[] { "click DrawBootstrap/CCModificationMgrView" }.Concat(Click(x, y)).Concat(Click(x, y)).ToArray();
+    internal static string[] Edit(float x, float y) => new[] { "click DrawBootstrap/CCModificationMgrView" }.Concat(Click(x, y)).Concat(Click(x, y)).ToArray();
 
     static string[] Lines(params string[][] parts) => parts.SelectMany(p => p).ToArray();
 

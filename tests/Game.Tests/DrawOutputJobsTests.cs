@@ -156,6 +156,29 @@ public class DrawOutputJobsTests
         Assert.All(outline, p => Assert.True(p.y > -0.001f && Math.Abs(p.z) < 0.001f));
     }
 
+    /// <summary>
+    /// A hole added to the glass (the panel places it from the bottom-left corner, pos 0) keeps that
+    /// corner in the saved design (CCData), so a reader places it where the drawing shows it.
+    /// </summary>
+    [Fact]
+    public void FactorySaveKeepsTheCornerAGlassHoleIsPlacedFrom()
+    {
+        const string Glass = "DrawBootstrap/CCUIGlassView/";
+        OpenDrawing(false);
+        DrawJobsTests.FactoryUser();
+
+        Play(DrawJobsTests.Frame().Concat(DrawJobsTests.Use("Create_Glass", 0.75f, 0.6f)).Concat(DrawJobsTests.Edit(0.75f, 0.6f)).Concat(new[]
+        {
+            "click " + Glass + "AddHoleBtn", "type " + Glass + "OffsetX 100", "type " + Glass + "OffsetY 200", "type " + Glass + "Width 50",
+            "type " + Glass + "Height 30", "click " + Glass + "AddHoleSubmitButton", "click " + Glass + "SubmitButton", Save,
+        }).ToArray());
+        Assert.True(World.Until(() => SceneManager.GetActiveScene().name == "Scene_FactoryMain", 600));
+
+        var saved = JsonUtility.FromJson<JsonMobileCCData>(File.ReadAllText(VirtualCCHelper.MapsFolderPath + VirtualCCHelper.JsonFileName + "CCData"));
+        var hole = JsonUtility.FromJson<JsonFrame>(saved.FrameList.Single().jsonData).Glasses.Single().rectHoleList.Single();
+        Assert.Equal((0, 100f, 200f), (hole.pos, hole.offsetMM.x, hole.offsetMM.y));
+    }
+
     /// <summary>The text of the QR code in the PNG file (a pure code: a few codes are not found otherwise).</summary>
     static string QrText(string path)
     {
