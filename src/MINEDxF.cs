@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Threading;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -619,6 +620,10 @@ public class MINEDxF : MonoBehaviour
         // Unity API work. A non-numeric coordinate string throws FormatException here, and no file
         // is written. Reading stops at the first "EOF" line, and anything after it is dropped.
         StreamReader lines = new StreamReader(Loaddata_Path, System.Text.Encoding.Default);
+        CultureInfo previousCulture = Thread.CurrentThread.CurrentCulture;
+        Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+        try
+        {
 
         string line = lines.ReadLine();
         //匹配修改类型,并进行添加属性
@@ -662,10 +667,21 @@ public class MINEDxF : MonoBehaviour
             }
             line = lines.ReadLine();
         }
+        }
+        finally
+        {
+            Thread.CurrentThread.CurrentCulture = previousCulture;
+            lines.Close();
+        }
     }
+    Thread saveThread;
     //保存文件
     void Data()
     {
+        if (saveThread != null && saveThread.IsAlive)
+        {
+            return;
+        }
         //存放读取数据的稿纸
         dateFile.Clear();
         //获取当前实体的值
@@ -675,6 +691,7 @@ public class MINEDxF : MonoBehaviour
         // Only file output runs on the worker thread. Send reads dateFile by index, so the list
         // must stay unchanged until writing finishes. OnGUI reads DataLoadName for the progress
         // label while this runs.
+        saveThread = t;
         t.Start();
     }
     void Send()
