@@ -10,6 +10,7 @@ public class MultiClickMgr : MonoBehaviour {
         
         // The saved language defaults to "Chinese".
         VirtualCCHelper.LocalLanguage = PlayerPrefs.GetString("LocalLanguage", "Chinese");
+        isChinese = VirtualCCHelper.LocalLanguage == "Chinese";
 
         if (setLanguage == null)
         {
@@ -35,7 +36,7 @@ public class MultiClickMgr : MonoBehaviour {
     }
 
     /// <summary>
-    /// Starts true whatever language was saved, so the first double click always selects English.
+    /// Set in Awake from the saved language, so the first double click selects the other language.
     /// </summary>
     bool isChinese = true;
 
