@@ -99,7 +99,7 @@ public class OrderPriceDetailItem : MonoBehaviour
 
         {
 
-            formulaText += String.Format("({0})*({1})*({2})*(0.1)", money.price, money.quantity, money.discount == string.Empty ? "10" : money.discount);
+            formulaText += (formulaText == string.Empty ? string.Empty : "+") + String.Format("({0})*({1})*({2})*(0.1)", money.price, money.quantity, money.discount == string.Empty ? "10" : money.discount);
 
         }
 
@@ -201,6 +201,14 @@ public class OrderPriceDetailItem : MonoBehaviour
 
         }
 
+        if (www != null)
+
+        {
+
+            www.Dispose();
+
+        }
+
     }
 
 
@@ -299,7 +307,7 @@ public class OrderPriceDetailItem : MonoBehaviour
 
             }
 
-            catch (System.Exception) { }
+            catch (System.Exception ex) { Debug.LogError(ex); }
 
             value += float.Parse(result.ToString());
 
