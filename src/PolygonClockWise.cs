@@ -11,14 +11,14 @@ public class PolygonClockWise {
 
     }
     /// <summary>
-    /// Majority vote over turns: angles under 180 count +1, over 180 count -1, and exactly 180
-    /// counts neither. A tie returns None.
+    /// Sums the signed turn at each corner: angles under 180 add the angle, over 180 add the angle
+    /// minus 360, and exactly 180 adds nothing. A zero total returns None.
     /// </summary>
     public static ClockDirection CalPoly3dDirection(List<Vector3> points, Vector3 normal)
     {
         if (points == null || points.Count < 3) return ClockDirection.None;
 
-        int clockwise = 0;
+        double clockwise = 0;
 
         int polyPointCount = points.Count;
         for (int i = 0; i < polyPointCount; i++)
@@ -32,12 +32,12 @@ public class PolygonClockWise {
             if (angle < 180)
             {
                 //凸
-                clockwise++;
+                clockwise += angle;
             }
             else if (angle > 180)
             {
                 //凹
-                clockwise--;
+                clockwise += angle - 360;
             }
         }
 
@@ -56,13 +56,14 @@ public class PolygonClockWise {
     public static ClockDirection CalPoly3dDirectionNew(List<Vector3> points, Vector3 normal)
     {
         
-        // Decides from the first three points only, by checking the cross product against
-        // Vector3.back. If those three are collinear the dot is 0, which yields Counterclockwise.
+        // Decides from the polygon's area vector (sum of vertex cross products), checked against
+        // the given normal. If all points are collinear the dot is 0, which yields Counterclockwise.
         if (points == null || points.Count < 3) return ClockDirection.None;
 
-        Vector3 AB = points[1] - points[0];
-        Vector3 AC = points[2] - points[0];
-        if (Vector3.Dot(Vector3.back, Vector3.Cross(AB, AC)) > 0)
+        Vector3 areaNormal = Vector3.zero;
+        for (int i = 0; i < points.Count; i++)
+            areaNormal += Vector3.Cross(points[i], points[(i + 1) % points.Count]);
+        if (Vector3.Dot(normal, areaNormal) > 0)
         {
             return ClockDirection.Clockwise;
         }
@@ -75,7 +76,7 @@ public class PolygonClockWise {
        
         if (points == null || points.Count < 3) return ClockDirection.None;
 
-        int clockwiseCnt = 0;
+        double clockwiseCnt = 0;
 
         int polyPointCount = points.Count;
         // yPolar flips y so that y-down screen coordinates give the same answer as y-up.
@@ -83,21 +84,12 @@ public class PolygonClockWise {
         for (int i = 0; i < polyPointCount; i++)
         {
             int j = (i + 1) % polyPointCount;
-            int k = (i + 2) % polyPointCount;
 
-            // 2D cross product of consecutive edges, with z ignored. Positive means a left turn.
-            // Example: square (0,0), (1,0), (1,1), (0,1) gives +1 at every corner, so
+            // Shoelace term of edge i->j, with z ignored. A positive total means counterclockwise.
+            // Example: square (0,0), (1,0), (1,1), (0,1) sums to +2, so
             // Counterclockwise.
-            double res = (points[j].x - points[i].x) * (points[k].y * yPolar - points[j].y * yPolar);
-            res -= (points[j].y * yPolar - points[i].y * yPolar) * (points[k].x - points[j].x);
-            if (res < 0)
-            {
-                clockwiseCnt--;
-            }
-            else if (res > 0)
-            {
-                clockwiseCnt++;
-            }
+            double res = points[i].x * points[j].y * yPolar - points[j].x * points[i].y * yPolar;
+            clockwiseCnt += res;
         }
 
         if (clockwiseCnt > 0)
