@@ -47,7 +47,12 @@ public class PosPointData : MonoBehaviour
             // The anchor is 0.1 world units above the object, so the text sits over the point
             // rather than on it.
             Vector3 targetPosition = new Vector3(this.transform.position.x, this.transform.position.y + 0.1f, this.transform.position.z);
-            Vector2 targetPositionScreen = targetMainCamera.WorldToScreenPoint(targetPosition);
+            Vector3 screenPoint = targetMainCamera.WorldToScreenPoint(targetPosition);
+            if (screenPoint.z < 0)
+            {
+                return;
+            }
+            Vector2 targetPositionScreen = screenPoint;
             // WorldToScreenPoint counts y from the bottom while GUI rects count from the top, so y
             // is flipped; on a 1080-high screen, screen y 1000 becomes GUI y 80.
             targetPositionScreen = new Vector2(targetPositionScreen.x, Screen.height - targetPositionScreen.y);
