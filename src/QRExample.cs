@@ -33,7 +33,7 @@ public class QRExample : MonoBehaviour
         request.Timeout = TimeSpan.FromSeconds(3);
         request.Send();
         yield return StartCoroutine(request);
-        if (request.Response.IsSuccess)
+        if (request.Response != null && request.Response.IsSuccess)
         {
             var map_content = request.Response.DataAsText;
             var map_data_list = JsonConvert.DeserializeObject<List<cc_design_mobile>>(map_content);
