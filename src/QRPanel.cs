@@ -77,6 +77,7 @@ public class QRPanel : MonoBehaviour
             tex.SetPixels32(encoded);
             tex.Apply();
             var bytes = tex.EncodeToPNG();
+            Destroy(tex);
             if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
             {
                 StartCoroutine(TakeScreenshotAndSave());
@@ -101,7 +102,7 @@ public class QRPanel : MonoBehaviour
                 sfd.initialDir = Application.dataPath;
                 sfd.title = "保存图片";
                 sfd.defExt = "png";
-                sfd.flags = 0x00080000 | 0x00001000 | 0x00000800 | 0x00000200 | 0x00000008;
+                sfd.flags = 0x00080000 | 0x00000800 | 0x00000008;
                 if (SaveFileDialog.GetSaveFileName(sfd))
                 {
                     string filePath = sfd.file;
