@@ -87,7 +87,7 @@ public class QRScaner : MonoBehaviour
         var realText = Regex.Split(this.scanResult, @"=", RegexOptions.IgnoreCase).ToList(); //GZN0000-0143=TP001LT-FTC
         VirtualCCHelper.Request_GetGALSARENDesignMapData(realText.LastOrDefault(), (req, res) =>
         {
-            if (res.IsSuccess)
+            if (res != null && res.IsSuccess)
             {
                 var profileInfo = JsonConvert.DeserializeObject<PHPSaveCCProfileResult>(Encoding.UTF8.GetString(res.Data));
                 // A missing response object and missing data show the same message and disable
@@ -126,6 +126,8 @@ public class QRScaner : MonoBehaviour
             else
             {
                 this.info.text = "\nPHP服务端接口无反应";
+                this.infoRawIamge.gameObject.SetActive(false);
+                this.addBt.interactable = false;
             }
         }).Send();
     }

@@ -509,6 +509,31 @@ public class FactoryJobsTests
         if (!down) Assert.False(scanner.infoRawIamge.gameObject.activeSelf || scanner.addBt.interactable);
     }
 
+    /// <summary>A lookup that times out has no answer: that is shown, and Add stays off.</summary>
+    [Fact]
+    public void ScannedCodeWhoseLookupTimesOutShowsNoAnswerAndAddIsOff()
+    {
+        LoggedIn();
+        Kept(Project("Villa"));
+        FactoryTemplate();
+        Profile(Guid1);
+        Open();
+        Assert.True(World.Until(() => VirtualCCHelper.IsCompleteSyncServerData));
+        float timeOut = VirtualCCHelper.TimeOut;
+        VirtualCCHelper.TimeOut = 0;
+        try
+        {
+            Play(Camera("TP001"), "click " + Main + "onOpenCameraClicked");
+            var scanner = Scene<QRScaner>();
+            Assert.True(World.Until(() => scanner.info.text == "\nPHP服务端接口无反应"));
+            Assert.False(scanner.infoRawIamge.gameObject.activeSelf || scanner.addBt.interactable);
+        }
+        finally
+        {
+            VirtualCCHelper.TimeOut = timeOut;
+        }
+    }
+
     // ---- 41-42. Order form and quote ----
 
     /// <summary>

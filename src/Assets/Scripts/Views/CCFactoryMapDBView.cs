@@ -130,7 +130,7 @@ namespace Assets.Scripts.Views
                         // on success, while the local item below is removed either way.
                         VirtualCCHelper.Request_DelCCDesignMobile(mapData.id, (req, res) => {
 
-                            if (res.IsSuccess)
+                            if (res != null && res.IsSuccess)
                             {
                                 VirtualCCHelper.CurrentMapData.Remove(mapData);
                                 Debug.Log("删除成功");

@@ -214,7 +214,7 @@ namespace Assets.Scripts.Views
                     // success. On failure both stay, and only a message is shown.
                     VirtualCCHelper.Request_DelCCDesignMobile(targetMapData.id, (req, res) =>
                     {
-                        if (res.IsSuccess)
+                        if (res != null && res.IsSuccess)
                         {
                             VirtualCCHelper.CurrentMapData.Remove(targetMapData);
                             //删除本地
@@ -583,7 +583,7 @@ namespace Assets.Scripts.Views
 
                                    VirtualCCHelper.Request_DelCCDesignMobile(targetMapData.id, (req, res) =>
                                    {
-                                       if (res.IsSuccess)
+                                       if (res != null && res.IsSuccess)
                                        {
                                            VirtualCCHelper.CurrentMapData.Remove(targetMapData);
 
