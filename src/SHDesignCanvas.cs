@@ -236,8 +236,6 @@ class SHDesignCanvas : MonoBehaviour
             // Sliding sash groups pass parameter.SashType along with cmdType to
             // frame.AddGlassSashs; each sash leaf is built by CreateSashFixedLeaf.
             case SHCommandType.Create_AnyGlassSashs: AddAnyGlassSashs(paramterObj as GALSARENDrawBaseParameter, _id); break;
-            // The triangular roof handler wraps its mesh in an extra unnamed GameObject under the
-            // frame.
             case SHCommandType.Create_AnyTriangleRoofUniformFour: AddAnyTriRoof(paramterObj as GALSARENSingleDrawParameter, _id); break;
             // Three, four and six part arches share AddAnyArcUniform; the cmdType passed to
             // frame.AddArcUniform is the only thing that tells them apart here.
@@ -899,7 +897,7 @@ class SHDesignCanvas : MonoBehaviour
                     // screen it borders.
                     barSelfMgr.OwnGameObject = singleDrawObject;
                     barSelfMgr.OwnFrameGameObject = frm.AttachObject;
-                    barPrefab.transform.SetParent(barPrefab.transform);
+                    barPrefab.transform.SetParent(singleDrawObject.transform);
                     x.AttachObject = barPrefab;
                 });
             }
@@ -1053,7 +1051,7 @@ class SHDesignCanvas : MonoBehaviour
                             barSelfMgr1.Vertices = x.OutLineVertices;
                             barSelfMgr1.OwnGameObject = glassObject;
                             barSelfMgr1.OwnFrameGameObject = frm.AttachObject;
-                            barPrefab.transform.SetParent(barPrefab.transform);
+                            barPrefab.transform.SetParent(glassObject.transform);
                             x.AttachObject = barPrefab;
                         });
                     }
@@ -1337,7 +1335,7 @@ class SHDesignCanvas : MonoBehaviour
                             barSelfMgr1.Vertices = x.OutLineVertices;
                             barSelfMgr1.OwnGameObject = glassObject;
                             barSelfMgr1.OwnFrameGameObject = frm.AttachObject;
-                            barPrefab.transform.SetParent(barPrefab.transform);
+                            barPrefab.transform.SetParent(glassObject.transform);
                             x.AttachObject = barPrefab;
                         });
                     }
@@ -1509,17 +1507,12 @@ class SHDesignCanvas : MonoBehaviour
     }
 
     /// <summary>
-    /// Adds a triangular roof. A wrapper GameObject is made under the frame, the roof mesh is built
-    /// with the glass prefab inside it, and line-press strips go under the roof mesh. The roof mesh
-    /// object, not the wrapper, is registered under _id.
+    /// Adds a triangular roof. The roof mesh is built with the glass prefab under the frame, and
+    /// line-press strips go under the roof mesh. The roof mesh object is registered under _id.
     /// </summary>
     private void AddAnyTriRoof(GALSARENSingleDrawParameter parameter, int _id)
     {
         FrameBase frm = LoadParameterFrame(parameter.OwnID);
-        // The wrapper is created and parented before the frame is asked for the roof, and it keeps
-        // its world origin when parented.
-        GameObject triObject = new GameObject();
-        triObject.transform.SetParent(frm.AttachObject.transform);
         AnyTriRoof anyTriRoof = null;
         // AddTriRoof takes only the click point.
         GALSARENBaseStruct triRoofStruct = frm.AddTriRoof(parameter.WorldPosVector);
@@ -1533,7 +1526,6 @@ class SHDesignCanvas : MonoBehaviour
             // The roof reuses the glass prefab and is told apart only by its name.
             singleDrawObject = Instantiate(_anyGlassPrefab) as GameObject;
             singleDrawObject.name = "AnyTriRoof" + Guid.NewGuid().GetHashCode();
-            singleDrawObject.transform.SetParent(triObject.transform);
             //添加到gameobject上面
             var meshfilter = singleDrawObject.GetComponent<MeshFilter>();
             Mesh mesh = new Mesh();
@@ -1548,13 +1540,13 @@ class SHDesignCanvas : MonoBehaviour
                 singleDrawObject.AddComponent<MeshCollider>();
             }
 
-            // Set after parenting, so this is relative to the wrapper; the wrapper sits at the
-            // world origin, so the value lands at the same world point as in the other builders.
+            // Positioned while still unparented, so DrawCenterPt3 is used as a world position.
             singleDrawObject.transform.localPosition = anyTriRoof.DrawCenterPt3;
             var selfMgr = singleDrawObject.GetComponent<AnyBarSelfMgr>();
             selfMgr.Vertices = anyTriRoof.OutLineVertices;
             selfMgr.OwnGameObject = singleDrawObject;
             selfMgr.OwnFrameGameObject = frm.AttachObject;
+            singleDrawObject.transform.SetParent(frm.AttachObject.transform);
             anyTriRoof.AttachObject = singleDrawObject;
 
             //处理压线
@@ -1585,7 +1577,7 @@ class SHDesignCanvas : MonoBehaviour
                     barSelfMgr.Vertices = x.OutLineVertices;
                     barSelfMgr.OwnGameObject = singleDrawObject;
                     barSelfMgr.OwnFrameGameObject = frm.AttachObject;
-                    barPrefab.transform.SetParent(barPrefab.transform);
+                    barPrefab.transform.SetParent(singleDrawObject.transform);
                     x.AttachObject = barPrefab;
                 });
             }
@@ -1877,7 +1869,7 @@ class SHDesignCanvas : MonoBehaviour
                             barSelfMgr1.Vertices = x.OutLineVertices;
                             barSelfMgr1.OwnGameObject = glassObject;
                             barSelfMgr1.OwnFrameGameObject = frameObject;
-                            barPrefab.transform.SetParent(barPrefab.transform);
+                            barPrefab.transform.SetParent(glassObject.transform);
                             x.AttachObject = barPrefab;
                         });
                     }
@@ -2058,7 +2050,7 @@ class SHDesignCanvas : MonoBehaviour
                             barSelfMgr1.Vertices = x.OutLineVertices;
                             barSelfMgr1.OwnGameObject = glassObject;
                             barSelfMgr1.OwnFrameGameObject = frameObject;
-                            barPrefab.transform.SetParent(barPrefab.transform);
+                            barPrefab.transform.SetParent(glassObject.transform);
                             x.AttachObject = barPrefab;
                         });
                     }
@@ -2263,7 +2255,7 @@ class SHDesignCanvas : MonoBehaviour
                             barSelfMgr1.Vertices = x.OutLineVertices;
                             barSelfMgr1.OwnGameObject = glassObject;
                             barSelfMgr1.OwnFrameGameObject = frameObject;
-                            barPrefab.transform.SetParent(barPrefab.transform);
+                            barPrefab.transform.SetParent(glassObject.transform);
                             x.AttachObject = barPrefab;
                         });
                     }
@@ -2402,7 +2394,7 @@ class SHDesignCanvas : MonoBehaviour
                             barSelfMgr1.Vertices = x.OutLineVertices;
                             barSelfMgr1.OwnGameObject = glassObject;
                             barSelfMgr1.OwnFrameGameObject = frameObject;
-                            barPrefab.transform.SetParent(barPrefab.transform);
+                            barPrefab.transform.SetParent(glassObject.transform);
                             x.AttachObject = barPrefab;
                         });
                     }

@@ -264,6 +264,18 @@ public class SunroomJobsTests
         Assert.IsType<AnyTriRoof>(Occupant(Frames().Single(), 1.5, 0.5));
     }
 
+    /// <summary>Job 73: undo of a triangle roof leaves its frame's object as it was before the roof.</summary>
+    [Fact]
+    public void UndoOfATriangleRoofLeavesNothingUnderItsFrame()
+    {
+        Open();
+        Play(Frame("FrameThree FrameContainers/UIFrameItem(Clone)#1", "L", "3000", "H", "2000"));
+        var frame = Frames().Single().AttachObject.transform;
+        int children = frame.childCount;
+        Play(Tool("CCOpeEleUniformBevelEdgeBarView", 1.5, 0.5), "click " + Root + "Undo", "wait 2");
+        Assert.Equal(children, frame.childCount);
+    }
+
     /// <summary>Job 74: a double-clicked mullion opens its panel with its offset; the offset typed and
     /// entered moves it and the glass beside it follows; undo puts it back.</summary>
     [Fact]
