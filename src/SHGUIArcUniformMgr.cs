@@ -58,6 +58,11 @@ public class SHGUIArcUniformMgr : MonoBehaviour
     private GameObject backGround;
 
     /// <summary>
+    /// Set once OK has been handled, cleared when the dialog is enabled again.
+    /// </summary>
+    private bool okHandled;
+
+    /// <summary>
     /// 选择后执行的操作事件
     /// </summary>
     public event Action<SHCommandType> OnArcUniformTypeDetermined;
@@ -168,6 +173,11 @@ public class SHGUIArcUniformMgr : MonoBehaviour
     {
         // The event fires before the fade, while the dialog is still visible. With no listeners
         // nothing is sent, but the dialog still closes.
+        if (okHandled)
+        {
+            return;
+        }
+        okHandled = true;
         if (this.OnArcUniformTypeDetermined != null)
         {
             this.OnArcUniformTypeDetermined(cuurrentCmd);
@@ -197,6 +207,7 @@ public class SHGUIArcUniformMgr : MonoBehaviour
     {
         this.backGround = VirtualSunHouseHelper.BackgroundPanel;
         this.backGround.SetActive(true);
+        okHandled = false;
     }
 
     /// <summary>
