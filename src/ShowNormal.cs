@@ -39,7 +39,7 @@ public class ShowNormal : MonoBehaviour
         // 1.73).
         Gizmos.DrawLine(Vector3.zero,Vector3.Normalize(Vector3.one) * 3f + Vector3.zero);
         MeshFilter meshFilter = GetComponent<MeshFilter>();
-        Mesh mesh = meshFilter.mesh;
+        Mesh mesh = meshFilter.sharedMesh;
         // 这是局部坐标系下的mesh
         for (int i = 0; i < mesh.vertices.Length; i++) 
         {
