@@ -43,13 +43,13 @@ public class Test : MonoBehaviour {
                 client.PutObject(Bucket, "MobileCC/PutObjectFromFile", fileToUpload);
                 Debug.Log("Put object:{0} succeededMobileCC/PutObjectFromFile");
             }
-            catch (OssException)
+            catch (OssException ex)
             {
-                Debug.Log("Failed with error code: {0}; Error info: {1}. \nRequestID:{2}\tHostID:{3}");
+                Debug.Log(string.Format("Failed with error code: {0}; Error info: {1}. \nRequestID:{2}\tHostID:{3}", ex.ErrorCode, ex.Message, ex.RequestId, ex.HostId));
             }
-            catch(System.Exception)
+            catch(System.Exception ex)
             {
-                Debug.Log("Failed with error info");
+                Debug.Log(string.Format("Failed with error info: {0}", ex.Message));
             }
         }
     }

@@ -6,6 +6,8 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Security.Cryptography;
 using System.Text;
+using System.Xml;
+using System.Xml.Linq;
 
 namespace Aliyun.OSS
 {
@@ -47,13 +49,30 @@ namespace Aliyun.OSS
             using (var response = http.Send(request))
             {
                 if (!response.IsSuccessStatusCode)
-                    throw new OssException("PutObject " + key + ": " + (int)response.StatusCode + " " + response.ReasonPhrase);
+                    throw new OssException("PutObject " + key + ": " + (int)response.StatusCode + " " + response.ReasonPhrase, response.Content.ReadAsStringAsync().Result);
             }
         }
     }
 
     public class OssException : Exception
     {
-        public OssException(string message) : base(message) { }
+        /// <summary>
+        /// The server's error body is XML: Error with Code, Message, RequestId and HostId.
+        /// </summary>
+        public OssException(string message, string body) : base(message)
+        {
+            try
+            {
+                var error = XElement.Parse(body);
+                ErrorCode = (string)error.Element("Code");
+                RequestId = (string)error.Element("RequestId");
+                HostId = (string)error.Element("HostId");
+            }
+            catch (XmlException) { }
+        }
+
+        public string ErrorCode { get; }
+        public string RequestId { get; }
+        public string HostId { get; }
     }
 }
