@@ -114,16 +114,15 @@ public class TransferMatrixUtils
 
         Quaternion q = Quaternion.FromToRotation(StartVec, EndVec);
         Vector3 angles = q.eulerAngles;
-        // Each angle is the unsigned angle between the two directions projected onto the plane
-        // normal to that axis, so it lies between 0 and 180. If a projection is zero,
-        // Vector3.Angle yields 0.
-        angles.x = Vector3.Angle(Vector3.ProjectOnPlane(StartVec, Vector3.right), Vector3.ProjectOnPlane(EndVec, Vector3.right));
-        angles.y = Vector3.Angle(Vector3.ProjectOnPlane(StartVec, Vector3.up), Vector3.ProjectOnPlane(EndVec, Vector3.up));
-        angles.z = Vector3.Angle(Vector3.ProjectOnPlane(StartVec, Vector3.forward), Vector3.ProjectOnPlane(EndVec, Vector3.forward));
+        // Each angle is the signed angle about that axis between the two directions projected onto
+        // the plane normal to that axis, so it lies between -180 and 180. If a projection is zero,
+        // Vector3.SignedAngle yields 0.
+        angles.x = Vector3.SignedAngle(Vector3.ProjectOnPlane(StartVec, Vector3.right), Vector3.ProjectOnPlane(EndVec, Vector3.right), Vector3.right);
+        angles.y = Vector3.SignedAngle(Vector3.ProjectOnPlane(StartVec, Vector3.up), Vector3.ProjectOnPlane(EndVec, Vector3.up), Vector3.up);
+        angles.z = Vector3.SignedAngle(Vector3.ProjectOnPlane(StartVec, Vector3.forward), Vector3.ProjectOnPlane(EndVec, Vector3.forward), Vector3.forward);
 
-        // An angle of exactly 90 is replaced by 0 here before building the X rotation. The same
-        // rule applies to Y and Z below.
-        float x = angles.x == 90 ? 0 : angles.x;
+        // The X rotation is built from angles.x here. Y and Z follow below in the same way.
+        float x = angles.x;
         float cos_x = (float)Math.Cos(0.0174532923847f * x);
         float sin_x = (float)Math.Sin(0.0174532923847f * x);
         Vector4[] list2 = new Vector4[] {
@@ -138,7 +137,7 @@ public class TransferMatrixUtils
             Matrix4x4_cos_x_sin_x.SetRow(i, list2[i]);
         }
 
-        float y = angles.y == 90 ? 0 : angles.y;
+        float y = angles.y;
         float cos_y = (float)Math.Cos(0.0174532923847f * y);
         float sin_y = (float)Math.Sin(0.0174532923847f * y);
         Vector4[] list3 = new Vector4[] {
@@ -153,7 +152,7 @@ public class TransferMatrixUtils
             Matrix4x4_cos_y_sin_y.SetRow(i, list3[i]);
         }
 
-        float z = angles.z == 90 ? 0 : angles.z;
+        float z = angles.z;
         float cos_z = (float)Math.Cos(0.0174532923847f * z);
         float sin_z = (float)Math.Sin(0.0174532923847f * z);
         Vector4[] list4 = new Vector4[] {
@@ -225,8 +224,7 @@ public class TransferMatrixUtils
 
 
         Matrix4x4 testMatrix4 = new Matrix4x4();
-        // This reference uses the angles before the 90-to-0 replacement and Unity's own Euler
-        // order, so it can differ from transform_Matrix4x4.
+        // This reference uses Unity's own Euler order, so it can differ from transform_Matrix4x4.
         testMatrix4.SetTRS(EndPos - StartPos, Quaternion.Euler(angles), new Vector3(Scale.x, Scale.y, Scale.z));
 
         Debug.Log("变换矩阵 : \n" + transform_Matrix4x4.ToString("0.00"));

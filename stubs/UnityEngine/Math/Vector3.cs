@@ -51,6 +51,10 @@ namespace UnityEngine
             return (float)Math.Acos(dot) * Mathf.Rad2Deg;
         }
 
+        // Angle from "from" to "to", negative where the turn runs clockwise about axis.
+        public static float SignedAngle(Vector3 from, Vector3 to, Vector3 axis) =>
+            Dot(axis, Cross(from, to)) < 0 ? -Angle(from, to) : Angle(from, to);
+
         public static Vector3 ProjectOnPlane(Vector3 vector, Vector3 planeNormal)
         {
             float sqrMag = Dot(planeNormal, planeNormal);
