@@ -61,10 +61,14 @@ internal class UpdateCmd_DoubleLeaf : ICmd
             {
                 _paramterObj.DoubleLeaf = VirtualCCHelper.ReleationMap[_paramterObj.TargetID] as DoubleLeaf;
             }
+            VirtualCCHelper.RootGroupObject.GetComponent<DesignCanvas>().CleanDoubleLeafTORMENEXVariable(_paramterObj);
             _paramterObj.DoubleLeaf._OpenMethod = _paramterObj.PreData._leafOpenMethod;
             _paramterObj.DoubleLeaf._angle = _paramterObj.PreData._angle;
             _paramterObj.DoubleLeaf.BarJoinType = _paramterObj.PreData._frameJoinType;
+            _paramterObj.DoubleLeaf.DoorTORMENEX = _paramterObj.PreData._doorTORMENEX;
+            _paramterObj.DoubleLeaf.DoorTORMENEX_ZymValueMM = _paramterObj.PreData._doorTORMENEX_ZymValue;
             _paramterObj.DoubleLeaf.ReCal();
+            VirtualCCHelper.RootGroupObject.GetComponent<DesignCanvas>().AddDoubleLeafTORMENEXVariable(_paramterObj);
         }
     }
 
