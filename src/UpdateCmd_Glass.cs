@@ -213,8 +213,11 @@ class UpdateCmd_Glass : ICmd
                 paramter.Frame.P2MM = paramter.PreData.P2MM;
                 paramter.Frame.Width1MM = paramter.PreData.Width1MM;
                 paramter.Frame.DivideCount = paramter.PreData.DivideCount;
+                VirtualCCHelper.RootGroupObject.GetComponent<DesignCanvas>().CleanFrameTFVariable(paramter);
 
                 paramter.Frame.ReCal();
+
+                VirtualCCHelper.RootGroupObject.GetComponent<DesignCanvas>().AddFrameTFVariable(paramter);
             }
         }
 
@@ -747,7 +750,7 @@ class UpdateCmd_Glass : ICmd
                 // This uses the same clear, set, ReCal, add order as Execute.
                 VirtualCCHelper.RootGroupObject.GetComponent<DesignCanvas>().CleanSecurityFrameVariable(_paramterObj.SecurityFrame);
 
-                _paramterObj.SecurityFrame.SecurityFrameCount = _paramterObj.CurrentData._count;
+                _paramterObj.SecurityFrame.SecurityFrameCount = _paramterObj.PreData._count;
                 _paramterObj.SecurityFrame.ReCal();
                 VirtualCCHelper.RootGroupObject.GetComponent<DesignCanvas>().AddSecurityFrameBarVariable(_paramterObj.SecurityFrame);
             }

@@ -402,6 +402,21 @@ public class DrawJobsTests
         Assert.Equal(4, Only<SecurityFrame>().SecurityFrameCount);
     }
 
+    /// <summary>Job 53: undo of a security frame's count edit brings the old count back.</summary>
+    [Fact]
+    public void UndoOfASecurityFrameCountEditRestoresTheOldCount()
+    {
+        const string Panel = "DrawBootstrap/CCUISecurityFrameView/";
+        Open();
+        Play(Lines(Frame(), Use("CCOpeEleSecurityFrameView", 0.5f, 0.4f)));
+        int count = Only<SecurityFrame>().SecurityFrameCount;
+        Play(Lines(Edit(0.07f, 0.6f), new[] { "type " + Panel + "Center/CountInputField " + (count + 2), "click " + Panel + "Bottom/OK" }));
+        Assert.Equal(count + 2, Only<SecurityFrame>().SecurityFrameCount);
+
+        Play("click DrawBootstrap/Undo");
+        Assert.Equal(count, Only<SecurityFrame>().SecurityFrameCount);
+    }
+
     /// <summary>Job 54: the delete button takes the selected mullion with the sash resting on it; undo brings both back.</summary>
     [Fact]
     public void DeleteTakesTheSelectedMullionWithWhatRestsOnItAndUndoRestoresThem()
