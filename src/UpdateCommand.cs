@@ -102,6 +102,10 @@ internal class UpdateCommand : ICmd
         if (_paramterObj.type == CommandType.Update_Frame)
         {
             var param = _paramterObj as UIFrameParameter;
+            if (param.Frame.AttachObject == null)
+            {
+                param.Frame = VirtualCCHelper.ReleationMap[param.TargetID] as Frame;
+            }
 
             // Undo swaps the roles: the values being undone become the Pre values.
             param.Frame.WallHeightMMPre = param.CurrentData.WallHeightMM;
