@@ -49,6 +49,7 @@ public class WebSocketSimple : MonoBehaviour
         {
             if (GUILayout.Button("Open Web Socket"))
             {
+                _wabData.Address = _address;
                 _wabData.OpenWebSocket();
                 _text += "Opening Web Socket...\n";
             }
