@@ -53,11 +53,11 @@ namespace Zentanex.Unity.Communication.Client.DataClient {
         }
         
         /// <summary>
-        /// The non-generic enumerator yields KeyValuePair entries rather than DataProperty objects.
+        /// The non-generic enumerator yields the DataProperty objects, like the generic one.
         /// </summary>
         IEnumerator IEnumerable.GetEnumerator () {
             return (from p in properties
-                    select p).GetEnumerator ();
+                    select p.Value).GetEnumerator ();
         }
         
         public DataProperty this [string columnName] {
