@@ -43,6 +43,7 @@ public class UIFrameCreateManager : MonoBehaviour
     FrameParameter _frameParameter;
     FrameJoinType _frameJoinType;
     FrameJoinPos _frameJoinPos;
+    bool _isClosing;
 
     public GameObject BackGround;
     #endregion
@@ -201,6 +202,10 @@ public class UIFrameCreateManager : MonoBehaviour
     /// </summary>
     private void OnButtonOk()
     {
+        if (_isClosing)
+            return;
+        _isClosing = true;
+
         // Width must be settled before CalP1Pt, because Left placement subtracts _widthMM. For arc
         // and triangle frames, CalWidthHeight replaces the typed width.
         CalWidthHeight();
@@ -352,7 +357,7 @@ public class UIFrameCreateManager : MonoBehaviour
         else if (_frameJoinPos == FrameJoinPos.Top)
         {
             _dependOnID = VirtualCCHelper.GetIDByCCGameObject(currFrame.AttachObject);
-            Frame _frame = endFrame as Frame;
+            Frame _frame = currFrame as Frame;
             if (_frame != null)
             {
                 _frame.hUpShow = false;
@@ -552,6 +557,7 @@ public class UIFrameCreateManager : MonoBehaviour
 
 
         BackGround.SetActive(true);
+        _isClosing = false;
 
         // OnEnable runs after Awake, so these lists are already filled when the dialog is first
         // shown. Every show resets the highlights to Normal and SeparationWithOutJoin.
