@@ -44,6 +44,8 @@ public class UIFrameCreateManager_Normal : MonoBehaviour
 
     private FrameParameter _frameParameter;
 
+    private bool _okRaised;
+
     private void Awake()
     {
         // A missing child path throws here. The error is logged and the remaining lookups and
@@ -166,6 +168,11 @@ public class UIFrameCreateManager_Normal : MonoBehaviour
 
     private void OnButtonOk()
     {
+        if (_okRaised)
+        {
+            return;
+        }
+        _okRaised = true;
         // P1MM is always the origin and DependOnID is always -1. Only the size and the type chosen
         // since the last OnEnable vary.
         _frameParameter.type = CommandType.Create_Frame;
@@ -197,6 +204,7 @@ public class UIFrameCreateManager_Normal : MonoBehaviour
     private void OnEnable()
     {
         BackGround.SetActive(true);
+        _okRaised = false;
         frameButtonList.ForEach(x => { Image image = x.GetComponent<Image>(); image.color = new Color(0.754f, 0.754f, 0.754f); });
         button_Normal.GetComponent<Image>().color = new Color(1.0f, 0f, 0f, 1.0f);
         // A fresh parameter each time, so a type picked in an earlier opening does not carry over.
