@@ -164,6 +164,24 @@ public class DrawJobsTests
     }
 
     /// <summary>
+    /// Job 47: OK clicked twice while a frame dialog fades out draws one frame, in the dialog an
+    /// empty drawing opens and in the frame tool's, which draws again when the tool opens it next.
+    /// </summary>
+    [Fact]
+    public void OkClickedTwiceWhileTheDialogFadesDrawsOneFrame()
+    {
+        Open();
+        Play(Twice(Frame()));
+        Assert.Single(VirtualCCHelper.ReleationMap);
+
+        Play(Lines(Twice(NextFrameOnTheRight("SeparationWithOutJoin")), new[] { "click DrawBootstrap/MenuFrameObject" }, Twice(NextFrameOnTheRight("SeparationWithOutJoin"))));
+        Assert.Equal(3, VirtualCCHelper.ReleationMap.Values.OfType<Frame>().Count());
+    }
+
+    /// <summary>The dialog's OK clicked twice in a row.</summary>
+    static string[] Twice(string[] lines) => lines.SelectMany(l => l.EndsWith("ButtonGroup/OK") ? new[] { l, l } : new[] { l }).ToArray();
+
+    /// <summary>
     /// Job 47: a frame joined "in the middle" on the right: the dialog sends the first frame's
     /// offset, the join bar, the new frame and the new frame's offset. The join bar becomes the
     /// mullion between them, and the undo button takes the steps back.
