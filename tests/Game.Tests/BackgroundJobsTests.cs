@@ -12,8 +12,8 @@ using Xunit;
 using static Stage;
 
 /// <summary>
-/// The cross-scene and background jobs (jobs.md §2.F) in the scenes that hold them, with the
-/// servers' stand-in answering. The analytics (job 83) only log: the statistics service is outside
+/// The cross-scene and background jobs in the scenes that hold them, with the
+/// servers' stand-in answering. The analytics only log: the statistics service is outside
 /// the app.
 /// </summary>
 public class BackgroundJobsTests
@@ -33,7 +33,7 @@ public class BackgroundJobsTests
 
     const string Dialog = "CCVersionChecker/updateViewGameObject/";
 
-    /// <summary>Job 79: the draw scene asks the update file; on Android a newer version is offered,
+    /// <summary>The draw scene asks the update file; on Android a newer version is offered,
     /// and its OK downloads the package into the app's folder and installs it through the Android
     /// helper.</summary>
     [Fact]
@@ -50,7 +50,7 @@ public class BackgroundJobsTests
             VirtualCCHelper.RootFolderPath + ", update.apk)", log);
     }
 
-    /// <summary>Job 79: the update is offered only for a version above the app's own (1.0.0), and
+    /// <summary>The update is offered only for a version above the app's own (1.0.0), and
     /// only to the Android player.</summary>
     [Theory]
     [InlineData(RuntimePlatform.Android, "1.0.1", true)]
@@ -65,7 +65,7 @@ public class BackgroundJobsTests
 
     const string Counter = "http://api-host.example:8089/windowccprofile/api/AnalysisTotal/GetAnalysisTotal";
 
-    /// <summary>Job 80: the login scene's counter shows the accounts the platform has and asks again
+    /// <summary>The login scene's counter shows the accounts the platform has and asks again
     /// five seconds after each answer; a server error leaves the count and the polling goes on.</summary>
     [Fact]
     public void OnlineCounterShowsTheAccountsAndPollsEveryFiveSeconds()
@@ -100,7 +100,7 @@ public class BackgroundJobsTests
         }
     }
 
-    /// <summary>Job 81: the local command server (no scene holds it, nothing takes its events) answers
+    /// <summary>The local command server (no scene holds it, nothing takes its events) answers
     /// a GET and hands the escaped text to its frame event.</summary>
     [Fact]
     public void LocalCommandServerHandsTheEscapedTextToItsFrameEvent()
@@ -130,7 +130,7 @@ public class BackgroundJobsTests
         }
     }
 
-    /// <summary>Job 82: the mission client (nothing in the app uses it) sends its messages to the
+    /// <summary>The mission client (nothing in the app uses it) sends its messages to the
     /// local service.</summary>
     [Fact]
     public void MissionClientSendsMessagesToTheLocalService()

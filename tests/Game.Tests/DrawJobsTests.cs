@@ -15,7 +15,7 @@ using Xunit;
 using static Stage;
 
 /// <summary>
-/// Jobs 46-54, the window and door editor of Scene_Draw, as its user draws: the frame dialog, the
+/// The jobs of the window and door editor of Scene_Draw, as its user draws: the frame dialog, the
 /// tool buttons and a left-button release over the drawing, the edit panels a double click opens,
 /// and the undo, redo and delete buttons (the player's input lines). Lengths are in metres: a 1500
 /// x 1200 frame has 38 mm bars, so its opening runs from 0.038 to 1.462 by 0.038 to 1.162.
@@ -95,7 +95,7 @@ public class DrawJobsTests
         Assert.Equal(x2, element.P2M.x, 4);
     }
 
-    /// <summary>Job 46: a design drawn and saved opens again as its saved command log replays.</summary>
+    /// <summary>A design drawn and saved opens again as its saved command log replays.</summary>
     [Fact]
     public void OpeningADesignReplaysItsSavedCommandLog()
     {
@@ -118,7 +118,7 @@ public class DrawJobsTests
     }
 
     /// <summary>
-    /// Issue 22: a casement leaf of a saved design reopens with its lock, and keeps it when the
+    /// A casement leaf of a saved design reopens with its lock, and keeps it when the
     /// frame's width is edited (both recalculate the leaf).
     /// </summary>
     [Fact]
@@ -138,7 +138,7 @@ public class DrawJobsTests
         Assert.True(Only<GlassLeaf>().LockObj.activeSelf);
     }
 
-    /// <summary>Job 47: each frame type of the dialog builds its frame; the undo button takes it back.</summary>
+    /// <summary>Each frame type of the dialog builds its frame; the undo button takes it back.</summary>
     [Theory]
     [InlineData("Normal", nameof(Frame))]
     [InlineData("UnfilledCorner", nameof(FrameUC))]
@@ -164,7 +164,7 @@ public class DrawJobsTests
     }
 
     /// <summary>
-    /// Job 47: OK clicked twice while a frame dialog fades out draws one frame, in the dialog an
+    /// OK clicked twice while a frame dialog fades out draws one frame, in the dialog an
     /// empty drawing opens and in the frame tool's, which draws again when the tool opens it next.
     /// </summary>
     [Fact]
@@ -182,7 +182,7 @@ public class DrawJobsTests
     static string[] Twice(string[] lines) => lines.SelectMany(l => l.EndsWith("ButtonGroup/OK") ? new[] { l, l } : new[] { l }).ToArray();
 
     /// <summary>
-    /// Job 47: a frame joined "in the middle" on the right: the dialog sends the first frame's
+    /// A frame joined "in the middle" on the right: the dialog sends the first frame's
     /// offset, the join bar, the new frame and the new frame's offset. The join bar becomes the
     /// mullion between them, and the undo button takes the steps back.
     /// </summary>
@@ -204,7 +204,7 @@ public class DrawJobsTests
     }
 
     /// <summary>
-    /// Job 54: the undo button takes back a frame joined with a separate join bar together with that
+    /// The undo button takes back a frame joined with a separate join bar together with that
     /// bar (it repeats while the next step is a join bar); redo returns them one step at a time.
     /// </summary>
     [Fact]
@@ -222,7 +222,7 @@ public class DrawJobsTests
         Span(VirtualCCHelper.ReleationMap.Values.OfType<Frame>().Last(), 1.555f, 2.555f);
     }
 
-    /// <summary>Jobs 50-52: each tool released over an empty opening fills it with its element.</summary>
+    /// <summary>Each tool released over an empty opening fills it with its element.</summary>
     [Theory]
     [InlineData("Create_Glass", nameof(Glass))]
     [InlineData("Create_FlyScreen", nameof(FlyScreen))]
@@ -252,7 +252,7 @@ public class DrawJobsTests
     }
 
     /// <summary>
-    /// Job 48: a mullion released near a quarter of the frame snaps to it and splits the opening,
+    /// A mullion released near a quarter of the frame snaps to it and splits the opening,
     /// so glass released beside it fills only its own side. Moving the mullion 100 mm in its edit
     /// panel resizes both sides.
     /// </summary>
@@ -276,7 +276,7 @@ public class DrawJobsTests
         Span(glasses[1], 0.494f, Out);
     }
 
-    /// <summary>Job 48: a lone "-" typed in the mullion's panel on the way to a new distance leaves the panel following its field.</summary>
+    /// <summary>A lone "-" typed in the mullion's panel on the way to a new distance leaves the panel following its field.</summary>
     [Fact]
     public void MullionPanelFollowsItsFieldAfterALoneMinus()
     {
@@ -289,7 +289,7 @@ public class DrawJobsTests
         Span(Only<Bar>(), 0.456f, 0.494f);
     }
 
-    /// <summary>Job 49: the equal-split glass tool (its dialog across, the count picked: 3) cuts an opening into glasses of the same width.</summary>
+    /// <summary>The equal-split glass tool (its dialog across, the count picked: 3) cuts an opening into glasses of the same width.</summary>
     [Fact]
     public void EqualSplitCutsTheOpeningIntoEqualGlasses()
     {
@@ -310,7 +310,7 @@ public class DrawJobsTests
     }
 
     /// <summary>
-    /// Job 52: neighbouring sliding leaves overlap by the 75 mm leaf stile. Over an opening W wide,
+    /// Neighbouring sliding leaves overlap by the 75 mm leaf stile. Over an opening W wide,
     /// n leaves are (W + (n - 1) * 0.075) / n wide and leaf i starts i * (width - 0.075) in; with two
     /// leaves each slides over the other's place. The sash panel's count slider and submit change
     /// the count; undo changes it back.
@@ -346,7 +346,7 @@ public class DrawJobsTests
         Span(sash._sashElementList[1]._sashLeaf, 0.7125f, Out);
     }
 
-    /// <summary>Job 53: widening a frame in its edit panel moves the join bar and frame on its right; undo moves them back.</summary>
+    /// <summary>Widening a frame in its edit panel moves the join bar and frame on its right; undo moves them back.</summary>
     [Fact]
     public void WideningAFrameMovesWhatIsJoinedOnItsRight()
     {
@@ -367,7 +367,7 @@ public class DrawJobsTests
         Span(second, 1.555f, 2.555f);
     }
 
-    /// <summary>Job 53: a click on a mullion's span label opens its size panel; 500 there moves the mullion to 500 mm from the frame's left side.</summary>
+    /// <summary>A click on a mullion's span label opens its size panel; 500 there moves the mullion to 500 mm from the frame's left side.</summary>
     [Fact]
     public void MullionSpanLabelOpensItsSizePanel()
     {
@@ -380,7 +380,7 @@ public class DrawJobsTests
         Span(Only<Bar>(), 0.481f, 0.519f);
     }
 
-    /// <summary>Job 53: a lone "-" typed in the span label's size panel on the way to 500 leaves the panel following its field.</summary>
+    /// <summary>A lone "-" typed in the span label's size panel on the way to 500 leaves the panel following its field.</summary>
     [Fact]
     public void MullionSpanPanelFollowsItsFieldAfterALoneMinus()
     {
@@ -394,7 +394,7 @@ public class DrawJobsTests
         Span(Only<Bar>(), 0.481f, 0.519f);
     }
 
-    /// <summary>Job 53: a double leaf is drawn as its two leaves, so a double click on one opens the double leaf panel.</summary>
+    /// <summary>A double leaf is drawn as its two leaves, so a double click on one opens the double leaf panel.</summary>
     [Fact]
     public void DoubleClickOnADoubleLeafOpensItsPanel()
     {
@@ -405,7 +405,7 @@ public class DrawJobsTests
         Assert.NotNull(UnityEngine.Object.FindObjectOfType<CCUIDoubleLeafView>());
     }
 
-    /// <summary>Job 53: the security frame's panel closes on OK and opens again for the next edit.</summary>
+    /// <summary>The security frame's panel closes on OK and opens again for the next edit.</summary>
     [Fact]
     public void SecurityFramePanelOpensAgainAfterAnEdit()
     {
@@ -420,7 +420,7 @@ public class DrawJobsTests
         Assert.Equal(4, Only<SecurityFrame>().SecurityFrameCount);
     }
 
-    /// <summary>Job 53: undo of a security frame's count edit brings the old count back.</summary>
+    /// <summary>Undo of a security frame's count edit brings the old count back.</summary>
     [Fact]
     public void UndoOfASecurityFrameCountEditRestoresTheOldCount()
     {
@@ -435,7 +435,7 @@ public class DrawJobsTests
         Assert.Equal(count, Only<SecurityFrame>().SecurityFrameCount);
     }
 
-    /// <summary>Job 54: the delete button takes the selected mullion with the sash resting on it; undo brings both back.</summary>
+    /// <summary>The delete button takes the selected mullion with the sash resting on it; undo brings both back.</summary>
     [Fact]
     public void DeleteTakesTheSelectedMullionWithWhatRestsOnItAndUndoRestoresThem()
     {
@@ -452,7 +452,7 @@ public class DrawJobsTests
     }
 
     /// <summary>
-    /// Job 53: a double click on a separation-arc frame or on a wall, or a click on the frame's
+    /// A double click on a separation-arc frame or on a wall, or a click on the frame's
     /// width label, opens the matching edit panel filled with the element's values; the frame's
     /// panel resizes it, its arc with it. The frame dialog offers no separation arc: the design is a
     /// factory's saved one.
@@ -483,7 +483,7 @@ public class DrawJobsTests
     }
 
     /// <summary>
-    /// Job 53: a triangle-roof frame whose gable is edited down to 0 mm still takes the width typed
+    /// A triangle-roof frame whose gable is edited down to 0 mm still takes the width typed
     /// with it: its right side and the glass beside it move out to 1800 mm.
     /// </summary>
     [Fact]

@@ -15,7 +15,7 @@ using Xunit;
 using static Stage;
 
 /// <summary>
-/// The draw scene's output jobs (jobs.md §2.D 55-69): clearing, view modes, animation, saving and
+/// The draw scene's output jobs: clearing, view modes, animation, saving and
 /// uploading, render hand-off, 3D web QR, QR codes, CAD/DXF export, colours, order format, sample
 /// room, room photo and return, from the scene's buttons (the player's input lines).
 /// </summary>
@@ -98,7 +98,7 @@ public class DrawOutputJobsTests
     static string Stored(string file) => Site.File("oss", "CX", "Maps", "xge", file);
 
     /// <summary>
-    /// Issue 13: a factory user's design saved in Scene_Draw lands in the store with its QR code,
+    /// A factory user's design saved in Scene_Draw lands in the store with its QR code,
     /// and Scene_FactoryMain's sync lists and downloads it on a device that does not have it.
     /// </summary>
     [Fact]
@@ -471,7 +471,7 @@ public class DrawOutputJobsTests
         Assert.Same(center, VirtualCCHelper.ccCenterView);
     }
 
-    /// <summary>Job 61's QR file (decoded in the factory save's test) is kept inside its folder.</summary>
+    /// <summary>The QR code file (decoded in the factory save's test) is kept inside its folder.</summary>
     [Fact]
     public void QrCodeFileCannotLeaveItsFolder()
     {
@@ -560,7 +560,7 @@ public class DrawOutputJobsTests
     }
 
     /// <summary>
-    /// Job 68: on Android the laser measure's buttons call its plug-in; the length it sends back
+    /// On Android the laser measure's buttons call its plug-in; the length it sends back
     /// (metres and a unit letter) lands in millimetres in the focused field, here the width of the
     /// single-dimension panel that a click on the frame's width label opens.
     /// </summary>

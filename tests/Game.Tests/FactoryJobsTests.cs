@@ -10,7 +10,7 @@ using Xunit;
 using static Stage;
 
 /// <summary>
-/// Jobs of the FactoryMain scene (jobs.md §2.C), played as its user plays them on the scene the
+/// Jobs of the FactoryMain scene, played as its user plays them on the scene the
 /// player loads, behind the factory login.
 /// </summary>
 public class FactoryJobsTests
@@ -106,7 +106,7 @@ public class FactoryJobsTests
         Site.Put(zip.ToArray(), "oss", "CX", "Maps", "xge", guid + ".zip");
     }
 
-    /// <summary>On a fresh install the first sync makes the FactoryMaps product category (issue 16 item 4).</summary>
+    /// <summary>On a fresh install the first sync makes the FactoryMaps product category.</summary>
     [Fact]
     public void SyncStoresTheFactoryMapsAndDownloadsTheirFiles()
     {
@@ -322,7 +322,7 @@ public class FactoryJobsTests
         Assert.True(DesignOnDisk(Folder(project), copyName));
     }
 
-    /// <summary>A row's copy and the copy button's are still listed at the next start (issue 21 item 1).</summary>
+    /// <summary>A row's copy and the copy button's are still listed at the next start.</summary>
     [Fact]
     public void CopiesAreStillListedAfterARestart()
     {
@@ -392,7 +392,7 @@ public class FactoryJobsTests
         Assert.EndsWith("Text=\"没有选择操作窗型\"", Notice(Play("click " + Main + "onDeleteButtonClicked", "show " + Main)));
     }
 
-    /// <summary>The product maps live in MapsFolder, where the sync puts them (issue 16 item 3).</summary>
+    /// <summary>The product maps live in MapsFolder, where the sync puts them.</summary>
     [Fact]
     public void ProductsTabWorksOnTheMapsInTheMapsFolder()
     {
@@ -423,7 +423,7 @@ public class FactoryJobsTests
         Assert.True(DesignGone(Maps, Guid1));
     }
 
-    /// <summary>"New design" and the KJL import open the draw scene on no earlier map (issue 16 item 5).</summary>
+    /// <summary>"New design" and the KJL import open the draw scene on no earlier map.</summary>
     [Theory]
     [InlineData(false)]
     [InlineData(true)]
@@ -463,7 +463,7 @@ public class FactoryJobsTests
     static void FactoryTemplate() => OnServer(7, Guid1, true, "100---{\"id\":0,\"_paramterObj\":" + JsonUtility.ToJson(
         new FrameParameter(Vector2.zero, 1500f, 1200f, FrameJoinType.Null, FrameJoinPos.Null, FrameType.Normal, DoorWindowType.Null, 666666)) + ",\"cmdID\":100}");
 
-    /// <summary>The copy is opened from the project's folder, where it was written (issue 16 item 2).</summary>
+    /// <summary>The copy is opened from the project's folder, where it was written.</summary>
     [Fact]
     public void ScannedTemplateIsLookedUpThenCopiedIntoTheProjectAndOpensWithItsDrawing()
     {
@@ -582,7 +582,7 @@ public class FactoryJobsTests
         return project;
     }
 
-    /// <summary>The form's rows are the project's maps not yet sent (issue 16 item 1).</summary>
+    /// <summary>The form's rows are the project's maps not yet sent.</summary>
     [Fact]
     public void OrderFormSendsEachMapWithItsChoicesAndTheListsShowIt()
     {
@@ -763,7 +763,7 @@ public class FactoryJobsTests
         Play("mouse 800 500 down", "mouse 900 560", "mouse 1000 520 up", "click WriteGUIMgr/DoSave");
         Assert.True(World.Until(() => contract.gameObject.activeSelf));
         Assert.True(VirtualCCHelper.MainGUI.activeSelf);
-        // The stroke left ink in the saved signature (issue 20 item 1).
+        // The stroke left ink in the saved signature.
         var signature = new Texture2D(2, 2);
         Assert.True(signature.LoadImage(File.ReadAllBytes(LocalDB + "ImageCache/F31E1EEF20F64733A18C538073E78396")));
         Assert.Contains(signature.GetPixels(0, 0, signature.width, signature.height), pixel => pixel.a > 0);
@@ -790,7 +790,7 @@ public class FactoryJobsTests
         if (status != null) Assert.True(World.Until(() => subOrder.targetImage.texture != null));
     }
 
-    /// <summary>The cache names files the same in every run (issue 16 item 6).</summary>
+    /// <summary>The cache names files the same in every run.</summary>
     [Fact]
     public void ContractPageAndSignatureKeptInAnEarlierRunAreFound()
     {
@@ -830,7 +830,7 @@ public class FactoryJobsTests
         Assert.Equal(new[] { "4扇" }, LeafCounts(Play("click " + Settings + "shaShanButtonGameObject", "show " + Settings)));
     }
 
-    /// <summary>A fresh install offers the leaf counts its shipped settings name (issue 16 item 7).</summary>
+    /// <summary>A fresh install offers the leaf counts its shipped settings name.</summary>
     [Fact]
     public void FreshInstallOffersTheLeafCountsToChooseOpeningWaysFor()
     {

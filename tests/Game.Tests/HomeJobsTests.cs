@@ -14,7 +14,7 @@ using Xunit;
 using static Stage;
 
 /// <summary>
-/// The Home scene's jobs (jobs.md §2.B: orders, the map library, the web pages, settings), run
+/// The Home scene's jobs (orders, the map library, the web pages, settings), run
 /// through the scene the player loads, as a dealer's login leaves it, with the user's input played
 /// through the player (Actions) on the scene's own controls.
 /// </summary>
@@ -316,7 +316,7 @@ public class HomeJobsTests
         Assert.Null(SceneManager.GetSceneByName("Scene_Draw").name);
     }
 
-    /// <summary>Issue 25: a window saved from an order and reopened keeps the render button, whose
+    /// <summary>A window saved from an order and reopened keeps the render button, whose
     /// capture sends the reopened window.</summary>
     [Fact]
     public void AReopenedWindowIsSentToTheRenderAppWithItsSize()
@@ -599,7 +599,7 @@ public class HomeJobsTests
         Assert.Equal("Text=\"发送窗型\"", Shown(Window + "Center/MapPicture/StatusButton_UnSend"));
     }
 
-    // ---- slips seen on ordinary input (issue 15) ----
+    // ---- slips seen on ordinary input ----
 
     /// <summary>A new dealer's factory has no designs yet: the sync keeps the empty list it was
     /// given, and the library opens with its two fixed directories only.</summary>

@@ -6,7 +6,7 @@ using Assets.Scripts.Views;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 40: a downloaded KJL home-design JSON opens in the drawing editor as frames and leaves.</summary>
+/// <summary>A downloaded KJL home-design JSON opens in the drawing editor as frames and leaves.</summary>
 public class KjlImportTests
 {
     /// <summary>

@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using static Stage;
 
-/// <summary>The login scene's jobs (jobs.md §2.A), as its user runs them: input lines played through the
+/// <summary>The login scene's jobs, as its user runs them: input lines played through the
 /// player's Scene_Login, from its buttons to the next scene.</summary>
 public class LoginJobsTests
 {
@@ -37,7 +37,7 @@ public class LoginJobsTests
 
     static string Scene => SceneManager.GetActiveScene().name;
 
-    /// <summary>The servers' stand-in answers every account unpaid (§4), so a login is refused as stopped;
+    /// <summary>The servers' stand-in answers every account unpaid, so a login is refused as stopped;
     /// a wrong password is refused too; the user stays on the login scene with the reason shown.</summary>
     [Theory]
     [InlineData("secret", "当前账号已停用，请及时续费")]
@@ -56,7 +56,7 @@ public class LoginJobsTests
         Assert.Null(VirtualCCHelper.PHPAccessToken);
     }
 
-    /// <summary>The server decides the expiry (§4): its message opens the overdue dialog, and the
+    /// <summary>The server decides the expiry: its message opens the overdue dialog, and the
     /// login goes no further.</summary>
     [Fact]
     public void ExpiredAccountGetsTheOverdueDialog()
@@ -235,7 +235,7 @@ public class LoginJobsTests
 
     static string[] Lines(string shown) => shown.Split('\n', StringSplitOptions.RemoveEmptyEntries).Where(l => l.StartsWith(Login)).ToArray();
 
-    // ---- login by role (jobs.md 3), behind the account check: the account is set paid here ----
+    // ---- login by role, behind the account check: the account is set paid here ----
 
     /// <summary>A paid login (Site.Paid) of an account with the roles the user put in its file: a dealer
     /// lands in Home with its factories, a factory in FactoryMain on its server; an account that is both

@@ -13,7 +13,7 @@ using Xunit;
 using static Stage;
 
 /// <summary>
-/// The sunroom / free-shape editor (jobs.md §2.E, jobs 70-78) as its user runs it: the player's
+/// The sunroom / free-shape editor as its user runs it: the player's
 /// input lines on the scene the player loads, DrawAnyFrameBootstrap (its 2D camera at (0, 0, -10)
 /// looks at the drawing plane; frames from the dialog start at the origin).
 /// </summary>
@@ -107,7 +107,7 @@ public class SunroomJobsTests
         for (int i = 0; i < xy.Length; i++) Assert.Equal(expected[i], xy[i], 3);
     }
 
-    /// <summary>Job 70: the frame tool opens the shape dialog; a shortcut shape gets one millimetre
+    /// <summary>The frame tool opens the shape dialog; a shortcut shape gets one millimetre
     /// row per length, and OK draws that shape in metres, its inner corners one frame width inside
     /// (under the slanted top, lower by the frame width across the slope).</summary>
     [Fact]
@@ -128,7 +128,7 @@ public class SunroomJobsTests
         Assert.DoesNotContain(Dialog + "button_Ok", Play("wait 20", "show " + Root + "CCOpeEleAnyFrameView"));
     }
 
-    /// <summary>Job 70: dragging a rectangle on the drawing plane draws a custom frame there.</summary>
+    /// <summary>Dragging a rectangle on the drawing plane draws a custom frame there.</summary>
     [Fact]
     public void DraggingARectangleDrawsACustomFrameThere()
     {
@@ -140,7 +140,7 @@ public class SunroomJobsTests
         AssertPoints(new[] { 0.5, 0.25, 0.5, 1.75, 2.5, 1.75, 2.5, 0.25 }, frame.PtOutGroup);
     }
 
-    /// <summary>Job 71: mullion clicks split a frame's opening; glass, GRB, wall and HQB clicks each
+    /// <summary>Mullion clicks split a frame's opening; glass, GRB, wall and HQB clicks each
     /// fill the opening under the mouse; a click on a filled opening adds nothing.</summary>
     [Fact]
     public void ToolClicksSplitAFrameAndFillItsOpenings()
@@ -161,7 +161,7 @@ public class SunroomJobsTests
         Assert.All(frame.GALSARENDrawList, part => Assert.Same(frame.AttachObject.transform, part.AttachObject.transform.parent));
     }
 
-    /// <summary>Job 72: each leaf, door and sash tool fills a four-corner opening with its part.</summary>
+    /// <summary>Each leaf, door and sash tool fills a four-corner opening with its part.</summary>
     [Theory]
     [InlineData("Create_AnyGlassLeaf", typeof(AnyGlassLeaf))]
     [InlineData("Create_AnyDoubleGlassLeaf", typeof(AnyDoubleGlassLeaf))]
@@ -180,7 +180,7 @@ public class SunroomJobsTests
         Assert.Same(made, VirtualSunHouseHelper.GALSARENReleationMap[1]);
     }
 
-    /// <summary>Job 72: a pair of leaves needs a four-corner opening; a screen leaf may join a glass
+    /// <summary>A pair of leaves needs a four-corner opening; a screen leaf may join a glass
     /// leaf in its opening, a second glass leaf may not.</summary>
     [Fact]
     public void LeavesJoinOnlyTheirCounterpartAndPairsNeedFourCorners()
@@ -194,7 +194,7 @@ public class SunroomJobsTests
         Assert.Equal(2, Frames().Last().GALSARENDrawList.Count);
     }
 
-    /// <summary>Job 73: the equal split puts its mullions so that the clicked opening's panes are
+    /// <summary>The equal split puts its mullions so that the clicked opening's panes are
     /// equally wide, and completion glass fills every opening left empty.</summary>
     [Fact]
     public void EqualSplitAndCompletionGlassFillTheFrame()
@@ -215,7 +215,7 @@ public class SunroomJobsTests
         });
     }
 
-    /// <summary>Job 73 (issue 21 item 2): once a pane holds glass, the equal split still splits a
+    /// <summary>Once a pane holds glass, the equal split still splits a
     /// frame drawn after it.</summary>
     [Fact]
     public void EqualSplitSplitsASecondFrameAfterAPaneIsGlazed()
@@ -234,7 +234,7 @@ public class SunroomJobsTests
         public int GetHashCode(double a) => 0;
     }
 
-    /// <summary>Job 73 (issue 17 item 5): completion glass fills the empty openings of every frame,
+    /// <summary>Completion glass fills the empty openings of every frame,
     /// not only of the last one drawn.</summary>
     [Fact]
     public void CompletionGlassFillsTheOpeningsOfEveryFrame()
@@ -246,7 +246,7 @@ public class SunroomJobsTests
         Assert.All(Frames(), frame => Assert.IsType<AnyGlass>(Assert.Single(frame.HoleInfoGroup).GalsarenDrawBase));
     }
 
-    /// <summary>Job 73: the arc split divides a semi-oval's arch into the parts picked in its panel,
+    /// <summary>The arc split divides a semi-oval's arch into the parts picked in its panel,
     /// and the triangle roof fills a triangle.</summary>
     [Fact]
     public void ArcSplitAndTriangleRoofFillTheirShapes()
@@ -264,7 +264,7 @@ public class SunroomJobsTests
         Assert.IsType<AnyTriRoof>(Occupant(Frames().Single(), 1.5, 0.5));
     }
 
-    /// <summary>Job 73: undo of a triangle roof leaves its frame's object as it was before the roof.</summary>
+    /// <summary>Undo of a triangle roof leaves its frame's object as it was before the roof.</summary>
     [Fact]
     public void UndoOfATriangleRoofLeavesNothingUnderItsFrame()
     {
@@ -276,7 +276,7 @@ public class SunroomJobsTests
         Assert.Equal(children, frame.childCount);
     }
 
-    /// <summary>Job 74: a double-clicked mullion opens its panel with its offset; the offset typed and
+    /// <summary>A double-clicked mullion opens its panel with its offset; the offset typed and
     /// entered moves it and the glass beside it follows; undo puts it back.</summary>
     [Fact]
     public void MullionPanelMovesTheDoubleClickedMullion()
@@ -299,7 +299,7 @@ public class SunroomJobsTests
         Assert.Equal(area, glass.Area, 6);
     }
 
-    /// <summary>Job 74 (issue 17 item 4): the width typed in the panel its size label opens resizes a
+    /// <summary>The width typed in the panel its size label opens resizes a
     /// right triangle (right, up).</summary>
     [Fact]
     public void FrameValuePanelResizesARightTriangleOnTheRightUp()
@@ -315,7 +315,7 @@ public class SunroomJobsTests
         AssertPoints(new double[] { 0, 2, 2.5, 2, 2.5, 0 }, frame.PtOutGroup);
     }
 
-    /// <summary>Job 74 (issue 22 item 3): a leaf's panel (its bar selected, then the edit button)
+    /// <summary>A leaf's panel (its bar selected, then the edit button)
     /// opens it to 45°, and the saved design reopens it so.</summary>
     [Fact]
     public void LeafPanelOpensTheLeafToTheAngleSavedWithTheDesign()
@@ -328,7 +328,7 @@ public class SunroomJobsTests
         Assert.Equal(45, ((AnyLeaf)Occupant(Frames().Single(), 2.25, 1)).Angle);
     }
 
-    /// <summary>Job 74: a double click on a leaf's bar opens the leaf's panel, as its edit button does.</summary>
+    /// <summary>A double click on a leaf's bar opens the leaf's panel, as its edit button does.</summary>
     [Fact]
     public void DoubleClickOnALeafsBarOpensItsPanel()
     {
@@ -340,7 +340,7 @@ public class SunroomJobsTests
         Assert.True(VirtualSunHouseHelper.ModiLeafObject.activeSelf);
     }
 
-    /// <summary>Job 74 (issue 22 item 4): a double leaf's panel changes its join type, and the saved
+    /// <summary>A double leaf's panel changes its join type, and the saved
     /// design reopens it so.</summary>
     [Fact]
     public void DoubleLeafPanelChangesTheJoinTypeSavedWithTheDesign()
@@ -353,7 +353,7 @@ public class SunroomJobsTests
         Assert.Equal(BarJoinType.StraightV, ((AnyDoubleLeaf)Occupant(Frames().Single(), 1.5, 1)).BarJoinType);
     }
 
-    /// <summary>Job 74 (issue 22 item 1): a double click on a frame's corner opens the corner join
+    /// <summary>A double click on a frame's corner opens the corner join
     /// panel, one row per corner; the join type picked in a row and submitted is the corner's, and the
     /// panel opened again shows it.</summary>
     [Fact]
@@ -370,7 +370,7 @@ public class SunroomJobsTests
         Assert.Contains(Row + "StraightV Toggle=on", Play(Click(3, 2), Click(3, 2), "wait 2", "show " + Panel));
     }
 
-    /// <summary>Job 74 (issue 22 item 2): a click on the span between two mullions opens the span
+    /// <summary>A click on the span between two mullions opens the span
     /// panel; the span typed with the left side picked moves the left mullion: the span's label
     /// shows it and the leaf beside it is quoted larger.</summary>
     [Fact]
@@ -396,7 +396,7 @@ public class SunroomJobsTests
         Assert.Equal(area + shift * 1.9, (double)quotation.Single(item => (string)item["Guid"] == leaf.Guid.ToString())["PriceCount"], 3);
     }
 
-    /// <summary>Job 75: a frame's own side cannot be deleted; delete removes the selected mullion and
+    /// <summary>A frame's own side cannot be deleted; delete removes the selected mullion and
     /// the glass that rests on it and merges its openings; undo brings both back and redo deletes them
     /// again.</summary>
     [Fact]
@@ -419,7 +419,7 @@ public class SunroomJobsTests
         Assert.Equal(new[] { "AnyFrame" }, Parts());
     }
 
-    /// <summary>Job 75: the confirmed reset clears the drawing and its history, so the next frame
+    /// <summary>The confirmed reset clears the drawing and its history, so the next frame
     /// starts the ids again; a cancelled one keeps them.</summary>
     [Fact]
     public void ConfirmedResetClearsTheDrawingAndItsHistory()
@@ -444,7 +444,7 @@ public class SunroomJobsTests
     /// start reopens the design last saved under the export name.</summary>
     static readonly string[] Reload = { "click CtrBtnMgr/DoReload", "click " + Root + "ResetConfirmObject/button_Ok", "wait 10" };
 
-    /// <summary>Job 76 (issue 17 item 6): the confirmed save writes the picture, the command log, the
+    /// <summary>The confirmed save writes the picture, the command log, the
     /// quotation, the animation data and the model under one new name in the maps folder, next to the
     /// window designs; the reloaded scene reopens the design from that name.</summary>
     [Fact]
@@ -470,7 +470,7 @@ public class SunroomJobsTests
         Assert.Equal(1.5, Frames().Single().VBarList.Single().P1M.x, 6);
     }
 
-    /// <summary>Job 76: a design whose first frame is an arch (a semi-oval, its outline two points)
+    /// <summary>A design whose first frame is an arch (a semi-oval, its outline two points)
     /// saves, and the reloaded scene reopens it with its arc split.</summary>
     [Fact]
     public void ArchedDesignSavesAndReopens()
@@ -485,7 +485,7 @@ public class SunroomJobsTests
         Assert.Equal(6, Assert.IsType<AnyArc>(Occupant(Frames().Single(), 1.5, 0.5)).PartCount);
     }
 
-    /// <summary>Job 78: the 3D button builds an arch's dividing bars as boxes; the arch keeps its two bars.</summary>
+    /// <summary>The 3D button builds an arch's dividing bars as boxes; the arch keeps its two bars.</summary>
     [Fact]
     public void ThreeDModeBuildsTheArchDividingBarsAsBoxes()
     {
@@ -499,7 +499,7 @@ public class SunroomJobsTests
         Assert.All(arc.AnyMullionBarList, bar => Assert.Equal(24, bar.AttachObject.GetComponent<MeshFilter>().sharedMesh.vertices.Length));
     }
 
-    /// <summary>Job 76 (issue 20 item 5): with OBJ ticked, the save writes the model as an OBJ file,
+    /// <summary>With OBJ ticked, the save writes the model as an OBJ file,
     /// past the objects that hold no mesh.</summary>
     [Fact]
     public void SaveWithObjTickedWritesTheModelAsObj()
@@ -511,7 +511,7 @@ public class SunroomJobsTests
         Assert.Contains("\nf ", File.ReadAllText(VirtualCCHelper.MapsFolderPath + SunHouseHelper.ExportName + ".obj"));
     }
 
-    /// <summary>Job 76: the saved log replays edits and deletions too: the reopened design has the
+    /// <summary>The saved log replays edits and deletions too: the reopened design has the
     /// mullion where it was moved and no deleted leaf.</summary>
     [Fact]
     public void ReopenedDesignReplaysItsEditsAndDeletions()
@@ -526,7 +526,7 @@ public class SunroomJobsTests
         Assert.Equal(6, VirtualSunHouseHelper.undoList.Count);
     }
 
-    /// <summary>Job 76: a save the host asked to enter in the windows storage (it names the export and
+    /// <summary>A save the host asked to enter in the windows storage (it names the export and
     /// sets the flag) files its name under the frame's corner count, once.</summary>
     [Fact]
     public void SaveForTheWindowsStorageFilesTheNameUnderTheCornerCount()
@@ -541,7 +541,7 @@ public class SunroomJobsTests
         Assert.True(File.Exists(VirtualCCHelper.MapsFolderPath + "sunroom-1.fbx"));
     }
 
-    /// <summary>Job 77: the series list comes from the server; picking a series sets the mullion and
+    /// <summary>The series list comes from the server; picking a series sets the mullion and
     /// leaf widths and rebuilds the drawing with them.</summary>
     [Fact]
     public void PickingAProductSeriesRebuildsTheDrawingWithItsWidths()
@@ -560,7 +560,7 @@ public class SunroomJobsTests
         Assert.Equal(new[] { "AnyFrame", "MullionBar", "AnyGlass", "AnyGlassLeaf" }, Parts());
     }
 
-    /// <summary>Job 78: the 3D button recalculates the drawing for 3D, where a wall grows past the
+    /// <summary>The 3D button recalculates the drawing for 3D, where a wall grows past the
     /// frame, and the 2D button brings it back.</summary>
     [Fact]
     public void ThreeDModeGrowsWallsAndTwoDModeRestoresThem()
