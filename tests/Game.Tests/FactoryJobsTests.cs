@@ -88,7 +88,7 @@ public class FactoryJobsTests
     static string Config(string file) => LocalDB + "Config/" + file;
     static string Maps => LocalDB + "MapsFolder/";
 
-    // ---- 33. Sync factory maps ----
+    // ---- Sync factory maps ----
 
     /// <summary>
     /// A design the factory server keeps, as a save leaves it: its record, and when it is a
@@ -144,7 +144,7 @@ public class FactoryJobsTests
         Assert.False(File.Exists(Config(VirtualCCHelper.LocalFactoryMapsFileName)));
     }
 
-    // ---- 34-36. List, open, draw and delete factory maps ----
+    // ---- List, open, draw and delete factory maps ----
 
     /// <summary>The factory's two maps, synced at the start.</summary>
     static void FactoryMapsSynced()
@@ -197,7 +197,7 @@ public class FactoryJobsTests
         Assert.Single(Rows(Play("show " + FactoryMaps + "TargetGroup"), FactoryMaps + "TargetGroup/"));
     }
 
-    // ---- 37. Download map QR codes ----
+    // ---- Download map QR codes ----
 
     /// <summary>On Android the factory maps' QR codes come down from the object store, beside a copy of each map's picture.</summary>
     [Fact]
@@ -217,7 +217,7 @@ public class FactoryJobsTests
         Assert.True(File.Exists(codes + Guid1 + ".png"));
     }
 
-    // ---- 38. Local project and product library ----
+    // ---- Local project and product library ----
 
     static readonly string[] DesignFiles = { "", "S.png", "L.png", "CCData", "WHData" };
 
@@ -443,7 +443,7 @@ public class FactoryJobsTests
         Assert.Equal(kjl, File.Exists(LocalDB + "KJLRemoteData/window.json"));
     }
 
-    // ---- 39. Import a template by QR code ----
+    // ---- Import a template by QR code ----
 
     /// <summary>The QR profile the platform keeps for the code TP001, naming the map.</summary>
     static void Profile(string map) =>
@@ -534,7 +534,7 @@ public class FactoryJobsTests
         }
     }
 
-    // ---- 41-42. Order form and quote ----
+    // ---- Order form and quote ----
 
     /// <summary>
     /// The factory's catalogue: Windows > Casement > C60 (product 5), priced by its price table at
@@ -694,7 +694,7 @@ public class FactoryJobsTests
         Assert.Contains("C60", Read(Config(VirtualCCHelper.LocalProduceFileName)));
     }
 
-    // ---- 43. Resend a saved order ----
+    // ---- Resend a saved order ----
 
     /// <summary>The factory server keeps the order file it is sent; a file that is no order is refused.</summary>
     [Theory]
@@ -715,7 +715,7 @@ public class FactoryJobsTests
         Assert.Equal(status == CCOrderStatus.SendSuccess ? "g-Door" : null, (string)kept?["CcOrderDataList"][0]["guid"]);
     }
 
-    // ---- 44. Main orders, status, contract and signature ----
+    // ---- Main orders, status, contract and signature ----
 
     /// <summary>
     /// The main order the order form sent (group guid M1) as this device keeps it, and its one
@@ -810,7 +810,7 @@ public class FactoryJobsTests
         Assert.Empty(Site.Asked("GET", "http://files.example/M1-1.png"));
     }
 
-    // ---- 45. Settings ----
+    // ---- Settings ----
 
     const string Settings = "CCMainRoot/CCSettingView/";
 
