@@ -69,7 +69,7 @@ namespace Assets.Scripts.Models {
 		Update_SecurityFrame,
 
 		// Bounds of the command-id ranges that GetCmdID returns (create 100-114, update 500-524,
-		// delete 800), which CCCenterView.2.cs compares ids against.
+		// delete 800), which CCCenterView.Edit.cs compares ids against.
 		Edit_Frame = 500,
 		Delete_Frame = 800,
 		Other_Command = 900,
