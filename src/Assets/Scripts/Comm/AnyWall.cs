@@ -139,7 +139,7 @@ namespace Assets.Scripts.Comm
                     // With holes and FastQuick, the outline comes from the frame's own bars. They
                     // are offset by one frame width plus a random 0.001–0.009 m.
                     List<BarBase> frameBar = new List<BarBase>();
-                    OwnFrame.FrameBarGroup.ForEach(item => { frameBar.Add((BarBase)item); });
+                    OwnFrame.FrameBarGroup.ForEach(item => { frameBar.Add(item); });
                     double _outAdd = ownFrame.FrameWidthM + 0.001f * UnityEngine.Random.Range(1, 10);
                     OutHoleInfo _out1 = new OutHoleInfo(frameBar);
                     _out1.OutValue = _outAdd;

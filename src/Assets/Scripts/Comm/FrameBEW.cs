@@ -976,7 +976,7 @@ namespace Assets.Scripts.Comm
                     // The inner slope line passes through a point on the left edge, barWidth /
                     // cos(ang) below the left-height level. It runs one unit along ang from there.
                     Vector2 tempPt1 = new Vector2(
-                        (float)(P1M.x),
+                        P1M.x,
                         (float)(P1M.y + leftHeightM - barWidth / Math.Cos(tempAng1))
                     );
                     Vector2 tempPt2 = new Vector2(
@@ -1009,7 +1009,7 @@ namespace Assets.Scripts.Comm
                     // 上下两斜线的方向和位置
                     float tempAng1 = VirtualCCHelper.ConvertDegreesToRadians(ang);
                     Vector2 tempPt1 = new Vector2(
-                        (float)(P1M.x),
+                        P1M.x,
                         (float)(P1M.y + leftHeightM - barWidth / Math.Cos(tempAng1))
                     );
                     Vector2 tempPt2 = new Vector2(
@@ -1383,8 +1383,8 @@ namespace Assets.Scripts.Comm
 
             // Holds the two bars the new mullion ends on, frame bars included.
             List<CCBase> ccBases = new List<CCBase>();
-            ccBases.Add(_minBar as CCBase);
-            ccBases.Add(_maxBar as CCBase);
+            ccBases.Add(_minBar);
+            ccBases.Add(_maxBar);
 
             return new BarStruct(newBar, ccBases);
         }

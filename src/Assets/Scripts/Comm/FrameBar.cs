@@ -235,7 +235,7 @@ namespace Assets.Scripts.Comm
 
 
             List<Vector2d> vsc = VirtualSunHouseHelper.WorldToScrren(vertices);
-            bool isInArcPolygon = VirtualSunHouseHelper.IsInPolygon(new Vector2d((double)_touchPt.x, (double)_touchPt.y), vertices);
+            bool isInArcPolygon = VirtualSunHouseHelper.IsInPolygon(new Vector2d(_touchPt.x, _touchPt.y), vertices);
             return isInArcPolygon;
 
         }
@@ -586,10 +586,10 @@ namespace Assets.Scripts.Comm
             vertices[2] = outLineVertices[2] = ownFrame.PtInLapEndGroup[endIndex] - offset;
             vertices[3] = outLineVertices[3] = ownFrame.PtInLapStartGroup[startIndex] - offset;
 
-            UnitPoint v0 = new UnitPoint((double)vertices[0].x, (double)vertices[0].y);
-            UnitPoint v1 = new UnitPoint((double)vertices[1].x, (double)vertices[1].y);
-            UnitPoint v2 = new UnitPoint((double)vertices[2].x, (double)vertices[2].y);
-            UnitPoint v3 = new UnitPoint((double)vertices[3].x, (double)vertices[3].y);
+            UnitPoint v0 = new UnitPoint(vertices[0].x, vertices[0].y);
+            UnitPoint v1 = new UnitPoint(vertices[1].x, vertices[1].y);
+            UnitPoint v2 = new UnitPoint(vertices[2].x, vertices[2].y);
+            UnitPoint v3 = new UnitPoint(vertices[3].x, vertices[3].y);
             Line line = new Line(v0, v1);
             // u is 0 on the outer edge and 1 on the inner edge. v is the distance along the outer
             // edge from corner 0, measured by projecting each corner onto that edge, so a 1.2 long

@@ -313,8 +313,8 @@ namespace Assets.Scripts.Comm
                         {
                             var line = new Line(centerPt, PN);
                             Space space = new Space();
-                            space.Append(new Face(PC, PN) as IGeometry);
-                            space.Append(new Face(PN, PD) as IGeometry);
+                            space.Append(new Face(PC, PN));
+                            space.Append(new Face(PN, PD));
 
                             var intersectPt = Vector2.zero;
                             // The horizontal probe runs outward from the vertex by inRadius:

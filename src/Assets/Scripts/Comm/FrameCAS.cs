@@ -589,10 +589,10 @@ namespace Assets.Scripts.Comm
 
             // Moving half the mullion width to either side of the outPt→inPt centre line gives the
             // two long edges of the curved bar.
-            UnitPoint outlineData3 = outlineData1.Move(-lineData.Normal * (double)_mullionWidthM * 0.5);//内侧边线终点
-            UnitPoint outlineData4 = outlineData1.Move(lineData.Normal * (double)_mullionWidthM * 0.5);//外侧边线终点
-            UnitPoint inlineData3 = inlineData1.Move(-lineData.Normal * (double)_mullionWidthM * 0.5);//内侧终点
-            UnitPoint inlineData4 = inlineData1.Move(lineData.Normal * (double)_mullionWidthM * 0.5);//外侧终点
+            UnitPoint outlineData3 = outlineData1.Move(-lineData.Normal * _mullionWidthM * 0.5);//内侧边线终点
+            UnitPoint outlineData4 = outlineData1.Move(lineData.Normal * _mullionWidthM * 0.5);//外侧边线终点
+            UnitPoint inlineData3 = inlineData1.Move(-lineData.Normal * _mullionWidthM * 0.5);//内侧终点
+            UnitPoint inlineData4 = inlineData1.Move(lineData.Normal * _mullionWidthM * 0.5);//外侧终点
 
             // Each offset edge is pushed 100 times its own length past both ends, so it is long
             // enough to cross both circles.

@@ -174,10 +174,10 @@ namespace Assets.Scripts.Comm
 
 
                 //确定中心
-                Vector2d bar1_p1 = (Vector2d)VirtualSunHouseHelper.GetLineMovePt(prePt, currentPt, prePt, _c, sw * OutValue);
-                Vector2d bar1_p2 = (Vector2d)VirtualSunHouseHelper.GetLineMovePt(prePt, currentPt, currentPt, _c, sw * OutValue);
-                Vector2d bar2_p1 = (Vector2d)VirtualSunHouseHelper.GetLineMovePt(currentPt, nextPt, currentPt, _c, sw * OutValue);
-                Vector2d bar2_p2 = (Vector2d)VirtualSunHouseHelper.GetLineMovePt(currentPt, nextPt, nextPt, _c, sw * OutValue);
+                Vector2d bar1_p1 = VirtualSunHouseHelper.GetLineMovePt(prePt, currentPt, prePt, _c, sw * OutValue);
+                Vector2d bar1_p2 = VirtualSunHouseHelper.GetLineMovePt(prePt, currentPt, currentPt, _c, sw * OutValue);
+                Vector2d bar2_p1 = VirtualSunHouseHelper.GetLineMovePt(currentPt, nextPt, currentPt, _c, sw * OutValue);
+                Vector2d bar2_p2 = VirtualSunHouseHelper.GetLineMovePt(currentPt, nextPt, nextPt, _c, sw * OutValue);
 
                 // Inner radius is the outer radius less the bar width, e.g. outer 1.2 and width
                 // 0.06 give 1.14.

@@ -416,9 +416,9 @@ namespace Assets.Scripts.Comm
         /// </summary>
         public static Vector3 RoundM(Vector3 _value)
         {
-            var _valueX = (decimal)System.Math.Round((decimal)_value.x, 5, MidpointRounding.AwayFromZero);
-            var _valueY = (decimal)System.Math.Round((decimal)_value.y, 5, MidpointRounding.AwayFromZero);
-            var _valueZ = (decimal)System.Math.Round((decimal)_value.z, 5, MidpointRounding.AwayFromZero);
+            var _valueX = System.Math.Round((decimal)_value.x, 5, MidpointRounding.AwayFromZero);
+            var _valueY = System.Math.Round((decimal)_value.y, 5, MidpointRounding.AwayFromZero);
+            var _valueZ = System.Math.Round((decimal)_value.z, 5, MidpointRounding.AwayFromZero);
 
             return new Vector3((float)_valueX, (float)_valueY, (float)_valueZ);
         }
@@ -428,9 +428,9 @@ namespace Assets.Scripts.Comm
         /// </summary>
         public static Vector3 RoundMM(Vector3 _value)
         {
-            var _valueX = (decimal)System.Math.Round((decimal)_value.x, 2, MidpointRounding.AwayFromZero);
-            var _valueY = (decimal)System.Math.Round((decimal)_value.y, 2, MidpointRounding.AwayFromZero);
-            var _valueZ = (decimal)System.Math.Round((decimal)_value.z, 2, MidpointRounding.AwayFromZero);
+            var _valueX = System.Math.Round((decimal)_value.x, 2, MidpointRounding.AwayFromZero);
+            var _valueY = System.Math.Round((decimal)_value.y, 2, MidpointRounding.AwayFromZero);
+            var _valueZ = System.Math.Round((decimal)_value.z, 2, MidpointRounding.AwayFromZero);
 
             return new Vector3((float)_valueX, (float)_valueY, (float)_valueZ);
         }
@@ -440,8 +440,8 @@ namespace Assets.Scripts.Comm
         /// </summary>
         public static Vector2 RoundM(Vector2 _value)
         {
-            var _valueX = (decimal)System.Math.Round((decimal)_value.x, 5, MidpointRounding.AwayFromZero);
-            var _valueY = (decimal)System.Math.Round((decimal)_value.y, 5, MidpointRounding.AwayFromZero);
+            var _valueX = System.Math.Round((decimal)_value.x, 5, MidpointRounding.AwayFromZero);
+            var _valueY = System.Math.Round((decimal)_value.y, 5, MidpointRounding.AwayFromZero);
 
             return new Vector2((float)_valueX, (float)_valueY);
         }
@@ -450,8 +450,8 @@ namespace Assets.Scripts.Comm
         /// </summary>
         public static Vector2 RoundMM(Vector2 _value)
         {
-            var _valueX = (decimal)System.Math.Round((decimal)_value.x, 2, MidpointRounding.AwayFromZero);
-            var _valueY = (decimal)System.Math.Round((decimal)_value.y, 2, MidpointRounding.AwayFromZero);
+            var _valueX = System.Math.Round((decimal)_value.x, 2, MidpointRounding.AwayFromZero);
+            var _valueY = System.Math.Round((decimal)_value.y, 2, MidpointRounding.AwayFromZero);
 
             return new Vector2((float)_valueX, (float)_valueY);
         }
@@ -461,18 +461,14 @@ namespace Assets.Scripts.Comm
         public static float RoundM(float _value)
         {
 
-            var _value1 = (decimal)System.Math.Round((decimal)_value, 5, MidpointRounding.AwayFromZero);
-
-            return (float)_value1;
+            return (float)System.Math.Round((decimal)_value, 5, MidpointRounding.AwayFromZero);
         }
         /// <summary>
         /// Single-value two-place rounding, e.g. 0.125 becomes 0.13.
         /// </summary>
         public static float RoundMM(float _value)
         {
-            var _value1 = (decimal)System.Math.Round((decimal)_value, 2, MidpointRounding.AwayFromZero);
-
-            return (float)_value1;
+            return (float)System.Math.Round((decimal)_value, 2, MidpointRounding.AwayFromZero);
         }
         /// <summary>
         /// 计算角度
@@ -1188,7 +1184,7 @@ namespace Assets.Scripts.Comm
             // Moves _oriPt by _width along the Normal of the line through the two points; the line
             // only supplies the direction, so _oriPt need not lie on it.
             var line = new Line(_lineStart, _lineEnd);
-            var pt1 = new UnitPoint((double)_oriPt.x, (double)_oriPt.y);
+            var pt1 = new UnitPoint(_oriPt.x, _oriPt.y);
             var resultPt = pt1.Move(line.Normal * _width);
 
             return new Vector2((float)resultPt.X, (float)resultPt.Y);
