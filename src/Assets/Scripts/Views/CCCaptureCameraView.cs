@@ -463,7 +463,7 @@ namespace Assets.Scripts.Views
             foreach (Transform childg in _obj.transform)
             {
                 {
-                    var child = childg as Transform;
+                    var child = childg;
                     UpdateAllText(child.gameObject, _value);
                 }
             }
@@ -782,8 +782,8 @@ namespace Assets.Scripts.Views
         private Texture2D ScaleTexture(Texture2D source, int targetWidth, int targetHeight)
         {
             Texture2D result = new Texture2D(targetWidth, targetHeight, source.format, false);
-            float incX = 1.0f / (float) targetWidth;
-            float incY = 1.0f / (float) targetHeight;
+            float incX = 1.0f / targetWidth;
+            float incY = 1.0f / targetHeight;
             for (int i = 0; i < result.height; ++i)
             {
                 for (int j = 0; j < result.width; ++j)

@@ -85,14 +85,14 @@ namespace Assets.Scripts.Views
                     UpdateFrameParameter.PreData.BarJonType = baseFrame.BarJoinType;
                     // Wall height is not taken from the source and is always 0. The bar info modes
                     // are fixed to Right and Down below.
-                    UpdateFrameParameter.PreData.WallHeightMM = (float) (0);
+                    UpdateFrameParameter.PreData.WallHeightMM = 0;
                     UpdateFrameParameter.PreData.P1MM = baseFrame.p1;
                     UpdateFrameParameter.PreData.P2MM = baseFrame.p2;
                     UpdateFrameParameter.PreData.hBarInfoModeEnum = HBarInfoModeEnum.Right;
                     UpdateFrameParameter.PreData.vBarInfoModeEnum = VBarInfoModeEnum.Down;
 
                     UpdateFrameParameter.CurrentData.BarJonType = baseFrame.BarJoinType;
-                    UpdateFrameParameter.CurrentData.WallHeightMM = (float) (0);
+                    UpdateFrameParameter.CurrentData.WallHeightMM = 0;
                     UpdateFrameParameter.CurrentData.P1MM = baseFrame.p1;
                     UpdateFrameParameter.CurrentData.P2MM = baseFrame.p2;
                     UpdateFrameParameter.CurrentData.hBarInfoModeEnum = HBarInfoModeEnum.Right;

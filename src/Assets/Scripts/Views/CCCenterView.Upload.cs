@@ -218,7 +218,7 @@ namespace Assets.Scripts.Views
             yield return new WaitForSeconds(0.1f);
 
             // Exporting a clone leaves the live scene object untouched.
-            GameObject target = GameObject.Instantiate(VirtualCCHelper.RootGroupObject) as GameObject;
+            GameObject target = GameObject.Instantiate(VirtualCCHelper.RootGroupObject);
             target.name = "OutPut";
             ComExport comExport = ComponentTools.CheckComponent<ComExport>(target);
             comExport.RefrenceGameObject();

@@ -162,7 +162,7 @@ namespace Assets.Scripts.Views
 
             items.ForEach(item =>
             {
-                var _item = (GameObject)GameObject.Instantiate(_itemPrefab) as GameObject;
+                var _item = (GameObject)GameObject.Instantiate(_itemPrefab);
                 _item.name = "Item";
                 _item.transform.SetParent(TargetGroup.transform);
                 // Scale is reset after SetParent, because SetParent keeps world scale by changing

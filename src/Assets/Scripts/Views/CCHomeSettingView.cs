@@ -32,7 +32,7 @@ namespace Assets.Scripts.Views
             // Clearing asks for confirmation first, and only a confirmed answer deletes anything.
             delCacheBtn.OnClickAsObservable().Subscribe(_ =>
             {
-                var identifyConfirmGameObject = (GameObject)GameObject.Instantiate(Resources.Load("Prefab/Comm/IdentifyConfirm", typeof(GameObject))) as GameObject;
+                var identifyConfirmGameObject = (GameObject)GameObject.Instantiate(Resources.Load("Prefab/Comm/IdentifyConfirm", typeof(GameObject)));
                 identifyConfirmGameObject.SetActive(true);
 
                 var identifyConfirmManager = identifyConfirmGameObject.GetComponent<IdentifyConfirmManager>();

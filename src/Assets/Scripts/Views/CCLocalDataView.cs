@@ -51,7 +51,7 @@ namespace Assets.Scripts.Views
 
         internal void Init()
         {
-            loading_Center_Image = targetSyncServer.Find("LoadingPanel/Loading/Center").GetComponent<Image>() as Image;
+            loading_Center_Image = targetSyncServer.Find("LoadingPanel/Loading/Center").GetComponent<Image>();
             loading_num_Text = targetSyncServer.Find("LoadingPanel/PercentNum").GetComponent<Text>();
 
             nowProcess = 0;

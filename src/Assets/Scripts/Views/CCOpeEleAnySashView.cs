@@ -46,7 +46,7 @@ namespace Assets.Scripts.Views
 
             // Every click creates a new GUI_Sash instance, and each one it creates updates the
             // same field.
-            GameObject SashSelection = (GameObject)GameObject.Instantiate(Resources.Load("Prefab/AnyFrame/GUI/GUI_Sash", typeof(GameObject))) as GameObject;
+            GameObject SashSelection = (GameObject)GameObject.Instantiate(Resources.Load("Prefab/AnyFrame/GUI/GUI_Sash", typeof(GameObject)));
             SashTypeManager sashTypeManager = SashSelection.GetComponent<SashTypeManager>();
             if (sashTypeManager != null)
             {

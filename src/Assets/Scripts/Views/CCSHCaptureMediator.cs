@@ -50,7 +50,7 @@ namespace Assets.Scripts.Views
             // extension; WriteAllBytes overwrites any existing file with that name.
             string ls_PicSavePath = SunHouseHelper.ExportPath + SunHouseHelper.ExportName + "." + SunHouseHelper.ExportPic;
             SetCamera();
-            StartCoroutine(CaptureTexture(renderCamera, new Rect(0f, 0f, (float)Screen.width, (float)Screen.height), ls_PicSavePath));
+            StartCoroutine(CaptureTexture(renderCamera, new Rect(0f, 0f, Screen.width, Screen.height), ls_PicSavePath));
         }
 
         /// <summary>

@@ -513,7 +513,7 @@ namespace Assets.Scripts.Views
             {
                 Canvas loadingCanvas = loadAsync.GetComponent<Canvas>();
                 loadingCanvas.enabled = true;
-                LoadingScene scene = (LoadingScene)loadAsync.GetComponent<LoadingScene>();
+                LoadingScene scene = loadAsync.GetComponent<LoadingScene>();
                 scene.LoaderScene(currentLevel);
             }
         }

@@ -817,7 +817,7 @@ namespace Assets.Scripts.Views
             _angleText.text = _leaf.Angle.ToString();
             // If this changes the slider, SliderValueChange fires and Refresh runs once more,
             // nested, before this call continues.
-            _angleValue.value = (float)(_leaf.Angle);
+            _angleValue.value = _leaf.Angle;
             #endregion
 
             #region Optional面板数据
