@@ -46,7 +46,7 @@ public class CCChildOrderMgr : MonoBehaviour
         var index = 1;
         childGroupList.ForEach(x =>
         {
-            var ChildOrderItem = (GameObject)GameObject.Instantiate(childOrderItemPrefab) as GameObject;
+            var ChildOrderItem = (GameObject)GameObject.Instantiate(childOrderItemPrefab);
             ChildOrderItem.transform.SetParent(ContentTarget.transform);
             var ccChildOrderItem = ChildOrderItem.GetComponent<CCChildOrderItem>();
             if(ccChildOrderItem!=null)

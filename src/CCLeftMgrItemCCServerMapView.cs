@@ -32,7 +32,7 @@ public class CCLeftMgrItemCCServerMapView : MonoBehaviour
     {
         var rect = GetComponent<RectTransform>();
         rect.sizeDelta = new Vector2(0, 185.3f);
-        Sprite sprite = (Sprite)Resources.Load("Textures/Main/上拉@3x", typeof(Sprite)) as Sprite;
+        Sprite sprite = (Sprite)Resources.Load("Textures/Main/上拉@3x", typeof(Sprite));
  
         operationButtonGameObject.GetComponent<Image>().sprite = sprite;
     }

@@ -655,7 +655,7 @@ internal class UpdateCmd_Frame : ICmd
         // A parameter of any other type makes Execute do nothing.
         if (_paramterObj.type == CommandType.Update_Frame)
         {
-            var param = _paramterObj as UIFrameParameter;
+            var param = _paramterObj;
             // The null test must come before the AttachObject test, which would otherwise throw on
             // a missing frame.
             if (param.Frame == null)
@@ -694,7 +694,7 @@ internal class UpdateCmd_Frame : ICmd
     {
         if (_paramterObj.type == CommandType.Update_Frame)
         {
-            var param = _paramterObj as UIFrameParameter;
+            var param = _paramterObj;
             // Undo may run on a command whose frame was never set, so it looks up the frame the
             // same way Execute does.
             if (param.Frame == null)

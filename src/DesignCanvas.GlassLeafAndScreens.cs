@@ -54,7 +54,7 @@ internal partial class DesignCanvas : MonoBehaviour
       glassLeaf.AttachObject = glassLeafObject;
       // The sash is instantiated under the frame object, so PosOffset3M is a local offset from
       // that frame.
-      glassLeafObject.transform.localPosition = (Vector3)glassLeaf.PosOffset3M;
+      glassLeafObject.transform.localPosition = glassLeaf.PosOffset3M;
 
       //创建扇
       var mf = glassLeafObject.GetComponent<MeshFilter>();

@@ -403,7 +403,7 @@ partial class DesignCanvas : MonoBehaviour
         if (glass.Gt_Normal != null)
         {
             GameObject prefab = Resources.Load("Prefab/Draw/GTNormal", typeof(GameObject)) as GameObject;
-            GameObject glassGT_NormalObject = Instantiate(prefab) as GameObject;
+            GameObject glassGT_NormalObject = Instantiate(prefab);
             glassGT_NormalObject.name = "GTNormal-" + Math.Abs(Guid.NewGuid().ToString().GetHashCode());
             MeshFilter glassGT_NormalObject_MF = glassGT_NormalObject.GetComponent<MeshFilter>();
 
@@ -438,7 +438,7 @@ partial class DesignCanvas : MonoBehaviour
                 return;
 
             GameObject prefab = Resources.Load("Prefab/Draw/GTCC", typeof(GameObject)) as GameObject;
-            GameObject glassGT_CCObject = Instantiate(prefab) as GameObject;
+            GameObject glassGT_CCObject = Instantiate(prefab);
             glassGT_CCObject.name = "GTCC-" + Math.Abs(Guid.NewGuid().ToString().GetHashCode());
             MeshFilter glassGT_CCObject_MF = glassGT_CCObject.GetComponent<MeshFilter>();
 

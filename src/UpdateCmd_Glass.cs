@@ -42,7 +42,7 @@ class UpdateCmd_Glass : ICmd
         // A parameter built for another CommandType makes this a no-op.
         if(_paramterObj.type == CommandType.Update_Glass)
             {
-                UIGlassParameter paramter = _paramterObj as UIGlassParameter;
+                UIGlassParameter paramter = _paramterObj;
                 // The pane is looked up by TargetID on first use. Until Execute or Undo has run
                 // once, GetCCBase returns null.
                 if (paramter.Glass == null)
@@ -81,7 +81,7 @@ class UpdateCmd_Glass : ICmd
       
         if (_paramterObj.type == CommandType.Update_Glass)
             {
-                UIGlassParameter paramter = _paramterObj as UIGlassParameter;
+                UIGlassParameter paramter = _paramterObj;
                 // Undo may be the first call on this command, so it repeats the same lazy lookup.
                 if (paramter.Glass == null)
                 {
@@ -157,7 +157,7 @@ class UpdateCmd_Glass : ICmd
         {
             if(_paramterObj.type == CommandType.Update_FrameTF)
             {
-                UIFrameTFParameter paramter = _paramterObj as UIFrameTFParameter;
+                UIFrameTFParameter paramter = _paramterObj;
                 // The frame is looked up lazily by TargetID, the same way as the glass pane.
                 if (paramter.Frame == null)
                 {
@@ -195,7 +195,7 @@ class UpdateCmd_Glass : ICmd
         {
             if (_paramterObj.type == CommandType.Update_FrameTF)
             {
-                UIFrameTFParameter paramter = _paramterObj as UIFrameTFParameter;
+                UIFrameTFParameter paramter = _paramterObj;
                 if (paramter.Frame == null)
                 {
                     paramter.Frame = VirtualCCHelper.ReleationMap[paramter.TargetID] as global::Assets.Scripts.Comm.FrameTF;
@@ -267,7 +267,7 @@ class UpdateCmd_Glass : ICmd
         {
             if (_paramterObj.type == CommandType.Update_Offset)
             {
-                UICCBaseOffsetParameter paramter = _paramterObj as UICCBaseOffsetParameter;
+                UICCBaseOffsetParameter paramter = _paramterObj;
                 if (paramter.ccBase == null)
                 {
                     // The entry is cast to Frame. Anything that is not a Frame casts to null, and
@@ -432,7 +432,7 @@ class UpdateCmd_Glass : ICmd
         {
             if (_paramterObj.type == CommandType.Update_Offset)
             {
-                UICCBaseOffsetParameter paramter = _paramterObj as UICCBaseOffsetParameter;
+                UICCBaseOffsetParameter paramter = _paramterObj;
                 if (paramter.ccBase == null)
                 {
                     paramter.ccBase = VirtualCCHelper.ReleationMap[paramter.TargetID] as global::Assets.Scripts.Comm.Frame;
@@ -628,7 +628,7 @@ class UpdateCmd_Glass : ICmd
         {
             if (_paramterObj.type == CommandType.Update_Wall)
             {
-                UIWallParameter paramter = _paramterObj as UIWallParameter;
+                UIWallParameter paramter = _paramterObj;
                 if (paramter.Wall == null)
                 {
                     paramter.Wall = VirtualCCHelper.ReleationMap[paramter.TargetID] as global::Assets.Scripts.Comm.Wall;
@@ -653,7 +653,7 @@ class UpdateCmd_Glass : ICmd
         {
             if (_paramterObj.type == CommandType.Update_Wall)
             {
-                UIWallParameter paramter = _paramterObj as UIWallParameter;
+                UIWallParameter paramter = _paramterObj;
                 if (paramter.Wall == null)
                 {
                     paramter.Wall = VirtualCCHelper.ReleationMap[paramter.TargetID] as global::Assets.Scripts.Comm.Wall;

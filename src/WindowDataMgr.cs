@@ -28,7 +28,7 @@ public class WindowDataMgr : MonoBehaviour
         {
             _nowprocess ++;
         }
-        processBar.fillAmount = (float)_nowprocess / 100.0f;
+        processBar.fillAmount = _nowprocess / 100.0f;
         info.text = "窗型加载进度：" + _nowprocess + "%";
         
     }
