@@ -389,15 +389,15 @@ namespace Zentanex.Unity.Communication.Client.OData
             MonoBehaviour.print("begin get meta:" + metaUrl);
             httpClient.BeginGetHttpContent(metaUrl, result =>
             {
-                var entities = ((XmlNode)result.DocumentElement).ChildNodes[0].ChildNodes[0].ChildNodes.Cast<XmlNode>().Where(node => { return node.Name == "EntityType"; });
+                var entities = result.DocumentElement.ChildNodes[0].ChildNodes[0].ChildNodes.Cast<XmlNode>().Where(node => { return node.Name == "EntityType"; });
                 foreach (var item in entities)
                 {
                     //get porpetys
                     var porperties = item.ChildNodes.Cast<XmlNode>().Where(p => { return p.Name == "Property"; }).Select(p => new Models.ODataProperty
                     {
-                        Name = ((XmlNode)p.Attributes["Name"]).Value,
-                        DataType = this.GetEdmType(((XmlNode)p.Attributes["Type"]).Value),
-                        IsNullable = bool.Parse(((XmlNode)p.Attributes["Nullable"]).Value),
+                        Name = p.Attributes["Name"].Value,
+                        DataType = this.GetEdmType(p.Attributes["Type"].Value),
+                        IsNullable = bool.Parse(p.Attributes["Nullable"].Value),
                          IsPremaryKey = false,
                     }).ToList();
 
@@ -406,18 +406,18 @@ namespace Zentanex.Unity.Communication.Client.OData
                     {
                         foreach (var key in pks.First().ChildNodes)
                         {
-                            var pkFieldName = ((XmlNode)((XmlNode)key).Attributes["Name"]).Value;
+                            var pkFieldName = ((XmlNode)key).Attributes["Name"].Value;
                             porperties.First(p => { return p.Name == pkFieldName; }).IsPremaryKey = true;
                         }
                     }
 
                     var navigations = item.ChildNodes.Cast<XmlNode>().Where(p => { return p.Name == "NavigationProperty"; }).Select(p => new Models.ODataNavigation
                     {
-                        Name = ((XmlNode)p.Attributes["Name"]).Value,
+                        Name = p.Attributes["Name"].Value,
                     }).ToList();
 
-                    var table = new ODataTable(((XmlNode)item.Attributes["Name"]).Value, this.url + "/" + ((XmlNode)item.Attributes["Name"]).Value, false, porperties, navigations, this);
-                    MonoBehaviour.print(((XmlNode)item.Attributes["Name"]).Value);
+                    var table = new ODataTable(item.Attributes["Name"].Value, this.url + "/" + item.Attributes["Name"].Value, false, porperties, navigations, this);
+                    MonoBehaviour.print(item.Attributes["Name"].Value);
                     tables.Add(table.TableName, table);
                 }
                 MonoBehaviour.print("load finished");
@@ -598,7 +598,7 @@ namespace Zentanex.Unity.Communication.Client.OData
                 nsmgr.AddNamespace("zentanex", "http://www.w3.org/2005/Atom");
                 nsmgr.AddNamespace("d", "http://schemas.microsoft.com/ado/2007/08/dataservices");
                 nsmgr.AddNamespace("m", "http://schemas.microsoft.com/ado/2007/08/dataservices/metadata");
-                this.Rows = ((XmlNode)doc).SelectNodes("//zentanex:entry", nsmgr).Cast<XmlNode>().Select(entry => { return new ODataEntity(entry, nsmgr, this.PropertDefinations, this.NavigationDefinations, this.currentContext); }).ToList();
+                this.Rows = doc.SelectNodes("//zentanex:entry", nsmgr).Cast<XmlNode>().Select(entry => { return new ODataEntity(entry, nsmgr, this.PropertDefinations, this.NavigationDefinations, this.currentContext); }).ToList();
 
                 fillAsyncCompleted();
             });
