@@ -516,10 +516,10 @@ public static class Scenes
             return found ?? Create(type, owner.transform);
         }
         if (!typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject)) return Activator.CreateInstance(type, true);
-        if (Same.TryGetValue((owner.GetType(), name), out var same) && same() is GameObject own) return type == typeof(Transform) ? own.transform : (object)own;
+        if (Same.TryGetValue((owner.GetType(), name), out var same) && same() is GameObject own) return type == typeof(Transform) ? own.transform : own;
         var go = Host.Placeholder(name);
         go.transform.SetParent(owner.transform, false);
-        object value = type == typeof(GameObject) ? go : (object)go.AddComponent(type);
+        object value = type == typeof(GameObject) ? go : go.AddComponent(type);
         for (var t = owner.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
             if (Parts.TryGetValue((t, name), out var part)) part(go);
         return value;

@@ -38,7 +38,7 @@ namespace UnityEngine
             if (systemTypeInstance == typeof(GameObject) || typeof(Component).IsAssignableFrom(systemTypeInstance))
             {
                 var prefab = new GameObject(name, null) { placeholder = true };
-                asset = systemTypeInstance == typeof(GameObject) ? (Object)prefab : prefab.AddComponent(systemTypeInstance, true);
+                asset = systemTypeInstance == typeof(GameObject) ? prefab : prefab.AddComponent(systemTypeInstance, true);
             }
             else asset = (Object)Activator.CreateInstance(systemTypeInstance, true);
             asset.name = name;

@@ -71,7 +71,7 @@ namespace UnityEngine
             float w = Vector3.Dot(ray.direction, q) * inv;
             if (w < 0f || u + w > 1f) return null;
             float d = Vector3.Dot(e2, q) * inv;
-            return d >= 0f ? d : (float?)null;
+            return d >= 0f ? d : null;
         }
     }
 
