@@ -1815,9 +1815,9 @@ namespace Assets.Scripts.Comm
                         }
                         holeMesh.mesh = GetHoleMesh(x);
                         circleHoleChild.transform.SetParent(AttachObject.transform);
-                        // -0.003 equals HoleZValue. It keeps the hole off the glass plane.
+                        // HoleZValue keeps the hole off the glass plane.
                         circleHoleChild.transform.localPosition = new Vector3((holePosition - CenterPtM).x,
-                            (holePosition - CenterPtM).y, -0.003f);
+                            (holePosition - CenterPtM).y, HoleZValue);
                     }
                 });
 
@@ -1838,7 +1838,7 @@ namespace Assets.Scripts.Comm
                         holeMesh.mesh = GetHoleMesh(x);
                         rectHoleChild.transform.SetParent(AttachObject.transform);
                         rectHoleChild.transform.localPosition = new Vector3((holePosition - CenterPtM).x,
-                            (holePosition - CenterPtM).y, -0.003f);
+                            (holePosition - CenterPtM).y, HoleZValue);
 
                     }
                 });
@@ -1861,8 +1861,7 @@ namespace Assets.Scripts.Comm
                     }
                     ParentMeshFilter_PressLine.mesh = selfLine;
 
-                    // -0.003 equals LinePressZValue.
-                    linePress.AttachObject.transform.localPosition = new Vector3(0, 0, -0.003f);
+                    linePress.AttachObject.transform.localPosition = new Vector3(0, 0, LinePressZValue);
 
                     if (linePress.LinePressPtList != null)
                     {
