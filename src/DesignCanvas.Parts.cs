@@ -211,7 +211,7 @@ partial class DesignCanvas : MonoBehaviour
                 // is measured from the glass centre: a hole at (1.2, 0.8) on a glass centred at
                 // (1.0, 0.5) lands at (0.2, 0.3, -0.003). The small z offset keeps the hole off
                 // the glass plane.
-                holeOb.transform.localPosition = new Vector3((holePosM - addGlass.CenterPtM).x, (holePosM - addGlass.CenterPtM).y, -0.003f);
+                holeOb.transform.localPosition = new Vector3((holePosM - addGlass.CenterPtM).x, (holePosM - addGlass.CenterPtM).y, Glass.HoleZValue);
                 x.AttachObject = holeOb;
             });
         }
@@ -226,7 +226,7 @@ partial class DesignCanvas : MonoBehaviour
                 MeshFilter holeMeshFilter = holeOb.GetComponent<MeshFilter>();
                 holeMeshFilter.mesh = addGlass.GetHoleMesh(x);
                 holeOb.transform.SetParent(addGlass.AttachObject.transform);
-                holeOb.transform.localPosition = new Vector3((holePosM - addGlass.CenterPtM).x, (holePosM - addGlass.CenterPtM).y, -0.003f);
+                holeOb.transform.localPosition = new Vector3((holePosM - addGlass.CenterPtM).x, (holePosM - addGlass.CenterPtM).y, Glass.HoleZValue);
                 x.AttachObject = holeOb;
             });
         }
@@ -250,7 +250,7 @@ partial class DesignCanvas : MonoBehaviour
             testPress.transform.SetParent(addGlass.AttachObject.transform);
             // Set after SetParent, so this is relative to the glass. The same z offset as the
             // holes keeps the press off the glass plane.
-            testPress.transform.localPosition = new Vector3(0, 0, -0.003f);
+            testPress.transform.localPosition = new Vector3(0, 0, Glass.LinePressZValue);
             addGlass.LinePress.AttachObject = testPress;
             // The point list is passed on only when both the points and the PressLineSelfManager
             // exist. Otherwise the press keeps whatever points the component already has.

@@ -321,7 +321,7 @@ partial class DesignCanvas : MonoBehaviour
                 // Here parenting comes first, so the offset is local to the glass: the hole point
                 // minus the glass centre. For example, hole (1.2, 0.8) and centre (1.0, 0.5) give
                 // (0.2, 0.3), at z -0.003.
-                glassHoleObject.transform.localPosition = new Vector3((_holeOffsetPt - glass.CenterPtM).x, (_holeOffsetPt - glass.CenterPtM).y, -0.003f);
+                glassHoleObject.transform.localPosition = new Vector3((_holeOffsetPt - glass.CenterPtM).x, (_holeOffsetPt - glass.CenterPtM).y, Comm.Glass.HoleZValue);
                 x.AttachObject = glassHoleObject;
             });
         }
@@ -337,7 +337,7 @@ partial class DesignCanvas : MonoBehaviour
 
                 glassHole_MF.mesh = glass.GetHoleMesh(x);
                 glassHoleObject.transform.SetParent(glass.AttachObject.transform);
-                glassHoleObject.transform.localPosition = new Vector3((_holeOffsetPt - glass.CenterPtM).x, (_holeOffsetPt - glass.CenterPtM).y, -0.003f);
+                glassHoleObject.transform.localPosition = new Vector3((_holeOffsetPt - glass.CenterPtM).x, (_holeOffsetPt - glass.CenterPtM).y, Comm.Glass.HoleZValue);
                 x.AttachObject = glassHoleObject;
             });
         }
@@ -371,7 +371,7 @@ partial class DesignCanvas : MonoBehaviour
             glassHole_MF.mesh = linePress_mesh;
 
             glassLinePressObject.transform.SetParent(glass.AttachObject.transform);
-            glassLinePressObject.transform.localPosition = new Vector3(0, 0, -0.003f);
+            glassLinePressObject.transform.localPosition = new Vector3(0, 0, Comm.Glass.LinePressZValue);
             glass.LinePress.AttachObject = glassLinePressObject;
 
             //线压射线拾取数据联动
@@ -415,7 +415,7 @@ partial class DesignCanvas : MonoBehaviour
             glassGT_NormalObject_MF.mesh = glassGT_NormalObject_Mesh;
 
             glassGT_NormalObject.transform.SetParent(glass.AttachObject.transform);
-            glassGT_NormalObject.transform.localPosition = new Vector3(0, 0, -0.0015f);
+            glassGT_NormalObject.transform.localPosition = new Vector3(0, 0, Comm.Glass.GT_NormalZValue);
             glass.Gt_Normal.AttachObject = glassGT_NormalObject;
         }
     }
@@ -474,7 +474,7 @@ partial class DesignCanvas : MonoBehaviour
             glassGT_CCObject_Mesh_MR.material = gt_cc_mat;
 
             glassGT_CCObject.transform.SetParent(glass.AttachObject.transform);
-            glassGT_CCObject.transform.localPosition = new Vector3(0, 0, -0.001f);
+            glassGT_CCObject.transform.localPosition = new Vector3(0, 0, Comm.Glass.GT_CCZValue);
             glass.Gt_CC.AttachObject = glassGT_CCObject;
         }
     }
