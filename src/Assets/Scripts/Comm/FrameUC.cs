@@ -1701,27 +1701,27 @@ namespace Assets.Scripts.Comm
                         // pane hit returns false.
                         if (VirtualCCHelper.CmdType == CommandType.Create_GlassLeaf)
                         {
-                            var test1 = b as ScreenLeaf;
-                            var test2 = b as SecurityFrame;
-                            if (test1 == null && test2==null)
+                            var screenLeaf = b as ScreenLeaf;
+                            var securityFrame = b as SecurityFrame;
+                            if (screenLeaf == null && securityFrame==null)
                             {
                                 return false;
                             }
                         }
                         else if (VirtualCCHelper.CmdType == CommandType.Create_ScreenLeaf)
                         {
-                            var test1 = b as GlassLeaf;
-                            var test2 = b as SecurityFrame;
-                            if (test1 == null && test2 == null)
+                            var glassLeaf = b as GlassLeaf;
+                            var securityFrame = b as SecurityFrame;
+                            if (glassLeaf == null && securityFrame == null)
                             {
                                 return false;
                             }
                         }
                         else if (VirtualCCHelper.CmdType == CommandType.Create_SecurityFrame)
                         {
-                            var test1 = b as GlassLeaf;
-                            var test2 = b as ScreenLeaf;
-                            if (test1 == null && test2 == null)
+                            var glassLeaf = b as GlassLeaf;
+                            var screenLeaf = b as ScreenLeaf;
+                            if (glassLeaf == null && screenLeaf == null)
                             {
                                 return false;
                             }
