@@ -237,26 +237,26 @@ partial class DesignCanvas : MonoBehaviour
             Debug.Log("Glass LinePress is not null");
             // The prefab is loaded by path on every call. The path must match an asset under a
             // Resources folder.
-            UnityEngine.Object testPressPrefab = Resources.Load("Prefab/LinePress", typeof(GameObject));
-            GameObject testPress = GameObject.Instantiate(testPressPrefab) as GameObject;
-            testPress.name = "LinePress-" + Convert.ToString(this.GetGuidHashCode());
-            var meshFilter = testPress.GetComponent<MeshFilter>();
+            UnityEngine.Object linePressPrefab = Resources.Load("Prefab/LinePress", typeof(GameObject));
+            GameObject linePress = GameObject.Instantiate(linePressPrefab) as GameObject;
+            linePress.name = "LinePress-" + Convert.ToString(this.GetGuidHashCode());
+            var meshFilter = linePress.GetComponent<MeshFilter>();
             var mesh = new Mesh();
             mesh.vertices = addGlass.LinePress.Vertices;
             mesh.triangles = addGlass.LinePress.Triangles;
             mesh.uv = addGlass.LinePress.UVS;
             mesh.normals = addGlass.LinePress.Normals;
             meshFilter.mesh = mesh;
-            testPress.transform.SetParent(addGlass.AttachObject.transform);
+            linePress.transform.SetParent(addGlass.AttachObject.transform);
             // Set after SetParent, so this is relative to the glass. The same z offset as the
             // holes keeps the press off the glass plane.
-            testPress.transform.localPosition = new Vector3(0, 0, Glass.LinePressZValue);
-            addGlass.LinePress.AttachObject = testPress;
+            linePress.transform.localPosition = new Vector3(0, 0, Glass.LinePressZValue);
+            addGlass.LinePress.AttachObject = linePress;
             // The point list is passed on only when both the points and the PressLineSelfManager
             // exist. Otherwise the press keeps whatever points the component already has.
             if (addGlass.LinePress.LinePressPtList != null)
             {
-                PressLineSelfManager selfManager = testPress.GetComponent<PressLineSelfManager>();
+                PressLineSelfManager selfManager = linePress.GetComponent<PressLineSelfManager>();
                 if(selfManager != null)
                 {
                     selfManager.VerticesWorld = addGlass.LinePress.LinePressPtList.ToArray();
@@ -352,33 +352,33 @@ partial class DesignCanvas : MonoBehaviour
             }
             if (isArc)
             {
-                CCArcBarView test = bar.GetComponent<CCArcBarView>();
+                CCArcBarView arcBarView = bar.GetComponent<CCArcBarView>();
                 // The view is configured only when newly added. A view already on the prefab keeps
                 // its own _barType.
-                if (test == null)
+                if (arcBarView == null)
                 {
-                    test = bar.AddComponent<CCArcBarView>();
+                    arcBarView = bar.AddComponent<CCArcBarView>();
                     // Only vertical is set here; a horizontal arc bar keeps the component's
                     // default _barType.
                     if (addBar._barPosition == BarPosition.Vertical)
                     {
-                        test._barType = LineBarType.Vertical;
+                        arcBarView._barType = LineBarType.Vertical;
                     }
                 }
             }
             else
             {
-                CCBarView test = bar.GetComponent<CCBarView>();
-                if (test == null)
+                CCBarView barView = bar.GetComponent<CCBarView>();
+                if (barView == null)
                 {
-                    test = bar.AddComponent<CCBarView>();
+                    barView = bar.AddComponent<CCBarView>();
                     if (addBar._barPosition == BarPosition.Horizental)
                     {
-                        test._barType = LineBarType.Horizental;
+                        barView._barType = LineBarType.Horizental;
                     }
                     else if (addBar._barPosition == BarPosition.Vertical)
                     {
-                        test._barType = LineBarType.Vertical;
+                        barView._barType = LineBarType.Vertical;
                     }
                 }
             }
@@ -449,10 +449,10 @@ partial class DesignCanvas : MonoBehaviour
                 }
                 // By default the label runs along the frame's top (P2M.y) between the bars' align
                 // points. Down mode moves it to the bottom (P1M.y).
-                InfoLabel test = new InfoLabel(new Vector2(VList[i].AlignPM.x, frm.P2M.y), new Vector2(VList[i + 1].AlignPM.x, frm.P2M.y), InfoLabelType.Level1, InfoLabelDirection.HorizentalUp);
+                InfoLabel infoLabel = new InfoLabel(new Vector2(VList[i].AlignPM.x, frm.P2M.y), new Vector2(VList[i + 1].AlignPM.x, frm.P2M.y), InfoLabelType.Level1, InfoLabelDirection.HorizentalUp);
                 if(frm.VBarInfoMode == VBarInfoModeEnum.Down)
                 {
-                    test = new InfoLabel(new Vector2(VList[i].AlignPM.x, frm.P1M.y), new Vector2(VList[i + 1].AlignPM.x, frm.P1M.y), InfoLabelType.Level1, InfoLabelDirection.HorizentalDown);
+                    infoLabel = new InfoLabel(new Vector2(VList[i].AlignPM.x, frm.P1M.y), new Vector2(VList[i + 1].AlignPM.x, frm.P1M.y), InfoLabelType.Level1, InfoLabelDirection.HorizentalDown);
                 }
 
                 GameObject infoLabelOb = UnityEngine.Object.Instantiate(_hUpInfoLabelPrefab) as GameObject;
@@ -476,7 +476,7 @@ partial class DesignCanvas : MonoBehaviour
                         var llineRenderer = infoLabelOb.transform.GetChild(j).GetComponent<LineRenderer>();
                         if (llineRenderer != null)
                         {
-                            llineRenderer.SetPositions(test.LLineArray);
+                            llineRenderer.SetPositions(infoLabel.LLineArray);
                         }
                     }
                     else if (infoLabelOb.transform.GetChild(j).name == "RLine")
@@ -484,34 +484,34 @@ partial class DesignCanvas : MonoBehaviour
                         var rlineRenderer = infoLabelOb.transform.GetChild(j).GetComponent<LineRenderer>();
                         if (rlineRenderer != null)
                         {
-                            rlineRenderer.SetPositions(test.RLineArray);
+                            rlineRenderer.SetPositions(infoLabel.RLineArray);
                         }
                     }
                     else if (infoLabelOb.transform.GetChild(j).name == "CValue")
                     {
                         // Uses the world position, so it is set after the label is parented.
-                        infoLabelOb.transform.GetChild(j).transform.position = test.CenterPos;
-                        if (test._infoDir == InfoLabelDirection.HorizentalDown || test._infoDir == InfoLabelDirection.HorizentalUp)
+                        infoLabelOb.transform.GetChild(j).transform.position = infoLabel.CenterPos;
+                        if (infoLabel._infoDir == InfoLabelDirection.HorizentalDown || infoLabel._infoDir == InfoLabelDirection.HorizentalUp)
                         {
                             // The span in millimetres along the label's axis: endpoints at 500 and
                             // 1200 give 700. It is rounded before display and before the threshold
                             // test.
-                            measure = test.P2MM.x - test.P1MM.x;
+                            measure = infoLabel.P2MM.x - infoLabel.P1MM.x;
                         }
-                        else if (test._infoDir == InfoLabelDirection.VerticalLeft || test._infoDir == InfoLabelDirection.VerticalRight)
+                        else if (infoLabel._infoDir == InfoLabelDirection.VerticalLeft || infoLabel._infoDir == InfoLabelDirection.VerticalRight)
                         {
-                            measure = test.P2MM.y - test.P1MM.y;
+                            measure = infoLabel.P2MM.y - infoLabel.P1MM.y;
                         }
                         else
                         {
-                            measure = test.P2MM.x - test.P1MM.x;
+                            measure = infoLabel.P2MM.x - infoLabel.P1MM.x;
                         }
                         TextMesh textMesh = infoLabelOb.transform.GetChild(j).GetComponent<TextMesh>();
                         if(textMesh != null)
                         {
                             measure = VirtualCCHelper.RoundMM(measure);
                             textMesh.text = measure.ToString(VirtualCCHelper.MMAccuracy);
-                            VirtualCCHelper.UpdateTextSize(textMesh, test._infoType);
+                            VirtualCCHelper.UpdateTextSize(textMesh, infoLabel._infoType);
                         }
                     }
                     else
@@ -519,14 +519,14 @@ partial class DesignCanvas : MonoBehaviour
 
                     }
                 }
-                test.AttachObject = infoLabelOb;
+                infoLabel.AttachObject = infoLabelOb;
                 // If the prefab has no CValue child, measure stays 0. The label is then hidden
                 // whenever AncillaryThreshold is above zero.
                 if(measure < VirtualCCHelper.AncillaryThreshold)
                 {
                     infoLabelOb.SetActive(false);
                 }
-                frm.VBarInfoList.Add(test);
+                frm.VBarInfoList.Add(infoLabel);
             }
         }
 
@@ -548,10 +548,10 @@ partial class DesignCanvas : MonoBehaviour
                 {
                     break;
                 }
-                InfoLabel test = new InfoLabel(new Vector2(frm.P1M.x, HList[i].AlignPM.y), new Vector2(frm.P1M.x, HList[i+1].AlignPM.y), InfoLabelType.Level1, InfoLabelDirection.VerticalLeft);
+                InfoLabel infoLabel = new InfoLabel(new Vector2(frm.P1M.x, HList[i].AlignPM.y), new Vector2(frm.P1M.x, HList[i+1].AlignPM.y), InfoLabelType.Level1, InfoLabelDirection.VerticalLeft);
                 if(frm.HBarInfoMode == HBarInfoModeEnum.Right)
                 {
-                    test = new InfoLabel(new Vector2(frm.P2M.x, HList[i].AlignPM.y), new Vector2(frm.P2M.x, HList[i + 1].AlignPM.y), InfoLabelType.Level1, InfoLabelDirection.VerticalRight);
+                    infoLabel = new InfoLabel(new Vector2(frm.P2M.x, HList[i].AlignPM.y), new Vector2(frm.P2M.x, HList[i + 1].AlignPM.y), InfoLabelType.Level1, InfoLabelDirection.VerticalRight);
                 }
 
                 GameObject infoLabelOb = UnityEngine.Object.Instantiate(_vLeftInfoLabelPrefab) as GameObject;
@@ -573,7 +573,7 @@ partial class DesignCanvas : MonoBehaviour
                         var llineRenderer = infoLabelOb.transform.GetChild(j).GetComponent<LineRenderer>();
                         if (llineRenderer != null)
                         {
-                            llineRenderer.SetPositions(test.TLineArray);
+                            llineRenderer.SetPositions(infoLabel.TLineArray);
                         }
                     }
                     else if (infoLabelOb.transform.GetChild(j).name == "BLine")
@@ -581,32 +581,32 @@ partial class DesignCanvas : MonoBehaviour
                         var rlineRenderer = infoLabelOb.transform.GetChild(j).GetComponent<LineRenderer>();
                         if (rlineRenderer != null)
                         {
-                            rlineRenderer.SetPositions(test.BLineArray);
+                            rlineRenderer.SetPositions(infoLabel.BLineArray);
                         }
                     }
                     else if (infoLabelOb.transform.GetChild(j).name == "CValue")
                     {
-                        infoLabelOb.transform.GetChild(j).transform.position = test.CenterPos;
-                        if (test._infoDir == InfoLabelDirection.HorizentalDown || test._infoDir == InfoLabelDirection.HorizentalUp)
+                        infoLabelOb.transform.GetChild(j).transform.position = infoLabel.CenterPos;
+                        if (infoLabel._infoDir == InfoLabelDirection.HorizentalDown || infoLabel._infoDir == InfoLabelDirection.HorizentalUp)
                         {
-                            measure = test.P2MM.x - test.P1MM.x;
+                            measure = infoLabel.P2MM.x - infoLabel.P1MM.x;
                         }
-                        else if (test._infoDir == InfoLabelDirection.VerticalLeft || test._infoDir == InfoLabelDirection.VerticalRight)
+                        else if (infoLabel._infoDir == InfoLabelDirection.VerticalLeft || infoLabel._infoDir == InfoLabelDirection.VerticalRight)
                         {
                             // These labels are VerticalLeft or VerticalRight, so this y branch is
                             // the one taken.
-                            measure = test.P2MM.y - test.P1MM.y;
+                            measure = infoLabel.P2MM.y - infoLabel.P1MM.y;
                         }
                         else
                         {
-                            measure = test.P2MM.x - test.P1MM.x;
+                            measure = infoLabel.P2MM.x - infoLabel.P1MM.x;
                         }
                         TextMesh textMesh = infoLabelOb.transform.GetChild(j).GetComponent<TextMesh>();
                         if(textMesh != null)
                         {
                             measure = VirtualCCHelper.RoundMM(measure);
                             textMesh.text = measure.ToString(VirtualCCHelper.MMAccuracy);
-                            VirtualCCHelper.UpdateTextSize(textMesh, test._infoType);
+                            VirtualCCHelper.UpdateTextSize(textMesh, infoLabel._infoType);
                         }
                     }
                     else
@@ -614,12 +614,12 @@ partial class DesignCanvas : MonoBehaviour
 
                     }
                 }
-                test.AttachObject = infoLabelOb;
+                infoLabel.AttachObject = infoLabelOb;
                 if(measure < VirtualCCHelper.AncillaryThreshold)
                 {
                     infoLabelOb.SetActive(false);
                 }
-                frm.HBarInfoList.Add(test);
+                frm.HBarInfoList.Add(infoLabel);
             }
         }
         #endregion
