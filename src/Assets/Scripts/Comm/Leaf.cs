@@ -1489,8 +1489,8 @@ public class Leaf : Assets.Scripts.Interface.CCBase
                 Debug.Log("Glass LinePress is not null");
                 // Requires a prefab at Resources/Prefab/LinePress. The name suffix is taken from
                 // the hash of a new GUID so that several press lines can be told apart by name.
-                UnityEngine.Object glassObject = Resources.Load("Prefab/LinePress", typeof(GameObject));
-                GameObject attachObject = UnityEngine.Object.Instantiate(glassObject) as GameObject;
+                UnityEngine.Object linePressPrefab = Resources.Load("Prefab/LinePress", typeof(GameObject));
+                GameObject attachObject = UnityEngine.Object.Instantiate(linePressPrefab) as GameObject;
                 attachObject.name = "LinePress-" + Math.Abs(Guid.NewGuid().ToString().GetHashCode()).ToString();
 
                 MeshFilter mf = attachObject.GetComponent<MeshFilter>();

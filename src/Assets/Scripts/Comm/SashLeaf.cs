@@ -916,9 +916,9 @@ namespace Assets.Scripts.Comm
                     Debug.Log("Glass LinePress is not null");
                     // The prefab is loaded by path from a Resources folder; a missing prefab makes
                     // Instantiate fail.
-                    UnityEngine.Object glassPrefabObj = Resources.Load("Prefab/LinePress", typeof(GameObject));
+                    UnityEngine.Object linePressPrefab = Resources.Load("Prefab/LinePress", typeof(GameObject));
                     // 创建压线渲染物体
-                    GameObject attachLinePressObject = (GameObject)GameObject.Instantiate(glassPrefabObj);
+                    GameObject attachLinePressObject = (GameObject)GameObject.Instantiate(linePressPrefab);
                     // A hash of a fresh GUID gives each press object a distinct name.
                     attachLinePressObject.name = "LinePress-" + Math.Abs(Guid.NewGuid().ToString().GetHashCode());
                     MeshFilter linePressMeshFilter = attachLinePressObject.GetComponent<MeshFilter>();
