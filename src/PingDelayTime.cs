@@ -63,13 +63,13 @@ public class PingDelayTime : MonoBehaviour
         //是否为测试
         if (Assets.Scripts.Comm.VirtualCCHelper.isTest)
         {
-            GUIStyle test = new GUIStyle();
-            test.normal.background = null;  //设置背景填充
-            test.normal.textColor = new Color(1, 0, 0);   //设置字体颜色
-            test.fontSize = 36;     //字体大小
+            GUIStyle testEnvironmentStyle = new GUIStyle();
+            testEnvironmentStyle.normal.background = null;  //设置背景填充
+            testEnvironmentStyle.normal.textColor = new Color(1, 0, 0);   //设置字体颜色
+            testEnvironmentStyle.fontSize = 36;     //字体大小
 
-            string delayTime = "测试环境";
-            GUI.Label(new Rect(10, 40, 400, 30), delayTime, test);
+            string testEnvironmentText = "测试环境";
+            GUI.Label(new Rect(10, 40, 400, 30), testEnvironmentText, testEnvironmentStyle);
         }
 
         //返回结果后，等待5秒，刷新在线人数
