@@ -86,7 +86,7 @@ namespace Assets.Scripts.Views
             {
                 // This is reached only on the release frame and off the UI, so one release sends
                 // at most one signal.
-                bool flag = false;
+                bool isInFrameObject = false;
                 GlassParameter glassParameter = new GlassParameter();
                 Ray ray = Camera.main.ScreenPointToRay(UnityEngine.Input.mousePosition);
 
@@ -99,7 +99,7 @@ namespace Assets.Scripts.Views
                         Frame temframe = item.Value as Frame;
                         if (temframe != null)
                         {
-                            flag = true;
+                            isInFrameObject = true;
                             glassParameter.type = type;
                             glassParameter.OwnID = item.Key;
                             glassParameter.OwnFrame = temframe;
@@ -114,7 +114,7 @@ namespace Assets.Scripts.Views
                     }
                 }
                 //是否调用委托
-                if (flag)
+                if (isInFrameObject)
                 {
                     ClickSignal.Dispatch(glassParameter);
                 }

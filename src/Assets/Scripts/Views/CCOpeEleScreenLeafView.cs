@@ -86,7 +86,7 @@ namespace Assets.Scripts.Views
             {
                 // This is reached only on the release frame and off the UI, so one release sends
                 // at most one signal.
-                bool flag = false;
+                bool isInFrameObject = false;
                 LeafParameter leafParameter = new LeafParameter();
                 Ray ray = Camera.main.ScreenPointToRay(UnityEngine.Input.mousePosition);
 
@@ -99,7 +99,7 @@ namespace Assets.Scripts.Views
                         Frame temframe = item.Value as Frame;
                         if (temframe != null)
                         {
-                            flag = true;
+                            isInFrameObject = true;
                             leafParameter.type = type;
                             leafParameter.OwnID = item.Key;
                             leafParameter.OwnFrame = temframe;
@@ -114,7 +114,7 @@ namespace Assets.Scripts.Views
                     }
                 }
                 //是否调用委托
-                if (flag)
+                if (isInFrameObject)
                 {
                     ClickSignal.Dispatch(leafParameter);
                 }
