@@ -40,8 +40,8 @@ public class RemoteDataMgr : MonoBehaviour {
         var remotePath = inputField.text;
         // Downloads only when JudgeFileExist accepts the text. Otherwise nothing happens and
         // nothing is shown.
-        var flag = VirtualCCHelper.JudgeFileExist(remotePath);
-        if (flag)
+        var remoteExists = VirtualCCHelper.JudgeFileExist(remotePath);
+        if (remoteExists)
         {
             Debug.Log("Remote file exist, remotePath:" + remotePath);
             // The file is saved under "KJLRemoteData/", and OnDownLoad receives the URL and the

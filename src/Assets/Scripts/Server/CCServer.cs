@@ -974,8 +974,8 @@ namespace Assets.Scripts.Server
                     // remote file exists. Missing remote files are logged and skipped.
                     if (!VirtualCCHelper.JudgeFileExist_Local(localMap))
                     {
-                        bool exit = VirtualCCHelper.JudgeFileExist(downMapUrl);
-                        if (exit)
+                        bool remoteExists = VirtualCCHelper.JudgeFileExist(downMapUrl);
+                        if (remoteExists)
                         {
                             downMapsURLList.Add(downMapUrl);
                         }
