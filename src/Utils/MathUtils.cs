@@ -16,7 +16,7 @@ namespace Utils
         public static List<Vector2> OutSideEnlarge(List<Vector2> ptList, float offsetValue)
         {
 
-            bool flag = false;
+            bool isClosed = false;
 
             // A distance under 1e-5 means the list is closed (last point repeats the first). The
             // duplicate is removed so it is not treated as a zero-length edge. An empty list
@@ -25,7 +25,7 @@ namespace Utils
             if (dis < 0.00001f)
             {
                 ptList.RemoveAt(ptList.Count - 1);
-                flag = true;
+                isClosed = true;
             }
             var offsetList = new List<Vector2>();
             for (int i = 0; i < ptList.Count; i++)
@@ -35,7 +35,7 @@ namespace Utils
 
             // Restores the caller's list and closes the output the same way, so input and output
             // keep matching shapes.
-            if (flag)
+            if (isClosed)
             {
                 offsetList.Add(offsetList.FirstOrDefault());
                 ptList.Add(ptList.FirstOrDefault());
@@ -47,14 +47,14 @@ namespace Utils
         public static List<Vector2> InSideEnlarge(List<Vector2> ptList, float offsetValue)
         {
 
-            bool flag = false;
+            bool isClosed = false;
 
             double dis = Vector3.Distance(ptList.FirstOrDefault(), ptList.LastOrDefault());
             if (dis < 0.00001f)
             {
                 ptList.RemoveAt(ptList.Count - 1);
 
-                flag = true;
+                isClosed = true;
             }
 
             var offsetList = new List<Vector2>();
@@ -63,7 +63,7 @@ namespace Utils
                 offsetList.Add(CalPt_In(ptList, i, offsetValue));
             }
 
-            if (flag)
+            if (isClosed)
             {
                 offsetList.Add(offsetList.FirstOrDefault());
                 ptList.Add(ptList.FirstOrDefault());
