@@ -251,8 +251,8 @@ namespace Assets.Scripts.Comm
             }
             else
             {
-                bool flag = holeInfoGroup[index].IsUse;
-                if (flag == true)
+                bool isUsed = holeInfoGroup[index].IsUse;
+                if (isUsed == true)
                 {
                     Debug.Log("holeInfoGroup[index].isUse true");
                     return false;
@@ -282,8 +282,8 @@ namespace Assets.Scripts.Comm
             }
             else
             {
-                bool flag = holeInfoGroup[index].IsUse;
-                if (flag == true)
+                bool isUsed = holeInfoGroup[index].IsUse;
+                if (isUsed == true)
                 {
                     string typeName = string.Empty;
                     // This is reached only when IsUse is true. DelGALSARENDrawBase clears IsUse and
