@@ -497,23 +497,23 @@ public class CCOrderDetailItemView : MonoBehaviour
     internal IEnumerator RefreshOrderFormatsPanel()
     {
         yield return null;
-        int num;
+        int childIndex;
         if (VirtualCCHelper.LocalDBFolderPath == null)
         {
             yield break;
         }
         // Children are destroyed from the last index down so the remaining indices stay valid
         // while looping.
-        num = TargetGroup.transform.childCount;
+        childIndex = TargetGroup.transform.childCount;
         while (true)
         {
-            int num2 = num - 1;
-            num = num2;
-            if (num2 < 0)
+            int nextIndex = childIndex - 1;
+            childIndex = nextIndex;
+            if (nextIndex < 0)
             {
                 break;
             }
-            UnityEngine.Object.Destroy(TargetGroup.transform.GetChild(num).gameObject);
+            UnityEngine.Object.Destroy(TargetGroup.transform.GetChild(childIndex).gameObject);
         }
         Resources.UnloadUnusedAssets();
         GC.Collect();
@@ -529,10 +529,10 @@ public class CCOrderDetailItemView : MonoBehaviour
         DrawPictureParameter drawPictureParameter = new DrawPictureParameter();
 
         string fullPath = VirtualCCHelper.LocalDBFolderPath + VirtualCCHelper.currentProjectCategory.getSubDirName() + "//" + _mapInfo.MapName + "WHData";
-        string str12 = LoadFile(fullPath);
-        if (str12 != "error")
+        string whDataJson = LoadFile(fullPath);
+        if (whDataJson != "error")
         {
-            drawPictureParameter = Newtonsoft.Json.JsonConvert.DeserializeObject<DrawPictureParameter>(str12);
+            drawPictureParameter = Newtonsoft.Json.JsonConvert.DeserializeObject<DrawPictureParameter>(whDataJson);
         }
 
         hasTangShu = false;
