@@ -603,12 +603,12 @@ public class CCOrderDetailItemView : MonoBehaviour
     }
 
     /// <summary>
-    /// Sizes the panel to the rows needed. (itemCount + num - 1) / num is truncated, which gives
-    /// the ceiling of itemCount / num. Example: 7 formats including the 樘数 one give 6 items, so
-    /// (6+2)/3 = 2.67 truncates to 2 rows. With a cell height of 80 the panel is 2*80+32 = 192, and
-    /// the whole item is 192+200 = 392.
+    /// Sizes the panel to the rows needed. (itemCount + columnCount - 1) / columnCount is
+    /// truncated, which gives the ceiling of itemCount / columnCount. Example: 7 formats including
+    /// the 樘数 one give 6 items, so (6+2)/3 = 2.67 truncates to 2 rows. With a cell height of 80
+    /// the panel is 2*80+32 = 192, and the whole item is 192+200 = 392.
     /// </summary>
-    public void SetGridHeight(int num)
+    public void SetGridHeight(int columnCount)
     {
         UnityEngine.UI.GridLayoutGroup gridLayoutGroup = TargetGroup.GetComponent<UnityEngine.UI.GridLayoutGroup>();
         float itemCount = _productInfoKS.OrderFormats.Count;
@@ -616,7 +616,7 @@ public class CCOrderDetailItemView : MonoBehaviour
         {
             itemCount -= 1;
         }
-        int rowCount = (int)((itemCount + num - 1) / num);
+        int rowCount = (int)((itemCount + columnCount - 1) / columnCount);
         float targetHeight = rowCount * gridLayoutGroup.cellSize.y;
         targetHeight += 32;
         this.orderFormatsPanelGameObject.GetComponent<RectTransform>().SetInsetAndSizeFromParentEdge(RectTransform.Edge.Bottom, 0, targetHeight);//设置高度

@@ -321,7 +321,7 @@ public class OrderPriceDetailItem : MonoBehaviour
 
 
 
-    public void SetGridHeight(int num)
+    public void SetGridHeight(int columnCount)
 
     {
 
