@@ -169,15 +169,15 @@ namespace Assets.Scripts.Views
 
             totalArea = VirtualCCHelper.RoundMM(totalArea);
             totalMoney = VirtualCCHelper.RoundMM(totalMoney);
-            int a = (int) totalMoney;
-            string str0 = string.Format("总面积：{0}平米    总价：{1}元",
-                totalArea, a);
+            int truncatedMoney = (int) totalMoney;
+            string summaryText = string.Format("总面积：{0}平米    总价：{1}元",
+                totalArea, truncatedMoney);
 
             // The summary appears only when the total area exceeds FloatEpsilon; the price is
             // shown truncated to whole units.
             if (totalArea > VirtualCCHelper.FloatEpsilon)
             {
-                TotalInfo.text = str0;
+                TotalInfo.text = summaryText;
             }
             else
             {
