@@ -135,12 +135,12 @@ namespace Assets.Scripts.Views
         {
             if (VirtualCCHelper.OrderDB != null)
             {
-                var str0 = JsonUtility.ToJson(VirtualCCHelper.OrderDB);
+                var orderDBJson = JsonUtility.ToJson(VirtualCCHelper.OrderDB);
                 string derictory = VirtualCCHelper.ConfigFolderPath + VirtualCCHelper.LocalOrderInfoFileName;
                 // FileMode.Create replaces any existing file, so the file always holds exactly the
                 // current database as JSON.
                 FileStream fs = new FileStream(derictory, FileMode.Create);
-                byte[] data = System.Text.Encoding.UTF8.GetBytes(str0);
+                byte[] data = System.Text.Encoding.UTF8.GetBytes(orderDBJson);
                 fs.Write(data, 0, data.Length);
                 if (fs != null)
                 {
