@@ -70,20 +70,20 @@ namespace Assets.Scripts.Views
                 frameBEWParameter.PreData.vBarInfoModeEnum = frameBEW.VBarInfoMode;
 
                 // 获取参数
-                var frpm1 = _model.parameters.Find(item => item.ParamterName.ToLower() == "LeftHeight".ToLower());
-                var frpm2 = _model.parameters.Find(item => item.ParamterName.ToLower() == "RightHeight".ToLower());
+                var leftHeightParam = _model.parameters.Find(item => item.ParamterName.ToLower() == "LeftHeight".ToLower());
+                var rightHeightParam = _model.parameters.Find(item => item.ParamterName.ToLower() == "RightHeight".ToLower());
                 //
                 var realLeftHeightMM = frameBEW.HeightMM;
                 // Both heights fall back to the frame height when the model lacks the parameter;
                 // Convert.ToSingle throws on a non-numeric value.
                 var realRightHeightMM = frameBEW.HeightMM;
-                if (frpm1 != null)
+                if (leftHeightParam != null)
                 {
-                    realLeftHeightMM = Convert.ToSingle(frpm1.ParamterValue);
+                    realLeftHeightMM = Convert.ToSingle(leftHeightParam.ParamterValue);
                 }
-                if (frpm2 != null)
+                if (rightHeightParam != null)
                 {
-                    realRightHeightMM = Convert.ToSingle(frpm2.ParamterValue);
+                    realRightHeightMM = Convert.ToSingle(rightHeightParam.ParamterValue);
                 }
                 //
                 frameBEWParameter.CurrentData.BarJonType = frameBEW.FrameBarJoinType;
