@@ -220,29 +220,29 @@ internal partial class DesignCanvas : MonoBehaviour
                     // Hinger0 sits at 75% of the leaf frame height and Hinger1 at 25%. Only the y
                     // part of per * (P2M3 - P1M3) is used.
                     float per = 0.75f;
-                    GameObject higee0 = Instantiate(_hingerPrefab) as GameObject;
-                    higee0.name = "Hinger0-" + GetGuidHashCode();
-                    MeshFilter hignerMeshFilter = higee0.GetComponentInChildren<MeshFilter>();
+                    GameObject hinger0 = Instantiate(_hingerPrefab) as GameObject;
+                    hinger0.name = "Hinger0-" + GetGuidHashCode();
+                    MeshFilter hignerMeshFilter = hinger0.GetComponentInChildren<MeshFilter>();
                     hignerMeshFilter.mesh = singleLeaf.GetHingerMesh();
-                    singleLeaf.Hinger0 = higee0;
-                    higee0.transform.SetParent(tmpFrameObject.transform);
+                    singleLeaf.Hinger0 = hinger0;
+                    hinger0.transform.SetParent(tmpFrameObject.transform);
                     switch (singleLeaf.LeafOpenWay)
                     {
                         case LeafOpenWay.OutwardLeft:
                         case LeafOpenWay.InwardLeft:
                             // Example: P1M3 = (0, 0, 0) and P2M3 = (0.8, 2.0, 0) give Hinger0 at
                             // (0, 1.5, 0) and Hinger1 at (0, 0.5, 0).
-                            higee0.transform.localPosition = singleLeaf._frame.P1M3 + new Vector3(0, (per * (singleLeaf._frame.P2M3 - singleLeaf._frame.P1M3)).y, 0);
-                            higee0.transform.localRotation = Quaternion.identity;
-                            higee0.transform.localScale = new Vector3(1, 1, 1);
+                            hinger0.transform.localPosition = singleLeaf._frame.P1M3 + new Vector3(0, (per * (singleLeaf._frame.P2M3 - singleLeaf._frame.P1M3)).y, 0);
+                            hinger0.transform.localRotation = Quaternion.identity;
+                            hinger0.transform.localScale = new Vector3(1, 1, 1);
                             break;
                         case LeafOpenWay.OutwardRight:
                         case LeafOpenWay.InwardRight:
                             // For right-opening leaves, the x added to P1M3 is P2M3.x itself. With
                             // the example above, Hinger0 lands at (0.8, 1.5, 0).
-                            higee0.transform.localPosition = singleLeaf._frame.P1M3 + new Vector3(singleLeaf._frame.P2M3.x, (per * (singleLeaf._frame.P2M3 - singleLeaf._frame.P1M3)).y, 0);
-                            higee0.transform.localRotation = Quaternion.identity;
-                            higee0.transform.localScale = Vector3.one;
+                            hinger0.transform.localPosition = singleLeaf._frame.P1M3 + new Vector3(singleLeaf._frame.P2M3.x, (per * (singleLeaf._frame.P2M3 - singleLeaf._frame.P1M3)).y, 0);
+                            hinger0.transform.localRotation = Quaternion.identity;
+                            hinger0.transform.localScale = Vector3.one;
                             break;
                     }
                 }
@@ -546,25 +546,25 @@ internal partial class DesignCanvas : MonoBehaviour
                     // Hinger0 sits at 75% of the frame height and Hinger1 at 25%, using only the y
                     // part. Right-opening leaves add P2M3.x to P1M3's x.
                     float per = 0.75f;
-                    GameObject higee0 = Instantiate(_hingerPrefab) as GameObject;
-                    higee0.name = "Hinger0";
-                    MeshFilter hignerMeshFilter = higee0.GetComponentInChildren<MeshFilter>();
+                    GameObject hinger0 = Instantiate(_hingerPrefab) as GameObject;
+                    hinger0.name = "Hinger0";
+                    MeshFilter hignerMeshFilter = hinger0.GetComponentInChildren<MeshFilter>();
                     hignerMeshFilter.mesh = singleLeaf.GetHingerMesh();
-                    singleLeaf.Hinger0 = higee0;
-                    higee0.transform.SetParent(tmpFrameObject.transform);
+                    singleLeaf.Hinger0 = hinger0;
+                    hinger0.transform.SetParent(tmpFrameObject.transform);
                     switch (singleLeaf.LeafOpenWay)
                     {
                         case LeafOpenWay.OutwardLeft:
                         case LeafOpenWay.InwardLeft:
-                            higee0.transform.localPosition = singleLeaf._frame.P1M3 + new Vector3(0, (per * (singleLeaf._frame.P2M3 - singleLeaf._frame.P1M3)).y, 0);
-                            higee0.transform.localRotation = Quaternion.identity;
-                            higee0.transform.localScale = new Vector3(1, 1, 1);
+                            hinger0.transform.localPosition = singleLeaf._frame.P1M3 + new Vector3(0, (per * (singleLeaf._frame.P2M3 - singleLeaf._frame.P1M3)).y, 0);
+                            hinger0.transform.localRotation = Quaternion.identity;
+                            hinger0.transform.localScale = new Vector3(1, 1, 1);
                             break;
                         case LeafOpenWay.OutwardRight:
                         case LeafOpenWay.InwardRight:
-                            higee0.transform.localPosition = singleLeaf._frame.P1M3 + new Vector3(singleLeaf._frame.P2M3.x, (per * (singleLeaf._frame.P2M3 - singleLeaf._frame.P1M3)).y, 0);
-                            higee0.transform.localRotation = Quaternion.identity;
-                            higee0.transform.localScale = Vector3.one;
+                            hinger0.transform.localPosition = singleLeaf._frame.P1M3 + new Vector3(singleLeaf._frame.P2M3.x, (per * (singleLeaf._frame.P2M3 - singleLeaf._frame.P1M3)).y, 0);
+                            hinger0.transform.localRotation = Quaternion.identity;
+                            hinger0.transform.localScale = Vector3.one;
                             break;
                     }
                 }
