@@ -2116,13 +2116,13 @@ namespace Assets.Scripts.Comm
             Vector2d line3 = _holeIntersectionPtList[indexNext];// 1
 
             int vectorFictor = 1;
-            Vector2d ppppp = line1 - line2;
-            Vector2d eeeee = line3 - line2;
+            Vector2d toPrevious = line1 - line2;
+            Vector2d toNext = line3 - line2;
             // The cross product of (previous − corner) and (next − corner) gives the turn
             // direction. Either way the centroid of the three points becomes the side reference,
             // and a negative turn sets vectorFictor to -1 so the offsets move away from that
             // centroid instead of toward it.
-            double crossValue = ppppp.x * eeeee.y - ppppp.y * eeeee.x;
+            double crossValue = toPrevious.x * toNext.y - toPrevious.y * toNext.x;
             if (crossValue > 0)
             {
                 center = (line1 + line2 + line3) / 3;
