@@ -89,12 +89,12 @@ namespace Assets.Scripts.Views
 
         private void OnInputFieldValue(string value)
         {
-            float num = 0;
+            float discount = 0;
             try
             {
-                // Text that does not parse, including an empty field, leaves num at 0, so the
+                // Text that does not parse, including an empty field, leaves discount at 0, so the
                 // total falls back to totalPrice.
-                num = float.Parse(value);
+                discount = float.Parse(value);
             }
             catch(Exception)
             {
@@ -102,8 +102,8 @@ namespace Assets.Scripts.Views
             }
             // Shows totalPrice plus the entered number with two decimals: totalPrice 1000 and
             // input "-50" give 950.00, and the second line shows 1000.00 and -50.00.
-            TotalPriceGameObject.GetComponent<UnityEngine.UI.Text>().text = string.Format("总价：<color=#FA7D54FF>{0:N2}</color>元", totalPrice + num);
-            PriceInfoGameObject.GetComponent<UnityEngine.UI.Text>().text = string.Format("总额：{0:N2}元 优惠：{1:N2}元", totalPrice, num);
+            TotalPriceGameObject.GetComponent<UnityEngine.UI.Text>().text = string.Format("总价：<color=#FA7D54FF>{0:N2}</color>元", totalPrice + discount);
+            PriceInfoGameObject.GetComponent<UnityEngine.UI.Text>().text = string.Format("总额：{0:N2}元 优惠：{1:N2}元", totalPrice, discount);
         }
 
         private void DoSelect(UnityEngine.UI.Button button, int id)
@@ -206,17 +206,17 @@ namespace Assets.Scripts.Views
 
             InputField priceInputField = TotalPriceInputFieldGameObject.GetComponent<InputField>();
             string priceStr = priceInputField.text;
-            float num = 0;
+            float discount = 0;
             // An empty field counts as 0; otherwise the field text is parsed.
             if (priceStr.Length > 0)
             {
-                if (!float.TryParse(priceInputField.text, out num))
+                if (!float.TryParse(priceInputField.text, out discount))
                 {
-                    num = 0;
+                    discount = 0;
                 }
             }
-            TotalPriceGameObject.GetComponent<UnityEngine.UI.Text>().text = string.Format("总价：<color=#FA7D54FF>{0:N2}</color>元", totalPrice + num);
-            PriceInfoGameObject.GetComponent<UnityEngine.UI.Text>().text = string.Format("总额：{0:N2}元 优惠：{1:N2}元", totalPrice, num);
+            TotalPriceGameObject.GetComponent<UnityEngine.UI.Text>().text = string.Format("总价：<color=#FA7D54FF>{0:N2}</color>元", totalPrice + discount);
+            PriceInfoGameObject.GetComponent<UnityEngine.UI.Text>().text = string.Format("总额：{0:N2}元 优惠：{1:N2}元", totalPrice, discount);
         }
             
 
