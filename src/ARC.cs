@@ -10,7 +10,7 @@ using UnityEngine;
 public class ARC : ENTITIES
 {
     public LineRenderer Line;
-    private int lan;
+    private int stepCount;
     private float Start_A;
     public string ARC_Thickness = "0";
     public string ARC_Vertex_x = "0";
@@ -22,7 +22,7 @@ public class ARC : ENTITIES
     public string ARC_Radius = "0";
     public string ARC_Start_angle = "0";
     public string ARC_End_angle = "0";
-    private float lin = Mathf.Deg2Rad;
+    private float stepRadians = Mathf.Deg2Rad;
 
     // Use this for initialization
     void Start()
@@ -48,19 +48,19 @@ public class ARC : ENTITIES
         // gives 360 - 300 + 30 = 90 points; equal angles give none.
         if ((int)float.Parse(ARC_Start_angle) > (int)float.Parse(ARC_End_angle))
         {
-            lan = 360 - (int)float.Parse(ARC_Start_angle) + (int)float.Parse(ARC_End_angle);
+            stepCount = 360 - (int)float.Parse(ARC_Start_angle) + (int)float.Parse(ARC_End_angle);
         }
         else
         {
-            lan = (int)float.Parse(ARC_End_angle) - (int)float.Parse(ARC_Start_angle);
+            stepCount = (int)float.Parse(ARC_End_angle) - (int)float.Parse(ARC_Start_angle);
         }
-        Line.SetVertexCount(Mathf.Abs(lan));
-        for (int i = 0; i < Mathf.Abs(lan); i++)
+        Line.SetVertexCount(Mathf.Abs(stepCount));
+        for (int i = 0; i < Mathf.Abs(stepCount); i++)
         {
             // Point i lies on angle (i + Start_A) degrees, in radians, about the vertex, shifted by the
             // transform; z is always 0.
-            float x = float.Parse(ARC_Vertex_x) + float.Parse(ARC_Radius) * Mathf.Cos(lin * (i + Start_A));
-            float y = float.Parse(ARC_Vertex_Y) + float.Parse(ARC_Radius) * Mathf.Sin(lin * (i + Start_A));
+            float x = float.Parse(ARC_Vertex_x) + float.Parse(ARC_Radius) * Mathf.Cos(stepRadians * (i + Start_A));
+            float y = float.Parse(ARC_Vertex_Y) + float.Parse(ARC_Radius) * Mathf.Sin(stepRadians * (i + Start_A));
             Line.SetPosition(i, new Vector3(x + this.transform.position.x, y + this.transform.position.y, 0));
         }
     }
@@ -72,18 +72,18 @@ public class ARC : ENTITIES
             Start_A = (int)float.Parse(ARC_Start_angle);
             if ((int)float.Parse(ARC_Start_angle) > (int)float.Parse(ARC_End_angle))
             {
-                lan = 360 - (int)float.Parse(ARC_Start_angle) + (int)float.Parse(ARC_End_angle);
+                stepCount = 360 - (int)float.Parse(ARC_Start_angle) + (int)float.Parse(ARC_End_angle);
             }
             else
             {
-                lan = (int)float.Parse(ARC_End_angle) - (int)float.Parse(ARC_Start_angle);
+                stepCount = (int)float.Parse(ARC_End_angle) - (int)float.Parse(ARC_Start_angle);
             }
             // The vertex count is not reset here, so it must already match the count from a
             // V_ARC_SetRadius call with the same angles.
-            for (int i = 0; i < Mathf.Abs(lan); i++)
+            for (int i = 0; i < Mathf.Abs(stepCount); i++)
             {
-                float x = float.Parse(ARC_Vertex_x) + float.Parse(ARC_Radius) * Mathf.Cos(lin * (i + Start_A));
-                float y = float.Parse(ARC_Vertex_Y) + float.Parse(ARC_Radius) * Mathf.Sin(lin * (i + Start_A));
+                float x = float.Parse(ARC_Vertex_x) + float.Parse(ARC_Radius) * Mathf.Cos(stepRadians * (i + Start_A));
+                float y = float.Parse(ARC_Vertex_Y) + float.Parse(ARC_Radius) * Mathf.Sin(stepRadians * (i + Start_A));
                 Line.SetPosition(i, new Vector3(x + this.transform.position.x, y + this.transform.position.y, 0));
             }
         }

@@ -14,8 +14,8 @@ public class CIRCLE : ENTITIES
     public string CIRCLE_Point_Y = "0";
     public string CIRCLE_Point_Z = "0";
     public string CIRCLE_Radius = "0";
-    private int lan = 360;
-    private float lin = 0.0175f;
+    private int stepCount = 360;
+    private float stepRadians = 0.0175f;
 
     // Use this for initialization
     void Start()
@@ -26,11 +26,11 @@ public class CIRCLE : ENTITIES
     {
         if (ENTITIES.IsMove == true)
         {
-            Line.SetVertexCount(lan);
-            for (int i = 0; i < lan; i++)
+            Line.SetVertexCount(stepCount);
+            for (int i = 0; i < stepCount; i++)
             {
-                float x = float.Parse(CIRCLE_Point_x) + float.Parse(CIRCLE_Radius) * Mathf.Cos(lin * i);
-                float y = float.Parse(CIRCLE_Point_Y) + float.Parse(CIRCLE_Radius) * Mathf.Sin(lin * i);
+                float x = float.Parse(CIRCLE_Point_x) + float.Parse(CIRCLE_Radius) * Mathf.Cos(stepRadians * i);
+                float y = float.Parse(CIRCLE_Point_Y) + float.Parse(CIRCLE_Radius) * Mathf.Sin(stepRadians * i);
                 Line.SetPosition(i, new Vector3(x + this.transform.position.x, y + this.transform.position.y, 0));
             }
         }
@@ -50,12 +50,12 @@ public class CIRCLE : ENTITIES
     //设置半径
     public void V_CIRCLE_SetRadius()
     {
-        Line.SetVertexCount(lan);
+        Line.SetVertexCount(stepCount);
         // Angle is i * 0.0175, so the last point, i = 359, lands at 6.2825.
-        for (int i = 0; i < lan; i++)
+        for (int i = 0; i < stepCount; i++)
         {
-            float x = float.Parse(CIRCLE_Point_x) + float.Parse(CIRCLE_Radius) * Mathf.Cos(lin * i);
-            float y = float.Parse(CIRCLE_Point_Y) + float.Parse(CIRCLE_Radius) * Mathf.Sin(lin * i);
+            float x = float.Parse(CIRCLE_Point_x) + float.Parse(CIRCLE_Radius) * Mathf.Cos(stepRadians * i);
+            float y = float.Parse(CIRCLE_Point_Y) + float.Parse(CIRCLE_Radius) * Mathf.Sin(stepRadians * i);
             // Unlike CIRCLE_MOVE, points here are not offset by the transform position.
             Line.SetPosition(i, new Vector3(x, y, 0));
         }
