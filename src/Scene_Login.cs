@@ -558,7 +558,7 @@ public class Scene_Login : MonoBehaviour
     private void SaveLoginInfo()
     {
         PlayerPrefs.SetString("username", username);
-        PlayerPrefs.SetString("password", password);
+        PlayerPrefs.SetString("password", rememberUserInfo ? password : string.Empty);
         PlayerPrefs.SetInt("rememberPassword", rememberUserInfo ? 1 : 0);
         VirtualCCHelper.UserName = username;
         VirtualCCHelper.UserPassword = password;

@@ -233,6 +233,24 @@ public class LoginJobsTests
         Assert.Equal(new[] { Login + "_userField InputField=\"\"", Login + "_passwordField InputField=\"\"" }, Lines(Play(new[] { "key C", "wait 2" }.Concat(fields).ToArray())));
     }
 
+    /// <summary>A login keeps the password it was given only while "remember password" is on;
+    /// switched off, no password is kept, not even one an earlier login left.</summary>
+    [Theory]
+    [InlineData(true, "secret")]
+    [InlineData(false, "")]
+    public void LoginKeepsThePasswordOnlyWhenAskedToRememberIt(bool remember, string kept)
+    {
+        StartLogin(() => PlayerPrefs.SetString("password", "earlier"));
+        Site.Account("13800000000");
+        Site.Paid();
+
+        Play((remember ? new string[0] : new[] { "click " + Login + "rememberPasswordToggle" }).Concat(LogIn("13800000000", "secret")).ToArray());
+
+        Assert.True(World.Until(() => Scene == "Scene_Home"));
+        Assert.Equal(kept, PlayerPrefs.GetString("password"));
+        Assert.Equal(remember ? 1 : 0, PlayerPrefs.GetInt("rememberPassword"));
+    }
+
     static string[] Lines(string shown) => shown.Split('\n', StringSplitOptions.RemoveEmptyEntries).Where(l => l.StartsWith(Login)).ToArray();
 
     // ---- login by role, behind the account check: the account is set paid here ----
