@@ -42,10 +42,9 @@ namespace Assets.Scripts.Views
                     if (webViewGameObject == null)
                     {
                         webViewGameObject = new GameObject("UniWebView");
-                        uniWebView = webViewGameObject.AddComponent<UniWebView>();
-                        uniWebView.ReferenceRectTransform = targetRect;
-                        
                     }
+                    uniWebView = webViewGameObject.AddComponent<UniWebView>();
+                    uniWebView.ReferenceRectTransform = targetRect;
                     uniWebView.OnMessageReceived += OnMessageReceived;
                     uniWebView.OnPageStarted += OnPageStarted;
                     uniWebView.OnPageFinished += OnPageFinished;
