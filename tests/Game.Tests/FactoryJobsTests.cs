@@ -156,6 +156,17 @@ public class FactoryJobsTests
         World.Frames(1);
     }
 
+    /// <summary>Opened again after a completed sync, the main screen skips the sync and asks at once
+    /// for the app-wide refresh, which redraws the factory map list after its own first drawing.</summary>
+    [Fact]
+    public void OpenedAgainAfterASyncTheMainScreenRefreshesTheMapList()
+    {
+        LoggedIn();
+        FactoryMapsSynced();
+        string logged = Output(Open);
+        Assert.Equal(2, logged.Split("RefreshPanel count:2").Length - 1);
+    }
+
     [Fact]
     public void FactoryMapListShowsEachMapAndADoubleClickOpensIt()
     {

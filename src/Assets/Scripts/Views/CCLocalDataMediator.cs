@@ -33,9 +33,6 @@ namespace Assets.Scripts.Views
 
         public override void OnRegister()
         {
-            // Init starts the server sync. Its request callback and loading coroutine dispatch the
-            // signals that are wired below.
-            ccLocalDataView.Init();
             ccLocalDataView.DataLoadSignal.AddListener(DoDataLoad);
             ccLocalDataView.RemoteDataLoadSignal.AddListener(DoRemoteDataLoad);
             ccLocalDataView.ProjectDataLoadSignal.AddListener(DoProjectDataLoad);
@@ -44,6 +41,9 @@ namespace Assets.Scripts.Views
             ccLocalDataView.RefrenceSignal.AddListener(delegate {
                 ms_Main_Refrence.Dispatch();
             });
+            // Init starts the server sync. Its request callback and loading coroutine dispatch the
+            // signals that are wired above; after a completed sync it dispatches the refresh at once.
+            ccLocalDataView.Init();
 
         }
 
