@@ -192,8 +192,8 @@ namespace Assets.Scripts.Comm
             SecurityListGameObject.transform.position = Vector3.zero;
 
 
-            // When the count is unchanged, existing bars are moved and recomputed. Otherwise new
-            // bars are appended to the list and are not recomputed in this pass.
+            // When the count is unchanged, existing bars are moved and recomputed. Otherwise the
+            // old bars are dropped and a new set is built, not recomputed in this pass.
             if (this.SecurityFrameCount == securityBarList.Count)
             {
                 for (int i = 0; i < securityFrameCount; i++)
@@ -205,7 +205,7 @@ namespace Assets.Scripts.Comm
             }
             else
             {
-                
+                securityBarList.Clear();
                 for (int i = 0; i < securityFrameCount; i++)
                 {
                     var bar = new Bar(BarPosition.Horizental, BarCutType.Cut90,
