@@ -334,7 +334,8 @@ namespace Assets.Scripts.Comm
             _normals[23] = Vector3.down;
         }
         /// <summary>
-        /// The box always puts its width on x and its length on y, whatever the position.
+        /// The box puts its width on x and its length on y, and an Up bar its length on x and its
+        /// width on y, as the 2D quad does.
         /// </summary>
         private void CalVerticesValue3D()
         {
@@ -343,8 +344,8 @@ namespace Assets.Scripts.Comm
                 throw new Exception("Bar未初始化，顶点数组异常");
             }
             float cornerBarWidth = CornerBarWidthM;
-            float hx = cornerBarWidth * 0.5f;
-            float hy = HalfLengthM;
+            float hx = IsHorizontal() ? HalfLengthM : cornerBarWidth * 0.5f;
+            float hy = IsHorizontal() ? cornerBarWidth * 0.5f : HalfLengthM;
             float hz = HalfZLength;
             //正面
             _vertices[0] = new Vector3(-hx, -hy, zPos - hz);
