@@ -349,6 +349,19 @@ public class DrawOutputJobsTests
         Assert.All(arc.LineVertices.Skip(segments + 2), v => Assert.Equal(arc.InRadius, Vector2.Distance(v, arc.ArcCenterPt), 0.001));
     }
 
+    /// <summary>A screen leaf drawn in the 3D view recalculates there when its frame's width is edited.</summary>
+    [Fact]
+    public void ScreenLeafDrawnInTheThreeDViewFollowsAFrameWidthEdit()
+    {
+        OpenDrawing(false);
+        Play(DrawJobsTests.Frame().Append("click DrawBootstrap/CCShowModeView/threeBtn").Concat(DrawJobsTests.Use("Create_ScreenLeaf", 0.75f, 0.6f))
+            .Concat(DrawJobsTests.Edit(0.02f, 0.6f)).Concat(new[] { "type DrawBootstrap/CCUIFrameView/Group/Width/InputField 1800", "click DrawBootstrap/CCUIFrameView/SubmitObject" }).ToArray());
+
+        var leaf = VirtualCCHelper.ReleationMap.Values.OfType<ScreenLeaf>().Single();
+        Assert.Equal(1.762f, leaf.P2M.x, 4);
+        Assert.Equal(1.724f, leaf.Vertices.Max(v => v.x) - leaf.Vertices.Min(v => v.x), 4);
+    }
+
     [Fact]
     public void CadExportWritesTheWindowOutlineAndDrawsIt()
     {

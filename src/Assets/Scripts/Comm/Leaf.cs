@@ -933,7 +933,7 @@ public class Leaf : Assets.Scripts.Interface.CCBase
         if (TypeName == "ScreenLeaf")
         {
             // linePress is created only here, in the 2D build. The ScreenLeaf branch of ReCal
-            // dereferences it, so a ScreenLeaf must have gone through CalVertices2D at least once.
+            // skips it while it is null, so a ScreenLeaf built in 3D gets one at its first 2D build.
             if (linePress == null)
             {
                 linePress = new LinePress();
@@ -1453,7 +1453,7 @@ public class Leaf : Assets.Scripts.Interface.CCBase
             }
         }
 
-        if (TypeName == "ScreenLeaf")
+        if (TypeName == "ScreenLeaf" && this.linePress != null)
         {
             // When the press line already has a GameObject, only its mesh and point list are
             // replaced. Otherwise the else branch creates one from the prefab and keeps it on
