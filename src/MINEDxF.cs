@@ -651,6 +651,8 @@ public class MINEDxF : MonoBehaviour
                     V_ELLIPSEData(j);
                     V_SPLINEData(j);
                     V_TExT(j);
+                    V_MTExT(j);
+                    V_DIMENSION(j);
 
                 }
             }

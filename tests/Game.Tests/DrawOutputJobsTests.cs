@@ -626,8 +626,9 @@ public class DrawOutputJobsTests
     }
 
     /// <summary>
-    /// MINEDxF writes the template with every read entity placed by its block; its save button is
-    /// drawn by OnGUI (the host's immediate GUI), so the test calls the method that button calls.
+    /// MINEDxF writes the template with every read entity placed by its block, its multiline texts
+    /// and dimensions too; its save button is drawn by OnGUI (the host's immediate GUI), so the test
+    /// calls the method that button calls.
     /// </summary>
     [Fact]
     public void DxfComposerWritesTheEntitiesOfEachBlockIntoTheTemplate()
@@ -637,7 +638,7 @@ public class DrawOutputJobsTests
         Directory.CreateDirectory(Application.dataPath + "/ComposeFile");
         File.WriteAllText(Application.dataPath + "/LoadFile/mould.dxf", "  0\nSECTION\n  2\nENTITIES\n  0\nENDSEC\n  0\nEOF\n");
         string path = Path.Combine(World.Data, "part.dxf");
-        File.WriteAllText(path, Dxf);
+        File.WriteAllText(path, Dxf.Replace("  0\nENDSEC", Notes + "  0\nENDSEC"));
         var block = new GameObject("Block");
         block.transform.position = new Vector3(10, 0, 0);
         var reader = new GameObject("part").AddComponent<DFXFileAnalytic>();
@@ -656,7 +657,15 @@ public class DrawOutputJobsTests
         int entity = Array.IndexOf(lines, "AcDbLine");
         Assert.Equal(new[] { " 10", "11.5", " 20", "2", " 30", "0.0", " 11", "14", " 21", "6" }, lines.Skip(entity + 1).Take(10));
         Assert.Contains("AcDbPolyline", lines);
+        Assert.Equal(new[] { " 10", "11", " 20", "2" }, lines.SkipWhile(l => l != "Note").Skip(3).Take(4));
+        Assert.Contains("Width 1500", lines);
+        Assert.Equal(new[] { "*D1", " 10", "0" }, lines.SkipWhile(l => l != "AcDbDimension").Skip(2).Take(3));
+        Assert.Contains("AcDbRotatedDimension", lines);
     }
+
+    /// <summary>A multiline text and a dimension, as a DXF file gives them.</summary>
+    const string Notes = "  0\nMTEXT\n  8\nNote\n 10\n1\n 20\n2\n 30\n0\n 40\n0.25\n  1\nWidth 1500\n" +
+        "  0\nDIMENSION\n  8\nDim\n  2\n*D1\n 10\n0\n 20\n0\n 30\n0\n 42\n1500\n 13\n0\n 23\n0\n 33\n0\n 14\n1.5\n 24\n0\n 34\n0\n330\n4A\n";
 
     [Fact]
     public void DxfProfilesAreDownloadedOnlyWhenMissing()
