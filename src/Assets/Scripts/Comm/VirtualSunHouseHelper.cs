@@ -1663,19 +1663,20 @@ namespace Assets.Scripts.Comm
         public static Vector2 CircleIntersectCircle(Circle c1, Circle c2, Vector2 _value)
         {
             // Takes every point from CircleInsect and returns the one nearest _value, so a caller
-            // chooses between two crossings by passing a point close to the one it wants.
+            // chooses between two crossings by passing a point close to the one it wants. Circles
+            // that do not meet give no point, and _value itself comes back.
             List<Point> pointList = CircleInsect(c1, c2);
             Point point = pointList.OrderBy(item => Vector2.Distance(new Vector2((float)item.X, (float)item.Y), _value))
-                        .ToList().FirstOrDefault();
+                        .ToList().FirstOrDefault() ?? new Point(_value.x, _value.y);
             return new Vector2((float)point.X, (float)point.Y);
         }
         public static Vector2 CircleIntersectCircle(Circle c1, Circle c2, Vector2d _value)
         {
             List<Point> pointList = CircleInsect(c1, c2);
             // Same choice as the Vector2 overload, with the nearest-point distances measured in
-            // double.
+            // double, and _value when the circles do not meet.
             Point point = pointList.OrderBy(item => Vector2d.Distance(new Vector2d(item.X, item.Y), _value))
-                        .ToList().FirstOrDefault();
+                        .ToList().FirstOrDefault() ?? new Point(_value.x, _value.y);
             return new Vector2((float)point.X, (float)point.Y);
         }
         public static List<Point> CircleInsect(Circle A, Circle B)
