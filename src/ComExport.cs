@@ -22,7 +22,7 @@ public class ComExport : MonoBehaviour {
 	void Update () {
         if (Input.GetKeyDown(KeyCode.T))
         {
-            UpdateFBXGameobject();
+            RefrenceGameObject();
         }
     }
 

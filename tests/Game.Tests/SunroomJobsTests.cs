@@ -509,6 +509,12 @@ public class SunroomJobsTests
         Play("click SHParaWall/toggleOBJ", Save);
 
         Assert.Contains("\nf ", File.ReadAllText(VirtualCCHelper.MapsFolderPath + SunHouseHelper.ExportName + ".obj"));
+
+        // The T key takes no helper off the drawing outside FBX mode.
+        var helpers = VirtualSunHouseHelper.RootGroup.GetComponentsInChildren<Transform>(true).Where(t => t.name.Contains("LineFrame") || t.name.Contains("OpenWay")).ToList();
+        Assert.NotEmpty(helpers);
+        Play("key T", "wait 2");
+        Assert.All(helpers, t => Assert.True(t != null));
     }
 
     /// <summary>The saved log replays edits and deletions too: the reopened design has the
