@@ -60,6 +60,10 @@ namespace Assets.Scripts.Views
             // Old width minus new width. Example: P1MPre.x 0, P2MPre.x 1000, P1M.x 0, P2M.x 1200
             // gives -200, a frame widened by 200.
             float xOffset = frm.P2MPre.x - frm.P1MPre.x - (frm.P2M.x - frm.P1M.x);
+            // Only the top edge is compared, so a change at the bottom edge alone gives no
+            // vertical offset. It is taken before the X step, because the left-growing branch
+            // overwrites P2MPre.
+            float yOffset = frm.P2M.y - frm.P2MPre.y;
             if (Math.Abs(xOffset) > VirtualCCHelper.FloatEpsilon)
             {
                 // The frame with ID 0 decides the growth side. A frame whose left edge is at or
@@ -94,9 +98,6 @@ namespace Assets.Scripts.Views
                 // each stack; UndoUpdateFrame always pops one from each.
                 frm.XOffsetStack.Push(0);
             }
-            // Only the top edge is compared, so a change at the bottom edge alone gives no
-            // vertical offset.
-            float yOffset = frm.P2M.y - frm.P2MPre.y;
             if (Math.Abs(yOffset) > VirtualCCHelper.FloatEpsilon)
             {
                 frm.YOffsetStack.Push(yOffset);
