@@ -367,11 +367,15 @@ public class FactoryJobsTests
         Assert.DoesNotContain(Designs + "Item", Play("show " + Designs));
     }
 
-    [Fact]
-    public void ImportCopiesTheChosenTemplatesIntoTheProject()
+    /// <summary>Also into a project whose folder is not made yet.</summary>
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void ImportCopiesTheChosenTemplatesIntoTheProject(bool noFolder)
     {
         LoggedIn();
         var project = Project("Villa");
+        if (noFolder) Directory.Delete(Folder(project));
         Kept(project);
         OnServer(7, Guid1, true);
         Open();

@@ -476,9 +476,9 @@ namespace Assets.Scripts.Views
                         var dirName = VirtualCCHelper.currentProjectCategory.getSubDirName();
                         var destFileName = getAvailableName(VirtualCCHelper.LocalDBFolderPath + dirName + "/", newName);
                         var destSubPath = VirtualCCHelper.LocalDBFolderPath + dirName + "/" + destFileName;
-                        // The folder created here is under MapsFolderPath, while the files below
-                        // are written under LocalDBFolderPath.
-                        var destDir = VirtualCCHelper.MapsFolderPath + dirName + "/";
+                        // The project's folder under LocalDBFolderPath, where the files below
+                        // are written, is created when it is missing.
+                        var destDir = VirtualCCHelper.LocalDBFolderPath + dirName + "/";
                         if (!System.IO.Directory.Exists(destDir))
                         {
                             System.IO.Directory.CreateDirectory(destDir);
