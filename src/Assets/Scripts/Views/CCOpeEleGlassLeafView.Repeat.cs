@@ -35,8 +35,8 @@ namespace Assets.Scripts.Views
 
 		void OnButtonClick()
 		{
-			// Sets Create_Leaf directly, without a type field like the fold-leaf view has.
-			VirtualCCHelper.CmdType = CommandType.Create_Leaf;
+			// Sets Create_GlassLeaf directly, without a type field like the fold-leaf view has.
+			VirtualCCHelper.CmdType = CommandType.Create_GlassLeaf;
 			Image[] allChildImages = gameObject.transform.parent.GetComponentsInChildren<Image> ();
 			for (int i = 0; i < allChildImages.Length; i++) {
 				allChildImages [i].color = new Color (1f, 1f, 1f);
