@@ -90,6 +90,8 @@ public static class Scenes
         { (typeof(CCSHUIAnyDoubleLeafView), "AngleValueObject"), Angles },
         // The sunroom double leaf panel's join types are toggles named after them.
         { (typeof(CCSHUIAnyDoubleLeafView), "FrameJoinTypeGroupObject"), go => Choice(go, "Straight45 StraightH StraightV") },
+        // The draw scene's arc frame panel's join types are toggles named after them.
+        { (typeof(CCUIFrameCASView), "JoinTypeGroupObject"), go => Choice(go, "Straight45 StraightH StraightV") },
         // The sunroom's frame dialog tells its shortcut buttons and shape-group tabs by object name.
         { (typeof(UISHAnyFrameMgr), "FrameRectBtn"), go => go.name = "Rect" },
         { (typeof(UISHAnyFrameMgr), "FrameTrapOnRightUpBtn"), go => go.name = "TrapOnTopRight" },

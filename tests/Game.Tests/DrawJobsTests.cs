@@ -163,6 +163,20 @@ public class DrawJobsTests
         Assert.Empty(VirtualCCHelper.ReleationMap);
     }
 
+    /// <summary>The arc frame's panel opens on the frame's own join type: a join type picked, submitted and undone is not
+    /// submitted again when the panel opens next and is submitted unchanged.</summary>
+    [Fact]
+    public void ArcFramePanelOpensOnTheFramesJoinType()
+    {
+        const string Panel = "DrawBootstrap/CCUIFrameCASView/";
+        Open();
+        Play(Lines(Frame("ConjoinedArcSecond"), Edit(0.02f, 0.6f), new[] { "click " + Panel + "JoinTypeGroupObject/StraightV", "click " + Panel + "SubmitObject" }));
+        Assert.Equal(BarJoinType.StraightV, Only<FrameCAS>().FrameBarJoinType);
+        Play(Lines(new[] { "click DrawBootstrap/Undo", "wait 5" }, Edit(0.02f, 0.6f), new[] { "click " + Panel + "SubmitObject" }));
+
+        Assert.Equal(BarJoinType.Straight45, Only<FrameCAS>().FrameBarJoinType);
+    }
+
     /// <summary>
     /// OK clicked twice while a frame dialog fades out draws one frame, in the dialog an
     /// empty drawing opens and in the frame tool's, which draws again when the tool opens it next.

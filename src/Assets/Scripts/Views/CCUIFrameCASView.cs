@@ -352,7 +352,8 @@ namespace Assets.Scripts.Views
         }
 
         /// <summary>
-        /// Only stores the frame. Call Refresh afterwards to load its values and label toggles.
+        /// Only stores the frame. Call Refresh afterwards to load its values, join type and label
+        /// toggles.
         /// </summary>
         public void SetFrame(FrameCAS frame)
         {
@@ -380,6 +381,15 @@ namespace Assets.Scripts.Views
             _casFrameDisInput.text = _frame.ArcInSFrameDisMM.ToString();
 
             UpdateHVBarInfoPos();
+            // Select the join toggle whose name matches the frame's join type.
+            string joinName = _frame.FrameBarJoinType.ToString();
+            foreach (var t in JoinTypeGroupObject.GetComponentsInChildren<Toggle>(true))
+            {
+                if (t.name == joinName)
+                {
+                    t.isOn = true;
+                }
+            }
         }
 
         /// <summary>
