@@ -396,6 +396,31 @@ public class SunroomJobsTests
         Assert.Equal(area + shift * 1.9, (double)quotation.Single(item => (string)item["Guid"] == leaf.Guid.ToString())["PriceCount"], 3);
     }
 
+    /// <summary>An emptied field submitted keeps the value its panel opened with: the span panel,
+    /// a mullion's, a frame bar's and a size label's panel close and nothing moves.</summary>
+    [Fact]
+    public void SizePanelsSubmittedEmptyKeepTheValueTheyOpenedWith()
+    {
+        Open();
+        Play(Rectangle(), Tool("Create_AnyVBar", 1, 1, 2, 1));
+        var frame = Frames().Single();
+        var span = frame.VBarInfoLabelList.Single(label => label.AttachMinBar is MullionBar && label.AttachMaxBar is MullionBar).AttachObject.transform.Find("CValue").position;
+        var width = frame.FrameHProjectionInfoLabelList[0].AttachObject.transform.Find("CValue").position;
+
+        Play(Click(span.x, span.y), "wait 16", "type " + Root + "CCSHUIBarAncillaryView/BarValueObject", "key Return", "wait 20");
+        Assert.False(VirtualSunHouseHelper.ModiBarAncillaryObject.activeSelf);
+        Play(Click(1, 1), Click(1, 1), "wait 2", "type " + Root + "CCSHUIBarView/BarValueObject", "key Return", "wait 20");
+        Assert.False(VirtualSunHouseHelper.ModiBarObject.activeSelf);
+        Play(Click(0.025, 1), "click " + Root + "CCSHModificationMgrView", "wait 16", "type " + Root + "CCSHUIFrameBarView/BarValueObject", "key Return", "wait 20");
+        Assert.False(VirtualSunHouseHelper.ModiFrameBarObject.activeSelf);
+        Play(Click(width.x, width.y), "wait 16", "type " + Root + "CCSHUIFrameValueView/ValueObject", "key Return", "wait 20");
+        Assert.False(VirtualSunHouseHelper.ModiFrameValueObject.activeSelf);
+
+        Assert.Equal(new[] { 1.0, 2 }, frame.VBarList.Select(bar => bar.P1M.x).OrderBy(x => x), new DoubleComparer());
+        Assert.Equal(0, frame.FrameBarGroup[0].HeightM, 6);
+        AssertPoints(new double[] { 0, 0, 0, 2, 3, 2, 3, 0 }, frame.PtOutGroup);
+    }
+
     /// <summary>A frame's own side cannot be deleted; delete removes the selected mullion and
     /// the glass that rests on it and merges its openings; undo brings both back and redo deletes them
     /// again.</summary>

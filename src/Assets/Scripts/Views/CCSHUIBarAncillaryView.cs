@@ -103,9 +103,10 @@ namespace Assets.Scripts.Views
                 var uiBarItem = new AnyBarItem(item, VirtualSunHouseHelper.GetTargetID(item));
                 Vector2d pt1 = Vector2d.zero;
                 Vector2d pt2 = Vector2d.zero;
-                // The input is in millimetres and must parse as a float; otherwise float.Parse
-                // throws. 300 mm becomes 0.3 m.
-                double value = float.Parse(_barValueInput.text) * 0.001f;
+                // The input is in millimetres, so 300 mm becomes 0.3 m. Text that is not a number
+                // (an emptied field too) keeps the span the panel opened with, so nothing moves.
+                float parsed;
+                double value = float.TryParse(_barValueInput.text, out parsed) ? parsed * 0.001f : anyInfoLabel.ValueM;
 
                 if (attachBar.BarType == AnyBarType.Horizental)
                 {

@@ -82,8 +82,10 @@ namespace Assets.Scripts.Views
             Vector2d VectorP2 = Vector2d.zero;
 
             // The input is in millimetres and times 0.001 gives metres, so 1250 becomes 1.25.
-            // float.Parse throws on empty or non-numeric text before anything is dispatched.
-            float tempValueMM = float.Parse(this._barValueInput.text) * 0.001f;
+            // Text that is not a number (an emptied field too) keeps the bar where it is.
+            float parsed;
+            double tempValueMM = float.TryParse(this._barValueInput.text, out parsed) ? parsed * 0.001f
+                : this._bar.BarType == AnyBarType.Horizental ? _bar.P1M.y : _bar.P1M.x;
             // A horizontal bar keeps its end x values and takes the typed value as y. A vertical
             // bar keeps its y values and takes it as x. Any other bar type leaves both points at
             // zero.

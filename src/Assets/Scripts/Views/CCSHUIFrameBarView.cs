@@ -74,9 +74,10 @@ namespace Assets.Scripts.Views
                 return;
             }
 
-            // Typing 1500 gives 1.5 m. float.Parse throws on empty or non-numeric text before any
-            // dispatch.
-            float tempValueMM = float.Parse(this._barValueInput.text) * 0.001f;
+            // Typing 1500 gives 1.5 m. Text that is not a number (an emptied field too) keeps the
+            // bar's height.
+            float parsed;
+            double tempValueMM = float.TryParse(this._barValueInput.text, out parsed) ? parsed * 0.001f : this.frameBar.HeightM;
 
             UIAnyFrameBarParameter uiAnyFrameBarParameter = new UIAnyFrameBarParameter();
             uiAnyFrameBarParameter.cmdType = this.type;

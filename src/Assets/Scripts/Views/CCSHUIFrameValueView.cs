@@ -98,10 +98,13 @@ namespace Assets.Scripts.Views
             // because SetValue below needs a non-null result.
             PropertyInfo ls_Property = anyInfoLabel.OwnFrame.AnyFrameParameter.GetType().GetProperties().Where(item => item.Name == paraName).ToList().FirstOrDefault();
             //尺寸的默认单位是是毫米
-            float ls_ValueTemp = float.Parse(_ValueInput.text) * 0.001f;
-            // The typed text is read as millimetres and stored as metres, so 1200 becomes 1.2. The
-            // text must be a number that float.Parse accepts.
-            ls_Property.SetValue(currentData, ls_ValueTemp);
+            float ls_ValueTemp;
+            // The typed text is read as millimetres and stored as metres, so 1200 becomes 1.2. Text
+            // that is not a number (an emptied field too) leaves the copied value as it was.
+            if (float.TryParse(_ValueInput.text, out ls_ValueTemp))
+            {
+                ls_Property.SetValue(currentData, ls_ValueTemp * 0.001f);
+            }
             UIAnyFrameParameter uiPara = new UIAnyFrameParameter();
             uiPara.cmdType = type;
             uiPara.TargetID = VirtualSunHouseHelper.GetTargetID(frame);
