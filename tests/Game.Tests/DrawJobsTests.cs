@@ -163,18 +163,22 @@ public class DrawJobsTests
         Assert.Empty(VirtualCCHelper.ReleationMap);
     }
 
-    /// <summary>The arc frame's panel opens on the frame's own join type: a join type picked, submitted and undone is not
+    /// <summary>A frame's panel opens on the frame's own join type: a join type picked, submitted and undone is not
     /// submitted again when the panel opens next and is submitted unchanged.</summary>
-    [Fact]
-    public void ArcFramePanelOpensOnTheFramesJoinType()
+    [Theory]
+    [InlineData("ConjoinedArcSecond", nameof(CCUIFrameCASView))]
+    [InlineData("TriangleRoof", nameof(CCUIFrameTRView))]
+    [InlineData("UnfilledCorner", nameof(CCUIFrameUCView))]
+    [InlineData("BevelEdgeWindow", nameof(CCUIFrameBEWView))]
+    public void FramePanelOpensOnTheFramesJoinType(string type, string view)
     {
-        const string Panel = "DrawBootstrap/CCUIFrameCASView/";
+        string panel = "DrawBootstrap/" + view + "/";
         Open();
-        Play(Lines(Frame("ConjoinedArcSecond"), Edit(0.02f, 0.6f), new[] { "click " + Panel + "JoinTypeGroupObject/StraightV", "click " + Panel + "SubmitObject" }));
-        Assert.Equal(BarJoinType.StraightV, Only<FrameCAS>().FrameBarJoinType);
-        Play(Lines(new[] { "click DrawBootstrap/Undo", "wait 5" }, Edit(0.02f, 0.6f), new[] { "click " + Panel + "SubmitObject" }));
+        Play(Lines(Frame(type), Edit(0.02f, 0.6f), new[] { "click " + panel + "JoinTypeGroupObject/StraightV", "click " + panel + "SubmitObject" }));
+        Assert.Equal(BarJoinType.StraightV, Only<Frame>().FrameBarJoinType);
+        Play(Lines(new[] { "click DrawBootstrap/Undo", "wait 5" }, Edit(0.02f, 0.6f), new[] { "click " + panel + "SubmitObject" }));
 
-        Assert.Equal(BarJoinType.Straight45, Only<FrameCAS>().FrameBarJoinType);
+        Assert.Equal(BarJoinType.Straight45, Only<Frame>().FrameBarJoinType);
     }
 
     /// <summary>

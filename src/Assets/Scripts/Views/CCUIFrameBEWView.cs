@@ -254,6 +254,23 @@ namespace Assets.Scripts.Views
             // Setting isOn inside a ToggleGroup switches the other toggles off. A mode outside the
             // listed values leaves the toggles as they were.
             UpdateHVBarInfoPos();
+            // Select the join toggles whose names match the frame's two join types.
+            string joinName = _frameBevelEdgeWindow.FrameBarJoinType.ToString();
+            foreach (var t in JoinTypeGroupObject.GetComponentsInChildren<Toggle>(true))
+            {
+                if (t.name == joinName)
+                {
+                    t.isOn = true;
+                }
+            }
+            string quaJoinName = _frameBevelEdgeWindow.QuaDrangleBarJoinType.ToString();
+            foreach (var t in BEWJoinTypeGroupObject.GetComponentsInChildren<Toggle>(true))
+            {
+                if (t.name == quaJoinName)
+                {
+                    t.isOn = true;
+                }
+            }
         }
 
         private void UpdateHVBarInfoPos()

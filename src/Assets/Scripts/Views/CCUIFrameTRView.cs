@@ -198,6 +198,15 @@ namespace Assets.Scripts.Views
             _wallHeightInput.text = VirtualCCHelper.RoundMM(_frameTR.WallHeightMM).ToString(VirtualCCHelper.MMAccuracy);
             //更新水平平和垂直钢条信息位置
             UpdateHVBarInfoPos();
+            // Select the join toggle whose name matches the frame's join type.
+            string joinName = _frameTR.FrameBarJoinType.ToString();
+            foreach (var t in JoinTypeGroupObject.GetComponentsInChildren<Toggle>(true))
+            {
+                if (t.name == joinName)
+                {
+                    t.isOn = true;
+                }
+            }
         }
 
 

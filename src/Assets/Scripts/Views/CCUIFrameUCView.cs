@@ -374,6 +374,15 @@ namespace Assets.Scripts.Views
             RightUpHeightLabel.text = "高度:" + uIFrameUCParameter.CurrentData.RightUpUnfilledCorner.heightM * 1000;
             // The label-position toggles follow the frame's applied modes, not CurrentData.
             UpdateHVBarInfoPos();
+            // Select the join toggle whose name matches the frame's join type.
+            string joinName = _frameUC.FrameBarJoinType.ToString();
+            foreach (var t in JoinTypeGroupObject.GetComponentsInChildren<Toggle>(true))
+            {
+                if (t.name == joinName)
+                {
+                    t.isOn = true;
+                }
+            }
         }
         private void UpdateHVBarInfoPos()
         {
