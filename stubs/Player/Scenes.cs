@@ -266,6 +266,10 @@ public static class Scenes
         { (typeof(CCHomeMapsView), "selfGameObject"), Own<CCHomeMapsView> },
     };
 
+    // The arc wall panels' rows, which their fields name otherwise.
+    static readonly Dictionary<string, string> Rows = new Dictionary<string, string>
+        { { "CASCount", "ArcSCount" }, { "CASInOutDis", "ArcSDis" }, { "CASFrameDis", "ArcSFrameDis" } };
+
     // The object of the scene's T.
     static GameObject Own<T>() where T : MonoBehaviour => made.OfType<T>().LastOrDefault(m => m != null && Host.InScene(m.gameObject))?.gameObject;
 
@@ -460,10 +464,17 @@ public static class Scenes
     static void Fill(MonoBehaviour b)
     {
         // A draw edit panel is its own SelfObject (it opens by activating its object, and closes
-        // itself), and its XInputObject is its row Group/X, whose input field the panel reads.
+        // itself), its XInputObject is its row Group/X (the arc wall rows as Rows names them), whose
+        // input field the panel reads, and its _arcHeightInput is the input field of Group/ArcHeight.
         if (Panels.ContainsValue(b.GetType()))
+        {
             foreach (var f in b.GetType().GetFields().Where(f => f.FieldType == typeof(GameObject) && (f.Name == "SelfObject" || f.Name.EndsWith("InputObject"))))
-                f.SetValue(b, f.Name == "SelfObject" ? b.gameObject : b.transform.Find("Group/" + f.Name.Replace("InputObject", "")).gameObject);
+            {
+                string row = f.Name.Replace("InputObject", "");
+                f.SetValue(b, f.Name == "SelfObject" ? b.gameObject : b.transform.Find("Group/" + (Rows.TryGetValue(row, out var named) ? named : row)).gameObject);
+            }
+            b.GetType().GetField("_arcHeightInput")?.SetValue(b, b.transform.Find("Group/ArcHeight/InputField").GetComponent<InputField>());
+        }
         for (var t = b.GetType(); t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
         {
             foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))

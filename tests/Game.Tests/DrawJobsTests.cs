@@ -181,6 +181,26 @@ public class DrawJobsTests
         Assert.Equal(BarJoinType.Straight45, Only<Frame>().FrameBarJoinType);
     }
 
+    /// <summary>An arc frame's panel opens on the frame's own arc values: a value typed, submitted and undone is not
+    /// submitted again when the panel opens next and is submitted unchanged.</summary>
+    [Theory]
+    [InlineData("ConjoinedArc", nameof(CCUIFrameCAView), "ArcHeight", "500")]
+    [InlineData("ConjoinedArcSecond", nameof(CCUIFrameCASView), "ArcHeight", "500")]
+    [InlineData("ConjoinedArcSecond", nameof(CCUIFrameCASView), "ArcSCount", "2")]
+    public void ArcFramePanelOpensOnTheFramesArcValues(string type, string view, string row, string typed)
+    {
+        string panel = "DrawBootstrap/" + view + "/";
+        Func<string> arc = () => Only<Frame>() is FrameCAS cas ? cas.ArcHeightMM + " " + cas.UniformCount : Only<FrameCA>().ArcHeightMM.ToString();
+        Open();
+        Play(Frame(type));
+        string drawn = arc();
+        Play(Lines(Edit(0.02f, 0.6f), new[] { "type " + panel + "Group/" + row + "/InputField " + typed, "click " + panel + "SubmitObject" }));
+        Assert.NotEqual(drawn, arc());
+        Play(Lines(new[] { "click DrawBootstrap/Undo", "wait 5" }, Edit(0.02f, 0.6f), new[] { "click " + panel + "SubmitObject" }));
+
+        Assert.Equal(drawn, arc());
+    }
+
     /// <summary>
     /// OK clicked twice while a frame dialog fades out draws one frame, in the dialog an
     /// empty drawing opens and in the frame tool's, which draws again when the tool opens it next.
