@@ -48,7 +48,8 @@ namespace Zentanex.Unity.Communication.Client.DataClient {
 
         /// <summary>
         /// Deserialization may only produce the listed primitive-like types; any other type name in
-        /// the payload throws SerializationException instead of being loaded.
+        /// the payload throws SerializationException instead of being loaded. DBNull is written as
+        /// the runtime's System.UnitySerializationHolder, which is read through DBNullHolder.
         /// </summary>
         private sealed class ValueBinder : System.Runtime.Serialization.SerializationBinder {
             private static readonly Type[] allowedTypes = {
@@ -60,6 +61,9 @@ namespace Zentanex.Unity.Communication.Client.DataClient {
             };
 
             public override Type BindToType(string assemblyName, string typeName) {
+                if (typeName == "System.UnitySerializationHolder") {
+                    return typeof(DBNullHolder);
+                }
                 foreach (Type type in allowedTypes) {
                     // Matching uses the full type name only; the assembly name is ignored.
                     if (type.FullName == typeName) {
@@ -67,6 +71,30 @@ namespace Zentanex.Unity.Communication.Client.DataClient {
                     }
                 }
                 throw new System.Runtime.Serialization.SerializationException("Type not allowed: " + typeName);
+            }
+        }
+
+        /// <summary>
+        /// Stands for the holder DBNull is written as; only its null form (UnityType 2) reads back,
+        /// as DBNull.Value, and any other form throws.
+        /// </summary>
+        [Serializable]
+        private sealed class DBNullHolder : System.Runtime.Serialization.ISerializable, System.Runtime.Serialization.IObjectReference {
+            private readonly int unityType;
+
+            private DBNullHolder(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) {
+                unityType = info.GetInt32("UnityType");
+            }
+
+            public object GetRealObject(System.Runtime.Serialization.StreamingContext context) {
+                if (unityType != 2) {
+                    throw new System.Runtime.Serialization.SerializationException("Type not allowed: System.UnitySerializationHolder");
+                }
+                return DBNull.Value;
+            }
+
+            public void GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) {
+                throw new NotSupportedException();
             }
         }
 
