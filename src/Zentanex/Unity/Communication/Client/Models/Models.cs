@@ -187,7 +187,7 @@ namespace Zentanex.Unity.Communication.Client.Models
         {
             string[] hostAndLocal = Url.Remove(0, 7).Split('/');
             string hostString = hostAndLocal[0];
-            string local = Url.Remove(0, 7).Replace(hostString, string.Empty);
+            string local = "/" + string.Join("/", hostAndLocal, 1, hostAndLocal.Length - 1);
             string requestMethor = string.Empty;
             switch (Method)
             {
@@ -221,6 +221,7 @@ namespace Zentanex.Unity.Communication.Client.Models
 
         public void Dispose()
         {
+            CommunicationManager.SceneUpdate -= SceneUpdate;
         }
     }
 
@@ -411,9 +412,12 @@ namespace Zentanex.Unity.Communication.Client.OData
                         }
                     }
 
+                    // A navigation's target type is the type of its association's end named ToRole.
                     var navigations = item.ChildNodes.Cast<XmlNode>().Where(p => { return p.Name == "NavigationProperty"; }).Select(p => new Models.ODataNavigation
                     {
                         Name = p.Attributes["Name"].Value,
+                        TableName = result.GetElementsByTagName("Association").Cast<XmlNode>().First(a => { return a.Attributes["Name"].Value == p.Attributes["Relationship"].Value.Split('.').Last(); })
+                            .ChildNodes.Cast<XmlNode>().First(e => { return e.Name == "End" && e.Attributes["Role"].Value == p.Attributes["ToRole"].Value; }).Attributes["Type"].Value.Split('.').Last(),
                     }).ToList();
 
                     var table = new ODataTable(item.Attributes["Name"].Value, this.url + "/" + item.Attributes["Name"].Value, false, porperties, navigations, this);
@@ -509,10 +513,11 @@ namespace Zentanex.Unity.Communication.Client.OData
             foreach (var item in navigationDefinations)
             {
                 this.ChildTables.Add(item.Name,
-                    new ODataTable(item.Name, accessUrl + "/" + item.Name, true, currentContext.Tables[item.Name].PropertDefinations, currentContext.Tables[item.Name].NavigationDefinations, currentContext));
+                    new ODataTable(item.Name, accessUrl + "/" + item.Name, true, currentContext.Tables[item.TableName].PropertDefinations, currentContext.Tables[item.TableName].NavigationDefinations, currentContext));
             }
             var propertys = doc.SelectSingleNode("zentanex:content", nsmgr).ChildNodes[0].ChildNodes.Cast<XmlNode>().Select(node => { return new Zentanex.Unity.Communication.Client.OData.cr<string, string>(node.Name.Remove(0, 2), node.InnerText); });
-            this.Properties = propertyDefinations.ToDictionary(p => { return p.Name; });
+            // Each entity holds its own copies of the properties, so every row keeps its own values.
+            this.Properties = propertyDefinations.ToDictionary(p => { return p.Name; }, p => { return new ODataProperty { Name = p.Name, DataType = p.DataType, IsNullable = p.IsNullable, IsPremaryKey = p.IsPremaryKey }; });
             foreach (var item in propertys)
             {
                 Properties[item.Name].Value = item.Value;

@@ -20,10 +20,13 @@ namespace Zentanex.Unity.Communication.Client.Models
     }
 
     /// <summary>
-    /// A navigation property of an OData entity type: the name of the related table.
+    /// A navigation property of an OData entity type: its name, and the name of the related table
+    /// (the entity type it leads to).
     /// </summary>
     public class ODataNavigation
     {
         public string Name { get; set; }
+
+        public string TableName { get; set; }
     }
 }
