@@ -264,6 +264,9 @@ public class Scene_Login : MonoBehaviour
 
                        if (phpServer_Account.data.is_stoped == 1) throw new System.Exception("当前账号已停用，请及时续费");
 
+                       // The guest account is the one logged in: the fields take it, so it is what is kept.
+                       _userField.text = "13512345678";
+                       _passwordField.text = "123456";
                        SaveLoginInfo();
 
                        VirtualCCHelper.PHPAccessToken = phpServer_Account.data.api_token;
@@ -635,7 +638,8 @@ public class Scene_Login : MonoBehaviour
 
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.C))
+        // A C typed into an input field is text, not the reset key.
+        if (Input.GetKeyDown(KeyCode.C) && !_userField.isFocused && !_passwordField.isFocused && !registerPanel.GetComponentsInChildren<InputField>().Any(f => f.isFocused))
         {
             PlayerPrefs.DeleteAll();
             //再次启动加载当前scene，以达到重置目的    

@@ -79,12 +79,14 @@ public class LoginJobsTests
         Site.Account("13512345678", 2, "guest", new { password = "123456", ucenter_id = (string)null });
         Site.Paid();
 
-        Play("click " + Login + "TouristLoginButton");
+        Play("type " + Login + "_userField 13800000000", "click " + Login + "TouristLoginButton");
 
         Assert.True(World.Until(() => Scene == "Scene_Home"));
         Assert.Equal("guest", VirtualCCHelper.PHPAccessToken);
         Assert.True(Scene_Login.isTourist);
         Assert.Equal(0, VirtualCCHelper.CurrentAgencyId);
+        // The guest account is kept as the logged-in user, not the text left in the field.
+        Assert.Equal(("13512345678", "13512345678"), (VirtualCCHelper.UserName, PlayerPrefs.GetString("username")));
     }
 
     /// <summary>After a refused guest login the guest button works again, and a normal login that
@@ -231,6 +233,10 @@ public class LoginJobsTests
         Assert.Equal(new[] { Login + "_userField InputField=\"13800000000\"", Login + "_passwordField InputField=\"secret\"" }, Lines(Play(fields)));
 
         Assert.Equal(new[] { Login + "_userField InputField=\"\"", Login + "_passwordField InputField=\"\"" }, Lines(Play(new[] { "key C", "wait 2" }.Concat(fields).ToArray())));
+
+        // A C typed into a focused field is text: the scene is not reset and the field keeps it.
+        Scene_Login._userField.ActivateInputField();
+        Assert.Equal(Login + "_userField InputField=\"13800000000\"", Lines(Play("type " + Login + "_userField 13800000000", "key C", "wait 2", fields[0])).Single());
     }
 
     /// <summary>A login keeps the password it was given only while "remember password" is on;
