@@ -532,6 +532,9 @@ public class DrawOutputJobsTests
         Assert.Equal("3", count.value);
         Assert.Equal("1500", panel.Find("Content_OrderFormat/OrderFormats/Group/Item-0").GetComponentInChildren<InputField>(true).text);
         Assert.False(format.OpenStatus);
+        // Opened again, a count typed and cancelled leaves the saved product's count as saved.
+        Play("click DrawBootstrap/CCDrawOrderFormatView/MenuOpenOrderFormatBtn", "type " + Panel + "Center/Title_Count/InputField 5", "click " + Panel + "Bottom/Cancel");
+        Assert.Equal("3", count.value);
     }
 
     [Fact]

@@ -126,8 +126,9 @@ namespace Assets.Scripts.Views
                 OpenStatus = true;
               
                 AsyncLoadImageSingleton.Instance.LoadRawImage(rawImage, VirtualCCHelper.ccCenterView.GetCapture(), 560, 400);
-                // Each open starts from the saved product. Picks go to selectProduct until Save.
-                selectProduct = VirtualCCHelper.CurrentProductInfoKS;
+                // Each open starts from a copy of the saved product, so the count and rows typed
+                // reach the saved product only on Save. Picks go to selectProduct until Save.
+                selectProduct = JsonConvert.DeserializeObject<ProductInfoKS>(JsonConvert.SerializeObject(VirtualCCHelper.CurrentProductInfoKS));
                 SetProductInfo();
              
             });
