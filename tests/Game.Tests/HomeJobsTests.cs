@@ -384,16 +384,23 @@ public class HomeJobsTests
         Assert.Contains(Window + "Center/MapPicture/StatusButton_Send", Screen(Window + "Center"));
     }
 
-    [Fact]
-    public void SendingAnOrderToAFriendPostsACopyWithTheChosenWindows()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void SendingAnOrderToAFriendPostsACopyWithTheChosenWindows(bool refused)
     {
         Guid other = Guid.NewGuid(), chosen = Guid.NewGuid();
         HomeWith(Order(5, other, chosen));
         Site.Account("13900000000", 12, "wang", new { name = "Wang" });
+        if (refused) Site.Fault(r => r.Path == "/api/orders", 500);
         OpenDetails();
         Play("click " + Window + "Top/IsSelected", "click " + Details + "Top/SendOrderButton", "click " + Details + "Top/SendOrderPanel/FriendButton");
         Assert.True(World.Until(() => Screen(Self + "FriendPanel").Contains("Home_Friend_Item(Clone)/IsSelected")));
         Play("click " + Self + "FriendPanel/Content/ViewPort/Content/Home_Friend_Item(Clone)/IsSelected", "click " + Self + "FriendPanel/Top/SendFriendOrderButton");
+        // Told it was forwarded only once the platform has taken the copy; a refusal is told as such.
+        Assert.True(World.Until(() => refused ? Info() == "转发订单失败" : Forwarded()));
+        Assert.Equal(!refused, Forwarded());
+        if (refused) return;
         // The copy is stored for the friend, and the order records that it was sent.
         Assert.True(World.Until(() => Site.Asked("PATCH", Orders + "/6").Length == 1 && Site.Asked("PATCH", Orders + "/5").Length == 1));
         Assert.Equal(12, (int)Site.Kept("platform", "orders").Find(6)["account_id"]);
@@ -401,6 +408,22 @@ public class HomeJobsTests
         Assert.Equal(new[] { chosen }, copy.MapsList);
         Assert.Equal(7, copy.senderId);
         Assert.False(copy.isOpen);
+    }
+
+    static bool Forwarded() => UnityEngine.Object.FindObjectsOfType<IdentifyConfirmManager>().Any(m => m.infoLabel.text == "转发订单成功");
+
+    /// <summary>A window whose size file is missing here is listed without its size; the order's
+    /// other windows are listed too, and the new order is marked opened.</summary>
+    [Fact]
+    public void AWindowWithoutItsSizeFileLeavesTheOthersListedAndTheOrderOpened()
+    {
+        var order = Order(5, Guid.NewGuid(), Guid.NewGuid());
+        order.isOpen = false;
+        HomeWith(order);
+        File.Delete(VirtualCCHelper.MapsFolderPath + VirtualCCHelper.GetGuidString(order.MapsList[0]) + "WHData");
+        OpenDetails();
+        Assert.Equal(2, Regex.Matches(Screen(Details), Regex.Escape(Window + "Center/EnterModify")).Count);
+        Assert.True(World.Until(() => Patched(5).isOpen));
     }
 
     // ---- the map library ----

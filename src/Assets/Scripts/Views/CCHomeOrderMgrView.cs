@@ -1085,12 +1085,12 @@ namespace Assets.Scripts.Views
                     AsyncLoadImageSingleton.Instance.StartLoadPic(VirtualCCHelper.OssFactorFolderPath + WWW.EscapeURL(VirtualCCHelper.GetGuidString(mapGuid)) + ".png?x-oss-process=image/resize,m_lfit,h_1920,w_300", mapItemObj.transform.Find("Center/MapPicture").GetComponent<RawImage>());
 
                     string whDataJson = VirtualCCHelper.LoadFile(VirtualCCHelper.MapsFolderPath + VirtualCCHelper.GetGuidString(mapGuid) + "WHData");
-                    // A missing WHData file for any map returns from the whole method, so later
-                    // maps are not drawn and the opened marking below is skipped.
+                    // A missing WHData file leaves this row without its size and status; the later
+                    // maps are still drawn and the order is still marked opened below.
                     if (whDataJson == "error")
                     {
                         Debug.LogError("读取当前map数据错误  mapGuid：" + mapGuid);
-                        return;
+                        continue;
                     }
 
                     DrawPictureParameter mapParameter = JsonConvert.DeserializeObject<DrawPictureParameter>(whDataJson);
@@ -1386,29 +1386,30 @@ namespace Assets.Scripts.Views
                                 InfoSignal.Dispatch("保存异常:" + err.ToString());
                             }
                         }).Send();
+                        // The confirm dialog is created for each friend once the platform has taken
+                        // the order. Confirming it reloads Scene_Home.
+                        GameObject identifyObj = UnityEngine.Object.Instantiate(identifyPrefab) as GameObject;
+                        identifyObj.SetActive(true);
+                        IdentifyConfirmManager identifyConfirmComponent = identifyObj.GetComponent<IdentifyConfirmManager>();
+                        if (identifyConfirmComponent != null)
+                        {
+                            identifyConfirmComponent.UpdateLabel("转发订单成功");
+                            identifyConfirmComponent.OnIdentifyConfirm += delegate (bool value) {
+
+                                if (value)
+                                {
+                                    AsyncSceneSingleton.GetInstance().LoaderScene("Scene_Home");
+                                }
+
+                            };
+                        }
                     }
                     catch (Exception err)
                     {
                         Debug.LogError("Exception:" + err.ToString());
+                        InfoSignal.Dispatch(err.Message);
                     }
                 }).Send();
-                // The confirm dialog is created for each friend right after that request is sent;
-                // it does not wait for the response. Confirming it reloads Scene_Home.
-                GameObject identifyObj = UnityEngine.Object.Instantiate(identifyPrefab) as GameObject;
-                identifyObj.SetActive(true);
-                IdentifyConfirmManager identifyConfirmComponent = identifyObj.GetComponent<IdentifyConfirmManager>();
-                if (identifyConfirmComponent != null)
-                {
-                    identifyConfirmComponent.UpdateLabel("转发订单成功");
-                    identifyConfirmComponent.OnIdentifyConfirm += delegate (bool value) {
-
-                        if (value)
-                        {
-                            AsyncSceneSingleton.GetInstance().LoaderScene("Scene_Home");
-                        }
-
-                    };
-                }
 
             }
         }
