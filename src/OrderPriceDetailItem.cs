@@ -265,9 +265,9 @@ public class OrderPriceDetailItem : MonoBehaviour
 
         int product = 1;
 
-        float width = 0f;
+        float width = (float)(_design.width * 0.001);
 
-        float length = 0f;
+        float length = (float)(_design.height * 0.001);
 
 
 

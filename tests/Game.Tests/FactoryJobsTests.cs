@@ -668,17 +668,19 @@ public class FactoryJobsTests
         LoggedIn();
         var project = Villa();
         OrdersKept();
+        // An area line: a hundred a square metre, 3 for the Door and 1 for the Window.
+        Site.Put(Catalogue.Replace("]}]}", ",{\"price\":\"面积\",\"quantity\":\"100\",\"discount\":\"\"}]}]}"), "cc", "cc.example", "wincc", "products.json");
         Open();
         Assert.True(World.Until(() => VirtualCCHelper.CurrentProductData?.ProductInfoList.Count == 3));
 
         const string Quote = "CCMainRoot/CCOrderPriceView/";
         string shown = Play("click " + Main + "sendOrderBtn", "click " + Form + "onPriceButtonClicked", "show " + Quote);
-        Assert.Contains(Quote + "TotalPriceGameObject Text=\"总价：<color=#FA7D54FF>840.00</color>元\"", shown);
+        Assert.Contains(Quote + "TotalPriceGameObject Text=\"总价：<color=#FA7D54FF>1,240.00</color>元\"", shown);
         Assert.Equal(2, Rows(shown, Quote + "TargetGroup/").Length);
 
         shown = Play("type " + Quote + "TotalPriceInputFieldGameObject -40", "show " + Quote);
-        Assert.Contains(Quote + "TotalPriceGameObject Text=\"总价：<color=#FA7D54FF>800.00</color>元\"", shown);
-        Assert.Contains(Quote + "PriceInfoGameObject Text=\"总额：840.00元 优惠：-40.00元\"", shown);
+        Assert.Contains(Quote + "TotalPriceGameObject Text=\"总价：<color=#FA7D54FF>1,200.00</color>元\"", shown);
+        Assert.Contains(Quote + "PriceInfoGameObject Text=\"总额：1,240.00元 优惠：-40.00元\"", shown);
         // Its order-list button shows the scene's resend list.
         Assert.Contains("CCMainRoot/CCOrderListView/onBackButtonClicked", Play("click " + Quote + "onOrderListButtonClicked", "show CCMainRoot/CCOrderListView"));
     }
