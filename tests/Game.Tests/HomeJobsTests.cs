@@ -187,13 +187,13 @@ public class HomeJobsTests
     public void CreatingAnOrderKeepsItOnThePlatformUnderItsId()
     {
         Home(OnPlatform(Order(1)));
-        Play("click " + Self + "Top/SolutionAdd", "type " + Form + "Address/Input Road #3", "type " + Form + "User/Input Li", "click " + Form + "Top/Save");
+        Play("click " + Self + "Top/SolutionAdd", "type " + Form + "Address/Input Road 1&2=B #3", "type " + Form + "User/Input Li", "click " + Form + "Top/Save");
         Assert.True(World.Until(() => Rows.childCount == 2 && Loaded()));
-        Assert.Equal(("Road -3", "Li", 2), (Patched(2).CustomerInfo.Address, Patched(2).CustomerInfo.Name, Patched(2).SolutionId));
-        Assert.Equal("Text=\"Road -3 / \"", Shown(Row + "Top/Title"));
+        Assert.Equal(("Road 1&2=B -3", "Li", 2), (Patched(2).CustomerInfo.Address, Patched(2).CustomerInfo.Name, Patched(2).SolutionId));
+        Assert.Equal("Text=\"Road 1&2=B -3 / \"", Shown(Row + "Top/Title"));
 
         Home(restart: true);
-        Assert.Equal("Text=\"Road -3 / \"", Shown(Row + "Top/Title"));
+        Assert.Equal("Text=\"Road 1&2=B -3 / \"", Shown(Row + "Top/Title"));
         Assert.Equal(2, Rows.childCount);
     }
 

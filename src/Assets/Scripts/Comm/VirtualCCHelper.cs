@@ -681,7 +681,7 @@ namespace Assets.Scripts.Comm
 
             detail = detail.Replace("#", "-");  //和更新给pm不一样
 
-            string url = VirtualCCHelper.Order_Add_URL + "/" + index + "?detail=" + detail;
+            string url = VirtualCCHelper.Order_Add_URL + "/" + index + "?detail=" + Uri.EscapeDataString(detail);
             Debug.Log("Order_Update_URL url:" + url);
             HTTPRequest request = new HTTPRequest(new Uri(url), HTTPMethods.Patch, OnRequestFinish);
             request.SetHeader("Content-Type", "multipart/form-data");
@@ -782,8 +782,10 @@ namespace Assets.Scripts.Comm
                 request.Method = "HEAD";
                 //发送请求，获取响应  
                 request.Timeout = 1 * 1000;//设置超时时间  
-                System.Net.HttpWebResponse response = request.GetResponse() as System.Net.HttpWebResponse;
-                return response.StatusCode == System.Net.HttpStatusCode.OK;
+                using (System.Net.HttpWebResponse response = request.GetResponse() as System.Net.HttpWebResponse)
+                {
+                    return response.StatusCode == System.Net.HttpStatusCode.OK;
+                }
             }
             catch
             {
