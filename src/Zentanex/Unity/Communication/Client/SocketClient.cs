@@ -274,6 +274,10 @@ namespace Zentanex.Unity.Communication.Client
         //     Buffer.
         public void SendMessage(byte[] buffer)
         {
+            // Each send gets its own args: a send made before the last one completed would find
+            // that one's args still in use.
+            sendArgs = new SocketAsyncEventArgs();
+            sendArgs.Completed += sendArg_Completed;
             sendArgs.SetBuffer(buffer, 0, buffer.Length);
             // When the socket is not connected, nothing is sent and no error is raised.
             if (clientSocket.Connected)
@@ -312,6 +316,8 @@ namespace Zentanex.Unity.Communication.Client
         public void Dispose()
         {
             // The socket is closed first, and the event args and queue are released after it.
+            // SceneUpdate no longer reaches this client, whose queue is gone.
+            CommunicationManager.SceneUpdate -= CommunicationManager_SceneUpdate;
             Disconnect();
             connectArgs.Dispose();
             sendArgs.Dispose();
