@@ -405,17 +405,40 @@ public class DrawJobsTests
         Span(second, 1.555f, 2.555f);
     }
 
-    /// <summary>A click on a mullion's span label opens its size panel; 500 there moves the mullion to 500 mm from the frame's left side.</summary>
+    /// <summary>A click on a mullion's span label opens its size panel; submitted without typing it moves nothing,
+    /// and 500 there moves the mullion to 500 mm from the frame's left side.</summary>
     [Fact]
     public void MullionSpanLabelOpensItsSizePanel()
     {
         Open();
         Play(Lines(Frame(), Use("Create_VBar", 0.5f, 0.6f)));
         var label = ((Frame)VirtualCCHelper.ReleationMap[0]).VBarInfoList[0].CenterPos;
+        Play(Lines(Click(label.x, label.y), new[] { "click DrawBootstrap/CCUIBarAncillaryView/SubmitObject" }));
+        Span(Only<Bar>(), 0.356f, 0.394f);
         Play(Click(label.x, label.y));
         Play("type DrawBootstrap/CCUIBarAncillaryView/BarValueObject 500", "click DrawBootstrap/CCUIBarAncillaryView/SubmitObject");
 
         Span(Only<Bar>(), 0.481f, 0.519f);
+    }
+
+    /// <summary>A frame's size labels open its size panel on an emptied field: submitted without typing, it keeps the frame's size.</summary>
+    [Theory]
+    [InlineData("Normal", nameof(CCUIFrameAncillaryView))]
+    [InlineData("ConjoinedArc", nameof(CCUIFrameCAAncillaryView))]
+    [InlineData("BevelEdgeWindow", nameof(CCUIFrameBEWAncillaryView))]
+    [InlineData("TriangleRoof", nameof(CCUIFrameTRAncillaryView))]
+    public void FrameSizePanelSubmittedEmptyKeepsTheFramesSize(string type, string view)
+    {
+        Open();
+        Play(Frame(type));
+        var frame = Only<Frame>();
+        var width = frame.hDownInfoLabel.CenterPos;
+        var height = frame.vRightInfoLabel.CenterPos;
+        string submit = "click DrawBootstrap/" + view + "/SubmitObject";
+        Play(Lines(Click(width.x, width.y), new[] { submit }, Click(height.x, height.y), new[] { submit }));
+
+        Span(frame, 0f, 1.5f);
+        Assert.Equal(1.2f, frame.P2M.y, 4);
     }
 
     /// <summary>A lone "-" typed in the span label's size panel on the way to 500 leaves the panel following its field.</summary>

@@ -50,10 +50,10 @@ namespace Assets.Scripts.Views
             EventTriggerListener.Get(BarValueObject).OnMouseClick.AddListener(VirtualCCHelper.DoMouseClick);
             BarValueObject.GetComponent<InputField>().OnValueChangedAsObservable()
                           .Subscribe(value => {
-                              // Empty text counts as 0, and so does any other text that does not
-                              // parse as a number, such as a lone "-".
+                              // Empty text, and any other text that does not parse as a number,
+                              // such as a lone "-", counts as the distance the panel opened with.
                               float parsed;
-                              barValue = float.TryParse(value, out parsed) ? parsed : 0;
+                              barValue = float.TryParse(value, out parsed) ? parsed : barValuePre;
                           });
 
             _barValueInput = BarValueObject.GetComponent<InputField>();
@@ -377,7 +377,7 @@ namespace Assets.Scripts.Views
 
             barValuePre = float.Parse(_barValueInput.text);
             // Clearing the text fires the value-changed subscription with an empty string, which
-            // resets barValue to 0.
+            // sets barValue back to barValuePre, so submitting without typing moves nothing.
             _barValueInput.text = string.Empty;
             _barValueInput.ActivateInputField();
         }

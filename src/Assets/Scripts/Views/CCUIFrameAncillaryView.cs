@@ -54,15 +54,14 @@ namespace Assets.Scripts.Views
             this.SelfObject.transform.Find("Group/Width/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(
                 (p) =>
                 {
-                    // Empty text counts as 0. Text that cannot be read as a number keeps the last
-                    // value.
-                    float parsed; if (float.TryParse(p==string.Empty?"0":p, out parsed)) this.widthMM=parsed;
+                    // Text that cannot be read as a number, empty text too, keeps the last value.
+                    float parsed; if (float.TryParse(p, out parsed)) this.widthMM=parsed;
                 }
                 );
             this.SelfObject.transform.Find("Group/Height/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(
                 (p) =>
                 {
-                    float parsed; if (float.TryParse(p==string.Empty?"0":p, out parsed)) this.heightMM=parsed;
+                    float parsed; if (float.TryParse(p, out parsed)) this.heightMM=parsed;
                 }
                 );
 
@@ -185,8 +184,8 @@ namespace Assets.Scripts.Views
             {
                 this.HeightInputObject.SetActive(false);
                 this.WidthInputObject.SetActive(true);
-                // Setting text fires the field's onValueChanged. If this is the field subscribed
-                // in Init, widthMM becomes 0 until the user types.
+                // Setting text fires the field's onValueChanged. Empty text keeps widthMM, so
+                // submitting without typing keeps the width written above.
                 this._widthInput.text=string.Empty;
                 this._widthInput.ActivateInputField();
             }

@@ -53,9 +53,9 @@ namespace Assets.Scripts.Views
             EventTriggerListener.Get(SelfObject.transform.Find("Group/RightHeight/InputField").gameObject).OnMouseClick.AddListener(VirtualCCHelper.DoMouseClick);
 
             SelfObject.transform.Find("Group/LeftHeight/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value => {
-                // An empty field parses as 0.
+                // An empty field does not parse and keeps the last value.
                 float parsed;
-                if (float.TryParse(value == string.Empty ? "0" : value, out parsed))
+                if (float.TryParse(value, out parsed))
                 {
                     leftHeightMM = parsed;
                 }
@@ -63,14 +63,14 @@ namespace Assets.Scripts.Views
 
             SelfObject.transform.Find("Group/RightHeight/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value => {
                 float parsed;
-                if (float.TryParse(value == string.Empty ? "0" : value, out parsed))
+                if (float.TryParse(value, out parsed))
                 {
                     rightHeightMM = parsed;
                 }
             });
             SelfObject.transform.Find("Group/Width/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value => {
                 float parsed;
-                if (float.TryParse(value == string.Empty ? "0" : value, out parsed))
+                if (float.TryParse(value, out parsed))
                 {
                     widthMM = parsed;
                 }
@@ -189,8 +189,8 @@ namespace Assets.Scripts.Views
                 LeftHeightInputObject.SetActive(false);
                 RightHeightInputObject.SetActive(false);
                 WidthInputObject.SetActive(true);
-                // Clearing fires the subscription with an empty string, so submitting without
-                // typing sends 0 for this dimension.
+                // Clearing fires the subscription with an empty string, which keeps the value
+                // written above, so submitting without typing keeps this dimension.
                 _widthInput.text = string.Empty;
                 // Focuses the field so typing goes straight into it.
                 _widthInput.ActivateInputField();

@@ -44,19 +44,19 @@ namespace Assets.Scripts.Views
             SelfObject.transform.Find("Group/Height/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value =>
             {
                 float parsed;
-                if (float.TryParse(value == string.Empty ? "0" : value, out parsed)) heightMM = parsed;
+                if (float.TryParse(value, out parsed)) heightMM = parsed;
             });
 
             SelfObject.transform.Find("Group/ArcHeight/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value =>
             {
                 float parsed;
-                if (float.TryParse(value == string.Empty ? "0" : value, out parsed)) arcHeightMM = parsed;
+                if (float.TryParse(value, out parsed)) arcHeightMM = parsed;
             });
 
             SelfObject.transform.Find("Group/Width/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value =>
             {
                 float parsed;
-                if (float.TryParse(value == string.Empty ? "0" : value, out parsed)) widthMM = parsed;
+                if (float.TryParse(value, out parsed)) widthMM = parsed;
             });
 
             _widthInput = WidthInputObject.GetComponentInChildren<InputField>();
@@ -161,8 +161,9 @@ namespace Assets.Scripts.Views
             _arcHeightInput.text = _frame.ArcHeightMM.ToString();
 
             // Only the field for the clicked label is shown, then cleared and focused so typing
-            // replaces it. Clearing sets that value to 0, so submitting right away sends 0. If no
-            // name matches, the fields keep their previous visibility.
+            // replaces it. An empty field does not parse, so submitting right away keeps the
+            // frame's value written above. If no name matches, the fields keep their previous
+            // visibility.
             if (VirtualCCHelper.CurrentGameObject.name == "FrameHDownValue")
             {
                 ArcHeightInputObject.SetActive(false);

@@ -56,21 +56,21 @@ namespace Assets.Scripts.Views
                 .AddListener(VirtualCCHelper.DoMouseClick);
             EventTriggerListener.Get(SelfObject.transform.Find("Group/TRHeight/InputField").gameObject).OnMouseClick
                 .AddListener(VirtualCCHelper.DoMouseClick);
-            // Empty text maps to 0; text that does not parse keeps the last parsed value.
+            // Text that does not parse, empty text too, keeps the last parsed value.
             SelfObject.transform.Find("Group/Height/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value =>
                 {
                     float parsed;
-                    if (float.TryParse(value == string.Empty ? "0" : value, out parsed)) heightMM = parsed;
+                    if (float.TryParse(value, out parsed)) heightMM = parsed;
                 });
             SelfObject.transform.Find("Group/TRHeight/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value =>
                 {
                     float parsed;
-                    if (float.TryParse(value == string.Empty ? "0" : value, out parsed)) trHeightMM = parsed;
+                    if (float.TryParse(value, out parsed)) trHeightMM = parsed;
                 });
             SelfObject.transform.Find("Group/Width/InputField").gameObject.GetComponent<InputField>().OnValueChangedAsObservable().Subscribe(value =>
                 {
                     float parsed;
-                    if (float.TryParse(value == string.Empty ? "0" : value, out parsed)) widthMM = parsed;
+                    if (float.TryParse(value, out parsed)) widthMM = parsed;
                 });
             _widthInput = WidthInputObject.GetComponentInChildren<InputField>();
             _heightInput = HeightInputObject.GetComponentInChildren<InputField>();
