@@ -90,10 +90,12 @@ public static class Scenes
         { (typeof(CCSHUIAnyDoubleLeafView), "AngleValueObject"), Angles },
         // The sunroom double leaf panel's join types are toggles named after them.
         { (typeof(CCSHUIAnyDoubleLeafView), "FrameJoinTypeGroupObject"), go => Choice(go, "Straight45 StraightH StraightV") },
-        // The draw scene's arc, roof, unfilled-corner and bevel-edge frame panels' join types are toggles named after them.
+        // The draw scene's arc, roof, unfilled-corner and bevel-edge frame panels' join types (and the unfilled corner's
+        // shapes) are toggles named after them.
         { (typeof(CCUIFrameCASView), "JoinTypeGroupObject"), go => Choice(go, "Straight45 StraightH StraightV") },
         { (typeof(CCUIFrameTRView), "JoinTypeGroupObject"), go => Choice(go, "Straight45 StraightH StraightV") },
         { (typeof(CCUIFrameUCView), "JoinTypeGroupObject"), go => Choice(go, "Straight45 StraightH StraightV") },
+        { (typeof(CCUIFrameUCView), "UCTypeGroupObject"), go => Choice(go, "Null Rectangle BevelEdge OutArc") },
         { (typeof(CCUIFrameBEWView), "JoinTypeGroupObject"), go => Choice(go, "Straight45 StraightH StraightV") },
         { (typeof(CCUIFrameBEWView), "BEWJoinTypeGroupObject"), go => Choice(go, "StraightInclined StraightH StraightV StraightLowCut") },
         // The sunroom's frame dialog tells its shortcut buttons and shape-group tabs by object name.

@@ -349,6 +349,21 @@ public class DrawOutputJobsTests
         Assert.All(arc.LineVertices.Skip(segments + 2), v => Assert.Equal(arc.InRadius, Vector2.Distance(v, arc.ArcCenterPt), 0.001));
     }
 
+    /// <summary>The 3D view builds an unfilled corner made an outer arc in its frame's panel, outlined as the drawing shows it.</summary>
+    [Fact]
+    public void ThreeDViewBuildsTheUnfilledCornersArc()
+    {
+        const string uc = "click DrawBootstrap/CCUIFrameUCView/";
+        OpenDrawing(false);
+        Play(DrawJobsTests.Frame("UnfilledCorner").Concat(DrawJobsTests.Edit(0.02f, 0.6f)).Concat(new[] { uc + "RightUpSetBtn", uc + "UCTypeGroupObject/OutArc", uc + "UCSubmitButton", uc + "SubmitObject" }).ToArray());
+        var corner = ((FrameUC)VirtualCCHelper.ReleationMap[0]).uCorner3;
+        var drawn = corner.arcBar.LineVertices.Select(v => (Vector2)v).ToArray();
+        Play("click DrawBootstrap/CCShowModeView/threeBtn");
+
+        Assert.Equal(drawn, corner.arcBar.LineVertices.Select(v => (Vector2)v));
+        Assert.Equal(960, corner.arcBar.Vertices.Count(v => v.z != 0));
+    }
+
     /// <summary>A screen leaf drawn in the 3D view recalculates there when its frame's width is edited.</summary>
     [Fact]
     public void ScreenLeafDrawnInTheThreeDViewFollowsAFrameWidthEdit()

@@ -1098,6 +1098,105 @@ namespace Assets.Scripts.Comm
             {
                 CalVerticesFrameArc3D(segments);
             }
+            else if (arcBarType == ArcBarType.FrameUC)
+            {
+                CalVerticesFrameUC3D(segments);
+            }
+        }
+
+        /// <summary>
+        /// The FrameUC arc in 3D: the 2D build lays out its quads (in1, out1, in2, out2), their UVs,
+        /// end points and outline, and each quad becomes a 24-vertex segment block as in
+        /// CalVerticesH3D, the outline on the front face.
+        /// </summary>
+        private void CalVerticesFrameUC3D(int segments)
+        {
+            Vector3[] vertices3D = _vertices;
+            Vector2[] uvs3D = _uvs;
+            _vertices = new Vector3[segments * 4];
+            _uvs = new Vector2[segments * 4];
+            CalVerticesFrameUC(segments);
+            Vector3[] quads = _vertices;
+            Vector2[] quadUvs = _uvs;
+            _vertices = vertices3D;
+            _uvs = uvs3D;
+
+            float halfZLength = HalfZLength;
+            for (int i = 0, count = 0; i < segments; i++, count += 24)
+            {
+                var tempPts = new Vector3[4] { quads[i * 4], quads[i * 4 + 1], quads[i * 4 + 2], quads[i * 4 + 3] };
+                _vertices[count] = new Vector3(tempPts[0].x, tempPts[0].y, zPos - halfZLength);
+                _vertices[count + 1] = new Vector3(tempPts[1].x, tempPts[1].y, zPos - halfZLength);
+                _vertices[count + 2] = new Vector3(tempPts[2].x, tempPts[2].y, zPos - halfZLength);
+                _vertices[count + 3] = new Vector3(tempPts[3].x, tempPts[3].y, zPos - halfZLength);
+
+                _vertices[count + 4] = new Vector3(tempPts[2].x, tempPts[2].y, zPos + halfZLength);
+                _vertices[count + 5] = new Vector3(tempPts[3].x, tempPts[3].y, zPos + halfZLength);
+                _vertices[count + 6] = new Vector3(tempPts[0].x, tempPts[0].y, zPos + halfZLength);
+                _vertices[count + 7] = new Vector3(tempPts[1].x, tempPts[1].y, zPos + halfZLength);
+
+                //底部
+                _vertices[count + 8] = _vertices[count + 6];
+                _vertices[count + 9] = _vertices[count + 7];
+                _vertices[count + 10] = _vertices[count];
+                _vertices[count + 11] = _vertices[count + 1];
+
+                //顶部
+                _vertices[count + 12] = _vertices[count + 2];
+                _vertices[count + 13] = _vertices[count + 3];
+                _vertices[count + 14] = _vertices[count + 4];
+                _vertices[count + 15] = _vertices[count + 5];
+
+                //外侧
+                _vertices[count + 16] = _vertices[count + 1];
+                _vertices[count + 17] = _vertices[count + 7];
+                _vertices[count + 18] = _vertices[count + 3];
+                _vertices[count + 19] = _vertices[count + 5];
+
+                //内侧
+                _vertices[count + 20] = _vertices[count + 2];
+                _vertices[count + 21] = _vertices[count + 4];
+                _vertices[count + 22] = _vertices[count];
+                _vertices[count + 23] = _vertices[count + 6];
+
+                // The UVs follow the same pattern as the other 3D builds.
+                Vector2[] u = { quadUvs[i * 4], quadUvs[i * 4 + 1], quadUvs[i * 4 + 2], quadUvs[i * 4 + 3] };
+                _uvs[count] = u[0];
+                _uvs[count + 1] = u[1];
+                _uvs[count + 2] = u[2];
+                _uvs[count + 3] = u[3];
+
+                _uvs[count + 4] = u[2];
+                _uvs[count + 5] = u[3];
+                _uvs[count + 6] = u[0];
+                _uvs[count + 7] = u[1];
+
+                _uvs[count + 8] = _uvs[count + 6];
+                _uvs[count + 9] = _uvs[count + 7];
+                _uvs[count + 10] = _uvs[count];
+                _uvs[count + 11] = _uvs[count + 1];
+
+                _uvs[count + 12] = _uvs[count + 2];
+                _uvs[count + 13] = _uvs[count + 3];
+                _uvs[count + 14] = _uvs[count + 4];
+                _uvs[count + 15] = _uvs[count + 5];
+
+                _uvs[count + 16] = u[0];
+                _uvs[count + 17] = u[1];
+                _uvs[count + 18] = u[2];
+                _uvs[count + 19] = u[3];
+
+                _uvs[count + 20] = u[2];
+                _uvs[count + 21] = u[3];
+                _uvs[count + 22] = u[0];
+                _uvs[count + 23] = u[1];
+            }
+
+            //提供外轮廓以作线绘
+            for (int i = 0; i < LineVertices.Length; i++)
+            {
+                LineVertices[i] = new Vector3(LineVertices[i].x, LineVertices[i].y, zPos - halfZLength);
+            }
         }
 
         private void CalVerticesH3D(int segments)
@@ -1854,6 +1953,7 @@ namespace Assets.Scripts.Comm
             _vertices = new Vector3[ptNumber];
             _normals = new Vector3[ptNumber]; //绘制时设置为摄像机方向
             _vertices4 = new Vector3[ptNumber];
+            _vertices4World = new Vector3[ptNumber];
             _triangles = new int[tNumber];
             _uvs = new Vector2[ptNumber];
 
