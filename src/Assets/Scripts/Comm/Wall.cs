@@ -352,8 +352,9 @@ namespace Assets.Scripts.Comm
             for (int i = 0; i < _vertices.Length; i++)
             {
                 // From here _vertices4 holds screen-space points from Camera.main instead of the
-                // local copy made in CalVertices, so a main camera must exist.
-                _vertices4[i] = Camera.main.WorldToScreenPoint(_vertices[i]);
+                // local copy made in CalVertices, so a main camera must exist. The vertices are
+                // built around the origin, so the wall's offset places them in the world first.
+                _vertices4[i] = Camera.main.WorldToScreenPoint(_vertices[i] + PosOffset3M);
             }
 
             SelfManager selfManager = AttachObject.GetComponent<SelfManager>();
