@@ -222,6 +222,7 @@ namespace Zentanex.Unity.Communication.Client.Models
         public void Dispose()
         {
             CommunicationManager.SceneUpdate -= SceneUpdate;
+            socketClient?.Dispose();
         }
     }
 
